@@ -1,0 +1,30 @@
+using BusinessEntity;
+using BusinessEntity.FBA;
+using BusinessEntity.GSTR2A;
+using BusinessLayer.FBA;
+using BusinessLayer.GSTR;
+using BusinessLayer.GSTR2A;
+using BusinessLayer.GSTR2B;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
+using Syncfusion.WinForms.Controls.Interactive;
+using Syncfusion.WinForms.DataGrid;
+using Syncfusion.WinForms.DataGrid.Enums;
+using Syncfusion.WinForms.DataGrid.Styles;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Utility;
+
+
+namespace JaldeTix.Tally.GSTR2A
+{
+    public partial class Gstr2APurchaseForm : Form
+    {
+        /// <summary>
+        /// One logger shared by every instance and named after the declaring type found by
+        /// reflection, so entries carry this form's class name.
+        /// </summary>
+        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+    }
+}

@@ -1,0 +1,435 @@
+namespace JaldeTix.Tally.Template.PurchaseWithInventory
+{
+    partial class PurchaseWithInventoryTemplateQuestionnaireForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PurchaseWithInventoryTemplateQuestionnaireForm));
+            this.lblCommonSupplier = new System.Windows.Forms.Label();
+            this.lblDefaultMasterSetting = new System.Windows.Forms.Label();
+            this.rbYesCommonSupplier = new System.Windows.Forms.RadioButton();
+            this.rbNoCommonSupplier = new System.Windows.Forms.RadioButton();
+            this.panelCommonSupplier = new System.Windows.Forms.Panel();
+            this.dgSettingLayout = new Syncfusion.WinForms.DataGrid.SfDataGrid();
+            this.btnLoad = new Syncfusion.WinForms.Controls.SfButton();
+            this.btnClose = new Syncfusion.WinForms.Controls.SfButton();
+            this.label2 = new System.Windows.Forms.Label();
+            this.panel1 = new System.Windows.Forms.Panel();
+            this.rbCommonPurchaseLedger = new System.Windows.Forms.RadioButton();
+            this.rbPctWisePurchaseLedger = new System.Windows.Forms.RadioButton();
+            this.panel2 = new System.Windows.Forms.Panel();
+            this.rbCommonGstLedger = new System.Windows.Forms.RadioButton();
+            this.rbPctWiseGstLedger = new System.Windows.Forms.RadioButton();
+            this.label3 = new System.Windows.Forms.Label();
+            this.cbPurchaseLedgerNames = new Syncfusion.WinForms.ListView.SfComboBox();
+            this.dgGstLedgerSetting = new Syncfusion.WinForms.DataGrid.SfDataGrid();
+            this.label4 = new System.Windows.Forms.Label();
+            this.btnDeleteGstLedgerSettings = new Syncfusion.WinForms.Controls.SfButton();
+            this.label5 = new System.Windows.Forms.Label();
+            this.cbExpenseLedgerNames = new Syncfusion.WinForms.ListView.SfComboBox();
+            this.cbCessLedgerName = new Syncfusion.WinForms.ListView.SfComboBox();
+            this.label1 = new System.Windows.Forms.Label();
+            this.panelCommonSupplier.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgSettingLayout)).BeginInit();
+            this.panel1.SuspendLayout();
+            this.panel2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.cbPurchaseLedgerNames)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgGstLedgerSetting)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cbExpenseLedgerNames)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cbCessLedgerName)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // lblCommonSupplier
+            // 
+            this.lblCommonSupplier.AutoSize = true;
+            this.lblCommonSupplier.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblCommonSupplier.ForeColor = System.Drawing.Color.Blue;
+            this.lblCommonSupplier.Location = new System.Drawing.Point(26, 20);
+            this.lblCommonSupplier.Name = "lblCommonSupplier";
+            this.lblCommonSupplier.Size = new System.Drawing.Size(247, 17);
+            this.lblCommonSupplier.TabIndex = 0;
+            this.lblCommonSupplier.Text = "Common Supplier for all transactions?";
+            // 
+            // lblDefaultMasterSetting
+            // 
+            this.lblDefaultMasterSetting.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblDefaultMasterSetting.AutoSize = true;
+            this.lblDefaultMasterSetting.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblDefaultMasterSetting.ForeColor = System.Drawing.Color.Blue;
+            this.lblDefaultMasterSetting.Location = new System.Drawing.Point(26, 427);
+            this.lblDefaultMasterSetting.Name = "lblDefaultMasterSetting";
+            this.lblDefaultMasterSetting.Size = new System.Drawing.Size(148, 17);
+            this.lblDefaultMasterSetting.TabIndex = 2;
+            this.lblDefaultMasterSetting.Text = "Default Master Setting";
+            // 
+            // rbYesCommonSupplier
+            // 
+            this.rbYesCommonSupplier.AutoSize = true;
+            this.rbYesCommonSupplier.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbYesCommonSupplier.ForeColor = System.Drawing.Color.Green;
+            this.rbYesCommonSupplier.Location = new System.Drawing.Point(3, 5);
+            this.rbYesCommonSupplier.Name = "rbYesCommonSupplier";
+            this.rbYesCommonSupplier.Size = new System.Drawing.Size(50, 21);
+            this.rbYesCommonSupplier.TabIndex = 3;
+            this.rbYesCommonSupplier.TabStop = true;
+            this.rbYesCommonSupplier.Text = "Yes";
+            this.rbYesCommonSupplier.UseVisualStyleBackColor = true;
+            this.rbYesCommonSupplier.CheckedChanged += new System.EventHandler(this.rbYesCommonSuppliers_CheckedChanged);
+            // 
+            // rbNoCommonSupplier
+            // 
+            this.rbNoCommonSupplier.AutoSize = true;
+            this.rbNoCommonSupplier.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbNoCommonSupplier.ForeColor = System.Drawing.Color.Red;
+            this.rbNoCommonSupplier.Location = new System.Drawing.Point(59, 5);
+            this.rbNoCommonSupplier.Name = "rbNoCommonSupplier";
+            this.rbNoCommonSupplier.Size = new System.Drawing.Size(44, 21);
+            this.rbNoCommonSupplier.TabIndex = 4;
+            this.rbNoCommonSupplier.TabStop = true;
+            this.rbNoCommonSupplier.Text = "No";
+            this.rbNoCommonSupplier.UseVisualStyleBackColor = true;
+            // 
+            // panelCommonSupplier
+            // 
+            this.panelCommonSupplier.Controls.Add(this.rbYesCommonSupplier);
+            this.panelCommonSupplier.Controls.Add(this.rbNoCommonSupplier);
+            this.panelCommonSupplier.Location = new System.Drawing.Point(287, 13);
+            this.panelCommonSupplier.Name = "panelCommonSupplier";
+            this.panelCommonSupplier.Size = new System.Drawing.Size(111, 29);
+            this.panelCommonSupplier.TabIndex = 5;
+            // 
+            // dgSettingLayout
+            // 
+            this.dgSettingLayout.AccessibleName = "Table";
+            this.dgSettingLayout.AddNewRowPosition = Syncfusion.WinForms.DataGrid.Enums.RowPosition.Bottom;
+            this.dgSettingLayout.AddNewRowText = "Add New Row";
+            this.dgSettingLayout.AllowResizingColumns = true;
+            this.dgSettingLayout.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dgSettingLayout.AutoGenerateColumns = false;
+            this.dgSettingLayout.AutoSizeColumnsMode = Syncfusion.WinForms.DataGrid.Enums.AutoSizeColumnsMode.Fill;
+            this.dgSettingLayout.Location = new System.Drawing.Point(29, 448);
+            this.dgSettingLayout.Name = "dgSettingLayout";
+            this.dgSettingLayout.SelectionUnit = Syncfusion.WinForms.DataGrid.Enums.SelectionUnit.Cell;
+            this.dgSettingLayout.Size = new System.Drawing.Size(1131, 167);
+            this.dgSettingLayout.Style.HeaderStyle.Font.Bold = true;
+            this.dgSettingLayout.TabIndex = 15;
+            // 
+            // btnLoad
+            // 
+            this.btnLoad.AccessibleName = "Button";
+            this.btnLoad.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnLoad.BackColor = System.Drawing.Color.Green;
+            this.btnLoad.Font = new System.Drawing.Font("Segoe UI Semibold", 9F);
+            this.btnLoad.ForeColor = System.Drawing.Color.White;
+            this.btnLoad.Location = new System.Drawing.Point(1012, 620);
+            this.btnLoad.Name = "btnLoad";
+            this.btnLoad.Size = new System.Drawing.Size(71, 33);
+            this.btnLoad.Style.BackColor = System.Drawing.Color.Green;
+            this.btnLoad.Style.DisabledBackColor = System.Drawing.Color.Green;
+            this.btnLoad.Style.DisabledForeColor = System.Drawing.Color.White;
+            this.btnLoad.Style.FocusedBackColor = System.Drawing.Color.Green;
+            this.btnLoad.Style.FocusedForeColor = System.Drawing.Color.White;
+            this.btnLoad.Style.ForeColor = System.Drawing.Color.White;
+            this.btnLoad.Style.HoverBackColor = System.Drawing.Color.Green;
+            this.btnLoad.Style.HoverForeColor = System.Drawing.Color.White;
+            this.btnLoad.Style.PressedBackColor = System.Drawing.Color.Green;
+            this.btnLoad.Style.PressedForeColor = System.Drawing.Color.White;
+            this.btnLoad.TabIndex = 16;
+            this.btnLoad.Text = "Load";
+            this.btnLoad.UseVisualStyleBackColor = false;
+            this.btnLoad.Click += new System.EventHandler(this.btnLoad_Click);
+            // 
+            // btnClose
+            // 
+            this.btnClose.AccessibleName = "Button";
+            this.btnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnClose.Font = new System.Drawing.Font("Segoe UI Semibold", 9F);
+            this.btnClose.Location = new System.Drawing.Point(1089, 620);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(71, 33);
+            this.btnClose.TabIndex = 17;
+            this.btnClose.Text = "Close";
+            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label2.ForeColor = System.Drawing.Color.Blue;
+            this.label2.Location = new System.Drawing.Point(26, 56);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(117, 17);
+            this.label2.TabIndex = 46;
+            this.label2.Text = "Purchase Ledger";
+            // 
+            // panel1
+            // 
+            this.panel1.Controls.Add(this.rbCommonPurchaseLedger);
+            this.panel1.Controls.Add(this.rbPctWisePurchaseLedger);
+            this.panel1.Location = new System.Drawing.Point(286, 56);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new System.Drawing.Size(394, 29);
+            this.panel1.TabIndex = 7;
+            // 
+            // rbCommonPurchaseLedger
+            // 
+            this.rbCommonPurchaseLedger.AutoSize = true;
+            this.rbCommonPurchaseLedger.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbCommonPurchaseLedger.ForeColor = System.Drawing.Color.Black;
+            this.rbCommonPurchaseLedger.Location = new System.Drawing.Point(191, 5);
+            this.rbCommonPurchaseLedger.Name = "rbCommonPurchaseLedger";
+            this.rbCommonPurchaseLedger.Size = new System.Drawing.Size(198, 21);
+            this.rbCommonPurchaseLedger.TabIndex = 8;
+            this.rbCommonPurchaseLedger.TabStop = true;
+            this.rbCommonPurchaseLedger.Text = "Common  Purchase Ledger";
+            this.rbCommonPurchaseLedger.UseVisualStyleBackColor = true;
+            this.rbCommonPurchaseLedger.CheckedChanged += new System.EventHandler(this.rbCommonPurchaseLedger_CheckedChanged);
+            // 
+            // rbPctWisePurchaseLedger
+            // 
+            this.rbPctWisePurchaseLedger.AutoSize = true;
+            this.rbPctWisePurchaseLedger.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbPctWisePurchaseLedger.ForeColor = System.Drawing.Color.Black;
+            this.rbPctWisePurchaseLedger.Location = new System.Drawing.Point(3, 5);
+            this.rbPctWisePurchaseLedger.Name = "rbPctWisePurchaseLedger";
+            this.rbPctWisePurchaseLedger.Size = new System.Drawing.Size(182, 21);
+            this.rbPctWisePurchaseLedger.TabIndex = 7;
+            this.rbPctWisePurchaseLedger.TabStop = true;
+            this.rbPctWisePurchaseLedger.Text = "% wise Purchase Ledger";
+            this.rbPctWisePurchaseLedger.UseVisualStyleBackColor = true;
+            // 
+            // panel2
+            // 
+            this.panel2.Controls.Add(this.rbCommonGstLedger);
+            this.panel2.Controls.Add(this.rbPctWiseGstLedger);
+            this.panel2.Location = new System.Drawing.Point(286, 99);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new System.Drawing.Size(394, 29);
+            this.panel2.TabIndex = 47;
+            // 
+            // rbCommonGstLedger
+            // 
+            this.rbCommonGstLedger.AutoSize = true;
+            this.rbCommonGstLedger.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbCommonGstLedger.ForeColor = System.Drawing.Color.Black;
+            this.rbCommonGstLedger.Location = new System.Drawing.Point(191, 3);
+            this.rbCommonGstLedger.Name = "rbCommonGstLedger";
+            this.rbCommonGstLedger.Size = new System.Drawing.Size(163, 21);
+            this.rbCommonGstLedger.TabIndex = 11;
+            this.rbCommonGstLedger.TabStop = true;
+            this.rbCommonGstLedger.Text = "Common GST Ledger";
+            this.rbCommonGstLedger.UseVisualStyleBackColor = true;
+            this.rbCommonGstLedger.CheckedChanged += new System.EventHandler(this.rbCommonGstLedger_CheckedChanged);
+            // 
+            // rbPctWiseGstLedger
+            // 
+            this.rbPctWiseGstLedger.AutoSize = true;
+            this.rbPctWiseGstLedger.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.rbPctWiseGstLedger.ForeColor = System.Drawing.Color.Black;
+            this.rbPctWiseGstLedger.Location = new System.Drawing.Point(3, 3);
+            this.rbPctWiseGstLedger.Name = "rbPctWiseGstLedger";
+            this.rbPctWiseGstLedger.Size = new System.Drawing.Size(151, 21);
+            this.rbPctWiseGstLedger.TabIndex = 10;
+            this.rbPctWiseGstLedger.TabStop = true;
+            this.rbPctWiseGstLedger.Text = "% wise GST Ledger";
+            this.rbPctWiseGstLedger.UseVisualStyleBackColor = true;
+            // 
+            // label3
+            // 
+            this.label3.AutoSize = true;
+            this.label3.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label3.ForeColor = System.Drawing.Color.Blue;
+            this.label3.Location = new System.Drawing.Point(26, 99);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(86, 17);
+            this.label3.TabIndex = 48;
+            this.label3.Text = "GST Ledger";
+            // 
+            // cbPurchaseLedgerNames
+            // 
+            this.cbPurchaseLedgerNames.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;
+            this.cbPurchaseLedgerNames.Location = new System.Drawing.Point(686, 56);
+            this.cbPurchaseLedgerNames.Name = "cbPurchaseLedgerNames";
+            this.cbPurchaseLedgerNames.Size = new System.Drawing.Size(216, 29);
+            this.cbPurchaseLedgerNames.Style.TokenStyle.CloseButtonBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.cbPurchaseLedgerNames.TabIndex = 9;
+            this.cbPurchaseLedgerNames.SelectedValueChanged += new System.EventHandler(this.cbPurchaseLedgerNames_SelectedValueChanged);
+            // 
+            // dgGstLedgerSetting
+            // 
+            this.dgGstLedgerSetting.AccessibleName = "Table";
+            this.dgGstLedgerSetting.AddNewRowPosition = Syncfusion.WinForms.DataGrid.Enums.RowPosition.Bottom;
+            this.dgGstLedgerSetting.AddNewRowText = "Add New Row";
+            this.dgGstLedgerSetting.AllowDeleting = true;
+            this.dgGstLedgerSetting.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dgGstLedgerSetting.AutoGenerateColumns = false;
+            this.dgGstLedgerSetting.Location = new System.Drawing.Point(29, 253);
+            this.dgGstLedgerSetting.Name = "dgGstLedgerSetting";
+            this.dgGstLedgerSetting.SelectionUnit = Syncfusion.WinForms.DataGrid.Enums.SelectionUnit.Cell;
+            this.dgGstLedgerSetting.Size = new System.Drawing.Size(1131, 170);
+            this.dgGstLedgerSetting.Style.HeaderStyle.Font.Bold = true;
+            this.dgGstLedgerSetting.TabIndex = 14;
+            // 
+            // label4
+            // 
+            this.label4.AutoSize = true;
+            this.label4.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label4.ForeColor = System.Drawing.Color.Blue;
+            this.label4.Location = new System.Drawing.Point(26, 230);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(134, 17);
+            this.label4.TabIndex = 51;
+            this.label4.Text = "GST Ledger Setting";
+            // 
+            // btnDeleteGstLedgerSettings
+            // 
+            this.btnDeleteGstLedgerSettings.AccessibleName = "Button";
+            this.btnDeleteGstLedgerSettings.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDeleteGstLedgerSettings.BackColor = System.Drawing.Color.Maroon;
+            this.btnDeleteGstLedgerSettings.Font = new System.Drawing.Font("Segoe UI Semibold", 9F);
+            this.btnDeleteGstLedgerSettings.ForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.Location = new System.Drawing.Point(1089, 214);
+            this.btnDeleteGstLedgerSettings.Name = "btnDeleteGstLedgerSettings";
+            this.btnDeleteGstLedgerSettings.Size = new System.Drawing.Size(71, 33);
+            this.btnDeleteGstLedgerSettings.Style.BackColor = System.Drawing.Color.Maroon;
+            this.btnDeleteGstLedgerSettings.Style.DisabledBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+            this.btnDeleteGstLedgerSettings.Style.DisabledForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.Style.FocusedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+            this.btnDeleteGstLedgerSettings.Style.FocusedForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.Style.ForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.Style.HoverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+            this.btnDeleteGstLedgerSettings.Style.HoverForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.Style.PressedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+            this.btnDeleteGstLedgerSettings.Style.PressedForeColor = System.Drawing.Color.White;
+            this.btnDeleteGstLedgerSettings.TabIndex = 13;
+            this.btnDeleteGstLedgerSettings.Text = "Delete";
+            this.btnDeleteGstLedgerSettings.UseVisualStyleBackColor = false;
+            this.btnDeleteGstLedgerSettings.Click += new System.EventHandler(this.btnDeleteGstLedgerSettings_Click);
+            // 
+            // label5
+            // 
+            this.label5.AutoSize = true;
+            this.label5.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label5.ForeColor = System.Drawing.Color.Blue;
+            this.label5.Location = new System.Drawing.Point(26, 143);
+            this.label5.Name = "label5";
+            this.label5.Size = new System.Drawing.Size(170, 17);
+            this.label5.TabIndex = 53;
+            this.label5.Text = "Shipping Expense Ledger";
+            // 
+            // cbExpenseLedgerNames
+            // 
+            this.cbExpenseLedgerNames.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;
+            this.cbExpenseLedgerNames.Location = new System.Drawing.Point(286, 141);
+            this.cbExpenseLedgerNames.Name = "cbExpenseLedgerNames";
+            this.cbExpenseLedgerNames.Size = new System.Drawing.Size(346, 29);
+            this.cbExpenseLedgerNames.Style.TokenStyle.CloseButtonBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.cbExpenseLedgerNames.TabIndex = 12;
+            // 
+            // cbCessLedgerName
+            // 
+            this.cbCessLedgerName.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;
+            this.cbCessLedgerName.Location = new System.Drawing.Point(286, 180);
+            this.cbCessLedgerName.Name = "cbCessLedgerName";
+            this.cbCessLedgerName.Size = new System.Drawing.Size(346, 29);
+            this.cbCessLedgerName.Style.TokenStyle.CloseButtonBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.cbCessLedgerName.TabIndex = 54;
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label1.ForeColor = System.Drawing.Color.Blue;
+            this.label1.Location = new System.Drawing.Point(26, 186);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(88, 17);
+            this.label1.TabIndex = 55;
+            this.label1.Text = "Cess Ledger";
+            // 
+            // PurchaseWithInventoryTemplateQuestionnaireForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.PeachPuff;
+            this.ClientSize = new System.Drawing.Size(1172, 656);
+            this.Controls.Add(this.cbCessLedgerName);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.cbExpenseLedgerNames);
+            this.Controls.Add(this.label5);
+            this.Controls.Add(this.btnDeleteGstLedgerSettings);
+            this.Controls.Add(this.label4);
+            this.Controls.Add(this.dgGstLedgerSetting);
+            this.Controls.Add(this.cbPurchaseLedgerNames);
+            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.btnLoad);
+            this.Controls.Add(this.btnClose);
+            this.Controls.Add(this.dgSettingLayout);
+            this.Controls.Add(this.panelCommonSupplier);
+            this.Controls.Add(this.lblDefaultMasterSetting);
+            this.Controls.Add(this.lblCommonSupplier);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Name = "PurchaseWithInventoryTemplateQuestionnaireForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Purchase Template Questionnaire Form";
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+            this.Load += new System.EventHandler(this.PurchaseWithInventoryTemplateQuestionnaireForm_Load);
+            this.panelCommonSupplier.ResumeLayout(false);
+            this.panelCommonSupplier.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgSettingLayout)).EndInit();
+            this.panel1.ResumeLayout(false);
+            this.panel1.PerformLayout();
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.cbPurchaseLedgerNames)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgGstLedgerSetting)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cbExpenseLedgerNames)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cbCessLedgerName)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        private System.Windows.Forms.Label lblCommonSupplier;
+        private System.Windows.Forms.Label lblDefaultMasterSetting;
+        private System.Windows.Forms.RadioButton rbYesCommonSupplier;
+        private System.Windows.Forms.RadioButton rbNoCommonSupplier;
+        private System.Windows.Forms.Panel panelCommonSupplier;
+        private Syncfusion.WinForms.DataGrid.SfDataGrid dgSettingLayout;
+        private Syncfusion.WinForms.Controls.SfButton btnLoad;
+        private Syncfusion.WinForms.Controls.SfButton btnClose;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.RadioButton rbCommonPurchaseLedger;
+        private System.Windows.Forms.RadioButton rbPctWisePurchaseLedger;
+        private System.Windows.Forms.Panel panel2;
+        private System.Windows.Forms.RadioButton rbCommonGstLedger;
+        private System.Windows.Forms.RadioButton rbPctWiseGstLedger;
+        private System.Windows.Forms.Label label3;
+        private Syncfusion.WinForms.ListView.SfComboBox cbPurchaseLedgerNames;
+        private Syncfusion.WinForms.DataGrid.SfDataGrid dgGstLedgerSetting;
+        private System.Windows.Forms.Label label4;
+        private Syncfusion.WinForms.Controls.SfButton btnDeleteGstLedgerSettings;
+        private System.Windows.Forms.Label label5;
+        private Syncfusion.WinForms.ListView.SfComboBox cbExpenseLedgerNames;
+        private Syncfusion.WinForms.ListView.SfComboBox cbCessLedgerName;
+        private System.Windows.Forms.Label label1;
+    }
+}

@@ -1,0 +1,12 @@
+namespace BusinessEntity
+{
+    /// <summary>
+    /// Name and Category are free text; nothing here checks them.
+    /// </summary>
+    public class Godown
+    {
+        public string Name { get; set; }
+
+        public string Category { get; set; }
+    }
+}

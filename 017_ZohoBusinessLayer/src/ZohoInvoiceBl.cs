@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using BusinessEntity;
+using BusinessEntity.Interface;
+using BusinessEntity.Zoho;
+using Newtonsoft.Json;
+using log4net;
+using Utility;
+using ZohoBusinessLayer.Interface;
+using ZohoResponseEntity;
+using ZohoServiceLayer.Invoice;
+
+namespace ZohoBusinessLayer
+{
+    /// <summary>
+    /// Zoho invoice business layer.
+    /// </summary>
+    /// <seealso cref="ZohoBusinessLayer.Interface.IZohoInvoiceBl" />
+    public class ZohoInvoiceBl : IZohoInvoiceBl
+    {
+        /// <summary>
+        /// The logger
+        /// </summary>
+        private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// Gets the zoho invoices.
+        /// </summary>
+        /// <param name="zohoConfiguration">The zoho configuration.</param>
+        public void GetZohoInvoices(IZohoConfiguration zohoConfiguration)
+        {
+            try
+            {
+                string responseString = new ZohoInvoiceService(zohoConfiguration).GetZohoInvoices();
+
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while getting zoho invoices. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Creates the zoho invoice.
+        /// </summary>
+        /// <param name="zohoConfiguration">The zoho configuration.</param>
+        /// <param name="row">The row.</param>
+        public void CreateZohoInvoice(IZohoConfiguration zohoConfiguration, DataRow row)
+        {
+            try
+            {
+                var invoiceRequestObject = GenerateCreateInvoiceRequestObject(row);
+                string responseString = new ZohoInvoiceService(zohoConfiguration).CreateZohoInvoice(invoiceRequestObject);
+
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while creating zoho invoice. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Creates the zoho invoice for sales with inventory.
+        /// </summary>
+        /// <param name="zohoConfiguration">The zoho configuration.</param>
+        /// <param name="rows">The rows.</param>
+        /// <param name="salesPartyNameLedgers">The sales party name ledgers.</param>
+        /// <param name="stockItems">The stock items.</param>
+        /// <returns>CreateInvoiceResponse</returns>
+        /// <exception cref="Exception">
+        /// Customer_Name is null, empty or whitespace.
+        /// or
+        /// Inventory_Name is null, empty or whitespace.
+        /// or
+        /// stockItem does not exists.
+        /// or
+        /// Sales_Ledger_Name is null, empty or whitespace.
+        /// or
+        /// salesLedger does not exists.
+        /// </exception>
+        public CreateInvoiceResponse CreateZohoInvoiceForSalesWithInventory(IZohoConfiguration zohoConfiguration, List<DataRow> rows, List<Ledger> salesPartyNameLedgers, List<StockItem> stockItems)
+        {
+            try
+            {
+                // The generated object starts empty; every field the request needs is set below.
+                var invoiceRequestObject = GenerateCreateInvoiceRequestObjectForSalesWithInventory(rows);
+
+                // Customer, inventory, sales ledger, invoice number, date, place of supply and
+                // narration are all read from the first row only; the rows are taken as lines of
+                // one invoice.
+                string customerName = rows[0]["Customer_Name"].ToString();
+                if (string.IsNullOrWhiteSpace(customerName))
+                {
+                    throw new Exception("Customer_Name is null, empty or whitespace.");
+                }
+
+                string inventoryName = rows[0]["Inventory_Name"].ToString();
+                if (string.IsNullOrWhiteSpace(inventoryName))
+                {
+                    throw new Exception("Inventory_Name is null, empty or whitespace.");
+                }
+
+                // Name matching is exact and case sensitive, and the one stock item found here is
+                // used for every line.
+                var stockItem = stockItems.FirstOrDefault(s => inventoryName.Equals(s.Name));
+                if (stockItem == null)
+                {
+                    throw new Exception("stockItem does not exists.");
+                }
+
+                string salesLedgerName = rows[0]["Sales_Ledger_Name"].ToString();
+                if (string.IsNullOrWhiteSpace(salesLedgerName))
+                {
+                    throw new Exception("Sales_Ledger_Name is null, empty or whitespace.");
+                }
+
+                ZohoLedgerBl zohoLedgerBl = new ZohoLedgerBl();
+
+                // The chart of accounts is fetched again for each invoice, which costs one extra
+                // service call per invoice.
+                var chartOfAccountLedgers = zohoLedgerBl.GetChartOfAccounts(zohoConfiguration);
+                var salesLedger = chartOfAccountLedgers.FirstOrDefault(l => salesLedgerName.Equals(l.Name));
+                if (salesLedger == null)
+                {
+                    throw new Exception("salesLedger does not exists.");
+                }
+
+                var taxLedgers = zohoLedgerBl.GetTaxLedgers(zohoConfiguration);
+                // This lookup result is not used below.
+                var salesTaxLedger = taxLedgers.FirstOrDefault();
+
+                // There is no null check here, unlike stock item and sales ledger; an unknown
+                // customer name ends in a null reference at the next statement.
+                var customerLedger = salesPartyNameLedgers.FirstOrDefault(s => customerName.Equals(s.Name));
+
+                StringUtility stringUtility = new StringUtility();
+
+                // LedgerId must be a numeric string or Convert.ToInt64 throws.
+                invoiceRequestObject.customer_id = Convert.ToInt64(customerLedger.LedgerId);
+                invoiceRequestObject.invoice_number = rows[0]["Invoice_Number"].ToString();
+
+                invoiceRequestObject.place_of_supply = rows[0]["Place_of_Supply"].ToString();
+                invoiceRequestObject.gst_treatment = "business_gst";
+
+                // The date is parsed with the current culture and sent as yyyy-MM-dd; a value the
+                // culture cannot parse throws.
+                invoiceRequestObject.date = Convert.ToDateTime(rows[0]["Invoice_Date"].ToString()).ToString("yyyy-MM-dd");
+                invoiceRequestObject.discount = 0;
+                invoiceRequestObject.is_discount_before_tax = true;
+                invoiceRequestObject.discount_type = "item_level";
+                invoiceRequestObject.is_inclusive_tax = false;
+                invoiceRequestObject.exchange_rate = 1;
+
+                // One line item per row, kept in row order through item_order.
+                var lineItems = new CreateZohoSalesWithInventoryInvoiceRequestObject.Line_Items[rows.Count];
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    lineItems[i] = new CreateZohoSalesWithInventoryInvoiceRequestObject.Line_Items();
+
+                    lineItems[i].item_id = Convert.ToInt64(stockItem.Id);
+                    lineItems[i].item_order = i;
+
+                    // The same rate goes to the base currency rate and the line rate, matching the
+                    // exchange rate of 1 set above.
+                    lineItems[i].bcy_rate = Convert.ToDecimal(rows[i]["Inventory_Rate"]);
+                    lineItems[i].rate = Convert.ToDecimal(rows[i]["Inventory_Rate"]);
+                    lineItems[i].quantity = Convert.ToDecimal(rows[i]["Inventory_Qty"]);
+                    lineItems[i].unit = rows[i]["Inventory_UOM"].ToString();
+                    lineItems[i].discount_amount = System.Convert.ToDecimal(0);
+                    lineItems[i].discount = System.Convert.ToDecimal(0);
+                    lineItems[i].account_id = Convert.ToInt64(salesLedger.LedgerId);
+                    // Every line uses this one fixed tax id, whatever tax ledger exists.
+                    lineItems[i].tax_id = 930679000000025423;
+                }
+                invoiceRequestObject.line_items = lineItems;
+                invoiceRequestObject.allow_partial_payments = true;
+                // Notes and terms both take the narration text after special character handling.
+                invoiceRequestObject.notes = stringUtility.HandleSpecialCharacterForRequest(rows[0]["Narration"].ToString());
+                invoiceRequestObject.terms = stringUtility.HandleSpecialCharacterForRequest(rows[0]["Narration"].ToString());
+                invoiceRequestObject.shipping_charge = System.Convert.ToInt64(0);
+
+                string responseString = new ZohoInvoiceService(zohoConfiguration).CreateZohoInvoice(invoiceRequestObject);
+
+                return JsonConvert.DeserializeObject<CreateInvoiceResponse>(responseString);
+
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while creating zoho invoice for sales with inventories. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Only allocates an empty request object; the caller fills in every field.
+        /// </summary>
+        private CreateZohoSalesWithInventoryInvoiceRequestObject GenerateCreateInvoiceRequestObjectForSalesWithInventory(List<DataRow> rows)
+        {
+            try
+            {
+                CreateZohoSalesWithInventoryInvoiceRequestObject createZohoSalesWithInventoryInvoiceRequestObject =
+                    new CreateZohoSalesWithInventoryInvoiceRequestObject();
+
+                return createZohoSalesWithInventoryInvoiceRequestObject;
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while generating creating invoice request object. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty request object; the row is not read.
+        /// </summary>
+        private CreateInvoiceRequestObject GenerateCreateInvoiceRequestObject(DataRow row)
+        {
+            try
+            {
+                CreateInvoiceRequestObject createInvoiceRequestObject = new CreateInvoiceRequestObject();
+
+                return createInvoiceRequestObject;
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while generating creating invoice request object. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+    }
+}
