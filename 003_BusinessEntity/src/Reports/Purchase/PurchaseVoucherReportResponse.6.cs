@@ -8,9 +8,6 @@ namespace BusinessEntity.Reports.Purchase
     public partial class PurchaseVoucherReportResponse
     {
 
-        [System.SerializableAttribute()]
-        [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
-        [System.ComponentModel.DesignerCategoryAttribute("code")]
         public partial class ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLIST
         {
 

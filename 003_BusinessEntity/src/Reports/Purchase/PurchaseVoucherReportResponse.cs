@@ -344,9 +344,6 @@ namespace BusinessEntity.Reports.Purchase
             }
         }
 
-        [System.Serializable]
-        [System.ComponentModel.DesignerCategoryAttribute("code")]
-        [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
         public partial class ENVELOPEBODYTALLYMESSAGEVOUCHER
         {
 
@@ -1097,347 +1094,64 @@ namespace BusinessEntity.Reports.Purchase
 
             private string iSDECLAREDTOCUSTOMSField;
 
-            private string iSSERVICETAXOVERRIDDENField;
-
-            private string iSISDVOUCHERField;
-
-            private string iSEXCISEOVERRIDDENField;
-
-            private string iSEXCISESUPPLYVCHField;
-
-            private string iSGSTOVERRIDDENField;
-
-            private string gSTNOTEXPORTEDField;
-
-            private string iGNOREGSTINVALIDATIONField;
-
-            private string iSVATPRINCIPALACCOUNTField;
-
-            private string iSBOENOTAPPLICABLEField;
-
-            private string iSSHIPPINGWITHINSTATEField;
-
-            private string iSOVERSEASTOURISTTRANSField;
-
-            private string iSDESIGNATEDZONEPARTYField;
-
-            private string iSCANCELLEDField;
-
-            private string hASCASHFLOWField;
-
-            private string iSPOSTDATEDField;
-
-            private string uSETRACKINGNUMBERField;
-
-            private string iSINVOICEField;
-
-            private string mFGJOURNALField;
-
-            private string hASDISCOUNTSField;
-
-            private string aSPAYSLIPField;
-
-            private string iSCOSTCENTREField;
-
-            private string iSSTXNONREALIZEDVCHField;
-
-            private string iSEXCISEMANUFACTURERONField;
-
-            private string iSBLANKCHEQUEField;
-
-            private string iSVOIDField;
-
-            private string iSONHOLDField;
-
-            private string oRDERLINESTATUSField;
-
-            private string vATISAGNSTCANCPurchaseField;
-
-            private string vATISPURCEXEMPTEDField;
-
-            private string iSVATRESTAXINVOICEField;
-
-            private string vATISASSESABLECALCVCHField;
-
-            private string iSVATDUTYPAIDField;
-
-            private string iSDELIVERYSAMEASCONSIGNEEField;
-
-            private string iSDISPATCHSAMEASCONSIGNORField;
-
-            private string iSDELETEDField;
-
-            private string cHANGEVCHMODEField;
-
             /// <summary>
             /// As ushort, this takes 0 to 65535. A larger id in the reply fails deserialization
             /// rather than wrapping.
             /// </summary>
-            private ushort aLTERIDField;
 
             /// <summary>
             /// Same ushort range limit as ALTERID.
             /// </summary>
-            private ushort mASTERIDField;
 
             /// <summary>
             /// As ulong, this takes only non-negative whole numbers up to 18446744073709551615. A
             /// leading minus sign or a decimal point fails.
             /// </summary>
-            private ulong vOUCHERKEYField;
 
             /// <summary>
             /// As byte, only whole values 0 to 255 parse. A fractional rate such as "2.5" or an
             /// empty element fails deserialization instead of becoming 0.
             /// </summary>
-            private byte eCFEERATEField;
 
-            private byte vATCONSIGNMENTNOField;
 
             /// <summary>
             /// Same byte rule. A rate written with decimals in the reply cannot be held here.
             /// </summary>
-            private byte vATTDSRATEField;
 
             /// <summary>
             /// Amount fields are typed object, so any amount text, including signs, decimals or an
             /// empty element, is accepted without parsing. Arithmetic on them needs an explicit
             /// conversion.
             /// </summary>
-            private object bONDAMOUNTField;
-
-            private object pOSCASHRECEIVEDField;
-
-            private object cUSTOMDUTYPAIDField;
-
-            private object vATPARTYITCCLAIMEDField;
-
-            private object vATPARTYTAXLIABILITYField;
-
-            private object vALUEOFWORKSCONTRACTField;
-
-            private object eCFEEAMOUNTField;
-
-            private object eCFEEDEPOSITBYAWARDERField;
-
-            private object eCFEEDEPOSITBYCONTRACTORField;
-
-            private object tDSDEDUCTEDField;
-
-            private object vALUEOFSUBWORKSCONTField;
-
-            private object vATTDSAMTField;
-
-            private object aDJPARTYINVOICEVALUEField;
-
-            private object gSTINVASSESSABLEVALUEField;
-
-            private object vATGOODSVALUEField;
-
-            private object eXCHGRATEField;
-
-            private object pROCESSINGDURATIONField;
-
-            private object tEMPGSTEWAYCONSIGNORADDRESSTYPEField;
-
-            private object tEMPGSTEWAYCONSIGNEEADDRESSTYPEField;
-
-            private object eIDEFAULTLED_ISZRBASICSERVICEField;
-
-            private object pREVBOMNAMEField;
-
-            private object cURBOMNAMEField;
-
-            private object cOMMONNATUREOFPAYMENTField;
-
-            private object tEMPISVCHSUPPLFILLEDField;
-
-            private object cURRPARTYLEDGERNAMEField;
-
-            private object cURRBASICBUYERNAMEField;
-
-            private object cURRPARTYNAMEField;
-
-            private object cURRBUYERADDRESSTYPEField;
-
-            private object cURRPARTYADDRESSTYPEField;
-
-            private object cURRSTATENAMEField;
-
-            private object cURRBASICPURCHASEORDERNOField;
-
-            private object cURRBASICSHIPDELIVERYNOTEField;
-
-            private object pOSSTAXPARTYLEDGERNAMEField;
-
-            private object iSCSTAGTFORMCField;
-
-            private object eIDEFAULTLED_ISUSERDEFINEDField;
-
-            private object eIDEFAULTLED_CLASSNAMEField;
 
             /// <summary>
             /// Byte again, so this rate must be a whole number from 0 to 255.
             /// </summary>
-            private byte eIDEFAULTLED_CLASSRATEField;
-
-            private byte eIDEFAULTLED_CLASSADDLRATEField;
-
-            private object tEMPVATCLASSIFICATIONField;
-
-            private object iSATTDDATAPRESERVEDField;
-
-            private object tEMPGSTEWAYBILLNUMBERField;
-
-            private object tEMPGSTEWAYBILLDATEField;
-
-            private object tEMPGSTEWAYSUBTYPEField;
-
-            private object tEMPGSTEWAYDOCUMENTTYPEField;
-
-            private object tEMPGSTEWAYSTATUSField;
-
-            private object tEMPGSTEWAYCONSIGNORField;
-
-            private object tEMPGSTEWAYCONSIGNORADDRESSField;
-
-            private object tEMPGSTEWAYFROMPLACEField;
 
             /// <summary>
             /// As byte, a six-digit value like 400001 exceeds 255 and would fail. Only an
             /// empty-free whole number up to 255, in practice often 0, fits.
             /// </summary>
-            private byte tEMPCONSIGNORPINCODENUMBERField;
-
-            private byte tEMPGSTEWAYPINCODENUMBERField;
-
-            private object tEMPGSTEWAYPINCODEField;
-
-            private object tEMPGSTEWAYCONSIGNORTINField;
-
-            private object tEMPGSTEWAYCONSIGNORSTATEField;
-
-            private object tEMPGSTEWAYCONSSHIPFROMSTATEField;
-
-            private object tEMPGSTEWAYCONSIGNEEField;
-
-            private object tEMPGSTEWAYCONSADDRESSField;
-
-            private object tEMPGSTEWAYCONSFROMPLACEField;
-
-            private byte tEMPGSTEWAYCONSPINCODENUMBERField;
-
-            private byte tEMPCONSIGNEEPINCODENUMBERField;
-
-            private object tEMPGSTEWAYCONSPINCODEField;
-
-            private object tEMPGSTEWAYCONSTINField;
-
-            private object tEMPGSTEWAYCONSSTATEField;
-
-            private object tEMPGSTEWAYCONSSHIPTOSTATEField;
-
-            private object tEMPGSTEWAYTRANSPORTMODEField;
 
             /// <summary>
             /// Byte, so only whole values 0 to 255 parse. A value of 300 in the reply makes
             /// deserialization throw.
             /// </summary>
-            private byte tEMPGSTEWAYDISTANCEField;
-
-            private object tEMPGSTEWAYTRANSPORTERNAMEField;
-
-            private object tEMPGSTEWAYVEHICLENUMBERField;
-
-            private object tEMPGSTEWAYTRANSPORTERIDField;
-
-            private object tEMPGSTEWAYTRANSPORTERDOCNOField;
-
-            private object tEMPGSTEWAYTRANSPORTERDOCDATEField;
-
-            private object tEMPGSTEWAYVEHICLETYPEField;
-
-            private object tEMPGSTEWAYCONSBILLNUMBERField;
-
-            private object tEMPGSTEWAYCONSBILLDATEField;
-
-            private object tEMPISUSERDEFINEDCLASSField;
-
-            private object tEMPCLASSNATUREField;
-
-            private object tEMPGSTOVRDNINELIGIBLEITCField;
-
-            private object tEMPGSTOVRDNISREVCHARGEAPPLField;
-
-            private object tEMPGSTOVRDNTAXABILITYField;
-
-            private object tEMPGSTOVRDNISREVCHARGEAPPLSTRField;
-
-            private object tEMPGSTOVRDNINELIGIBLEITCSTRField;
-
-            private object tEMPGSTVCHDESTINATIONSTATEField;
-
-            private object tEMPGSTPARTYLEDLOCTYPEField;
-
-            private object tEMPGSTPARTYDEALERTYPEField;
-
-            private object tEMPGSTRISCOMMONPARTYField;
-
-            private object tEMPGSTRCOUNTRYField;
-
-            private object tEMPGSTRSTATEField;
-
-            private object tEMPGSTRTINField;
-
-            private object tEMPGSTRDEALERTYPEField;
-
-            private object cURRGSTCOUNTRYField;
-
-            private object eXCLUDEDTAXATIONSLISTField;
-
-            private object oLDAUDITENTRIESLISTField;
-
-            private object aCCOUNTAUDITENTRIESLISTField;
-
-            private object aUDITENTRIESLISTField;
-
-            private object dUTYHEADDETAILSLISTField;
-
-            private object sUPPLEMENTARYDUTYHEADDETAILSLISTField;
-
-            private object eWAYBILLDETAILSLISTField;
-
-            private object iNVOICEDELNOTESLISTField;
 
             /// <summary>
             /// Unlike most list fields, which are object, this and the two arrays below have typed
             /// classes, so their child elements are mapped field by field.
             /// </summary>
-            private PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERINVOICEORDERLISTLIST iNVOICEORDERLISTLISTField;
-
-            private object iNVOICEINDENTLISTLISTField;
-
-            private object aTTENDANCEENTRIESLISTField;
-
-            private object oRIGINVOICEDETAILSLISTField;
-
-            private object iNVOICEEXPORTLISTLISTField;
 
             /// <summary>
             /// Repeated LEDGERENTRIES.LIST elements collect into this array in document order. If
             /// there are none, it stays null rather than becoming empty.
             /// </summary>
-            private PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLIST[] lEDGERENTRIESLISTField;
 
             /// <summary>
             /// Same rule as the ledger entries: inventory lines keep document order, and the array
             /// is null when the voucher has no such elements.
             /// </summary>
-            private PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLIST[] aLLINVENTORYENTRIESLISTField;
-
-            private object pAYROLLMODEOFPAYMENTLISTField;
-
-            private object aTTDRECORDSLISTField;
 
             private object gSTEWAYCONSIGNORADDRESSLISTField;
 
