@@ -20,7 +20,7 @@ namespace TorbeZaWebClient
     /// </summary>
     public class FacadeClient : IFacadeClient
     {
-        private string serverUrl = "https://api.licensing.example";
+        private string serverUrl = System.Configuration.ConfigurationManager.AppSettings["LicenceServerUrl"] ?? "https://api.licensing.example";
 
         private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

@@ -8,7 +8,7 @@ namespace Utility
         /// <summary>
         /// The message, type and stack trace of an exception and of each inner exception, for the log.
         /// </summary>
-        public static string GetExceptionDetail(Exception exception)
+        public static string GetExceptionDetail(this Exception exception)
         {
             var detail = new StringBuilder();
             for (var current = exception; current != null; current = current.InnerException)
