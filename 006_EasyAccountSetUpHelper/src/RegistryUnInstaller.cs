@@ -39,6 +39,11 @@ namespace EasyAccountSetUpHelper
                     Directory.Delete(folderLocalDb, true);
                 }
 
+                if (Directory.Exists(folderLogs))
+                {
+                    Directory.Delete(folderLogs, true);
+                }
+
                 installContext.LogMessage($"Succssfully delete the folders.");
             }
             catch (System.Exception ex)
