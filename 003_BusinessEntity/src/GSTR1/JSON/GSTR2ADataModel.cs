@@ -97,13 +97,23 @@ namespace BusinessEntity.GSTR1.JSON
         public int net_issue { get; set; }
     }
     /// <summary>
-    /// B2B entries grouped by ctin. inv uses Inv1, a type not declared in this file.
+    /// B2B entries grouped by ctin.
     /// </summary>
     public class B2b
     {
         public string ctin { get; set; }
         public string cfs { get; set; }
         public Inv1[] inv { get; set; }
+    }
+    /// <summary>
+    /// One B2B invoice. idt and inum are kept as written in the return.
+    /// </summary>
+    public class Inv1
+    {
+        public string inum { get; set; }
+        public string idt { get; set; }
+        public float val { get; set; }
+        public Itm[] itms { get; set; }
     }
     /// <summary>
     /// Itm and Itm_Det have the same shape as Itm1 and Itm_Det1. They are separate types because

@@ -1,0 +1,17 @@
+using System;
+
+namespace BusinessEntity.ECommerce.Flipkart
+{
+    /// <summary>
+    /// SGST, CGST and IGST ledger names for one Flipkart tax rate.
+    /// </summary>
+    public class FlipkartGstLedgerSettings
+    {
+        public string TaxRate { get; set; } = string.Empty;
+        public string SGST { get; set; } = string.Empty;
+        public string CGST { get; set; } = string.Empty;
+        public string IGST { get; set; } = string.Empty;
+        public string CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+    }
+}
