@@ -1,0 +1,20 @@
+using System;
+
+namespace BusinessEntity.GSTR2B
+{
+    /// <summary>
+    /// One row per tax type, naming the ledger for each rate slab plus cess.
+    /// </summary>
+    public class GSTR2BTaxLedgerSetting
+    {
+        public string TaxType { get; set; }
+        public string Rate3Pct { get; set; }
+        public string Rate5Pct { get; set; }
+        public string Rate12Pct { get; set; }
+        public string Rate18Pct { get; set; }
+        public string Rate28Pct { get; set; }
+        public string Cess { get; set; }
+        public string CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+    }
+}
