@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Data.Odbc;
 using System.Reflection;
 using Utility;
-using Utility.AppSettings;
 using Utility.ExceptionHelper;
 
 namespace DataLayer

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Reflection;
 using Utility;
-using Utility.AppSettings;
 using Utility.ExceptionHelper;
 
 namespace DataLayer
