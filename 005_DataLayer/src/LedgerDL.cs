@@ -160,8 +160,8 @@ namespace DataLayer
             {
                 _logger.Info("Start getting sales ledger for party name.");
                 List<Ledger> salesPartyNameLedger = new List<Ledger>();
-                // Columns here are qualified with the table alias, so the reader must be indexed
-                // by "Ledger.$..." names too; a bare "$Name" would not match.
+                // Columns here are qualified with the table alias, and their names in the answer
+                // differ between ODBC drivers, so the reader takes them by position.
                 String query = "SELECT Ledger.$Name, Ledger.$_Address1, Ledger.$_Address2, Ledger.$_Address3, Ledger.$_Address4, " +
                     "Ledger.$_Address5, Ledger.$_PrimaryGroup, Ledger.$Parent, Ledger.$PINCode, Ledger.$LedStateName, Ledger.$CountryName, " +
                     "Ledger.$PartyGSTIN, Ledger.$EMail FROM TallyUser.Ledger Ledger WHERE Ledger.`$_PrimaryGroup` In ('Bank Accounts',"
@@ -174,18 +174,18 @@ namespace DataLayer
                 {
                     Ledger ledger = new Ledger();
 
-                    ledger.Name = result["Ledger.$Name"].ToString();
-                    ledger.Parent = result["Ledger.$Parent"].ToString();
-                    ledger.Address1 = result["Ledger.$_Address1"].ToString();
-                    ledger.Address2 = result["Ledger.$_Address2"].ToString();
-                    ledger.Address3 = result["Ledger.$_Address3"].ToString();
-                    ledger.Address4 = result["Ledger.$_Address4"].ToString();
-                    ledger.Address5 = result["Ledger.$_Address5"].ToString();
-                    ledger.State = result["Ledger.$LedStateName"].ToString();
-                    ledger.PinCode = result["Ledger.$PINCode"].ToString();
-                    ledger.Country = result["Ledger.$CountryName"].ToString();
-                    ledger.PartyGSTIN = result["Ledger.$PartyGSTIN"].ToString();
-                    ledger.EmailAddress = result["Ledger.$EMail"].ToString();
+                    ledger.Name = result[0].ToString();
+                    ledger.Parent = result[7].ToString();
+                    ledger.Address1 = result[1].ToString();
+                    ledger.Address2 = result[2].ToString();
+                    ledger.Address3 = result[3].ToString();
+                    ledger.Address4 = result[4].ToString();
+                    ledger.Address5 = result[5].ToString();
+                    ledger.State = result[9].ToString();
+                    ledger.PinCode = result[8].ToString();
+                    ledger.Country = result[10].ToString();
+                    ledger.PartyGSTIN = result[11].ToString();
+                    ledger.EmailAddress = result[12].ToString();
 
                     salesPartyNameLedger.Add(ledger);
                 }
@@ -212,8 +212,8 @@ namespace DataLayer
                 var result = GetCommand(query).ExecuteReader();
                 while (result.Read())
                 {
-                    String partyName = result["Ledger.$Name"].ToString();
-                    String partyNameAlias = result["Ledger.$_FirstAlias"].ToString();
+                    String partyName = result[0].ToString();
+                    String partyNameAlias = result[1].ToString();
                     // Parties without an alias are left out of the map.
                     if (!String.IsNullOrWhiteSpace(partyName) && !String.IsNullOrWhiteSpace(partyNameAlias))
                     {
@@ -252,18 +252,18 @@ namespace DataLayer
                 {
                     Ledger ledger = new Ledger();
 
-                    ledger.Name = result["Ledger.$Name"].ToString();
-                    ledger.Parent = result["Ledger.$Parent"].ToString();
-                    ledger.Address1 = result["Ledger.$_Address1"].ToString();
-                    ledger.Address2 = result["Ledger.$_Address2"].ToString();
-                    ledger.Address3 = result["Ledger.$_Address3"].ToString();
-                    ledger.Address4 = result["Ledger.$_Address4"].ToString();
-                    ledger.Address5 = result["Ledger.$_Address5"].ToString();
-                    ledger.State = result["Ledger.$LedStateName"].ToString();
-                    ledger.PinCode = result["Ledger.$PINCode"].ToString();
-                    ledger.Country = result["Ledger.$CountryName"].ToString();
-                    ledger.PartyGSTIN = result["Ledger.$PartyGSTIN"].ToString();
-                    ledger.EmailAddress = result["Ledger.$EMail"].ToString();
+                    ledger.Name = result[0].ToString();
+                    ledger.Parent = result[7].ToString();
+                    ledger.Address1 = result[1].ToString();
+                    ledger.Address2 = result[2].ToString();
+                    ledger.Address3 = result[3].ToString();
+                    ledger.Address4 = result[4].ToString();
+                    ledger.Address5 = result[5].ToString();
+                    ledger.State = result[9].ToString();
+                    ledger.PinCode = result[8].ToString();
+                    ledger.Country = result[10].ToString();
+                    ledger.PartyGSTIN = result[11].ToString();
+                    ledger.EmailAddress = result[12].ToString();
 
                     purchasePartyNameLedger.Add(ledger);
                 }
@@ -289,8 +289,8 @@ namespace DataLayer
                 var result = GetCommand(query).ExecuteReader();
                 while (result.Read())
                 {
-                    String partyName = result["Ledger.$Name"].ToString();
-                    String partyNameAlias = result["Ledger.$_FirstAlias"].ToString();
+                    String partyName = result[0].ToString();
+                    String partyNameAlias = result[1].ToString();
                     if (!String.IsNullOrWhiteSpace(partyName) && !String.IsNullOrWhiteSpace(partyNameAlias))
                     {
                         _logger.Info("Alias Name: " + partyNameAlias);
@@ -406,9 +406,9 @@ namespace DataLayer
                 while (result.Read())
                 {
                     Ledger ledger = new Ledger();
-                    // The reader is indexed by alias-qualified names because the SELECT uses them.
-                    ledger.Name = result["Ledger.$Name"].ToString();
-                    ledger.Parent = result["Ledger.$Parent"].ToString();
+                    // The alias-qualified columns are taken by position, as their names differ between drivers.
+                    ledger.Name = result[0].ToString();
+                    ledger.Parent = result[1].ToString();
                     ledgersList.Add(ledger);
                 }
                 return ledgersList;
