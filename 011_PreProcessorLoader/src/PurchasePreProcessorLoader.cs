@@ -1,10 +1,10 @@
 using BusinessEntity.Interface;
-using BusinessEntity.Model;
 using log4net;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using Utility;
+using ExceptionHelper = Utility.ExceptionHelper;
 
 namespace PreProcessorLoader
 {

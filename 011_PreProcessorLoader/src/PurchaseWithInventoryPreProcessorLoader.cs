@@ -1,5 +1,4 @@
 using BusinessEntity.Interface;
-using BusinessEntity.Model;
 using log4net;
 using System;
 using System.Collections.Generic;

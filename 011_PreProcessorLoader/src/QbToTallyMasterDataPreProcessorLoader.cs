@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using BusinessEntity.Interface;
-using BusinessEntity.Model;
 using log4net;
 using Utility;
+using ExceptionHelper = Utility.ExceptionHelper;
 
 namespace PreProcessorLoader
 {

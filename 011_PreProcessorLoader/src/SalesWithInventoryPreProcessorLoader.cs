@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using BusinessEntity.Interface;
-using BusinessEntity.Model;
 using log4net;
 using Utility;
 
