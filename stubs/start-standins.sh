@@ -1,0 +1,80 @@
+#!/usr/bin/env bash
+# Starts the stand-ins for the outside hosts on this machine, all on loopback:
+#   Tally read side  - MariaDB (database TallyUser) reached over ODBC
+#   Tally write side - stubs/Tally listener taking XML envelopes over HTTP
+# Usage: stubs/start-standins.sh          start (does nothing for what already runs)
+#        stubs/start-standins.sh stop     stop what this script started
+# Ports and users: stubs/standins.env. Run state (data, logs, pids): stubs/.run/ (git-ignored).
+set -euo pipefail
+STUBS="$(cd "$(dirname "$0")" && pwd)"
+source "$STUBS/standins.env"
+RUN="$STUBS/.run"
+mkdir -p "$RUN"
+DB_SOCKET="$RUN/mariadb.sock"
+TALLY_EXE="$STUBS/Tally/bin/TallyStandIn.exe"
+ODBC="DRIVER={MariaDB Unicode};SERVER=127.0.0.1;PORT=$TALLY_DB_PORT;DATABASE=TallyUser;UID=$TALLY_DB_USER;PWD=$TALLY_DB_PASSWORD"
+
+stop_pid() { # name: ends the process whose id this script stored in $RUN/name.pid
+  local f="$RUN/$1.pid" pid
+  pid="$(cat "$f" 2>/dev/null || true)"
+  if [ -n "$pid" ] && kill -0 "$pid" 2>/dev/null; then
+    kill "$pid"
+    for _ in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+  fi
+  rm -f "$f"
+}
+
+wait_for() { # what command...: retries the command for up to 60 s
+  local what="$1"; shift
+  for _ in $(seq 120); do "$@" >/dev/null 2>&1 && return 0; sleep 0.5; done
+  echo "$what did not come up; see $RUN/*.log" >&2; exit 1
+}
+
+if [ "${1:-}" = "stop" ]; then
+  # --- other stand-ins: stop them here ---
+  stop_pid tally
+  stop_pid mariadb
+  echo "stand-ins stopped"
+  exit 0
+fi
+
+# --- Tally read side: MariaDB ---
+if ! odbcinst -q -d 2>/dev/null | grep -qx '\[MariaDB Unicode\]'; then
+  printf '[MariaDB Unicode]\nDriver=libmaodbc.so\nDescription=MariaDB Connector/ODBC(Unicode)\n' > "$RUN/odbcinst.ini"
+  odbcinst -i -d -f "$RUN/odbcinst.ini" >/dev/null
+fi
+if [ ! -d "$RUN/mariadb/mysql" ]; then
+  mariadb-install-db --no-defaults --datadir="$RUN/mariadb" --user="$(id -un)" \
+    --auth-root-authentication-method=socket > "$RUN/mariadb-install.log" 2>&1
+fi
+if ! mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping >/dev/null 2>&1; then
+  mariadbd --no-defaults --datadir="$RUN/mariadb" --socket="$DB_SOCKET" --port="$TALLY_DB_PORT" \
+    --bind-address=127.0.0.1 --pid-file="$RUN/mariadb.pid" --user="$(id -un)" \
+    --log-error="$RUN/mariadb.log" > /dev/null 2>&1 &
+  wait_for MariaDB mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping
+fi
+DB="mariadb --no-defaults --socket=$DB_SOCKET -uroot"
+if [ -z "$($DB -N -e "SHOW DATABASES LIKE 'TallyUser'")" ]; then
+  $DB -e "CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'127.0.0.1' IDENTIFIED BY '$TALLY_DB_PASSWORD';
+          CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'localhost' IDENTIFIED BY '$TALLY_DB_PASSWORD';
+          CREATE DATABASE TallyUser CHARACTER SET utf8mb4;
+          GRANT ALL ON TallyUser.* TO '$TALLY_DB_USER'@'127.0.0.1';
+          GRANT ALL ON TallyUser.* TO '$TALLY_DB_USER'@'localhost';"
+  $DB TallyUser < "$STUBS/Tally/schema.sql"
+fi
+
+# --- Tally write side: the XML listener ---
+if [ ! -f "$TALLY_EXE" ] || [ -n "$(find "$STUBS/Tally" -maxdepth 1 -newer "$TALLY_EXE" \( -name '*.cs' -o -name '*.csproj' \))" ]; then
+  dotnet build "$STUBS/Tally/TallyStandIn.csproj" -c Release -o "$STUBS/Tally/bin" -nologo -v q > "$RUN/tally-build.log" 2>&1 \
+    || { cat "$RUN/tally-build.log" >&2; exit 1; }
+fi
+if ! { [ -f "$RUN/tally.pid" ] && kill -0 "$(cat "$RUN/tally.pid")" 2>/dev/null; }; then
+  TALLY_ODBC="$ODBC" nohup mono "$TALLY_EXE" "$TALLY_PORT" > "$RUN/tally.log" 2>&1 &
+  echo $! > "$RUN/tally.pid"
+  wait_for "Tally listener" curl -sf -X POST -d '<ENVELOPE></ENVELOPE>' "http://127.0.0.1:$TALLY_PORT/"
+fi
+
+# --- other stand-ins (licence, Zoho, QuickBooks): start them here ---
+
+echo "TallyOdbcConnectionString: $ODBC"
+echo "Tally server: http://localhost:$TALLY_PORT"
