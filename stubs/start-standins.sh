@@ -32,6 +32,7 @@ wait_for() { # what command...: retries the command for up to 60 s
 
 if [ "${1:-}" = "stop" ]; then
   # --- other stand-ins: stop them here ---
+  stop_pid licence
   stop_pid tally
   stop_pid mariadb
   echo "stand-ins stopped"
@@ -75,6 +76,19 @@ if ! { [ -f "$RUN/tally.pid" ] && kill -0 "$(cat "$RUN/tally.pid")" 2>/dev/null;
 fi
 
 # --- other stand-ins (licence, Zoho, QuickBooks): start them here ---
+start_standin() { # name project port: builds the stand-in when needed and starts it under mono
+  local exe="$STUBS/$1/bin/$2.exe"
+  if [ ! -f "$exe" ] || [ -n "$(find "$STUBS/$1" -maxdepth 1 -newer "$exe" \( -name '*.cs' -o -name '*.csproj' \))" ]; then
+    dotnet build "$STUBS/$1/$2.csproj" -c Release -o "$STUBS/$1/bin" -nologo -v q > "$RUN/$1-build.log" 2>&1 \
+      || { cat "$RUN/$1-build.log" >&2; exit 1; }
+  fi
+  if ! { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }; then
+    nohup mono "$exe" "$3" > "$RUN/$1.log" 2>&1 &
+    echo $! > "$RUN/$1.pid"
+    wait_for "$1 stand-in" curl -s "http://127.0.0.1:$3/"
+  fi
+}
+start_standin Licence LicenceStandIn "$LICENCE_PORT"
 
 echo "TallyOdbcConnectionString: $ODBC"
 echo "Tally server: http://localhost:$TALLY_PORT"
