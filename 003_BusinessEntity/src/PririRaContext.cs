@@ -5,6 +5,6 @@ namespace BusinessEntity
     /// </summary>
     public enum PririRaContext
     {
-        Bank, Purchase, PurchaseWithInvenctory, Sales, SalesWithInventory
+        Bank, Purchase, PurchaseWithInvenctory, Sales, SalesWithInventory, Cash, CashWithForeignCurrencyBook, Tally
     }
 }

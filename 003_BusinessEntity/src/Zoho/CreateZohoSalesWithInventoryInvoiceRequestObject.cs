@@ -34,7 +34,7 @@ namespace BusinessEntity.Zoho
         public object custom_subject { get; set; }
         public string notes { get; set; }
         public string terms { get; set; }
-        public int shipping_charge { get; set; }
+        public long shipping_charge { get; set; }
 
         public class Line_Items
         {
