@@ -135,14 +135,23 @@ namespace Syncfusion.Windows.Forms.Tools
         }
     }
 
-    public class ActiveStateCollection
+    public class ToggleStateCollection
     {
-        public string Text { get; set; } = "On";
+        public string Text { get; set; }
+        public Color BackColor { get; set; }
+        public Color ForeColor { get; set; }
+        public Color BorderColor { get; set; }
+        public Color HoverColor { get; set; }
     }
 
-    public class InactiveStateCollection
+    public class ActiveStateCollection : ToggleStateCollection
     {
-        public string Text { get; set; } = "Off";
+        public ActiveStateCollection() { Text = "On"; }
+    }
+
+    public class InactiveStateCollection : ToggleStateCollection
+    {
+        public InactiveStateCollection() { Text = "Off"; }
     }
 
     public class SliderCollection
@@ -166,12 +175,12 @@ namespace Syncfusion.Windows.Forms.Tools
         {
             Appearance = Appearance.Button;
             TextAlign = ContentAlignment.MiddleCenter;
-            UpdateText();
+            UpdateState();
         }
 
         public event ToggleStateChangedEventHandler ToggleStateChanged;
-        public ActiveStateCollection ActiveState { get => activeState; set { activeState = value; UpdateText(); } }
-        public InactiveStateCollection InactiveState { get => inactiveState; set { inactiveState = value; UpdateText(); } }
+        public ActiveStateCollection ActiveState { get => activeState; set { activeState = value; UpdateState(); } }
+        public InactiveStateCollection InactiveState { get => inactiveState; set { inactiveState = value; UpdateState(); } }
         public SliderCollection Slider { get; set; } = new SliderCollection();
         public string ThemeName { get; set; }
         public ToggleButtonThemeStyle ThemeStyle { get; } = new ToggleButtonThemeStyle();
@@ -185,12 +194,20 @@ namespace Syncfusion.Windows.Forms.Tools
         public void BeginInit() { }
         public void EndInit() { }
 
-        private void UpdateText() => Text = Checked ? activeState?.Text : inactiveState?.Text;
+        /// <summary>Shows the caption and colours of the current state.</summary>
+        private void UpdateState()
+        {
+            ToggleStateCollection state = Checked ? (ToggleStateCollection)activeState : inactiveState;
+            if (state == null) return;
+            Text = state.Text;
+            if (!state.BackColor.IsEmpty) BackColor = state.BackColor;
+            if (!state.ForeColor.IsEmpty) ForeColor = state.ForeColor;
+        }
 
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
-            UpdateText();
+            UpdateState();
             ToggleStateChanged?.Invoke(this, new ToggleStateChangedEventArgs(ToggleState));
         }
     }

@@ -113,6 +113,15 @@ namespace Syncfusion.WinForms.ListView
 
         private void ApplyStyle() => base.DropDownStyle = dropDownStyle == DropDownStyle.DropDownList && !enableToken ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
 
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            // A data source set before the box had a binding context is bound only now.
+            var unbound = Items.Count == 0;
+            binding = true;
+            try { base.OnBindingContextChanged(e); if (unbound && DataSource != null) SelectedIndex = -1; }
+            finally { binding = false; }
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e) { if (!binding) base.OnSelectedIndexChanged(e); }
         protected override void OnSelectedValueChanged(EventArgs e) { if (!binding) base.OnSelectedValueChanged(e); }
 

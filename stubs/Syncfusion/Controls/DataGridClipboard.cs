@@ -50,12 +50,14 @@ namespace Syncfusion.Data
 
 namespace Syncfusion.Data.Extensions
 {
-    public static class EnumerableExtensions
+    public static class DataExtensions
     {
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source) action(item);
         }
+
+        public static object GetValue(this PropertyDescriptorCollection properties, object record, string propertyName) => properties.Find(propertyName, false)?.GetValue(record);
     }
 }
 
