@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using BusinessEntity.ECommerce.Flipkart;
+
+namespace LocalDbBusinessLayer.Interface.ECommerce.Flipkart
+{
+    /// <summary>
+    /// Contract for one company's stored Flipkart payment settlement field mappings.
+    /// </summary>
+    public interface IFlipkartPaymentSettlementFieldMappingBl
+    {
+        void AddFlipkartPaymentSettlementFieldMapping(List<FlipkartPaymentSettlementFieldMapping> flipkartPaymentSettlementFieldMappings, string userName);
+
+        void DeleteFlipkartPaymentSettlementFieldMappings();
+
+        List<FlipkartPaymentSettlementFieldMapping> GetFlipkartPaymentSettlementFieldMappings();
+    }
+}

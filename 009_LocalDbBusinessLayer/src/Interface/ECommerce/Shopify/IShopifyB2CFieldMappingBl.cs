@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using BusinessEntity.ECommerce.Shopify;
+
+namespace LocalDbBusinessLayer.Interface.ECommerce.Shopify
+{
+    /// <summary>
+    /// Contract for one company's stored Shopify B2C field mappings.
+    /// </summary>
+    public interface IShopifyB2CFieldMappingBl
+    {
+        void AddShopifyB2CFieldMapping(List<ShopifyFieldMapping> ShopifyFieldMappings, string userName);
+
+        void DeleteShopifyB2CFieldMappings();
+
+        List<ShopifyFieldMapping> GetShopifyB2CFieldMappings();
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using BusinessEntity.PurchaseByColumnTemplate;
+
+namespace LocalDbBusinessLayer.Interface.PurchaseByColumnTemplate
+{
+    /// <summary>
+    /// Contract for one company's stored purchase by column template field mappings.
+    /// </summary>
+    public interface IPurchaseByColumnTemplateFieldMappingBl
+    {
+        void AddPurchaseByColumnTemplateFieldMapping(List<PurchaseByColumnTemplateFieldMapping> purchaseByColumnTemplateFieldMappings, string userName);
+
+        void DeletePurchaseByColumnTemplateFieldMappings();
+
+        List<PurchaseByColumnTemplateFieldMapping> GetPurchaseByColumnTemplateFieldMappings();
+
+        List<string> GetPurchaseByColumnTemplateNames();
+    }
+}

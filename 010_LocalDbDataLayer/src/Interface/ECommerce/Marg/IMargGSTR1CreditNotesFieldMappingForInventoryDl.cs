@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using BusinessEntity.ECommerce.Marg;
+
+namespace LocalDbDataLayer.Interface.ECommerce.Marg
+{
+    /// <summary>
+    /// Contract for one company's stored Marg GSTR1 credit notes field mappings for inventory.
+    /// </summary>
+    public interface IMargGSTR1CreditNotesFieldMappingForInventoryDl
+    {
+        void AddMargGSTR1CreditNotesFieldMappingForInventory(List<MargFieldMapping> margFieldMappings, string userName);
+
+        void DeleteMargGSTR1CreditNotesFieldMappingsForInventory();
+
+        List<MargFieldMapping> GetMargGSTR1CreditNotesFieldMappingsForInventory();
+    }
+}
