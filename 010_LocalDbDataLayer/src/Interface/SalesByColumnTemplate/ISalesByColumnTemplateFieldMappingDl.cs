@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BusinessEntity;
 using BusinessEntity.SalesByColumnTemplate;
 
 namespace LocalDbDataLayer.Interface.SalesByColumnTemplate

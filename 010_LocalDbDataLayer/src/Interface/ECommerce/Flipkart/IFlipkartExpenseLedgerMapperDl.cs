@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BusinessEntity;
 using BusinessEntity.ECommerce.Flipkart;
 
 namespace LocalDbDataLayer.Interface.ECommerce.Flipkart

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BusinessEntity;
 using BusinessEntity.ECommerce.Shopify;
 
 namespace LocalDbDataLayer.Interface.ECommerce.Shopify
