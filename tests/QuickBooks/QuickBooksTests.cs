@@ -56,8 +56,10 @@ namespace Tests.QuickBooks
         [Fact]
         public void InvoicesAreFilteredByDateAndARangeWithoutDocumentsGivesNone()
         {
+            QuickBookData.TaxEntities = new QBTaxesBl(_configuration).GetTaxRateDetails();
             var sales = new QBSalesBl(_configuration);
-            Assert.Equal("INV-101", Assert.Single(sales.GetSalesInvoices(Range("2023-06-01", "2023-06-10"))).InvoiceNumber);
+            var invoice = Assert.Single(sales.GetSalesInvoices(Range("2023-06-01", "2023-06-10")));
+            Assert.Equal(("INV-101", 11800m, 2), (invoice.InvoiceNumber, invoice.TotalAmount, invoice.TaxEntities.Count));
             Assert.Empty(sales.GetSalesInvoices(Range("2020-01-01", "2020-12-31")));
         }
 
