@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using BusinessEntity;
 using BusinessEntity.QuickBooks;
 using Intuit.Ipp.Core;
@@ -18,7 +19,7 @@ namespace Tests.QuickBooks
         public QuickBooksServerFixture()
         {
             try { new StandInServer(new Uri(QuickBooksServer.Url).Port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "company.json")).Start(); }
-            catch (HttpListenerException) { /* already running at that address */ }
+            catch (Exception ex) when (ex is HttpListenerException || ex is SocketException) { /* already running at that address */ }
         }
     }
 
