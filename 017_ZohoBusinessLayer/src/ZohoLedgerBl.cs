@@ -365,7 +365,7 @@ namespace ZohoBusinessLayer
 
                 // The account is created first because the opening balance request needs the new
                 // account id from this response.
-                CreateChartOfAccountResponseRootobject createChartOfAccountResponseRootobject = zohoChartAccountService.AddZohoChartOfAccounts(chartOfAccountsRequestObject, row);
+                CreateLedgerResponseObject createChartOfAccountResponseRootobject = zohoChartAccountService.AddZohoChartOfAccounts(chartOfAccountsRequestObject, row);
 
                 _logger.Info("Successfully Created the Chart of Accounts.");
 

@@ -27,9 +27,9 @@ namespace ZohoServiceLayer
         /// All Books endpoints are built by adding a path and query to this root, so it must keep
         /// its trailing slash.
         /// </summary>
-        protected string ZohoBooksUrl = "https://books.zoho.in/api/v3/";
+        protected string ZohoBooksUrl = System.Configuration.ConfigurationManager.AppSettings["ZohoBooksUrl"] ?? "https://books.zoho.in/api/v3/";
 
-        protected string ZohoAccountsUrl = "https://accounts.zoho.in/oauth/v2/token";
+        protected string ZohoAccountsUrl = System.Configuration.ConfigurationManager.AppSettings["ZohoAccountsUrl"] ?? "https://accounts.zoho.in/oauth/v2/token";
         
         public ZohoBaseService(IZohoConfiguration zohoConfiguration)
         {

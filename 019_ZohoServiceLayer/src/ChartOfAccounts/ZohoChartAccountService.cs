@@ -42,11 +42,11 @@ namespace ZohoServiceLayer.ChartOfAccounts
         /// Unlike the other create calls, failures here are not thrown: the result is written to
         /// row's Status and StatusComments, and null is returned on exception.
         /// </summary>
-        public CreateChartOfAccountResponseRootobject AddZohoChartOfAccounts(ChartOfAccountsRequestObject chartOfAccountsRequestObject, DataRow row)
+        public CreateLedgerResponseObject AddZohoChartOfAccounts(ChartOfAccountsRequestObject chartOfAccountsRequestObject, DataRow row)
         {
             try
             {
-                CreateChartOfAccountResponseRootobject createChartOfAccountResponseRootobject = JsonConvert.DeserializeObject<CreateChartOfAccountResponseRootobject>(SendPostRequest(ZohoChartOfAccountUrl, chartOfAccountsRequestObject));
+                CreateLedgerResponseObject createChartOfAccountResponseRootobject = JsonConvert.DeserializeObject<CreateLedgerResponseObject>(SendPostRequest(ZohoChartOfAccountUrl, chartOfAccountsRequestObject));
 
                 // Success needs both code 0 and this exact message text, case-insensitive; any
                 // other wording gets Failed even with code 0.
