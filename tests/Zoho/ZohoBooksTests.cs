@@ -1,0 +1,94 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using BusinessEntity.Interface;
+using BusinessEntity.Zoho;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using ZohoBusinessLayer;
+using ZohoServiceLayer.Invoice;
+
+namespace Tests.Zoho
+{
+    /// <summary>
+    /// Starts the Zoho Books stand-in on the port of the ZohoBooksUrl setting.
+    /// </summary>
+    public class ZohoStandInFixture : IDisposable
+    {
+        private readonly HttpListener listener = ZohoStandIn.Program.Start(
+            new Uri(ConfigurationManager.AppSettings["ZohoBooksUrl"]).Port,
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "books.json"));
+
+        public void Dispose() => listener.Close();
+    }
+
+    public class ZohoBooksTests : IClassFixture<ZohoStandInFixture>
+    {
+        private class ZohoConfiguration : IZohoConfiguration
+        {
+            public string OrganizationId { get; set; } = "60000000001";
+            public string ClientId { get; set; } = "client";
+            public string ClientSecret { get; set; } = "secret";
+            public string Code { get; set; }
+            public string AccessToken { get; set; }
+            public string RefreshToken { get; set; } = "refresh";
+        }
+
+        private static IZohoConfiguration SignedIn()
+        {
+            var configuration = new ZohoConfiguration();
+            configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
+            return configuration;
+        }
+
+        [Fact]
+        public void ItemContactAndInvoiceArePostedAndReadBack()
+        {
+            var configuration = SignedIn();
+            var item = new CreateInventoryRequestObject { name = "Blue Pen", unit = "pcs", product_type = "goods", is_taxable = true,
+                item_tax_preferences = new[] { new CreateInventoryRequestObject.Item_Tax_Preferences { tax_id = "930679000000025423", tax_specification = "intra" } } };
+            Assert.Equal("The item has been added.", new ZohoInventoryBl().CreateZohoInventory(configuration, item).message);
+            Assert.Equal(0, new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores" }).code);
+
+            var stockItems = new ZohoInventoryBl().GetZohoInventories(configuration);
+            var contacts = new ZohoContactBl().GetZohoContacts(configuration);
+            Assert.Equal(18m, stockItems.Single(s => s.Name == "Blue Pen").TaxRate);
+            var customer = contacts.Single(c => c.Name == "Asha Stores");
+
+            var table = new DataTable();
+            foreach (var column in new[] { "Customer_Name", "Inventory_Name", "Sales_Ledger_Name", "Invoice_Number", "Place_of_Supply", "Invoice_Date", "Inventory_Rate", "Inventory_Qty", "Inventory_UOM", "Narration" })
+                table.Columns.Add(column);
+            table.Rows.Add("Asha Stores", "Blue Pen", "Sales", "INV-001", "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink");
+            var reply = new ZohoInvoiceBl().CreateZohoInvoiceForSalesWithInventory(configuration, table.Rows.Cast<DataRow>().ToList(), contacts, stockItems);
+            Assert.Equal("The invoice has been created.", reply.message);
+
+            var invoice = JObject.Parse(new ZohoInvoiceService(configuration).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-001");
+            Assert.Equal(customer.LedgerId, (string)invoice["customer_id"]);
+            Assert.Equal("2024-04-02", (string)invoice["date"]);
+            Assert.Equal("Pens &amp; ink", (string)invoice["notes"]);
+            Assert.Equal(3m, (decimal)invoice["line_items"][0]["quantity"]);
+        }
+
+        [Fact]
+        public void AccountIsCreatedWithItsOpeningBalanceAndARepeatIsMarkedFailed()
+        {
+            var configuration = SignedIn();
+            var table = new DataTable();
+            foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" })
+                table.Columns.Add(column);
+            var first = table.Rows.Add("Petty Cash", "cash", "", "500");
+            var repeat = table.Rows.Add("Petty Cash", "cash", "", "");
+
+            new ZohoLedgerBl().AddChartOfAccounts(configuration, first, new DateTime(2024, 4, 1));
+            new ZohoLedgerBl().AddChartOfAccounts(configuration, repeat, new DateTime(2024, 4, 1));
+
+            Assert.Equal("Success", first["Status"]);
+            Assert.Equal("Failed", repeat["Status"]);
+            Assert.Contains("\"account_name\":\"Petty Cash\"", repeat["StatusComments"].ToString());
+            Assert.Single(new ZohoLedgerBl().GetChartOfAccounts(configuration), l => l.Name == "Petty Cash");
+        }
+    }
+}
