@@ -182,7 +182,7 @@ namespace ZohoBusinessLayer
                 // Notes and terms both take the narration text after special character handling.
                 invoiceRequestObject.notes = stringUtility.HandleSpecialCharacterForRequest(rows[0]["Narration"].ToString());
                 invoiceRequestObject.terms = stringUtility.HandleSpecialCharacterForRequest(rows[0]["Narration"].ToString());
-                invoiceRequestObject.shipping_charge = System.Convert.ToInt32(0);
+                invoiceRequestObject.shipping_charge = System.Convert.ToInt64(0);
 
                 string responseString = new ZohoInvoiceService(zohoConfiguration).CreateZohoInvoice(invoiceRequestObject);
 

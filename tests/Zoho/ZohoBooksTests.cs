@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessEntity.Zoho;
 using Newtonsoft.Json.Linq;
@@ -27,19 +28,9 @@ namespace Tests.Zoho
 
     public class ZohoBooksTests : IClassFixture<ZohoStandInFixture>
     {
-        private class ZohoConfiguration : IZohoConfiguration
-        {
-            public string OrganizationId { get; set; } = "60000000001";
-            public string ClientId { get; set; } = "client";
-            public string ClientSecret { get; set; } = "secret";
-            public string Code { get; set; }
-            public string AccessToken { get; set; }
-            public string RefreshToken { get; set; } = "refresh";
-        }
-
         private static IZohoConfiguration SignedIn()
         {
-            var configuration = new ZohoConfiguration();
+            var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
             configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
             return configuration;
         }
