@@ -227,8 +227,6 @@ namespace Syncfusion.Windows.Forms.CellGrid
 
         internal GridModel(SfCellGrid grid) { this.grid = grid; }
 
-        public event GridRangeInsertedEventHandler RowsInserted;
-        public event GridRangeRemovedEventHandler RowsRemoved;
         public event GridRangeInsertedEventHandler ColumnsInserted;
         public event GridRangeRemovedEventHandler ColumnsRemoved;
 
@@ -236,14 +234,12 @@ namespace Syncfusion.Windows.Forms.CellGrid
         {
             grid.RowCount += count;
             grid.Invalidate();
-            RowsInserted?.Invoke(this, new GridRangeInsertedEventArgs(insertAt, count));
         }
 
         public void RemoveRows(int removeAt, int count)
         {
             grid.RowCount = Math.Max(1, grid.RowCount - count);
             grid.Invalidate();
-            RowsRemoved?.Invoke(this, new GridRangeRemovedEventArgs(removeAt, count));
         }
 
         public void InsertColumns(int insertAt, int count)

@@ -66,6 +66,9 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
         public SfCellGrid ActiveGrid { get; private set; }
         public event WorkbookLoadedEventHandler WorkbookLoaded;
 
+        /// <summary>A grid for each sheet of the workbook, hidden sheets included, by sheet name.</summary>
+        public Dictionary<string, SfCellGrid> GridCollection => grids;
+
         public IWorksheet ActiveSheet
         {
             get => ActiveGrid?.Worksheet;
@@ -95,11 +98,7 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
             Show(new ExcelEngine().Excel.Workbooks.Add(fileName));
         }
 
-        public void Open(Stream stream) => Show(new ExcelEngine().Excel.Workbooks.Open(stream));
-
         public void SaveAs(string fileName) => Workbook.SaveAs(fileName);
-
-        public void SaveAs(Stream stream) => Workbook.SaveAs(stream);
 
         /// <summary>Builds a grid for each sheet (a tab for each visible one), then tells the listeners.</summary>
         private void Show(IWorkbook workbook, bool raise = true)
@@ -130,7 +129,7 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
             {
                 loading = false;
             }
-            if (raise) WorkbookLoaded?.Invoke(this, new WorkbookLoadedEventArgs(workbook, grids));
+            if (raise) WorkbookLoaded?.Invoke(this, new WorkbookLoadedEventArgs(grids));
         }
 
         private void OnGridKeyDown(SfCellGrid grid, KeyEventArgs e)
@@ -155,8 +154,8 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
             var menu = new ContextMenuStrip();
             menu.Items.Add("Insert row", null, (s, e) => { int r = grid.CurrentCell.RowIndex; grid.Worksheet.InsertRow(r, 1); grid.Model.InsertRows(r, 1); });
             menu.Items.Add("Delete row", null, (s, e) => { int r = grid.CurrentCell.RowIndex; grid.Worksheet.DeleteRow(r, 1); grid.Model.RemoveRows(r, 1); });
-            menu.Items.Add("Insert column", null, (s, e) => { int c = grid.CurrentCell.ColumnIndex; grid.Worksheet.InsertColumn(c, 1); grid.Model.InsertColumns(c, 1); });
-            menu.Items.Add("Delete column", null, (s, e) => { int c = grid.CurrentCell.ColumnIndex; grid.Worksheet.DeleteColumn(c, 1); grid.Model.RemoveColumns(c, 1); });
+            menu.Items.Add("Insert column", null, (s, e) => { int c = grid.CurrentCell.ColumnIndex; grid.Worksheet.InsertColumn(c); grid.Model.InsertColumns(c, 1); });
+            menu.Items.Add("Delete column", null, (s, e) => { int c = grid.CurrentCell.ColumnIndex; grid.Worksheet.DeleteColumn(c); grid.Model.RemoveColumns(c, 1); });
             menu.Opening += (s, e) => e.Cancel = grid.CurrentCell.RowIndex < 1;
             return menu;
         }
@@ -212,8 +211,7 @@ namespace Syncfusion.Windows.Forms.Spreadsheet.Helpers
 
     public class WorkbookLoadedEventArgs : EventArgs
     {
-        public WorkbookLoadedEventArgs(IWorkbook workbook, Dictionary<string, SfCellGrid> grids) { Workbook = workbook; GridCollection = grids; }
-        public IWorkbook Workbook { get; }
+        public WorkbookLoadedEventArgs(Dictionary<string, SfCellGrid> grids) { GridCollection = grids; }
         /// <summary>A grid for each sheet of the workbook, hidden sheets included, by sheet name.</summary>
         public Dictionary<string, SfCellGrid> GridCollection { get; }
     }

@@ -8,7 +8,11 @@ using Syncfusion.Windows.Forms.Tools;
 
 namespace Syncfusion.Windows.Forms.Tools
 {
-    public enum DockStyleEx { None, Top, Bottom, Left, Right, Fill }
+    /// <summary>Docking places of a ribbon; they are the plain Windows Forms ones.</summary>
+    public static class DockStyleEx
+    {
+        public const DockStyle None = DockStyle.None, Top = DockStyle.Top, Bottom = DockStyle.Bottom, Left = DockStyle.Left, Right = DockStyle.Right, Fill = DockStyle.Fill;
+    }
 
     public enum LauncherStyle { Office12, Metro, Office2007, Office2010, Office2013, Office2016, MicrosoftOffice2016, Microsoft, LOB, Style3, FullDrawn, AutomaticSize, Start }
 
@@ -59,8 +63,7 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
         public string ThemeName { get; set; }
         public Color TitleColor { get => title.ForeColor; set => title.ForeColor = value; }
         public Font TitleFont { get => title.Font; set => title.Font = value; }
-        public override string Text { get => title.Text; set => title.Text = value; }
-        public new DockStyleEx Dock { get => (DockStyleEx)base.Dock; set => base.Dock = (DockStyle)value; }
+        public override string Text { get => title.Text ?? string.Empty; set => title.Text = value; }
 
         public void BeginInit()
         {

@@ -9,7 +9,7 @@ using Syncfusion.XlsIO.Implementation;
 
 namespace Syncfusion.XlsIO
 {
-    public interface IRange : IEnumerable<IRange>
+    public interface IRange
     {
         IWorksheet Worksheet { get; }
         int Row { get; }
@@ -22,40 +22,35 @@ namespace Syncfusion.XlsIO
         IRange this[int row, int column] { get; }
         IRange this[int row, int column, int lastRow, int lastColumn] { get; }
         IRange this[string address] { get; }
-        string AddressLocal { get; }
         string Value { get; set; }
-        object Value2 { get; set; }
-        string Text { get; set; }
         string DisplayText { get; }
-        double Number { get; set; }
-        DateTime DateTime { get; set; }
-        string Formula { get; set; }
-        bool HasFormula { get; }
         string NumberFormat { get; set; }
         bool IsBlank { get; }
-        IStyle CellStyle { get; }
-        IComment Comment { get; }
-        IComment AddComment();
+        IStyle CellStyle { get; set; }
+        ICommentShape Comment { get; }
+        ICommentShape AddComment();
         IDataValidation DataValidation { get; }
         void Clear();
         void Clear(ExcelClearOptions option);
         void AutofitColumns();
+        void AutofitRows();
     }
 
-    public interface IStyle
+    public interface IExtendedFormat
     {
         Color Color { get; set; }
         ExcelPattern FillPattern { get; set; }
         ExcelHAlign HorizontalAlignment { get; set; }
         IFont Font { get; }
-        string NumberFormat { get; set; }
+    }
+
+    public interface IStyle : IExtendedFormat
+    {
     }
 
     public interface IFont
     {
         ExcelKnownColors Color { get; set; }
-        Color RGBColor { get; set; }
-        bool Bold { get; set; }
     }
 
     public interface ITextBox
@@ -68,7 +63,15 @@ namespace Syncfusion.XlsIO
         void Remove();
     }
 
-    public interface IComment : ITextBox, IShape
+    public interface ITextBoxShape : ITextBox, IShape
+    {
+    }
+
+    public interface IComment : ITextBoxShape
+    {
+    }
+
+    public interface ICommentShape : IComment
     {
     }
 
@@ -76,9 +79,7 @@ namespace Syncfusion.XlsIO
     {
         ExcelDataType AllowType { get; set; }
         IRange DataRange { get; set; }
-        string[] ListOfValues { get; set; }
         string FirstFormula { get; set; }
-        string SecondFormula { get; set; }
         ExcelDataValidationComparisonOperator CompareOperator { get; set; }
         ExcelErrorStyle ErrorStyle { get; set; }
         string ErrorBoxTitle { get; set; }
@@ -86,8 +87,6 @@ namespace Syncfusion.XlsIO
         bool ShowErrorBox { get; set; }
         bool ShowPromptBox { get; set; }
         bool IsPromptBoxVisible { get; set; }
-        string PromptBoxTitle { get; set; }
-        string PromptBoxText { get; set; }
     }
 }
 
@@ -127,13 +126,6 @@ namespace Syncfusion.XlsIO.Implementation
             }
         }
 
-        public string AddressLocal => LastRow == Row && LastColumn == Column
-            ? ColumnName(Column) + Row
-            : ColumnName(Column) + Row + ":" + ColumnName(LastColumn) + LastRow;
-
-        public IEnumerator<IRange> GetEnumerator() => ((IEnumerable<IRange>)Cells).GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
-
         private IEnumerable<(int Row, int Col)> Addresses()
         {
             for (int r = Row; r <= LastRow; r++)
@@ -142,11 +134,17 @@ namespace Syncfusion.XlsIO.Implementation
         }
 
         /// <summary>The cells of this range that exist in the sheet.</summary>
-        private IEnumerable<KeyValuePair<long, Cell>> Existing() => sheet.Cells.Where(p =>
+        private IEnumerable<KeyValuePair<long, Cell>> Existing()
         {
-            int r = WorksheetImpl.RowOf(p.Key), c = WorksheetImpl.ColumnOf(p.Key);
-            return r >= Row && r <= LastRow && c >= Column && c <= LastColumn;
-        }).ToList();
+            if ((long)(LastRow - Row + 1) * (LastColumn - Column + 1) <= sheet.Cells.Count)
+                return Addresses().Select(a => WorksheetImpl.Key(a.Row, a.Col)).Where(sheet.Cells.ContainsKey)
+                    .Select(k => new KeyValuePair<long, Cell>(k, sheet.Cells[k])).ToList();
+            return sheet.Cells.Where(p =>
+            {
+                int r = WorksheetImpl.RowOf(p.Key), c = WorksheetImpl.ColumnOf(p.Key);
+                return r >= Row && r <= LastRow && c >= Column && c <= LastColumn;
+            }).ToList();
+        }
 
         private Cell First => sheet.GetCell(Row, Column, false);
 
@@ -158,6 +156,7 @@ namespace Syncfusion.XlsIO.Implementation
         /// <summary>Stores a value (and formula) in every cell and reports each change to the sheet's listeners.</summary>
         private void Store(object value, string formula)
         {
+            sheet.Changed();
             foreach (var (r, c) in Addresses())
             {
                 var cell = sheet.GetCell(r, c, value != null || formula != null);
@@ -176,21 +175,9 @@ namespace Syncfusion.XlsIO.Implementation
             {
                 if (string.IsNullOrEmpty(value)) Store(null, null);
                 else if (value.StartsWith("=") && value.Length > 1) Store(null, value);
-                else if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out double number)) Store(number, null);
+                else if (Regex.IsMatch(value, @"^\s*[-+]?[0-9.]") && double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out double number)) Store(number, null);
                 else Store(value, null);
             }
-        }
-
-        public object Value2
-        {
-            get => First?.Value;
-            set => Store(value is string s && s.Length == 0 ? null : value, null);
-        }
-
-        public string Text
-        {
-            get => DisplayText;
-            set => Store(string.IsNullOrEmpty(value) ? null : value, null);
         }
 
         public string DisplayText
@@ -204,37 +191,6 @@ namespace Syncfusion.XlsIO.Implementation
             }
         }
 
-        public double Number
-        {
-            get
-            {
-                object value = First?.Formula != null ? sheet.CalcEngine.Evaluate(First.Formula, First.Value) : First?.Value;
-                if (value is double d) return d;
-                return double.TryParse(CellText.ToText(value), NumberStyles.Float, CultureInfo.CurrentCulture, out d) ? d : double.NaN;
-            }
-            set => Store(value, null);
-        }
-
-        public DateTime DateTime
-        {
-            get
-            {
-                object value = First?.Value;
-                if (value is DateTime dt) return dt;
-                if (value is double d) return DateTime.FromOADate(d);
-                return DateTime.TryParse(CellText.ToText(value), out dt) ? dt : DateTime.MinValue;
-            }
-            set => Store(value, null);
-        }
-
-        public string Formula
-        {
-            get => First?.Formula;
-            set => Store(null, string.IsNullOrEmpty(value) ? null : (value.StartsWith("=") ? value : "=" + value));
-        }
-
-        public bool HasFormula => First?.Formula != null;
-
         public string NumberFormat
         {
             get => First?.NumberFormat ?? "General";
@@ -243,11 +199,15 @@ namespace Syncfusion.XlsIO.Implementation
 
         public bool IsBlank => Existing().All(p => p.Value.Formula == null && (p.Value.Value == null || "".Equals(p.Value.Value)));
 
-        public IStyle CellStyle => new StyleImpl(this);
+        public IStyle CellStyle
+        {
+            get => new StyleImpl(this);
+            set => ((StyleImpl)value).CopyTo(this);
+        }
 
-        public IComment Comment => First?.Comment != null ? new CommentImpl(sheet, Row, Column) : null;
+        public ICommentShape Comment => First?.Comment != null ? new CommentImpl(sheet, Row, Column) : null;
 
-        public IComment AddComment()
+        public ICommentShape AddComment()
         {
             var cell = sheet.GetCell(Row, Column, true);
             cell.Comment = cell.Comment ?? string.Empty;
@@ -273,6 +233,7 @@ namespace Syncfusion.XlsIO.Implementation
 
         public void Clear(ExcelClearOptions option)
         {
+            sheet.Changed();
             if (option == ExcelClearOptions.ClearAll || option == ExcelClearOptions.ClearDataValidations)
                 sheet.Validations.RemoveAll(v => v.Row <= LastRow && v.LastRow >= Row && v.Column <= LastColumn && v.LastColumn >= Column);
             foreach (var pair in Existing())
@@ -293,6 +254,11 @@ namespace Syncfusion.XlsIO.Implementation
                     cell.Comment = null;
                 if (cell.IsEmpty) sheet.Cells.Remove(pair.Key);
             }
+        }
+
+        /// <summary>Grid rows keep one line of text, so there is no row height to fit.</summary>
+        public void AutofitRows()
+        {
         }
 
         /// <summary>Widens each column to its longest shown text (in characters, as Excel measures widths).</summary>
@@ -381,6 +347,16 @@ namespace Syncfusion.XlsIO.Implementation
 
         private Cell First => sheet.GetCell(range.Row, range.Column, false);
 
+        /// <summary>Gives every cell of the target the look of this style's first cell.</summary>
+        public void CopyTo(RangeImpl target)
+        {
+            var from = First ?? new Cell();
+            new StyleImpl(target).SetEach(c =>
+            {
+                c.Fill = from.Fill; c.Pattern = from.Pattern; c.FontColor = from.FontColor; c.Bold = from.Bold; c.HAlign = from.HAlign; c.NumberFormat = from.NumberFormat;
+            });
+        }
+
         private void SetEach(Action<Cell> set)
         {
             for (int r = range.Row; r <= range.LastRow; r++)
@@ -397,7 +373,6 @@ namespace Syncfusion.XlsIO.Implementation
         public ExcelPattern FillPattern { get => First?.Pattern ?? ExcelPattern.None; set => SetEach(c => c.Pattern = value); }
         public ExcelHAlign HorizontalAlignment { get => First?.HAlign ?? ExcelHAlign.HAlignGeneral; set => SetEach(c => c.HAlign = value); }
         public IFont Font => this;
-        public string NumberFormat { get => range.NumberFormat; set => range.NumberFormat = value; }
 
         ExcelKnownColors IFont.Color
         {
@@ -405,8 +380,6 @@ namespace Syncfusion.XlsIO.Implementation
             set => SetEach(c => c.FontColor = KnownColor(value));
         }
 
-        public Color RGBColor { get => First?.FontColor ?? Color.Black; set => SetEach(c => c.FontColor = value); }
-        public bool Bold { get => First?.Bold ?? false; set => SetEach(c => c.Bold = value); }
 
         public static Color KnownColor(ExcelKnownColors color)
         {
@@ -421,7 +394,7 @@ namespace Syncfusion.XlsIO.Implementation
         }
     }
 
-    public class CommentImpl : IComment
+    public class CommentImpl : ICommentShape
     {
         private readonly WorksheetImpl sheet;
         private readonly int row, column;

@@ -24,25 +24,18 @@ namespace Syncfusion.XlsIO
         IWorkbooks Workbooks { get; }
     }
 
-    public interface IWorkbooks : IEnumerable<IWorkbook>
+    public interface IWorkbooks
     {
-        int Count { get; }
         IWorkbook this[int index] { get; }
         IWorkbook Add(string fileName);
         IWorkbook Add();
-        IWorkbook Open(string fileName);
-        IWorkbook Open(Stream stream);
     }
 
     public interface IWorkbook
     {
         IWorksheets Worksheets { get; }
-        IWorksheet ActiveSheet { get; }
         CalculationOptions CalculationOptions { get; }
-        ExcelVersion Version { get; set; }
         void SaveAs(string fileName);
-        void SaveAs(Stream stream);
-        void Close();
     }
 
     public interface IWorksheets : IEnumerable<IWorksheet>
@@ -51,8 +44,6 @@ namespace Syncfusion.XlsIO
         IWorksheet this[int index] { get; }
         IWorksheet this[string name] { get; }
         IWorksheet Create(string name);
-        IWorksheet Create();
-        void Remove(string name);
     }
 
     public class CalculationOptions
@@ -77,15 +68,10 @@ namespace Syncfusion.XlsIO.Implementation
         {
             private readonly ApplicationImpl app;
             public WorkbooksImpl(ApplicationImpl app) { this.app = app; }
-            public int Count => app.books.Count;
             public IWorkbook this[int index] => app.books[index];
             public IWorkbook Add(string fileName) => Keep(WorkbookImpl.Load(fileName));
             public IWorkbook Add() { var book = new WorkbookImpl(); book.Worksheets.Create("Sheet1"); return Keep(book); }
-            public IWorkbook Open(string fileName) => Add(fileName);
-            public IWorkbook Open(Stream stream) => Keep(WorkbookImpl.Load(stream, ".xlsx", "Sheet1"));
-            private IWorkbook Keep(WorkbookImpl book) { book.Version = app.DefaultVersion; app.books.Add(book); return book; }
-            public IEnumerator<IWorkbook> GetEnumerator() => app.books.GetEnumerator();
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+            private IWorkbook Keep(WorkbookImpl book) { app.books.Add(book); return book; }
         }
     }
 
@@ -98,11 +84,6 @@ namespace Syncfusion.XlsIO.Implementation
         public IWorksheets Worksheets => sheets;
         public IWorksheet ActiveSheet => sheets.Count > 0 ? sheets[0] : null;
         public CalculationOptions CalculationOptions { get; } = new CalculationOptions();
-        public ExcelVersion Version { get; set; } = ExcelVersion.Excel2016;
-
-        public void Close()
-        {
-        }
 
         public static WorkbookImpl Load(string fileName)
         {
@@ -156,14 +137,6 @@ namespace Syncfusion.XlsIO.Implementation
                 return sheet;
             }
 
-            public IWorksheet Create()
-            {
-                int n = list.Count + 1;
-                while (this["Sheet" + n] != null) n++;
-                return Create("Sheet" + n);
-            }
-
-            public void Remove(string name) => list.Remove(this[name]);
             public IEnumerator<IWorksheet> GetEnumerator() => list.GetEnumerator();
             IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }

@@ -8,11 +8,15 @@ using Syncfusion.XlsIO.Implementation;
 
 namespace Syncfusion.XlsIO
 {
-    public interface IWorksheet
+    public interface ITabSheet
     {
         string Name { get; set; }
-        IWorkbook Workbook { get; }
         WorksheetVisibility Visibility { get; set; }
+    }
+
+    public interface IWorksheet : ITabSheet
+    {
+        IWorkbook Workbook { get; }
         IRange Range { get; }
         IRange UsedRange { get; }
         IRange[] Rows { get; }
@@ -25,16 +29,13 @@ namespace Syncfusion.XlsIO
         void DeleteRow(int rowIndex);
         void DeleteRow(int rowIndex, int count);
         void InsertColumn(int columnIndex);
-        void InsertColumn(int columnIndex, int count);
         void DeleteColumn(int columnIndex);
-        void DeleteColumn(int columnIndex, int count);
         void Clear();
         void EnableSheetCalculations();
     }
 
-    public interface ICommentsCollection : IEnumerable<IComment>
+    public interface ICommentsCollection
     {
-        int Count { get; }
         void Clear();
     }
 }
@@ -106,14 +107,22 @@ namespace Syncfusion.XlsIO.Implementation
                 CellValueChanged?.Invoke(this, new CellValueChangedEventArgs { Range = range, OldValue = oldValue, NewValue = newValue });
         }
 
+        private int[] usedBounds;
+
+        /// <summary>Forgets the used range worked out before a change of content.</summary>
+        internal void Changed() => usedBounds = null;
+
         /// <summary>Rows and columns that hold a value or formula; empty when nothing does.</summary>
         public IRange UsedRange
         {
             get
             {
-                var used = Cells.Where(c => c.Value.Value != null || c.Value.Formula != null).Select(c => c.Key).ToList();
-                if (used.Count == 0) return new RangeImpl(this, 1, 1, 0, 0);
-                return new RangeImpl(this, used.Min(RowOf), used.Min(ColumnOf), used.Max(RowOf), used.Max(ColumnOf));
+                if (usedBounds == null)
+                {
+                    var used = Cells.Where(c => c.Value.Value != null || c.Value.Formula != null).Select(c => c.Key).ToList();
+                    usedBounds = used.Count == 0 ? new[] { 1, 1, 0, 0 } : new[] { used.Min(RowOf), used.Min(ColumnOf), used.Max(RowOf), used.Max(ColumnOf) };
+                }
+                return new RangeImpl(this, usedBounds[0], usedBounds[1], usedBounds[2], usedBounds[3]);
             }
         }
 
@@ -124,14 +133,13 @@ namespace Syncfusion.XlsIO.Implementation
         public void InsertRow(int rowIndex, int count) => Shift(rowIndex, count, true);
         public void DeleteRow(int rowIndex) => DeleteRow(rowIndex, 1);
         public void DeleteRow(int rowIndex, int count) => Shift(rowIndex, -count, true);
-        public void InsertColumn(int columnIndex) => InsertColumn(columnIndex, 1);
-        public void InsertColumn(int columnIndex, int count) => Shift(columnIndex, count, false);
-        public void DeleteColumn(int columnIndex) => DeleteColumn(columnIndex, 1);
-        public void DeleteColumn(int columnIndex, int count) => Shift(columnIndex, -count, false);
+        public void InsertColumn(int columnIndex) => Shift(columnIndex, 1, false);
+        public void DeleteColumn(int columnIndex) => Shift(columnIndex, -1, false);
 
         /// <summary>Moves the cells at and after index by delta rows (or columns); a negative delta drops the cells in between.</summary>
         private void Shift(int index, int delta, bool rows)
         {
+            Changed();
             var moved = new Dictionary<long, Cell>();
             foreach (var pair in Cells)
             {
@@ -152,6 +160,7 @@ namespace Syncfusion.XlsIO.Implementation
 
         public void Clear()
         {
+            Changed();
             Cells.Clear();
             Validations.Clear();
         }
@@ -162,12 +171,11 @@ namespace Syncfusion.XlsIO.Implementation
         {
             private readonly WorksheetImpl sheet;
             public CommentsImpl(WorksheetImpl sheet) { this.sheet = sheet; }
-            private IEnumerable<long> Keys => sheet.Cells.Where(c => c.Value.Comment != null).Select(c => c.Key).ToList();
-            public int Count => Keys.Count();
-            public void Clear() { foreach (var key in Keys) sheet.Cells[key].Comment = null; }
-            public IEnumerator<IComment> GetEnumerator() =>
-                Keys.Select(k => (IComment)new CommentImpl(sheet, RowOf(k), ColumnOf(k))).GetEnumerator();
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+            public void Clear()
+            {
+                foreach (var key in sheet.Cells.Where(c => c.Value.Comment != null).Select(c => c.Key).ToList())
+                    sheet.Cells[key].Comment = null;
+            }
         }
     }
 
