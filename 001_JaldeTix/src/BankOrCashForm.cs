@@ -14,7 +14,6 @@ using PreProcessorUploader.Validator.Interface;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.WinForms.Core.Utils;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -22,7 +22,6 @@ using Syncfusion.WinForms.Controls.Styles;
 using Syncfusion.WinForms.Core.Utils;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using System;
 using System.Collections.Generic;
 using System.Data;

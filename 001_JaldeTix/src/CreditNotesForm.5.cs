@@ -21,7 +21,6 @@ using Utility.ExceptionHelper;
 using System.IO;
 using System.Diagnostics;
 using Syncfusion.Windows.Forms.Tools;
-using Utility.Client;
 
 namespace JaldeTix
 {

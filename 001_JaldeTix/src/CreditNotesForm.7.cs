@@ -6,7 +6,6 @@ using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using System;
 using System.Collections.Generic;
 using System.Linq;

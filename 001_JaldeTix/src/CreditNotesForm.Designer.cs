@@ -1,23 +1,15 @@
 using BusinessEntity;
 using BusinessLayer;
-using Log4NetLibrary;
-using Syncfusion.Windows.Forms.ScrollBar;
 using Syncfusion.Windows.Forms.Spreadsheet;
-using Syncfusion.Windows.Forms.Spreadsheet.FormatProvider;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
-using Syncfusion.Windows.Forms.Spreadsheet.Interface;
-using UtilityLayer;
 using PreProcessorUploader;
 using System.Collections.Concurrent;
 using Syncfusion.Windows.Forms;
 using TorbeZaWebClient;
 using Utility;
-using DeviceManagerApp;
 using ExcelDataUtility;
 using LocalDbBusinessLayer;
-using BusinessLayer.Migration;
-using BusinessLayer.Migration.Preview;
 
 namespace JaldeTix
 {

@@ -18,10 +18,6 @@ using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
 using Utility;
 using Utility.Interface;
-using TallyServiceLayer.Interface;
-using JaldeTix.Util;
-using JaldeTix.Util.Interface;
-using JaldeTix.Constants;
 using JaldeTix.Helper.Interface;
 
 namespace JaldeTix

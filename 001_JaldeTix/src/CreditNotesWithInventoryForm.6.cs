@@ -8,7 +8,6 @@ using Utility;
 using Utility.Interface;
 using System.Windows.Forms;
 using System.Linq;
-using Syncfusion.Windows.Forms.Spreadsheet.Rendering;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO.Implementation;
 using Syncfusion.Windows.Forms.Tools;

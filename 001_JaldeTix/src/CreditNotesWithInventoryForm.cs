@@ -1,14 +1,10 @@
 using BusinessEntity;
 using BusinessEntity.Interface;
-using BusinessEntity.PayloadEntity;
-using BusinessEntity.Utility;
 using BusinessLayer;
 using BusinessLayer.Interface;
-using BusinessLayer.Utility;
 using DeviceManagerUtility.Interface;
 using JaldeTix.Helper.Interface;
 using PreProcessorLoader.Interface;
-using PreProcessorUploader.Generic.Interface;
 using PreProcessorUploader.Interface;
 using PreProcessorUploader.Validator.Interface;
 using Syncfusion.Windows.Forms.Spreadsheet;

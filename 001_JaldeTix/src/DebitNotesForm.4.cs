@@ -9,8 +9,8 @@ namespace JaldeTix
     using System.Linq;
     using System.Windows.Forms;
     using Utility;
-    using Utility.ExceptionHelper;
-    using Utility.Interface;
+    using global::Utility.ExceptionHelper;
+    using global::Utility.Interface;
 
     public partial class DebitNotesForm : Form
     {

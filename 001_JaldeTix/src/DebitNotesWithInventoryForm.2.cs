@@ -16,9 +16,6 @@ using Tax = BusinessEntity.Tax;
 using Intuit.Ipp.Core;
 using Ledger = BusinessEntity.Ledger;
 using StockItem = BusinessEntity.StockItem;
-using Syncfusion.Grid;
-using LocalDbBusinessLayer.DataEntryTemplates;
-using BusinessEntity.DataEntryTemplates;
 using Syncfusion.Windows.Forms.CellGrid;
 
 namespace JaldeTix

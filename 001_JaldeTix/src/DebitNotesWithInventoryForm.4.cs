@@ -3,9 +3,6 @@ using BusinessLayer;
 using Newtonsoft.Json;
 using PreProcessorLoader;
 using PreProcessorLoader.Interface;
-using PreProcessorUploader.Common;
-using SecurityLayer;
-using Syncfusion.Spreadsheet.Undo;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
 using System;
@@ -14,7 +11,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.Helper;
 using Utility.Interface;
 
 namespace JaldeTix

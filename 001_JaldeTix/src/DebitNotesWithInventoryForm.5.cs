@@ -1,4 +1,3 @@
-using TorbeZaWebClient.Service;
 using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessLayer;
@@ -10,7 +9,6 @@ using PreProcessorLoader;
 using PreProcessorLoader.Interface;
 using PreProcessorUploader.Interface;
 using PreProcessorUploader.Validator.Interface;
-using StndUtil;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using System;
@@ -25,7 +23,6 @@ using System.Windows.Forms;
 using Utility;
 using ZohoBusinessLayer;
 using ZohoResponseEntity;
-using ZohoResponseEntity.ErrorResponse;
 
 namespace JaldeTix
 {

@@ -8,7 +8,6 @@ using log4net;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using Utility;
 
 namespace JaldeTix

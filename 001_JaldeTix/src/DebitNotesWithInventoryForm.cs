@@ -1,25 +1,13 @@
 using BusinessLayer;
 using BusinessEntity;
 using BusinessEntity.Interface;
-using BusinessEntity.Payloads;
 using PreProcessorLoader;
-using PreProcessorLoader.Loader;
 using PreProcessorLoader.Interface;
-using PreProcessorUploader.Validator.Validator;
 using PreProcessorUploader.Validator.Interface;
 using PreProcessorUploader.Interface;
 using PreProcessorUploader;
-using PreProcessorUploader.Reseter.Resetter;
-using PreProcessorUploader.IndexResolver.IndexResolver;
-using PreProcessorUploader.Reseter.Interface;
 using JaldeTix.Helper.Interface;
-using JaldeTix.Helper.CSVHelper;
-using JaldeTix.Helper.DownloadHelper;
 using JaldeTix.Helper;
-using JaldeTix.Forms;
-using JaldeTix.Helper.Tabula.Interface;
-using JaldeTix.Helper.Tabula;
-using JaldeTix.Helper.Tabula.Payloads;
 using Syncfusion.XlsIO;
 using System;
 using System.Linq;
@@ -28,10 +16,8 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using log4net;
-using Syncfusion.Grid;
 using System.ComponentModel;
 using Syncfusion.Drawing;
-using JaldeTix.Core;
 
 namespace JaldeTix
 {

@@ -3,7 +3,6 @@ namespace JaldeTix
     #region Namespace To Include.
 
     using BusinessEntity;
-    using JaldeTix.Helper.Implementation;
     using JaldeTix.Helper.Interface;
     using log4net;
     using PreProcessorLoader;
@@ -12,7 +11,6 @@ namespace JaldeTix
     using PreProcessorUploader.Interface;
     using PreProcessorUploader.Validator;
     using PreProcessorUploader.Validator.Interface;
-    using SecurityLayer.Implementation;
     using Syncfusion.Windows.Forms;
     using Syncfusion.Windows.Forms.CellGrid;
     using Syncfusion.Windows.Forms.Tools;

@@ -13,16 +13,8 @@ using Utility.ExceptionHelper;
 using System.Reflection;
 using Syncfusion.XlsIO;
 using System.Xml.Serialization;
-using BusinessEntity.StaticConstants;
-using Syncfusion.Spreadsheet.Windows;
-using TorbeZaWebClient.RestApi;
-using BusinessEntity.GitLab;
 using System.Drawing;
 using System.Windows.Forms;
-using Utility.StringHelper;
-using BusinessEntity.PayloadManager;
-using BusinessEntity.ApiResult;
-using BusinessEntity.ApiResult.Common;
 
 namespace JaldeTix
 {

@@ -19,7 +19,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Utility;
-using Utility.Excelerator;
 using Utility.Interface;
 using CellGrid = Syncfusion.Windows.Forms.CellGrid;
 

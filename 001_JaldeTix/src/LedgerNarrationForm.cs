@@ -17,7 +17,7 @@ namespace JaldeTix
     using JaldeTix.Helper.Interface;
     using JaldeTix.Helper;
     using BusinessEntity.Interface;
-    using Utility.ExceptionHelper;
+    using global::Utility.ExceptionHelper;
     using Syncfusion.Windows.Forms.Tools;
     using Syncfusion.WinForms.Controls;
 

@@ -1,4 +1,3 @@
-using TorbeZaWebClient.CustomEventArgs;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

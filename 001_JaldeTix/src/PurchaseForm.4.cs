@@ -12,7 +12,6 @@ using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using Utility;
 
 namespace JaldeTix

@@ -12,7 +12,6 @@ using Utility.Interface;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using BusinessEntity.QuickBooks;
 using Syncfusion.Windows.Forms.Tools;
-using Syncfusion.Windows.Data;
 
 namespace JaldeTix
 {

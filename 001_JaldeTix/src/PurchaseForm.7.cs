@@ -1,10 +1,6 @@
 using BusinessEntity;
-using BusinessEntity.CustomEntity;
 using BusinessLayer;
-using JaldeTix.SheetReaderServices;
-using JaldeTix.SheetWriterServices;
 using PreProcessorUploader;
-using ProgressForm;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
 using System;
@@ -12,7 +8,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Utility.CustomEntity;
 
 namespace JaldeTix
 {

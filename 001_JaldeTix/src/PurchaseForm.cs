@@ -1,5 +1,4 @@
 using BusinessEntity;
-using BusinessEntity.Enums;
 using BusinessEntity.Interface;
 using BusinessLayer;
 using JaldeTix.Helper.Interface;

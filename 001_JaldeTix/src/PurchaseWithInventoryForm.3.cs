@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using BusinessEntity;
 using BusinessLayer;
-using BusinessLayer.Configuration;
 using JaldeTix.Helper.Interface;
 using log4net;
 using log4net.Repository.Hierarchy;

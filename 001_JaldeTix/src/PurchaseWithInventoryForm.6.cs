@@ -1,7 +1,6 @@
 using BusinessEntity;
 using BusinessLayer;
 using log4net;
-using SecurityLayer;
 using Syncfusion.Windows.Forms.Grid;
 using System;
 using System.Collections.Generic;

@@ -1,15 +1,10 @@
 namespace JaldeTix
 {
     using BusinessEntity;
-    using BusinessEntity.Master;
-    using BusinessEntity.Utilities;
-    using BusinessEntity.XMLUtilityEntities;
     using BusinessLayer;
-    using BusinessLayer.XMLUtility;
     using log4net;
     using log4net.Appender;
     using Newtonsoft.Json.Linq;
-    using Syncfusion.Grouping;
     using Syncfusion.Windows.Forms;
     using Syncfusion.Windows.Forms.CellGrid;
     using Syncfusion.Windows.Forms.Spreadsheet;

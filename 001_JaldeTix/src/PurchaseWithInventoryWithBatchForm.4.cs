@@ -1,12 +1,8 @@
 using BD = BusinessEntity.DataInputEntity;
 using BE = BusinessEntity;
 using BL = BusinessLayer;
-using EvtaLix.Formatting.Tally;
 using JaldeTix.Helper.Interface;
-using JaldeTix.PreProcessor.Helper;
-using JaldeTix.TallyService;
 using log4net;
-using Logger;
 using PreProcessorLoader;
 using PreProcessorLoader.Interface;
 using Syncfusion.Windows.Forms;
@@ -17,7 +13,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.ExceptionHelper;
-using Utility.JsonUtil;
 using BusinessEntity;
 
 namespace JaldeTix

@@ -13,10 +13,6 @@ using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
-using Syncfusion.XlsIO.Interfaces;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Parser.Biff_Records.MsoDrawing;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -25,7 +21,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Utility.ExceptionHelper;
-using Utility.Constants;
 using Utility;
 using Syncfusion.Data.Extensions;
 

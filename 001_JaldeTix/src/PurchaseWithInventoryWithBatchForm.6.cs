@@ -6,7 +6,6 @@ using BusinessEntity;
 using BusinessLayer;
 using log4net;
 using Newtonsoft.Json;
-using SecurityLayer;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;

@@ -22,8 +22,8 @@ namespace JaldeTix
     using System.Reflection;
     using System.Windows.Forms;
     using Utility;
-    using Utility.ExceptionHelper;
-    using Utility.Interface;
+    using global::Utility.ExceptionHelper;
+    using global::Utility.Interface;
 
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {

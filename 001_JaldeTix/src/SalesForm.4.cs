@@ -1,5 +1,4 @@
 using BusinessEntity;
-using BusinessEntity.AppSettings;
 using BusinessEntity.Interface;
 using BusinessLayer;
 using BusinessLayer.Interface;
@@ -10,7 +9,6 @@ using PreProcessorLoader.Interface;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Converter;
 using System;
 using System.Collections.Generic;
 using System.Data;

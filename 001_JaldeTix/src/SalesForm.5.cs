@@ -2,15 +2,9 @@ using BusinessEntity.QuickBooks;
 using BusinessLayer;
 using log4net;
 using QuickBooksBusinessLayer;
-using SecurityLayer;
-using SecurityLayer.Properties;
-using Syncfusion.Shared;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.PivotAnalysis;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
-using Syncfusion.XlsIO.Parser;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -18,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.Constants;
 
 namespace JaldeTix
 {

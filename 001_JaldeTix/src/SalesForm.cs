@@ -1,11 +1,7 @@
 using BusinessEntity;
 using BusinessEntity.Interface;
-using BusinessEntity.Constants;
 using BusinessEntity.QuickBooks;
-using BusinessEntity.Utility;
 using BusinessLayer;
-using BusinessLayer.Integration.Tally;
-using BusinessLayer.Interface.Integration.Tally;
 using ExcelDataUtility;
 using LocalDbBusinessLayer;
 using PreProcessorLoader.Interface;

@@ -2,7 +2,6 @@ using BusinessEntity;
 using BusinessLayer;
 using DeviceManagerUtility;
 using log4net;
-using SecurityLayer;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;

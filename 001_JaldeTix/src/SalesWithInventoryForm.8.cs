@@ -9,27 +9,17 @@ using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Tools;
-using ExcelDataUtility.Implementation;
 using Utility;
 using System.Reflection;
-using JaldeTix.Helper.Implementation;
 using PreProcessorLoader.Interface;
-using PreProcessorLoader.Implementation;
 using BusinessEntity;
-using BusinessEntity.Implementation;
 using BusinessEntity.Interface;
 using JaldeTix.Helper.Interface;
-using LocalDbBusinessLayer.Implementation;
 using log4net;
 using log4net.Config;
-using DeviceManagerUtility.Implementation;
 using Utility.ExceptionHelper;
-using Utility.MessageHelper;
-using JaldeTix.FileBackupHelper.Implementation;
-using Utility.Implementation;
 using Utility.Interface;
 using ExcelDataUtility.Interface;
-using JaldeTix.FileBackupHelper.Interface;
 using System.Data.SqlClient;
 
 namespace JaldeTix

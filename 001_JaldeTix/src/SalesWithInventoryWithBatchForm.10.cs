@@ -1,16 +1,9 @@
 #region Namespace
 
 using BusinessEntity;
-using BusinessEntity.CustomerModel;
-using BusinessEntity.EInvoiceJsonSchema;
-using BusinessEntity.Utility;
 using BusinessLayer;
-using BusinessLayer.CustomerBLs;
-using EasyAccountPrint.src;
 using log4net;
-using PreProcessor;
 using PreProcessorUploader;
-using StaticConstants;
 using Syncfusion.XlsIO;
 using System;
 using System.Collections.Concurrent;
@@ -18,12 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.EmailUtilities;
-using Utility.EmailUtilities.Generator;
-using Utility.ExcelUtility;
-using Utility.Generator;
-using Utility.ImportSettings.Helpers;
-using Utility.InventoryUnitOfMeasurementUtility;
 
 #endregion
 

@@ -12,7 +12,6 @@ using PreProcessorLoader.Interface;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using Utility;
 using Utility.ExceptionHelper;
 using Utility.Interface;

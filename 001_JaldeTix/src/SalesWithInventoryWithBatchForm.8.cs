@@ -1,8 +1,4 @@
 using BusinessEntity;
-using BusinessEntity.CompanyData;
-using BusinessEntity.EasyAccountDropdown;
-using BusinessEntity.EasyAccountRequest;
-using BusinessEntity.MachineConfiguration;
 using BusinessLayer;
 using BusinessLayer.Interface;
 using DeviceManagerUtility;

@@ -7,7 +7,6 @@ using BusinessLayer;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet;
-using Syncfusion.Windows.Forms.Spreadsheet.Enums;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
 using System;

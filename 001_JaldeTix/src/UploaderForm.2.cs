@@ -13,7 +13,6 @@ using log4net;
 using Newtonsoft.Json.Linq;
 using QuickBooksBusinessLayer;
 using QuickBooksBusinessLayer.Interface;
-using SecurityLayer;
 using System;
 using System.Diagnostics;
 using System.Linq;

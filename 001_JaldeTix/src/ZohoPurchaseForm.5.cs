@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using log4net;
-using Syncfusion.Windows.Forms.CellGrid.Events;
 
 
 namespace JaldeTix

@@ -9,7 +9,6 @@ using ExcelDataUtility;
 using log4net;
 using LocalDbBusinessLayer;
 using Newtonsoft.Json;
-using SecurityLayer;
 using Syncfusion.XlsIO;
 using ZohoBusinessLayer;
 using ZohoResponseEntity;

@@ -1,5 +1,4 @@
 using BusinessEntity;
-using BusinessEntity.Helper;
 using JaldeTix.Helper.Interface;
 using log4net;
 using PreProcessorLoader.Interface;
@@ -10,7 +9,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Utility.Helper;
 using Utility.Interface;
 using DataColumn = System.Data.DataColumn;
 

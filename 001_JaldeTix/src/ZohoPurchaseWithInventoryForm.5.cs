@@ -1,5 +1,4 @@
 using BusinessEntity;
-using BusinessEntity.Enums;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using System;
@@ -8,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using SecurityLayer;
 using Utility.Interface;
 using System.Xml.Linq;
 using BusinessEntity.Interface;

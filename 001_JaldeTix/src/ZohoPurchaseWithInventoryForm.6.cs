@@ -1,7 +1,4 @@
 using BusinessEntity;
-using ExcelDataUtility.Contracts;
-using ExcelDataUtility.Implementations;
-using SecurityLayer;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
@@ -16,10 +13,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
-using ZohoBusinessLayer.ZohoInvoiceBusinessLayer.Interface;
-using ZohoBusinessLayer.ZohoInvoiceBusinessLayer.Implementation;
-using ZohoResponseEntity.AddPurchaseDemoResponse;
-using SpreadsheetExtension = JaldeTix.SpreadSheetExtended.SpreadsheetExtension;
 
 //Version 9.6.1 To fix ASSIST-2594
 namespace JaldeTix

@@ -13,10 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using SecurityLayer;
-using SecurityLayer.Interface;
 using TallyServiceLayer;
-using TallyServiceLayer.Interface;
 using PreProcessorLoader;
 using PreProcessorLoader.Interface;
 using PreProcessorUploader.Interface;
@@ -29,7 +26,6 @@ using System.Runtime.InteropServices.ComTypes;
 using BusinessLayer.Interface;
 using Syncfusion.XlsIO;
 using BusinessLayer;
-using ZohoBusinessLayer.Helper;
 using log4net;
 
 namespace JaldeTix

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using TorbeZaWebClient;
-using BusinessEntity.ZohoPurchaseWithInventoryEntity;
 using Newtonsoft.Json;
-using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
@@ -13,7 +11,6 @@ using Utility;
 using XlsIO = Syncfusion.XlsIO;
 using ZohoBusinessLayer;
 using BusinessEntity;
-using BusinessEntity.QBEntity;
 using ZohoResponseEntity;
 
 namespace JaldeTix

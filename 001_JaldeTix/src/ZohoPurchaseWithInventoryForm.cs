@@ -2,7 +2,6 @@ using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessLayer;
 using JaldeTix.Helper.Interface;
-using Syncfusion.Grid;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Spreadsheet;
@@ -27,10 +26,8 @@ using log4net;
 using ZohoBusinessLayer.Interface;
 using ZohoBusinessLayer;
 using Syncfusion.WinForms.Controls;
-using ZohoResponseEntity.ApiException;
-using Syncfusion.Linq;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
+using global::Microsoft.Web.WebView2.Core;
+using global::Microsoft.Web.WebView2.WinForms;
 using System.Net.Http.Headers;
 
 namespace JaldeTix

@@ -11,7 +11,6 @@ using JaldeTix.Zoho;
 using log4net;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
-using SecurityLayer;
 using Utility;
 using Utility.ExceptionHelper;
 using Utility.Interface;

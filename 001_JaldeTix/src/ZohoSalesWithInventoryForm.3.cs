@@ -17,12 +17,8 @@ using ZohoBusinessLayer.Interface;
 using BusinessEntity;
 using BusinessEntity.Interface;
 using PreProcessorUploader;
-using ZohoResponseEntity.Invoice;
 using ZohoResponseEntity;
-using ZohoResponseEntity.Common;
 using PreProcessorUploader.Validator;
-using ZohoResponseEntity.Item;
-using ZohoResponseEntity.Error;
 
 namespace JaldeTix
 {

@@ -1,8 +1,7 @@
 using BusinessEntity;
-using DevDashboard;
 using DeviceManagerUtility;
 using log4net;
-using Microsoft.Web.WebView2.WinForms;
+using global::Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Forms;
 using System;
@@ -11,15 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TallyServiceLayer;
 using Utility;
-using Utility.ZohoRequestObject;
-using Utility.ZohoRequestObject.Estimate;
-using Utility.ZohoRequestObject.Invoice;
-using Utility.ZohoRequestObject.ZohoItem;
 using ZohoBusinessLayer;
-using ZohoResponseEntity.Customers;
-using ZohoResponseEntity.Estimates;
-using ZohoResponseEntity.Invoices;
-using ZohoResponseEntity.Items;
 
 namespace JaldeTix
 {

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Newtonsoft.Json;
-using BusinessEntity.AccountingPlatform.Zoho;
 using ZohoBusinessLayer;
 using BusinessEntity;
-using BusinessEntity.AccountingPlatform.QuickBooks;
 using Utility;
 
 namespace JaldeTix

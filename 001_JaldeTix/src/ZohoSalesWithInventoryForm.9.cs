@@ -5,35 +5,16 @@ using DeviceManagerUtility;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
-using Utility.Forms.Settings;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
-using Syncfusion.XlsIO.Implementation.XmlSerialization.EnumValues;
-using SecurityLayer;
 using BusinessEntity;
-using BusinessEntity.CustomEntity;
-using BusinessEntity.MasterEntity;
-using BusinessEntity.TransactionEntity;
 using JaldeTix;
-using Utility.Forms;
 using PreProcessorLoader;
-using Utility.ExtensionMethod;
 using TorbeZaWebClient;
 using ZohoResponseEntity;
 using ZohoBusinessLayer;
-using ZohoResponseEntity.ZohoBooksResponse;
-using ZohoResponseEntity.ReadExcelResponse;
-using Utility.Entity;
-using ZohoResponseEntity.LoaderResponse;
-using StatusType = BusinessEntity.CustomEntity.StatusType;
-using Utility.Misc;
 using Syncfusion.Windows.Forms;
-using Syncfusion.XlsIO.AutoShapeParserUtils;
-using QuickBooksBusinessLayer.MasterSyncronisation;
-using QuickBooksBusinessLayer.TransactionSyncronisation;
-using BusinessEntity.QuickBooksRequestEntity;
 
 namespace JaldeTix
 {

@@ -17,7 +17,6 @@ using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using Utility;
 using Utility.ExceptionHelper;
 

@@ -1,7 +1,6 @@
 using BusinessEntity;
 using BusinessEntity.QuickBooks;
 using BusinessLayer;
-using JaldeTix.ExceptionHandling;
 using log4net;
 using log4net.Core;
 using Syncfusion.Windows.Forms.Spreadsheet;

@@ -6,8 +6,6 @@ using PreProcessorUploader.Validator;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Parser.Biff_Records.Escher;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -9,7 +9,7 @@ namespace JaldeTix.ECommerce
     using System.Linq;
     using System.Windows.Forms;
     using Utility;
-    using Utility.Interface;
+    using global::Utility.Interface;
 
     public partial class CreditNotesWithInventoryForm : Form
     {

@@ -20,7 +20,6 @@ using Syncfusion.Windows.Forms.CellGrid;
 using Utility;
 using Utility.Interface;
 using System.Text;
-using Utility.Exceptions;
 using Utility.ExceptionHelper;
 
 namespace JaldeTix.ECommerce

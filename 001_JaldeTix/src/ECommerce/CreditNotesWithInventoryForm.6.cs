@@ -16,7 +16,6 @@ using TorbeZaWebClient;
 using PreProcessorUploader;
 using System.Data;
 using PreProcessorLoader;
-using SecurityLayer;
 
 namespace JaldeTix.ECommerce
 {

@@ -1,7 +1,6 @@
 using BusinessEntity;
 using log4net;
 using Syncfusion.Data;
-using Syncfusion.Styles;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;

@@ -15,7 +15,6 @@ using Utility;
 using Utility.Interface;
 using BusinessEntity.Interface;
 using JaldeTix.Helper;
-using TorbeZaWebClient.Client;
 using BusinessEntity;
 using Syncfusion.Windows.Forms.Spreadsheet;
 

@@ -1,17 +1,9 @@
 using BusinessEntity;
 using BusinessLayer;
-using BusinessLayer.ExcelUtility;
-using BusinessLayer.PreProcessor;
-using JaldeTix.CaptureReceiptAI;
-using JaldeTix.CapturetReceipts;
-using JaldeTix.ECommerce.Common;
-using JaldeTix.Extensions;
-using JaldeTix.FormRedesign;
 using log4net;
-using Microsoft.Web.WebView2.WinForms;
+using global::Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using QuickBooksBusinessLayer;
-using SecurityLayer;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Spreadsheet;
@@ -23,7 +15,6 @@ using System.Net.Http;
 using System.Runtime;
 using System.Windows.Forms;
 using Utility;
-using ZohoCommonFunctionsEntity;
 using ZohoResponseEntity;
 using ExcelUtility = ExcelDataUtility.ExcelUtility;
 

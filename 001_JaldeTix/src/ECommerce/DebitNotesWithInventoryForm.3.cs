@@ -13,7 +13,7 @@ namespace JaldeTix.ECommerce
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility.ExceptionHelper;
+    using global::Utility.ExceptionHelper;
 
     public partial class DebitNotesWithInventoryForm : Form
     {

@@ -6,18 +6,13 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using BusinessEntity;
-using BusinessEntity.Utility;
-using JaldeTix.Controller;
-using EntityUtility;
 using log4net;
 using PreProcessorLoader;
 using PreProcessorUploader;
-using Syncfusion.Diagnostics.Base;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.XlsIO;
 using Utility;
-using UtilityLayer;
 #endregion
 
 namespace JaldeTix.ECommerce

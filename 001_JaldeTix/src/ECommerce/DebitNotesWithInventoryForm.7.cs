@@ -6,23 +6,18 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BusinessEntity;
-using BusinessEntity.Configuration;
 using BusinessEntity.QuickBooks;
-using BusinessLayer.QuickBooks;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using ThreadState = System.Threading.ThreadState;
 using log4net;
 using Utility;
-using JaldeTix.Helper.Configuration;
 using System.Data;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using QuickBooksBusinessLayer;
-using Syncfusion.Windows.Spreadsheet;
 using BusinessLayer;
 
 namespace JaldeTix.ECommerce

@@ -1,6 +1,5 @@
 using BusinessEntity;
 using BusinessLayer;
-using JaldeTix.PreProcessorLoader;
 using PreProcessorLoader.Interface;
 using System;
 using System.Collections.Generic;
@@ -11,12 +10,10 @@ using Syncfusion.Windows.Forms.Spreadsheet;
 using System.Data;
 using Syncfusion.XlsIO;
 using System.Drawing;
-using BusinessEntity.ECommerceEntities;
 using System.Reflection;
 using log4net;
 using Utility;
 using System.Text;
-using JaldeTix.EInvoiceImporter;
 using Tabula;
 using Syncfusion.Windows.Forms.Tools;
 

@@ -10,7 +10,6 @@ using BusinessEntity;
 using BusinessLayer;
 
 using Syncfusion.Data;
-using Syncfusion.GridCommon.ScrollAxis;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Grid;

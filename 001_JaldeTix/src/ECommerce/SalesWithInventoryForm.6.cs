@@ -3,7 +3,6 @@ using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.RangeImpl;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -15,7 +15,7 @@ namespace JaldeTix.ECommerce
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility.ExceptionHelper;
+    using global::Utility.ExceptionHelper;
     using utilinterface = Utility.Interface;
 
     public partial class SalesWithInventoryForm : Form

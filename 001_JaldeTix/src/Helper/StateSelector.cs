@@ -1,6 +1,5 @@
 using JaldeTix.Helper.Entity;
 using Syncfusion.WinForms.DataGrid;
-using Syncfusion.Windows.Forms.Tools.Navigation;
 using System.Collections;
 using System.Linq;
 

@@ -1,9 +1,6 @@
 using BusinessEntity.ECommerce.Amazon;
 using BusinessEntity.ECommerce.Flipkart;
 using BusinessEntity.ECommerce.Jio;
-using BusinessEntity.EntityConnect.Request;
-using BusinessEntity.EntityConnect.Response;
-using BusinessEntity.GridEntity;
 using DeviceManagerUtility;
 using LocalDbBusinessLayer.ECommerce;
 using LocalDbBusinessLayer.ECommerce.Amazon;
@@ -14,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using TallyServiceLayer.TallyResponse;
 using UglyToad.PdfPig.Fonts.Standard14Fonts;
 using Utility;
 

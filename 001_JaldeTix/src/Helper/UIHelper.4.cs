@@ -1,17 +1,11 @@
 using BusinessEntity.ECommerce.Marg;
 using BusinessEntity.ECommerce.Meesho;
-using Category = BusinessEntity.ProductConfiguration.Category;
-using CategoryBl = BusinessLayer.ProductConfiguration.CategoryBl;
-using DebitNoteDetailBl = BusinessLayer.Voucher.DebitNoteDetailBl;
-using DebitNoteMaster = BusinessEntity.Voucher.DebitNoteMaster;
 using EntityUtility = Utility.EntityUtility;
 using ExcelUtility = Utility.ExcelUtility;
 using log4net;
 using LocalDbBusinessLayer.Interface.ECommerce.Marg;
 using LocalDbBusinessLayer.Interface.ECommerce.Meesho;
 using OrganizationDetail = BusinessEntity.OrganizationDetail;
-using SalesInvoiceDetailBl = BusinessLayer.Voucher.SalesInvoiceDetailBl;
-using SalesInvoiceMaster = BusinessEntity.Voucher.SalesInvoiceMaster;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

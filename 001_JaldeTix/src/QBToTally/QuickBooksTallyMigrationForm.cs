@@ -2,7 +2,6 @@ using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessEntity.QuickBooks;
 using JaldeTix.Helper.Interface;
-using JaldeTix.QB;
 using log4net;
 using QuickBooksBusinessLayer;
 using QuickBooksBusinessLayer.Interface;
@@ -13,7 +12,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Utility.Interface;
-using Utility.UserException;
 using static Utility.ExceptionUtility;
 
 namespace JaldeTix.QBToTally

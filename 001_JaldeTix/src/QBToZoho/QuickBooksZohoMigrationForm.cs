@@ -3,7 +3,6 @@ using BusinessEntity.Interface;
 using BusinessEntity.QuickBooks;
 using BusinessEntity.Zoho;
 using JaldeTix.Helper.Interface;
-using JaldeTix.QB;
 using JaldeTix.Zoho;
 using QuickBooksBusinessLayer;
 using QuickBooksBusinessLayer.Interface;

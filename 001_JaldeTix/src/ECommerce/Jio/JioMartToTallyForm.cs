@@ -2,7 +2,6 @@ using BusinessEntity;
 using BusinessEntity.Interface;
 using JaldeTix.Helper.Interface;
 using log4net;
-using SecurityLayer;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using JaldeTix.ECommerce.Marg.GSTR1;
 using JaldeTix.ECommerce.Marg.GSTR1CreditNotes;
 using JaldeTix.ECommerce.Marg.GSTR2;
 using JaldeTix.ECommerce.Marg.GSTR2DebitNotes;
-using JaldeTix.Helper.Implementation;
 using JaldeTix.Helper.Interface;
 using log4net;
 using System;

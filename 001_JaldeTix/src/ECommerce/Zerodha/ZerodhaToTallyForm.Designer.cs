@@ -1,5 +1,4 @@
 using Syncfusion.WinForms.Input.Events;
-using Syncfusion.WinForms.Input.Helpers;
 using Syncfusion.WinForms.ListView;
 using System.ComponentModel;
 using System.Windows.Forms;

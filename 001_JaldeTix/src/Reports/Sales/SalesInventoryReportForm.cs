@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
-using LedgerBusinessEntity;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms.Chart;
 using Syncfusion.Windows.Forms.Tools;

@@ -1,6 +1,5 @@
 using BusinessEntity;
 using JaldeTix.Tally.Bank.Stratergy.Pdf.Interface;
-using JaldeTix.Tally.Interface;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

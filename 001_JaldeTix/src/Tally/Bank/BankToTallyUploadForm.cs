@@ -14,8 +14,6 @@ using Utility;
 using Utility.ExceptionHelper;
 using Utility.Interface;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.WinForms.Core.Enums;
-using Syncfusion.Styles;
 
 namespace JaldeTix.Tally.Bank
 {

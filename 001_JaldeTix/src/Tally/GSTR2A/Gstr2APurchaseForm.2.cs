@@ -4,18 +4,13 @@ namespace JaldeTix.Tally.GSTR2A
     using BusinessLayer;
     using DeviceManagerUtility;
     using JaldeTix.Helper.Interface;
-    using JaldeTix.Tally.TallyHelper;
-    using JaldeTix.Tally.TallyHelper.Interface;
-    using JaldeTix.TallyHelper;
     using ExcelDataUtility;
-    using Microsoft.Web.WebView2.Core;
-    using Microsoft.Web.WebView2.WinForms;
+    using global::Microsoft.Web.WebView2.Core;
+    using global::Microsoft.Web.WebView2.WinForms;
     using PreProcessorLoader;
     using PreProcessorLoader.Interface;
     using PreProcessorUploader;
-    using PreProcessorUploader.EntityMetadata;
     using PreProcessorUploader.Interface;
-    using PreProcessorUploader.Service;
     using PreProcessorUploader.Validator;
     using PreProcessorUploader.Validator.Interface;
     using Syncfusion.Data.Extensions;
@@ -32,8 +27,8 @@ namespace JaldeTix.Tally.GSTR2A
     using System.Windows.Forms;
     using TallyServiceLayer;
     using Utility;
-    using Utility.ExceptionHelper;
-    using Utility.Interface;
+    using global::Utility.ExceptionHelper;
+    using global::Utility.Interface;
     using static JaldeTix.Helper.Helper;
 
     public partial class Gstr2APurchaseForm : Form

@@ -10,8 +10,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using TallyServiceLayer.Interface;
-using TallyServiceLayer.Service;
 using Utility;
 
 namespace JaldeTix.Tally.GSTR2A

@@ -1,7 +1,6 @@
 using BusinessEntity;
 using BusinessEntity.GSTR2A;
 using log4net;
-using PreProcessorLoader.GSTR2A;
 using Syncfusion.WinForms.Controls;
 using Syncfusion.XlsIO;
 using System;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.ReconciliationService.GSTR2A;
 
 namespace JaldeTix.Tally.GSTR2A
 {

@@ -1,13 +1,7 @@
 using BusinessEntity;
-using BusinessEntity.FBA;
 using BusinessEntity.GSTR2A;
-using BusinessLayer.FBA;
-using BusinessLayer.GSTR;
-using BusinessLayer.GSTR2A;
-using BusinessLayer.GSTR2B;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
-using Syncfusion.WinForms.Controls.Interactive;
+using global::Microsoft.Web.WebView2.Core;
+using global::Microsoft.Web.WebView2.WinForms;
 using Syncfusion.WinForms.DataGrid;
 using Syncfusion.WinForms.DataGrid.Enums;
 using Syncfusion.WinForms.DataGrid.Styles;

@@ -1,5 +1,4 @@
 using Syncfusion.WinForms.Core;
-using Syncfusion.WinForms.Core.Enums;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using System;
 using System.Windows.Forms;

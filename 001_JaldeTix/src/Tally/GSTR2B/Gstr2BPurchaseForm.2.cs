@@ -1,7 +1,6 @@
 using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessLayer;
-using JaldeTix.Constants;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
 using log4net;
@@ -25,7 +24,6 @@ using System.Windows.Forms;
 using Utility;
 using Utility.ExceptionHelper;
 using Utility.Interface;
-using Utility.RowStyleHelper;
 
 namespace JaldeTix.Tally.GSTR2B
 {

@@ -14,7 +14,6 @@ namespace JaldeTix.ECommerce.Amazon.B2C
     using Syncfusion.WinForms.Controls;
     using Syncfusion.WinForms.DataGrid.Enums;
     using Syncfusion.WinForms.DataGrid.Events;
-    using Syncfusion.WinForms.DataGrid.Renderers;
     using Syncfusion.WinForms.DataGrid.Styles;
     using Syncfusion.WinForms.Input;
     using Syncfusion.WinForms.Input.Enums;

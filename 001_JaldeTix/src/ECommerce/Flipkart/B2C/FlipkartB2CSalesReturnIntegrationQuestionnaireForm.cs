@@ -26,7 +26,6 @@ using Syncfusion.WinForms.ListView;
 using Syncfusion.WinForms.ListView.Enums;
 
 using Utility;
-using Utility.Entity.UIHelper;
 using Utility.Interface;
 
 namespace JaldeTix.ECommerce.Flipkart.B2C

@@ -1,7 +1,5 @@
-using TorbeZaWebClient.BusinessLogicLayer;
 using BusinessEntity;
 using BusinessLayer;
-using JaldeTix.Forms;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
 using log4net;

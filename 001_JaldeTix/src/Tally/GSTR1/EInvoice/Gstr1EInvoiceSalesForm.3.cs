@@ -1,6 +1,4 @@
 using BusinessEntity;
-using BusinessLayer.Services;
-using JaldeTix.Helpers;
 using log4net;
 using Newtonsoft.Json;
 using PreProcessorLoader.Interface;
@@ -17,7 +15,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Syncfusion.Windows.Forms.CellGrid;
-using SecurityLayer.Attributes;
 
 namespace JaldeTix.Tally.GSTR1.EInvoice
 {

@@ -5,14 +5,13 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
     using Syncfusion.Windows.Forms.CellGrid;
     using Syncfusion.Windows.Forms.CellGrid.Helpers;
     using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
-    using Syncfusion.Windows.Forms.Spreadsheet.Interactivity;
     using Syncfusion.XlsIO;
     using Syncfusion.XlsIO.Implementation;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility.Interface;
+    using global::Utility.Interface;
 
     public partial class Gstr1EInvoiceSalesForm : Form
     {

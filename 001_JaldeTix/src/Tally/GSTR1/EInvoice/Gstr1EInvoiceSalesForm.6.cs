@@ -1,7 +1,6 @@
 using TorbeZaWebClient;
 using BusinessEntity;
 using BusinessEntity.GSTR1;
-using BusinessEntity.Utility;
 using ExcelDataUtility;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;

@@ -1,10 +1,6 @@
 using BusinessEntity;
 using BusinessEntity.GSTR1;
-using BusinessEntity.Utility;
 using BusinessLayer;
-using JaldeTix.Common;
-using JaldeTix.Setting;
-using Log4NetLogging;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -12,15 +8,12 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Syncfusion.Drawing;
-using Syncfusion.Styles;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Tools;
 using TallyServiceLayer;
-using Syncfusion.Windows.Forms.Spreadsheet.Implementation;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Forms.CellGrid.Helpers;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 
 namespace JaldeTix.Tally.GSTR1.EInvoice
 {

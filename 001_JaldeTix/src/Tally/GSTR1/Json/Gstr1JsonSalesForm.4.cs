@@ -1,8 +1,8 @@
 using BusinessEntity;
 using BusinessLayer;
 using log4net;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
+using global::Microsoft.Web.WebView2.Core;
+using global::Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
@@ -13,7 +13,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.Function;
 using Utility.Interface;
 using Encoding = System.Text.Encoding;
 

@@ -1,15 +1,5 @@
 using BusinessEntity.GSTR1.JSON;
 using BusinessEntity.Interface;
-using BusinessEntity.PayloadManagement;
-using BusinessLayer.CacheManagement.Interface;
-using BusinessLayer.CacheManagement.Manager;
-using BusinessLayer.Helpers.Interface;
-using BusinessLayer.Managers.Interface;
-using BusinessLayer.Sales.PayloadManagement.Interface;
-using BusinessLayer.Sales.PayloadManagers;
-using BusinessLayer.Sales.PayloadSettings.Interface;
-using BusinessLayer.Sales.ResponseManagers;
-using BusinessLayer.Tally.GST.Payload.Sales;
 using JaldeTix.Helper.Interface;
 using Newtonsoft.Json;
 using Syncfusion.XlsIO;

@@ -1,6 +1,5 @@
 using BusinessEntity;
 using BusinessEntity.GSTR1.JSON;
-using BusinessLayer.GSTR1.JSON;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +9,6 @@ using System.Windows.Forms;
 using Utility;
 using System.Drawing;
 using Syncfusion.Windows.Forms.CellGrid;
-using SecurityLayer;
-using JaldeTix.Common;
 
 namespace JaldeTix.Tally.GSTR1.Json
 {

@@ -14,7 +14,6 @@ using JaldeTix.Utility;
 using JaldeTix.Helper.Interface;
 using BusinessEntity.Interface;
 using Utility.Interface;
-using JaldeTix.Exceptions;
 using Utility.ExceptionHelper;
 using System.Diagnostics.Eventing.Reader;
 

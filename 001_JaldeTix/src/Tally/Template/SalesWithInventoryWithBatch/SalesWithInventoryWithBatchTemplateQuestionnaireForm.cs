@@ -2,7 +2,6 @@ using BusinessEntity;
 using BusinessEntity.QuickBooks;
 using BusinessEntity.Interface;
 using BusinessEntity.SalesWithInventoryWithBatchTemplate;
-using BusinessEntity.Utility;
 using BusinessLayer;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
