@@ -11,7 +11,6 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -99,14 +98,17 @@ namespace QuickBooksStandIn
             // Sign-in is granted at once: the code goes back to the callback address.
             string code = Guid.NewGuid().ToString("N");
             _codes[code] = query["client_id"];
-            context.Response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + $"code={code}&state={HttpUtility.UrlEncode(query["state"])}&realmId={_realmId}");
+            context.Response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + $"code={code}&state={Uri.EscapeDataString(query["state"] ?? "")}&realmId={_realmId}");
             context.Response.Close();
         }
 
         private JObject Token(HttpListenerRequest request)
         {
             string[] basic = Encoding.UTF8.GetString(Convert.FromBase64String((request.Headers["Authorization"] ?? "Basic ").Substring(6))).Split(new[] { ':' }, 2);
-            var form = HttpUtility.ParseQueryString(new StreamReader(request.InputStream).ReadToEnd());
+            // Read without System.Web, which under Mono replaces the host process's configuration.
+            var form = new System.Collections.Specialized.NameValueCollection();
+            foreach (var pair in new StreamReader(request.InputStream).ReadToEnd().Split('&').Select(p => p.Split(new[] { '=' }, 2)))
+                form.Add(WebUtility.UrlDecode(pair[0]), pair.Length > 1 ? WebUtility.UrlDecode(pair[1]) : null);
             var client = Client(basic[0]);
             if (client == null || basic.Length < 2 || (string)client["clientSecret"] != basic[1]) throw new ArgumentException("invalid_client");
             // A code is good for one exchange, and only by the client it was given to.

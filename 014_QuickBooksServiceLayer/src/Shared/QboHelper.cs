@@ -16,7 +16,9 @@ namespace QuickBooksServiceLayer.Shared
 
         public bool ParseQueryParameters(string queryString, bool suppressErrors = true)
         {
-            var nameValueCollection = System.Web.HttpUtility.ParseQueryString(queryString);
+            // Under Mono, System.Web's query parser swaps the program's configuration for the web
+            // one, losing its settings; the WebApi parser reads the query the same way.
+            var nameValueCollection = new System.Net.Http.Formatting.FormDataCollection(queryString.TrimStart('?')).ReadAsNameValueCollection();
 
             if (nameValueCollection["code"] != null && nameValueCollection["realmId"] != null)
             {
