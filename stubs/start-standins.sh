@@ -48,14 +48,15 @@ if [ ! -d "$RUN/mariadb/mysql" ]; then
   mariadb-install-db --no-defaults --datadir="$RUN/mariadb" --user="$(id -un)" \
     --auth-root-authentication-method=socket > "$RUN/mariadb-install.log" 2>&1
 fi
-if ! mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping >/dev/null 2>&1; then
+# A server already answering on the port (started from another checkout) is used as it is.
+if ! mariadb-admin --no-defaults --protocol=tcp -h127.0.0.1 -P"$TALLY_DB_PORT" ping >/dev/null 2>&1; then
   mariadbd --no-defaults --datadir="$RUN/mariadb" --socket="$DB_SOCKET" --port="$TALLY_DB_PORT" \
     --bind-address=127.0.0.1 --pid-file="$RUN/mariadb.pid" --user="$(id -un)" \
     --log-error="$RUN/mariadb.log" > /dev/null 2>&1 &
   wait_for MariaDB mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping
 fi
 DB="mariadb --no-defaults --socket=$DB_SOCKET -uroot"
-if [ -z "$($DB -N -e "SHOW DATABASES LIKE 'TallyUser'")" ]; then
+if [ -S "$DB_SOCKET" ] && [ -z "$($DB -N -e "SHOW DATABASES LIKE 'TallyUser'")" ]; then
   $DB -e "CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'127.0.0.1' IDENTIFIED BY '$TALLY_DB_PASSWORD';
           CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'localhost' IDENTIFIED BY '$TALLY_DB_PASSWORD';
           CREATE DATABASE TallyUser CHARACTER SET utf8mb4;
@@ -69,7 +70,7 @@ if [ ! -f "$TALLY_EXE" ] || [ -n "$(find "$STUBS/Tally" -maxdepth 1 -newer "$TAL
   dotnet build "$STUBS/Tally/TallyStandIn.csproj" -c Release -o "$STUBS/Tally/bin" -nologo -v q > "$RUN/tally-build.log" 2>&1 \
     || { cat "$RUN/tally-build.log" >&2; exit 1; }
 fi
-if ! { [ -f "$RUN/tally.pid" ] && kill -0 "$(cat "$RUN/tally.pid")" 2>/dev/null; }; then
+if ! curl -s -o /dev/null -X POST -d '<ENVELOPE></ENVELOPE>' "http://127.0.0.1:$TALLY_PORT/"; then
   TALLY_ODBC="$ODBC" nohup mono "$TALLY_EXE" "$TALLY_PORT" > "$RUN/tally.log" 2>&1 &
   echo $! > "$RUN/tally.pid"
   wait_for "Tally listener" curl -sf -X POST -d '<ENVELOPE></ENVELOPE>' "http://127.0.0.1:$TALLY_PORT/"
@@ -82,7 +83,7 @@ start_standin() { # name project port: builds the stand-in when needed and start
     dotnet build "$STUBS/$1/$2.csproj" -c Release -o "$STUBS/$1/bin" -nologo -v q > "$RUN/$1-build.log" 2>&1 \
       || { cat "$RUN/$1-build.log" >&2; exit 1; }
   fi
-  if ! { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }; then
+  if ! curl -s -o /dev/null "http://127.0.0.1:$3/"; then
     nohup mono "$exe" "$3" > "$RUN/$1.log" 2>&1 &
     echo $! > "$RUN/$1.pid"
     wait_for "$1 stand-in" curl -s "http://127.0.0.1:$3/"
