@@ -1,6 +1,7 @@
 using JaldeTix.Helper.Entity;
 using Syncfusion.WinForms.DataGrid;
 using System.Collections;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace JaldeTix.Helper

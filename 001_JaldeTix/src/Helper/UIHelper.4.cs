@@ -1,11 +1,8 @@
 using BusinessEntity.ECommerce.Marg;
 using BusinessEntity.ECommerce.Meesho;
-using EntityUtility = Utility.EntityUtility;
-using ExcelUtility = Utility.ExcelUtility;
 using log4net;
 using LocalDbBusinessLayer.Interface.ECommerce.Marg;
 using LocalDbBusinessLayer.Interface.ECommerce.Meesho;
-using OrganizationDetail = BusinessEntity.OrganizationDetail;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -37,7 +34,7 @@ namespace JaldeTix.Helper
             {
                 // The log line comes first and the rethrow follows. If the order were swapped, the
                 // error detail would never reach the log.
-                _logger.Error("Exception while getting meesho settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting meesho settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 // A bare throw keeps the original stack trace. Writing throw exception here would
                 // reset the trace to this frame.
                 throw;
@@ -60,7 +57,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding meesho setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding meesho setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -82,7 +79,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding meesho setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding meesho setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -100,7 +97,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting meesho field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting meesho field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -117,7 +114,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting meesho field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting meesho field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -133,7 +130,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding meesho field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding meesho field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -152,7 +149,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -173,7 +170,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -190,7 +187,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -206,7 +203,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -223,7 +220,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -239,7 +236,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -255,7 +252,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -272,7 +269,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -287,7 +284,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -303,7 +300,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -322,7 +319,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -338,7 +335,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -354,7 +351,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -369,7 +366,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -386,7 +383,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -401,7 +398,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -416,7 +413,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -432,7 +429,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -447,7 +444,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -462,7 +459,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -483,7 +480,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -499,7 +496,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -515,7 +512,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -531,7 +528,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -546,7 +543,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -562,7 +559,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -577,7 +574,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -593,7 +590,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -608,7 +605,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -623,7 +620,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -644,7 +641,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -660,7 +657,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg settings b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg settings b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -676,7 +673,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -691,7 +688,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg setting b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg setting b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -706,7 +703,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -721,7 +718,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -736,7 +733,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -753,7 +750,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -768,7 +765,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -784,7 +781,7 @@ namespace JaldeTix.Helper
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while adding marg field mapping b2b. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }

@@ -1,6 +1,7 @@
 using BusinessEntity;
 using BusinessEntity.ECommerce.Jio;
 using BusinessEntity.Interface;
+using BusinessLayer;
 using JaldeTix.Helper.Interface;
 using LocalDbBusinessLayer;
 using LocalDbBusinessLayer.ECommerce.Jio;
