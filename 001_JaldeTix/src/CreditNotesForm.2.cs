@@ -15,7 +15,6 @@ namespace JaldeTix
     {
         #region Common Variables
 
-        private static readonly log4net.ILog _logger = LogHelper.GetLogger();
 
         #endregion
 

@@ -23,7 +23,6 @@ namespace JaldeTix
     public partial class CreditNotesForm : Form
     {
         #region Class Level Variable
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         /// <summary>

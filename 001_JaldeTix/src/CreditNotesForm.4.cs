@@ -28,7 +28,6 @@ namespace JaldeTix
         /// One logger is shared by every instance of this form. Failures are written here first,
         /// and most methods then rethrow so the caller decides what the user sees.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(CreditNotesForm));
 
         #endregion
 

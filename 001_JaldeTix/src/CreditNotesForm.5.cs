@@ -29,7 +29,6 @@ namespace JaldeTix
         /// <summary>
         /// One logger is shared by every instance of this form and named after the form's type.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Replaces each Customer_Name cell that matches a key in CustomerAliasNameMap with the

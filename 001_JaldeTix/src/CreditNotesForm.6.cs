@@ -18,7 +18,6 @@ namespace JaldeTix
 {
     public partial class CreditNotesForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(CreditNotesForm));
 
         /// <summary>
         /// Applies a Date-only entry rule to every data row of the Invoice_Date and CN_Date

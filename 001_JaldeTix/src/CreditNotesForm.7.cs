@@ -19,7 +19,6 @@ namespace JaldeTix
     {
         #region Variables
 
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region Sev Specific Methods for Credit Notes Sheet.

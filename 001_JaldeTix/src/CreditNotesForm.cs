@@ -35,30 +35,6 @@ namespace JaldeTix
         INumberUtility numberUtility;
         IUIHelper uiHelper;
         #endregion
-        #region Component fields
-        private System.ComponentModel.IContainer components;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
-        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
-        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
-        private Syncfusion.WinForms.Controls.SfButton btnVerify;
-        private Syncfusion.WinForms.Controls.SfButton btnUpload;
-        private Label lblTotalAmount;
-        private Label lblTotalRecord;
-        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet creditNotesSpreadSheet;
-        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon creditNotesSpreadsheetRibbon;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNormalRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerDetailFromGSTIN;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerNameFromAlias;
-        private Syncfusion.WinForms.Controls.SfButton btnShowValidationErrors;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
-        #endregion
         private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         public String ActionName { get; set; }
         private bool doRunTimeChecks = false;

@@ -22,7 +22,7 @@ namespace JaldeTix
     using System.Linq;
     using System.Windows.Forms;
     using Utility;
-    using static Utility.ExceptionHelper;
+    using global::Utility.ExceptionHelper;
 
     #endregion Namespace To Include.
 

@@ -41,8 +41,8 @@ namespace JaldeTix
             this.journalWithInventorySpreadSheet = new Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet();
             this.journalWithInventorySpreadsheetRibbon = new Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon();
             this.btnShowValidationErrors = new Syncfusion.WinForms.Controls.SfButton();
-            this.tsiRoundUp = new Syncfusion.Windows.Forms.Tools.ToolStripItem();
-            this.tsiRoundDown = new Syncfusion.Windows.Forms.Tools.ToolStripItem();
+            this.tsiRoundUp = new Syncfusion.Windows.Forms.Tools.toolstripitem();
+            this.tsiRoundDown = new Syncfusion.Windows.Forms.Tools.toolstripitem();
             ((System.ComponentModel.ISupportInitialize)(this.cbRunTimeChecks)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.toggleResetButton)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.progressBar)).BeginInit();

@@ -27,7 +27,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private void PopulateStockItems()
         {

@@ -22,7 +22,6 @@ namespace JaldeTix
     {
         #region Attribute
 
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region Private Method 

@@ -9,7 +9,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
         /// <summary>
         /// Re-checks only the Inventory_UOM column against the unit master. Comments are removed

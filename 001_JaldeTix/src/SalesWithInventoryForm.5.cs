@@ -15,14 +15,12 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using static ZohoBusinessLayer.ZohoCommon;
 
 namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
         #region Variables
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region Ledger Validation Methods

@@ -20,7 +20,6 @@ namespace JaldeTix
 		/// One logger shared by every instance of this form; each method logs its failure here
 		/// before rethrowing, and only the workbook-loaded handler stops the exception.
 		/// </summary>
-		private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
 		#region Events
 

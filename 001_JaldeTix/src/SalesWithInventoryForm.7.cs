@@ -20,7 +20,6 @@ namespace JaldeTix
         /// <summary>
         /// One logger shared by all instances of the form, named after this class.
         /// </summary>
-        static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region Events And Events Handler
@@ -403,7 +402,7 @@ namespace JaldeTix
                 {
                     // Tells the amount calculation which of the three inputs changed: quantity,
                     // rate or discount.
-                    var inventoryPriceColumnName = colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.Quantity : colIndex.Equals(this.inventoryRateColumnIndex) ? InventoryPriceColumnName.Rate : InventoryPriceColumnName.Discount;
+                    var inventoryPriceColumnName = colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty : colIndex.Equals(this.inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate : InventoryPriceColumnName.Discount;
                     PopulateInventoryAmountForQtyRate(rowIndex, colIndex, inventoryPriceColumnName, newValue);
                 }
 

@@ -26,7 +26,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Marks each filled row whose sales ledger name is not in the "SalesLedger" list with a

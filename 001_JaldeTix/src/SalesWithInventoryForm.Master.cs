@@ -13,7 +13,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
         #region User Interface Event Listeners
 

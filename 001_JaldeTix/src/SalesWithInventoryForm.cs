@@ -92,7 +92,6 @@ namespace JaldeTix {
         List<SalesWithInventoryEntity> SalesWithInventoryEntities = new List<SalesWithInventoryEntity>();
         Dictionary<string, string> CustomerAliasNameMap = new Dictionary<string, string>();
 
-        private System.ComponentModel.IContainer components;
         private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet salesWithInventorySpreadSheet;
         private Syncfusion.WinForms.Controls.SfButton btnVerify;
         private Syncfusion.WinForms.Controls.SfButton btnUpload;

@@ -8,6 +8,5 @@ namespace JaldeTix
         /// <summary>
         /// Static logger named after this form type, shared by all instances.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
     }
 }

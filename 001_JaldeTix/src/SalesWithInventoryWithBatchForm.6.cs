@@ -24,38 +24,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryWithBatchForm : Form
     {
-        IUIHelper uiHelper;
-        private string AppDataFolder { get; }
-        private Spreadsheet salesWithInventoryWithBatchSpreadSheet;
-
-        private int customerNameColumnIndex = -1;
-        private int salesLedgerNameColumnIndex = -1;
-        private int totalColumnIndex = -1;
-        private int narrationColumnIndex = -1;
-        private int inventoryAmountColumnIndex = -1;
-        private int invoiceDateColumnIndex = -1;
-        private int inventoryQtyColumnIndex = -1;
-        private int inventoryRateColumnIndex = -1;
-        private int discountColumnIndex = -1;
-        private int inventoryNameColumnIndex = -1;
-        private int inventoryUnitOfMeasurementColumnIndex = -1;
-        private int hsnCodeColumnIndex = -1;
-        private int voucherTypeColumnIndex = -1;
-        private int invoiceNumberColumnIndex = -1;
-        private int customerGstInColumnIndex = -1;
-        private int placeOfSupplyColumnIndex = -1;
-        private int buyerNameColumnIndex = -1;
-        private int buyerAddress1ColumnIndex = -1;
-        private int buyerAddress2ColumnIndex = -1;
-        private int mfgDateColumnIndex = -1;
-        private int expDateColumnIndex = -1;
-        private int batchNumberColumnIndex = -1;
-        private int godownNameColumnIndex = -1;
-
-        private int actualDataStartRow = 2;
-        List<SalesWithInventoryWithBatchEntity> SalesWithInventoryWithBatchEntities;
-
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// The active sheet is set to the first worksheet before any column lookup, since every

@@ -628,9 +628,9 @@ namespace JaldeTix
                         rowIndex,
                         colIndex,
                         colIndex.Equals(this.inventoryQtyColumnIndex)
-                            ? InventoryPriceColumnName.Quantity
+                            ? InventoryPriceColumnName.InventoryQty
                             : colIndex.Equals(this.inventoryRateColumnIndex)
-                                ? InventoryPriceColumnName.Rate
+                                ? InventoryPriceColumnName.InventoryRate
                                 : InventoryPriceColumnName.Discount,
                         newValue);
                 }

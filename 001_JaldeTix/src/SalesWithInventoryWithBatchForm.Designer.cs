@@ -438,5 +438,36 @@ namespace JaldeTix
             this.ResumeLayout(false);
 
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundOff;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
+        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerDetailFromGSTIN;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiCustomerNameFromAlias;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetInventoryNameFromAliasName;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiTrimCustomerName;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiTrimInventoryName;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiTotalCheck;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiInventoryQtyRoundOff;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiInventoryRateRoundOff;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiDiscountRoundOff;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiCalculateInventoryAmount;
+        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet salesWithInventoryWithBatchSpreadSheet;
+        private Syncfusion.WinForms.Controls.SfButton btnVerify;
+        private Syncfusion.WinForms.Controls.SfButton btnUpload;
+        private System.Windows.Forms.Label lblTotalAmount;
+        private System.Windows.Forms.Label lblTotalRecord;
+        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
+        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon salesWithInventoryWithBatchSpreadsheetRibbon;
+        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
+        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
+        private Syncfusion.WinForms.Controls.SfButton btnShowValidationErrors;
+        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
     }
 }
