@@ -1,7 +1,6 @@
 using JaldeTix.Helper;
 using JaldeTix.Helper.Grid;
 using JaldeTix.Helper.Interface;
-using JaldeTix.Helper.UIHelper.Interface;
 using Syncfusion.WinForms.DataGrid.Enums;
 using Syncfusion.WinForms.DataGrid.Events;
 using Syncfusion.WinForms.DataGrid.Interactivity;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Spreadsheet;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility;
 using BusinessEntity;
 using BusinessLayer;

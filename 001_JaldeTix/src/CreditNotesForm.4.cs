@@ -656,21 +656,21 @@ namespace JaldeTix
                 if (totalColumnIndex == -1)
                 {
                     string exceptionMessage = "Total column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 
                 if (roundOffColumnIndex == -1)
                 {
                     string exceptionMessage = "RoundOff column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 
                 if (narrationColumnIndex == -1)
                 {
                     string exceptionMessage = "Narration column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 

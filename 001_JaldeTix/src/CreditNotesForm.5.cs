@@ -17,7 +17,7 @@ using Utility.Interface;
 using System.Reflection;
 using ExcelDataUtility;
 using System.Windows.Forms;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using System.IO;
 using System.Diagnostics;
 using Syncfusion.Windows.Forms.Tools;

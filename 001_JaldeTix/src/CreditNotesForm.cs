@@ -200,7 +200,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while handling application level exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while handling application level exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
             }
         }
         #endregion
@@ -244,7 +244,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -294,7 +294,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -332,7 +332,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -377,7 +377,7 @@ namespace JaldeTix
             catch (Exception ex)
             {
 
-                _logger.Error("Exception while populating required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -463,7 +463,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting customer name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting customer name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -476,7 +476,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while saving input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while saving input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -496,7 +496,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -518,7 +518,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting sheet max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting sheet max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -537,7 +537,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -564,7 +564,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -97,7 +97,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -175,7 +175,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting inventory unit dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting inventory unit dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -257,7 +257,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting round off dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting round off dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -327,7 +327,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting expense dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting expense dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -397,7 +397,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -466,7 +466,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -482,7 +482,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
             }
         }
 
@@ -507,7 +507,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting nature of return list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting nature of return list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -584,7 +584,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var message = "Exception while loading the credit notes With Inventory form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var message = "Exception while loading the credit notes With Inventory form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(message);
                 // A failure in any step is logged and shown to the user instead of being rethrown,
                 // so the form still opens.
@@ -623,7 +623,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception whlie setting Customer Name to GSTIN Map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception whlie setting Customer Name to GSTIN Map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -663,7 +663,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -746,7 +746,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string message = "Exception while triming inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string message = "Exception while triming inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(message);
                 // Errors are shown to the user rather than rethrown, so the caller goes on after a
                 // failed trim.

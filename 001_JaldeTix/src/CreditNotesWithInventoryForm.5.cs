@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using Syncfusion.Windows.Forms.CellGrid;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using System.Text;
 using JaldeTix.Helper;
 
@@ -116,7 +116,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
-                this._logger.Error("Exception while setting default voucher type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while setting default voucher type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -190,7 +190,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
-                this._logger.Error("Exception while setting inventory unit is missing. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while setting inventory unit is missing. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }                 
         }
@@ -203,7 +203,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
-                this._logger.Error("Exception while matching Tally and PririRa Company. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while matching Tally and PririRa Company. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -218,22 +218,22 @@ namespace JaldeTix
             {
                 if (!IsTallyAndPririRaCompanyMatch())
                 {
-                    this.ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", hideProgressBar: true);
+                    this.ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", showDetailException: true);
                     return;
                 }
 
                 SetDefaultVoucherType();
                 SetInventoryUnitIfMissing();
-                PopulateResultDataTableAndValidateData(showValidationMessage: true);
+                PopulateResultDataTableAndValidateData(showSuccessPopUp: true);
             }
             catch(DuplicateColumnException exception)
             {
-                this._logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
-                this.ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exception.ColumnName, hideProgressBar: true);
+                this._logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this.ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exception.ColumnName, showDetailException: true);
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage);
             }
@@ -297,7 +297,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                this._logger.Error("Exception while populating gstIn and place of supply from customer name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while populating gstIn and place of supply from customer name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -313,7 +313,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
-                this._logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
             }
         }
         
@@ -328,7 +328,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while getting purchase ledger for name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while getting purchase ledger for name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(errorMessage);
                 throw;
             }
@@ -610,7 +610,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while getting contra data. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while getting contra data. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(errorMessage);
                 throw;
             }
@@ -659,7 +659,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                var errorMessage = "Exception while uploading the data into tally. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                var errorMessage = "Exception while uploading the data into tally. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
 
                 foreach (var row in rows)
                 {
@@ -677,12 +677,12 @@ namespace JaldeTix
             {
                 if (!IsTallyAndPririRaCompanyMatch())
                 {
-                    this.ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", hideProgressBar: true);
+                    this.ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", showDetailException: true);
                     return;
                 }
 
                 // Validate the input spreadsheet data.
-                var isValidData = this.PopulateResultDataTableAndValidateData(showValidationMessage: false);
+                var isValidData = this.PopulateResultDataTableAndValidateData(showSuccessPopUp: false);
 
                 if (!isValidData)
                 {
@@ -691,7 +691,7 @@ namespace JaldeTix
 
                 if (this.ResultDataTable.Rows.Count == 0)
                 {
-                    this.ShowErrorMessage("No data found to upload. Kindly enter valid data.", hideProgressBar: true);
+                    this.ShowErrorMessage("No data found to upload. Kindly enter valid data.", showDetailException: true);
                     return;
                 }
 
@@ -808,12 +808,12 @@ namespace JaldeTix
             }
             catch (DuplicateColumnException exception)
             {
-                this._logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
-                this.ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exception.ColumnName, hideProgressBar: true);
+                this._logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this.ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exception.ColumnName, showDetailException: true);
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage);
             }
@@ -851,7 +851,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
-                var errorMessage = "Exception while resetting the sales spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while resetting the sales spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 this._logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage);
             }

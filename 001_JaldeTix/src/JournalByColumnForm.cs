@@ -22,7 +22,7 @@ using BusinessEntity.QuickBooks;
 using PreProcessorLoader.Interface;
 using PreProcessorUploader.Interface;
 using PreProcessorUploader.Validator.Interface;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 
 using JaldeTix.Helper.Interface;
 
@@ -41,9 +41,9 @@ namespace JaldeTix
         List<string> voucherTypes = new List<string>();
         Dictionary<string, List<string>> inputLedgers = new Dictionary<string, List<string>>();
 
-        Utility.Interface.IFileUtility fileUtility;
-        Utility.Interface.IStringUtility stringUtility;
-        Utility.Interface.INumberUtility numberUtility;
+        global::Utility.Interface.IFileUtility fileUtility;
+        global::Utility.Interface.IStringUtility stringUtility;
+        global::Utility.Interface.INumberUtility numberUtility;
         IUIHelper uiHelper;
 
         string _appDataFolder = string.Empty;
@@ -119,7 +119,7 @@ namespace JaldeTix
         /// <summary>
         /// entityMetadata must not be null, since it is dereferenced here before any check.
         /// </summary>
-        public JournalByColumnForm(Utility.Interface.IFileUtility fileUtility,
+        public JournalByColumnForm(global::Utility.Interface.IFileUtility fileUtility,
                 IUIHelper uiHelper,
                 IEntityMetadata entityMetadata
             )
@@ -127,8 +127,8 @@ namespace JaldeTix
             InitializeComponent();
 
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
 
             EntityMetadata = entityMetadata;
@@ -140,7 +140,7 @@ namespace JaldeTix
             ledgersMap = EntityMetadata.Ledgers;
         }
 
-        public JournalByColumnForm(Utility.Interface.IFileUtility fileUtility,
+        public JournalByColumnForm(global::Utility.Interface.IFileUtility fileUtility,
             IUIHelper uiHelper,
             IEntityMetadata entityMetadata,
             List<JournalEntity> journalEntities
@@ -170,7 +170,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -338,7 +338,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -359,7 +359,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
             }
         }
 
@@ -414,7 +414,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while resetting status column back color. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while resetting status column back color. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -431,7 +431,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while setting voucher types. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting voucher types. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -519,7 +519,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting customer name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting customer name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -608,7 +608,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting voucher name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting voucher name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -629,7 +629,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -645,7 +645,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -692,7 +692,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while loading the journal form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while loading the journal form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -710,7 +710,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
             }
         }
 
@@ -740,7 +740,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -849,12 +849,12 @@ namespace JaldeTix
             }
             catch (DuplicateColumnException duExc)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duExc));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duExc));
                 ShowErrorMessage(@"Sales With Inventory sheet has duplicate header: " + duExc.ColumnName, true);
             }
             catch (Exception exc)
             {
-                string error = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -898,7 +898,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string errorMessage = "Exception while uploading the data into tally. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string errorMessage = "Exception while uploading the data into tally. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 row["StatusComments"] = errorMessage;
                 row["Status"] = "Failed";
 
@@ -1023,7 +1023,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while getting contra data. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while getting contra data. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 throw;
             }
@@ -1088,7 +1088,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1104,7 +1104,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while refreshing ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while refreshing ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1134,7 +1134,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Excetpion while handling workbook loaded event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Excetpion while handling workbook loaded event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1165,7 +1165,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while generating data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while generating data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1222,7 +1222,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while generating sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while generating sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1247,7 +1247,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while getting max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while getting max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1272,7 +1272,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting sheet max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting sheet max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1438,7 +1438,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while loading imported journal entities. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while loading imported journal entities. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1458,7 +1458,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting read only columns in sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting read only columns in sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1481,7 +1481,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while cell begin edit. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while cell begin edit. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1508,7 +1508,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling inserted columns event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling inserted columns event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1541,7 +1541,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling vsscroll bar value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling vsscroll bar value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1592,7 +1592,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling preview key down event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling preview key down event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1654,7 +1654,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling cell value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1676,7 +1676,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
             }
         }
 
@@ -1730,7 +1730,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                string error = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string error = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1767,7 +1767,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1797,7 +1797,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1843,7 +1843,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1869,7 +1869,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while handling run time calculations. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while handling run time calculations. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -1922,7 +1922,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -1936,7 +1936,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while resetting the summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while resetting the summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2007,7 +2007,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while setting and highlighting control code. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting and highlighting control code. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2038,7 +2038,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting number format. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting number format. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2055,7 +2055,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting data type on sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting data type on sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2107,7 +2107,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting amount columns data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting amount columns data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2163,7 +2163,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting invoice date column data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting invoice date column data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2176,7 +2176,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling runtime checks checkbox event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling runtime checks checkbox event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -2268,7 +2268,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while setting default voucher type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting default voucher type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2290,12 +2290,12 @@ namespace JaldeTix
             }
             catch (DuplicateColumnException duExc)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duExc));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duExc));
                 ShowErrorMessage(@"Sales With Inventory sheet has duplicate header: " + duExc.ColumnName, true);
             }
             catch (Exception exc)
             {
-                string error = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -2309,7 +2309,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while saving input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while saving input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2333,7 +2333,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2381,7 +2381,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while rounding off inventory qty. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while rounding off inventory qty. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -2407,7 +2407,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2445,7 +2445,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while rounding cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while rounding cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2510,7 +2510,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while validating input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while validating input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2610,7 +2610,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2632,7 +2632,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while reloading purchase party name ledgers after creating new ledgers successfully. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while reloading purchase party name ledgers after creating new ledgers successfully. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2709,7 +2709,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting and highlighting control check. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting and highlighting control check. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2775,7 +2775,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while highlighting missing ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while highlighting missing ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2869,13 +2869,13 @@ namespace JaldeTix
             }
             catch (DuplicateColumnException duExc)
             {
-                string error = "Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duExc);
+                string error = "Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duExc);
                 _logger.Error(error);
                 throw;
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while populating the result datatable. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while populating the result datatable. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2888,7 +2888,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while handling load failed entries event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while handling load failed entries event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -2905,7 +2905,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while populating summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while populating summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2935,7 +2935,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                _logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -2962,7 +2962,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                string error = "Exception while checking has any failed records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while checking has any failed records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 throw;
             }
@@ -3007,7 +3007,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                string error = "Exception while reloading failed entries. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while reloading failed entries. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 throw;
             }
@@ -3030,7 +3030,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                string error = "Exception while resetting the journal spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                string error = "Exception while resetting the journal spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -3074,7 +3074,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                var error = "Exception while showing validation errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                var error = "Exception while showing validation errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -3089,7 +3089,7 @@ namespace JaldeTix
             }
             catch(Exception exc)
             {
-                _logger.Error("Exception while resetting row and column validation index. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc));
+                _logger.Error("Exception while resetting row and column validation index. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
         }
@@ -3143,7 +3143,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
-                var error = "Exception while showing errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exc);
+                var error = "Exception while showing errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }

@@ -22,7 +22,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 using SortOrder = System.Windows.Forms.SortOrder;
 

@@ -5,7 +5,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Utility.Interface;
-using ExceptionUtility = Utility.ExceptionUtility;
+using ExceptionUtility = global::Utility.ExceptionUtility;
 
 namespace JaldeTix
 {

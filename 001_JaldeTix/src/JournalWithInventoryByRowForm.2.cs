@@ -21,7 +21,7 @@ namespace JaldeTix
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility;
+    using global::Utility;
     using global::Utility.ExceptionHelper;
 
     #endregion Namespace To Include.

@@ -9,7 +9,7 @@ using System.IO;
 using System.Diagnostics;
 using Utility;
 using System.Data;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using System.Reflection;
 using Syncfusion.XlsIO;
 using System.Xml.Serialization;

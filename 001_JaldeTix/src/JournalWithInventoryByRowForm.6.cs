@@ -48,7 +48,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling preview key down event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling preview key down event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -110,7 +110,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling cell value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -134,7 +134,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
             }
         }
         #region Copy and Paste
@@ -183,7 +183,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -218,7 +218,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -251,7 +251,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -295,7 +295,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -327,7 +327,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -355,7 +355,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -426,7 +426,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -460,7 +460,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -494,7 +494,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -525,7 +525,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -569,7 +569,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -608,7 +608,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while handling run time calculations. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while handling run time calculations. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -665,7 +665,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -694,7 +694,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -720,7 +720,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while checking has any failed records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while checking has any failed records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
@@ -777,7 +777,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while reloading failed entries. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while reloading failed entries. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
@@ -791,7 +791,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while resetting the summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while resetting the summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -810,7 +810,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -825,7 +825,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while refreshing ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while refreshing ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -839,7 +839,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while showing validation errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while showing validation errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -854,7 +854,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while resetting row and column validation index. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while resetting row and column validation index. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -910,7 +910,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while showing errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while showing errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }

@@ -13,7 +13,7 @@ namespace JaldeTix
     using BusinessEntity;
     using BusinessLayer;
     using System.Reflection;
-    using Utility;
+    using global::Utility;
     using JaldeTix.Helper.Interface;
     using JaldeTix.Helper;
     using BusinessEntity.Interface;

@@ -35,9 +35,9 @@ namespace JaldeTix
         private PreProcessorUploader.Validator.Interface.IValidator Validator;
 
         private BusinessEntity.Interface.IEntityMetadata EntityMetadata;
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private JaldeTix.Helper.Interface.IUIHelper uiHelper;
 
         private string _appDataFolder;
@@ -112,7 +112,7 @@ namespace JaldeTix
         /// are missing there, so lists already present are not fetched again.
         /// </summary>
         public MasterDataImportForm(
-            Utility.Interface.IFileUtility fileUtility,
+            global::Utility.Interface.IFileUtility fileUtility,
             JaldeTix.Helper.Interface.IUIHelper uiHelper,
             BusinessEntity.Interface.IEntityMetadata entityMetadata)
         {
@@ -134,7 +134,7 @@ namespace JaldeTix
         /// masterDataSpreadSheet_WorkbookLoaded writes them into the data rows after each open.
         /// </summary>
         public MasterDataImportForm(
-            Utility.Interface.IFileUtility fileUtility,
+            global::Utility.Interface.IFileUtility fileUtility,
             JaldeTix.Helper.Interface.IUIHelper uiHelper,
             BusinessEntity.Interface.IEntityMetadata entityMetadata,
             List<Ledger> importLedgers)
@@ -1820,12 +1820,12 @@ namespace JaldeTix
 
                 PopulateResultDataTableAndValidateData(true);
             }
-            catch (Utility.ExceptionHelper.BlankColumnNameException ex)
+            catch (global::Utility.ExceptionHelper.BlankColumnNameException ex)
             {
                 _logger.Error($"Blank column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage($"Purchase sheet has blank header. Header Index: {ex.ColumnIndex}", true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
                 _logger.Error($"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage($"Purchase sheet has duplicate header: {ex.ColumnName}", true);
@@ -2149,12 +2149,12 @@ namespace JaldeTix
                     System.Diagnostics.Process.Start(outputDirectory);
                 }
             }
-            catch (Utility.ExceptionHelper.BlankColumnNameException ex)
+            catch (global::Utility.ExceptionHelper.BlankColumnNameException ex)
             {
                 _logger.Error($"Blank column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage($"Purchase sheet has blank header. Header Index: {ex.ColumnIndex}", true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
                 _logger.Error($"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage($"Purchase sheet has duplicate header: {ex.ColumnName}", true);
@@ -2667,13 +2667,13 @@ namespace JaldeTix
 
                 return true;
             }
-            catch (Utility.ExceptionHelper.BlankColumnNameException ex)
+            catch (global::Utility.ExceptionHelper.BlankColumnNameException ex)
             {
                 var message = $"Blank column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
                 throw;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
                 var message = $"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);

@@ -20,7 +20,7 @@ using PreProcessorUploader.Validator.Interface;
 using PreProcessorUploader.Validator;
 using PreProcessorUploader;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using log4net;
 using System.Drawing;
 

@@ -18,7 +18,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 
 namespace JaldeTix
@@ -29,7 +29,7 @@ namespace JaldeTix
         /// Function is used to populate the data into result data table for verify and upload.
         /// </summary>
         /// <returns></returns>
-        private bool PopulateResultDataTableAndValidateData(bool showSuccessPopUp)
+        private bool PopulateResultDataTableAndValidateData(bool showSuccessPopUp = false)
         {
             try
             {
@@ -515,7 +515,7 @@ namespace JaldeTix
                         for (int i = 1; i < colCount; i++)
                         {
                             // data starts from 3rd row
-                            if (nameof(SalesEntity.Customer_Name).ToUpper().Equals(
+                            if ("Customer_Name".ToUpper().Equals(
                                  wsInputData.Range[actualDataStartRow - 1, i].Value.ToUpper()))
                             {
                                 colIndex = i;
@@ -726,13 +726,13 @@ namespace JaldeTix
                 int colCount = salesSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                 for (int i = 0; i < colCount; i++)
                 {
-                    if (nameof(SalesEntity.Total).Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("Total".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
                     {
                         totalColumnIndex = i + 1;
                         roundOffColumnIndex = i;
                     }
 
-                    if (nameof(SalesEntity.Narration).Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("Narration".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
                     {
                         narrationColumnIndex = i + 1;
                     }

@@ -8,7 +8,7 @@ using Syncfusion.Windows.Forms.CellGrid.Helpers;
 using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
-using ExceptionUtility = Utility.ExceptionUtility;
+using ExceptionUtility = global::Utility.ExceptionUtility;
 
 namespace JaldeTix
 {
@@ -52,7 +52,7 @@ namespace JaldeTix
                     int colIndexRight = e.TargetRange.Right;
 
                     // One progress step per pasted row; with rows 5 to 14 the total is 10.
-                    ShowProgressBar(actionName: "Data Validation is in progress", totalRecords: rowIndexBottom - rowIndexTop + 1, isFullMessageToShow: false);
+                    ShowProgressBar(actionName: "Data Validation is in progress", totalRecordsCount: rowIndexBottom - rowIndexTop + 1, isFullMessage: false);
 
                     // Column positions are looked up again on every paste because the header row
                     // can change after the sheet is reopened or edited.
@@ -112,11 +112,11 @@ namespace JaldeTix
                 // still run for them.
                 if (statusColumnIndex.Equals(e.RowcolumnIndex.ColumnIndex) || statusCommentsColumnIndex.Equals(e.RowcolumnIndex.ColumnIndex))
                 {
-                    ShowProgressBar(actionName: $"Refreshing Status Column for row # {e.RowcolumnIndex.RowIndex}", totalRecords: 1, isFullMessageToShow: true);
+                    ShowProgressBar(actionName: $"Refreshing Status Column for row # {e.RowcolumnIndex.RowIndex}", totalRecordsCount: 1, isFullMessage: true);
                 }
                 else
                 {
-                    ShowProgressBar(actionName: $"Data Validation is in progress for row # {e.RowcolumnIndex.RowIndex}.", totalRecords: 1, isFullMessageToShow: true);
+                    ShowProgressBar(actionName: $"Data Validation is in progress for row # {e.RowcolumnIndex.RowIndex}.", totalRecordsCount: 1, isFullMessage: true);
                 }
 
                 // Completes the single step right away so the bar shows full while the checks run.

@@ -111,7 +111,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while setting gst registration type dropdown values. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while setting gst registration type dropdown values. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -199,7 +199,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while setting inventory unit dropdown values. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while setting inventory unit dropdown values. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -286,7 +286,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while setting round off dropdown values. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while setting round off dropdown values. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -365,7 +365,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while setting expense dropdown values. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while setting expense dropdown values. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -444,7 +444,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while setting supplier name dropdown values. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while setting supplier name dropdown values. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -478,7 +478,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while populating summary. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while populating summary. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -631,7 +631,7 @@ namespace JaldeTix
                 // error, a validation error or an open creation form.
                 return true;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException e)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException e)
             {
                 string errorMessage = $"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(e)}";
                 _logger.Error(errorMessage);
@@ -639,7 +639,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error($"Exception while populating the result datatable. Exception: {Utility.ExceptionUtility.GetExceptionDetail(e)}");
+                _logger.Error($"Exception while populating the result datatable. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(e))}");
                 throw;
             }
         }
@@ -660,7 +660,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while reloading units after creating new units created successfully. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while reloading units after creating new units created successfully. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }

@@ -17,7 +17,7 @@ using BusinessEntity.Interface;
 using JaldeTix.Helper.Interface;
 using log4net;
 using log4net.Config;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 using ExcelDataUtility.Interface;
 using System.Data.SqlClient;

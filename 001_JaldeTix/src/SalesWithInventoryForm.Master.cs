@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 
 namespace JaldeTix
 {

@@ -20,7 +20,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using PreProcessorUploader.Validator.Interface;
 using Syncfusion.Windows.Forms.Tools;
 
@@ -392,7 +392,7 @@ namespace JaldeTix {
                 // sees the completed values. The Upload button does not do this filling.
                 this.SetDefaultVoucherType();
                 this.SetInventoryUnitIfMissing();
-                this.PopulateResultDataTableAndValidateData(doRunChecks: true);
+                this.PopulateResultDataTableAndValidateData(showSuccessPopUp: true);
             } catch (DuplicateColumnException dce) {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(dce));
                 this.ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + dce.ColumnName, true);
@@ -472,7 +472,7 @@ namespace JaldeTix {
                 }
 
                 // Validation that fails stops the upload before any row is sent.
-                bool isValidate = PopulateResultDataTableAndValidateData(doRunChecks: false);
+                bool isValidate = PopulateResultDataTableAndValidateData(showSuccessPopUp: false);
                 if (!isValidate) {
                     return;
                 }
@@ -482,7 +482,7 @@ namespace JaldeTix {
                     return;
                 }
 
-                this.ShowProgressBar("Upload", this.ResultDataTable.Rows.Count, isShowProcessingMessage: false);
+                this.ShowProgressBar("Upload", this.ResultDataTable.Rows.Count, isFullMessage: false);
                 // The template is saved only for data the user entered. A sheet loaded from
                 // preloaded entities is not saved as the company template.
                 if (SalesWithInventoryEntities == null || SalesWithInventoryEntities.Any() == false) {

@@ -13,7 +13,7 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 
 namespace JaldeTix

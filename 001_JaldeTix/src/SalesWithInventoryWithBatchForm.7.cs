@@ -20,7 +20,7 @@ namespace JaldeTix
     using Syncfusion.XlsIO;
     using Syncfusion.XlsIO.Implementation;
 
-    using Utility;
+    using global::Utility;
 
     using Control = System.Windows.Forms.Control;
 
@@ -101,7 +101,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while generating data table. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while generating data table. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -182,7 +182,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while setting number format. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while setting number format. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -218,7 +218,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while setting read only columns in sheet. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while setting read only columns in sheet. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -244,7 +244,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling inserted columns event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling inserted columns event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -279,7 +279,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling vsscroll bar value changed event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling vsscroll bar value changed event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -328,7 +328,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling preview key down event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling preview key down event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -404,7 +404,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling cell value changed event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling cell value changed event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -472,7 +472,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling paste event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling paste event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -527,7 +527,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMsg = $"Exception while handling cell end edit event. Excpetion: {Utility.ExceptionUtility.GetExceptionDetail(ex)}";
+                var errorMsg = $"Exception while handling cell end edit event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
             }
@@ -591,7 +591,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while populating gstIn and place of supply from customer name. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while populating gstIn and place of supply from customer name. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -649,7 +649,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while handling run time calculations. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while handling run time calculations. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -683,7 +683,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while checking is inventory valid or not. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while checking is inventory valid or not. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -716,7 +716,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while checking is voucher type is valid or not. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while checking is voucher type is valid or not. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -750,7 +750,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while checking is inventory valid or not. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while checking is inventory valid or not. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -781,7 +781,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while getting inventory unit for inventory name. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while getting inventory unit for inventory name. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -833,7 +833,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while populating inventory unit for inventory name. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while populating inventory unit for inventory name. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -867,7 +867,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while highlighting missing inventory unit. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while highlighting missing inventory unit. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -898,7 +898,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while highlighting missing inventory name. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while highlighting missing inventory name. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }

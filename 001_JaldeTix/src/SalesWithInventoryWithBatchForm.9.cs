@@ -14,7 +14,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 using ZohoBusinessLayer.Interface;
 

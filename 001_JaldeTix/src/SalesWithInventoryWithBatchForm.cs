@@ -16,7 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 
 namespace JaldeTix
