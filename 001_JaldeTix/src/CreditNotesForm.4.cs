@@ -28,7 +28,6 @@ namespace JaldeTix
         /// One logger is shared by every instance of this form. Failures are written here first,
         /// and most methods then rethrow so the caller decides what the user sees.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(CreditNotesForm));
 
         #endregion
 
@@ -657,21 +656,21 @@ namespace JaldeTix
                 if (totalColumnIndex == -1)
                 {
                     string exceptionMessage = "Total column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 
                 if (roundOffColumnIndex == -1)
                 {
                     string exceptionMessage = "RoundOff column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 
                 if (narrationColumnIndex == -1)
                 {
                     string exceptionMessage = "Narration column does not exists.";
-                    ShowErrorMessage(exceptionMessage, isModal: true);
+                    ShowErrorMessage(exceptionMessage, showDetailException: true);
                     return;
                 }
 
