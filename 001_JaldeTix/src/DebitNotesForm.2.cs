@@ -22,7 +22,6 @@ namespace JaldeTix
 {
     public partial class DebitNotesForm : Form
     {
-        private static readonly ILog _logger = LoggerUtility.GetInstance(typeof(DebitNotesForm));
 
         private void SetSupplierNameDropdownValues()
         {

@@ -17,7 +17,6 @@ namespace JaldeTix
     {
         #region Member variables
 
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion
 

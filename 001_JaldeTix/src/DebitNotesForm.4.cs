@@ -18,7 +18,6 @@ namespace JaldeTix
         /// One logger is shared by every instance of this form, and each method below logs a
         /// failure here before rethrowing it.
         /// </summary>
-        private static readonly ILog _logger = Utility.LogHelper.GetLoggerInstance();
 
         /// <summary>
         /// Adds any ledger columns the imported debit notes need, writes the notes into the sheet,

@@ -33,7 +33,6 @@ namespace JaldeTix
 {
     public partial class DebitNotesForm : Form
 	{
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(DebitNotesForm));
         private bool ValidationInputLedgers()
         {
             try

@@ -825,7 +825,6 @@ namespace JaldeTix
 
         #region Member Variables
 
-        private static readonly ILog _logger = new LogHelper().GetLogger();
 
 
         #endregion

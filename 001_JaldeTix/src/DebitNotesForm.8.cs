@@ -8,7 +8,6 @@ namespace JaldeTix
 {
     public partial class DebitNotesForm : System.Windows.Forms.Form
     {
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Returns an empty map when either the supplier name or the GSTIN header is not found. If

@@ -729,7 +729,7 @@ namespace JaldeTix
                 // constant tells the helper which of the three inputs changed.
                 if (colIndex.Equals(inventoryQtyColumnIndex) || colIndex.Equals(inventoryRateColumnIndex) || colIndex.Equals(discountColumnIndex))
                 {
-                    PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.INVENTORY_QTY_HEADER : colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.INVENTORY_RATE_HEADER : InventoryPriceColumnName.DISCOUNT_HEADER, newValue);
+                    PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty : colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate : InventoryPriceColumnName.Discount, newValue);
                 }
 
                 // The highlight checks run for every edited column, and each check decides for

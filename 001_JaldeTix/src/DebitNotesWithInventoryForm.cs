@@ -43,28 +43,6 @@ namespace JaldeTix
         private bool cellValueChangedEventTriggered = false;
 
         private System.ComponentModel.IContainer components;
-        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon debitNotesSpreadsheetRibbon;
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet debitNotesWithInventorySpreadSheet;
-        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
-        private System.Windows.Forms.Label lblTotalAmount;
-        private System.Windows.Forms.Label lblTotalRecord;
-        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
-        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
-        private Syncfusion.WinForms.Controls.SfButton btnVerify;
-        private Syncfusion.WinForms.Controls.SfButton btnUpload;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNormalRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetSupplierDetailFromGSTIN;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetSupplierNameFromAlias;
-        private Syncfusion.WinForms.Controls.SfButton btnShowValidationErrors;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetInventoryNameFromAliasName;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
 
         public string ActionName { get; set; }
         public int TotalRecordsCount { get; set; }

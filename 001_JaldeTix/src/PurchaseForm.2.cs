@@ -26,7 +26,6 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(typeof(PurchaseForm));
 
         /// <summary>
         /// GET Purchase Request.

@@ -8,7 +8,6 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType!);
         private bool ValidateInputDataAndSetError(out string errorMessage)
         {
             try

@@ -18,7 +18,6 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseForm));
 
         private void SetExpenseDropdownValues()
         {

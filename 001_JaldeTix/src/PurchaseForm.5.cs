@@ -18,7 +18,6 @@ namespace JaldeTix
     public partial class PurchaseForm : Form
     {
         #region instance Variables.
-        static readonly log4net.ILog _logger = (log4net.ILog)log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region EventHandlers.        

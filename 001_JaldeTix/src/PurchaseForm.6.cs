@@ -18,7 +18,6 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseForm));
 
         /// <summary>
         /// Builds a map from ledger name to 1-based column index for every column whose first row

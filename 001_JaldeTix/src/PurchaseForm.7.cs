@@ -13,7 +13,6 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        private static readonly log4net.ILog _logger = LogHelper.GetLogger();
 
         private void TrimColumnValues(string columnName)
         {

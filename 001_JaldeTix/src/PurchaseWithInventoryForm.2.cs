@@ -21,7 +21,6 @@ namespace JaldeTix
     {
         #region Private Properties
 
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion
 

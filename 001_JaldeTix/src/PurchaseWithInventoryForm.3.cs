@@ -22,7 +22,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryForm));
 
         private void SetTaxDropdownValues()
         {

@@ -26,7 +26,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryForm));
 
         #region -- Record count and record total methods --
 

@@ -16,7 +16,6 @@ namespace JaldeTix
     {
         #region Class Variables
 
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion Class Variables
 

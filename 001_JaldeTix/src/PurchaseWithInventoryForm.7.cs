@@ -731,6 +731,5 @@ namespace JaldeTix
             }
         }
 
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
     }
 }

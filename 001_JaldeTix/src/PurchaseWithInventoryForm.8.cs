@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using BusinessEntity;
 using BusinessLayer.Interface;
 using Utility.ExceptionHelper;
-using global::Microsoft.Web.WebView2.WinForms;
 using Utility;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
@@ -29,7 +28,6 @@ namespace JaldeTix
         /// <summary>
         /// This class variable holds the logger reference.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryForm));
 
         /// <summary>
         /// This method is responsible to populate purchase invoice from the imported data into

@@ -17,7 +17,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private void CalculateInventoryAmount()
         {

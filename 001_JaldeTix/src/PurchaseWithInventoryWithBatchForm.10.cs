@@ -15,7 +15,6 @@ namespace JaldeTix
     using System.Windows.Forms;
     using Utility;
     using ZohoBusinessLayer;
-    using static Utility.Constants;
 
     /// <summary>
     /// Defines the <see cref="PurchaseWithInventoryWithBatchForm" />
@@ -25,7 +24,6 @@ namespace JaldeTix
         /// <summary>
         /// Defines the _logger
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// The SetInventoryNameFromAliasName

@@ -23,7 +23,6 @@ namespace JaldeTix
         /// <summary>
         /// Logger Instance
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private void PopulateUploadStatusDetails(out int successCount, out int failedCount)
         {

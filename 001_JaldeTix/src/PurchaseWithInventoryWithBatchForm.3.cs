@@ -29,7 +29,6 @@ namespace JaldeTix
     {
         #region fields
 
-        private static readonly ILog _logger = TorbeZaLogger.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion
         #region helper functions

@@ -1,4 +1,3 @@
-using BD = BusinessEntity.DataInputEntity;
 using BE = BusinessEntity;
 using BL = BusinessLayer;
 using JaldeTix.Helper.Interface;
@@ -19,7 +18,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryWithBatchForm));
 
         /// <summary>
         /// Checks that every data row has an inventory name and unit, and collects names that are

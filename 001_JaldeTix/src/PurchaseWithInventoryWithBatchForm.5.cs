@@ -28,7 +28,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Checks supplier and purchase-ledger cells row by row, then the tax, expense and

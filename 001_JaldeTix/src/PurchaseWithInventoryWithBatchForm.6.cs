@@ -15,7 +15,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Fills the header of a newly inserted column by walking left from the insert position

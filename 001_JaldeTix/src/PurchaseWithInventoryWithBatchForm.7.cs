@@ -13,9 +13,6 @@ namespace JaldeTix
     {
         #region Variables
 
-        private static readonly log4net.ILog _logger = log4net.LogManager
-                                                       .GetLogger(System.Reflection.MethodBase
-                                                       .GetCurrentMethod().DeclaringType);
 
         #endregion
 

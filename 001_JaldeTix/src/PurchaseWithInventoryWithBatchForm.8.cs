@@ -26,7 +26,6 @@ namespace JaldeTix
         /// <summary>
         /// logger instance
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryWithBatchForm));
 
         /// <summary>
         /// Sets the purchase child voucher name dropdown values

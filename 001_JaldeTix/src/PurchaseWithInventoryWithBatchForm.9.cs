@@ -26,7 +26,6 @@ using ZohoResponseEntity;
 using Syncfusion.Windows.Forms.Tools;
 using TallyServiceLayer;
 using Utility.ExceptionHelper;
-using Constants = Utility.Constants;
 
 namespace JaldeTix
 {
@@ -36,7 +35,6 @@ namespace JaldeTix
 
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseWithInventoryWithBatchForm));
 
         private string GenerateSheetToImportData()
         {
