@@ -30,9 +30,9 @@ namespace JaldeTix
         private IValidator Validator;
         private IEntityMetadata EntityMetadata;
 
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private IUIHelper uiHelper;
 
         private string _appDataFolder;
@@ -108,7 +108,7 @@ namespace JaldeTix
         Dictionary<string, string> SupplierAliasNameMap = new Dictionary<string, string>();
         Dictionary<string, string> InventoryAliasNameMap = new Dictionary<string, string>();
 
-        public DebitNotesWithInventoryForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        public DebitNotesWithInventoryForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
             this.InitializeComponent();
             this.fileUtility = fileUtility;
