@@ -720,7 +720,7 @@ namespace JaldeTix
                 // Cost Centres
                 if (CostCentres == null || !CostCentres.Any())
                 {
-                    ICostCentreBL costCentreBL = new CostCentreBL();
+                    BusinessLayer.Interface.ICostCentreBL costCentreBL = new CostCentreBL();
                     CostCentres = costCentreBL.GetAllCostCentres();
                 }
             }
@@ -1829,7 +1829,7 @@ namespace JaldeTix
         {
             this.bankOrCashSpreadSheet.ActiveGrid.CurrentCellBeginEdit += new Syncfusion.Windows.Forms.CellGrid.Helpers.CurrentCellBeginEditEventHandler(this.ActiveGrid_CurrentCellBeginEdit);
             this.bankOrCashSpreadSheet.ActiveGrid.CurrentCellEndEdit += new Syncfusion.Windows.Forms.CellGrid.Helpers.CurrentCellEndEditEventHandler(this.ActiveGrid_CurrentCellEndEdit);
-            bankOrCashSpreadSheet.ActiveSheet.CellValueChanged += new CellValueChangedEventHandler(this.ActiveSheet_CellValueChanged);
+            bankOrCashSpreadSheet.ActiveSheet.CellValueChanged += new Syncfusion.XlsIO.Implementation.RangeImpl.CellValueChangedEventHandler(this.ActiveSheet_CellValueChanged);
             this.bankOrCashSpreadSheet.CopyPaste.Pasted += new Syncfusion.Windows.Forms.Spreadsheet.Helpers.SpreadsheetPastedEventHandler(this.CopyPaste_Pasted);
             this.bankOrCashSpreadSheet.ActiveGrid.PreviewKeyDown += new PreviewKeyDownEventHandler(this.ActiveGrid_PreviewKeyDown);
             bankOrCashSpreadSheet.ActiveGrid.VScrollBar.ValueChanged += new System.EventHandler(this.VScrollBar_ValueChanged);

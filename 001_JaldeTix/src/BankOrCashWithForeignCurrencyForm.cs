@@ -922,7 +922,7 @@ namespace JaldeTix
                 // An empty request is not sent, and the row keeps whatever status it already has.
                 if (!string.IsNullOrWhiteSpace(data))
                 {
-                    string status = uiHelper.SendRequest(row, data);
+                    uiHelper.SendRequest(row, data);
                 }
             }
             catch (Exception ex)

@@ -114,7 +114,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -195,7 +195,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting expense dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting expense dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -276,7 +276,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -293,7 +293,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -308,7 +308,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
             }
         }
 
@@ -381,7 +381,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string message = "Exception while loading the Debit Notes form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string message = "Exception while loading the Debit Notes form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(message);
                 // With false, the user sees only the generic support message, and the details go
                 // to the log.
@@ -458,7 +458,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -485,7 +485,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting nature of return list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting nature of return list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -509,7 +509,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -566,7 +566,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while resetting status column back color. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while resetting status column back color. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -637,7 +637,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting invoice and dn date column data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting invoice and dn date column data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -701,7 +701,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting ledger columns data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting ledger columns data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -720,7 +720,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting data type on sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting data type on sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -762,7 +762,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting number format. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting number format. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }

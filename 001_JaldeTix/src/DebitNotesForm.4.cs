@@ -8,7 +8,7 @@ namespace JaldeTix
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility;
+    using global::Utility;
     using global::Utility.ExceptionHelper;
     using global::Utility.Interface;
 

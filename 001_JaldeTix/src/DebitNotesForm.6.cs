@@ -399,7 +399,7 @@ namespace JaldeTix
                 }
                 // This populates ResultDataTable. It must run before the row count check and the
                 // upload loop.
-                if (!PopulateResultDataTableAndValidateData())
+                if (!PopulateResultDataTableAndValidateData(false))
                     return;
 
                 if (ResultDataTable.Rows.Count == 0)

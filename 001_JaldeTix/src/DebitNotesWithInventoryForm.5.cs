@@ -581,7 +581,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
 
                 throw;
             }
@@ -612,14 +612,14 @@ namespace JaldeTix
                 SetInventoryUnitIfMissing();
                 PopulateResultDataTableAndValidateData(true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exp)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exp)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exp.ColumnName, true);
             }
             catch (Exception exp)
             {
-                string errorMessage = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string errorMessage = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -755,14 +755,14 @@ namespace JaldeTix
                     Process.Start(outputFilePath);
                 }
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exp)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exp)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + exp.ColumnName, true);
             }
             catch (Exception exp)
             {
-                string errorMessage = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string errorMessage = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -789,7 +789,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                string errorMessage = "Exception while resetting the sales spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string errorMessage = "Exception while resetting the sales spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }

@@ -62,7 +62,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing supplier name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing supplier name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 // The exception is logged and rethrown, so the calling event handler decides how
                 // to report it.
                 throw;
@@ -110,7 +110,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing purchase ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing purchase ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -180,7 +180,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating running summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating running summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -208,7 +208,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -262,7 +262,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -293,7 +293,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -324,7 +324,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -355,7 +355,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -386,7 +386,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -417,7 +417,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -448,7 +448,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -517,7 +517,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -582,7 +582,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing supplier names. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing supplier names. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -665,7 +665,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -694,7 +694,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting the final total. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting the final total. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -721,7 +721,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -740,7 +740,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -802,7 +802,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(errorMessage);
                 // Exceptions are shown to the user and not rethrown, so a failure does not end the
                 // event handler. Rows processed before the failure keep their changes.
@@ -858,7 +858,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(errorMessage);
                 // Errors are reported and logged but not rethrown from the grid event.
                 ShowErrorMessage(errorMessage, false);

@@ -112,8 +112,8 @@ namespace JaldeTix
         {
             this.InitializeComponent();
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             this.EntityMetadata = entityMetadata;
 
@@ -143,7 +143,7 @@ namespace JaldeTix
             {
                 // A failure to show the dialog is logged and rethrown, so the caller's error
                 // handling still runs.
-                this._logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -304,7 +304,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -350,7 +350,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -383,7 +383,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating stock names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating stock names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -401,7 +401,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating purchase child voucher types. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating purchase child voucher types. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -416,7 +416,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                string message = "Exception while getting company name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while getting company name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 this._logger.Error(message);
                 throw;
             }
@@ -438,7 +438,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while getting copany list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while getting copany list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -543,7 +543,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -626,7 +626,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting customer name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting customer name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -718,7 +718,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting inventory name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting inventory name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -804,7 +804,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting inventory unit dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting inventory unit dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }

@@ -73,7 +73,7 @@ namespace JaldeTix
             {
                 // This method reports its own errors instead of rethrowing, so callers carry on
                 // after a failure.
-                string errorMessage = "Exception while triming inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while triming inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -97,7 +97,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -140,7 +140,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while rounding cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while rounding cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -169,7 +169,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while checking has any failed records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while checking has any failed records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
@@ -216,7 +216,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while reloading failed entries. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while reloading failed entries. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
@@ -270,7 +270,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating supplier GSTIN map from Sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating supplier GSTIN map from Sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -341,7 +341,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting customer name from GSTIN. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting customer name from GSTIN. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -379,7 +379,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling drop down item clicked event of the split generic actions button. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling drop down item clicked event of the split generic actions button. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -416,7 +416,7 @@ namespace JaldeTix
                             if (string.IsNullOrWhiteSpace(placeOfSupply) && !string.IsNullOrWhiteSpace(supplierGSTIN) && supplierGSTIN.Length >= 2)
                             {
                                 string gstPrefix = supplierGSTIN.Substring(0, 2);
-                                Utility.GstInUtility gstInUtility = new Utility.GstInUtility();
+                                global::Utility.GstInUtility gstInUtility = new global::Utility.GstInUtility();
                                 Dictionary<string, string> gstNumberAndStateMap = gstInUtility.GetStateAndGstNumberMap();
                                 if (gstNumberAndStateMap.ContainsKey(gstPrefix))
                                 {
@@ -431,7 +431,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating place of supply from GSTIN. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating place of supply from GSTIN. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -444,7 +444,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populatig supplier name from alias. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populatig supplier name from alias. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -498,7 +498,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting supplier name from alias name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting supplier name from alias name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -513,7 +513,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while resetting row and column validation index. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while resetting row and column validation index. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -567,7 +567,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while showing errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while showing errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -581,7 +581,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while showing validation errors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while showing validation errors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -619,7 +619,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while deleting unused purchase ledger. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while deleting unused purchase ledger. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -660,7 +660,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while deleting unused tax ledger. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while deleting unused tax ledger. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -26,7 +26,7 @@ namespace JaldeTix
 {
     public partial class PurchaseForm : Form
     {
-        private static readonly ILog _logger = LogHelper.GetLogger();
+        private static readonly ILog _logger = LogManager.GetLogger(typeof(PurchaseForm));
         private IPreProcessorLoader PreProcessorLoader;
         private IPreProcessorUploader PreProcessorUploader;
         private IValidator Validator;

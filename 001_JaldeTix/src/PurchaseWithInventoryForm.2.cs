@@ -65,7 +65,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -80,7 +80,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                string message = "Exception while getting purchase ledger for name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e);
+                string message = "Exception while getting purchase ledger for name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e);
                 _logger.Error(message);
                 throw;
             }
@@ -95,7 +95,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                string message = "Exception while getting company name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e);
+                string message = "Exception while getting company name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e);
                 _logger.Error(message);
                 throw;
             }
@@ -377,7 +377,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                string message = "Exception while getting contra data. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e);
+                string message = "Exception while getting contra data. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e);
                 _logger.Error(message);
                 throw;
             }
@@ -400,7 +400,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -436,7 +436,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while populating stock names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while populating stock names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -474,7 +474,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -493,7 +493,7 @@ namespace JaldeTix
             catch (Exception e)
             {
                 // Failures here are logged and not rethrown, so the caller carries on.
-                _logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
             }
         }
 
@@ -537,7 +537,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -580,7 +580,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -599,7 +599,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while getting copany list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while getting copany list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -696,7 +696,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -786,7 +786,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting expense dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting expense dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -874,7 +874,7 @@ namespace JaldeTix
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting expense dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting expense dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }

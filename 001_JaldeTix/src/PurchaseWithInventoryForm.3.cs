@@ -526,7 +526,7 @@ namespace JaldeTix
                 // only sign of row problems.
                 ShowSuccessMessage("Total check completed successfully.");
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exception)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exception)
             {
                 _logger.Error(string.Format("Duplicate column exist in input data table. Exception: {0}", ExceptionUtility.GetExceptionDetail(exception)));
                 throw;
@@ -728,7 +728,7 @@ namespace JaldeTix
                 }
                 return isValid;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exception)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exception)
             {
                 _logger.Error(string.Format("Duplicate column exist in input data table. Exception: {0}", ExceptionUtility.GetExceptionDetail(exception)));
                 throw;

@@ -524,7 +524,7 @@ namespace JaldeTix
                 this.SetInventoryUnitIfMissing();
                 PopulateResultDataTableAndValidateData(true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exception)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exception)
             {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(exception));
                 ShowErrorMessage("Purchase With Inventory sheet has duplicate header: " + exception.ColumnName, true);
@@ -659,7 +659,7 @@ namespace JaldeTix
                     System.Diagnostics.Process.Start(resultFilePath);
                 }
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException exception)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException exception)
             {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(exception));
                 ShowErrorMessage("Purchase With Inventory sheet has duplicate header: " + exception.ColumnName, true);

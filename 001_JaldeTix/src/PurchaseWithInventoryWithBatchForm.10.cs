@@ -13,7 +13,7 @@ namespace JaldeTix
     using System;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility;
+    using global::Utility;
     using ZohoBusinessLayer;
 
     /// <summary>

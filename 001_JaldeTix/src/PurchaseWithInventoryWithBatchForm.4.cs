@@ -219,7 +219,7 @@ namespace JaldeTix
                 // run.
                 return isInventoryItemValid;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException duplicateColumnException)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException duplicateColumnException)
             {
                 _logger.Error($"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(duplicateColumnException)}");
                 throw;

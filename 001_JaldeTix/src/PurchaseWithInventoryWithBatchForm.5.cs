@@ -612,7 +612,7 @@ namespace JaldeTix
                 // cell events
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCellBeginEdit += new CurrentCellBeginEditEventHandler(ActiveGrid_CurrentCellBeginEdit);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCellEndEdit += new CurrentCellEndEditEventHandler(ActiveGrid_CurrentCellEndEdit);
-                purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.CellValueChanged += new CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
+                purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.CellValueChanged += new Syncfusion.XlsIO.Implementation.RangeImpl.CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
                 purchaseWithInventoryWithBatchSpreadSheet.CopyPaste.Pasted += new SpreadsheetPastedEventHandler(CopyPaste_Pasted);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.PreviewKeyDown += new PreviewKeyDownEventHandler(ActiveGrid_PreviewKeyDown);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.VScrollBar.ValueChanged += VScrollBar_ValueChanged;

@@ -21,7 +21,7 @@ namespace JaldeTix
     using System.Linq;
     using System.Reflection;
     using System.Windows.Forms;
-    using Utility;
+    using global::Utility;
     using global::Utility.ExceptionHelper;
     using global::Utility.Interface;
 
