@@ -28,7 +28,6 @@ namespace JaldeTix
 {
     public partial class PurchaseWithInventoryWithBatchForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Checks supplier and purchase-ledger cells row by row, then the tax, expense and
@@ -613,7 +612,7 @@ namespace JaldeTix
                 // cell events
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCellBeginEdit += new CurrentCellBeginEditEventHandler(ActiveGrid_CurrentCellBeginEdit);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCellEndEdit += new CurrentCellEndEditEventHandler(ActiveGrid_CurrentCellEndEdit);
-                purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.CellValueChanged += new CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
+                purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.CellValueChanged += new Syncfusion.XlsIO.Implementation.RangeImpl.CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
                 purchaseWithInventoryWithBatchSpreadSheet.CopyPaste.Pasted += new SpreadsheetPastedEventHandler(CopyPaste_Pasted);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.PreviewKeyDown += new PreviewKeyDownEventHandler(ActiveGrid_PreviewKeyDown);
                 purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.VScrollBar.ValueChanged += VScrollBar_ValueChanged;
