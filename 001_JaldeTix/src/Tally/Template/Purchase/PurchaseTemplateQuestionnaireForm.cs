@@ -3,6 +3,7 @@ using BusinessEntity.PurchaseTemplate;
 using BusinessEntity.QuickBooks;
 using BusinessLayer;
 using Syncfusion.WinForms.DataGrid;
+using Syncfusion.WinForms.DataGrid.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -81,7 +81,7 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatch
         {
             try
             {
-                IGstRateUtility gstRateUtility = new GstRateUtility();
+                GstRateUtility gstRateUtility = new GstRateUtility();
                 TaxRatesMap = gstRateUtility.GetTaxRatesMap();
             }
             catch (Exception exception)
