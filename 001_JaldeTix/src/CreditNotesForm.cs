@@ -35,30 +35,6 @@ namespace JaldeTix
         INumberUtility numberUtility;
         IUIHelper uiHelper;
         #endregion
-        #region Component fields
-        private System.ComponentModel.IContainer components;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
-        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
-        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
-        private Syncfusion.WinForms.Controls.SfButton btnVerify;
-        private Syncfusion.WinForms.Controls.SfButton btnUpload;
-        private Label lblTotalAmount;
-        private Label lblTotalRecord;
-        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet creditNotesSpreadSheet;
-        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon creditNotesSpreadsheetRibbon;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNormalRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerDetailFromGSTIN;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerNameFromAlias;
-        private Syncfusion.WinForms.Controls.SfButton btnShowValidationErrors;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
-        #endregion
         private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         public String ActionName { get; set; }
         private bool doRunTimeChecks = false;
@@ -224,7 +200,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while handling application level exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while handling application level exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
             }
         }
         #endregion
@@ -268,7 +244,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -318,7 +294,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -356,7 +332,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -401,7 +377,7 @@ namespace JaldeTix
             catch (Exception ex)
             {
 
-                _logger.Error("Exception while populating required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -487,7 +463,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting customer name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting customer name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -500,7 +476,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while saving input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while saving input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -520,7 +496,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -542,7 +518,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting sheet max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting sheet max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -561,7 +537,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -588,7 +564,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
