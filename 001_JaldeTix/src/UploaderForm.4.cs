@@ -19,10 +19,16 @@ using JaldeTix.ECommerce.Amazon;
 using JaldeTix.ECommerce.Navision;
 using JaldeTix.ECommerce.Marg;
 using Utility.Interface;
+using JaldeTix.Tally.Template.JournalByRow;
+using JaldeTix.Tally.Template.PurchaseByColumn;
+using JaldeTix.Tally.Template.PurchaseWithInventoryByColumn;
+using JaldeTix.Tally.Template.SalesWithInventoryByColumn;
 
+using JaldeTix.Tally.Template.PurchaseWithInventoryWithBatchByColumn;
 namespace JaldeTix
 {
     public partial class UploaderForm : Form
+using JaldeTix.Tally.Template.Bank;
     {
         /// <summary>
         /// Each button handler below runs the same gate in the same order: access right, company
