@@ -32,6 +32,8 @@ wait_for() { # what command...: retries the command for up to 60 s
 
 if [ "${1:-}" = "stop" ]; then
   # --- other stand-ins: stop them here ---
+  stop_pid Zoho
+  stop_pid QuickBooks
   stop_pid licence
   stop_pid tally
   stop_pid mariadb
@@ -89,6 +91,8 @@ start_standin() { # name project port: builds the stand-in when needed and start
   fi
 }
 start_standin Licence LicenceStandIn "$LICENCE_PORT"
+start_standin QuickBooks QuickBooksStandIn "$QUICKBOOKS_PORT"
+start_standin Zoho ZohoStandIn "$ZOHO_PORT"
 
 echo "TallyOdbcConnectionString: $ODBC"
 echo "Tally server: http://localhost:$TALLY_PORT"
