@@ -776,7 +776,7 @@ namespace JaldeTix
         {
             Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetCopyPaste spreadsheetCopyPaste1 = new Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetCopyPaste();
             Syncfusion.Windows.Forms.Spreadsheet.FormulaRangeSelectionController formulaRangeSelectionController1 = new Syncfusion.Windows.Forms.Spreadsheet.FormulaRangeSelectionController();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ParentLedgerMapForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ZohoParentLedgerMapForm));
             this.progressBar = new Syncfusion.Windows.Forms.Tools.ProgressBarAdv();
             this.ledgerMapSpreadSheet = new Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet();
             this.btnSave = new Syncfusion.WinForms.Controls.SfButton();

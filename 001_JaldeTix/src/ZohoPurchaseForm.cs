@@ -23,9 +23,9 @@ namespace JaldeTix
 		private PreProcessorUploader.Interface.IPreProcessorUploader PreProcessorUploader;
 		private PreProcessorUploader.Validator.Interface.IValidator Validator;
 		private BusinessEntity.Interface.IEntityMetadata EntityMetadata;
-		private Utility.Interface.IFileUtility fileUtility;
-		private Utility.Interface.IStringUtility stringUtility;
-		private Utility.Interface.INumberUtility numberUtility;
+		private global::Utility.Interface.IFileUtility fileUtility;
+		private global::Utility.Interface.IStringUtility stringUtility;
+		private global::Utility.Interface.INumberUtility numberUtility;
 		private JaldeTix.Helper.Interface.IUIHelper uiHelper;
 		private bool doRunTimeChecks;
 		private bool copyPasteEventTriggered;
@@ -90,20 +90,20 @@ namespace JaldeTix
 
 		private List<BusinessEntity.PurchaseEntity> PurchaseEntities = new List<BusinessEntity.PurchaseEntity>();
 
-		public ZohoPurchaseForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, BusinessEntity.Interface.IZohoConfiguration zohoConfiguration)
+		public ZohoPurchaseForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, BusinessEntity.Interface.IZohoConfiguration zohoConfiguration)
 		{
 			InitializeComponent();
 			ZohoConfiguration = zohoConfiguration;
 			this.fileUtility = fileUtility;
-			this.stringUtility = new Utility.StringUtility();
-			this.numberUtility= new Utility.NumberUtility();
+			this.stringUtility = new global::Utility.StringUtility();
+			this.numberUtility= new global::Utility.NumberUtility();
 			this.uiHelper = uiHelper;
 			EntityMetadata = entityMetadata;
 			EntityMetadata.TransactionType = "PURCHASE";
 			ledgersMap = EntityMetadata.Ledgers;
 		}
 
-		public ZohoPurchaseForm( Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, List<BusinessEntity.PurchaseEntity> purchaseEntities, BusinessEntity.Interface.IZohoConfiguration zohoConfiguration) : this( fileUtility, uiHelper, entityMetadata, zohoConfiguration)
+		public ZohoPurchaseForm( global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, List<BusinessEntity.PurchaseEntity> purchaseEntities, BusinessEntity.Interface.IZohoConfiguration zohoConfiguration) : this( fileUtility, uiHelper, entityMetadata, zohoConfiguration)
 		{
 			PurchaseEntities = purchaseEntities;
 		}
@@ -234,7 +234,7 @@ namespace JaldeTix
             }
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while setting default voucher type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while setting default voucher type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}
@@ -253,7 +253,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while populating purchase child voucher types. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while populating purchase child voucher types. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}
@@ -297,7 +297,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				var errorMessage = "Exception while loading the Purchase form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+				var errorMessage = "Exception while loading the Purchase form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
 				_logger.Error(errorMessage);
 				ShowErrorMessage(errorMessage);
 			}
@@ -311,7 +311,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exceotion while handling application level exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exceotion while handling application level exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 			}
 		}
 
@@ -322,19 +322,19 @@ namespace JaldeTix
 				SetDefaultVoucherType();
 				PopulateResultDataTableAndValidateData(true);
             }
-			catch(Utility.ExceptionHelper.BlankColumnNameException ex)
+			catch(global::Utility.ExceptionHelper.BlankColumnNameException ex)
 			{
-				_logger.Error($"Blank column exist in input data table. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Blank column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage("Purchase sheet has blank header. Header Index: " + ex.ColumnIndex.ToString(), true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
-				_logger.Error($"Duplicate column exist in input data table. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Duplicate column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
                 ShowErrorMessage("Purchase sheet has duplicate header: " + ex.ColumnName, true);
             }
             catch (Exception ex)
 			{
-				var errorMessage = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+				var errorMessage = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
 				_logger.Error(errorMessage);
 				ShowErrorMessage(errorMessage);
 			}
@@ -371,7 +371,7 @@ namespace JaldeTix
             }
 			catch(Exception ex) 
 			{
-				_logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
             }
         }
@@ -421,7 +421,7 @@ namespace JaldeTix
             }
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while resetting status column back color. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while resetting status column back color. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
             
@@ -436,7 +436,7 @@ namespace JaldeTix
             }
 			catch(Exception ex)
 			{
-				_logger.Error("Exception while saving and clearing template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while saving and clearing template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 			}
         }
 
@@ -449,7 +449,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 			}
 		}
 
@@ -516,19 +516,19 @@ namespace JaldeTix
 					System.Diagnostics.Process.Start(processLogPath);
 				}
 			}
-			catch (Utility.ExceptionHelper.BlankColumnNameException ex)
+			catch (global::Utility.ExceptionHelper.BlankColumnNameException ex)
 			{
-				_logger.Error($"Blank column exist in input data table. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Blank column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
 				ShowErrorMessage("Purchase sheet has blank header. Header Index: " + ex.ColumnIndex.ToString(), true);
 			}
-			catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+			catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
 			{
-				_logger.Error($"Duplicate column exist in input data table. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Duplicate column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
 				ShowErrorMessage("Purchase sheet has duplicate header: " + ex.ColumnName, true);
 			}
 			catch (Exception ex)
 			{
-				var errorMessage = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+				var errorMessage = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
 				_logger.Error(errorMessage);
 				ShowErrorMessage(errorMessage);
 			}
@@ -569,7 +569,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}
@@ -584,7 +584,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				string message = "Exception while getting purchase ledger for name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+				string message = "Exception while getting purchase ledger for name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
 				_logger.Error(message);
 				throw;
 			}
@@ -601,7 +601,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				string message = "Exception while uploading the data into Zoho. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+				string message = "Exception while uploading the data into Zoho. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
 				row["StatusComments"] = message;
 				row["Status"] = "Failed";
 				_logger.Error(message);
@@ -625,7 +625,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}
@@ -672,7 +672,7 @@ namespace JaldeTix
             }
 			catch (Exception ex)
 			{
-				_logger.Error("Exception while clearing required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception while clearing required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}
@@ -719,7 +719,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
 
@@ -754,7 +754,7 @@ namespace JaldeTix
 			}
 			catch (Exception ex)
 			{
-				_logger.Error("Exception whlie setting Supplier Name to GSTIN Map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+				_logger.Error("Exception whlie setting Supplier Name to GSTIN Map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
 		}

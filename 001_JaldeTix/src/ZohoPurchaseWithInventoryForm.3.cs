@@ -183,14 +183,14 @@ namespace JaldeTix
 
                 this.ShowSuccessMessage("Total check completed successfully.");
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while validating total check. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while validating total check. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -227,7 +227,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -396,14 +396,14 @@ namespace JaldeTix
 
                 return result;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException ex)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while validating inventory names. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while validating inventory names. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -643,7 +643,7 @@ namespace JaldeTix
                 }
                 return true;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException duplicateColumnException)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException duplicateColumnException)
             {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(duplicateColumnException));
                 throw;

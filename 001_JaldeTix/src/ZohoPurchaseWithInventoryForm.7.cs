@@ -71,7 +71,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while setting number format. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while setting number format. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -106,7 +106,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                string exceptionMessage = "Excetpion while handling workbook loaded event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string exceptionMessage = "Excetpion while handling workbook loaded event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(exceptionMessage);
                 this.ShowErrorMessage(exceptionMessage, false);
             }
@@ -137,7 +137,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Excetpion while lgetting all tax columns. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Excetpion while lgetting all tax columns. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -168,7 +168,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while getting missing tax ledger columns. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while getting missing tax ledger columns. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -199,7 +199,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Excpetion while getting last tax ledger index. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Excpetion while getting last tax ledger index. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -249,7 +249,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while adding missing purchase ledger columns. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while adding missing purchase ledger columns. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -404,7 +404,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while populating sales with inventory from imported data. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while populating sales with inventory from imported data. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -450,7 +450,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while generating data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while generating data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -496,7 +496,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while generating sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while generating sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -545,7 +545,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Excetpion while loading sales with inventory entities. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Excetpion while loading sales with inventory entities. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }
@@ -571,7 +571,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                string exceptionMessage = "Exception while resetting the sales spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string exceptionMessage = "Exception while resetting the sales spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(exceptionMessage);
                 this.ShowErrorMessage(exceptionMessage, false);
             }
@@ -588,12 +588,12 @@ namespace JaldeTix
             }
             catch (DuplicateColumnException dce)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(dce));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(dce));
                 this.ShowErrorMessage("Purchase With Inventory sheet has duplicate header: " + dce.ColumnName, true);
             }
             catch (Exception exp)
             {
-                string exceptionMessage = "Exception while creating new Inventory. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp);
+                string exceptionMessage = "Exception while creating new Inventory. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp);
                 _logger.Error(exceptionMessage);
                 this.ShowErrorMessage(exceptionMessage, false);
             }
@@ -607,7 +607,7 @@ namespace JaldeTix
             }
             catch (Exception exp)
             {
-                _logger.Error("Exception while getting current round off value. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exp));
+                _logger.Error("Exception while getting current round off value. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exp));
                 throw;
             }
         }

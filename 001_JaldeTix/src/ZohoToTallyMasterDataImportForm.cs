@@ -30,9 +30,9 @@ namespace JaldeTix
         private PreProcessorUploader.Interface.IPreProcessorUploader PreProcessorUploader;
         private PreProcessorUploader.Validator.Interface.IValidator Validator;
         private IEntityMetadata EntityMetadata;
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private JaldeTix.Helper.Interface.IUIHelper uiHelper;
         private string _appDataFolder = string.Empty;
         private string _csvTemplatePath = string.Empty;
@@ -82,7 +82,7 @@ namespace JaldeTix
         public List<Ledger> ImportLedgers = new List<Ledger>();
         #endregion
         #region ================================= Constructor ================================
-        public ZohoToTallyMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        public ZohoToTallyMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
             InitializeComponent();
             this.fileUtility = fileUtility;
@@ -99,7 +99,7 @@ namespace JaldeTix
         /// Ledgers passed in here are written into the sheet on the first workbook load; see
         /// PopulateLedgerInformationFromImportedData.
         /// </summary>
-        public ZohoToTallyMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, IEntityMetadata entityMetadata, List<Ledger> importLedgers) : this(fileUtility, uiHelper, entityMetadata)
+        public ZohoToTallyMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, IEntityMetadata entityMetadata, List<Ledger> importLedgers) : this(fileUtility, uiHelper, entityMetadata)
         {
             ImportLedgers = importLedgers;
         }

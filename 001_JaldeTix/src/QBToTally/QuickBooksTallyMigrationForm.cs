@@ -65,13 +65,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally ledger migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally ledger migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally ledger migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally ledger migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -183,7 +183,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while handling opening balance date selected. Exception: {GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while handling opening balance date selected. Exception: {ex.GetExceptionDetail()}");
                 // The exception is rethrown to the code that raised OpeningBalanceDateSeleted. No
                 // message box is shown from this handler.
                 throw;
@@ -209,7 +209,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while showing error message dialog. Exception: {GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while showing error message dialog. Exception: {ex.GetExceptionDetail()}");
                 throw;
             }
         }
@@ -228,7 +228,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling quick books configuration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling quick books configuration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -247,7 +247,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling QuickBooksWebViewClosedEvent. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling QuickBooksWebViewClosedEvent. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -264,13 +264,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while setting quick book data after saving the qb configuration. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while setting quick book data after saving the qb configuration. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling QuickBooksConfigurationSavedEvent. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling QuickBooksConfigurationSavedEvent. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -296,7 +296,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while setting quick books data. Exception: {GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while setting quick books data. Exception: {ex.GetExceptionDetail()}");
                 throw;
             }
         }
@@ -316,7 +316,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling importing bank statements click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling importing bank statements click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -332,7 +332,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling importing bank statements from Qb To Tally. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling importing bank statements from Qb To Tally. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -354,7 +354,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while loading sales with inventory data. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while loading sales with inventory data. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -379,13 +379,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -402,7 +402,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception whilesetting loading sales form data. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception whilesetting loading sales form data. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -425,13 +425,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally sales data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -449,7 +449,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while loading purchase with inventory data. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while loading purchase with inventory data. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -472,13 +472,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally purchase with inventory data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally purchase with inventory data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally purchase with inventory data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally purchase with inventory data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -495,7 +495,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while loading purchase data entities. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while loading purchase data entities. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -518,13 +518,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally purchase data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally purchase data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally purchase data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally purchase data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -541,7 +541,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while loading purchase data entities. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while loading purchase data entities. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -564,13 +564,13 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex) when ("Unauthorized-401".Equals(ex.Message))
             {
-                var error = $"Exception while handling qb to tally journal data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally journal data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage("Kindly provide valid Realm Id and Access Token. It is invalid.", true);
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling qb to tally journal data migration click event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling qb to tally journal data migration click event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -669,7 +669,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling the quick books tally migration form load event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling the quick books tally migration form load event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }
@@ -692,7 +692,7 @@ namespace JaldeTix.QBToTally
             }
             catch (Exception ex)
             {
-                var error = $"Exception while handling the quick books tally migration form load event. Exception: {GetExceptionDetail(ex)}";
+                var error = $"Exception while handling the quick books tally migration form load event. Exception: {ex.GetExceptionDetail()}";
                 _logger.Error(error);
                 ShowErrorMessage(error);
             }

@@ -29,9 +29,9 @@ namespace JaldeTix.QBToZoho
         private IPreProcessorUploader PreProcessorUploader;
         private IValidator Validator;
         private IEntityMetadata EntityMetadata;
-        private readonly Utility.Interface.IFileUtility fileUtility;
-        private readonly Utility.Interface.IStringUtility stringUtility;
-        private readonly Utility.Interface.INumberUtility numberUtility;
+        private readonly global::Utility.Interface.IFileUtility fileUtility;
+        private readonly global::Utility.Interface.IStringUtility stringUtility;
+        private readonly global::Utility.Interface.INumberUtility numberUtility;
         private readonly IUIHelper uiHelper;
         private string _appDataFolder;
         private string _csvTemplatePath;
@@ -85,12 +85,12 @@ namespace JaldeTix.QBToZoho
         /// entityMetadata must not be null; its Company and Ledgers are read here, and its
         /// TransactionType is set to "MASTER".
         /// </summary>
-        public QuickBooksZohoMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        public QuickBooksZohoMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
             InitializeComponent();
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             EntityMetadata = entityMetadata;
             Company = EntityMetadata.Company;
@@ -102,7 +102,7 @@ namespace JaldeTix.QBToZoho
         /// Used when prefilling from imported ledgers. importLedgers are written into the sheet
         /// once the workbook loads, and openingBalanceDate is passed with every upload.
         /// </summary>
-        public QuickBooksZohoMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration, List<Ledger> importLedgers, DateTime openingBalanceDate)
+        public QuickBooksZohoMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration, List<Ledger> importLedgers, DateTime openingBalanceDate)
             : this(fileUtility, uiHelper, entityMetadata)
         {
             ZohoConfiguration = zohoConfiguration;
@@ -227,7 +227,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -249,7 +249,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exceotion while handling application level exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exceotion while handling application level exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -289,7 +289,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -337,7 +337,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while loading the Master Data Import form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while loading the Master Data Import form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -426,7 +426,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting column indexes. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting column indexes. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -522,7 +522,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting parent dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting parent dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -572,7 +572,7 @@ namespace JaldeTix.QBToZoho
                     Syncfusion.XlsIO.IDataValidation m_dataValidation = worksheet.Range[firstRow, stateNameColumnIndex, lastRowIndex, stateNameColumnIndex].DataValidation;
 
                     /*Set all the possible states*/
-                    List<string> rawStateNames = new Utility.StringUtility().GetStates();
+                    List<string> rawStateNames = new global::Utility.StringUtility().GetStates();
                     rawStateNames.Sort();
 
                     // Same pattern as the parent list: created once, cleared and refilled on each
@@ -611,7 +611,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting state dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting state dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -636,7 +636,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating all required ledgers. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating all required ledgers. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -676,7 +676,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting zoho parents. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting zoho parents. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -696,7 +696,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting data type on sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting data type on sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -788,7 +788,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting ledger columns data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting ledger columns data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -823,7 +823,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting zoho and tally default parent map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting zoho and tally default parent map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -862,7 +862,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Excetpion while handling workbook loaded event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Excetpion while handling workbook loaded event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -986,7 +986,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating ledger information from imported data. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating ledger information from imported data. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1019,7 +1019,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting number format. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting number format. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1039,7 +1039,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1089,7 +1089,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while rounding cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while rounding cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1111,7 +1111,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1134,7 +1134,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting read only columns in sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting read only columns in sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1153,7 +1153,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while cell begin edit. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while cell begin edit. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1176,7 +1176,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling inserted columns event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling inserted columns event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1211,7 +1211,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling vsscroll bar value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling vsscroll bar value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1254,7 +1254,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling preview key down event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling preview key down event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1311,7 +1311,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling cell value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1341,7 +1341,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1385,7 +1385,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting missing parent name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting missing parent name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1428,7 +1428,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting already exists ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting already exists ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1455,7 +1455,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while highlighting already exists ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while highlighting already exists ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1502,7 +1502,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1544,7 +1544,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1587,7 +1587,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while resetting status column back color. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while resetting status column back color. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1604,17 +1604,17 @@ namespace JaldeTix.QBToZoho
             }
             catch (BlankColumnNameException blankColumnException)
             {
-                _logger.Error("Blank column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(blankColumnException));
+                _logger.Error("Blank column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(blankColumnException));
                 ShowErrorMessage("Purchase sheet has blank header. Header Index: " + blankColumnException.ColumnIndex, true);
             }
             catch (DuplicateColumnException duplicateColumnException)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
                 ShowErrorMessage("Purchase sheet has duplicate header: " + duplicateColumnException.ColumnName, true);
             }
             catch (Exception exception)
             {
-                string message = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1633,7 +1633,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while saving and clearing template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while saving and clearing template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -1672,7 +1672,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating the upload status details. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating the upload status details. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1689,7 +1689,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while uploading the data into tally. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while uploading the data into tally. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 // The full exception detail is stored in StatusComments, so it also appears in the
                 // exported result CSV.
                 row["StatusComments"] = errorMessage;
@@ -1720,7 +1720,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting master request. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting master request. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1776,7 +1776,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting creating ledger request. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting creating ledger request. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1829,7 +1829,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting creating ledger request. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting creating ledger request. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -1909,17 +1909,17 @@ namespace JaldeTix.QBToZoho
             }
             catch (BlankColumnNameException blankColumnException)
             {
-                _logger.Error("Blank column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(blankColumnException));
+                _logger.Error("Blank column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(blankColumnException));
                 ShowErrorMessage("Purchase sheet has blank header. Header Index: " + blankColumnException.ColumnIndex, true);
             }
             catch (DuplicateColumnException duplicateColumnException)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
                 ShowErrorMessage("Purchase sheet has duplicate header: " + duplicateColumnException.ColumnName, true);
             }
             catch (Exception exception)
             {
-                string message = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1933,7 +1933,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling runtime checks checkbox event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling runtime checks checkbox event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -1950,7 +1950,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -1962,7 +1962,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while saving input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while saving input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2022,7 +2022,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while triming inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while triming inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -2042,7 +2042,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2058,7 +2058,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2296,7 +2296,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2361,7 +2361,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while validating input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while validating input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2426,19 +2426,19 @@ namespace JaldeTix.QBToZoho
             }
             catch (BlankColumnNameException blankColumnException)
             {
-                string message = "Blank column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(blankColumnException);
+                string message = "Blank column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(blankColumnException);
                 _logger.Error(message);
                 throw;
             }
             catch (DuplicateColumnException duplicateColumnException)
             {
-                string message = "Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException);
+                string message = "Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException);
                 _logger.Error(message);
                 throw;
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating the result datatable. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating the result datatable. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2511,7 +2511,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -2526,7 +2526,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while showing progress bar. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while showing progress bar. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -2554,7 +2554,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while handling drop down item clicked event of the split generic actions button. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while handling drop down item clicked event of the split generic actions button. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -2572,7 +2572,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while opening view ledger narration map form. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while opening view ledger narration map form. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2625,7 +2625,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while applying ledger map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while applying ledger map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2689,7 +2689,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while deleting already available ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while deleting already available ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2737,7 +2737,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while getting current parent with missing ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while getting current parent with missing ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2777,7 +2777,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while checking HasMatchingZohoLedgerForParentLedger. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while checking HasMatchingZohoLedgerForParentLedger. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2790,7 +2790,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while handling ParentLedgerMapForm_LedgerMapSaved event. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while handling ParentLedgerMapForm_LedgerMapSaved event. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2819,7 +2819,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while populating ledger map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while populating ledger map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -2841,7 +2841,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while checking has any failed records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while checking has any failed records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 throw;
             }
@@ -2883,7 +2883,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while reloading failed entries. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while reloading failed entries. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 throw;
             }
@@ -2903,7 +2903,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                string message = "Exception while resetting the master data spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while resetting the master data spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
             }
@@ -2917,7 +2917,7 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while resetting the summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while resetting the summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }

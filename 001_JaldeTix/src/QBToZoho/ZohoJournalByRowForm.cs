@@ -656,7 +656,7 @@ namespace JaldeTix.QBToZoho
                 SetDefaultVoucherType();
                 PopulateResultDataTableAndValidateData(true);
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException dcEx)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException dcEx)
             {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(dcEx));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + dcEx.ColumnName, true);
@@ -1213,7 +1213,7 @@ namespace JaldeTix.QBToZoho
                 }
                 return true;
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException dcEx)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException dcEx)
             {
                 string errMessage = "Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(dcEx);
                 _logger.Error(errMessage);
@@ -1359,7 +1359,7 @@ namespace JaldeTix.QBToZoho
                     System.Diagnostics.Process.Start(outputFilePath);
                 }
             }
-            catch (Utility.ExceptionHelper.DuplicateColumnException dcEx)
+            catch (global::Utility.ExceptionHelper.DuplicateColumnException dcEx)
             {
                 _logger.Error("Duplicate column exist in input data table. Exception: " + ExceptionUtility.GetExceptionDetail(dcEx));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + dcEx.ColumnName, true);

@@ -38,9 +38,9 @@ namespace JaldeTix.Zoho
         private IPreProcessorUploader PreProcessorUploader = null;
         private IValidator Validator = null;
         private IEntityMetadata EntityMetadata = null;
-        private Utility.Interface.IFileUtility fileUtility = null;
-        private Utility.Interface.IStringUtility stringUtility = null;
-        private Utility.Interface.INumberUtility numberUtility = null;
+        private global::Utility.Interface.IFileUtility fileUtility = null;
+        private global::Utility.Interface.IStringUtility stringUtility = null;
+        private global::Utility.Interface.INumberUtility numberUtility = null;
         private IUIHelper uiHelper = null;
         private string _appDataFolder = string.Empty;
         private string _csvTemplatePath = string.Empty;
@@ -100,13 +100,13 @@ namespace JaldeTix.Zoho
         /// Runs the designer setup, then takes the company and ledger lists from entityMetadata and
         /// sets TransactionType to "MASTER" on that metadata object.
         /// </summary>
-        public ZohoMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration)
+        public ZohoMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration)
         {
             InitializeComponent();
             ZohoConfiguration = zohoConfiguration;
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             EntityMetadata = entityMetadata;
             Company = EntityMetadata.Company;
@@ -119,7 +119,7 @@ namespace JaldeTix.Zoho
         /// OpeningBalanceDate goes to every chart-of-accounts creation; with the shorter
         /// constructor it stays default(DateTime).
         /// </summary>
-        public ZohoMasterDataImportForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration, List<Ledger> importLedgers, DateTime openingBalanceDate) : this(fileUtility, uiHelper, entityMetadata, zohoConfiguration)
+        public ZohoMasterDataImportForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, IZohoConfiguration zohoConfiguration, List<Ledger> importLedgers, DateTime openingBalanceDate) : this(fileUtility, uiHelper, entityMetadata, zohoConfiguration)
         {
             ImportLedgers = importLedgers;
             OpeningBalanceDate = openingBalanceDate;
