@@ -15,15 +15,19 @@ using ZohoServiceLayer.Invoice;
 namespace Tests.Zoho
 {
     /// <summary>
-    /// Starts the Zoho Books stand-in on the port of the ZohoBooksUrl setting.
+    /// Starts the Zoho Books stand-in on the port of the ZohoBooksUrl setting, unless one already runs there.
     /// </summary>
     public class ZohoStandInFixture : IDisposable
     {
-        private readonly HttpListener listener = ZohoStandIn.Program.Start(
-            new Uri(ConfigurationManager.AppSettings["ZohoBooksUrl"]).Port,
-            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "books.json"));
+        private readonly HttpListener listener;
 
-        public void Dispose() => listener.Close();
+        public ZohoStandInFixture()
+        {
+            try { listener = ZohoStandIn.Program.Start(new Uri(ConfigurationManager.AppSettings["ZohoBooksUrl"]).Port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "books.json")); }
+            catch (HttpListenerException) { /* already running at that address */ }
+        }
+
+        public void Dispose() => listener?.Close();
     }
 
     public class ZohoBooksTests : IClassFixture<ZohoStandInFixture>

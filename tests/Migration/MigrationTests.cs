@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BusinessEntity;
+using BusinessEntity.Zoho;
+using JaldeTix;
+using JaldeTix.Zoho;
+using QuickBooksBusinessLayer;
+using Tests.QuickBooks;
+using Tests.Zoho;
+using Xunit;
+using ZohoBusinessLayer;
+
+namespace Tests.Migration
+{
+    public class MigrationTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>
+    {
+        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        /// <summary>
+        /// Runs a click handler; a message box it opens is closed (and its title kept) so the test goes on.
+        /// </summary>
+        private static string Click(Form form, string handler)
+        {
+            string shown = null;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Modal);
+                    if (box == null) return;
+                    shown = box.Text;
+                    box.Close();
+                };
+                timer.Start();
+                form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void ZohoConfigurationIsSavedAndUsedAgain()
+        {
+            var configuration = new ZohoConfiguration();
+            ZohoConfigurationEventArgs closed = null;
+            var form = new ZohoMasterConfigurationForm(configuration);
+            form.ZohoMasterConfigurationFormClosed += (s, e) => closed = e;
+            form.Show();
+            Field<TextBox>(form, "txtClientId").Text = "client";
+            Field<TextBox>(form, "txtClientSecret").Text = "secret";
+            Field<TextBox>(form, "txtCode").Text = "code-1";
+            Click(form, "btnGenerateToken_Click");
+            Assert.Equal("ERROR", Click(form, "btnSave_Click"));
+            Assert.Null(configuration.AccessToken);
+
+            Field<TextBox>(form, "txtOrganizationId").Text = "60000000001";
+            Click(form, "btnSave_Click");
+            Assert.Same(configuration, closed.ZohoConfiguration);
+            Assert.False(string.IsNullOrEmpty(configuration.RefreshToken));
+            Assert.Contains(new ZohoLedgerBl().GetChartOfAccounts(configuration), l => l.Name == "Sales");
+            Assert.Equal("60000000001", Field<TextBox>(new ZohoMasterConfigurationForm(configuration), "txtOrganizationId").Text);
+        }
+
+        [Fact]
+        public void QuickBooksSignInThroughTheStandInGivesTheCompanyAccounts()
+        {
+            var configuration = new QuickBooksConfiguration { MinorVersion = "65" };
+            bool closed = false;
+            var form = new QuickBooksWebViewForm(configuration);
+            form.QuickBooksWebViewClosedEvent += (s, e) => closed = true;
+            form.Show();
+            Assert.True(closed);
+            Assert.Equal("9130350000000001", configuration.RealmId);
+            Assert.Contains(new QBLedgerBl(configuration).GetAccountDetails(), l => l.Name == "Cash" && l.Parent == "Bank");
+        }
+    }
+}
