@@ -396,7 +396,7 @@ namespace JaldeTix
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(CreateInventoryForm));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ZohoCreateInventoryForm));
             this.btnCreate = new SfButton();
             this.btnClose = new SfButton();
             this.missingInventoryGrid = new SfDataGrid();

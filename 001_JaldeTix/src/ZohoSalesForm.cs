@@ -3764,7 +3764,7 @@ namespace JaldeTix
             ActiveStateCollection activeStateCollection1 = new ActiveStateCollection();
             InactiveStateCollection inactiveStateCollection1 = new InactiveStateCollection();
             SliderCollection sliderCollection1 = new SliderCollection();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SalesForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ZohoSalesForm));
             this.splitGenericActoions = new SplitButton();
             this.tsiLoadFailEntries = new toolstripitem();
             this.tsiPopulateCustomerDetailFromGSTIN = new toolstripitem();
