@@ -17,8 +17,6 @@ using System.Windows.Forms;
 using Utility;
 using Utility.ExceptionHelper;
 using ZohoBusinessLayer.Interface;
-using TextBox = Syncfusion.Windows.Forms.Tools.TextBoxExt;
-using Page = Syncfusion.Windows.Forms.Tools.TabPageAdv;
 
 
 namespace JaldeTix

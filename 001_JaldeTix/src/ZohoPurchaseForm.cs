@@ -324,12 +324,12 @@ namespace JaldeTix
             }
 			catch(global::Utility.ExceptionHelper.BlankColumnNameException ex)
 			{
-				_logger.Error($"Blank column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Blank column exist in input data table. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 ShowErrorMessage("Purchase sheet has blank header. Header Index: " + ex.ColumnIndex.ToString(), true);
             }
             catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
             {
-				_logger.Error($"Duplicate column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Duplicate column exist in input data table. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 ShowErrorMessage("Purchase sheet has duplicate header: " + ex.ColumnName, true);
             }
             catch (Exception ex)
@@ -518,12 +518,12 @@ namespace JaldeTix
 			}
 			catch (global::Utility.ExceptionHelper.BlankColumnNameException ex)
 			{
-				_logger.Error($"Blank column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Blank column exist in input data table. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
 				ShowErrorMessage("Purchase sheet has blank header. Header Index: " + ex.ColumnIndex.ToString(), true);
 			}
 			catch (global::Utility.ExceptionHelper.DuplicateColumnException ex)
 			{
-				_logger.Error($"Duplicate column exist in input data table. Exception: {global::Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+				_logger.Error($"Duplicate column exist in input data table. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
 				ShowErrorMessage("Purchase sheet has duplicate header: " + ex.ColumnName, true);
 			}
 			catch (Exception ex)
