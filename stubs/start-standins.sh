@@ -34,7 +34,7 @@ if [ "${1:-}" = "stop" ]; then
   # --- other stand-ins: stop them here ---
   stop_pid Zoho
   stop_pid QuickBooks
-  stop_pid licence
+  stop_pid Licence
   stop_pid tally
   stop_pid mariadb
   echo "stand-ins stopped"

@@ -43,7 +43,7 @@ namespace JaldeTix
         private void webView_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
         {
             var query = new Uri(e.Uri).Query;
-            if (System.Web.HttpUtility.ParseQueryString(query)["code"] == null) return;
+            if (new System.Net.Http.Formatting.FormDataCollection(query.TrimStart('?')).ReadAsNameValueCollection()["code"] == null) return;
             e.Cancel = true;
             if (!qbAuthBl.ParseQueryParameters(query))
             {

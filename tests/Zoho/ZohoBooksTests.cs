@@ -24,7 +24,7 @@ namespace Tests.Zoho
         public ZohoStandInFixture()
         {
             try { listener = ZohoStandIn.Program.Start(new Uri(ConfigurationManager.AppSettings["ZohoBooksUrl"]).Port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "books.json")); }
-            catch (HttpListenerException) { /* already running at that address */ }
+            catch (Exception ex) when (ex is HttpListenerException || ex is System.Net.Sockets.SocketException) { /* already running at that address */ }
         }
 
         public void Dispose() => listener?.Close();
@@ -43,24 +43,26 @@ namespace Tests.Zoho
         public void ItemContactAndInvoiceArePostedAndReadBack()
         {
             var configuration = SignedIn();
-            var item = new CreateInventoryRequestObject { name = "Blue Pen", unit = "pcs", product_type = "goods", is_taxable = true,
+            // The stand-in may run for several test runs, so each run's names are its own.
+            var run = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var item = new CreateInventoryRequestObject { name = "Blue Pen " + run, unit = "pcs", product_type = "goods", is_taxable = true,
                 item_tax_preferences = new[] { new CreateInventoryRequestObject.Item_Tax_Preferences { tax_id = "930679000000025423", tax_specification = "intra" } } };
             Assert.Equal("The item has been added.", new ZohoInventoryBl().CreateZohoInventory(configuration, item).message);
-            Assert.Equal(0, new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores" }).code);
+            Assert.Equal(0, new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + run }).code);
 
             var stockItems = new ZohoInventoryBl().GetZohoInventories(configuration);
             var contacts = new ZohoContactBl().GetZohoContacts(configuration);
-            Assert.Equal(18m, stockItems.Single(s => s.Name == "Blue Pen").TaxRate);
-            var customer = contacts.Single(c => c.Name == "Asha Stores");
+            Assert.Equal(18m, stockItems.Single(s => s.Name == "Blue Pen " + run).TaxRate);
+            var customer = contacts.Single(c => c.Name == "Asha Stores " + run);
 
             var table = new DataTable();
             foreach (var column in new[] { "Customer_Name", "Inventory_Name", "Sales_Ledger_Name", "Invoice_Number", "Place_of_Supply", "Invoice_Date", "Inventory_Rate", "Inventory_Qty", "Inventory_UOM", "Narration" })
                 table.Columns.Add(column);
-            table.Rows.Add("Asha Stores", "Blue Pen", "Sales", "INV-001", "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink");
+            table.Rows.Add("Asha Stores " + run, "Blue Pen " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink");
             var reply = new ZohoInvoiceBl().CreateZohoInvoiceForSalesWithInventory(configuration, table.Rows.Cast<DataRow>().ToList(), contacts, stockItems);
             Assert.Equal("The invoice has been created.", reply.message);
 
-            var invoice = JObject.Parse(new ZohoInvoiceService(configuration).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-001");
+            var invoice = JObject.Parse(new ZohoInvoiceService(configuration).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-" + run);
             Assert.Equal(customer.LedgerId, (string)invoice["customer_id"]);
             Assert.Equal("2024-04-02", (string)invoice["date"]);
             Assert.Equal("Pens &amp; ink", (string)invoice["notes"]);
@@ -71,19 +73,20 @@ namespace Tests.Zoho
         public void AccountIsCreatedWithItsOpeningBalanceAndARepeatIsMarkedFailed()
         {
             var configuration = SignedIn();
+            var name = "Petty Cash " + Guid.NewGuid().ToString("N").Substring(0, 6);
             var table = new DataTable();
             foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" })
                 table.Columns.Add(column);
-            var first = table.Rows.Add("Petty Cash", "cash", "", "500");
-            var repeat = table.Rows.Add("Petty Cash", "cash", "", "");
+            var first = table.Rows.Add(name, "cash", "", "500");
+            var repeat = table.Rows.Add(name, "cash", "", "");
 
             new ZohoLedgerBl().AddChartOfAccounts(configuration, first, new DateTime(2024, 4, 1));
             new ZohoLedgerBl().AddChartOfAccounts(configuration, repeat, new DateTime(2024, 4, 1));
 
             Assert.Equal("Success", first["Status"]);
             Assert.Equal("Failed", repeat["Status"]);
-            Assert.Contains("\"account_name\":\"Petty Cash\"", repeat["StatusComments"].ToString());
-            Assert.Single(new ZohoLedgerBl().GetChartOfAccounts(configuration), l => l.Name == "Petty Cash");
+            Assert.Contains($"\"account_name\":\"{name}\"", repeat["StatusComments"].ToString());
+            Assert.Single(new ZohoLedgerBl().GetChartOfAccounts(configuration), l => l.Name == name);
         }
     }
 }
