@@ -98,7 +98,16 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
             Show(new ExcelEngine().Excel.Workbooks.Add(fileName));
         }
 
-        public void SaveAs(string fileName) => Workbook.SaveAs(fileName);
+        /// <summary>Saves the workbook as xlsx whatever the name ends with (the screens name their input
+        /// copies .csv and read them back with the Excel reader).</summary>
+        public void SaveAs(string fileName)
+        {
+            using (var stream = new MemoryStream())
+            {
+                ((Syncfusion.XlsIO.Implementation.WorkbookImpl)Workbook).SaveAs(stream);
+                File.WriteAllBytes(fileName, stream.ToArray());
+            }
+        }
 
         /// <summary>Builds a grid for each sheet (a tab for each visible one), then tells the listeners.</summary>
         private void Show(IWorkbook workbook, bool raise = true)
