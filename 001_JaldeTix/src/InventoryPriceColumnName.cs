@@ -1,7 +1,7 @@
 namespace JaldeTix
 {
     /// <summary>
-    /// The inventory column whose edit makes the screens work out the amount again from quantity, rate and discount.
+    /// The inventory column whose change starts the amount calculation of a row.
     /// </summary>
     public enum InventoryPriceColumnName
     {
