@@ -98,7 +98,16 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
             Show(new ExcelEngine().Excel.Workbooks.Add(fileName));
         }
 
-        public void SaveAs(string fileName) => Workbook.SaveAs(fileName);
+        /// <summary>Writes the workbook as an Excel file whatever the name ends in: the screens save their sheet as
+        /// Input/<time>.csv and read it back with the Excel reader.</summary>
+        public void SaveAs(string fileName)
+        {
+            using (var stream = new MemoryStream())
+            {
+                ((Syncfusion.XlsIO.Implementation.WorkbookImpl)Workbook).SaveAs(stream);
+                File.WriteAllBytes(fileName, stream.ToArray());
+            }
+        }
 
         /// <summary>Builds a grid for each sheet (a tab for each visible one), then tells the listeners.</summary>
         private void Show(IWorkbook workbook, bool raise = true)

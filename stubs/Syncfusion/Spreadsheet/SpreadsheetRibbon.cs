@@ -82,7 +82,7 @@ namespace Syncfusion.Windows.Forms.Spreadsheet
         private void SaveFile()
         {
             using (var dialog = new SaveFileDialog { Filter = "Excel files (*.xlsx)|*.xlsx|csv files (*.csv)|*.csv", FileName = Spreadsheet?.FileName })
-                if (Spreadsheet?.Workbook != null && dialog.ShowDialog(this) == DialogResult.OK) Spreadsheet.SaveAs(dialog.FileName);
+                if (Spreadsheet?.Workbook != null && dialog.ShowDialog(this) == DialogResult.OK) Spreadsheet.Workbook.SaveAs(dialog.FileName);
         }
     }
 
