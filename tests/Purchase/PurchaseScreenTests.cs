@@ -125,5 +125,37 @@ namespace Tests.Purchase
             Assert.Contains("C" + _number, vouchers);
             Assert.DoesNotContain("B" + _number, vouchers);
         }
+
+        [Fact]
+        public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows()
+        {
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            var header = new object[] { "Date", "Ledger_Name", "Narration", "Receipt/Deposit", "Payment/Withdrawal", "Cost_Centre", "Reference_Number", "Voucher_Number", "Instrument_Number", "Instrument_Date", "Instrument_Bank_Name", "Status", "StatusComments" };
+            var hints = new object[] { "dd-MMM-yyyy", "Party or expense ledger" };
+            Workbook(Template("BankOrCashSheet.xlsx"), header, hints);
+            var input = Workbook(Path.Combine(_root, "bank.xlsx"), header, hints,
+                new object[] { new DateTime(2024, 4, 8), "Mehta Electronics", "R" + _number, 500, null, "Head Office" },
+                new object[] { new DateTime(2024, 4, 9), "Mehta Electronics", "X" + _number, 700, null, "Head Ofice" },
+                new object[] { new DateTime(2024, 4, 10), "Sharma Suppliers", "P" + _number, null, 300 });
+
+            using (var form = new BankOrCashForm(fileUtility, uiHelper, metadata))
+            {
+                form.Show();
+                var bank = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(form, "multiColumnBankNameComboBox");
+                bank.SelectedIndex = bank.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "bankOrCashSpreadSheet");
+                sheet.Open(input);
+                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
+                Assert.Equal("Kindly select valid cost centre name.", sheet.ActiveSheet.Range[4, 6].Comment.Text);
+
+                sheet.ActiveSheet.DeleteRow(4);
+                WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
+                var table = Field<DataTable>(form, "ResultDataTable");
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, table.Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
+            }
+            Assert.Contains("R" + _number, Vouchers("Receipt"));
+            Assert.Contains("P" + _number, Vouchers("Payment"));
+            Assert.DoesNotContain("X" + _number, Vouchers(""));
+        }
     }
 }
