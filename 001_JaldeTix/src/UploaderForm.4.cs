@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using log4net;
 using System.Windows.Forms;
-using TallyModel = TallyServiceLayer.Model;
 using Syncfusion.WinForms.Input;
 using Utility;
 using TallyServiceLayer;

@@ -20,6 +20,7 @@ namespace JaldeTix
 {
     public partial class UploaderForm : Form
     {
+        private readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         public DateTime LicenceValidTill;
         UserAuthorizationResult UserAuthorizationResult;
         private System.ComponentModel.IContainer components;
