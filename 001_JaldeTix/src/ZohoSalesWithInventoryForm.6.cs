@@ -176,9 +176,9 @@ namespace JaldeTix
                     || colIndex.Equals(discountColumnIndex))
                 {
                     PopulateInventoryAmountForQtyRate(rowIndex, colIndex,
-                        colIndex.Equals(inventoryQtyColumnIndex) ? ZohoInventoryPriceColumnName.InventoryQty :
-                            colIndex.Equals(inventoryRateColumnIndex) ? ZohoInventoryPriceColumnName.InventoryRate :
-                            ZohoInventoryPriceColumnName.Discount, newValue);
+                        colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty :
+                            colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate :
+                            InventoryPriceColumnName.Discount, newValue);
                 }
                 // Every highlight method runs for every edited column. Each one checks the header
                 // of the edited column itself and does nothing for other columns.
@@ -773,7 +773,7 @@ namespace JaldeTix
         /// <param name="inventoryPriceColumnName"></param>
         /// <param name="newValue"></param>
         private void PopulateInventoryAmountForQtyRate(int currentRowIndex, int currentColumnIndex,
-            ZohoInventoryPriceColumnName inventoryPriceColumnName, string newValue)
+            InventoryPriceColumnName inventoryPriceColumnName, string newValue)
         {
             try
             {
@@ -786,7 +786,7 @@ namespace JaldeTix
                     string inventoryRate = string.Empty;
                     string discount = string.Empty;
                     decimal newDecimalValue = new decimal();
-                    if (inventoryPriceColumnName.Equals(ZohoInventoryPriceColumnName.InventoryQty))
+                    if (inventoryPriceColumnName.Equals(InventoryPriceColumnName.InventoryQty))
                     {
                         newDecimalValue = GetDecimalCellValue(currentRowIndex, currentColumnIndex);
                     }
@@ -803,19 +803,19 @@ namespace JaldeTix
                     // and read the other two columns from the sheet.
                     newValue = newDecimalValue.ToString();
 
-                    if (inventoryPriceColumnName.Equals(ZohoInventoryPriceColumnName.InventoryRate))
+                    if (inventoryPriceColumnName.Equals(InventoryPriceColumnName.InventoryRate))
                     {
                         inventoryRate = newValue;
                         inventoryQty = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, inventoryQtyColumnIndex].DisplayText;
                         discount = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, discountColumnIndex].DisplayText;
                     }
-                    else if (inventoryPriceColumnName.Equals(ZohoInventoryPriceColumnName.InventoryQty))
+                    else if (inventoryPriceColumnName.Equals(InventoryPriceColumnName.InventoryQty))
                     {
                         inventoryQty = newValue;
                         inventoryRate = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, inventoryRateColumnIndex].DisplayText;
                         discount = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, discountColumnIndex].DisplayText;
                     }
-                    else if (inventoryPriceColumnName.Equals(ZohoInventoryPriceColumnName.Discount))
+                    else if (inventoryPriceColumnName.Equals(InventoryPriceColumnName.Discount))
                     {
                         inventoryQty = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, inventoryQtyColumnIndex].DisplayText;
                         inventoryRate = salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, inventoryRateColumnIndex].DisplayText;

@@ -15,31 +15,6 @@ namespace JaldeTix
 {
     public partial class ZohoSalesWithInventoryForm : Form
     {
-        /// <summary>
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
-
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
-
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet salesWithInventorySpreadSheet;
-
-        private int customerNameColumnIndex;
-        private int inventoryAmountColumnIndex;
-        private int inventoryQtyColumnIndex;
-        private int inventoryRateColumnIndex;
-        private int discountColumnIndex;
-        private int customerGstInColumnIndex;
-        private int placeOfSupplyColumnIndex;
-        private int actualDataStartRow;
-
-        /// <summary>
-        /// Keyed by GSTIN. It must be filled before PopulateCustomerDetailFromGSTIN runs.
-        /// </summary>
-        private Dictionary<string, Ledger> GSTINToCustomerMap;
-
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-
         private void CalculateInventoryAmount()
         {
             try

@@ -105,6 +105,9 @@ namespace JaldeTix
         private List<StockItem> invalidInventoryItems = new List<StockItem>();
         private Dictionary<string, List<string>> inputLedgers = new Dictionary<string, List<string>>();
         private Dictionary<string, Ledger> CustomerNameToGSTINMap = new Dictionary<string, Ledger>();
+        /// <summary>
+        /// Keyed by GSTIN. It must be filled before PopulateCustomerDetailFromGSTIN runs.
+        /// </summary>
         private Dictionary<string, Ledger> GSTINToCustomerMap = new Dictionary<string, Ledger>();
         private List<string> salesChildVoucherTypes = new List<string>();
         private List<SalesWithInventoryEntity> SalesWithInventoryEntities = new List<SalesWithInventoryEntity>();
@@ -315,7 +318,7 @@ namespace JaldeTix
                 // Defaults are written into the sheet before validation, so rows with an empty
                 // voucher type can still pass.
                 SetDefaultVoucherType();
-                PopulateResultDataTableAndValidateData(doShowErrorPopup: true);
+                PopulateResultDataTableAndValidateData(showSuccessPopUp: true);
             }
             catch (DuplicateColumnException dcEx)
             {
@@ -346,7 +349,7 @@ namespace JaldeTix
                     ShowErrorMessage("No data found to upload. Kindly enter valid data.", true);
                     return;
                 }
-                ShowProgressBar("Upload", ResultDataTable.Rows.Count, doUseSameProgressBarObject: false);
+                ShowProgressBar("Upload", ResultDataTable.Rows.Count, isFullMessage: false);
                 // The sheet is saved as the organisation template before anything is uploaded.
                 // SaveTemplateFile logs its own errors and does not rethrow, so a failed save does
                 // not stop the upload.
