@@ -71,7 +71,6 @@ namespace JaldeTix
         private int supplierNameColumnIndex = -1;
         private int statusColumnIndex = -1;
         private int statusCommentsColumnIndex = -1;
-        private int purchaseLedgerNameColumnIndex = -1;
         private int totalColumnIndex = -1;
         private int inventoryAmountColumnIndex = -1;
         private int roundOffColumnIndex = -1;
