@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BusinessEntity;
+using BusinessEntity.Zoho;
+using ClosedXML.Excel;
+using DataLayer;
+using JaldeTix;
+using JaldeTix.Helper;
+using JaldeTix.ZohoToTally;
+using Syncfusion.Windows.Forms.Spreadsheet;
+using Tests.QuickBooks;
+using Tests.Zoho;
+using Utility;
+using Utility.Interface;
+using Xunit;
+using ZohoBusinessLayer;
+
+namespace Tests.Migration
+{
+    /// <summary>
+    /// Runs the migrations into Tally as the main window opens them: the source's masters are fetched from its
+    /// stand-in and land on the master import sheet of the Tally stand-in's company.
+    /// </summary>
+    [Collection("LocalDb")]
+    public class MigrationToTallyTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>, IDisposable
+    {
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "migration-" + Guid.NewGuid().ToString("N"));
+        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        public MigrationToTallyTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
+            foreach (var folder in new[] { "Input", "Output" }) Directory.CreateDirectory(Path.Combine(_root, "PririRaApp", folder));
+            BaseDL.PortNumber = "9000";
+            BaseDL.Platform = "64";
+        }
+
+        public void Dispose()
+        {
+            Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
+            Directory.Delete(_root, true);
+        }
+
+        /// <summary>Writes the screen's template: a title in row 1, the headers in row 2, data from row 3.</summary>
+        private static void Template(string name, params string[] headers)
+        {
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PririRaApp", "Data", "Spreadsheet", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (var workbook = new XLWorkbook())
+            {
+                var sheet = workbook.AddWorksheet("Sheet1");
+                sheet.Cell(1, 1).Value = "Ledgers";
+                for (int c = 0; c < headers.Length; c++) sheet.Cell(2, c + 1).Value = headers[c];
+                workbook.SaveAs(path);
+            }
+        }
+
+        private static EntityMetadata Metadata() =>
+            new EntityMetadata(new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd"), string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
+
+        private static object Call(Form form, string method, params object[] args) =>
+            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+
+        /// <summary>Runs the action with every message box it opens closed.</summary>
+        private static void WithDialogsAnswered(Action action)
+        {
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>Name → value of the given column, for the import sheet's rows in order.</summary>
+        private static Dictionary<string, string> Rows(Spreadsheet sheet, string column)
+        {
+            var headers = Enumerable.Range(1, 30).Select(c => sheet.ActiveSheet.Range[2, c].DisplayText).ToList();
+            int name = headers.IndexOf("Name") + 1, other = headers.IndexOf(column) + 1;
+            return Enumerable.Range(3, 200).TakeWhile(r => !string.IsNullOrEmpty(sheet.ActiveSheet.Range[r, name].DisplayText))
+                .ToDictionary(r => sheet.ActiveSheet.Range[r, name].DisplayText, r => sheet.ActiveSheet.Range[r, other].DisplayText);
+        }
+
+        // Upload is not run: the ledger request templates it reads (JaldeTix.XmlRequestTemplate.*LedgerCreation.xml) are not in the tree.
+        [Fact]
+        public void ZohoAccountsReachTheTallySheetAndVerifyFlagsTheOneWithoutTallyParent()
+        {
+            Template("ZohoToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Zoho_Parent_Name", "Credit", "Debit",
+                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "HSNCode", "Address1", "Address2", "Address3", "Address4", "PinCode", "Status", "StatusComments");
+            var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
+            configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
+            var metadata = Metadata();
+            IFileUtility fileUtility = new FileUtility();
+            var access = new UserAuthorizationResult { AccessList = new List<string> { "ZOHO_TO_TALLY" } };
+            var form = new ZohoTallyMigrationForm(fileUtility, new UIHelper(fileUtility, metadata), metadata, access, configuration);
+            WithDialogsAnswered(() =>
+            {
+                form.Show();
+                Call(form, "btnZohoToTallyLedgersMigrations_Click", null, EventArgs.Empty);
+            });
+
+            var import = Application.OpenForms.OfType<ZohoToTallyMasterDataImportForm>().Single();
+            var sheet = (Spreadsheet)import.GetType().GetField("masterDataSpreadSheet", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import);
+            var parents = Rows(sheet, "Tally_Parent_Name");
+            Assert.Equal("Direct Incomes", parents["Sales"]);
+            Assert.Equal("Current Liabilities", parents["GST Payable"]);
+            Assert.Equal("", parents["Office Supplies"]);
+
+            WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
+            var names = parents.Keys.ToList();
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), 2].Comment.Text);
+            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
+        }
+    }
+}
