@@ -11,6 +11,7 @@ using ClosedXML.Excel;
 using DataLayer;
 using JaldeTix;
 using JaldeTix.Helper;
+using JaldeTix.QBToTally;
 using JaldeTix.ZohoToTally;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Tests.QuickBooks;
@@ -64,6 +65,9 @@ namespace Tests.Migration
         private static EntityMetadata Metadata() =>
             new EntityMetadata(new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd"), string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
 
+        private static T Field<T>(Form form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
         private static object Call(Form form, string method, params object[] args) =>
             form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
@@ -106,7 +110,7 @@ namespace Tests.Migration
             });
 
             var import = Application.OpenForms.OfType<ZohoToTallyMasterDataImportForm>().Single();
-            var sheet = (Spreadsheet)import.GetType().GetField("masterDataSpreadSheet", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import);
+            var sheet = Field<Spreadsheet>(import, "masterDataSpreadSheet");
             var parents = Rows(sheet, "Tally_Parent_Name");
             Assert.Equal("Direct Incomes", parents["Sales"]);
             Assert.Equal("Current Liabilities", parents["GST Payable"]);
@@ -116,6 +120,38 @@ namespace Tests.Migration
             var names = parents.Keys.ToList();
             Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), 2].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
+        }
+    
+        [Fact]
+        public void QuickBooksMastersAsAtTheChosenDateReachTheTallySheetAndVerifyFlagsTheLedgerTallyHolds()
+        {
+            Template("QBToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Qb_Parent_Name", "Credit", "Debit",
+                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "Status", "StatusComments");
+            var metadata = Metadata();
+            IFileUtility fileUtility = new FileUtility();
+            var access = new UserAuthorizationResult { AccessList = new List<string> { "QB_TO_TALLY" } };
+            var form = new QuickBooksTallyMigrationForm(fileUtility, new UIHelper(fileUtility, metadata), metadata, new QuickBooksConfiguration(), access);
+            WithDialogsAnswered(() =>
+            {
+                form.Show();
+                Call(form, "btnQuickBooksConfiguration_Click", null, EventArgs.Empty);
+                Call(form, "btnQuickBooksToTallyLedgersMigrations_Click", null, EventArgs.Empty);
+                var dateForm = Application.OpenForms.OfType<QuickBooksOpeningBalanceDateSelectorForm>().Single();
+                Field<DateTimePicker>(dateForm, "dtpOpeningBalanceDate").Value = new DateTime(2023, 12, 31);
+                Call(dateForm, "btnOk_Click", null, EventArgs.Empty);
+            });
+
+            var import = Application.OpenForms.OfType<QuickBooksTallyMasterDataImportForm>().Single();
+            var sheet = Field<Spreadsheet>(import, "masterDataSpreadSheet");
+            var parents = Rows(sheet, "Tally_Parent_Name");
+            Assert.Equal("Direct Incomes", parents["Sales"]);
+            Assert.Equal("Sundry Debtors", parents["Asha Traders"]);
+            Assert.Equal("11800", Rows(sheet, "Debit")["Asha Traders"]);
+
+            WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
+            var names = parents.Keys.ToList();
+            Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), 1].Comment.Text);
+            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 1].Comment);
         }
     }
 }
