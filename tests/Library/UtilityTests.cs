@@ -14,6 +14,15 @@ namespace Tests.Library
             Assert.False(map.ContainsKey("7"));
         }
 
+        [Fact]
+        public void GstRateMapsHoldTheSlabsWithAndWithoutZero()
+        {
+            var rates = new JaldeTix.Utility.GstRateUtility();
+            Assert.Equal(new[] { 0m, 3m, 5m, 12m, 18m, 28m }, rates.GetTaxRatesMap().Keys);
+            Assert.Equal("Tax - 18%", rates.GetTaxRatesMap()[18m]);
+            Assert.False(rates.GetTaxWithoutZeroRatesMap().ContainsKey(0m));
+        }
+
         [Theory]
         [InlineData("Upward Rounding", 101, 0.60)]
         [InlineData("Downward Rounding", 100, -0.40)]
