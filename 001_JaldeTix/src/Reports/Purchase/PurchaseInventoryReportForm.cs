@@ -51,7 +51,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while showing error message dialog. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while showing error message dialog. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -76,7 +76,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                string errorMessage = $"Exception while loading the Purchase Inventory Report Form. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}";
+                string errorMessage = $"Exception while loading the Purchase Inventory Report Form. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}";
                 _logger.Error(errorMessage);
 
                 this.ShowErrorMessage(errorMessage);
@@ -105,7 +105,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while validating input report criteria. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while validating input report criteria. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 // Helpers log and rethrow, so btnLoad_Click's catch shows a single dialog. The
                 // exception is therefore logged once per level it passes through.
                 throw;
@@ -175,7 +175,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                string errorMessage = $"Exception while generating the Purchase Inventory Report Form. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}";
+                string errorMessage = $"Exception while generating the Purchase Inventory Report Form. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}";
                 _logger.Error(errorMessage);
 
                 this.ShowErrorMessage(errorMessage);
@@ -218,7 +218,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while binding inventory unit chart controls. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while binding inventory unit chart controls. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -256,7 +256,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while binding inventory amount chart controls. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while binding inventory amount chart controls. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -296,7 +296,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while getting Purchase inventory reports. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while getting Purchase inventory reports. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -327,7 +327,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while getting decimal. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while getting decimal. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -346,7 +346,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while parsing tally response. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while parsing tally response. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }
@@ -384,7 +384,7 @@ namespace JaldeTix.Reports.Purchase
             }
             catch (Exception exception)
             {
-                _logger.Error($"Exception while getting Purchase inventory report request. Exception: {Utility.ExceptionUtility.GetExceptionDetail(exception)}");
+                _logger.Error($"Exception while getting Purchase inventory report request. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(exception))}");
                 throw;
             }
         }

@@ -5,8 +5,6 @@ namespace JaldeTix.Tally.GSTR2A
     using DeviceManagerUtility;
     using JaldeTix.Helper.Interface;
     using ExcelDataUtility;
-    using global::Microsoft.Web.WebView2.Core;
-    using global::Microsoft.Web.WebView2.WinForms;
     using PreProcessorLoader;
     using PreProcessorLoader.Interface;
     using PreProcessorUploader;
@@ -26,10 +24,9 @@ namespace JaldeTix.Tally.GSTR2A
     using System.Text;
     using System.Windows.Forms;
     using TallyServiceLayer;
-    using Utility;
+    using global::Utility;
     using global::Utility.ExceptionHelper;
     using global::Utility.Interface;
-    using static JaldeTix.Helper.Helper;
 
     public partial class Gstr2APurchaseForm : Form
     {

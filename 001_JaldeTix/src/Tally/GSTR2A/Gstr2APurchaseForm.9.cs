@@ -1,7 +1,5 @@
 using BusinessEntity;
 using BusinessEntity.GSTR2A;
-using global::Microsoft.Web.WebView2.Core;
-using global::Microsoft.Web.WebView2.WinForms;
 using Syncfusion.WinForms.DataGrid;
 using Syncfusion.WinForms.DataGrid.Enums;
 using Syncfusion.WinForms.DataGrid.Styles;

@@ -420,7 +420,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while loading GSTR2B file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while loading GSTR2B file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 // Logs and throws again so the caller can report the failure. Rows written before
                 // the failure stay in the sheet.
                 throw;
@@ -456,7 +456,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting blank supplier name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting blank supplier name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -639,7 +639,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting purchase ledger and tax columns values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting purchase ledger and tax columns values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
 
@@ -679,7 +679,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting sheet index. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting sheet index. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -721,7 +721,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting GSTR2B Purchase Form Field Map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting GSTR2B Purchase Form Field Map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -761,7 +761,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is local state. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is local state. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -828,7 +828,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting column name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting column name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -910,7 +910,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting column name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting column name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -1008,7 +1008,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting state and gst number map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting state and gst number map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -1051,7 +1051,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception whlie setting GstIn to Supplier Name Map. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception whlie setting GstIn to Supplier Name Map. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
 
@@ -1084,7 +1084,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating supplier name from GSTIN number. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating supplier name from GSTIN number. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -480,7 +480,7 @@ namespace JaldeTix.Tally.GSTR2B
             try
             {
                 SetDefaultVoucherType();
-                PopulateResultDataTableAndValidateData(displayLedgerCreationMessage: true);
+                PopulateResultDataTableAndValidateData(showSuccessPopUp: true);
             }
             catch (BlankColumnNameException ex)
             {

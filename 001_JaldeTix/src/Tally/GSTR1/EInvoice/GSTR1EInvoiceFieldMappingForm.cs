@@ -25,22 +25,22 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
         public Guid CompanyId { get; }
         public BusinessEntity.GSTR1.GSTR1EInvoiceSetting GSTR1EInvoiceSetting { get; set; }
 
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private JaldeTix.Helper.Interface.IUIHelper uiHelper;
 
         /// <summary>
         /// entityMetadata must be non-null and have a Company, because both are dereferenced here.
         /// </summary>
-        public GSTR1EInvoiceFieldMappingForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata)
+        public GSTR1EInvoiceFieldMappingForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata)
         {
             InitializeComponent();
             this.fileUtility = fileUtility;
             // The string and number utilities are created here, unlike the file utility and UI
             // helper, which are injected.
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             this.EntityMetadata = entityMetadata;
             // This sets TransactionType on the metadata instance the caller passed in. The same

@@ -15,7 +15,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
     using Syncfusion.Windows.Forms.Tools;
     using Syncfusion.XlsIO;
 
-    using Utility;
+    using global::Utility;
 
     public partial class Gstr1EInvoiceSalesForm : Form
     {

@@ -11,6 +11,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
+    using global::Utility;
     using global::Utility.Interface;
 
     public partial class Gstr1EInvoiceSalesForm : Form
@@ -65,7 +66,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting invoice date column data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting invoice date column data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -85,7 +86,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting read only columns in sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting read only columns in sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -113,7 +114,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling inserted columns event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling inserted columns event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -145,7 +146,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling vsscroll bar value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling vsscroll bar value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -183,7 +184,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling preview key down event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling preview key down event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -261,7 +262,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling cell value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -323,7 +324,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -375,7 +376,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -447,7 +448,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while highlighting missing customer names. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while highlighting missing customer names. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -493,7 +494,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while highlighting missing customer name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while highlighting missing customer name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -522,7 +523,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -551,7 +552,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -607,7 +608,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting column indexes. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting column indexes. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -675,7 +676,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while populating running summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while populating running summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -694,7 +695,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                string excpMsg = "Exception while cell begin edit. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string excpMsg = "Exception while cell begin edit. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
             }
@@ -732,7 +733,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting number format. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Exception while setting number format. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -783,7 +784,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Excpetion while getting sales ledgers from mappings. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Excpetion while getting sales ledgers from mappings. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -830,7 +831,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
-                Gstr1EInvoiceSalesForm._logger.Error("Excpetion while getting sales ledgers from mappings. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                Gstr1EInvoiceSalesForm._logger.Error("Excpetion while getting sales ledgers from mappings. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -411,7 +411,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
         {
             try
             {
-                if (uiHelper.HasWorkSheetUnSavedData(salesSpreadSheet, dataStartRowIndex: (actualDataStartRow - 2), actualDataStartRow))
+                if (uiHelper.HasWorkSheetUnSavedData(salesSpreadSheet, headerRow: (actualDataStartRow - 2), actualDataStartRow))
                 {
                     var message = "File contains unsaved data. Do you want to save it?";
                     var dialogPromptResult = MessageBox.Show(message, "Save Changes", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);

@@ -2,8 +2,6 @@ using BusinessEntity.GSTR1;
 using BusinessLayer;
 using JaldeTix.Helper.Interface;
 using log4net;
-using global::Microsoft.Web.WebView2.Core;
-using global::Microsoft.Web.WebView2.WinForms;
 using PreProcessorLoader.Interface;
 using PreProcessorUploader.Interface;
 using PreProcessorUploader.Validator.Interface;
@@ -71,28 +69,6 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
         private bool doRunTimeChecks = false;
         private bool copyPasteEventTriggered = false;
         private bool cellValueChangedEventTriggered = false;
-
-        private System.ComponentModel.IContainer components;
-        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
-        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
-        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon salesSpreadsheetRibbon;
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet salesSpreadSheet;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
-        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
-        private Label lblTotalAmount;
-        private Label lblTotalRecord;
-        private SfButton btnVerify;
-        private SfButton btnUpload;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiHighlightTotalDifference;
-        private Syncfusion.Windows.Forms.Tools.SplitButton sbGenericActions;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundOff;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetCustomerDetailFromGSTIN;
-        private SfButton btnShowValidationErrors;
 
         private string _appDataFolder;
         private string AppDataFolder

@@ -1,8 +1,6 @@
 using BusinessEntity;
 using BusinessLayer;
 using log4net;
-using global::Microsoft.Web.WebView2.Core;
-using global::Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.XlsIO;

@@ -387,6 +387,5 @@ namespace JaldeTix.Tally.GSTR1.Json
 
 		#endregion
 
-        private static readonly log4net.ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
     }
 }

@@ -140,13 +140,12 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string pdf = bankStatementFilePath;
                 using (var document = PdfDocument.Open(pdf, new ParsingOptions() { ClipPaths = true }))
                 {
-                    var pdfExtractor = new Tabula.ObjectExtractor(document);
 
                     var NumberOfPages = document.NumberOfPages;
 
                     for (var p = 1; p <= NumberOfPages; p++)
                     {
-                        var page = pdfExtractor.Extract(p);
+                        var page = Tabula.ObjectExtractor.Extract(document, p);
 
                         IExtractionAlgorithm extractor = new SpreadsheetExtractionAlgorithm();
 

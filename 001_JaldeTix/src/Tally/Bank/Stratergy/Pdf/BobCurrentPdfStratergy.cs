@@ -191,9 +191,8 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string pdf = bankStatementFilePath;
                 using (var document = PdfDocument.Open(pdf, new ParsingOptions() { ClipPaths = true }))
                 {
-                    var pdfExtractor = new Tabula.ObjectExtractor(document);
 
-                    var page = pdfExtractor.Extract(1);
+                    var page = Tabula.ObjectExtractor.Extract(document, 1);
 
                     IExtractionAlgorithm extractor = new SpreadsheetExtractionAlgorithm();
 

@@ -128,17 +128,16 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string path = bankStatementFilePath;
                 using (PdfDocument document = PdfDocument.Open(path, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
 
                     int noOfPages = document.NumberOfPages;
                     for (int i = 1; i <= noOfPages; i++)
                     {
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         // Table regions are found per page and extracted with the stream-style
                         // BasicExtractionAlgorithm, since this layout is found by detection rather
                         // than by ruling lines.
-                        List<TableRectangle> regions = new SimpleNurminenDetectionAlgorithm().Detect(page);
+                        var regions = new SimpleNurminenDetectionAlgorithm().Detect(page);
                         IExtractionAlgorithm bea = new BasicExtractionAlgorithm();
                         foreach (TableRectangle region in regions)
                         {

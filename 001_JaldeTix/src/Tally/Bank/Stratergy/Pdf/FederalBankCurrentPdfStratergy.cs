@@ -128,15 +128,14 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string filePath = bankStatementFilePath;
                 using (PdfDocument document = PdfDocument.Open(filePath, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
                     int totalPages = document.NumberOfPages;
                     for (int i = 1; i <= totalPages; i++)
                     {
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         // extract the table
                         IExtractionAlgorithm ea = new SpreadsheetExtractionAlgorithm();
-                        List<Table> tables = ea.Extract(page);
+                        var tables = ea.Extract(page);
 
                         for (int j = 0; j < tables.Count; j++)
                         {

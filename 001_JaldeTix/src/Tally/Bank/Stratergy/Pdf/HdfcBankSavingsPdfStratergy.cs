@@ -1,6 +1,6 @@
 namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 {
-    using Utility;
+    using global::Utility;
 
     using BusinessEntity;
 
@@ -175,7 +175,6 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                 using (PdfDocument document = PdfDocument.Open(bankStatementFilePath, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
 
                     var numberOfPages = document.NumberOfPages;
                     for (int pageNumber = 1; pageNumber <= numberOfPages; pageNumber++)
@@ -187,7 +186,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         int rowCount = 0;
 
-                        var page = oe.Extract(pageNumber);
+                        var page = ObjectExtractor.Extract(document, pageNumber);
 
                         var detector = new SimpleNurminenDetectionAlgorithm();
                         var regions = detector.Detect(page);

@@ -119,7 +119,6 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 // Tabula sees.
                 using (PdfDocument document = PdfDocument.Open(filePath, new ParsingOptions() { ClipPaths = false }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
                     int totalPages = document.NumberOfPages;
 
                     // Holds the previous transaction row, so the balance difference can be
@@ -129,17 +128,17 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     for (int i = 1; i <= totalPages; i++)
                     {
                         _logger.Info($"Page Number: {i}");
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         // detect canidate table zones
                         IDetectionAlgorithm detector = new SimpleNurminenDetectionAlgorithm();
 
-                        List<TableRectangle> regions = detector.Detect(page);
+                        var regions = detector.Detect(page);
 
                         // extract the table
                         IExtractionAlgorithm ea = new BasicExtractionAlgorithm();
 
-                        List<Table> extractedTables = new List<Table>();
+                        IReadOnlyList<Table> extractedTables = new List<Table>();
 
                         for (int j = 0; j < regions.Count; j++)
                         {

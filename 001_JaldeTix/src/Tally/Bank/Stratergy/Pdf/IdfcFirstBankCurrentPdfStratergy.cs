@@ -139,14 +139,13 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 // inside it.
                 using (var document = PdfDocument.Open(pdf, new ParsingOptions() { ClipPaths = true }))
                 {
-                    var pdfExtractor = new Tabula.ObjectExtractor(document);
 
                     var NumberOfPages = document.NumberOfPages;
 
                     // PdfPig and Tabula page numbers start at 1, hence the inclusive upper bound.
                     for (var p = 1; p <= NumberOfPages; p++)
                     {
-                        var page = pdfExtractor.Extract(p);
+                        var page = Tabula.ObjectExtractor.Extract(document, p);
 
                         IExtractionAlgorithm extractor = new SpreadsheetExtractionAlgorithm();
 

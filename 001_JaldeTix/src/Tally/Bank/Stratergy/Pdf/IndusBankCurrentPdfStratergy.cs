@@ -1,6 +1,6 @@
 namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 {
-    using Utility;
+    using global::Utility;
 
     using BusinessEntity;
 
@@ -132,12 +132,11 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                 using (PdfDocument document = PdfDocument.Open(bankStatementFilePath, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
 
                     var numberOfPages = document.NumberOfPages;
                     for (int pageNumber = 1; pageNumber <= numberOfPages; pageNumber++)
                     {
-                        var page = oe.Extract(pageNumber);
+                        var page = ObjectExtractor.Extract(document, pageNumber);
 
                         var ea = new SpreadsheetExtractionAlgorithm();
                         var table = ea.Extract(page);

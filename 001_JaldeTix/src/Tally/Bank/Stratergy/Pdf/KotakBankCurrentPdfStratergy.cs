@@ -154,18 +154,17 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string filePath = bankStatementFilePath;
                 using (PdfDocument document = PdfDocument.Open(filePath, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
                     int totalPages = document.NumberOfPages;
                     for (int i = 1; i <= totalPages; i++)
                     {
                         _logger.Info($"Page Number: {i}");
                         int rowCount = 0;
 
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         // detect canidate table zones
                         IDetectionAlgorithm detector = new SimpleNurminenDetectionAlgorithm();
-                        List<TableRectangle> regions = detector.Detect(page);
+                        var regions = detector.Detect(page);
                         IExtractionAlgorithm ea = new BasicExtractionAlgorithm();
 
                         // The tallest region is taken as the transaction table, and only it is

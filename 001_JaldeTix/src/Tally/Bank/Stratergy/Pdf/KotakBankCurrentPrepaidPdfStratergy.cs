@@ -109,7 +109,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while getting bank statement entities. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while getting bank statement entities. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }
@@ -123,7 +123,6 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string path = bankStatementFilePath;
                 using (PdfDocument document = PdfDocument.Open(path, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
 
                     int noOfPages = document.NumberOfPages;
                     for (int i = 1; i <= noOfPages; i++)
@@ -132,10 +131,10 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         if (i == 1)
                             continue;
 
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         IExtractionAlgorithm sea = new SpreadsheetExtractionAlgorithm();
-                        List<Table> tables = sea.Extract(page);
+                        var tables = sea.Extract(page);
 
                         for (int tableIndex = 0; tableIndex < tables.Count; tableIndex++)
                         {
@@ -203,7 +202,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             }
             catch (Exception ex)
             {
-                _logger.Error($"Exception while getting datatable for kotak bank pdf file. Exception: {Utility.ExceptionUtility.GetExceptionDetail(ex)}");
+                _logger.Error($"Exception while getting datatable for kotak bank pdf file. Exception: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}");
                 throw;
             }
         }

@@ -85,7 +85,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             catch (Exception exception)
             {
                 _logger.Error($"Exception while getting bank statement entities. Exception: "
-                    + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                    + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -98,13 +98,12 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                 using (PdfDocument document = PdfDocument.Open(bankStatementFilePath, new ParsingOptions() { ClipPaths = true }))
                 {
-                    ObjectExtractor oe = new ObjectExtractor(document);
 
                     int numberOfPages = document.NumberOfPages;
 
                     for (int i = 1; i <= numberOfPages; i++)
                     {
-                        PageArea page = oe.Extract(i);
+                        PageArea page = ObjectExtractor.Extract(document, i);
 
                         // detect tables
                         var spreadsheets = (new SpreadsheetExtractionAlgorithm()).Extract(page);
@@ -155,7 +154,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             catch (Exception exception)
             {
                 _logger.Error($"Exception while getting datatable for sbi pdf file. Exception: "
-                    + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                    + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }

@@ -129,7 +129,6 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 string pdf = bankStatementFilePath;
                 using (var document = PdfDocument.Open(pdf, new ParsingOptions() { ClipPaths = true }))
                 {
-                    var pdfExtractor = new Tabula.ObjectExtractor(document);
 
                     var NumberOfPages = document.NumberOfPages;
 
@@ -137,7 +136,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     {
                         this._logger.Info($"Page Number: {p}");
 
-                        var page = pdfExtractor.Extract(p);
+                        var page = Tabula.ObjectExtractor.Extract(document, p);
 
                         IExtractionAlgorithm extractor = new SpreadsheetExtractionAlgorithm();
 
