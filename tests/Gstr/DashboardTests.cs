@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+using BusinessEntity;
+using JaldeTix.Helper;
+using JaldeTix.Reports.Sales;
+using Utility;
+using Xunit;
+
+namespace Tests.Gstr
+{
+    public class DashboardTests
+    {
+        internal static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void SalesDashboardTotalsTheStandInsSalesVouchers()
+        {
+            // A day of its own, so vouchers that other runs left in the stand-in fall outside the range.
+            var day = new DateTime(2000, 1, 1).AddDays(new Random().Next(7300));
+            string Voucher(string type, string party, string ledger, int sign) =>
+                $"<VOUCHER VCHTYPE=\"{type}\" ACTION=\"Create\"><DATE>{day:yyyyMMdd}</DATE><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME>" +
+                $"<PARTYLEDGERNAME>{party}</PARTYLEDGERNAME><LEDGERENTRIES.LIST><LEDGERNAME>{party}</LEDGERNAME><AMOUNT>{-sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
+                $"<LEDGERENTRIES.LIST><LEDGERNAME>{ledger}</LEDGERNAME><AMOUNT>{sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
+                $"<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>3 Nos</ACTUALQTY><RATE>250/Nos</RATE><AMOUNT>{sign * 750}</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER>";
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher("Sales", "Mehta Electronics", "Sales @ 18%", 1)));
+            // A purchase on the same day is no sale and stays out of the sales totals.
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher("Purchase", "Sharma Suppliers", "Purchase @ 18%", -1)));
+
+            var metadata = new EntityMetadata(new CompanyMaster { CompanyName = "Sample Traders Pvt Ltd" }) { TallyServerPort = "9000" };
+            using (var form = new SalesInventoryReportForm(metadata, new UIHelper(new FileUtility(), metadata)))
+            {
+                form.Show();
+                Find<DateTimePicker>(form, "dtpFromDate").Value = day;
+                Find<DateTimePicker>(form, "dtpToDate").Value = day;
+                Find<Button>(form, "btnLoad").PerformClick();
+                Assert.Equal("750", Find<Label>(form, "lblTotalSalesAmount").Text);
+                Assert.Equal("3", Find<Label>(form, "lblTotalUnitsSold").Text);
+            }
+        }
+    }
+}
