@@ -33,7 +33,7 @@ namespace Tests.Gstr
                 Find<DateTimePicker>(form, "dtpFromDate").Value = day;
                 Find<DateTimePicker>(form, "dtpToDate").Value = day;
                 Find<Button>(form, "btnLoad").PerformClick();
-                Assert.Equal("750", Find<Label>(form, "lblTotalSalesAmount").Text);
+                Assert.Equal("750.00", Find<Label>(form, "lblTotalSalesAmount").Text);
                 Assert.Equal("3", Find<Label>(form, "lblTotalUnitsSold").Text);
             }
         }
