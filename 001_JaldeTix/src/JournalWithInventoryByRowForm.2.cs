@@ -21,8 +21,8 @@ namespace JaldeTix
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility;
-    using static Utility.ExceptionHelper;
+    using global::Utility;
+    using global::Utility.ExceptionHelper;
 
     #endregion Namespace To Include.
 
