@@ -33,7 +33,6 @@ namespace JaldeTix
 {
     public partial class DebitNotesForm : Form
 	{
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(DebitNotesForm));
         private bool ValidationInputLedgers()
         {
             try
@@ -400,7 +399,7 @@ namespace JaldeTix
                 }
                 // This populates ResultDataTable. It must run before the row count check and the
                 // upload loop.
-                if (!PopulateResultDataTableAndValidateData())
+                if (!PopulateResultDataTableAndValidateData(false))
                     return;
 
                 if (ResultDataTable.Rows.Count == 0)

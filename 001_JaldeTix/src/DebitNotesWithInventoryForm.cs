@@ -30,9 +30,9 @@ namespace JaldeTix
         private IValidator Validator;
         private IEntityMetadata EntityMetadata;
 
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private IUIHelper uiHelper;
 
         private string _appDataFolder;
@@ -43,28 +43,6 @@ namespace JaldeTix
         private bool cellValueChangedEventTriggered = false;
 
         private System.ComponentModel.IContainer components;
-        private Syncfusion.Windows.Forms.Spreadsheet.SpreadsheetRibbon debitNotesSpreadsheetRibbon;
-        private Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet debitNotesWithInventorySpreadSheet;
-        private Syncfusion.Windows.Forms.Tools.ProgressBarAdv progressBar;
-        private System.Windows.Forms.Label lblTotalAmount;
-        private System.Windows.Forms.Label lblTotalRecord;
-        private Syncfusion.Windows.Forms.Tools.CheckBoxAdv cbRunTimeChecks;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitRoundOffButton;
-        private Syncfusion.Windows.Forms.Tools.ToggleButton toggleResetButton;
-        private Syncfusion.WinForms.Controls.SfButton btnVerify;
-        private Syncfusion.WinForms.Controls.SfButton btnUpload;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundUp;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRoundDown;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNormalRounding;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiNoRounding;
-        private Syncfusion.Windows.Forms.Tools.SplitButton splitGenericActoions;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiLoadFailedEntries;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiRefreshLedgers;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetSupplierDetailFromGSTIN;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetSupplierNameFromAlias;
-        private Syncfusion.WinForms.Controls.SfButton btnShowValidationErrors;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetInventoryNameFromAliasName;
-        private Syncfusion.Windows.Forms.Tools.toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
 
         public string ActionName { get; set; }
         public int TotalRecordsCount { get; set; }
@@ -130,12 +108,12 @@ namespace JaldeTix
         Dictionary<string, string> SupplierAliasNameMap = new Dictionary<string, string>();
         Dictionary<string, string> InventoryAliasNameMap = new Dictionary<string, string>();
 
-        public DebitNotesWithInventoryForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        public DebitNotesWithInventoryForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
             this.InitializeComponent();
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             this.EntityMetadata = entityMetadata;
 
@@ -165,7 +143,7 @@ namespace JaldeTix
             {
                 // A failure to show the dialog is logged and rethrown, so the caller's error
                 // handling still runs.
-                this._logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                this._logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -326,7 +304,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -372,7 +350,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -405,7 +383,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating stock names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating stock names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -423,7 +401,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while populating purchase child voucher types. Exception " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while populating purchase child voucher types. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -438,7 +416,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                string message = "Exception while getting company name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string message = "Exception while getting company name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 this._logger.Error(message);
                 throw;
             }
@@ -460,7 +438,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while getting copany list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while getting copany list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -565,7 +543,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -648,7 +626,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting customer name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting customer name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -740,7 +718,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting inventory name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting inventory name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -826,7 +804,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
-                this._logger.Error("Exception while setting inventory unit dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                this._logger.Error("Exception while setting inventory unit dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
