@@ -14,14 +14,14 @@ namespace JaldeTix.ECommerce.Shopify
     public partial class ShopifyToTallyForm : Form
     {
         private BusinessEntity.Interface.IEntityMetadata EntityMetadata;
-        private Utility.Interface.IFileUtility FileUtility;
+        private global::Utility.Interface.IFileUtility FileUtility;
         private JaldeTix.Helper.Interface.IUIHelper UiHelper;
         private readonly Guid _companyId;
         public Guid CompanyId => _companyId;
         private UserAuthorizationResult UserAuthorizationResult = null;
         private readonly ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        public ShopifyToTallyForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper,
+        public ShopifyToTallyForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper,
             IEntityMetadata entityMetadata, UserAuthorizationResult userAuthorizationResult)
         {
             this.EntityMetadata = entityMetadata;

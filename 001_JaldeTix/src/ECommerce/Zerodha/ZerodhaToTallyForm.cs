@@ -15,7 +15,7 @@ namespace JaldeTix.ECommerce.Zerodha
     public partial class ZerodhaToTallyForm : Form
     {
         private BusinessEntity.Interface.IEntityMetadata EntityMetadata;
-        private Utility.Interface.IFileUtility FileUtility;
+        private global::Utility.Interface.IFileUtility FileUtility;
         private JaldeTix.Helper.Interface.IUIHelper UiHelper;
         private readonly Guid _companyId;
         public Guid CompanyId => _companyId;
@@ -23,7 +23,7 @@ namespace JaldeTix.ECommerce.Zerodha
         private readonly ILog _logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private Dictionary<string, List<Ledger>> ledgersMap = new Dictionary<string, List<Ledger>>();
-        public ZerodhaToTallyForm(Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper,
+        public ZerodhaToTallyForm(global::Utility.Interface.IFileUtility fileUtility, JaldeTix.Helper.Interface.IUIHelper uiHelper,
             IEntityMetadata entityMetadata, UserAuthorizationResult userAuthorizationResult)
         {
             this.EntityMetadata = entityMetadata;
