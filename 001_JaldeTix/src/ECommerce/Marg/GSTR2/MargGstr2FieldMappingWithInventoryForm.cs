@@ -1,0 +1,58 @@
+using BusinessEntity.ECommerce.Marg;
+using BusinessEntity.Interface;
+using JaldeTix.Helper.Interface;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Utility.Interface;
+
+namespace JaldeTix.ECommerce.Marg.GSTR2
+{
+    /// <summary>
+    /// Maps the Marg GSTR-2 sheet's columns and turns each row into an item line of a purchase voucher.
+    /// </summary>
+    public class MargGstr2FieldMappingWithInventoryForm : ECommerceFieldMappingForm
+    {
+        public MargGstr2FieldMappingWithInventoryForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, MargGSTR2DataSettings dataSettings, DataTable dataTable)
+            : base(fileUtility, uiHelper, entityMetadata, dataTable, "Marg GSTR2 Field Mapping",
+                  "Invoice_Date", "Invoice_Number", "Supplier_Name", "Supplier_GSTIN", "Place_of_Supply", "Inventory_Name", "Hsn_Code", "Inventory_Qty", "Inventory_Rate", "Unit", "Inventory_Amount", "Narration")
+        {
+            Settings = dataSettings.MargSettingsList.Select(s => new Setting { StateName = s.StateName, TaxRate = s.TaxRate, VoucherType = s.VoucherType, Ledger = s.PurchaseLedger, Party = s.SupplierName, IsCommonParty = s.IsCommonSupplier, IsCommonGstLedger = s.IsCommonGstLedger }).ToList();
+            GstLedgerSettings = dataSettings.MargGstLedgerSettingsList.Select(g => (g.TaxRate, g.CGST, g.SGST, g.IGST)).ToList();
+        }
+
+        protected override string PartyField => "Supplier";
+
+        protected override List<(string Field, string Columns)> GetFieldMappings()
+        {
+            return UiHelper.GetMargGSTR2FieldMappingsForInventory(CompanyId)?.Select(m => (m.PririRaColumnName, m.MargColumnName)).ToList();
+        }
+
+        protected override List<(string Field, string Columns)> GetDefaultFieldMappings()
+        {
+            return new List<(string Field, string Columns)> { ("Supplier_Name", "Desc"), ("Invoice_Number", "Invoice No."), ("Invoice_Date", "Invoice Date"), ("Inventory_Qty", "Quantity"), ("Inventory_Amount", "Taxable Amount"), ("Supplier_GSTIN", "GSTIN") };
+        }
+
+        protected override void SaveFieldMappings(List<(string Field, string Columns)> fieldMappings)
+        {
+            // The saved mapping is replaced wholesale: delete first, then add.
+            UiHelper.DeleteMargGSTR2FieldMappingsForInventory(CompanyId);
+            UiHelper.AddMargGSTR2FieldMappingForInventory(CompanyId, fieldMappings.Select(m => new MargFieldMapping(m.Field, m.Columns)).ToList(), Environment.UserName);
+        }
+
+        protected override (bool IsLocal, decimal GstRate) GetTaxDetail(DataRow row)
+        {
+            // A row with an SGST rate is within the state; its half rate is doubled.
+            decimal.TryParse(row["SGST_%age"].ToString(), out decimal sgstRate);
+            decimal.TryParse(row["IGST_%age"].ToString(), out decimal igstRate);
+            return sgstRate > 0 ? (true, sgstRate * 2) : (false, igstRate);
+        }
+
+        protected override Form CreateUploadForm(List<Line> lines)
+        {
+            return new PurchaseWithInventoryForm(FileUtility, UiHelper, EntityMetadata, ToPurchaseWithInventory(lines));
+        }
+    }
+}
