@@ -17,7 +17,7 @@ using Utility.Interface;
 using System.Reflection;
 using ExcelDataUtility;
 using System.Windows.Forms;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using System.IO;
 using System.Diagnostics;
 using Syncfusion.Windows.Forms.Tools;
@@ -29,7 +29,6 @@ namespace JaldeTix
         /// <summary>
         /// One logger is shared by every instance of this form and named after the form's type.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Replaces each Customer_Name cell that matches a key in CustomerAliasNameMap with the

@@ -20,7 +20,6 @@ namespace JaldeTix
         /// <summary>
         /// One logger shared by all instances of the form, named after this class.
         /// </summary>
-        static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region Events And Events Handler
@@ -39,7 +38,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting read only columns in sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting read only columns in sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
 
                 // Rethrown so the form's setup fails visibly rather than running with some
                 // handlers missing.
@@ -66,7 +65,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling inserted columns event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling inserted columns event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -100,7 +99,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling vsscroll bar value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling vsscroll bar value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -144,7 +143,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling preview key down event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling preview key down event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -210,7 +209,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling cell value changed event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -265,7 +264,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling paste event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling paste event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -314,7 +313,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                var errorMessage = "Exception while handling cell end edit event. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                var errorMessage = "Exception while handling cell end edit event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -377,7 +376,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating gstIn and place of supply from customer name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating gstIn and place of supply from customer name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -403,7 +402,7 @@ namespace JaldeTix
                 {
                     // Tells the amount calculation which of the three inputs changed: quantity,
                     // rate or discount.
-                    var inventoryPriceColumnName = colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.Quantity : colIndex.Equals(this.inventoryRateColumnIndex) ? InventoryPriceColumnName.Rate : InventoryPriceColumnName.Discount;
+                    var inventoryPriceColumnName = colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty : colIndex.Equals(this.inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate : InventoryPriceColumnName.Discount;
                     PopulateInventoryAmountForQtyRate(rowIndex, colIndex, inventoryPriceColumnName, newValue);
                 }
 
@@ -418,7 +417,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while handling run time calculations. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while handling run time calculations. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -452,7 +451,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -486,7 +485,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is voucher type is valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -519,7 +518,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is inventory valid or not. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is inventory valid or not. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -549,7 +548,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -597,7 +596,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory unit for inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -623,7 +622,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing inventory unit. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -650,7 +649,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing inventory name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing inventory name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -677,7 +676,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing voucher child type name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -716,7 +715,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing sales ledger name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -752,7 +751,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing supplier name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing supplier name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

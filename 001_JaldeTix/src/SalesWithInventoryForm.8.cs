@@ -17,7 +17,7 @@ using BusinessEntity.Interface;
 using JaldeTix.Helper.Interface;
 using log4net;
 using log4net.Config;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility.Interface;
 using ExcelDataUtility.Interface;
 using System.Data.SqlClient;
@@ -26,7 +26,6 @@ namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Marks each filled row whose sales ledger name is not in the "SalesLedger" list with a

@@ -7,13 +7,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 
 namespace JaldeTix
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
         #region User Interface Event Listeners
 
