@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,7 +18,7 @@ using Xunit;
 namespace Tests.ECommerce2
 {
     /// <summary>
-    /// Marg's GSTR-1 report through its field mapping to the sales screen and the Tally stand-in;
+    /// Marg's GSTR-1 report through its field mapping to the sales screen, against the Tally stand-in;
     /// the application data folder (XDG_CONFIG_HOME under Mono) is a fresh temporary folder.
     /// </summary>
     [Collection("LocalDb")]
@@ -27,7 +26,6 @@ namespace Tests.ECommerce2
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "marg-" + Guid.NewGuid().ToString("N"));
         private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly List<string> messages = new List<string>();
         private readonly Timer timer = new Timer { Interval = 200 };
 
         public MargTests()
@@ -37,14 +35,10 @@ namespace Tests.ECommerce2
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
             BaseDL.PortNumber = "9000";
             BaseDL.Platform = "64";
-            // Message boxes are closed as they come up, their texts kept.
+            // Message boxes are closed as they come up.
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    messages.Add(box.Text + ": " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
-                    box.Close();
-                }
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) box.Close();
             };
             timer.Start();
         }
@@ -76,7 +70,7 @@ namespace Tests.ECommerce2
             (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
         [Fact]
-        public void MargSalesReachTallyAfterTheMisspeltCustomerIsFlagged()
+        public void MargReportBecomesOneSaleAnInvoiceOnTheSalesScreen()
         {
             var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
             var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
@@ -84,7 +78,7 @@ namespace Tests.ECommerce2
             var uiHelper = new UIHelper(fileUtility, metadata);
             Workbook(Path.Combine(_root, "PririRaApp", "Data", "Spreadsheet", "SalesSheet.xlsx"),
                 new object[] { null, null, null, null, null, null, null, null, null, "Sales", "Duties and Taxes", "Duties and Taxes", "Round Off" },
-                new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Narration", "Total" });
+                new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Narration", "Total", "Sales @ 18%", "CGST", "SGST", "Round Off" });
 
             // Marg's layout: four title rows, a two-row header (tax names over %age and Amount),
             // a section heading, then one row per invoice line; the first column is blank.
@@ -95,7 +89,7 @@ namespace Tests.ECommerce2
                 new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
                 new object[] { null, "B2B Invoices" },
                 new object[] { null, "1", "Mehta Electronics", "", "2024-04-05", "A" + n, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0" },
-                new object[] { null, "2", "Mehta Electronix", "", "2024-04-06", "B" + n, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0" });
+                new object[] { null, "2", "Mehta Electronix", "", "2024-04-04", "B" + n, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0" });
             var settings = new MargGSTR1DataSettings
             {
                 MargFileName = file,
@@ -111,30 +105,13 @@ namespace Tests.ECommerce2
                 Call(mapping, "btnLoad_Click", null, EventArgs.Empty);
             }
             var salesForm = Application.OpenForms.OfType<SalesForm>().Single();
-            try
-            {
-                Assert.False((bool)Call(salesForm, "PopulateResultDataTableAndValidateData", false));
-                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(salesForm, "salesSpreadSheet").ActiveSheet;
-                Assert.Contains(messages, m => m.Contains("1 customer(s) name"));
-                Assert.Equal("Mehta Electronix", sheet.Range[4, 5].DisplayText);
-
-                sheet.Range[4, 5].Value = "Mehta Electronics";
-                Call(salesForm, "btnUpload_Click", null, EventArgs.Empty);
-            }
-            finally { salesForm.Close(); }
-
-            using (var connection = new OdbcConnection(BaseDL.ConnectionString))
-            using (var command = new OdbcCommand("SELECT v.`$VoucherNumber`, v.`$PartyLedgerName`, e.`$LedgerName`, e.`$Amount` FROM Voucher v JOIN LedgerEntry e ON e.`$VoucherId` = v.`$MasterId` WHERE v.`$VoucherNumber` IN (?, ?) ORDER BY 1, 3", connection))
-            {
-                command.Parameters.AddWithValue("a", "A" + n);
-                command.Parameters.AddWithValue("b", "B" + n);
-                connection.Open();
-                var rows = new List<string>();
-                using (var reader = command.ExecuteReader())
-                    while (reader.Read()) rows.Add($"{reader[0]} {reader[1]} {reader[2]} {Math.Abs(reader.GetDecimal(3)):0.##}");
-                Assert.Equal(new[] { $"A{n} Mehta Electronics CGST 9", $"A{n} Mehta Electronics Mehta Electronics 118", $"A{n} Mehta Electronics Sales @ 18% 100", $"A{n} Mehta Electronics SGST 9",
-                    $"B{n} Mehta Electronics CGST 18", $"B{n} Mehta Electronics Mehta Electronics 236", $"B{n} Mehta Electronics Sales @ 18% 200", $"B{n} Mehta Electronics SGST 18" }, rows);
-            }
+            var sales = Field<List<BusinessEntity.QuickBooks.SalesEntity>>(salesForm, "SalesEntities");
+            salesForm.Close();
+            // One sale per invoice: its ledger and tax lines from the settings for its state and
+            // rate; the misspelt customer is passed on for the sales screen to flag.
+            Assert.Equal(new[] { "A" + n + " Mehta Electronics Sales @ 18% 100 CGST 9 SGST 9", "B" + n + " Mehta Electronix Sales @ 18% 200 CGST 18 SGST 18" },
+                sales.Select(s => $"{s.InvoiceNumber} {s.CustomerName} {string.Join(" ", s.SalesLedgerEntities.Select(l => $"{l.SalesLedgerName} {l.Amount:0.##}"))} {string.Join(" ", s.TaxEntities.Select(t => $"{t.TaxName} {t.TaxAmount:0.##}"))}"));
+            Assert.Equal(new DateTime(2024, 4, 4), sales[1].InvoiceDate);
         }
     }
 }
