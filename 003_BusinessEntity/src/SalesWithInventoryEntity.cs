@@ -34,6 +34,8 @@ namespace BusinessEntity
 
         public string Narration { get; set; }
 
+        public string ReferenceNumber { get; set; }
+
         public string SalesLedgerName { get; set; }
 
         public string InventoryName { get; set; }

@@ -16,7 +16,6 @@ namespace JaldeTix.ECommerce
 {
 	public partial class CreditNotesForm : Form
 	{
-		private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
 		/// <summary>
 		/// Flags ledgers named in the input template that are missing from the loaded ledger map.

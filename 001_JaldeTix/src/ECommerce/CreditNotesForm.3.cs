@@ -15,7 +15,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.ExceptionHelper;
-using static BusinessEntity.EnumCommonType;
 using Utility.Interface;
 using BusinessEntity.Interface;
 using PreProcessorLoader.Interface;
@@ -27,7 +26,6 @@ namespace JaldeTix.ECommerce
     {
         #region Private Variables
 
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion
 

@@ -24,7 +24,6 @@ namespace JaldeTix.ECommerce
         /// Shared by every instance of the form, so log lines carry this type's name rather than an
         /// instance.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(CreditNotesForm));
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")]
         private void SetCustomerNameDropdownValues()

@@ -25,7 +25,6 @@ namespace JaldeTix.ECommerce
     public partial class CreditNotesForm : Form
     {
         #region private fields
-        private static readonly log4net.ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         #region private methods
@@ -199,29 +198,29 @@ namespace JaldeTix.ECommerce
             {
                 if (!IsTallyAndPririRaCompanyMatch())
                 {
-                    ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", isValidationError: true);
+                    ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", showDetailException: true);
                     return;
                 }
                 // Blank voucher types are filled in before validation, so rows left empty are not
                 // rejected for it.
                 SetDefaultVoucherType();
-                PopulateResultDataTableAndValidateData(invokeFromVerify: true);
+                PopulateResultDataTableAndValidateData(showSuccessPopUp: true);
             }
             catch (BlankColumnNameException ex)
             {
                 _logger.Error($"Blank column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
-                ShowErrorMessage($"Sales sheet has blank header. Header Index: {ex.ColumnIndex.ToString()}", isValidationError: true);
+                ShowErrorMessage($"Sales sheet has blank header. Header Index: {ex.ColumnIndex.ToString()}", showDetailException: true);
             }
             catch (DuplicateColumnException ex)
             {
                 _logger.Error($"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
-                ShowErrorMessage($"Sales sheet has duplicate header: {ex.ColumnName}", isValidationError: true);
+                ShowErrorMessage($"Sales sheet has duplicate header: {ex.ColumnName}", showDetailException: true);
             }
             catch (Exception ex)
             {
                 string exceptionMessage = $"Exception while verifying the input sheet. Exception: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(exceptionMessage);
-                ShowErrorMessage(exceptionMessage, isValidationError: false);
+                ShowErrorMessage(exceptionMessage, showDetailException: false);
             }
         }
 
@@ -259,18 +258,18 @@ namespace JaldeTix.ECommerce
                 // the one selected in PririRa.
                 if (!IsTallyAndPririRaCompanyMatch())
                 {
-                    ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", isValidationError: true);
+                    ShowErrorMessage("Tally And PririRa Company is not matching. Kindly save the file and refresh the Company in PririRa.", showDetailException: true);
                     return;
                 }
                 // The validation step reports its own errors, so a failed check just returns here.
-                bool hasValidationPassed = PopulateResultDataTableAndValidateData(invokeFromVerify: false);
+                bool hasValidationPassed = PopulateResultDataTableAndValidateData(showSuccessPopUp: false);
                 if (!hasValidationPassed)
                 {
                     return;
                 }
                 if (ResultDataTable.Rows.Count == 0)
                 {
-                    ShowErrorMessage("No data found to upload. Kindly enter valid data.", isValidationError: true);
+                    ShowErrorMessage("No data found to upload. Kindly enter valid data.", showDetailException: true);
                     return;
                 }
                 ShowProgressBar("Upload", ResultDataTable.Rows.Count, isFullMessage: false);
@@ -319,18 +318,18 @@ namespace JaldeTix.ECommerce
             catch (BlankColumnNameException ex)
             {
                 _logger.Error($"Blank column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
-                ShowErrorMessage($"Sales sheet has blank header. Header Index: {ex.ColumnIndex.ToString()}", isValidationError: true);
+                ShowErrorMessage($"Sales sheet has blank header. Header Index: {ex.ColumnIndex.ToString()}", showDetailException: true);
             }
             catch (DuplicateColumnException ex)
             {
                 _logger.Error($"Duplicate column exist in input data table. Exception: {ExceptionUtility.GetExceptionDetail(ex)}");
-                ShowErrorMessage($"Sales sheet has duplicate header: {ex.ColumnName}", isValidationError: true);
+                ShowErrorMessage($"Sales sheet has duplicate header: {ex.ColumnName}", showDetailException: true);
             }
             catch (Exception ex)
             {
                 string exceptionMessage = $"Exception while uploading the file. Exception: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(exceptionMessage);
-                ShowErrorMessage(exceptionMessage, isValidationError: false);
+                ShowErrorMessage(exceptionMessage, showDetailException: false);
             }
         }
 

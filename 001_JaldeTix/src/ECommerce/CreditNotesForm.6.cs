@@ -16,7 +16,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class CreditNotesForm : Form
     {
-        private static readonly ILog _logger = LoggerUtility.GetInstance();
 
         private void SetInvoiceAndCreditNoteDateColumnDataType()
         {
@@ -56,13 +55,13 @@ namespace JaldeTix.ECommerce
                 // is kept.
                 if (invoiceDateColumnIndex == -1)
                 {
-                    ShowErrorMessage("Invoice_Date column does not exists.", isInformation: true);
+                    ShowErrorMessage("Invoice_Date column does not exists.", showDetailException: true);
                     return;
                 }
 
                 if (cnDateColumnIndex == -1)
                 {
-                    ShowErrorMessage("CN_Date column does not exists.", isInformation: true);
+                    ShowErrorMessage("CN_Date column does not exists.", showDetailException: true);
                     return;
                 }
   
@@ -134,13 +133,13 @@ namespace JaldeTix.ECommerce
 
                 if (narrationColumnIndex == -1)
                 {
-                    ShowErrorMessage("Narration column does not exists.", isInformation: true);
+                    ShowErrorMessage("Narration column does not exists.", showDetailException: true);
                     return;
                 }
 
                 if (totalColumnIndex == -1)
                 {
-                    ShowErrorMessage("Total column does not exists.", isInformation: true);
+                    ShowErrorMessage("Total column does not exists.", showDetailException: true);
                     return;
                 }
 
@@ -272,7 +271,7 @@ namespace JaldeTix.ECommerce
             {
                 string msg = "Excetpion while handling workbook loaded event. Exception: " + ExceptionUtility.GetExceptionDetail(e);
                 _logger.Error(msg);
-                ShowErrorMessage(msg, isInformation: false);
+                ShowErrorMessage(msg, showDetailException: false);
             }
         }
 

@@ -16,7 +16,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class CreditNotesForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(CreditNotesForm));
 
         /// <summary>
         /// Fills the sheet from CreditNotesEntities and then removes ledger columns that stayed
@@ -188,7 +187,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while cell begin edit. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -216,7 +215,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling inserted columns event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -251,7 +250,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling vsscroll bar value changed event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -296,7 +295,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling preview key down event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -380,7 +379,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling paste event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
             finally
             {
@@ -421,11 +420,11 @@ namespace JaldeTix.ECommerce
                     cellValueChangedEventTriggered = true;
                     if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                     {
-                        ShowProgressBar($"Refreshing Status Column for row # {e.Range.Row}", 1, isNewTask: true);
+                        ShowProgressBar($"Refreshing Status Column for row # {e.Range.Row}", 1, isFullMessage: true);
                     }
                     else
                     {
-                        ShowProgressBar($"Data Validation is in progress for row # {e.Range.Row}.", 1, isNewTask: true);
+                        ShowProgressBar($"Data Validation is in progress for row # {e.Range.Row}.", 1, isFullMessage: true);
                     }
 
                     IncrementProgressBarValue(1);
@@ -447,7 +446,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling active sheet value change event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -549,11 +548,11 @@ namespace JaldeTix.ECommerce
 
                 if (statusColumnIndex.Equals(e.RowcolumnIndex.ColumnIndex) || statusCommentsColumnIndex.Equals(e.RowcolumnIndex.ColumnIndex))
                 {
-                    ShowProgressBar($"Refreshing Status Column for row # {e.RowcolumnIndex.RowIndex}", 1, isNewTask: true);
+                    ShowProgressBar($"Refreshing Status Column for row # {e.RowcolumnIndex.RowIndex}", 1, isFullMessage: true);
                 }
                 else
                 {
-                    ShowProgressBar($"Data Validation is in progress for row # {e.RowcolumnIndex.RowIndex}.", 1, isNewTask: true);
+                    ShowProgressBar($"Data Validation is in progress for row # {e.RowcolumnIndex.RowIndex}.", 1, isFullMessage: true);
                 }
 
                 IncrementProgressBarValue(1);
@@ -573,7 +572,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while handling cell end edit event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -803,7 +802,7 @@ namespace JaldeTix.ECommerce
             {
                 String message = $"Exception while showing validation errors. Exception: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
-                ShowErrorMessage(message, isCloseForm: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
     }

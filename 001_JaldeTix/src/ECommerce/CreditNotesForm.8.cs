@@ -10,7 +10,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class CreditNotesForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private void ResetRowAndColumnValidationIndex()
         {

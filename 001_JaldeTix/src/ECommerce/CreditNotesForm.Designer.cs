@@ -2,7 +2,6 @@ using BusinessEntity.ECommerce;
 using BusinessLayer;
 using Intuit.Ipp.Data;
 using log4net;
-using global::Microsoft.Web.WebView2.WinForms;
 using PreProcessorLoader;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
@@ -14,7 +13,6 @@ using System.IO.Compression;
 using System.Reflection.Emit;
 using System.Windows.Forms;
 using Utility;
-using static BusinessLayer.CloudBillingBusinessLayer.CloudBillingAPIHeaders;
 
 namespace JaldeTix.ECommerce
 {

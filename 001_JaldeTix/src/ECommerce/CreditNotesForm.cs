@@ -32,9 +32,9 @@ namespace JaldeTix.ECommerce
         private PreProcessorUploader.Interface.IPreProcessorUploader PreProcessorUploader;
         private PreProcessorUploader.Validator.Interface.IValidator Validator;
         private BusinessEntity.Interface.IEntityMetadata EntityMetadata { get; set; }
-        private Utility.Interface.IFileUtility fileUtility;
-        private Utility.Interface.IStringUtility stringUtility;
-        private Utility.Interface.INumberUtility numberUtility;
+        private global::Utility.Interface.IFileUtility fileUtility;
+        private global::Utility.Interface.IStringUtility stringUtility;
+        private global::Utility.Interface.INumberUtility numberUtility;
         private Helper.Interface.IUIHelper uiHelper;
 
         public string ActionName { get; set; }
@@ -108,7 +108,7 @@ namespace JaldeTix.ECommerce
         Dictionary<string, string> CustomerAliasNameMap = new Dictionary<string, string>();
         List<BusinessEntity.CreditNotesEntity> CreditNotesEntities = new List<BusinessEntity.CreditNotesEntity>();
 
-        public CreditNotesForm(Utility.Interface.IFileUtility fileUtility,
+        public CreditNotesForm(global::Utility.Interface.IFileUtility fileUtility,
             Helper.Interface.IUIHelper uiHelper,
             BusinessEntity.Interface.IEntityMetadata entityMetadata)
         {
@@ -127,7 +127,7 @@ namespace JaldeTix.ECommerce
             this.ledgersMap = this.EntityMetadata.Ledgers;
         }
 
-        public CreditNotesForm(Utility.Interface.IFileUtility fileUtility, Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, List<BusinessEntity.CreditNotesEntity> creditNotesEntities): this(fileUtility, uiHelper, entityMetadata)
+        public CreditNotesForm(global::Utility.Interface.IFileUtility fileUtility, Helper.Interface.IUIHelper uiHelper, BusinessEntity.Interface.IEntityMetadata entityMetadata, List<BusinessEntity.CreditNotesEntity> creditNotesEntities): this(fileUtility, uiHelper, entityMetadata)
         {
             this.CreditNotesEntities=creditNotesEntities;
         }

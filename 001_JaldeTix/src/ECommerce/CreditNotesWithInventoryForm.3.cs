@@ -16,15 +16,12 @@ using Syncfusion.Windows.Forms.Spreadsheet.Helpers;
 using BusinessEntity;
 using TorbeZaWebClient;
 using ZohoResponseEntity;
-using static ZohoResponseEntity.GetOrganizations;
 using System.Net.Http;
 using System.Security.Policy;
-using global::Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using ZohoBusinessLayer;
 using QuickBooksBusinessLayer;
 using BusinessLayer;
-using static Utility.Constants.Constants;
 
 namespace JaldeTix.ECommerce
 {

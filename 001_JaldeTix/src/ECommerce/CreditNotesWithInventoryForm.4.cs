@@ -461,7 +461,7 @@ namespace JaldeTix.ECommerce
             catch (Exception ex)
             {
                 // The exception is logged and rethrown, so the caller still sees the failure.
-                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while marking error for invalid input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -696,7 +696,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while validating input ledgers. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while validating input ledgers. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -737,7 +737,7 @@ namespace JaldeTix.ECommerce
             catch (Exception ex)
             {
                 // The error is logged and rethrown, so the caller decides how to show it.
-                _logger.Error("Exception while populating summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -8,7 +8,7 @@ namespace JaldeTix.ECommerce
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using Utility;
+    using global::Utility;
 
     public partial class CreditNotesWithInventoryForm : Form
     {

@@ -336,7 +336,7 @@ namespace JaldeTix.ECommerce
                 // column determines which input is passed along.
                 if (colIndex.Equals(inventoryQtyColumnIndex) || colIndex.Equals(inventoryRateColumnIndex) || colIndex.Equals(discountColumnIndex))
                 {
-                    PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.QTY : (colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.RATE : InventoryPriceColumnName.DISCOUNT), newValue);
+                    PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty : (colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate : InventoryPriceColumnName.Discount), newValue);
                 }
 
                 // Each highlight check compares the header in row 2 with its own column name, so

@@ -15,7 +15,6 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.XlsIO;
 using Utility;
 
-using Message = Utility.EasyAccountMessages;
 
 namespace JaldeTix.ECommerce
 {
@@ -443,7 +442,7 @@ namespace JaldeTix.ECommerce
             {
                 string message = "Exception while handling paste event. Excpetion: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(message);
-                ShowErrorMessage(message, isValidationErrors: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
             finally
             {
@@ -509,7 +508,7 @@ namespace JaldeTix.ECommerce
             {
                 string message = "Exception while handling cell end edit event. Excpetion: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(message);
-                ShowErrorMessage(message, isValidationErrors: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -524,7 +523,7 @@ namespace JaldeTix.ECommerce
             {
                 string message = "Exception while handling runtime checks checkbox event. Exception: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(message);
-                ShowErrorMessage(message, isValidationErrors: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -835,7 +834,7 @@ namespace JaldeTix.ECommerce
             {
                 string message = "Exception while handling drop down item clicked event of the split generic actions button. Exception: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(message);
-                ShowErrorMessage(message, isValidationErrors: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 
@@ -984,7 +983,7 @@ namespace JaldeTix.ECommerce
             {
                 string message = "Exception while showing validation errors. Exception: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(message);
-                ShowErrorMessage(message, isValidationErrors: false);
+                ShowErrorMessage(message, showDetailException: false);
             }
         }
 

@@ -1,7 +1,6 @@
 using BusinessEntity;
 using BusinessLayer;
 using log4net;
-using global::Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using QuickBooksBusinessLayer;
 using Syncfusion.Drawing;
@@ -16,7 +15,6 @@ using System.Runtime;
 using System.Windows.Forms;
 using Utility;
 using ZohoResponseEntity;
-using ExcelUtility = ExcelDataUtility.ExcelUtility;
 
 namespace JaldeTix.ECommerce
 {

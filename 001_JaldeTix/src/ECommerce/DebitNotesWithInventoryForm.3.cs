@@ -89,7 +89,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory index. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory index. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -165,7 +165,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while calculating inventory amount. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while calculating inventory amount. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage, false);
             }
@@ -246,7 +246,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while rounding off inventory qty. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while rounding off inventory qty. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage, false);
             }
@@ -364,7 +364,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while handling drop down item clicked event of the split round off button. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while handling drop down item clicked event of the split round off button. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage, false);
             }
@@ -391,7 +391,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -416,7 +416,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -456,7 +456,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while rounding cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while rounding cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -469,7 +469,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting current round off value. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting current round off value. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -486,7 +486,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while saving input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while saving input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -501,7 +501,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting pre processors. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting pre processors. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -643,13 +643,13 @@ namespace JaldeTix.ECommerce
             }
             catch (DuplicateColumnException ex)
             {
-                string errorMessage = "Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating the result datatable. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating the result datatable. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -673,7 +673,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while reloading units after creating new units created successfully. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while reloading units after creating new units created successfully. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -735,7 +735,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlighting missing unit name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlighting missing unit name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -755,7 +755,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while reloading inventories. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while reloading inventories. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -804,7 +804,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while reloading purchase party name ledgers after creating new ledgers successfully. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while reloading purchase party name ledgers after creating new ledgers successfully. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -445,7 +445,7 @@ namespace JaldeTix.ECommerce
             {
                 debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCellBeginEdit += new CurrentCellBeginEditEventHandler(ActiveGrid_CurrentCellBeginEdit);
                 debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCellEndEdit += new CurrentCellEndEditEventHandler(ActiveGrid_CurrentCellEndEdit);
-                debitNotesWithInventorySpreadSheet.ActiveSheet.CellValueChanged += new CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
+                debitNotesWithInventorySpreadSheet.ActiveSheet.CellValueChanged += new Syncfusion.XlsIO.Implementation.RangeImpl.CellValueChangedEventHandler(ActiveSheet_CellValueChanged);
                 debitNotesWithInventorySpreadSheet.CopyPaste.Pasted += new SpreadsheetPastedEventHandler(CopyPaste_Pasted);
                 debitNotesWithInventorySpreadSheet.ActiveGrid.PreviewKeyDown += new PreviewKeyDownEventHandler(ActiveGrid_PreviewKeyDown);
                 debitNotesWithInventorySpreadSheet.ActiveGrid.VScrollBar.ValueChanged += new EventHandler(VScrollBar_ValueChanged);

@@ -244,8 +244,8 @@ namespace JaldeTix.ECommerce
                     // The amount column is recalculated here, before PopulateRunningSummary runs
                     // at the end of this method. The running summary then reads the updated amount
                     // from the sheet, so the two calls must stay in this order.
-                    this.PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.Qty :
-                        colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.Rate : InventoryPriceColumnName.Discount, newValue);
+                    this.PopulateInventoryAmountForQtyRate(rowIndex, colIndex, colIndex.Equals(this.inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty :
+                        colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate : InventoryPriceColumnName.Discount, newValue);
                 }
 
                 // highlight in red color if respective supplier name is not found.

@@ -23,7 +23,6 @@ using System.Windows.Forms;
 using TallyServiceLayer;
 using Utility;
 using Utility.Interface;
-using ValidationException = PreProcessorUploader.Validator.ValidationException;
 
 namespace JaldeTix.ECommerce
 {
@@ -187,7 +186,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while showing error message dialog. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while showing error message dialog. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -361,7 +360,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -408,7 +407,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating party names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating party names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -438,7 +437,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating stock names. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating stock names. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -458,7 +457,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating purchase child voucher types. Exception " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating purchase child voucher types. Exception " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -475,7 +474,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string errorMessage = "Exception while getting company name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string errorMessage = "Exception while getting company name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 throw;
             }
@@ -498,7 +497,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting copany list. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting copany list. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -523,7 +522,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -547,7 +546,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting sheet max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting sheet max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -633,7 +632,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -704,7 +703,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting supplier name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -782,7 +781,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting inventory name dropdown values. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -16,7 +16,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
 
         /// This method is used to populate place of supply from valid GSTIN

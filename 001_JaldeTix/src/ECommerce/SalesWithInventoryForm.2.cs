@@ -21,7 +21,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = AssemblyLogger.GetInstance();
 
         #region previous
 

@@ -17,7 +17,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly log4net.ILog _logger = global::Utility.LoggerUtility.GetInstance;
 
         /// <summary>
         /// Fills the Inventory_UOM column of the template with a dropdown of known stock units,

@@ -630,7 +630,7 @@ namespace JaldeTix.ECommerce
 			{
 				// The loader is built from the current entity metadata and input ledgers, so it
 				// should be rebuilt when either of them changes.
-				PreProcessorLoader = new SalesWithInventoryPreProcessorLoader(EntityMetadata, inputLedgers);
+				PreProcessorLoader = new global::PreProcessorLoader.ECommerce.SalesWithInventoryPreProcessorLoader(EntityMetadata, inputLedgers);
 				PreProcessorUploader = new global::PreProcessorUploader.SalesWithInventoryPreProcessorUploader(EntityMetadata);
 				Validator = new SalesWithInventoryValidator();
 			}

@@ -13,14 +13,12 @@ using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
 using static Syncfusion.Windows.Forms.Spreadsheet.Helpers.SpreadsheetPastedEventArgs;
-using BusinessEntity = global::BusinessEntity;
 using JaldeTix.Helper.Interface;
 
 namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod()?.DeclaringType);
         /// <summary>
         /// Inserts one "Duties and Taxes" column per tax ledger from GetMissingTaxLedgerColumns,
         /// starting at GetLastTaxLedgerIndex, and returns each ledger name mapped to its 1-based

@@ -21,7 +21,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
         /// <summary>
         /// Gives a newly inserted column the header of the nearest non-blank header cell to its
@@ -388,8 +387,8 @@ namespace JaldeTix.ECommerce
                     // The column that changed is passed on, so the amount calculation knows
                     // whether quantity, rate or discount was edited.
                     PopulateInventoryAmountForQtyRate(rowIndex, colIndex,
-                                                (colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.Quantity :
-                                                  colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.Rate :
+                                                (colIndex.Equals(inventoryQtyColumnIndex) ? InventoryPriceColumnName.InventoryQty :
+                                                  colIndex.Equals(inventoryRateColumnIndex) ? InventoryPriceColumnName.InventoryRate :
                                                   InventoryPriceColumnName.Discount), newValue);
                 }
                 HighlightMissingCustomerName(rowIndex, colIndex, newValue);

@@ -24,7 +24,6 @@ namespace JaldeTix.ECommerce
         /// Logger named after the declaring type, so entries from every part of this partial form
         /// share one logger.
         /// </summary>
-        private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         #region Sales With Inventory Details
 
@@ -104,7 +103,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while highlightinh missing customer name. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while highlightinh missing customer name. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -191,7 +190,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory amount based on qty and rate. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -258,7 +257,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating inventory index. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating inventory index. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -291,7 +290,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting the final total. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting the final total. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -319,7 +318,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting total records. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting total records. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -339,7 +338,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while checking is Decimal has valid decimal points. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -380,7 +379,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while rounding cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while rounding cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -405,7 +404,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting decimal cell vlaue. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -472,7 +471,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while populating running summary. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while populating running summary. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -531,7 +530,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while setting invoice date column data type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while setting invoice date column data type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -710,12 +709,12 @@ namespace JaldeTix.ECommerce
             }
             catch (DuplicateColumnException ex)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while validation inventory names. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while validation inventory names. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -736,7 +735,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while reloading inventories. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while reloading inventories. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
@@ -758,7 +757,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string error = "Exception while cell begin edit. Excpetion: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string error = "Exception while cell begin edit. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(error);
                 ShowErrorMessage(error, false);
             }
@@ -789,7 +788,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                string error = "Exception while resetting the sales spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string error = "Exception while resetting the sales spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(error);
                 ShowErrorMessage(error, false);
             }
@@ -806,12 +805,12 @@ namespace JaldeTix.ECommerce
             }
             catch (DuplicateColumnException duplicateException)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateException));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateException));
                 ShowErrorMessage("Purchase With Inventory sheet has duplicate header: " + duplicateException.ColumnName, true);
             }
             catch (Exception ex)
             {
-                string error = "Exception while creating new Inventory. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex);
+                string error = "Exception while creating new Inventory. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(error);
                 ShowErrorMessage(error, false);
             }
@@ -827,7 +826,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
-                _logger.Error("Exception while getting current round off value. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(ex));
+                _logger.Error("Exception while getting current round off value. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }

@@ -20,7 +20,6 @@ namespace JaldeTix.ECommerce
 {
     public partial class SalesWithInventoryForm : Form
     {
-        private static readonly ILog _logger = LogManager.GetLogger(typeof(SalesWithInventoryForm));
 
         private void splitRoundOffButton_DropDowItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {

@@ -16,7 +16,7 @@ namespace JaldeTix.ECommerce
     using System.Linq;
     using System.Windows.Forms;
     using global::Utility.ExceptionHelper;
-    using utilinterface = Utility.Interface;
+    using utilinterface = global::Utility.Interface;
 
     public partial class SalesWithInventoryForm : Form
     {
@@ -136,14 +136,13 @@ namespace JaldeTix.ECommerce
         private toolstripitem tsiSetInventoryNameFromAliasName;
         private toolstripitem tsiSetPlaceOfSupplyFromGSTIN;
 
-        private static readonly log4net.ILog _logger = Utility.CustomLogger.LogInstance.GetLogger();
 
         public SalesWithInventoryForm(utilinterface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
             InitializeComponent();
             this.fileUtility = fileUtility;
-            this.stringUtility = new Utility.StringUtility();
-            this.numberUtility = new Utility.NumberUtility();
+            this.stringUtility = new global::Utility.StringUtility();
+            this.numberUtility = new global::Utility.NumberUtility();
             this.uiHelper = uiHelper;
             this.EntityMetadata = entityMetadata;
             // The transaction type is set on the shared metadata object, so every other holder of
@@ -156,7 +155,7 @@ namespace JaldeTix.ECommerce
         /// Opens the form with entities to show, for example to reload failed entries. In that case
         /// the upload does not overwrite the company template.
         /// </summary>
-        public SalesWithInventoryForm(Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, List<SalesWithInventoryEntity> salesWithInventoryEntities) : this(fileUtility, uiHelper, entityMetadata)
+        public SalesWithInventoryForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, List<SalesWithInventoryEntity> salesWithInventoryEntities) : this(fileUtility, uiHelper, entityMetadata)
         {
             SalesWithInventoryEntities = salesWithInventoryEntities;
         }
@@ -236,7 +235,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while resetting status column back color. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while resetting status column back color. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -339,7 +338,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while getting max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while getting max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -362,7 +361,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting sheet max row count. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting sheet max row count. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -448,7 +447,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting default voucher type. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting default voucher type. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -510,7 +509,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while setting inventory unit is missing. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while setting inventory unit is missing. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -534,12 +533,12 @@ namespace JaldeTix.ECommerce
             }
             catch (DuplicateColumnException duplicateColumnException)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + duplicateColumnException.ColumnName, true);
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while verifying the input sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while verifying the input sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage, false);
             }
@@ -553,7 +552,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception e)
             {
-                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(e));
+                _logger.Error("Exception while matching Tally and PririRa Company. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(e));
                 throw;
             }
         }
@@ -673,12 +672,12 @@ namespace JaldeTix.ECommerce
             }
             catch (DuplicateColumnException duplicateColumnException)
             {
-                _logger.Error("Duplicate column exist in input data table. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
+                _logger.Error("Duplicate column exist in input data table. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(duplicateColumnException));
                 ShowErrorMessage("Sales With Inventory sheet has duplicate header: " + duplicateColumnException.ColumnName, true);
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while uploading the file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while uploading the file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(errorMessage);
                 this.ShowErrorMessage(errorMessage, false);
             }
@@ -692,7 +691,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while resetting the sales spread sheet. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while resetting the sales spread sheet. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
             }
@@ -735,7 +734,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception exception)
             {
-                _logger.Error("Excpetion while clearing the template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Excpetion while clearing the template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
         }
@@ -754,7 +753,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception exception)
             {
-                _logger.Error("Exception while saving template file. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception));
+                _logger.Error("Exception while saving template file. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception));
             }
         }
 
@@ -795,7 +794,7 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception exception)
             {
-                string errorMessage = "Exception while uploading the data into tally. Exception: " + Utility.ExceptionUtility.GetExceptionDetail(exception);
+                string errorMessage = "Exception while uploading the data into tally. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 foreach (DataRow row in rows)
                 {
                     row["StatusComments"] = errorMessage;
