@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Spreadsheet;
-using Utility.ExceptionHelper;
+using global::Utility.ExceptionHelper;
 using Utility;
 using BusinessEntity;
 using BusinessLayer;
@@ -23,7 +23,6 @@ namespace JaldeTix
     public partial class CreditNotesForm : Form
     {
         #region Class Level Variable
-        private static readonly ILog _logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
 
         /// <summary>
