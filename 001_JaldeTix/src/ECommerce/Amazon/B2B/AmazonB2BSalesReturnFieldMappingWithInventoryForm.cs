@@ -1,0 +1,40 @@
+using BusinessEntity.ECommerce.Amazon;
+using BusinessEntity.Interface;
+using JaldeTix.Helper.Interface;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Utility.Interface;
+
+namespace JaldeTix.ECommerce.Amazon.B2B
+{
+    /// <summary>
+    /// Maps the Amazon B2B sales return report's columns and turns each row into an item line of a credit note.
+    /// </summary>
+    public class AmazonB2BSalesReturnFieldMappingWithInventoryForm : AmazonFieldMappingWithInventoryForm
+    {
+        public AmazonB2BSalesReturnFieldMappingWithInventoryForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, AmazonDataSettings dataSettings, DataTable dataTable)
+            : base(fileUtility, uiHelper, entityMetadata, dataSettings, dataTable, "Amazon B2B Sales Return Field Mapping", true)
+        {
+        }
+
+        protected override List<(string Field, string Columns)> GetFieldMappings()
+        {
+            return UiHelper.GetAmazonB2BSalesReturnFieldMappings(CompanyId)?.Select(m => (m.PririRaColumnName, m.AmazonColumnName)).ToList();
+        }
+
+        protected override void SaveFieldMappings(List<(string Field, string Columns)> fieldMappings)
+        {
+            // The saved mapping is replaced wholesale: delete first, then add.
+            UiHelper.DeleteAmazonB2BSalesReturnFieldMappings(CompanyId);
+            UiHelper.AddAmazonB2BSalesReturnFieldMapping(CompanyId, fieldMappings.Select(m => new AmazonFieldMapping(m.Field, m.Columns)).ToList(), Environment.UserName);
+        }
+
+        protected override Form CreateUploadForm(List<Line> lines)
+        {
+            return new CreditNotesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, ToCreditNotesWithInventory(lines));
+        }
+    }
+}

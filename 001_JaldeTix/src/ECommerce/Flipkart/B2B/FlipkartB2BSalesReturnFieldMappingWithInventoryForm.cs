@@ -1,0 +1,40 @@
+using BusinessEntity.ECommerce.Flipkart;
+using BusinessEntity.Interface;
+using JaldeTix.Helper.Interface;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Utility.Interface;
+
+namespace JaldeTix.ECommerce.Flipkart.B2B
+{
+    /// <summary>
+    /// Maps the Flipkart B2B sales return report's columns and turns each row into an item line of a credit note.
+    /// </summary>
+    public class FlipkartB2BSalesReturnFieldMappingWithInventoryForm : FlipkartFieldMappingWithInventoryForm
+    {
+        public FlipkartB2BSalesReturnFieldMappingWithInventoryForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, FlipkartDataSettings dataSettings, DataTable dataTable)
+            : base(fileUtility, uiHelper, entityMetadata, dataSettings, dataTable, "Flipkart B2B Sales Return Field Mapping", true)
+        {
+        }
+
+        protected override List<(string Field, string Columns)> GetFieldMappings()
+        {
+            return UiHelper.GetFlipkartB2BSalesReturnFieldMappings(CompanyId)?.Select(m => (m.PririRaColumnName, m.FlipkartColumnName)).ToList();
+        }
+
+        protected override void SaveFieldMappings(List<(string Field, string Columns)> fieldMappings)
+        {
+            // The saved mapping is replaced wholesale: delete first, then add.
+            UiHelper.DeleteFlipkartB2BSalesReturnFieldMappings(CompanyId);
+            UiHelper.AddFlipkartB2BSalesReturnFieldMapping(CompanyId, fieldMappings.Select(m => new FlipkartFieldMapping(m.Field, m.Columns)).ToList(), Environment.UserName);
+        }
+
+        protected override Form CreateUploadForm(List<Line> lines)
+        {
+            return new CreditNotesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, ToCreditNotesWithInventory(lines));
+        }
+    }
+}
