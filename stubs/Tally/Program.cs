@@ -54,7 +54,9 @@ namespace TallyStandIn
                 string request, response;
                 using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                 {
-                    request = reader.ReadToEnd();
+                    // Tally marks its own names ("Primary", "Applicable", "Any") with a leading \x04,
+                    // which XML does not allow: the plain name is kept.
+                    request = reader.ReadToEnd().Replace("\u0004 ", "").Replace("\u0004", "");
                 }
                 try
                 {
