@@ -17,6 +17,9 @@ using JaldeTix.Tally.GSTR2A;
 using JaldeTix.Reports.Sales;
 using JaldeTix.Reports.Purchase;
 using JaldeTix.Tally.GSTR1.EInvoice;
+using JaldeTix.Tally.Template.Bank;
+using JaldeTix.Tally.Template.SalesByColumn;
+using JaldeTix.Tally.Template.JournalByColumn;
 
 namespace JaldeTix
 {

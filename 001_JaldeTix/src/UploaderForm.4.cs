@@ -18,6 +18,11 @@ using JaldeTix.ECommerce.Amazon;
 using JaldeTix.ECommerce.Navision;
 using JaldeTix.ECommerce.Marg;
 using Utility.Interface;
+using JaldeTix.Tally.Template.JournalByRow;
+using JaldeTix.Tally.Template.PurchaseByColumn;
+using JaldeTix.Tally.Template.PurchaseWithInventoryByColumn;
+using JaldeTix.Tally.Template.SalesWithInventoryByColumn;
+using JaldeTix.Tally.Template.PurchaseWithInventoryWithBatchByColumn;
 
 namespace JaldeTix
 {

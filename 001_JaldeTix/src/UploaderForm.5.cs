@@ -13,6 +13,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
+using JaldeTix.Tally.Template.CreditNotesByColumn;
+using JaldeTix.Tally.Template.DebitNotesByColumn;
+using JaldeTix.Tally.Template.SalesWithInventoryWithBatchByColumn;
 
 namespace JaldeTix
 {
