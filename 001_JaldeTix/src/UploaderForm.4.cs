@@ -23,6 +23,7 @@ using JaldeTix.Tally.Template.PurchaseByColumn;
 using JaldeTix.Tally.Template.PurchaseWithInventoryByColumn;
 using JaldeTix.Tally.Template.SalesWithInventoryByColumn;
 using JaldeTix.Tally.Template.PurchaseWithInventoryWithBatchByColumn;
+using JaldeTix.Tally.Template.Bank;
 
 namespace JaldeTix
 {
