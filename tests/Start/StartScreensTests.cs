@@ -18,7 +18,7 @@ namespace Tests.Start
     /// account details come from the licence stand-in, which refuses every request.
     /// </summary>
     [Collection("LocalDb")]
-    public class StartScreensTests : IDisposable
+    public partial class StartScreensTests : IDisposable
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
         private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BusinessEntity;
+using JaldeTix;
+using Xunit;
+
+namespace Tests.Start
+{
+    public partial class StartScreensTests
+    {
+        /// <summary>
+        /// The main window as the start opens it: companies from the Tally stand-in, then the
+        /// checks every screen button runs before it opens its screen.
+        /// </summary>
+        [Fact]
+        public void MainWindow_ListsTallyCompaniesAndChecksEachButton()
+        {
+            var form = new UploaderForm(new UserAuthorizationResult { LicenceValidTill = DateTime.Today.AddDays(30), AccessList = new List<string> { "JOURNAL_TO_TALLY" } });
+            try
+            {
+                Assert.Empty(Dismissing(() => form.Show()));
+                Assert.Equal("Sample Traders Pvt Ltd", Find<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(form, "multiColumnCompanyNameComboBox").SelectedValue);
+                Assert.Equal(new[] { "You do not have an access. Kindly contact support to get an access." }, Dismissing(() => Find<Button>(form, "btnSales").PerformClick()));
+                Assert.Empty(Dismissing(() => Find<Button>(form, "btnJournal").PerformClick()));
+                Assert.Single(Application.OpenForms.OfType<JournalSelectionForm>());
+                Find<TextBox>(form, "textBoxTallyOdbcPortNumber").Text = "8000";
+                Assert.Equal(new[] { "Tally port number is invalid. Port number is any value between 9000 to 9999" }, Dismissing(() => Find<Button>(form, "btnJournal").PerformClick()));
+            }
+            finally
+            {
+                foreach (var open in Application.OpenForms.Cast<Form>().ToList()) open.Dispose();
+            }
+        }
+    }
+}
