@@ -8,18 +8,18 @@ using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
 using JaldeTix.Tally.Bank;
-using JaldeTix.Tally.Template.Bank;
 using JaldeTix.Tally.Template.Purchase;
 using JaldeTix.Tally.Template.Sales;
 using JaldeTix.Tally.Template.SalesWithInventory;
 using JaldeTix.Tally.Template.PurchaseWithInventory;
-using JaldeTix.Tally.Template.SalesByColumn;
 using JaldeTix.Tally.GSTR2B;
 using JaldeTix.Tally.GSTR2A;
-using JaldeTix.Tally.Template.JournalByColumn;
 using JaldeTix.Reports.Sales;
 using JaldeTix.Reports.Purchase;
 using JaldeTix.Tally.GSTR1.EInvoice;
+using JaldeTix.Tally.Template.Bank;
+using JaldeTix.Tally.Template.SalesByColumn;
+using JaldeTix.Tally.Template.JournalByColumn;
 
 namespace JaldeTix
 {

@@ -22,12 +22,12 @@ using JaldeTix.Tally.Template.JournalByRow;
 using JaldeTix.Tally.Template.PurchaseByColumn;
 using JaldeTix.Tally.Template.PurchaseWithInventoryByColumn;
 using JaldeTix.Tally.Template.SalesWithInventoryByColumn;
-
 using JaldeTix.Tally.Template.PurchaseWithInventoryWithBatchByColumn;
+using JaldeTix.Tally.Template.Bank;
+
 namespace JaldeTix
 {
     public partial class UploaderForm : Form
-using JaldeTix.Tally.Template.Bank;
     {
         /// <summary>
         /// Each button handler below runs the same gate in the same order: access right, company
