@@ -7,15 +7,15 @@ using JaldeTix.ECommerce.Zerodha;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
 using JaldeTix.Tally.Bank;
-using JaldeTix.Tally.Template.CreditNotesByColumn;
-using JaldeTix.Tally.Template.DebitNotesByColumn;
 using JaldeTix.Tally.Template.SalesWithInventoryWithBatch;
-using JaldeTix.Tally.Template.SalesWithInventoryWithBatchByColumn;
 using System;
 using System.Linq;
 using System.Windows.Forms;
 using Utility;
 using Utility.Interface;
+using JaldeTix.Tally.Template.CreditNotesByColumn;
+using JaldeTix.Tally.Template.DebitNotesByColumn;
+using JaldeTix.Tally.Template.SalesWithInventoryWithBatchByColumn;
 
 namespace JaldeTix
 {
