@@ -91,10 +91,10 @@ namespace Tests.ECommerce2
             using (var form = new ZerodhaContractNotesProcessingForm(fileUtility, uiHelper, metadata))
             {
                 form.Show();
-                Field<TextBox>(form, "txtZerodhaContractNotesFile").Text = file;
-                Field<Syncfusion.WinForms.ListView.SfComboBox>(form, "cbLedgerName").SelectedItem = "Capital";
-                Field<Syncfusion.WinForms.ListView.SfComboBox>(form, "cbZerodhaLedger").SelectedItem = "HDFC Bank";
-                form.GetType().GetMethod("btnLoad_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                form.Controls["txtFile"].Text = file;
+                ((ComboBox)form.Controls["LedgerName"]).SelectedItem = "Capital";
+                ((ComboBox)form.Controls["Zerodha"]).SelectedItem = "HDFC Bank";
+                typeof(LedgerFileProcessingForm).GetMethod("btnLoad_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
             }
             var journalForm = Application.OpenForms.OfType<JournalWithInventoryByRowForm>().Single();
             var journal = Field<List<JournalWithInventoryEntity>>(journalForm, "JournalWithInventoryEntities").Single();
