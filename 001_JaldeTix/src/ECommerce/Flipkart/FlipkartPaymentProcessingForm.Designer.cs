@@ -150,6 +150,6 @@ namespace JaldeTix.ECommerce.Flipkart
         private System.Windows.Forms.TextBox txtFlipkartPaymentFile;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label label1;
-        private Syncfusion.WinForms.ListView.SfComboBox cbLedgerName;
+        protected Syncfusion.WinForms.ListView.SfComboBox cbLedgerName;
     }
 }

@@ -27,6 +27,7 @@ namespace JaldeTix.ECommerce.Flipkart
         private IFileUtility FileUtility;
         private IUIHelper UiHelper;
         private Dictionary<string, List<Ledger>> ledgersMap = new Dictionary<string, List<Ledger>>();
+        protected virtual String Marketplace => "Flipkart";
 
         public FlipkartPaymentProcessingForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
         {
@@ -145,7 +146,7 @@ namespace JaldeTix.ECommerce.Flipkart
             }
         }
 
-        private void SaveFlipkartPaymetProcessigSettings(List<FlipkartPaymentSettlementFieldMapping> flipkartPaymentSettlementFieldMappings)
+        protected virtual void SaveFlipkartPaymetProcessigSettings(List<FlipkartPaymentSettlementFieldMapping> flipkartPaymentSettlementFieldMappings)
         {
             try
             {
@@ -194,7 +195,7 @@ namespace JaldeTix.ECommerce.Flipkart
 
                 if (String.IsNullOrWhiteSpace(txtFlipkartPaymentFile.Text))
                 {
-                    ShowErrorMessage("Kindly select Flipkart Payment file.", true);
+                    ShowErrorMessage("Kindly select " + Marketplace + " Payment file.", true);
                     txtFlipkartPaymentFile.Focus();
                     return;
                 }
@@ -292,7 +293,7 @@ namespace JaldeTix.ECommerce.Flipkart
                 {
                     var fd = new OpenFileDialog()
                     {
-                        Title = "Browse Flipkart Payment File",
+                        Title = "Browse " + Marketplace + " Payment File",
                         CheckFileExists = true,
                         CheckPathExists = true,
                         DefaultExt = "csv",
@@ -380,7 +381,7 @@ namespace JaldeTix.ECommerce.Flipkart
             }
         }
 
-        private void PopulateLedgerName()
+        protected virtual void PopulateLedgerName()
         {
             try
             {
