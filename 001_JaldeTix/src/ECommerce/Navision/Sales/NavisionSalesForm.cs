@@ -20,9 +20,10 @@ namespace JaldeTix.ECommerce.Navision.Sales
         #region Private Member
 
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        private IEntityMetadata EntityMetadata;
-        private IFileUtility FileUtility;
-        private IUIHelper UiHelper;
+        protected IEntityMetadata EntityMetadata;
+        protected IFileUtility FileUtility;
+        protected IUIHelper UiHelper;
+        protected virtual string FileKind => "Sales";
 
         #endregion
 
@@ -103,7 +104,7 @@ namespace JaldeTix.ECommerce.Navision.Sales
 
                 if (string.IsNullOrWhiteSpace(txtNavisionSalesFile.Text))
                 {
-                    ShowErrorMessage("Kindly select Navision Sales file.", true);
+                    ShowErrorMessage("Kindly select Navision " + FileKind + " file.", true);
                     txtNavisionSalesFile.Focus();
                     return;
                 }
@@ -172,11 +173,7 @@ namespace JaldeTix.ECommerce.Navision.Sales
 
                 // This form's dependencies are handed on, and the parsed lines are posted from
                 // that screen.
-                var salesWithInventoryForm = new SalesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, salesWithInventoryEntities)
-                {
-                    ApplyInventoryCalculationsRunTime = true
-                };
-                salesWithInventoryForm.Show();
+                ShowInventoryForm(salesWithInventoryEntities);
                 Close();
             }
             catch (Exception ex)
@@ -186,6 +183,15 @@ namespace JaldeTix.ECommerce.Navision.Sales
                 _logger.Error(message);
                 ShowErrorMessage(message, true);
             }
+        }
+
+        protected virtual void ShowInventoryForm(List<SalesWithInventoryEntity> salesWithInventoryEntities)
+        {
+            var salesWithInventoryForm = new SalesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, salesWithInventoryEntities)
+            {
+                ApplyInventoryCalculationsRunTime = true
+            };
+            salesWithInventoryForm.Show();
         }
 
         private List<SalesWithInventoryEntity> GetSalesWithInventoryEntities(string customerName, string customerGstIn,
@@ -289,7 +295,7 @@ namespace JaldeTix.ECommerce.Navision.Sales
             try
             {
                 OpenFileDialog openNavisionSalesFileDialog = new OpenFileDialog();
-                openNavisionSalesFileDialog.Title = "Browse Navision Sales File";
+                openNavisionSalesFileDialog.Title = "Browse Navision " + FileKind + " File";
                 openNavisionSalesFileDialog.CheckFileExists = true;
                 openNavisionSalesFileDialog.CheckPathExists = true;
                 openNavisionSalesFileDialog.DefaultExt = "csv";
