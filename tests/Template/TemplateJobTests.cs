@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,146 +8,151 @@ using System.Windows.Forms;
 using BusinessEntity;
 using DataLayer;
 using JaldeTix;
-using JaldeTix.Helper;
-using JaldeTix.Tally.Template.Bank;
-using JaldeTix.Tally.Template.Sales;
-using BusinessEntity.SalesTemplate;
-using Utility;
+using JaldeTix.Tally.Template;
+using Syncfusion.Windows.Forms.Spreadsheet;
+using TallyServiceLayer;
 using Xunit;
+using static Tests.Start.StartScreensTests;
 
 namespace Tests.Template
 {
     /// <summary>
-    /// Runs the template jobs as the main window opens them; the application data folder (XDG_CONFIG_HOME
-    /// under Mono), where the mappings are kept, is a fresh temporary folder.
+    /// Runs the template jobs from their buttons on the main window against the Tally stand-in. The
+    /// application data folder (XDG_CONFIG_HOME under Mono), where the mappings and answers are
+    /// kept, is a fresh temporary folder holding the base sheets.
     /// </summary>
     [Collection("LocalDb")]
-    public class TemplateJobTests : IDisposable
+    public partial class TemplateJobTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "templ-" + Guid.NewGuid().ToString("N"));
         private readonly string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly EntityMetadata metadata = new EntityMetadata(new CompanyMaster { CompanyName = "Sample Traders Pvt Ltd", Guid = Guid.NewGuid() }) { TallyServerPort = "9000" };
+        private readonly string number = Guid.NewGuid().ToString("N").Substring(0, 6);
         private readonly List<string> messages = new List<string>();
-        private readonly Timer timer = new Timer { Interval = 200 };
+        private UploaderForm main;
 
         public TemplateJobTests()
         {
-            Directory.CreateDirectory(root);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", root);
+            string app = Path.Combine(root, "PririRaApp");
+            foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
+            // The base sheets, as the start puts them there.
+            foreach (var sheet in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Spreadsheet")))
+                File.Copy(sheet, Path.Combine(app, "Data", "Spreadsheet", Path.GetFileName(sheet)));
             BaseDL.PortNumber = "9000";
             BaseDL.Platform = "64";
-            // Message boxes are closed as they come up, their texts kept.
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
-                {
-                    messages.Add(box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box) as string ?? box.Text);
-                    box.Close();
-                }
-            };
-            timer.Start();
         }
 
         public void Dispose()
         {
-            timer.Dispose();
+            foreach (var open in Application.OpenForms.Cast<Form>().ToList()) open.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
             Directory.Delete(root, true);
         }
 
-        private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+        private static IEnumerable<Type> Types(object target)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType) yield return type;
+        }
 
-        private static object Call(object target, string method, params object[] args) =>
-            target.GetType().BaseType.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        private static object Call(object target, string method, params object[] args) => Types(target)
+            .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
 
         private static T Get<T>(object target, string field) =>
-            (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            (T)Types(target).Select(t => t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)).First(f => f != null).GetValue(target);
 
-        private string WriteFile(string text)
+        private string WriteFile(params string[] lines)
         {
             string file = Path.Combine(root, Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllText(file, text);
+            File.WriteAllLines(file, lines);
             return file;
         }
 
-        private void RunBankTemplate(string file)
+        /// <summary>Clicks the job's button on the main window (Excel grant, the stand-in's company) and returns the mapping screen.</summary>
+        private TemplateFieldMappingForm Open(string button)
         {
-            using (var form = new BankTemplateFieldMappingForm(new FileUtility(), new UIHelper(new FileUtility(), metadata), metadata))
+            if (main == null)
             {
-                form.Show();
+                main = new UploaderForm(new UserAuthorizationResult { LicenceValidTill = DateTime.Today.AddDays(30), AccessList = new List<string> { "EXCEL_TO_TALLY" } });
+                messages.AddRange(Dismissing(() => main.Show()));
+            }
+            // The button may sit on a tab not shown, so its click is raised as the button raises it.
+            messages.AddRange(Dismissing(() => Call(Find<Button>(main, button), "OnClick", EventArgs.Empty)));
+            return Application.OpenForms.OfType<TemplateFieldMappingForm>().Last();
+        }
+
+        private static IEnumerable<ComboBox> Fields(Form form) => form.Controls.Find("pnlFieldMapping", true)[0].Controls.OfType<ComboBox>();
+
+        /// <summary>
+        /// Opens the job, loads the file and maps every field to the file column of the same name, as
+        /// the user picks them; the template is named and Next clicked. Returns the screen that follows.
+        /// </summary>
+        private Form Map(string button, string file)
+        {
+            var form = Open(button);
+            Call(form, "LoadTemplateFile", file);
+            Find<ComboBox>(form, "cbTemplateName").Text = "Monthly";
+            foreach (var combo in Fields(form)) combo.SelectedItem = combo.Items.Cast<string>().FirstOrDefault(c => c.Replace(" ", "") == combo.Name.Substring(2)) ?? "";
+            messages.AddRange(Dismissing(() => Find<Button>(form, "btnNext").PerformClick()));
+            return Application.OpenForms.Cast<Form>().Last();
+        }
+
+        /// <summary>The next opening offers the saved template, and the file brings back each field as it was mapped.</summary>
+        private void AssertOfferedAgain(string button, string file)
+        {
+            using (var form = Open(button))
+            {
+                Assert.Equal("Monthly", Find<ComboBox>(form, "cbTemplateName").Text);
                 Call(form, "LoadTemplateFile", file);
-                Find<ComboBox>(form, "cbTemplateName").Text = "HDFC";
-                Find<ComboBox>(form, "cbTransactionDate").SelectedItem = "Date";
-                Find<ComboBox>(form, "cbLedgerName").SelectedItem = "Party";
-                Find<ComboBox>(form, "cbDeposit").SelectedItem = "Received";
-                Find<ComboBox>(form, "cbWithdrawal").SelectedItem = "Paid";
-                Find<ComboBox>(form, "cbNarration").SelectedItem = "Note";
-                Find<Button>(form, "btnNext").PerformClick();
+                Assert.All(Fields(form), c => Assert.Equal(c.Items.Cast<string>().FirstOrDefault(i => i.Replace(" ", "") == c.Name.Substring(2)) ?? "", c.SelectedItem));
             }
         }
 
-        [Fact]
-        public void BankTemplateMappingIsOfferedAgainAndItsRowsGoToTheBankScreen()
+        /// <summary>
+        /// Verifies the rows on the screen and returns the notes on flagged rows; those rows are taken
+        /// out, the rest uploaded, and the statuses of the uploaded rows returned.
+        /// </summary>
+        private (List<string> notes, List<string> statuses) VerifyAndUpload(Form form)
         {
-            const string header = "Date,Party,Received,Paid,Note\n";
-            // A mistyped amount stops the load, naming its row and column, and nothing goes on.
-            RunBankTemplate(WriteFile(header + "2024-04-15,Mehta Electronics,1180,,Receipt\n2024-04-16,Sharma Suppliers,,59O,Payment\n"));
-            Assert.Contains(messages, m => m.Contains("RowIndex: 3, ColumnName: Paid"));
+            var sheet = Controls(form).OfType<Spreadsheet>().Single();
+            messages.AddRange(Dismissing(() => Call(form, "PopulateResultDataTableAndValidateData", false)));
+            var used = sheet.ActiveSheet.UsedRange;
+            var notes = new List<string>();
+            for (int row = used.LastRow; row > 2; row--)
+            {
+                var flagged = Enumerable.Range(1, used.LastColumn).Select(c => sheet.ActiveSheet.Range[row, c].Comment?.Text).Where(t => t != null).ToList();
+                if (flagged.Count > 0) { notes.AddRange(flagged); sheet.ActiveSheet.DeleteRow(row); }
+            }
+            messages.AddRange(Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty)));
+            return (notes, Get<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToList());
+        }
+
+        private static IEnumerable<Control> Controls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>
+        private static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
+            "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
+            $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
+
+        [Fact]
+        public void BankTemplate()
+        {
+            const string header = "Transaction Date,Ledger Name,Deposit,Withdrawal,Narration";
+            // A mistyped amount stops the load, naming its row and column.
+            Map("btnBankTemplate", WriteFile(header, "2024-04-15,Mehta Electronics,1180,,x", "2024-04-16,Sharma Suppliers,,59O,y"));
+            Assert.Contains(messages, m => m.Contains("RowIndex: 3, ColumnName: Withdrawal"));
             Assert.Empty(Application.OpenForms.OfType<BankOrCashForm>());
 
-            string file = WriteFile(header + "2024-04-15,Mehta Electronics,1180,,Receipt\n\n2024-04-16,Sharma Suppliers,,590,Payment\n");
-            RunBankTemplate(file);
-            var bankForm = Application.OpenForms.OfType<BankOrCashForm>().Single();
-            var entities = Get<List<BankStatementEntity>>(bankForm, "BankStatementEntities");
-            bankForm.Close();
-            Assert.Equal(new[] { "Mehta Electronics", "Sharma Suppliers" }, entities.Select(e => e.LedgerName));
-            Assert.Equal(1180m, entities[0].Deposit);
-            Assert.Null(entities[0].Withdrawal);
-            Assert.Equal(new DateTime(2024, 4, 16), entities[1].TransactionDate);
-
-            // The next opening offers the saved template with its columns.
-            using (var form = new BankTemplateFieldMappingForm(new FileUtility(), new UIHelper(new FileUtility(), metadata), metadata))
-            {
-                form.Show();
-                Assert.Equal("HDFC", Find<ComboBox>(form, "cbTemplateName").Text);
-                Call(form, "LoadTemplateFile", file);
-                Assert.Equal("Paid", Find<ComboBox>(form, "cbWithdrawal").SelectedItem);
-                Assert.Equal("", Find<ComboBox>(form, "cbCostCentre").SelectedItem);
-            }
-        }
-    
-        [Fact]
-        public void SalesTemplateMappingIsOfferedAgainAndTheRowsGoToTheQuestionnaire()
-        {
-            string file = WriteFile("Inv No,Inv Date,Party,Taxable,CGST %,CGST Amt,SGST %,SGST Amt,IGST %,IGST Amt\n" +
-                "S1,2024-04-15,Mehta Electronics,1000,9,90,9,90,,\nS1,2024-04-15,Mehta Electronics,500,9,45,9,45,,\n");
-            string[] columns = { "Invoice_Number", "Invoice_Date", "Customer_Name", "Taxable_Amount", "CGST_Rate", "CGST_Value", "SGST_Rate", "SGST_Value", "IGST_Rate", "IGST_Value" };
-            using (var form = new SalesTemplateFieldMappingForm(new FileUtility(), new UIHelper(new FileUtility(), metadata), metadata))
-            {
-                form.Show();
-                Call(form, "LoadTemplateFile", file);
-                Find<ComboBox>(form, "cbTemplateName").Text = "Tally Export";
-                var fileColumns = Find<ComboBox>(form, "cbInvoiceNumber").Items.Cast<string>().Skip(1).ToList();
-                for (int i = 0; i < columns.Length; i++)
-                {
-                    Find<ComboBox>(form, "cb" + columns[i].Replace("_", "")).SelectedItem = fileColumns[i];
-                }
-                Find<Button>(form, "btnNext").PerformClick();
-            }
-            var questionnaire = Application.OpenForms.OfType<SalesTemplateQuestionnaireForm>().Single();
-            var settings = (SalesTemplateDataSettings)questionnaire.GetType().GetProperty("SalesTemplateDataSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(questionnaire);
-            questionnaire.Close();
-            Assert.Equal(2, settings.SalesTemplateDataTable.Rows.Count);
-            Assert.Equal("CGST Amt", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "CGST_Value").SalesTemplateColumnName);
-            Assert.Equal("", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "Cess_Value").SalesTemplateColumnName);
-
-            using (var form = new SalesTemplateFieldMappingForm(new FileUtility(), new UIHelper(new FileUtility(), metadata), metadata))
-            {
-                form.Show();
-                Call(form, "LoadTemplateFile", file);
-                Assert.Equal("Tally Export", Find<ComboBox>(form, "cbTemplateName").Text);
-                Assert.Equal("Party", Find<ComboBox>(form, "cbCustomerName").SelectedItem);
-            }
+            string file = WriteFile(header, $"2024-04-15,Mehta Electronics,1180,,R{number}", "", $"2024-04-16,,,590,X{number}", $"2024-04-16,Sharma Suppliers,,590,P{number}");
+            var bank = (BankOrCashForm)Map("btnBankTemplate", file);
+            var banks = Get<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
+            banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+            var (notes, statuses) = VerifyAndUpload(bank);
+            Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
+            Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
+            Assert.Contains("R" + number, Vouchers("Receipt"));
+            Assert.Contains("P" + number, Vouchers("Payment"));
+            AssertOfferedAgain("btnBankTemplate", file);
         }
     }
 }
