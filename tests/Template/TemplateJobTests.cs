@@ -124,7 +124,27 @@ namespace Tests.Template
                 if (flagged.Count > 0) { notes.AddRange(flagged); sheet.ActiveSheet.DeleteRow(row); }
             }
             messages.AddRange(Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty)));
-            return (notes, Get<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToList());
+            return (notes, Get<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"] + ("Uploaded".Equals(r["Status"]) ? "" : ": " + r["StatusComments"])).ToList());
+        }
+
+        /// <summary>
+        /// The whole job: the file is mapped, its rows verified on the next screen (prepared first when
+        /// given), the flagged one taken out and the rest uploaded; the vouchers numbered A reach the
+        /// stand-in and those numbered B do not; the mapping is offered again. Returns the flag notes.
+        /// </summary>
+        private List<string> Run(string button, string voucherType, string[] lines, Action<Form> prepare = null)
+        {
+            string file = WriteFile(lines.Select(l => l.Replace("{n}", number)).ToArray());
+            var form = Map(button, file);
+            prepare?.Invoke(form);
+            var (notes, statuses) = VerifyAndUpload(form);
+            Assert.True(statuses.Count > 0, "Nothing uploaded; the screens said: " + string.Join("\n", messages.Concat(notes)));
+            Assert.All(statuses, s => Assert.Equal("Uploaded", s));
+            string vouchers = Vouchers(voucherType);
+            Assert.Contains("A" + number, vouchers);
+            Assert.DoesNotContain("B" + number, vouchers);
+            AssertOfferedAgain(button, file);
+            return notes;
         }
 
         private static IEnumerable<Control> Controls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
@@ -133,6 +153,19 @@ namespace Tests.Template
         private static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
             "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
             $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
+
+        [Fact]
+        public void SalesTemplateRowsGoToTheQuestionnaire()
+        {
+            string file = WriteFile("Invoice Number,Invoice Date,Customer Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value",
+                "S1,2024-04-15,Mehta Electronics,1000,9,90,9,90", "S1,2024-04-15,Mehta Electronics,500,9,45,9,45");
+            var questionnaire = (JaldeTix.Tally.Template.Sales.SalesTemplateQuestionnaireForm)Map("btnSalesFromTemplate", file);
+            var settings = (BusinessEntity.SalesTemplate.SalesTemplateDataSettings)Types(questionnaire).First().GetProperty("SalesTemplateDataSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(questionnaire);
+            Assert.Equal(2, settings.SalesTemplateDataTable.Rows.Count);
+            Assert.Equal("CGST Value", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "CGST_Value").SalesTemplateColumnName);
+            Assert.Equal("", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "Cess_Value").SalesTemplateColumnName);
+            AssertOfferedAgain("btnSalesFromTemplate", file);
+        }
 
         [Fact]
         public void BankTemplate()

@@ -68,6 +68,8 @@ namespace JaldeTix.Tally.Template.PurchaseByColumn
                 }
                 foreach (var ledgerAmount in GetLedgerAmounts(row))
                 {
+                    // The voucher's total is the sum of its ledger columns, as the next screen checks it.
+                    entity.TotalAmount += ledgerAmount.Item2;
                     if (IsTaxLedger(ledgerAmount.Item1))
                     {
                         entity.TaxEntities.Add(new TaxEntity { TaxName = ledgerAmount.Item1, TaxAmount = ledgerAmount.Item2 });

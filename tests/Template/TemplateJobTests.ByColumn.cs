@@ -1,0 +1,63 @@
+using Xunit;
+
+namespace Tests.Template
+{
+    /// <summary>The by-column templates: every file column that no field is mapped to is a ledger.</summary>
+    public partial class TemplateJobTests
+    {
+        [Fact]
+        public void SalesByColumnTemplate() => Assert.Equal(new[] { "Kindly select valid customer name." }, Run("btnSalesByColumnFromTemplate", "Sales", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales @ 18%,CGST,SGST",
+            "Sales,2024-04-15,A{n},Mehta Electronics,100,9,9", "Sales,2024-04-16,B{n},,100,9,9" }));
+
+        [Fact]
+        public void PurchaseByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnPurchaseByColumnFromTemplate", "Purchase", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase @ 18%,CGST,SGST",
+            "Purchase,2024-04-15,A{n},Sharma Suppliers,100,9,9", "Purchase,2024-04-16,B{n},,100,9,9" }));
+
+        [Fact]
+        public void CreditNotesByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnCreditNotesByColumnFromTemplate", "Credit Note", new[] {
+            "Voucher Type,Credit Note Date,Credit Note Number,Invoice Date,Invoice Number,Customer Name,Nature of Return,Sales @ 18%,CGST,SGST",
+            "Credit Note,2024-04-20,A{n},2024-04-10,S/1,Mehta Electronics,01-Sales Return,100,9,9", "Credit Note,2024-04-21,B{n},2024-04-10,S/1,,01-Sales Return,100,9,9" }));
+
+        [Fact]
+        public void DebitNotesByColumnTemplate() => Assert.Equal(new[] { "Kindly select valid supplier name." }, Run("btnDebitNotesByColumnFromTemplate", "Debit Note", new[] {
+            "Voucher Type,Debit Note Date,Debit Note Number,Invoice Date,Invoice Number,Supplier Name,Nature of Return,Purchase @ 18%,CGST,SGST",
+            "Debit Note,2024-04-20,A{n},2024-04-05,P/1,Sharma Suppliers,01-Sales Return,100,9,9", "Debit Note,2024-04-21,B{n},2024-04-05,P/1,,01-Sales Return,100,9,9" }));
+
+        [Fact]
+        public void JournalByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnJournalByColumnTemplate", "Journal", new[] {
+            "Voucher Number,Transaction Date,Narration,Freight Charges,Cash",
+            "A{n},2024-04-15,freight,100,-100", "B{n},2024-04-16,unbalanced,100,-90" }));
+
+        [Fact]
+        public void JournalByRowTemplate() => Assert.Equal(new[] { "x" }, Run("btnJournalByRowTempate", "Journal", new[] {
+            "Voucher Number,Transaction Date,Ledger Name,Debit,Credit,Narration",
+            "A{n},2024-04-15,Freight Charges,100,,freight", "A{n},2024-04-15,Cash,,100,freight",
+            "B{n},2024-04-16,,100,,no ledger", "B{n},2024-04-16,Cash,,100,no ledger" }));
+
+        [Fact]
+        public void SalesWithInventoryByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnSalesWithInventoryByColumnFromTemplate", "Sales", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,CGST,SGST",
+            "Sales,2024-04-15,A{n},Mehta Electronics,Sales @ 18%,LED Monitor 24in,1,9000,Nos,9000,810,810",
+            "Sales,2024-04-16,B{n},Mehta Electronics,,LED Monitor 24in,1,9000,Nos,9000,810,810" }));
+
+        [Fact]
+        public void PurchaseWithInventoryByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnPurchaseWithInventoryByColumnFromTemplate", "Purchase", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,CGST,SGST",
+            "Purchase,2024-04-15,A{n},Sharma Suppliers,Purchase @ 18%,Wireless Keyboard,10,900,Nos,9000,810,810",
+            "Purchase,2024-04-16,B{n},Sharma Suppliers,,Wireless Keyboard,10,900,Nos,9000,810,810" }));
+
+        [Fact]
+        public void SalesWithInventoryWithBatchByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnSalesWithInventoryWithBatchByColumnFromTemplate", "Sales", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,Batch Number,Godown Name,CGST,SGST",
+            "Sales,2024-04-15,A{n},Mehta Electronics,Sales @ 18%,LED Monitor 24in,1,9000,Nos,9000,B1,Main Location,810,810",
+            "Sales,2024-04-16,B{n},Mehta Electronics,,LED Monitor 24in,1,9000,Nos,9000,B1,Main Location,810,810" }));
+
+        [Fact]
+        public void PurchaseWithInventoryWithBatchByColumnTemplate() => Assert.Equal(new[] { "x" }, Run("btnPurchaseWithInventoryWithBatchByColumnFromTemplate", "Purchase", new[] {
+            "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,Batch Number,Godown Name,CGST,SGST",
+            "Purchase,2024-04-15,A{n},Sharma Suppliers,Purchase @ 18%,Wireless Keyboard,10,900,Nos,9000,B1,Main Location,810,810",
+            "Purchase,2024-04-16,B{n},Sharma Suppliers,,Wireless Keyboard,10,900,Nos,9000,B1,Main Location,810,810" }));
+    }
+}
