@@ -139,7 +139,7 @@ namespace Tests.Template
             prepare?.Invoke(form);
             var (notes, statuses) = VerifyAndUpload(form);
             Assert.True(statuses.Count > 0, "Nothing uploaded; the screens said: " + string.Join("\n", messages.Concat(notes)));
-            Assert.All(statuses, s => Assert.Equal("Uploaded", s));
+            Assert.True(statuses.All(s => s == "Uploaded"), string.Join("\n", statuses));
             string vouchers = Vouchers(voucherType);
             Assert.Contains("A" + number, vouchers);
             Assert.DoesNotContain("B" + number, vouchers);
