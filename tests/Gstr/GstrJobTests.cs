@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using BusinessEntity.GSTR1;
+using JaldeTix.Tally.GSTR1.EInvoice;
+using Syncfusion.WinForms.DataGrid;
+using Xunit;
+using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
+
+namespace Tests.Gstr
+{
+    /// <summary>
+    /// The returns' jobs from their mapping screens to the vouchers in the Tally stand-in: each file
+    /// holds one invoice whose value does not match its lines, which verify flags; the user takes
+    /// that row out and uploads the rest.
+    /// </summary>
+    [Collection("LocalDb")]
+    public class GstrJobTests : ScreenJobTests
+    {
+        /// <summary>
+        /// Goes on from the filled mapping screen to the upload screen, verifies, checks the flag on
+        /// the second invoice's total, takes that row out, uploads, and reads the vouchers back.
+        /// </summary>
+        private void UploadFromMapping<T>(Form mapping, string sheetName, string voucherType) where T : Form
+        {
+            WithDialogsAnswered(() => Call(mapping, "btnNext_Click", mapping, EventArgs.Empty));
+            using (var form = Application.OpenForms.OfType<T>().Single())
+            {
+                var sheet = Field<Spreadsheet>(form, sheetName);
+                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
+                int total = Enumerable.Range(1, 50).First(c => sheet.ActiveSheet.Range[2, c].DisplayText == "Total");
+                Assert.StartsWith("Total value is not matching", sheet.ActiveSheet.Range[4, total].Comment?.Text);
+                sheet.ActiveSheet.DeleteRow(4);
+                WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
+            }
+            var vouchers = Vouchers(voucherType);
+            Assert.Contains("A" + Number, vouchers);
+            Assert.Contains("C" + Number, vouchers);
+            Assert.DoesNotContain("B" + Number, vouchers);
+        }
+
+        [Fact]
+        public void Gstr1EInvoiceFileBecomesSalesVouchers()
+        {
+            ShippedTemplate("GSTR1SalesSheet.xlsx");
+            var file = Workbook(System.IO.Path.Combine(Root, "einvoice.xlsx"), "b2b",
+                new object[] { "Summary For B2B" }, new object[] { "" }, new object[] { "" },
+                new object[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice number", "Invoice Date", "Invoice value", "Place of Supply", "Rate", "Taxable Value", "Integrated Tax", "Central Tax", "State/UT Tax", "Cess" },
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "A" + Number, new DateTime(2024, 4, 5), 1180, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "B" + Number, new DateTime(2024, 4, 6), 1811, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "C" + Number, new DateTime(2024, 4, 7), 2360, "27-Maharashtra", 18, 2000, 0, 180, 180, 0 });
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            var mapping = new GSTR1EInvoiceFieldMappingForm(fileUtility, uiHelper, metadata);
+            mapping.Show();
+            Find<TextBox>(mapping, "txtGSTR1EInvoiceFile").Text = file;
+            ((List<GSTR1EInvoiceSalesLedgerSetting>)Field<SfDataGrid>(mapping, "dgSalesLedgerMapping").DataSource)[0].Sales18Pct = "Sales @ 18%";
+            foreach (var tax in (List<GSTR1EInvoiceTaxLedgerSetting>)Field<SfDataGrid>(mapping, "dgTaxLedgerMapping").DataSource) tax.Rate18Pct = tax.TaxType;
+            UploadFromMapping<Gstr1EInvoiceSalesForm>(mapping, "salesSpreadSheet", "Sales");
+        }
+    }
+}
