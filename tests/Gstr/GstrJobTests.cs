@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using BusinessEntity.GSTR1;
 using JaldeTix.Tally.GSTR1.EInvoice;
+using JaldeTix.Tally.GSTR1.Json;
 using Syncfusion.WinForms.DataGrid;
 using Xunit;
 using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
@@ -19,6 +19,9 @@ namespace Tests.Gstr
     [Collection("LocalDb")]
     public class GstrJobTests : ScreenJobTests
     {
+        /// <summary>The setting rows a grid of the mapping screen shows.</summary>
+        private static IEnumerable<object> Rows(Form mapping, string grid) => ((System.Collections.IEnumerable)Field<SfDataGrid>(mapping, grid).DataSource).Cast<object>();
+
         /// <summary>
         /// Goes on from the filled mapping screen to the upload screen, verifies, checks the flag on
         /// the second invoice's total, takes that row out, uploads, and reads the vouchers back.
@@ -56,9 +59,27 @@ namespace Tests.Gstr
             var mapping = new GSTR1EInvoiceFieldMappingForm(fileUtility, uiHelper, metadata);
             mapping.Show();
             Find<TextBox>(mapping, "txtGSTR1EInvoiceFile").Text = file;
-            ((List<GSTR1EInvoiceSalesLedgerSetting>)Field<SfDataGrid>(mapping, "dgSalesLedgerMapping").DataSource)[0].Sales18Pct = "Sales @ 18%";
-            foreach (var tax in (List<GSTR1EInvoiceTaxLedgerSetting>)Field<SfDataGrid>(mapping, "dgTaxLedgerMapping").DataSource) tax.Rate18Pct = tax.TaxType;
+            foreach (dynamic row in Rows(mapping, "dgSalesLedgerMapping")) row.Sales18Pct = "Sales @ 18%";
+            foreach (dynamic row in Rows(mapping, "dgTaxLedgerMapping")) row.Rate18Pct = row.TaxType;
             UploadFromMapping<Gstr1EInvoiceSalesForm>(mapping, "salesSpreadSheet", "Sales");
+        }
+    
+        [Fact]
+        public void Gstr1JsonBecomesSalesVouchers()
+        {
+            ShippedTemplate("GSTR1SalesSheet.xlsx");
+            string Invoice(string number, int day, int value, int taxable) =>
+                $"{{\"inum\":\"{number}{Number}\",\"idt\":\"0{day}-04-2024\",\"val\":{value},\"itms\":[{{\"num\":1,\"itm_det\":{{\"rt\":18,\"txval\":{taxable},\"iamt\":0,\"camt\":{taxable * 9 / 100},\"samt\":{taxable * 9 / 100},\"csamt\":0}}}}]}}";
+            var file = System.IO.Path.Combine(Root, "gstr1.json");
+            System.IO.File.WriteAllText(file, "{\"gstin\":\"27AABCS1234F1Z5\",\"fp\":\"042024\",\"b2b\":[{\"ctin\":\"27AAFCM5678K1Z2\",\"inv\":[" +
+                Invoice("A", 5, 1180, 1000) + "," + Invoice("B", 6, 1811, 1000) + "," + Invoice("C", 7, 2360, 2000) + "]}]}");
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            var mapping = new GSTR1JsonFieldMappingForm(fileUtility, uiHelper, metadata);
+            mapping.Show();
+            Find<TextBox>(mapping, "txtGSTR1JsonFile").Text = file;
+            foreach (dynamic row in Rows(mapping, "dgSalesLedgerMapping")) row.Sales18Pct = "Sales @ 18%";
+            foreach (dynamic row in Rows(mapping, "dgTaxLedgerMapping")) row.Rate18Pct = row.TaxType;
+            UploadFromMapping<Gstr1JsonSalesForm>(mapping, "salesSpreadSheet", "Sales");
         }
     }
 }
