@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using JaldeTix.Tally.GSTR1.EInvoice;
 using JaldeTix.Tally.GSTR1.Json;
+using JaldeTix.Tally.GSTR2A;
+using JaldeTix.Tally.GSTR2B;
 using Syncfusion.WinForms.DataGrid;
 using Xunit;
 using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
@@ -32,7 +34,7 @@ namespace Tests.Gstr
             using (var form = Application.OpenForms.OfType<T>().Single())
             {
                 var sheet = Field<Spreadsheet>(form, sheetName);
-                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
+                WithDialogsAnswered(() => Call(form, "btnVerify_Click", form, EventArgs.Empty));
                 int total = Enumerable.Range(1, 50).First(c => sheet.ActiveSheet.Range[2, c].DisplayText == "Total");
                 Assert.StartsWith("Total value is not matching", sheet.ActiveSheet.Range[4, total].Comment?.Text);
                 sheet.ActiveSheet.DeleteRow(4);
@@ -80,6 +82,41 @@ namespace Tests.Gstr
             foreach (dynamic row in Rows(mapping, "dgSalesLedgerMapping")) row.Sales18Pct = "Sales @ 18%";
             foreach (dynamic row in Rows(mapping, "dgTaxLedgerMapping")) row.Rate18Pct = row.TaxType;
             UploadFromMapping<Gstr1JsonSalesForm>(mapping, "salesSpreadSheet", "Sales");
+        }
+    
+        /// <summary>
+        /// A GSTR-2A or 2B return's B2B sheet (its headers in rows 5 and 6) from Sharma Suppliers, read
+        /// through the mapping screen: purchases at 18% go to "Purchase @ 18%" and the taxes to their ledgers.
+        /// </summary>
+        private void PurchaseReturn<T>(Form mapping, string fileBox) where T : Form
+        {
+            ShippedTemplate(typeof(T) == typeof(Gstr2APurchaseForm) ? "GSTR2APurchaseSheet.xlsx" : "GSTR2BPurchaseSheet.xlsx");
+            object[] Invoice(string number, int day, int value, int taxable) =>
+                new object[] { "27AAHCS3456M1Z4", "Sharma", number + Number, "Regular", new DateTime(2024, 4, day), value, "Maharashtra", "N", 18, taxable, 0, taxable * 0.09, taxable * 0.09, 0 };
+            var file = Workbook(System.IO.Path.Combine(Root, "gstr2.xlsx"), "B2B",
+                new object[] { "Goods and Services Tax - GSTR-2" }, new object[0], new object[0], new object[0],
+                new object[] { "GSTIN of supplier", "Trade/Legal name of the Supplier", "Invoice details", null, null, null, "Place of supply", "Reverse Charge", "Rate (%)", "Taxable Value (₹)", "Tax Amount" },
+                new object[] { null, null, "Invoice number", "Invoice type", "Invoice Date", "Invoice Value (₹)", null, null, null, null, "Integrated Tax  (₹)", "Central Tax (₹)", "State/UT tax (₹)", "Cess  (₹)" },
+                Invoice("A", 5, 1180, 1000), Invoice("B", 6, 1811, 1000), Invoice("C", 7, 2360, 2000));
+            mapping.Show();
+            Find<TextBox>(mapping, fileBox).Text = file;
+            foreach (dynamic row in Rows(mapping, "dgPurchaseLedgerMapping")) row.Purchase18Pct = "Purchase @ 18%";
+            foreach (dynamic row in Rows(mapping, "dgTaxLedgerMapping")) row.Rate18Pct = row.TaxType;
+            UploadFromMapping<T>(mapping, "purchaseSpreadSheet", "Purchase");
+        }
+
+        [Fact]
+        public void Gstr2AFileBecomesPurchaseVouchers()
+        {
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            PurchaseReturn<Gstr2APurchaseForm>(new GSTR2AFieldMappingForm(fileUtility, uiHelper, metadata), "txtGSTR2AFile");
+        }
+
+        [Fact]
+        public void Gstr2BFileBecomesPurchaseVouchers()
+        {
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            PurchaseReturn<Gstr2BPurchaseForm>(new GSTR2BFieldMappingForm(fileUtility, uiHelper, metadata), "txtGSTR2BFile");
         }
     }
 }
