@@ -48,7 +48,7 @@ namespace Tests
                 var sheet = workbook.AddWorksheet(sheetName);
                 for (int r = 0; r < rows.Length; r++)
                     for (int c = 0; c < rows[r].Length; c++)
-                        if (rows[r][c] != null) sheet.Cell(r + 1, c + 1).Value = rows[r][c];
+                        if (rows[r][c] != null) sheet.Cell(r + 1, c + 1).SetValue(rows[r][c]);
                 workbook.SaveAs(path);
             }
             return path;

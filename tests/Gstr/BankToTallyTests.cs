@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using BusinessEntity.ViewModel;
+using JaldeTix;
+using JaldeTix.Tally.Bank;
+using Syncfusion.Windows.Forms.Tools;
+using Syncfusion.WinForms.ListView;
+using Xunit;
+using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
+
+namespace Tests.Gstr
+{
+    /// <summary>
+    /// Bank statements from their upload screens to receipts and payments in the Tally stand-in:
+    /// each statement has a line without an amount, which verify flags; the user names the party
+    /// of each line, takes the flagged one out and uploads the rest.
+    /// </summary>
+    [Collection("LocalDb")]
+    public class BankToTallyTests : ScreenJobTests
+    {
+        /// <summary>Loads the statement as the given bank's layout into the HDFC Bank ledger, then verifies and uploads.</summary>
+        private void Upload(Form upload, string file, string layout)
+        {
+            ShippedTemplate("BankOrCashSheet.xlsx");
+            upload.Show();
+            Find<TextBox>(upload, "txtBankFilePath").Text = file;
+            Find<SfComboBox>(upload, "cbTemplateName").SelectedValue = layout;
+            var bank = Find<MultiColumnComboBox>(upload, "multiColumnBankNameComboBox");
+            bank.SelectedIndex = bank.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+            WithDialogsAnswered(() => Call(upload, "btnLoad_Click", upload, EventArgs.Empty));
+
+            using (var form = Application.OpenForms.OfType<BankOrCashForm>().Single())
+            {
+                var sheet = Field<Spreadsheet>(form, "bankOrCashSpreadSheet");
+                foreach (var row in new[] { 3, 4, 5 }) sheet.ActiveSheet.Range[row, 2].Value = row == 5 ? "Sharma Suppliers" : "Mehta Electronics";
+                WithDialogsAnswered(() => Call(form, "btnVerify_Click", form, EventArgs.Empty));
+                Assert.Equal("Kindly provide either credit or debit amount.", sheet.ActiveSheet.Range[4, 5].Comment?.Text);
+                sheet.ActiveSheet.DeleteRow(4);
+                WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
+            }
+            Assert.Contains("R" + Number, Vouchers("Receipt"));
+            Assert.Contains("P" + Number, Vouchers("Payment"));
+            Assert.DoesNotContain("X" + Number, Vouchers(""));
+        }
+
+        [Fact]
+        public void HdfcExcelStatementBecomesBankVouchers()
+        {
+            var file = Workbook(System.IO.Path.Combine(Root, "hdfc.xlsx"), "Sheet1",
+                new object[] { "HDFC BANK Ltd" },
+                new object[] { "Date", "Narration", "Chq./Ref.No.", "Value Dt", "Withdrawal Amt.", "Deposit Amt.", "Closing Balance" },
+                new object[] { "********", "********", "********", "********", "********", "********", "********" },
+                new object[] { "05/04/24", "NEFT-MEHTA R" + Number, "N1", "05/04/24", null, "1180.00", "6280.00" },
+                new object[] { "06/04/24", "CHARGES REVERSED X" + Number, null, "06/04/24", null, null, "6280.00" },
+                new object[] { "07/04/24", "TO SHARMA P" + Number, "C7", "07/04/24", "500.00", null, "5780.00" },
+                new object[0],
+                new object[] { "STATEMENT SUMMARY" });
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            Upload(new BankToTallyUploadForm(fileUtility, uiHelper, metadata), file, "HDFC Bank");
+        }
+    }
+}
