@@ -7,6 +7,9 @@ using JaldeTix;
 using JaldeTix.Tally.Bank;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.WinForms.ListView;
+using UglyToad.PdfPig.Core;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
 using Xunit;
 using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
 
@@ -60,6 +63,32 @@ namespace Tests.Gstr
                 new object[] { "STATEMENT SUMMARY" });
             var (fileUtility, uiHelper, metadata) = Dependencies();
             Upload(new BankToTallyUploadForm(fileUtility, uiHelper, metadata), file, "HDFC Bank");
+        }
+    
+        [Fact]
+        public void SbiPdfStatementBecomesBankVouchers()
+        {
+            // The statement's table as the bank prints it: text in ruled cells.
+            string[][] rows =
+            {
+                new[] { "Txn Date", "Value Date", "Description", "Ref No./ChequeNo.", "Debit", "Credit", "Balance" },
+                new[] { "5 Apr 2024", "5 Apr 2024", "NEFT MEHTA R" + Number, "N1", "", "1180.00", "6280.00" },
+                new[] { "6 Apr 2024", "6 Apr 2024", "CHARGES REVERSED X" + Number, "", "", "", "6280.00" },
+                new[] { "7 Apr 2024", "7 Apr 2024", "TO SHARMA P" + Number, "C7", "500.00", "", "5780.00" },
+            };
+            var builder = new PdfDocumentBuilder();
+            var font = builder.AddStandard14Font(Standard14Font.Helvetica);
+            var page = builder.AddPage(842, 595);
+            double[] x = { 30, 100, 170, 360, 460, 560, 660, 760 };
+            double Y(int row) => 500 - row * 20;
+            for (int r = 0; r <= rows.Length; r++) page.DrawLine(new PdfPoint(x[0], Y(r)), new PdfPoint(x[7], Y(r)));
+            foreach (var left in x) page.DrawLine(new PdfPoint(left, Y(0)), new PdfPoint(left, Y(rows.Length)));
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < 7; c++) page.AddText(rows[r][c], 8, new PdfPoint(x[c] + 3, Y(r + 1) + 6), font);
+            var file = System.IO.Path.Combine(Root, "sbi.pdf");
+            System.IO.File.WriteAllBytes(file, builder.Build());
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            Upload(new BankToTallyPdfUploadForm(fileUtility, uiHelper, metadata), file, "State Bank Of India (Savings)");
         }
     }
 }
