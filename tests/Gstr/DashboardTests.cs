@@ -2,7 +2,9 @@ using System;
 using System.Windows.Forms;
 using BusinessEntity;
 using JaldeTix.Helper;
+using JaldeTix.Reports.Purchase;
 using JaldeTix.Reports.Sales;
+using Syncfusion.Windows.Forms.Chart;
 using Utility;
 using Xunit;
 
@@ -12,19 +14,21 @@ namespace Tests.Gstr
     {
         internal static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
+        /// <summary>A voucher of three keyboards at 250 for the party; sign 1 sells them, -1 buys them.</summary>
+        private static string Voucher(DateTime day, string type, string party, string ledger, int sign) =>
+            $"<VOUCHER VCHTYPE=\"{type}\" ACTION=\"Create\"><DATE>{day:yyyyMMdd}</DATE><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME>" +
+            $"<PARTYLEDGERNAME>{party}</PARTYLEDGERNAME><LEDGERENTRIES.LIST><LEDGERNAME>{party}</LEDGERNAME><AMOUNT>{-sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
+            $"<LEDGERENTRIES.LIST><LEDGERNAME>{ledger}</LEDGERNAME><AMOUNT>{sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
+            $"<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>3 Nos</ACTUALQTY><RATE>250/Nos</RATE><AMOUNT>{sign * 750}</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER>";
+
         [Fact]
         public void SalesDashboardTotalsTheStandInsSalesVouchers()
         {
             // A day of its own, so vouchers that other runs left in the stand-in fall outside the range.
             var day = new DateTime(2000, 1, 1).AddDays(new Random().Next(7300));
-            string Voucher(string type, string party, string ledger, int sign) =>
-                $"<VOUCHER VCHTYPE=\"{type}\" ACTION=\"Create\"><DATE>{day:yyyyMMdd}</DATE><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME>" +
-                $"<PARTYLEDGERNAME>{party}</PARTYLEDGERNAME><LEDGERENTRIES.LIST><LEDGERNAME>{party}</LEDGERNAME><AMOUNT>{-sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
-                $"<LEDGERENTRIES.LIST><LEDGERNAME>{ledger}</LEDGERNAME><AMOUNT>{sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
-                $"<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>3 Nos</ACTUALQTY><RATE>250/Nos</RATE><AMOUNT>{sign * 750}</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER>";
-            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher("Sales", "Mehta Electronics", "Sales @ 18%", 1)));
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher(day, "Sales", "Mehta Electronics", "Sales @ 18%", 1)));
             // A purchase on the same day is no sale and stays out of the sales totals.
-            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher("Purchase", "Sharma Suppliers", "Purchase @ 18%", -1)));
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher(day, "Purchase", "Sharma Suppliers", "Purchase @ 18%", -1)));
 
             var metadata = new EntityMetadata(new CompanyMaster { CompanyName = "Sample Traders Pvt Ltd" }) { TallyServerPort = "9000" };
             using (var form = new SalesInventoryReportForm(metadata, new UIHelper(new FileUtility(), metadata)))
@@ -35,6 +39,26 @@ namespace Tests.Gstr
                 Find<Button>(form, "btnLoad").PerformClick();
                 Assert.Equal("750.00", Find<Label>(form, "lblTotalSalesAmount").Text);
                 Assert.Equal("3", Find<Label>(form, "lblTotalUnitsSold").Text);
+            }
+        }
+    
+
+        [Fact]
+        public void PurchaseDashboardTotalsTheStandInsPurchaseVouchers()
+        {
+            var day = new DateTime(2000, 1, 1).AddDays(new Random().Next(7300));
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher(day, "Purchase", "Sharma Suppliers", "Purchase @ 18%", -1)));
+            Assert.Contains("<CREATED>1</CREATED>", Tests.Tally.TallyStandInTests.Import(Voucher(day, "Sales", "Mehta Electronics", "Sales @ 18%", 1)));
+
+            var metadata = new EntityMetadata(new CompanyMaster { CompanyName = "Sample Traders Pvt Ltd" }) { TallyServerPort = "9000" };
+            using (var form = new PurchaseInventoryReportForm(metadata, new UIHelper(new FileUtility(), metadata)))
+            {
+                form.Show();
+                Find<DateTimePicker>(form, "dtpFromDate").Value = day;
+                Find<DateTimePicker>(form, "dtpToDate").Value = day;
+                Find<Button>(form, "btnLoad").PerformClick();
+                Assert.Equal("Wireless K (3)", Find<ChartControl>(form, "purchaseInventoryUnitChart").Series[0].Styles[0].Text);
+                Assert.Contains("750", Find<ChartControl>(form, "purchaseInventoryAmountChart").Series[0].Styles[0].Text);
             }
         }
     }
