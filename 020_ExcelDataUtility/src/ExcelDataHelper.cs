@@ -16,9 +16,10 @@ namespace ExcelDataUtility
     /// a DataSet with one table per sheet, named by the sheet. With useHeaderRow the first row gives
     /// the column names (a blank one keeps the name Column1, Column2...; a repeated one gets _1,
     /// _2...), else the columns are Column1, Column2... and the first row is data. Blank cells are
-    /// DBNull and blank rows are kept (those after the last value are dropped), because callers find header rows at fixed positions. A file
-    /// that is no workbook throws with the message "Invalid file signature.", which the bank
-    /// statement screens look for.
+    /// DBNull and blank rows are kept, because callers find header rows at fixed positions; only the
+    /// rows after the last value (cells that carry just a format) are dropped. A file that is no
+    /// workbook throws with the message "Invalid file signature.", which the bank statement screens
+    /// look for.
     /// </summary>
     public class ExcelDataHelper : IExcelDataHelper
     {
@@ -111,7 +112,6 @@ namespace ExcelDataUtility
                 }
                 isFirstRow = false;
             }
-            // Rows past the last value (cells that carry only a format) hold no data.
             while (table.Rows.Count > 0 && Array.TrueForAll(table.Rows[table.Rows.Count - 1].ItemArray, v => v == DBNull.Value))
             {
                 table.Rows.RemoveAt(table.Rows.Count - 1);
