@@ -35,29 +35,7 @@ namespace Tests.Start
             Directory.Delete(_root, true);
         }
 
-        /// <summary>
-        /// Runs the action while a timer closes each message box it opens; returns their texts.
-        /// </summary>
-        internal static List<string> Dismissing(Action action)
-        {
-            var shown = new List<string>();
-            var field = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        shown.Add((string)field.GetValue(box));
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                action();
-                Application.DoEvents();
-            }
-            return shown;
-        }
+        internal static List<string> Dismissing(Action action) => ScreenJob.Dismissing(action);
 
         internal static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 

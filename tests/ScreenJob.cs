@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BusinessEntity;
+using ClosedXML.Excel;
+using DataLayer;
+using JaldeTix.Helper;
+using Syncfusion.Windows.Forms.Spreadsheet;
+using TallyServiceLayer;
+using Utility;
+
+namespace Tests
+{
+    /// <summary>
+    /// The steps the Excel to Tally screen tests share: a fresh application data folder (XDG_CONFIG_HOME under
+    /// Mono) holding the screens' base sheets, the screen opened as the main window opens it for the Tally
+    /// stand-in's company, the user's file made from the screen's base sheet, verify, upload, and the
+    /// vouchers the stand-in then holds. Classes deriving from it belong in the "LocalDb" collection.
+    /// </summary>
+    public abstract class ScreenJob : IDisposable
+    {
+        protected readonly string Root = Path.Combine(Path.GetTempPath(), "screen-" + Guid.NewGuid().ToString("N"));
+        protected readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6);
+        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private static readonly string BaseSheets = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Spreadsheet");
+
+        protected ScreenJob()
+        {
+            var app = Path.Combine(Root, "PririRaApp");
+            foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
+            foreach (var file in Directory.GetFiles(BaseSheets)) File.Copy(file, Path.Combine(app, "Data", "Spreadsheet", Path.GetFileName(file)));
+            BaseDL.PortNumber = "9000";
+            BaseDL.Platform = "64";
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
+            Directory.Delete(Root, true);
+        }
+
+        protected static DateTime April(int day) => new DateTime(2024, 4, day);
+
+        /// <summary>
+        /// The user's file: the screen's base sheet with the rows filled in under the named columns
+        /// (comma separated; "Old>New" renames a header, as the user names a ledger column), below its last row.
+        /// </summary>
+        protected string Sheet(string baseSheet, string columns, params object[][] rows)
+        {
+            var path = Path.Combine(Root, baseSheet);
+            using (var workbook = new XLWorkbook(Path.Combine(BaseSheets, baseSheet)))
+            {
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.RowsUsed().First(r => r.CellsUsed().Any(c => c.GetString() == "Status"));
+                int first = sheet.LastRowUsed().RowNumber() + 1;
+                var names = columns.Split(',').Select(n => n.Trim().Split('>')).ToArray();
+                for (int c = 0; c < names.Length; c++)
+                {
+                    var cell = header.CellsUsed().First(h => h.GetString() == names[c][0]);
+                    if (names[c].Length > 1) cell.Value = names[c][1];
+                    for (int r = 0; r < rows.Length; r++)
+                        if (rows[r][c] != null) sheet.Cell(first + r, cell.Address.ColumnNumber).Value = rows[r][c];
+                }
+                workbook.SaveAs(path);
+            }
+            return path;
+        }
+
+        /// <summary>Opens the screen as the main window does and loads the file into its spreadsheet.</summary>
+        protected static T Screen<T>(string spreadsheet, string file) where T : Form
+        {
+            var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
+            var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
+            var fileUtility = new FileUtility();
+            var form = (T)Activator.CreateInstance(typeof(T), fileUtility, new UIHelper(fileUtility, metadata), metadata);
+            Messages = Dismissing(form.Show); Console.WriteLine("MSG: " + string.Join(" | ", Messages));
+            if (file != null) Field<Spreadsheet>(form, spreadsheet).Open(file);
+            return form;
+        }
+
+        /// <summary>The message boxes the screen showed when it opened.</summary>
+        protected static List<string> Messages;
+
+        protected static object Call(Form form, string method, params object[] args)
+        {
+            var found = form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+            return found.Invoke(form, found.GetParameters().Length == 0 ? null : args);
+        }
+
+        protected static T Field<T>(Form form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+        /// <summary>Runs the action while a timer closes each dialog it opens; returns the message boxes' texts.</summary>
+        internal static List<string> Dismissing(Action action)
+        {
+            var shown = new List<string>();
+            var field = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        if (box.GetType().Name == "MessageBoxForm") shown.Add((string)field.GetValue(box));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+                Application.DoEvents();
+            }
+            return shown;
+        }
+
+        /// <summary>Verify as the upload runs it; the rows flagged, by sheet row, with the comment left on them.</summary>
+        protected static (bool Passed, (int Row, string Comment)[] Flags) Verify(Form form, string spreadsheet)
+        {
+            bool passed = false;
+            Dismissing(() => passed = (bool)Call(form, "PopulateResultDataTableAndValidateData", false));
+            var sheet = Field<Spreadsheet>(form, spreadsheet).ActiveSheet;
+            return (passed, sheet.UsedRange.Cells.Where(c => c.Comment != null).Select(c => (c.Row, c.Comment.Text)).ToArray());
+        }
+
+        /// <summary>Takes the sheet row out, uploads the rest and gives each row's status.</summary>
+        protected static string[] Upload(Form form, string spreadsheet, int removeRow)
+        {
+            Field<Spreadsheet>(form, spreadsheet).ActiveSheet.DeleteRow(removeRow);
+            Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
+            return Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToArray();
+        }
+
+        /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>
+        protected static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
+            "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
+            $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
+    }
+}
