@@ -30,6 +30,7 @@ namespace Tests
 
         protected ScreenJob()
         {
+            log4net.Config.BasicConfigurator.Configure(); //DBG
             var app = Path.Combine(Root, "PririRaApp");
             foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
@@ -41,7 +42,7 @@ namespace Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(Root, true);
+            //DBG Directory.Delete(Root, true);
         }
 
         protected static DateTime April(int day) => new DateTime(2024, 4, day);
@@ -78,7 +79,7 @@ namespace Tests
             var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
             var fileUtility = new FileUtility();
             var form = (T)Activator.CreateInstance(typeof(T), fileUtility, new UIHelper(fileUtility, metadata), metadata);
-            Messages = Dismissing(form.Show); Console.WriteLine("MSG: " + string.Join(" | ", Messages));
+            Messages = Dismissing(form.Show); Console.WriteLine("MSG: " + string.Join(" | ", Messages) + " " + Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
             if (file != null) Field<Spreadsheet>(form, spreadsheet).Open(file);
             return form;
         }

@@ -1,3 +1,5 @@
+using System;
+
 namespace BusinessEntity
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace BusinessEntity
     /// equal (ordinal), so a lookup item built from a sheet row matches the stored item whatever
     /// its other values.
     /// </summary>
-    public class StockItem
+    public class StockItem : IComparable<StockItem>
     {
         public StockItem() { }
 
@@ -39,6 +41,11 @@ namespace BusinessEntity
         public override int GetHashCode()
         {
             return Name == null ? 0 : Name.GetHashCode();
+        }
+
+        public int CompareTo(StockItem other)
+        {
+            return Name.CompareTo(other.Name);
         }
     }
 }

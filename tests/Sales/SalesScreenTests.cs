@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
 
@@ -27,5 +29,42 @@ namespace Tests.Sales
             Assert.Contains("C" + Number, vouchers);
             Assert.DoesNotContain("B" + Number, vouchers);
         }
+
+        /// <summary>Verifies three invoices, the second with a customer Tally lacks, uploads the others and reads them back.</summary>
+        private void Job<T>(string spreadsheet, string baseSheet, string columns, string type, Func<int, string, string, object[]> row) where T : Form
+        {
+            var input = Sheet(baseSheet, columns, row(1, "A" + Number, "Mehta Electronics"), row(2, "B" + Number, "Mehta Electronix"), row(3, "C" + Number, "Kumar Stores"));
+            using (var form = Screen<T>(spreadsheet, input))
+            {
+                var (passed, flags) = Verify(form, spreadsheet); foreach (var f in flags) Console.WriteLine("FLAG " + f);
+                Assert.False(passed);
+                Assert.Equal(new[] { 4 }, flags.Select(f => f.Row).Distinct());
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, spreadsheet, 4));
+            }
+            var vouchers = Vouchers(type);
+            Assert.Contains("A" + Number, vouchers);
+            Assert.Contains("C" + Number, vouchers);
+            Assert.DoesNotContain("B" + Number, vouchers);
+        }
+
+        [Fact]
+        public void SalesWithInventoryForm() => Job<SalesWithInventoryForm>("salesWithInventorySpreadSheet", "SalesWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
+            (id, number, party) => new object[] { id, "Sales", April(5), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void SalesWithInventoryWithBatchForm() => Job<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", "SalesWithInventoryWithBatchSheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
+            (id, number, party) => new object[] { id, "Sales", April(5), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void CreditNotesForm() => Job<CreditNotesForm>("creditNotesSpreadSheet", "CreditNoteSheet.xlsx",
+            "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total", "Credit Note",
+            (id, number, party) => new object[] { id, "Credit Note", April(5), number, April(1), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void CreditNotesWithInventoryForm() => Job<CreditNotesWithInventoryForm>("creditNotesWithInventorySpreadSheet", "CNWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,CN_Date,CN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Credit Note",
+            (id, number, party) => new object[] { id, "Credit Note", April(5), number, April(1), "S" + number, "01-Sales Return", party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
     }
 }
