@@ -12,6 +12,7 @@ using JaldeTix.Helper;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using TallyServiceLayer;
 using Utility;
+using Xunit;
 
 namespace Tests
 {
@@ -133,6 +134,26 @@ namespace Tests
             Field<Spreadsheet>(form, spreadsheet).ActiveSheet.DeleteRow(removeRow);
             Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
             return Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToArray();
+        }
+
+        /// <summary>A party Tally holds, one it lacks (a typing slip), another it holds.</summary>
+        protected virtual string[] Parties => null;
+
+        /// <summary>Verifies three vouchers, the second with a party Tally lacks, uploads the others and reads them back.</summary>
+        protected void Job<T>(string spreadsheet, string baseSheet, string columns, string type, Func<int, string, string, object[]> row) where T : Form
+        {
+            var input = Sheet(baseSheet, columns, row(1, "A" + Number, Parties[0]), row(2, "B" + Number, Parties[1]), row(3, "C" + Number, Parties[2]));
+            using (var form = Screen<T>(spreadsheet, input))
+            {
+                var (passed, flags) = Verify(form, spreadsheet); foreach (var f in flags) Console.WriteLine("FLAG " + f);
+                Assert.False(passed);
+                Assert.Equal(new[] { 4 }, flags.Select(f => f.Row).Distinct());
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, spreadsheet, 4));
+            }
+            var vouchers = Vouchers(type);
+            Assert.Contains("A" + Number, vouchers);
+            Assert.Contains("C" + Number, vouchers);
+            Assert.DoesNotContain("B" + Number, vouchers);
         }
 
         /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>

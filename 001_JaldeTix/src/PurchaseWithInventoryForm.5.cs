@@ -414,6 +414,7 @@ namespace JaldeTix
             try
             {
                 string AppDataFolderForCompany = Path.Combine(Path.Combine(AppDataFolder, "Company"), EntityMetadata.CompanyName);
+                fileUtility.CreateFolder(AppDataFolderForCompany);
                 string fileName = "Template.csv";
                 AppDataFolderForCompany = Path.Combine(AppDataFolderForCompany, fileName);
                 SaveInputFile(AppDataFolderForCompany);

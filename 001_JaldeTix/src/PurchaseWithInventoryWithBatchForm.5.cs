@@ -590,6 +590,7 @@ namespace JaldeTix
             try
             {
                 string directoryPath = Path.Combine(Path.Combine(AppDataFolder, "Company"), EntityMetadata.CompanyName);
+                fileUtility.CreateFolder(directoryPath);
                 string fileName = "Template.csv";
                 directoryPath = Path.Combine(directoryPath, fileName);
                 SaveInputFile(directoryPath);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
 
@@ -29,14 +30,33 @@ namespace Tests.Purchase
             Assert.DoesNotContain("B" + Number, vouchers);
         }
 
+        protected override string[] Parties => new[] { "Sharma Suppliers", "Sharma Supplier", "Gupta Traders" };
+
         [Fact]
-        public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows()
+        public void PurchaseWithInventoryForm() => Job<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", "PurchaseWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void PurchaseWithInventoryWithBatchForm() => Job<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", "PurchaseWithInventoryWithBatchSheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void DebitNotesForm() => Job<DebitNotesForm>("debitNotesSpreadSheet", "DebitNoteSheet.xlsx",
+            "RowId,Voucher_Type,DN_Date,DN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Supplier_Name,Purchase>Purchase @ 18%,CGST,SGST,Round Off,Total", "Debit Note",
+            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void DebitNotesWithInventoryForm() => Job<DebitNotesWithInventoryForm>("debitNotesWithInventorySpreadSheet", "DNWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,DN_Date,DN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Debit Note",
+            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        /// <summary>A receipt, one whose cost centre Tally lacks (a typing slip) and a payment, from HDFC Bank.</summary>
+        private void BankJob<T>(string baseSheet, string columns, Func<string, int, int, string, object[]> row) where T : Form
         {
-            var input = Sheet("BankOrCashSheet.xlsx", "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
-                new object[] { April(8), "Mehta Electronics", "R" + Number, 500, null, "Head Office" },
-                new object[] { April(9), "Mehta Electronics", "X" + Number, 700, null, "Head Ofice" },
-                new object[] { April(10), "Sharma Suppliers", "P" + Number, null, 300, null });
-            using (var form = Screen<BankOrCashForm>("bankOrCashSpreadSheet", null))
+            var input = Sheet(baseSheet, columns, row("R" + Number, 500, 0, "Head Office"), row("X" + Number, 700, 0, "Head Ofice"), row("P" + Number, 0, 300, null));
+            using (var form = Screen<T>("bankOrCashSpreadSheet", null))
             {
                 var bank = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(form, "multiColumnBankNameComboBox");
                 bank.SelectedIndex = bank.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
@@ -50,5 +70,21 @@ namespace Tests.Purchase
             Assert.Contains("P" + Number, Vouchers("Payment"));
             Assert.DoesNotContain("X" + Number, Vouchers(""));
         }
+
+        [Fact]
+        public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows() => BankJob<BankOrCashForm>("BankOrCashSheet.xlsx",
+            "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+
+        [Fact]
+        public void BankOrCashSettlementForm() => BankJob<BankOrCashSettlementForm>("BankOrCashSheet.xlsx",
+            "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+
+        [Fact]
+        public void BankOrCashWithForeignCurrencyForm() => BankJob<BankOrCashWithForeignCurrencyForm>("BankOrCashWithCurrencySheet.xlsx",
+            "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
+                receipt > 0 ? (object)(receipt / 100) : null, payment > 0 ? (object)(payment / 100) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Linq;
-using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
 
@@ -30,22 +27,7 @@ namespace Tests.Sales
             Assert.DoesNotContain("B" + Number, vouchers);
         }
 
-        /// <summary>Verifies three invoices, the second with a customer Tally lacks, uploads the others and reads them back.</summary>
-        private void Job<T>(string spreadsheet, string baseSheet, string columns, string type, Func<int, string, string, object[]> row) where T : Form
-        {
-            var input = Sheet(baseSheet, columns, row(1, "A" + Number, "Mehta Electronics"), row(2, "B" + Number, "Mehta Electronix"), row(3, "C" + Number, "Kumar Stores"));
-            using (var form = Screen<T>(spreadsheet, input))
-            {
-                var (passed, flags) = Verify(form, spreadsheet); foreach (var f in flags) Console.WriteLine("FLAG " + f);
-                Assert.False(passed);
-                Assert.Equal(new[] { 4 }, flags.Select(f => f.Row).Distinct());
-                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, spreadsheet, 4));
-            }
-            var vouchers = Vouchers(type);
-            Assert.Contains("A" + Number, vouchers);
-            Assert.Contains("C" + Number, vouchers);
-            Assert.DoesNotContain("B" + Number, vouchers);
-        }
+        protected override string[] Parties => new[] { "Mehta Electronics", "Mehta Electronix", "Kumar Stores" };
 
         [Fact]
         public void SalesWithInventoryForm() => Job<SalesWithInventoryForm>("salesWithInventorySpreadSheet", "SalesWithInventorySheet.xlsx",
