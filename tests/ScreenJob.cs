@@ -128,10 +128,10 @@ namespace Tests
             return (passed, sheet.UsedRange.Cells.Where(c => c.Comment != null).Select(c => (c.Row, c.Comment.Text)).ToArray());
         }
 
-        /// <summary>Takes the sheet row out, uploads the rest and gives each row's status.</summary>
-        protected static string[] Upload(Form form, string spreadsheet, int removeRow)
+        /// <summary>Takes the sheet rows out, uploads the rest and gives each row's status.</summary>
+        protected static string[] Upload(Form form, string spreadsheet, int removeRow, int count = 1)
         {
-            Field<Spreadsheet>(form, spreadsheet).ActiveSheet.DeleteRow(removeRow);
+            Field<Spreadsheet>(form, spreadsheet).ActiveSheet.DeleteRow(removeRow, count);
             Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
             return Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToArray();
         }
