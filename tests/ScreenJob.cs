@@ -31,7 +31,6 @@ namespace Tests
 
         protected ScreenJob()
         {
-            log4net.Config.BasicConfigurator.Configure(); //DBG
             var app = Path.Combine(Root, "PririRaApp");
             foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
@@ -43,7 +42,7 @@ namespace Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            //DBG Directory.Delete(Root, true);
+            Directory.Delete(Root, true);
         }
 
         protected static DateTime April(int day) => new DateTime(2024, 4, day);
@@ -73,20 +72,24 @@ namespace Tests
             return path;
         }
 
-        /// <summary>Opens the screen as the main window does and loads the file into its spreadsheet.</summary>
-        protected static T Screen<T>(string spreadsheet, string file) where T : Form
+        /// <summary>What the main window hands a screen: the file utility, the UI helper, the metadata of the Tally company.</summary>
+        protected static (FileUtility, UIHelper, EntityMetadata) Dependencies()
         {
             var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
             var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
             var fileUtility = new FileUtility();
-            var form = (T)Activator.CreateInstance(typeof(T), fileUtility, new UIHelper(fileUtility, metadata), metadata);
-            Messages = Dismissing(form.Show); Console.WriteLine("MSG: " + string.Join(" | ", Messages) + " " + Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
+            return (fileUtility, new UIHelper(fileUtility, metadata), metadata);
+        }
+
+        /// <summary>Opens the screen as the main window does and loads the file into its spreadsheet.</summary>
+        protected static T Screen<T>(string spreadsheet, string file) where T : Form
+        {
+            var (fileUtility, uiHelper, metadata) = Dependencies();
+            var form = (T)Activator.CreateInstance(typeof(T), fileUtility, uiHelper, metadata);
+            Dismissing(form.Show);
             if (file != null) Field<Spreadsheet>(form, spreadsheet).Open(file);
             return form;
         }
-
-        /// <summary>The message boxes the screen showed when it opened.</summary>
-        protected static List<string> Messages;
 
         protected static object Call(Form form, string method, params object[] args)
         {
@@ -145,7 +148,7 @@ namespace Tests
             var input = Sheet(baseSheet, columns, row(1, "A" + Number, Parties[0]), row(2, "B" + Number, Parties[1]), row(3, "C" + Number, Parties[2]));
             using (var form = Screen<T>(spreadsheet, input))
             {
-                var (passed, flags) = Verify(form, spreadsheet); foreach (var f in flags) Console.WriteLine("FLAG " + f);
+                var (passed, flags) = Verify(form, spreadsheet);
                 Assert.False(passed);
                 Assert.Equal(new[] { 4 }, flags.Select(f => f.Row).Distinct());
                 Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, spreadsheet, 4));

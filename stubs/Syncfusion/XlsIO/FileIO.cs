@@ -232,7 +232,10 @@ namespace Syncfusion.XlsIO.Implementation
                 {
                     var ws = xl.Worksheets.Add(sheet.Name);
                     ws.Visibility = sheet.Visibility == WorksheetVisibility.Visible ? XLWorksheetVisibility.Visible : XLWorksheetVisibility.Hidden;
-                    foreach (var pair in sheet.Cells)
+                    // Cells below the last row with content hold only a look (the screens format whole grid
+                    // columns); they are not written, so a reader finds no rows there.
+                    int lastRow = sheet.UsedRange.LastRow;
+                    foreach (var pair in sheet.Cells.Where(c => WorksheetImpl.RowOf(c.Key) <= lastRow))
                         WriteCell(ws.Cell(WorksheetImpl.RowOf(pair.Key), WorksheetImpl.ColumnOf(pair.Key)), pair.Value);
                     foreach (var width in sheet.ColumnWidths)
                         ws.Column(width.Key).Width = width.Value;
