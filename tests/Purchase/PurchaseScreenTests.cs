@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using JaldeTix;
@@ -8,42 +6,23 @@ using Xunit;
 
 namespace Tests.Purchase
 {
-    /// <summary>
-    /// Runs the purchase and bank screens as the main window opens them, against the Tally stand-in;
-    /// the application data folder (XDG_CONFIG_HOME under Mono) is a fresh temporary folder.
-    /// </summary>
+    /// <summary>The purchase side's and the bank's Excel to Tally screens, run against the Tally stand-in.</summary>
     [Collection("LocalDb")]
-    public class PurchaseScreenTests : ScreenJobTests
+    public class PurchaseScreenTests : ScreenJob
     {
-        /// <summary>The screen's base sheet, where the installed program keeps it (its name joins the folders with '\').</summary>
-        private static string Template(string name) =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PririRaApp", "Data\\Spreadsheet\\" + name);
-
         [Fact]
         public void PurchaseFormFlagsWrongTotalAndUploadsTheGoodRows()
         {
-            var (fileUtility, uiHelper, metadata) = Dependencies();
-            var groups = new object[] { null, null, null, null, null, null, null, null, "Purchase", "Duties and Taxes", "Duties and Taxes", "Rounding Off" };
-            var header = new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Supplier_Name", "Supplier_GSTIN", "Place_of_Supply", "Narration", "Purchase @ 18%", "CGST", "SGST", "Round Off", "Total", "Status", "StatusComments" };
-            Workbook(Template("PurchaseSheet.xlsx"), "Sheet1", groups, header);
-            var input = Workbook(Path.Combine(Root, "purchase.xlsx"), "Sheet1", groups, header,
-                new object[] { 1, "Purchase", new DateTime(2024, 4, 5), "A" + Number, "Sharma Suppliers", null, null, "first", 100, 9, 9, 0, 118 },
-                new object[] { 2, "Purchase", new DateTime(2024, 4, 6), "B" + Number, "Sharma Suppliers", null, null, "typo", 100, 9, 9, 0, 181 },
-                new object[] { 3, "Purchase", new DateTime(2024, 4, 7), "C" + Number, "Gupta Traders", null, null, "third", 200, 18, 18, 0, 236 });
-
-            using (var form = new PurchaseForm(fileUtility, uiHelper, metadata))
+            var input = Sheet("PurchaseSheet.xlsx", "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Narration,Purchase>Purchase @ 18%,CGST,SGST,Round Off,Total",
+                new object[] { 1, "Purchase", April(5), "A" + Number, "Sharma Suppliers", "first", 100, 9, 9, 0, 118 },
+                new object[] { 2, "Purchase", April(6), "B" + Number, "Sharma Suppliers", "typo", 100, 9, 9, 0, 181 },
+                new object[] { 3, "Purchase", April(7), "C" + Number, "Gupta Traders", "third", 200, 18, 18, 0, 236 });
+            using (var form = Screen<PurchaseForm>("purchaseSpreadSheet", input))
             {
-                form.Show();
-                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "purchaseSpreadSheet");
-                sheet.Open(input);
-                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
-                Assert.StartsWith("Total value is not matching", sheet.ActiveSheet.Range[4, 13].Comment.Text);
-
-                // The user takes the flagged row out and uploads the rest.
-                sheet.ActiveSheet.DeleteRow(4);
-                WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
-                var table = Field<DataTable>(form, "ResultDataTable");
-                Assert.Equal(new[] { "Uploaded", "Uploaded" }, table.Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
+                var (passed, flags) = Verify(form, "purchaseSpreadSheet");
+                Assert.False(passed);
+                Assert.Contains(flags, f => f.Row == 4 && f.Comment.StartsWith("Total value is not matching"));
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, "purchaseSpreadSheet", 4));
             }
             var vouchers = Vouchers("Purchase");
             Assert.Contains("A" + Number, vouchers);
@@ -51,36 +30,61 @@ namespace Tests.Purchase
             Assert.DoesNotContain("B" + Number, vouchers);
         }
 
-        [Fact]
-        public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows()
-        {
-            var (fileUtility, uiHelper, metadata) = Dependencies();
-            var header = new object[] { "Date", "Ledger_Name", "Narration", "Receipt/Deposit", "Payment/Withdrawal", "Cost_Centre", "Reference_Number", "Voucher_Number", "Instrument_Number", "Instrument_Date", "Instrument_Bank_Name", "Status", "StatusComments" };
-            var hints = new object[] { "dd-MMM-yyyy", "Party or expense ledger" };
-            Workbook(Template("BankOrCashSheet.xlsx"), "Sheet1", header, hints);
-            var input = Workbook(Path.Combine(Root, "bank.xlsx"), "Sheet1", header, hints,
-                new object[] { new DateTime(2024, 4, 8), "Mehta Electronics", "R" + Number, 500, null, "Head Office" },
-                new object[] { new DateTime(2024, 4, 9), "Mehta Electronics", "X" + Number, 700, null, "Head Ofice" },
-                new object[] { new DateTime(2024, 4, 10), "Sharma Suppliers", "P" + Number, null, 300 });
+        protected override string[] Parties => new[] { "Sharma Suppliers", "Sharma Supplier", "Gupta Traders" };
 
-            using (var form = new BankOrCashForm(fileUtility, uiHelper, metadata))
+        [Fact]
+        public void PurchaseWithInventoryForm() => Job<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", "PurchaseWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void PurchaseWithInventoryWithBatchForm() => Job<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", "PurchaseWithInventoryWithBatchSheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void DebitNotesForm() => Job<DebitNotesForm>("debitNotesSpreadSheet", "DebitNoteSheet.xlsx",
+            "RowId,Voucher_Type,DN_Date,DN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Supplier_Name,Purchase>Purchase @ 18%,CGST,SGST,Round Off,Total", "Debit Note",
+            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void DebitNotesWithInventoryForm() => Job<DebitNotesWithInventoryForm>("debitNotesWithInventorySpreadSheet", "DNWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,DN_Date,DN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Debit Note",
+            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        /// <summary>A receipt, one whose cost centre Tally lacks (a typing slip) and a payment, from HDFC Bank.</summary>
+        private void BankJob<T>(string baseSheet, string columns, Func<string, int, int, string, object[]> row) where T : Form
+        {
+            var input = Sheet(baseSheet, columns, row("R" + Number, 500, 0, "Head Office"), row("X" + Number, 700, 0, "Head Ofice"), row("P" + Number, 0, 300, null));
+            using (var form = Screen<T>("bankOrCashSpreadSheet", null))
             {
-                form.Show();
                 var bank = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(form, "multiColumnBankNameComboBox");
                 bank.SelectedIndex = bank.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
-                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "bankOrCashSpreadSheet");
-                sheet.Open(input);
-                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
-                Assert.Equal("Kindly select valid cost centre name.", sheet.ActiveSheet.Range[4, 6].Comment.Text);
-
-                sheet.ActiveSheet.DeleteRow(4);
-                WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
-                var table = Field<DataTable>(form, "ResultDataTable");
-                Assert.Equal(new[] { "Uploaded", "Uploaded" }, table.Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
+                Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "bankOrCashSpreadSheet").Open(input);
+                var (passed, flags) = Verify(form, "bankOrCashSpreadSheet");
+                Assert.False(passed);
+                Assert.Contains((4, "Kindly select valid cost centre name."), flags);
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, "bankOrCashSpreadSheet", 4));
             }
             Assert.Contains("R" + Number, Vouchers("Receipt"));
             Assert.Contains("P" + Number, Vouchers("Payment"));
             Assert.DoesNotContain("X" + Number, Vouchers(""));
         }
+
+        [Fact]
+        public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows() => BankJob<BankOrCashForm>("BankOrCashSheet.xlsx",
+            "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+
+        [Fact]
+        public void BankOrCashSettlementForm() => BankJob<BankOrCashSettlementForm>("BankOrCashSheet.xlsx",
+            "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+
+        [Fact]
+        public void BankOrCashWithForeignCurrencyForm() => BankJob<BankOrCashWithForeignCurrencyForm>("BankOrCashWithCurrencySheet.xlsx",
+            "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
+            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
+                receipt > 0 ? (object)(receipt / 100) : null, payment > 0 ? (object)(payment / 100) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
     }
 }

@@ -1,47 +1,37 @@
-using System;
-using System.Data;
-using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
 
 namespace Tests.Sales
 {
-    /// <summary>
-    /// Runs the Excel to Tally screens as the main window opens them, against the Tally stand-in;
-    /// the application data folder (XDG_CONFIG_HOME under Mono) is a fresh temporary folder.
-    /// </summary>
+    /// <summary>The sales side's Excel to Tally screens, run against the Tally stand-in.</summary>
     [Collection("LocalDb")]
-    public class SalesScreenTests : ScreenJobTests
+    public class SalesScreenTests : ScreenJob
     {
-        private static string Template(string name) =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PririRaApp", "Data", "Spreadsheet", name);
+        protected override string[] Parties => new[] { "Mehta Electronics", "Mehta Electronix", "Kumar Stores" };
 
-        // Upload is not tested: the request templates it reads (JaldeTix.XmlRequestTemplate.*.xml) are not in the tree.
         [Fact]
-        public void SalesFormVerifyFlagsTheRowWithAnUnknownCustomer()
-        {
-            var (fileUtility, uiHelper, metadata) = Dependencies();
-            Workbook(Template("SalesSheet.xlsx"), "Sheet1",
-                new object[] { null, null, null, null, null, null, null, null, null, "Sales", "Duties and Taxes", "Duties and Taxes", "Round Off" },
-                new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Narration", "Total" });
-            var number = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var input = Workbook(Path.Combine(Root, "sales.xlsx"), "Sheet1",
-                new object[] { null, null, null, null, null, null, null, null, null, "Sales", "Duties and Taxes", "Duties and Taxes", "Round Off" },
-                new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Narration", "Total", "Sales @ 18%", "CGST", "SGST", "Round Off", "Status", "StatusComments" },
-                new object[] { 1, "Sales", new DateTime(2024, 4, 5), "A" + number, "Mehta Electronics", null, null, "first", 118, 100, 9, 9, 0 },
-                new object[] { 2, "Sales", new DateTime(2024, 4, 6), "B" + number, "Mehta Electronix", null, null, "typo", 118, 100, 9, 9, 0 },
-                new object[] { 3, "Sales", new DateTime(2024, 4, 7), "C" + number, "Mehta Electronics", null, null, "third", 236, 200, 18, 18, 0 });
+        public void SalesForm() => Job<SalesForm>("salesSpreadSheet", "SalesSheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total", "Sales",
+            (id, number, party) => new object[] { id, "Sales", April(5), number, party, 100, 9, 9, 0, 118 });
 
-            using (var form = new SalesForm(fileUtility, uiHelper, metadata))
-            {
-                form.Show();
-                Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "salesSpreadSheet").Open(input);
-                WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
-                Assert.Equal(3, Field<DataTable>(form, "ResultDataTable").Rows.Count);
-                Assert.Equal(new[] { "Mehta Electronix" }, Field<System.Collections.Generic.List<string>>(form, "invalidInputSalesPartyNameLedgers"));
-            }
-        }
+        [Fact]
+        public void SalesWithInventoryForm() => Job<SalesWithInventoryForm>("salesWithInventorySpreadSheet", "SalesWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
+            (id, number, party) => new object[] { id, "Sales", April(5), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void SalesWithInventoryWithBatchForm() => Job<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", "SalesWithInventoryWithBatchSheet.xlsx",
+            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
+            (id, number, party) => new object[] { id, "Sales", April(5), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void CreditNotesForm() => Job<CreditNotesForm>("creditNotesSpreadSheet", "CreditNoteSheet.xlsx",
+            "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total", "Credit Note",
+            (id, number, party) => new object[] { id, "Credit Note", April(5), number, April(1), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+
+        [Fact]
+        public void CreditNotesWithInventoryForm() => Job<CreditNotesWithInventoryForm>("creditNotesWithInventorySpreadSheet", "CNWithInventorySheet.xlsx",
+            "RowId,Voucher_Type,CN_Date,CN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Credit Note",
+            (id, number, party) => new object[] { id, "Credit Note", April(5), number, April(1), "S" + number, "01-Sales Return", party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
     }
 }
