@@ -5,6 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using JaldeTix.ECommerce.Amazon;
+using JaldeTix.ECommerce.Flipkart;
+using JaldeTix.ECommerce.Jio;
+using JaldeTix.ECommerce.Meesho;
+using JaldeTix.ECommerce.Shopify;
+using Syncfusion.WinForms.ListView;
 using Xunit;
 
 namespace Tests.ECommerce
@@ -41,27 +46,72 @@ namespace Tests.ECommerce
             return comment;
         }
 
-        [Fact]
-        public void AmazonB2BReportBecomesSalesVouchers()
+        /// <summary>
+        /// A sales report from the marketplace screen's button through questionnaire and mapping
+        /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
+        /// The next opening offers the saved mapping again.
+        /// </summary>
+        private static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report) where T : Form
         {
             using (var job = new Job())
             {
-                string file = Path.Combine(job.Root, "amazon-b2b.csv");
-                File.WriteAllLines(file, new[]
-                {
-                    "Transaction Type,Invoice Number,Invoice Date,Order Id,Order Date,Buyer Name,Customer Bill To Gstid,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,Sgst Rate,Igst Rate,Remarks",
-                    $"Shipment,A{job.Number},2024-04-15,O-1,2024-04-14,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,2,16000,0.09,0,first",
-                    $"Shipment,B{job.Number},2024-04-16,O-2,2024-04-15,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,0.09,0,typo",
-                });
-                var questionnaire = job.Click(job.Open<AmazonToTallyForm>(), "btnAmazonB2BSalesToTally");
+                string file = Path.Combine(job.Root, "report.csv");
+                File.WriteAllLines(file, report(job.Number));
+                var screen = job.Open<T>();
+                var questionnaire = job.Click(screen, button);
                 Job.Answer(questionnaire, file, Answers);
                 var mapping = job.Click(questionnaire, "btnNext");
-                var screen = job.Click(mapping, "btnLoad");
-                Assert.Equal("Inventory does not exists in tally.", VerifyAndUpload(job, screen, "salesWithInventorySpreadSheet"));
+                Job.Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add(narration);
+                var sales = job.Click(mapping, "btnLoad");
+                Assert.Equal(flag, VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
                 var vouchers = Job.Vouchers("Sales");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
+
+                questionnaire = job.Click(screen, button);
+                Job.Answer(questionnaire, file, Answers);
+                Assert.Equal(new object[] { narration }, Job.Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
             }
         }
+
+        [Fact]
+        public void AmazonB2BReportBecomesSalesVouchers() => SalesReport<AmazonToTallyForm>("btnAmazonB2BSalesToTally", "Remarks", "Inventory does not exists in tally.", n => new[]
+        {
+            "Transaction Type,Invoice Number,Invoice Date,Order Id,Order Date,Buyer Name,Customer Bill To Gstid,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,Sgst Rate,Igst Rate,Remarks",
+            $"Shipment,A{n},2024-04-15,O-1,2024-04-14,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,2,16000,0.09,0,first",
+            $"Shipment,B{n},2024-04-16,O-2,2024-04-15,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,0.09,0,typo",
+        });
+
+        [Fact]
+        public void FlipkartB2CReportBecomesSalesVouchers() => SalesReport<FlipkartToTallyForm>("btnFlipkartB2CSalesToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+        {
+            "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
+            $"Sale,OD-1,I-1,2024-04-14,A{n},2024-04-15,,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
+            $"Sale,OD-2,I-2,2024-04-15,B{n},2024-04-16,,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+        });
+
+        [Fact]
+        public void JioReportBecomesSalesVouchers() => SalesReport<JioMartToTallyForm>("btnJioMartSalesToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Invoice Number,Invoice Date,Order Id,Buyer Name,Customer's Delivery State,Product Title/Description,HSN Code,Item Quantity,Taxable Value,SGST Rate (or UTGST as applicable),IGST Rate",
+            $"A{n},2024-04-15,J-1,Mehta Electronics,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
+            $"B{n},2024-04-16,J-2,Mehta Electronics,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+        });
+
+        [Fact]
+        public void MeeshoReportBecomesSalesVouchers() => SalesReport<MeeshoToTallyForm>("btnMeeshoB2CSalesToTally", "product_name", "Inventory does not exists in tally.", n => new[]
+        {
+            "order_status,sub_order_num,order_date,product_name,hsn_code,quantity,total_taxable_sale_value,gst_rate,state,reseller_state,end_customer_state_new",
+            $"Delivered,A{n},2024-04-15,LED Monitor 24in,8528,2,16000,18,Maharashtra,Maharashtra,Maharashtra",
+            $"Shipped,B{n},2024-04-16,LED Monitr 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
+        });
+
+        [Fact]
+        public void ShopifyReportBecomesSalesVouchers() => SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesToTally", "Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Name,Id,Created at,Billing Name,Shipping Province Name,Lineitem name,Lineitem quantity,Lineitem price,Tax 1 Name",
+            $"A{n},S-1,2024-04-15,Mehta Electronics,Maharashtra,LED Monitor 24in,2,8000,CGST 9%",
+            $"B{n},S-2,2024-04-16,Mehta Electronics,Maharashtra,LED Monitr 24in,1,8000,CGST 9%",
+        });
     }
 }

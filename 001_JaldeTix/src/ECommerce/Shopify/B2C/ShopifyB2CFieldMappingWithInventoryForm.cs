@@ -46,7 +46,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
             string taxName = row["Tax 1 Name"].ToString().Trim();
             bool isLocal = taxName.StartsWith("CGST", StringComparison.CurrentCultureIgnoreCase);
             decimal.TryParse(taxName.Replace("IGST", string.Empty).Replace("CGST", string.Empty).Replace("%", string.Empty).Trim(), out decimal rate);
-            return (isLocal, isLocal ? Math.Ceiling(rate) * 2 : Math.Ceiling(rate));
+            return (isLocal, isLocal ? Math.Ceiling(rate * 2) : Math.Ceiling(rate));
         }
 
         protected override Form CreateUploadForm(List<Line> lines)

@@ -521,7 +521,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                             taxName1 = taxName1.Replace("%", string.Empty);
                             taxName1 = taxName1.Trim();
 
-                            localTaxRates.Add((int)Math.Ceiling(Convert.ToDouble(taxName1)));
+                            localTaxRates.Add((int)Math.Ceiling(Convert.ToDouble(taxName1) * 2));
                         }
                     }
                 }
