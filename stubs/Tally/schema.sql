@@ -82,17 +82,27 @@ INSERT INTO Ledger (`$Name`, `$Parent`, `$_PrimaryGroup`, `$GUID`, `$_FirstAlias
 ('Freight Charges', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-0000010f', NULL, 0, 0, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 ('Discount Received', 'Indirect Incomes', 'Indirect Incomes', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000110', NULL, 0, 0, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 ('Round Off', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000111', NULL, 0, 0, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 'Normal Rounding', NULL, NULL);
+-- The charges of a broker's contract note.
+INSERT INTO Ledger (`$Name`, `$Parent`, `$_PrimaryGroup`, `$GUID`) VALUES
+('Brokerage', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000112'),
+('Securities Transaction Tax', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000113'),
+('Central GST', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000114'),
+('State GST', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000115');
 
 INSERT INTO StockGroup VALUES ('Electronics', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000201'),
-('Accessories', 'Electronics', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000202');
+('Accessories', 'Electronics', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000202'),
+('Shares', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000203');
 INSERT INTO UnitofMeasure VALUES ('Nos', 'Numbers', 0, 'NOS-NUMBERS', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000301'),
 ('Kgs', 'Kilograms', 3, 'KGS-KILOGRAMS', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000302'),
 ('Box', 'Boxes', 0, 'BOX-BOX', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000303');
 INSERT INTO StockItem VALUES ('LED Monitor 24in', 'Electronics', 'Nos', 'MON24', 'MON24', 'Applicable', '10 Nos', '8000/Nos', 80000, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000401'),
 ('Wireless Keyboard', 'Accessories', 'Nos', 'KBD-W', 'KBD-W', 'Applicable', '50 Nos', '900/Nos', 45000, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000402'),
-('HDMI Cable', 'Accessories', 'Box', NULL, NULL, 'Applicable', '20 Box', '1500/Box', 30000, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000403');
+('HDMI Cable', 'Accessories', 'Box', NULL, NULL, 'Applicable', '20 Box', '1500/Box', 30000, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000403'),
+('INFOSYS LIMITED', 'Shares', 'Nos', NULL, NULL, 'Not Applicable', '0 Nos', '0/Nos', 0, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000404'),
+('TATA STEEL LIMITED', 'Shares', 'Nos', NULL, NULL, 'Not Applicable', '0 Nos', '0/Nos', 0, '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000405');
 INSERT INTO Godown VALUES ('Main Location', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000501'),
-('Pune Warehouse', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000502');
+('Pune Warehouse', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000502'),
+('Demat - Zerodha', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000503');
 INSERT INTO CostCentre VALUES ('Head Office', '', 'Primary Cost Category', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000601'),
 ('Pune Branch', '', 'Primary Cost Category', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000602');
 INSERT INTO VoucherType (`$Name`, `$Parent`, `$GUID`) VALUES
