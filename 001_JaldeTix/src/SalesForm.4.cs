@@ -144,7 +144,7 @@ namespace JaldeTix
                         }
                     }
 
-                    ShowErrorMessage(validationErrorInputData);
+                    ShowErrorMessage(validationErrorInputData, true);
                     return false;
                 }
 

@@ -31,7 +31,7 @@ namespace Tests.ECommerce
         /// Runs the sales screen the mapping opened: verify flags one row, which the user takes out,
         /// and the rest is uploaded. Returns the flag's comment.
         /// </summary>
-        private static string VerifyAndUpload(Job job, Form screen, string sheetField, string numberColumn = "Invoice_Number")
+        internal static string VerifyAndUpload(Job job, Form screen, string sheetField, string numberColumn = "Invoice_Number")
         {
             var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(screen, sheetField);
             job.Click(screen, "btnVerify", false);

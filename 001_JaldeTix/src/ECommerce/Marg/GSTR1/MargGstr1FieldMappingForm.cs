@@ -766,6 +766,10 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
                             }
                         }
 
+                        // The invoice's total is its Invoice Value, which every row of the invoice carries.
+                        decimal.TryParse(row["Invoice Value"].ToString(), out decimal invoiceValue);
+                        sale.TotalAmount = invoiceValue;
+
                         //Get the GST settings from Marg file
                         var margGstLedgerSettings = GetGstLedgersFromMargFile(row);
 
