@@ -37,7 +37,8 @@ namespace Tests.ECommerce
             job.Click(screen, "btnVerify", false);
             var flagged = Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastRow).SelectMany(r => Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastColumn).Select(c => (r, c)))
                 .Where(p => sheet.ActiveSheet.Range[p.r, p.c].Comment != null).ToList();
-            var row = flagged.Select(p => p.r).Distinct().Single();
+            Assert.True(flagged.Select(p => p.r).Distinct().Count() == 1, string.Join(" | ", flagged.Select(p => $"{p.r},{p.c}: {sheet.ActiveSheet.Range[p.r, p.c].Comment.Text}").Concat(job.Messages)));
+            var row = flagged[0].r;
             var comment = sheet.ActiveSheet.Range[flagged[0].r, flagged[0].c].Comment.Text;
             sheet.ActiveSheet.DeleteRow(row);
             job.Click(screen, "btnUpload", false);

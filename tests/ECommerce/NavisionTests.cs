@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using JaldeTix.ECommerce.Navision;
+using Xunit;
+
+namespace Tests.ECommerce
+{
+    /// <summary>A Navision sales invoice from the Navision screen to a sale with items in Tally.</summary>
+    [Collection("LocalDb")]
+    public class NavisionTests
+    {
+        [Fact]
+        public void NavisionInvoiceBecomesASale()
+        {
+            using (var job = new Job())
+            {
+                // Navision's printed invoice: the ship-to party, its GSTIN and place of supply, the
+                // invoice number and date, then the item table; the second item is misspelt.
+                string file = Job.Workbook(Path.Combine(job.Root, "navision-sales.xlsx"),
+                    new object[] { "Tax Invoice" },
+                    new object[] { null, "Ship To" },
+                    new object[] { null, "Mehta Electronics" },
+                    new object[] { null, "GSTIN No. : 27AAFCM5678K1Z2 Place of Supply : Maharashtra" },
+                    new object[] { null, null, null, null, null, null, null, "Invoice No. :- N" + job.Number, null, null, "Dated :- 15-Apr-2024" },
+                    new object[] { null, "Sl. No.", "Description of Goods", "Hsn/sac", "Qty", "Rate", "UOM" },
+                    new object[] { null, null, null, null, null, "(Rs)" },
+                    new object[] { null, "1", "LED Monitor 24in", "8528", 2, 8000, "Nos" },
+                    new object[] { null, "2", "LED Monitr 24in", "8528", 1, 8000, "Nos" });
+
+                var form = job.Click(job.Open<NavisionToTallyForm>(), "btnNavisionSalesToTally");
+                Job.Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
+                var sales = job.Click(form, "btnLoad");
+                // The invoice names no sales ledger and no totals: the user picks the ledger on the
+                // sheet and has the totals worked out without rounding.
+                var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
+                int ledger = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Sales_Ledger_Name");
+                foreach (int row in new[] { 3, 4 }) sheet.Range[row, ledger].Value = "Sales @ 18%";
+                Job.Call(sales, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Job.Field<ToolStripItem>(sales, "tsiNoRounding")));
+                Assert.Equal("Inventory does not exists in tally.", MarketplaceTests.VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
+                Assert.Contains("N" + job.Number, Job.Vouchers("Sales"));
+            }
+        }
+    }
+}
