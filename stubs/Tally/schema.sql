@@ -87,7 +87,11 @@ INSERT INTO Ledger (`$Name`, `$Parent`, `$_PrimaryGroup`, `$GUID`) VALUES
 ('Brokerage', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000112'),
 ('Securities Transaction Tax', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000113'),
 ('Central GST', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000114'),
-('State GST', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000115');
+('State GST', 'Indirect Expenses', 'Indirect Expenses', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000115'),
+-- A marketplace that sells for the company and the tax it collects and deducts on the way.
+('Flipkart', 'Sundry Debtors', 'Sundry Debtors', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000116'),
+('TCS Receivable', 'Loans & Advances (Asset)', 'Current Assets', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000117'),
+('TDS Receivable', 'Loans & Advances (Asset)', 'Current Assets', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000118');
 
 INSERT INTO StockGroup VALUES ('Electronics', '', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000201'),
 ('Accessories', 'Electronics', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000202'),

@@ -55,10 +55,10 @@ namespace JaldeTix.ECommerce
                     JournalLedgerEntities = new List<JournalLedgerEntity>()
                 };
                 if (tcsAmount != 0)
-                    journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[0].Text, "Dr", tcsAmount));
+                    journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[0].Text, "Debit", tcsAmount));
                 if (tdsAmount != 0)
-                    journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[1].Text, "Dr", tdsAmount));
-                journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[2].Text, "Cr", tcsAmount + tdsAmount));
+                    journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[1].Text, "Debit", tdsAmount));
+                journalEntity.JournalLedgerEntities.Add(new JournalLedgerEntity(comboBoxes[2].Text, "Credit", tcsAmount + tdsAmount));
                 journalEntities.Add(journalEntity);
             }
             return journalEntities;
