@@ -52,25 +52,33 @@ namespace Tests.ECommerce
         /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
         /// The next opening offers the saved mapping again.
         /// </summary>
-        private static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report) where T : Form
+        private static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
         {
+            var answers = new Dictionary<string, string>(Answers) { ["VoucherType"] = isReturn ? "Credit Note" : "Sales" };
             using (var job = new Job())
             {
                 string file = Path.Combine(job.Root, "report.csv");
                 File.WriteAllLines(file, report(job.Number));
                 var screen = job.Open<T>();
                 var questionnaire = job.Click(screen, button);
-                Job.Answer(questionnaire, file, Answers);
+                Job.Answer(questionnaire, file, answers);
                 var mapping = job.Click(questionnaire, "btnNext");
                 Job.Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add(narration);
                 var sales = job.Click(mapping, "btnLoad");
-                Assert.Equal(flag, VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
-                var vouchers = Job.Vouchers("Sales");
+                if (isReturn)
+                {
+                    // The user picks the nature of the returns on the sheet.
+                    var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "creditNotesWithInventorySpreadSheet").ActiveSheet;
+                    int column = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Nature_of_Return");
+                    foreach (int row in new[] { 3, 4 }) sheet.Range[row, column].Value = "01-Sales Return";
+                }
+                Assert.Equal(flag, isReturn ? VerifyAndUpload(job, sales, "creditNotesWithInventorySpreadSheet", "CN_Number") : VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
+                var vouchers = Job.Vouchers(isReturn ? "Credit Note" : "Sales");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
 
                 questionnaire = job.Click(screen, button);
-                Job.Answer(questionnaire, file, Answers);
+                Job.Answer(questionnaire, file, answers);
                 Assert.Equal(new object[] { narration }, Job.Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
             }
         }
@@ -90,6 +98,14 @@ namespace Tests.ECommerce
             $"Sale,OD-1,I-1,2024-04-14,A{n},2024-04-15,,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
             $"Sale,OD-2,I-2,2024-04-15,B{n},2024-04-16,,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
         });
+
+        [Fact]
+        public void FlipkartB2CReturnsBecomeCreditNotes() => SalesReport<FlipkartToTallyForm>("btnFlipkartB2CSalesReturnToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+        {
+            "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
+            $"Return,OD-1,I-1,2024-04-14,A{n},2024-04-15,,Maharashtra,LED Monitor 24in,8528,1,8000,9,0",
+            $"Return,OD-2,I-2,2024-04-15,B{n},2024-04-16,,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+        }, true);
 
         [Fact]
         public void JioReportBecomesSalesVouchers() => SalesReport<JioMartToTallyForm>("btnJioMartSalesToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
