@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -86,6 +87,26 @@ namespace Tests.ECommerce
             var opened = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && !f.Modal);
             Assert.True(opened != null || !opens, button + ": " + string.Join(" | ", Messages));
             return opened;
+        }
+
+        /// <summary>
+        /// Runs a voucher screen as the user does: verify flags one row, which the user takes out,
+        /// and the rest is uploaded. Returns the flag's comment.
+        /// </summary>
+        public string VerifyAndUpload(Form screen, string sheetField, string numberColumn = "Invoice_Number")
+        {
+            var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(screen, sheetField);
+            Click(screen, "btnVerify", false);
+            var flagged = Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastRow).SelectMany(r => Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastColumn).Select(c => (r, c)))
+                .Where(p => sheet.ActiveSheet.Range[p.r, p.c].Comment != null).ToList();
+            Assert.True(flagged.Select(p => p.r).Distinct().Count() == 1, string.Join(" | ", flagged.Select(p => $"{p.r},{p.c}: {sheet.ActiveSheet.Range[p.r, p.c].Comment.Text}").Concat(Messages)));
+            var row = flagged[0].r;
+            var comment = sheet.ActiveSheet.Range[flagged[0].r, flagged[0].c].Comment.Text;
+            sheet.ActiveSheet.DeleteRow(row);
+            Click(screen, "btnUpload", false);
+            // The sheet's formatted blank rows come back as rows too; the filled ones are uploaded.
+            Assert.All(Field<DataTable>(screen, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r[numberColumn].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
+            return comment;
         }
 
         public static object Call(object target, string method, params object[] args)

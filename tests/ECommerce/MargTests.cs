@@ -33,7 +33,7 @@ namespace Tests.ECommerce
                 Job.Find<RadioButton>(questionnaire, "rbNoCommonCustomers").Checked = true;
                 Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = "Sales", ["SalesLedger"] = "Sales @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
                 var sales = job.Click(job.Click(questionnaire, "btnNext"), "btnLoad");
-                Assert.Equal("Kindly select valid customer name.", MarketplaceTests.VerifyAndUpload(job, sales, "salesSpreadSheet"));
+                Assert.Equal("Kindly select valid customer name.", job.VerifyAndUpload(sales, "salesSpreadSheet"));
                 Assert.Contains("Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.", job.Messages);
                 var vouchers = Job.Vouchers("Sales");
                 Assert.Contains("A" + job.Number, vouchers);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -28,26 +27,6 @@ namespace Tests.ECommerce
         };
 
         /// <summary>
-        /// Runs the sales screen the mapping opened: verify flags one row, which the user takes out,
-        /// and the rest is uploaded. Returns the flag's comment.
-        /// </summary>
-        internal static string VerifyAndUpload(Job job, Form screen, string sheetField, string numberColumn = "Invoice_Number")
-        {
-            var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(screen, sheetField);
-            job.Click(screen, "btnVerify", false);
-            var flagged = Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastRow).SelectMany(r => Enumerable.Range(1, sheet.ActiveSheet.UsedRange.LastColumn).Select(c => (r, c)))
-                .Where(p => sheet.ActiveSheet.Range[p.r, p.c].Comment != null).ToList();
-            Assert.True(flagged.Select(p => p.r).Distinct().Count() == 1, string.Join(" | ", flagged.Select(p => $"{p.r},{p.c}: {sheet.ActiveSheet.Range[p.r, p.c].Comment.Text}").Concat(job.Messages)));
-            var row = flagged[0].r;
-            var comment = sheet.ActiveSheet.Range[flagged[0].r, flagged[0].c].Comment.Text;
-            sheet.ActiveSheet.DeleteRow(row);
-            job.Click(screen, "btnUpload", false);
-            // The sheet's formatted blank rows come back as rows too; the filled ones are uploaded.
-            Assert.All(Job.Field<DataTable>(screen, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r[numberColumn].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
-            return comment;
-        }
-
-        /// <summary>
         /// A sales report from the marketplace screen's button through questionnaire and mapping
         /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
         /// The next opening offers the saved mapping again.
@@ -72,7 +51,7 @@ namespace Tests.ECommerce
                     int column = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Nature_of_Return");
                     foreach (int row in new[] { 3, 4 }) sheet.Range[row, column].Value = "01-Sales Return";
                 }
-                Assert.Equal(flag, isReturn ? VerifyAndUpload(job, sales, "creditNotesWithInventorySpreadSheet", "CN_Number") : VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
+                Assert.Equal(flag, isReturn ? job.VerifyAndUpload(sales, "creditNotesWithInventorySpreadSheet", "CN_Number") : job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
                 var vouchers = Job.Vouchers(isReturn ? "Credit Note" : "Sales");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);

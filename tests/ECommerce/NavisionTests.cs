@@ -38,7 +38,7 @@ namespace Tests.ECommerce
                 int ledger = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Sales_Ledger_Name");
                 foreach (int row in new[] { 3, 4 }) sheet.Range[row, ledger].Value = "Sales @ 18%";
                 Job.Call(sales, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Job.Field<ToolStripItem>(sales, "tsiNoRounding")));
-                Assert.Equal("Inventory does not exists in tally.", MarketplaceTests.VerifyAndUpload(job, sales, "salesWithInventorySpreadSheet"));
+                Assert.Equal("Inventory does not exists in tally.", job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
                 Assert.Contains("N" + job.Number, Job.Vouchers("Sales"));
             }
         }
