@@ -5,7 +5,7 @@ namespace BusinessEntity
     /// <summary>
     /// A stock item as known to the accounting system. Two items are equal when their names are
     /// equal (ordinal), so a lookup item built from a sheet row matches the stored item whatever
-    /// its other values.
+    /// its other values. Lists of them sort by name.
     /// </summary>
     public class StockItem : IComparable<StockItem>
     {
@@ -38,14 +38,14 @@ namespace BusinessEntity
             return obj is StockItem other && string.Equals(Name, other.Name);
         }
 
+        public int CompareTo(StockItem other)
+        {
+            return string.Compare(Name, other?.Name);
+        }
+
         public override int GetHashCode()
         {
             return Name == null ? 0 : Name.GetHashCode();
-        }
-
-        public int CompareTo(StockItem other)
-        {
-            return Name.CompareTo(other.Name);
         }
     }
 }
