@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BusinessEntity;
 using BusinessEntity.Zoho;
@@ -16,28 +15,10 @@ namespace Tests.Migration
 {
     public class MigrationTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>
     {
-        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        private static T Field<T>(object form, string name) => MigrationScreens.Field<T>(form, name);
 
-        /// <summary>
-        /// Runs a click handler; a message box it opens is closed (and its title kept) so the test goes on.
-        /// </summary>
-        private static string Click(Form form, string handler)
-        {
-            string shown = null;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Modal);
-                    if (box == null) return;
-                    shown = box.Text;
-                    box.Close();
-                };
-                timer.Start();
-                form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-            }
-            return shown;
-        }
+        /// <summary>Runs a click handler; the title of the last message box it opened (closed so the test goes on).</summary>
+        private static string Click(Form form, string handler) => MigrationScreens.WithDialogsAnswered(() => MigrationScreens.Click(form, handler)).LastOrDefault();
 
         [Fact]
         public void ZohoConfigurationIsSavedAndUsedAgain()

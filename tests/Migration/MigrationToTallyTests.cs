@@ -28,75 +28,14 @@ namespace Tests.Migration
     /// stand-in and land on the master import sheet of the Tally stand-in's company.
     /// </summary>
     [Collection("LocalDb")]
-    public class MigrationToTallyTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>, IDisposable
+    public class MigrationToTallyTests : MigrationScreens, IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "migration-" + Guid.NewGuid().ToString("N"));
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public MigrationToTallyTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
-            foreach (var folder in new[] { "Input", "Output" }) Directory.CreateDirectory(Path.Combine(_root, "PririRaApp", folder));
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-        }
-
-        public void Dispose()
-        {
-            Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(_root, true);
-        }
-
-        /// <summary>Writes the screen's template: a title in row 1, the headers in row 2, data from row 3.</summary>
-        private static void Template(string name, params string[] headers)
-        {
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PririRaApp", "Data", "Spreadsheet", name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (var workbook = new XLWorkbook())
-            {
-                var sheet = workbook.AddWorksheet("Sheet1");
-                sheet.Cell(1, 1).Value = "Ledgers";
-                for (int c = 0; c < headers.Length; c++) sheet.Cell(2, c + 1).Value = headers[c];
-                workbook.SaveAs(path);
-            }
-        }
-
-        private static EntityMetadata Metadata() =>
-            new EntityMetadata(new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd"), string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-
-        private static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-        private static object Call(Form form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
-        /// <summary>Runs the action with every message box it opens closed.</summary>
-        private static void WithDialogsAnswered(Action action)
-        {
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
-                timer.Start();
-                action();
-            }
-        }
-
         /// <summary>Name → value of the given column, for the import sheet's rows in order.</summary>
-        private static Dictionary<string, string> Rows(Spreadsheet sheet, string column)
-        {
-            var headers = Enumerable.Range(1, 30).Select(c => sheet.ActiveSheet.Range[2, c].DisplayText).ToList();
-            int name = headers.IndexOf("Name") + 1, other = headers.IndexOf(column) + 1;
-            return Enumerable.Range(3, 200).TakeWhile(r => !string.IsNullOrEmpty(sheet.ActiveSheet.Range[r, name].DisplayText))
-                .ToDictionary(r => sheet.ActiveSheet.Range[r, name].DisplayText, r => sheet.ActiveSheet.Range[r, other].DisplayText);
-        }
+        private static Dictionary<string, string> Rows(Spreadsheet sheet, string column) => MigrationScreens.Rows(sheet).ToDictionary(r => r["Name"], r => r[column]);
 
-        // Upload is not run: the ledger request templates it reads (JaldeTix.XmlRequestTemplate.*LedgerCreation.xml) are not in the tree.
         [Fact]
         public void ZohoAccountsReachTheTallySheetAndVerifyFlagsTheOneWithoutTallyParent()
         {
-            Template("ZohoToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Zoho_Parent_Name", "Credit", "Debit",
-                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "HSNCode", "Address1", "Address2", "Address3", "Address4", "PinCode", "Status", "StatusComments");
             var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
             configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
             var metadata = Metadata();
@@ -118,15 +57,14 @@ namespace Tests.Migration
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
-            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), 2].Comment.Text);
-            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
+            int parent = Field<int>(import, "tallyParentNameColumnIndex");
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), parent].Comment.Text);
+            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), parent].Comment);
         }
     
-        [Fact]
-        public void QuickBooksMastersAsAtTheChosenDateReachTheTallySheetAndVerifyFlagsTheLedgerTallyHolds()
+        /// <summary>The QuickBooks to Tally screen as the main window opens it, signed in through the stand-in.</summary>
+        private static QuickBooksTallyMigrationForm QuickBooksToTally()
         {
-            Template("QBToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Qb_Parent_Name", "Credit", "Debit",
-                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "Status", "StatusComments");
             var metadata = Metadata();
             IFileUtility fileUtility = new FileUtility();
             var access = new UserAuthorizationResult { AccessList = new List<string> { "QB_TO_TALLY" } };
@@ -134,11 +72,21 @@ namespace Tests.Migration
             WithDialogsAnswered(() =>
             {
                 form.Show();
-                Call(form, "btnQuickBooksConfiguration_Click", null, EventArgs.Empty);
-                Call(form, "btnQuickBooksToTallyLedgersMigrations_Click", null, EventArgs.Empty);
+                Click(form, "btnQuickBooksConfiguration_Click");
+            });
+            return form;
+        }
+
+        [Fact]
+        public void QuickBooksMastersAsAtTheChosenDateAreVerifiedAndUploadedToTally()
+        {
+            var form = QuickBooksToTally();
+            WithDialogsAnswered(() =>
+            {
+                Click(form, "btnQuickBooksToTallyLedgersMigrations_Click");
                 var dateForm = Application.OpenForms.OfType<QuickBooksOpeningBalanceDateSelectorForm>().Single();
                 Field<DateTimePicker>(dateForm, "dtpOpeningBalanceDate").Value = new DateTime(2023, 12, 31);
-                Call(dateForm, "btnOk_Click", null, EventArgs.Empty);
+                Click(dateForm, "btnOk_Click");
             });
 
             var import = Application.OpenForms.OfType<QuickBooksTallyMasterDataImportForm>().Single();
@@ -150,8 +98,49 @@ namespace Tests.Migration
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
-            Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), 1].Comment.Text);
-            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 1].Comment);
+            int name = Field<int>(import, "nameColumnIndex");
+            Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), name].Comment.Text);
+            var held = new LedgerDL().GetAllLedgers().Select(l => l.Name).ToList();
+            Assert.All(names, n => Assert.Equal(held.Contains(n), sheet.ActiveSheet.Range[3 + names.IndexOf(n), name].Comment != null));
+
+            // The user gives the ledgers new names (the stand-in keeps what earlier runs created) and uploads.
+            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Tag;
+            WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
+            Assert.Equal(new object[] { "Sundry Debtors", -11800m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Asha Traders " + Tag).Single());
+            Assert.Equal(new object[] { "Capital Account", 100000m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Owner's Capital " + Tag).Single());
+        }
+
+        /// <summary>Opens a migration of the hub for the given dates; gives the screen it opens with the documents.</summary>
+        private static T Fetch<T>(Form hub, string button, DateTime from, DateTime to) where T : Form
+        {
+            WithDialogsAnswered(() =>
+            {
+                Click(hub, button);
+                var criteria = Application.OpenForms.OfType<QuickBooksFetchCriteriaForm>().Single();
+                Field<DateTimePicker>(criteria, "dtpStartDate").Value = from;
+                Field<DateTimePicker>(criteria, "dtpEndDate").Value = to;
+                Click(criteria, "btnOk_Click");
+            });
+            return Application.OpenForms.OfType<T>().Last();
+        }
+
+        [Fact]
+        public void QuickBooksSalesOfTheRangeReachTallyOnceTheMissingCustomerIsCreated()
+        {
+            var hub = QuickBooksToTally();
+            var sales = Fetch<SalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var sheet = Field<Spreadsheet>(sales, "salesSpreadSheet");
+            var invoice = MigrationScreens.Rows(sheet, "Invoice_Number").Single();
+            Assert.Equal(("Asha Traders", "10000.00", "900", "11800.00"), (invoice["Customer_Name"], invoice["Sales"], invoice["CGST 9%"], invoice["Total"]));
+
+            // A customer Tally does not hold: verify offers to create it, the user agrees and creates it, then uploads.
+            sheet.ActiveSheet.Range[3, Field<int>(sales, "customerNameColumnIndex")].Value = "Asha Traders " + Tag;
+            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(sales, "btnVerify_Click"), "Missing Ledger"));
+            WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateNewLedgerForm>().Single(), "btnCreate_Click"));
+            WithDialogsAnswered(() => Click(sales, "btnUpload_Click"));
+            var voucher = Tally("SELECT `$MasterId`, `$Date`, `$VoucherNumber` FROM Voucher WHERE `$PartyLedgerName` = ?", "Asha Traders " + Tag).Single();
+            Assert.Equal((new DateTime(2023, 6, 10), "INV-101"), ((DateTime)voucher[1], voucher[2]));
+            Assert.Equal(-11800m, Tally("SELECT `$Amount` FROM LedgerEntry WHERE `$VoucherId` = ? AND `$LedgerName` = ?", voucher[0], "Asha Traders " + Tag).Single()[0]);
         }
     }
 }
