@@ -153,10 +153,10 @@ namespace JaldeTix
         {
             get
             {
-                // The reset toggle forces the base template. When inactive, the company template
-                // is used only if its path is non-empty and the file exists; otherwise the base
-                // template is used.
-                if (toggleResetButton.ToggleState.Equals(Syncfusion.Windows.Forms.Tools.ToggleButtonState.Inactive))
+                // "Default Format" (inactive) forces the base template. On "Recent Format" (active),
+                // the company template is used only if its path is non-empty and the file exists;
+                // otherwise the base template is used.
+                if (toggleResetButton.ToggleState.Equals(Syncfusion.Windows.Forms.Tools.ToggleButtonState.Active))
                 {
                     if(!string.IsNullOrWhiteSpace(CompanyTemplateFilePath) && fileUtility.IsFileExists(CompanyTemplateFilePath))
                     {

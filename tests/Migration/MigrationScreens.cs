@@ -59,7 +59,7 @@ namespace Tests.Migration
             {
                 timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f =>
                 {
-                    titles.Add(f.Text); Console.WriteLine("DIALOG " + f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+                    titles.Add(f.Text);
                     if (f.Text == yesTo) f.DialogResult = DialogResult.Yes; else f.Close();
                 });
                 timer.Start();

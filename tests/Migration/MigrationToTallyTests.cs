@@ -124,23 +124,49 @@ namespace Tests.Migration
             return Application.OpenForms.OfType<T>().Last();
         }
 
+        /// <summary>
+        /// The user's steps on a screen holding migrated documents: the ledger of the first row is renamed to one Tally
+        /// lacks, verify offers to create it and is agreed to, the ledger is created, the documents are uploaded.
+        /// </summary>
+        private string UploadWithANewLedger(Form screen, string sheet, string column)
+        {
+            var cell = Field<Spreadsheet>(screen, sheet).ActiveSheet.Range[3, Field<int>(screen, column)];
+            cell.Value += " " + Tag;
+            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(screen, "btnVerify_Click"), "Missing Ledger"));
+            WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateNewLedgerForm>().Single(), "btnCreate_Click"));
+            WithDialogsAnswered(() => Click(screen, "btnUpload_Click"));
+            return cell.Value;
+        }
+
+        /// <summary>The Tally stand-in's voucher lines (date, type, number, amount) of that ledger.</summary>
+        private static List<(DateTime, string, string, decimal)> Lines(string ledger) =>
+            Tally("SELECT v.`$Date`, v.`$VoucherTypeName`, v.`$VoucherNumber`, e.`$Amount` FROM Voucher v JOIN LedgerEntry e ON e.`$VoucherId` = v.`$MasterId` WHERE e.`$LedgerName` = ?", ledger)
+                .Select(r => ((DateTime)r[0], (string)r[1], (string)r[2], (decimal)r[3])).ToList();
+
         [Fact]
         public void QuickBooksSalesOfTheRangeReachTallyOnceTheMissingCustomerIsCreated()
         {
-            var hub = QuickBooksToTally();
-            var sales = Fetch<SalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
-            var sheet = Field<Spreadsheet>(sales, "salesSpreadSheet");
-            var invoice = MigrationScreens.Rows(sheet, "Invoice_Number").Single();
+            var sales = Fetch<SalesForm>(QuickBooksToTally(), "btnSalesDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var invoice = MigrationScreens.Rows(Field<Spreadsheet>(sales, "salesSpreadSheet"), "Invoice_Number").Single();
             Assert.Equal(("Asha Traders", "10000.00", "900", "11800.00"), (invoice["Customer_Name"], invoice["Sales"], invoice["CGST 9%"], invoice["Total"]));
+            var customer = UploadWithANewLedger(sales, "salesSpreadSheet", "customerNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 6, 10), "Sales", "INV-101", -11800m), Lines(customer).Single());
+        }
 
-            // A customer Tally does not hold: verify offers to create it, the user agrees and creates it, then uploads.
-            sheet.ActiveSheet.Range[3, Field<int>(sales, "customerNameColumnIndex")].Value = "Asha Traders " + Tag;
-            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(sales, "btnVerify_Click"), "Missing Ledger"));
-            WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateNewLedgerForm>().Single(), "btnCreate_Click"));
-            WithDialogsAnswered(() => Click(sales, "btnUpload_Click"));
-            var voucher = Tally("SELECT `$MasterId`, `$Date`, `$VoucherNumber` FROM Voucher WHERE `$PartyLedgerName` = ?", "Asha Traders " + Tag).Single();
-            Assert.Equal((new DateTime(2023, 6, 10), "INV-101"), ((DateTime)voucher[1], voucher[2]));
-            Assert.Equal(-11800m, Tally("SELECT `$Amount` FROM LedgerEntry WHERE `$VoucherId` = ? AND `$LedgerName` = ?", voucher[0], "Asha Traders " + Tag).Single()[0]);
+        [Fact]
+        public void QuickBooksBillsOfTheRangeReachTallyOnceTheMissingSupplierIsCreated()
+        {
+            var purchase = Fetch<PurchaseForm>(QuickBooksToTally(), "btnPurchaseDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var supplier = UploadWithANewLedger(purchase, "purchaseSpreadSheet", "supplierNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 6, 12), "Purchase", "B-201", 5720m), Lines(supplier).Single());
+        }
+
+        [Fact]
+        public void QuickBooksJournalsOfTheRangeReachTallyOnceTheMissingLedgerIsCreated()
+        {
+            var journal = Fetch<JournalByRowForm>(QuickBooksToTally(), "btnJournalDataMigration_Click", new DateTime(2023, 4, 1), new DateTime(2023, 4, 1));
+            var ledger = UploadWithANewLedger(journal, "journalSpreadSheet", "ledgerNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 4, 1), "Journal", "1", -100000m), Lines(ledger).Single());
         }
     }
 }
