@@ -168,5 +168,31 @@ namespace Tests.Migration
             var ledger = UploadWithANewLedger(journal, "journalSpreadSheet", "ledgerNameColumnIndex");
             Assert.Equal((new DateTime(2023, 4, 1), "Journal", "1", -100000m), Lines(ledger).Single());
         }
+
+        [Fact]
+        public void QuickBooksRangeWithoutDocumentsOpensAnEmptySalesSheet()
+        {
+            var sales = Fetch<SalesForm>(QuickBooksToTally(), "btnSalesDataMigration_Click", new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
+            Assert.Empty(MigrationScreens.Rows(Field<Spreadsheet>(sales, "salesSpreadSheet"), "Invoice_Number"));
+        }
+
+        [Fact]
+        public void QuickBooksDocumentsOfTheRangeAreDownloadedIntoFoldersByDateAndDocument()
+        {
+            var hub = QuickBooksToTally();
+            Click(hub, "btnQbDownloadAttachments_Click");
+            var download = Application.OpenForms.OfType<QuickBooksDocumentsDownloadForm>().Single();
+            var folder = Path.Combine(Root, "documents");
+            Field<TextBox>(download, "txtQuickBooksDownloadFolder").Text = folder;
+            foreach (var year in new[] { 2020, 2023 })
+            {
+                Field<DateTimePicker>(download, "dtpFromDate").Value = new DateTime(year, 6, 1);
+                Field<DateTimePicker>(download, "dtpToDate").Value = new DateTime(year, 6, 30);
+                Assert.Equal(new[] { "Success" }, WithDialogsAnswered(() => Click(download, "btnDownload_Click")));
+                if (year == 2020) Assert.False(Directory.Exists(folder));
+            }
+            var file = Path.Combine(folder, "2023", "June", "Bill", "201", "bill-201.txt");
+            Assert.Equal("Bill B-201 from Chetan Supplies: 4 widgets, stationery.", File.ReadAllText(file));
+        }
     }
 }
