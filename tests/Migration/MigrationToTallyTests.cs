@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BusinessEntity;
 using BusinessEntity.Zoho;
-using ClosedXML.Excel;
 using DataLayer;
 using JaldeTix;
 using JaldeTix.Helper;
@@ -100,8 +97,8 @@ namespace Tests.Migration
             var names = parents.Keys.ToList();
             int name = Field<int>(import, "nameColumnIndex");
             Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), name].Comment.Text);
-            var held = new LedgerDL().GetAllLedgers().Select(l => l.Name).ToList();
-            Assert.All(names, n => Assert.Equal(held.Contains(n), sheet.ActiveSheet.Range[3 + names.IndexOf(n), name].Comment != null));
+            var held = new LedgerDL().GetAllLedgers().Select(l => l.Name.ToUpper()).ToList();
+            Assert.All(names, n => Assert.Equal(held.Contains(n.ToUpper()), sheet.ActiveSheet.Range[3 + names.IndexOf(n), name].Comment != null));
 
             // The user gives the ledgers new names (the stand-in keeps what earlier runs created) and uploads.
             for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Tag;
