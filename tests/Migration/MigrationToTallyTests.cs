@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BusinessEntity;
 using BusinessEntity.Zoho;
-using ClosedXML.Excel;
 using DataLayer;
 using JaldeTix;
 using JaldeTix.Helper;
@@ -28,75 +25,14 @@ namespace Tests.Migration
     /// stand-in and land on the master import sheet of the Tally stand-in's company.
     /// </summary>
     [Collection("LocalDb")]
-    public class MigrationToTallyTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>, IDisposable
+    public class MigrationToTallyTests : MigrationScreens, IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "migration-" + Guid.NewGuid().ToString("N"));
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public MigrationToTallyTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
-            foreach (var folder in new[] { "Input", "Output" }) Directory.CreateDirectory(Path.Combine(_root, "PririRaApp", folder));
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-        }
-
-        public void Dispose()
-        {
-            Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(_root, true);
-        }
-
-        /// <summary>Writes the screen's template: a title in row 1, the headers in row 2, data from row 3.</summary>
-        private static void Template(string name, params string[] headers)
-        {
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PririRaApp", "Data", "Spreadsheet", name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (var workbook = new XLWorkbook())
-            {
-                var sheet = workbook.AddWorksheet("Sheet1");
-                sheet.Cell(1, 1).Value = "Ledgers";
-                for (int c = 0; c < headers.Length; c++) sheet.Cell(2, c + 1).Value = headers[c];
-                workbook.SaveAs(path);
-            }
-        }
-
-        private static EntityMetadata Metadata() =>
-            new EntityMetadata(new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd"), string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-
-        private static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-        private static object Call(Form form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
-        /// <summary>Runs the action with every message box it opens closed.</summary>
-        private static void WithDialogsAnswered(Action action)
-        {
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
-                timer.Start();
-                action();
-            }
-        }
-
         /// <summary>Name → value of the given column, for the import sheet's rows in order.</summary>
-        private static Dictionary<string, string> Rows(Spreadsheet sheet, string column)
-        {
-            var headers = Enumerable.Range(1, 30).Select(c => sheet.ActiveSheet.Range[2, c].DisplayText).ToList();
-            int name = headers.IndexOf("Name") + 1, other = headers.IndexOf(column) + 1;
-            return Enumerable.Range(3, 200).TakeWhile(r => !string.IsNullOrEmpty(sheet.ActiveSheet.Range[r, name].DisplayText))
-                .ToDictionary(r => sheet.ActiveSheet.Range[r, name].DisplayText, r => sheet.ActiveSheet.Range[r, other].DisplayText);
-        }
+        private static Dictionary<string, string> Rows(Spreadsheet sheet, string column) => MigrationScreens.Rows(sheet).ToDictionary(r => r["Name"], r => r[column]);
 
-        // Upload is not run: the ledger request templates it reads (JaldeTix.XmlRequestTemplate.*LedgerCreation.xml) are not in the tree.
         [Fact]
         public void ZohoAccountsReachTheTallySheetAndVerifyFlagsTheOneWithoutTallyParent()
         {
-            Template("ZohoToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Zoho_Parent_Name", "Credit", "Debit",
-                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "HSNCode", "Address1", "Address2", "Address3", "Address4", "PinCode", "Status", "StatusComments");
             var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
             configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
             var metadata = Metadata();
@@ -118,15 +54,14 @@ namespace Tests.Migration
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
-            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), 2].Comment.Text);
-            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
+            int parent = Field<int>(import, "tallyParentNameColumnIndex");
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), parent].Comment.Text);
+            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), parent].Comment);
         }
     
-        [Fact]
-        public void QuickBooksMastersAsAtTheChosenDateReachTheTallySheetAndVerifyFlagsTheLedgerTallyHolds()
+        /// <summary>The QuickBooks to Tally screen as the main window opens it, signed in through the stand-in.</summary>
+        private static QuickBooksTallyMigrationForm QuickBooksToTally()
         {
-            Template("QBToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Qb_Parent_Name", "Credit", "Debit",
-                "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "Status", "StatusComments");
             var metadata = Metadata();
             IFileUtility fileUtility = new FileUtility();
             var access = new UserAuthorizationResult { AccessList = new List<string> { "QB_TO_TALLY" } };
@@ -134,11 +69,21 @@ namespace Tests.Migration
             WithDialogsAnswered(() =>
             {
                 form.Show();
-                Call(form, "btnQuickBooksConfiguration_Click", null, EventArgs.Empty);
-                Call(form, "btnQuickBooksToTallyLedgersMigrations_Click", null, EventArgs.Empty);
+                Click(form, "btnQuickBooksConfiguration_Click");
+            });
+            return form;
+        }
+
+        [Fact]
+        public void QuickBooksMastersAsAtTheChosenDateAreVerifiedAndUploadedToTally()
+        {
+            var form = QuickBooksToTally();
+            WithDialogsAnswered(() =>
+            {
+                Click(form, "btnQuickBooksToTallyLedgersMigrations_Click");
                 var dateForm = Application.OpenForms.OfType<QuickBooksOpeningBalanceDateSelectorForm>().Single();
                 Field<DateTimePicker>(dateForm, "dtpOpeningBalanceDate").Value = new DateTime(2023, 12, 31);
-                Call(dateForm, "btnOk_Click", null, EventArgs.Empty);
+                Click(dateForm, "btnOk_Click");
             });
 
             var import = Application.OpenForms.OfType<QuickBooksTallyMasterDataImportForm>().Single();
@@ -150,8 +95,101 @@ namespace Tests.Migration
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
-            Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), 1].Comment.Text);
-            Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 1].Comment);
+            int name = Field<int>(import, "nameColumnIndex");
+            Assert.Equal("Name is already available in tally.", sheet.ActiveSheet.Range[3 + names.IndexOf("Cash"), name].Comment.Text);
+            var held = new LedgerDL().GetAllLedgers().Select(l => l.Name.ToUpper()).ToList();
+            Assert.All(names, n => Assert.Equal(held.Contains(n.ToUpper()), sheet.ActiveSheet.Range[3 + names.IndexOf(n), name].Comment != null));
+
+            // The user gives the ledgers new names (the stand-in keeps what earlier runs created) and uploads.
+            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Tag;
+            WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
+            Assert.Equal(new object[] { "Sundry Debtors", -11800m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Asha Traders " + Tag).Single());
+            Assert.Equal(new object[] { "Capital Account", 100000m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Owner's Capital " + Tag).Single());
+        }
+
+        /// <summary>Opens a migration of the hub for the given dates; gives the screen it opens with the documents.</summary>
+        private static T Fetch<T>(Form hub, string button, DateTime from, DateTime to) where T : Form
+        {
+            WithDialogsAnswered(() =>
+            {
+                Click(hub, button);
+                var criteria = Application.OpenForms.OfType<QuickBooksFetchCriteriaForm>().Single();
+                Field<DateTimePicker>(criteria, "dtpStartDate").Value = from;
+                Field<DateTimePicker>(criteria, "dtpEndDate").Value = to;
+                Click(criteria, "btnOk_Click");
+            });
+            return Application.OpenForms.OfType<T>().Last();
+        }
+
+        /// <summary>
+        /// The user's steps on a screen holding migrated documents: the ledger of the first row is renamed to one Tally
+        /// lacks, verify offers to create it and is agreed to, the ledger is created, the documents are uploaded.
+        /// </summary>
+        private string UploadWithANewLedger(Form screen, string sheet, string column)
+        {
+            var cell = Field<Spreadsheet>(screen, sheet).ActiveSheet.Range[3, Field<int>(screen, column)];
+            cell.Value += " " + Tag;
+            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(screen, "btnVerify_Click"), "Missing Ledger"));
+            WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateNewLedgerForm>().Single(), "btnCreate_Click"));
+            WithDialogsAnswered(() => Click(screen, "btnUpload_Click"));
+            return cell.Value;
+        }
+
+        /// <summary>The Tally stand-in's voucher lines (date, type, number, amount) of that ledger.</summary>
+        private static List<(DateTime, string, string, decimal)> Lines(string ledger) =>
+            Tally("SELECT v.`$Date`, v.`$VoucherTypeName`, v.`$VoucherNumber`, e.`$Amount` FROM Voucher v JOIN LedgerEntry e ON e.`$VoucherId` = v.`$MasterId` WHERE e.`$LedgerName` = ?", ledger)
+                .Select(r => ((DateTime)r[0], (string)r[1], (string)r[2], (decimal)r[3])).ToList();
+
+        [Fact]
+        public void QuickBooksSalesOfTheRangeReachTallyOnceTheMissingCustomerIsCreated()
+        {
+            var sales = Fetch<SalesForm>(QuickBooksToTally(), "btnSalesDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var invoice = MigrationScreens.Rows(Field<Spreadsheet>(sales, "salesSpreadSheet"), "Invoice_Number").Single();
+            Assert.Equal(("Asha Traders", "10000.00", "900", "11800.00"), (invoice["Customer_Name"], invoice["Sales"], invoice["CGST 9%"], invoice["Total"]));
+            var customer = UploadWithANewLedger(sales, "salesSpreadSheet", "customerNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 6, 10), "Sales", "INV-101", -11800m), Lines(customer).Single());
+        }
+
+        [Fact]
+        public void QuickBooksBillsOfTheRangeReachTallyOnceTheMissingSupplierIsCreated()
+        {
+            var purchase = Fetch<PurchaseForm>(QuickBooksToTally(), "btnPurchaseDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var supplier = UploadWithANewLedger(purchase, "purchaseSpreadSheet", "supplierNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 6, 12), "Purchase", "B-201", 5720m), Lines(supplier).Single());
+        }
+
+        [Fact]
+        public void QuickBooksJournalsOfTheRangeReachTallyOnceTheMissingLedgerIsCreated()
+        {
+            var journal = Fetch<JournalByRowForm>(QuickBooksToTally(), "btnJournalDataMigration_Click", new DateTime(2023, 4, 1), new DateTime(2023, 4, 1));
+            var ledger = UploadWithANewLedger(journal, "journalSpreadSheet", "ledgerNameColumnIndex");
+            Assert.Equal((new DateTime(2023, 4, 1), "Journal", "1", -100000m), Lines(ledger).Single());
+        }
+
+        [Fact]
+        public void QuickBooksRangeWithoutDocumentsOpensAnEmptySalesSheet()
+        {
+            var sales = Fetch<SalesForm>(QuickBooksToTally(), "btnSalesDataMigration_Click", new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
+            Assert.Empty(MigrationScreens.Rows(Field<Spreadsheet>(sales, "salesSpreadSheet"), "Invoice_Number"));
+        }
+
+        [Fact]
+        public void QuickBooksDocumentsOfTheRangeAreDownloadedIntoFoldersByDateAndDocument()
+        {
+            var hub = QuickBooksToTally();
+            Click(hub, "btnQbDownloadAttachments_Click");
+            var download = Application.OpenForms.OfType<QuickBooksDocumentsDownloadForm>().Single();
+            var folder = Path.Combine(Root, "documents");
+            Field<TextBox>(download, "txtQuickBooksDownloadFolder").Text = folder;
+            foreach (var year in new[] { 2020, 2023 })
+            {
+                Field<DateTimePicker>(download, "dtpFromDate").Value = new DateTime(year, 6, 1);
+                Field<DateTimePicker>(download, "dtpToDate").Value = new DateTime(year, 6, 30);
+                Assert.Equal(new[] { "Success" }, WithDialogsAnswered(() => Click(download, "btnDownload_Click")));
+                if (year == 2020) Assert.False(Directory.Exists(folder));
+            }
+            var file = Path.Combine(folder, "2023", "June", "Bill", "201", "bill-201.txt");
+            Assert.Equal("Bill B-201 from Chetan Supplies: 4 widgets, stationery.", File.ReadAllText(file));
         }
     }
 }
