@@ -96,7 +96,7 @@ namespace ZohoBusinessLayer
                 // types.
                 var salesLedgers = GetChartOfAccounts(zohoConfiguration).Where(c =>
                     "other_income".Equals(c.ZohoAccountType) || 
-                    "other_expenses".Equals(c.ZohoAccountType)).ToList();
+                    "other_expense".Equals(c.ZohoAccountType)).ToList();
                 return salesLedgers;
             }
             catch (Exception e)
@@ -290,7 +290,7 @@ namespace ZohoBusinessLayer
                 try
                 {
                     var purchaseLedgers = GetChartOfAccounts(zohoConfiguration).Where(c =>
-                            "expenses".Equals(c.ZohoAccountType) ||
+                            "expense".Equals(c.ZohoAccountType) ||
                             "cost_of_goods_sold".Equals(c.ZohoAccountType)
                         ).ToList();
                     return purchaseLedgers;

@@ -191,6 +191,8 @@ namespace ZohoStandIn
                 return (400, Error(1002, missing));
             }
             record[meta[2]] = (nextId++).ToString();
+            // A contact posted without a type is a customer, as the list reply always carries one.
+            if (meta[0] == "contacts" && record["contact_type"] == null) record["contact_type"] = "customer";
             string parentId = (string)record["parent_account_id"];
             if (!string.IsNullOrEmpty(parentId))
             {

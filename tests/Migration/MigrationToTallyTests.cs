@@ -91,14 +91,18 @@ namespace Tests.Migration
                 .ToDictionary(r => sheet.ActiveSheet.Range[r, name].DisplayText, r => sheet.ActiveSheet.Range[r, other].DisplayText);
         }
 
-        // Upload is not run: the ledger request templates it reads (JaldeTix.XmlRequestTemplate.*LedgerCreation.xml) are not in the tree.
         [Fact]
-        public void ZohoAccountsReachTheTallySheetAndVerifyFlagsTheOneWithoutTallyParent()
+        public void ZohoMastersReachTheTallySheetVerifyFlagsTheOneWithoutTallyParentAndUploadCreatesThem()
         {
             Template("ZohoToTallyMasterDataImportSheet.xlsx", "Name", "Tally_Parent_Name", "Zoho_Parent_Name", "Credit", "Debit",
                 "State", "Country", "GST_Registration_Type", "PartyGSTIN", "IsGstApplicable", "InventoryAffected", "GstRate", "HSNCode", "Address1", "Address2", "Address3", "Address4", "PinCode", "Status", "StatusComments");
-            var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
-            configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
+            var configuration = ZohoBooksTests.SignedIn();
+            // A cash account (Zoho's cash type has no default Tally group) and a customer, new in each run.
+            var run = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var account = new DataTable();
+            foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" }) account.Columns.Add(column);
+            new ZohoLedgerBl().AddChartOfAccounts(configuration, account.Rows.Add("Till " + run, "cash", "", ""), new DateTime(2024, 4, 1));
+            new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + run });
             var metadata = Metadata();
             IFileUtility fileUtility = new FileUtility();
             var access = new UserAuthorizationResult { AccessList = new List<string> { "ZOHO_TO_TALLY" } };
@@ -113,15 +117,27 @@ namespace Tests.Migration
             var sheet = Field<Spreadsheet>(import, "masterDataSpreadSheet");
             var parents = Rows(sheet, "Tally_Parent_Name");
             Assert.Equal("Direct Incomes", parents["Sales"]);
-            Assert.Equal("Current Liabilities", parents["GST Payable"]);
-            Assert.Equal("", parents["Office Supplies"]);
+            Assert.Equal("Direct Expenses", parents["Office Supplies"]);
+            Assert.Equal("Sundry Debtors", parents["Asha Stores " + run]);
+            Assert.Equal("", parents["Till " + run]);
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
-            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), 2].Comment.Text);
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Till " + run), 2].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
+
+            // The user gives the cash accounts their Tally group, drops what Tally already holds and uploads.
+            foreach (var row in Enumerable.Range(3, names.Count).Where(r => sheet.ActiveSheet.Range[r, 2].DisplayText == "")) sheet.ActiveSheet.Range[row, 2].Value = "Cash-in-Hand";
+            WithDialogsAnswered(() =>
+            {
+                Call(import, "RemoveAlreadyAvailableLedgers");
+                Call(import, "btnUpload_Click", null, EventArgs.Empty);
+            });
+            var tally = new LedgerDL().GetAllLedgers();
+            Assert.Equal("Cash-in-Hand", tally.Single(l => l.Name == "Till " + run).Parent);
+            Assert.Equal("Sundry Debtors", tally.Single(l => l.Name == "Asha Stores " + run).Parent);
         }
-    
+
         [Fact]
         public void QuickBooksMastersAsAtTheChosenDateReachTheTallySheetAndVerifyFlagsTheLedgerTallyHolds()
         {

@@ -32,7 +32,7 @@ namespace Tests.Zoho
 
     public class ZohoBooksTests : IClassFixture<ZohoStandInFixture>
     {
-        private static IZohoConfiguration SignedIn()
+        internal static IZohoConfiguration SignedIn()
         {
             var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
             configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
