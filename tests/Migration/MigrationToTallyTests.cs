@@ -19,6 +19,7 @@ using Tests.Zoho;
 using Utility;
 using Utility.Interface;
 using Xunit;
+using static Tests.Screen;
 using ZohoBusinessLayer;
 
 namespace Tests.Migration
@@ -64,23 +65,6 @@ namespace Tests.Migration
 
         private static EntityMetadata Metadata() =>
             new EntityMetadata(new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd"), string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-
-        private static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-        private static object Call(Form form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
-        /// <summary>Runs the action with every message box it opens closed.</summary>
-        private static void WithDialogsAnswered(Action action)
-        {
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
-                timer.Start();
-                action();
-            }
-        }
 
         /// <summary>Name → value of the given column, for the import sheet's rows in order.</summary>
         private static Dictionary<string, string> Rows(Spreadsheet sheet, string column)
