@@ -117,5 +117,26 @@ namespace Tests.Zoho
             Assert.Equal("expense", accounts.Single(a => a.Name == "Stationery " + run).ZohoAccountType);
             Assert.Equal("expense", accounts.Single(a => a.Name == "Freight " + run).ZohoAccountType);
         }
+
+        // Upload is not run: the screen's Upload reads the rows and posts nothing to Zoho.
+        [Fact]
+        public void PurchaseWithInventoryTakesZohoExpenseAccountsAndFlagsTheUnknownSupplier()
+        {
+            var (uiHelper, metadata) = Dependencies();
+            new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Traders " + run });
+            object[] Line(string number, string supplier) => new object[] { "Voucher_Type", "Purchase", "Invoice_Date", new DateTime(2024, 4, 2), "Invoice_Number", number,
+                "Supplier_Name", supplier, "Place_of_Supply", "KA", "Purchase_Ledger_Name", "Office Supplies", "Inventory_Name", "LED Monitor 24in",
+                "Inventory_Qty", 1, "Inventory_Rate", 100, "Inventory_UOM", "Nos", "Inventory_Amount", 100, "Total", 100 };
+            var input = Input(BaseSheet("PurchaseWithInventorySheet.xlsx"), Path.Combine(_root, "purchase.xlsx"), Line("P" + run, "Asha Traders " + run), Line("Q" + run, "Asha Trader " + run));
+
+            var form = new ZohoPurchaseWithInventoryForm(new FileUtility(), uiHelper, metadata, configuration);
+            form.Show();
+            var sheet = Field<Spreadsheet>(form, "purchaseWithInventorySpreadSheet");
+            sheet.Open(input);
+            WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
+            Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[4, Column(sheet, "Supplier_Name")].Comment.Text);
+            Assert.Equal(new[] { "Asha Trader " + run }, Field<List<string>>(form, "invalidPurchasePartyNameLedgers").Distinct());
+            Assert.Empty(Field<List<string>>(form, "invalidPurchaseLedgers"));
+        }
     }
 }
