@@ -1,11 +1,13 @@
+using System;
+
 namespace BusinessEntity
 {
     /// <summary>
     /// A stock item as known to the accounting system. Two items are equal when their names are
     /// equal (ordinal), so a lookup item built from a sheet row matches the stored item whatever
-    /// its other values.
+    /// its other values. Lists of them sort by name.
     /// </summary>
-    public class StockItem
+    public class StockItem : IComparable<StockItem>
     {
         public StockItem() { }
 
@@ -34,6 +36,11 @@ namespace BusinessEntity
         public override bool Equals(object obj)
         {
             return obj is StockItem other && string.Equals(Name, other.Name);
+        }
+
+        public int CompareTo(StockItem other)
+        {
+            return string.Compare(Name, other?.Name);
         }
 
         public override int GetHashCode()
