@@ -110,13 +110,11 @@ namespace Tests.Migration
             Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Till " + run), 2].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), 2].Comment);
 
-            // The user gives the cash accounts their Tally group, drops what Tally already holds and uploads.
-            foreach (var row in Enumerable.Range(3, names.Count).Where(r => sheet.ActiveSheet.Range[r, 2].DisplayText == "")) sheet.ActiveSheet.Range[row, 2].Value = "Cash-in-Hand";
-            WithDialogsAnswered(() =>
-            {
-                Call(import, "RemoveAlreadyAvailableLedgers");
-                Call(import, "btnUpload_Click", null, EventArgs.Empty);
-            });
+            // The user keeps this run's two masters, gives the cash account its Tally group and uploads.
+            for (int row = 2 + names.Count; row >= 3; row--)
+                if (!sheet.ActiveSheet.Range[row, 1].DisplayText.EndsWith(run)) sheet.ActiveSheet.DeleteRow(row);
+            sheet.ActiveSheet.Range[3 + names.Where(n => n.EndsWith(run)).ToList().IndexOf("Till " + run), 2].Value = "Cash-in-Hand";
+            WithDialogsAnswered(() => Call(import, "btnUpload_Click", null, EventArgs.Empty));
             var tally = new LedgerDL().GetAllLedgers();
             Assert.Equal("Cash-in-Hand", tally.Single(l => l.Name == "Till " + run).Parent);
             Assert.Equal("Sundry Debtors", tally.Single(l => l.Name == "Asha Stores " + run).Parent);

@@ -48,7 +48,7 @@ namespace Tests.Zoho
 
         public void Dispose()
         {
-            Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
+            WithDialogsAnswered(() => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close()));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
             Directory.Delete(_root, true);
         }
@@ -130,9 +130,8 @@ namespace Tests.Zoho
             var input = Input(BaseSheet("PurchaseWithInventorySheet.xlsx"), Path.Combine(_root, "purchase.xlsx"), Line("P" + run, "Asha Traders " + run), Line("Q" + run, "Asha Trader " + run));
 
             var form = new ZohoPurchaseWithInventoryForm(new FileUtility(), uiHelper, metadata, configuration);
-            form.Show();
             var sheet = Field<Spreadsheet>(form, "purchaseWithInventorySpreadSheet");
-            sheet.Open(input);
+            WithDialogsAnswered(() => { form.Show(); sheet.Open(input); });
             WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)));
             Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[4, Column(sheet, "Supplier_Name")].Comment.Text);
             Assert.Equal(new[] { "Asha Trader " + run }, Field<List<string>>(form, "invalidPurchasePartyNameLedgers").Distinct());
