@@ -186,7 +186,7 @@ namespace JaldeTix
             this.toggleResetButton.Size = new System.Drawing.Size(135, 33);
             this.toggleResetButton.Slider = sliderCollection1;
             this.toggleResetButton.TabIndex = 147;
-            this.toggleResetButton.ToggleState = Syncfusion.Windows.Forms.Tools.ToggleButtonState.Inactive;
+            this.toggleResetButton.ToggleState = Syncfusion.Windows.Forms.Tools.ToggleButtonState.Active;
             this.toggleResetButton.ToggleStateChanged += new Syncfusion.Windows.Forms.Tools.ToggleStateChangedEventHandler(this.toggleResetButton_ToggleStateChanged);
             // 
             // btnVerify

@@ -1130,6 +1130,8 @@ namespace JaldeTix
                     SetCellEvents();
                     SetNumberFormat();
                     LoadImportedJournalEntities();
+                    // Imported vouchers carry no voucher type; they get the default one, as the by row screen writes it.
+                    SetDefaultVoucherType();
                 }
             }
             catch (Exception exc)

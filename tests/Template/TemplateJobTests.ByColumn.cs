@@ -10,12 +10,12 @@ namespace Tests.Template
             "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales @ 18%,CGST,SGST",
             "Sales,2024-04-15,A{n},Mehta Electronics,100,9,9", "Sales,2024-04-16,B{n},,100,9,9" }));
 
-        [Fact(Skip = "the purchase screen sends its Total column to Tally as a ledger ('Ledger Total does not exist'); cause not found yet")]
+        [Fact]
         public void PurchaseByColumnTemplate() => Assert.Single(Run("btnPurchaseByColumnFromTemplate", "Purchase", new[] {
             "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase @ 18%,CGST,SGST",
             "Purchase,2024-04-15,A{n},Sharma Suppliers,100,9,9", "Purchase,2024-04-16,B{n},,100,9,9" }));
 
-        [Fact(Skip = "the credit notes screen sends its Total column to Tally as a ledger ('Ledger Total does not exist'); cause not found yet")]
+        [Fact]
         public void CreditNotesByColumnTemplate() => Assert.Single(Run("btnCreditNotesByColumnFromTemplate", "Credit Note", new[] {
             "Voucher Type,Credit Note Date,Credit Note Number,Invoice Date,Invoice Number,Customer Name,Nature of Return,Sales @ 18%,CGST,SGST",
             "Credit Note,2024-04-20,A{n},2024-04-10,S/1,Mehta Electronics,01-Sales Return,100,9,9", "Credit Note,2024-04-21,B{n},2024-04-10,S/1,,01-Sales Return,100,9,9" }));
@@ -25,36 +25,36 @@ namespace Tests.Template
             "Voucher Type,Debit Note Date,Debit Note Number,Invoice Date,Invoice Number,Supplier Name,Nature of Return,Purchase @ 18%,CGST,SGST",
             "Debit Note,2024-04-20,A{n},2024-04-05,P/1,Sharma Suppliers,01-Sales Return,100,9,9", "Debit Note,2024-04-21,B{n},2024-04-05,P/1,,01-Sales Return,100,9,9" }));
 
-        [Fact(Skip = "the journal by column screen's voucher type choice is not made yet (Tally: Voucher Type '' does not exist)")]
+        [Fact]
         public void JournalByColumnTemplate() => Assert.Single(Run("btnJournalByColumnTemplate", "Journal", new[] {
             "Voucher Number,Transaction Date,Narration,Freight Charges,Cash",
             "A{n},2024-04-15,freight,100,-100", "B{n},2024-04-16,unbalanced,100,-90" }));
 
-        [Fact(Skip = "the journal by row screen's upload leaves every row without a status; cause not found yet")]
+        [Fact(Skip = "the test takes out only the flagged line of voucher B, which leaves B's other line unbalanced; the upload then verifies again and stops ('Sum Of Credit and Debit Amount should be 0.'), so no row gets a status (the screen is right; the blank row between vouchers has no status either)")]
         public void JournalByRowTemplate() => Assert.Single(Run("btnJournalByRowTempate", "Journal", new[] {
             "Voucher Number,Transaction Date,Ledger Name,Debit,Credit,Narration",
             "A{n},2024-04-15,Freight Charges,100,,freight", "A{n},2024-04-15,Cash,,100,freight",
             "B{n},2024-04-16,,100,,no ledger", "B{n},2024-04-16,Cash,,100,no ledger" }));
 
-        [Fact(Skip = "the saved sheet has a column without a header after the ledger columns are added ('Kindly provide column name in exel sheet')")]
+        [Fact]
         public void SalesWithInventoryByColumnTemplate() => Assert.Single(Run("btnSalesWithInventoryByColumnFromTemplate", "Sales", new[] {
             "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,CGST,SGST",
             "Sales,2024-04-15,A{n},Mehta Electronics,Sales @ 18%,LED Monitor 24in,1,9000,Nos,9000,810,810",
             "Sales,2024-04-16,B{n},Mehta Electronics,,LED Monitor 24in,1,9000,Nos,9000,810,810" }));
 
-        [Fact(Skip = "the saved sheet has a column without a header after the ledger columns are added ('Kindly provide column name in exel sheet')")]
+        [Fact]
         public void PurchaseWithInventoryByColumnTemplate() => Assert.Single(Run("btnPurchaseWithInventoryByColumnFromTemplate", "Purchase", new[] {
             "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,CGST,SGST",
             "Purchase,2024-04-15,A{n},Sharma Suppliers,Purchase @ 18%,Wireless Keyboard,10,900,Nos,9000,810,810",
             "Purchase,2024-04-16,B{n},Sharma Suppliers,,Wireless Keyboard,10,900,Nos,9000,810,810" }));
 
-        [Fact(Skip = "the saved sheet has a column without a header after the ledger columns are added ('Kindly provide column name in exel sheet')")]
+        [Fact]
         public void SalesWithInventoryWithBatchByColumnTemplate() => Assert.Single(Run("btnSalesWithInventoryWithBatchByColumnFromTemplate", "Sales", new[] {
             "Voucher Type,Invoice Date,Invoice Number,Customer Name,Sales Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,Batch Number,Godown Name,CGST,SGST",
             "Sales,2024-04-15,A{n},Mehta Electronics,Sales @ 18%,LED Monitor 24in,1,9000,Nos,9000,B1,Main Location,810,810",
             "Sales,2024-04-16,B{n},Mehta Electronics,,LED Monitor 24in,1,9000,Nos,9000,B1,Main Location,810,810" }));
 
-        [Fact(Skip = "the purchase with batch screen does not open after Next; cause not found yet")]
+        [Fact]
         public void PurchaseWithInventoryWithBatchByColumnTemplate() => Assert.Single(Run("btnPurchaseWithInventoryWithBatchByColumnFromTemplate", "Purchase", new[] {
             "Voucher Type,Invoice Date,Invoice Number,Supplier Name,Purchase Ledger Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,Batch Number,Godown Name,CGST,SGST",
             "Purchase,2024-04-15,A{n},Sharma Suppliers,Purchase @ 18%,Wireless Keyboard,10,900,Nos,9000,B1,Main Location,810,810",

@@ -74,6 +74,8 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventoryByColumn
                 {
                     entity.TaxEntities.Add(new TaxEntity { TaxName = ledgerAmount.Item1, TaxAmount = ledgerAmount.Item2 });
                 }
+                // The line's total is its item amount and its ledger columns, as the next screen checks it.
+                entity.TotalAmount = entity.InventoryAmount + GetLedgerAmounts(row).Sum(l => l.Item2);
                 entities.Add(entity);
             });
             new PurchaseWithInventoryForm(FileUtility, UiHelper, EntityMetadata, entities).Show();

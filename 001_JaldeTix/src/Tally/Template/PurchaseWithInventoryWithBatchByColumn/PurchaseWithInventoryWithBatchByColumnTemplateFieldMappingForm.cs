@@ -85,6 +85,8 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventoryWithBatchByColumn
                         entity.PurchaseLedgerEntities.Add(new PurchaseLedgerEntity(ledgerAmount.Item1, ledgerAmount.Item2));
                     }
                 }
+                // The line's total is its item amount and its ledger columns, as the next screen checks it.
+                entity.TotalAmount = entity.InventoryAmount + GetLedgerAmounts(row).Sum(l => l.Item2);
                 entities.Add(entity);
             });
             new PurchaseWithInventoryWithBatchForm(FileUtility, UiHelper, EntityMetadata, entities).Show();
