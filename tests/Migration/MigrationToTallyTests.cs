@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -31,10 +32,14 @@ namespace Tests.Migration
         private static Dictionary<string, string> Rows(Spreadsheet sheet, string column) => MigrationScreens.Rows(sheet).ToDictionary(r => r["Name"], r => r[column]);
 
         [Fact]
-        public void ZohoAccountsReachTheTallySheetAndVerifyFlagsTheOneWithoutTallyParent()
+        public void ZohoMastersReachTheTallySheetVerifyFlagsTheOneWithoutTallyParentAndUploadCreatesThem()
         {
-            var configuration = new ZohoConfiguration { OrganizationId = "60000000001", ClientId = "client", ClientSecret = "secret", RefreshToken = "refresh" };
-            configuration.AccessToken = new ZohoAuthBl().GetAccessTokenFromRefreshToken(configuration).access_token;
+            var configuration = ZohoBooksTests.SignedIn();
+            // A cash account (Zoho's cash type has no default Tally group) and a customer, new in each run.
+            var account = new DataTable();
+            foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" }) account.Columns.Add(column);
+            new ZohoLedgerBl().AddChartOfAccounts(configuration, account.Rows.Add("Till " + Tag, "cash", "", ""), new DateTime(2024, 4, 1));
+            new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + Tag });
             var metadata = Metadata();
             IFileUtility fileUtility = new FileUtility();
             var access = new UserAuthorizationResult { AccessList = new List<string> { "ZOHO_TO_TALLY" } };
@@ -42,23 +47,32 @@ namespace Tests.Migration
             WithDialogsAnswered(() =>
             {
                 form.Show();
-                Call(form, "btnZohoToTallyLedgersMigrations_Click", null, EventArgs.Empty);
+                Click(form, "btnZohoToTallyLedgersMigrations_Click");
             });
 
             var import = Application.OpenForms.OfType<ZohoToTallyMasterDataImportForm>().Single();
             var sheet = Field<Spreadsheet>(import, "masterDataSpreadSheet");
             var parents = Rows(sheet, "Tally_Parent_Name");
             Assert.Equal("Direct Incomes", parents["Sales"]);
-            Assert.Equal("Current Liabilities", parents["GST Payable"]);
-            Assert.Equal("", parents["Office Supplies"]);
+            Assert.Equal("Direct Expenses", parents["Office Supplies"]);
+            Assert.Equal("Sundry Debtors", parents["Asha Stores " + Tag]);
+            Assert.Equal("", parents["Till " + Tag]);
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
             int parent = Field<int>(import, "tallyParentNameColumnIndex");
-            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Office Supplies"), parent].Comment.Text);
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Till " + Tag), parent].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), parent].Comment);
+
+            // The user keeps this run's two masters, gives the cash account its Tally group and uploads.
+            for (int r = names.Count - 1; r >= 0; r--) if (!names[r].EndsWith(Tag)) sheet.ActiveSheet.DeleteRow(3 + r);
+            sheet.ActiveSheet.Range[3 + names.Where(n => n.EndsWith(Tag)).ToList().IndexOf("Till " + Tag), parent].Value = "Cash-in-Hand";
+            WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
+            var tally = new LedgerDL().GetAllLedgers();
+            Assert.Equal("Cash-in-Hand", tally.Single(l => l.Name == "Till " + Tag).Parent);
+            Assert.Equal("Sundry Debtors", tally.Single(l => l.Name == "Asha Stores " + Tag).Parent);
         }
-    
+
         /// <summary>The QuickBooks to Tally screen as the main window opens it, signed in through the stand-in.</summary>
         private static QuickBooksTallyMigrationForm QuickBooksToTally()
         {
