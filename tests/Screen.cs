@@ -12,11 +12,25 @@ namespace Tests
     /// </summary>
     internal static class Screen
     {
-        internal static object Call(Form form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
 
-        internal static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        private static System.Collections.Generic.IEnumerable<Type> Types(object target)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType) yield return type;
+        }
+
+        /// <summary>Runs a method of the object or its bases by name: the overload taking the given arguments, else one taking none.</summary>
+        internal static object Call(object target, string method, params object[] args)
+        {
+            int count = args?.Length ?? 0;
+            var found = Types(target).SelectMany(t => t.GetMethods(Members)).Where(m => m.Name == method && (m.GetParameters().Length == count || m.GetParameters().Length == 0))
+                .OrderBy(m => m.GetParameters().Length == count ? 0 : 1).FirstOrDefault() ?? throw new MissingMethodException(target.GetType().Name, method);
+            return found.Invoke(target, found.GetParameters().Length == 0 ? null : args);
+        }
+
+        /// <summary>A field of the object or its bases by name.</summary>
+        internal static T Field<T>(object target, string name) =>
+            (T)(Types(target).Select(t => t.GetField(name, Members)).FirstOrDefault(f => f != null) ?? throw new MissingFieldException(target.GetType().Name, name)).GetValue(target);
 
         /// <summary>Runs the action with every message box it opens closed; one titled yesTo is answered Yes.</summary>
         internal static void WithDialogsAnswered(Action action, string yesTo = null)

@@ -14,6 +14,7 @@ using TallyServiceLayer;
 using Utility;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests
 {
     /// <summary>
@@ -90,15 +91,6 @@ namespace Tests
             if (file != null) Field<Spreadsheet>(form, spreadsheet).Open(file);
             return form;
         }
-
-        protected static object Call(Form form, string method, params object[] args)
-        {
-            var found = form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
-            return found.Invoke(form, found.GetParameters().Length == 0 ? null : args);
-        }
-
-        protected static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 
         /// <summary>Runs the action while a timer closes each dialog it opens; returns the message boxes' texts.</summary>
         internal static List<string> Dismissing(Action action)

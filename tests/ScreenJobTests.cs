@@ -71,12 +71,6 @@ namespace Tests
             return (fileUtility, new UIHelper(fileUtility, metadata), metadata);
         }
 
-        internal static object Call(Form form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
-        internal static T Field<T>(Form form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
         internal static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
         /// <summary>Answers every message box the screen shows while the action runs.</summary>

@@ -14,6 +14,7 @@ using TallyServiceLayer;
 using Utility;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
     /// <summary>
@@ -109,25 +110,6 @@ namespace Tests.ECommerce
             return comment;
         }
 
-        public static object Call(object target, string method, params object[] args)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var found = type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (found != null) return found.Invoke(target, args);
-            }
-            throw new MissingMethodException(target.GetType().Name, method);
-        }
-
-        public static T Field<T>(object target, string name)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var found = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (found != null) return (T)found.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
 
         public static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 

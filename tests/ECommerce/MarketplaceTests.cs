@@ -11,6 +11,7 @@ using JaldeTix.ECommerce.Shopify;
 using Syncfusion.WinForms.ListView;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
     /// <summary>
@@ -47,7 +48,7 @@ namespace Tests.ECommerce
                 if (isReturn)
                 {
                     // The user picks the nature of the returns on the sheet.
-                    var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "creditNotesWithInventorySpreadSheet").ActiveSheet;
+                    var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "creditNotesWithInventorySpreadSheet").ActiveSheet;
                     int column = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Nature_of_Return");
                     foreach (int row in new[] { 3, 4 }) sheet.Range[row, column].Value = "01-Sales Return";
                 }

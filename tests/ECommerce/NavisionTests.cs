@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using JaldeTix.ECommerce.Navision;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
     /// <summary>A Navision sales invoice from the Navision screen to a sale with items in Tally.</summary>
@@ -34,10 +35,10 @@ namespace Tests.ECommerce
                 var sales = job.Click(form, "btnLoad");
                 // The invoice names no sales ledger and no totals: the user picks the ledger on the
                 // sheet and has the totals worked out without rounding.
-                var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
                 int ledger = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Sales_Ledger_Name");
                 foreach (int row in new[] { 3, 4 }) sheet.Range[row, ledger].Value = "Sales @ 18%";
-                Job.Call(sales, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Job.Field<ToolStripItem>(sales, "tsiNoRounding")));
+                Call(sales, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(sales, "tsiNoRounding")));
                 Assert.Equal("Inventory does not exists in tally.", job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
                 Assert.Contains("N" + job.Number, Job.Vouchers("Sales"));
             }

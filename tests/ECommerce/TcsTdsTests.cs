@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using JaldeTix.ECommerce.Flipkart;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
     /// <summary>Flipkart's TCS/TDS report from the Flipkart screen to journals in Tally.</summary>
@@ -24,7 +25,7 @@ namespace Tests.ECommerce
                 // The TDS ledger is misspelt: the journal with TDS is flagged.
                 foreach (var (box, ledger) in new[] { ("TCSLedger", "TCS Receivable"), ("TDSLedger", "TDS Recievable"), ("FlipkartLedger", "Flipkart") }) form.Controls[box].Text = ledger;
                 var journal = job.Click(form, "btnLoad");
-                var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journal, "journalSpreadSheet").ActiveSheet;
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journal, "journalSpreadSheet").ActiveSheet;
                 job.Click(journal, "btnVerify", false);
                 // Each journal debits the TCS and TDS ledgers and credits Flipkart with their sum.
                 Assert.Equal(new[] { "TCS Receivable/20.00/", "Flipkart//20.00", "//", "TCS Receivable/10.00/", "TDS Recievable/5.00/", "Flipkart//15.00" },
@@ -34,7 +35,7 @@ namespace Tests.ECommerce
                 // The user corrects the ledger name and uploads.
                 sheet.Range[7, 5].Value = "TDS Receivable";
                 job.Click(journal, "btnUpload", false);
-                Assert.All(Job.Field<DataTable>(journal, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r["Voucher_Number"].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
+                Assert.All(Field<DataTable>(journal, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r["Voucher_Number"].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
                 var vouchers = Job.Vouchers("Journal");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.Contains("B" + job.Number, vouchers);

@@ -8,6 +8,7 @@ using JaldeTix;
 using JaldeTix.ECommerce.Zerodha;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
     /// <summary>A Zerodha contract note from the Zerodha screen to a journal with inventory in Tally.</summary>
@@ -38,7 +39,7 @@ namespace Tests.ECommerce
                 ((ComboBox)form.Controls["LedgerName"]).SelectedItem = "Capital";
                 ((ComboBox)form.Controls["Zerodha"]).SelectedItem = "HDFC Bank";
                 var journalForm = job.Click(form, "btnLoad");
-                var journal = Job.Field<List<JournalWithInventoryEntity>>(journalForm, "JournalWithInventoryEntities").Single();
+                var journal = Field<List<JournalWithInventoryEntity>>(journalForm, "JournalWithInventoryEntities").Single();
 
                 // The bought shares debited and the sold ones credited, by their names before " - EQ / ";
                 // the misspelt GST row is left out, so the journal does not balance.
@@ -47,7 +48,7 @@ namespace Tests.ECommerce
                 Assert.Equal(new[] { "LedgerName Capital", "Zerodha HDFC Bank" }, job.UiHelper.GetZerodhaContractNotesFieldMappings(job.Metadata.Company.Guid).Select(m => $"{m.PririRaColumnName} {m.ZerodhaContractNotesColumnName}"));
 
                 // The journal screen flags the difference; the user adds the State GST line and uploads.
-                var sheet = Job.Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journalForm, "journalWithInventorySpreadSheet");
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journalForm, "journalWithInventorySpreadSheet");
                 job.Click(journalForm, "btnVerify", false);
                 Assert.Equal(new[] { "Sum Of Credit and Debit Amount should be 0." }, job.Messages);
                 int last = sheet.ActiveSheet.UsedRange.LastRow + 1;

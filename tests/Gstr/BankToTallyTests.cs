@@ -13,6 +13,7 @@ using UglyToad.PdfPig.Writer;
 using Xunit;
 using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
 
+using static Tests.Screen;
 namespace Tests.Gstr
 {
     /// <summary>

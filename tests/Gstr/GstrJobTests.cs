@@ -11,6 +11,7 @@ using Syncfusion.WinForms.DataGrid;
 using Xunit;
 using Spreadsheet = Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet;
 
+using static Tests.Screen;
 namespace Tests.Gstr
 {
     /// <summary>

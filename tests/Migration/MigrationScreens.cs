@@ -9,6 +9,7 @@ using BusinessEntity;
 using DataLayer;
 using Syncfusion.Windows.Forms.Spreadsheet;
 
+using static Tests.Screen;
 namespace Tests.Migration
 {
     /// <summary>
@@ -42,12 +43,6 @@ namespace Tests.Migration
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
             Directory.Delete(Root, true);
         }
-
-        internal static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-        internal static object Call(object form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
         internal static object Click(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
 

@@ -11,11 +11,11 @@ using Tests.Zoho;
 using Xunit;
 using ZohoBusinessLayer;
 
+using static Tests.Screen;
 namespace Tests.Migration
 {
     public class MigrationTests : IClassFixture<ZohoStandInFixture>, IClassFixture<QuickBooksServerFixture>
     {
-        private static T Field<T>(object form, string name) => MigrationScreens.Field<T>(form, name);
 
         /// <summary>Runs a click handler; the title of the last message box it opened (closed so the test goes on).</summary>
         private static string Click(Form form, string handler) => MigrationScreens.WithDialogsAnswered(() => MigrationScreens.Click(form, handler)).LastOrDefault();

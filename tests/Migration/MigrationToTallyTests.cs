@@ -19,6 +19,7 @@ using Utility.Interface;
 using Xunit;
 using ZohoBusinessLayer;
 
+using static Tests.Screen;
 namespace Tests.Migration
 {
     /// <summary>

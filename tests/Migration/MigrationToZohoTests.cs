@@ -14,6 +14,7 @@ using Utility;
 using Xunit;
 using ZohoBusinessLayer;
 
+using static Tests.Screen;
 namespace Tests.Migration
 {
     /// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.Purchase
 {
     /// <summary>The purchase side's and the bank's Excel to Tally screens, run against the Tally stand-in.</summary>

@@ -14,6 +14,7 @@ using TallyServiceLayer;
 using Xunit;
 using static Tests.Start.StartScreensTests;
 
+using static Tests.Screen;
 namespace Tests.Template
 {
     /// <summary>
@@ -54,12 +55,6 @@ namespace Tests.Template
             for (var type = target.GetType(); type != null; type = type.BaseType) yield return type;
         }
 
-        private static object Call(object target, string method, params object[] args) => Types(target)
-            .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
-
-        private static T Get<T>(object target, string field) =>
-            (T)Types(target).Select(t => t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)).First(f => f != null).GetValue(target);
 
         private string WriteFile(params string[] lines)
         {
@@ -124,7 +119,7 @@ namespace Tests.Template
                 if (flagged.Count > 0) { notes.AddRange(flagged); sheet.ActiveSheet.DeleteRow(row); }
             }
             messages.AddRange(Dismissing(() => Call(form, "btnUpload_Click", form, EventArgs.Empty)));
-            return (notes, Get<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"] + ("Uploaded".Equals(r["Status"]) ? "" : ": " + r["StatusComments"])).ToList());
+            return (notes, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"] + ("Uploaded".Equals(r["Status"]) ? "" : ": " + r["StatusComments"])).ToList());
         }
 
         /// <summary>
@@ -178,7 +173,7 @@ namespace Tests.Template
 
             string file = WriteFile(header, $"2024-04-15,Mehta Electronics,1180,,R{number}", "", $"2024-04-16,,,590,X{number}", $"2024-04-16,Sharma Suppliers,,590,P{number}");
             var bank = (BankOrCashForm)Map("btnBankTemplate", file);
-            var banks = Get<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
+            var banks = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
             banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
             var (notes, statuses) = VerifyAndUpload(bank);
             Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);

@@ -6,6 +6,7 @@ using DataLayer;
 using JaldeTix;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.Templates
 {
     /// <summary>
