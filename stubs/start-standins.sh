@@ -58,7 +58,7 @@ if ! mariadb-admin --no-defaults --protocol=tcp -h127.0.0.1 -P"$TALLY_DB_PORT" p
   wait_for MariaDB mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping
 fi
 DB="mariadb --no-defaults --socket=$DB_SOCKET -uroot"
-if [ -S "$DB_SOCKET" ] && [ -z "$($DB -N -e "SHOW DATABASES LIKE 'TallyUser'")" ]; then
+if mariadb-admin --no-defaults --socket="$DB_SOCKET" -uroot ping >/dev/null 2>&1 && [ -z "$($DB -N -e "SHOW DATABASES LIKE 'TallyUser'")" ]; then
   $DB -e "CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'127.0.0.1' IDENTIFIED BY '$TALLY_DB_PASSWORD';
           CREATE USER IF NOT EXISTS '$TALLY_DB_USER'@'localhost' IDENTIFIED BY '$TALLY_DB_PASSWORD';
           CREATE DATABASE TallyUser CHARACTER SET utf8mb4;

@@ -18,33 +18,13 @@ using static Tests.Screen;
 namespace Tests
 {
     /// <summary>
-    /// The steps the Excel to Tally screen tests share: a fresh application data folder (XDG_CONFIG_HOME under
-    /// Mono) holding the screens' base sheets, the screen opened as the main window opens it for the Tally
+    /// The steps the Excel to Tally screen tests share: the screen opened as the main window opens it for the Tally
     /// stand-in's company, the user's file made from the screen's base sheet, verify, upload, and the
     /// vouchers the stand-in then holds. Classes deriving from it belong in the "LocalDb" collection.
     /// </summary>
-    public abstract class ScreenJob : IDisposable
+    public abstract class ScreenJob : AppData
     {
-        protected readonly string Root = Path.Combine(Path.GetTempPath(), "screen-" + Guid.NewGuid().ToString("N"));
-        protected readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6);
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private static readonly string BaseSheets = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Spreadsheet");
-
-        protected ScreenJob()
-        {
-            var app = Path.Combine(Root, "PririRaApp");
-            foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
-            foreach (var file in Directory.GetFiles(BaseSheets)) File.Copy(file, Path.Combine(app, "Data", "Spreadsheet", Path.GetFileName(file)));
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(Root, true);
-        }
 
         protected static DateTime April(int day) => new DateTime(2024, 4, day);
 
@@ -73,15 +53,6 @@ namespace Tests
             return path;
         }
 
-        /// <summary>What the main window hands a screen: the file utility, the UI helper, the metadata of the Tally company.</summary>
-        protected static (FileUtility, UIHelper, EntityMetadata) Dependencies()
-        {
-            var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
-            var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-            var fileUtility = new FileUtility();
-            return (fileUtility, new UIHelper(fileUtility, metadata), metadata);
-        }
-
         /// <summary>Opens the screen as the main window does and loads the file into its spreadsheet.</summary>
         protected static T Screen<T>(string spreadsheet, string file) where T : Form
         {
@@ -90,28 +61,6 @@ namespace Tests
             Dismissing(form.Show);
             if (file != null) Field<Spreadsheet>(form, spreadsheet).Open(file);
             return form;
-        }
-
-        /// <summary>Runs the action while a timer closes each dialog it opens; returns the message boxes' texts.</summary>
-        internal static List<string> Dismissing(Action action)
-        {
-            var shown = new List<string>();
-            var field = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        if (box.GetType().Name == "MessageBoxForm") shown.Add((string)field.GetValue(box));
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                action();
-                Application.DoEvents();
-            }
-            return shown;
         }
 
         /// <summary>Verify as the upload runs it; the rows flagged, by sheet row, with the comment left on them.</summary>
@@ -151,9 +100,5 @@ namespace Tests
             Assert.DoesNotContain("B" + Number, vouchers);
         }
 
-        /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>
-        protected static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
-            "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
-            $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
     }
 }

@@ -22,12 +22,11 @@ namespace Tests.Gstr
     /// of each line, takes the flagged one out and uploads the rest.
     /// </summary>
     [Collection("LocalDb")]
-    public class BankToTallyTests : ScreenJobTests
+    public class BankToTallyTests : AppData
     {
         /// <summary>Loads the statement as the given bank's layout into the HDFC Bank ledger, then verifies and uploads.</summary>
         private void Upload(Form upload, string file, string layout)
         {
-            ShippedTemplate("BankOrCashSheet.xlsx");
             upload.Show();
             Find<TextBox>(upload, "txtBankFilePath").Text = file;
             Find<SfComboBox>(upload, "cbTemplateName").SelectedValue = layout;

@@ -8,12 +8,12 @@ using Syncfusion.Windows.Forms.Chart;
 using Utility;
 using Xunit;
 
+using static Tests.Screen;
+
 namespace Tests.Gstr
 {
     public class DashboardTests
     {
-        internal static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
         /// <summary>A voucher of three keyboards at 250 for the party; sign 1 sells them, -1 buys them.</summary>
         private static string Voucher(DateTime day, string type, string party, string ledger, int sign) =>
             $"<VOUCHER VCHTYPE=\"{type}\" ACTION=\"Create\"><DATE>{day:yyyyMMdd}</DATE><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME>" +

@@ -20,7 +20,7 @@ namespace Tests.Gstr
     /// that row out and uploads the rest.
     /// </summary>
     [Collection("LocalDb")]
-    public class GstrJobTests : ScreenJobTests
+    public class GstrJobTests : AppData
     {
         /// <summary>The setting rows a grid of the mapping screen shows.</summary>
         private static IEnumerable<object> Rows(Form mapping, string grid) => ((System.Collections.IEnumerable)Field<SfDataGrid>(mapping, grid).DataSource).Cast<object>();
@@ -51,7 +51,6 @@ namespace Tests.Gstr
         [Fact]
         public void Gstr1EInvoiceFileBecomesSalesVouchers()
         {
-            ShippedTemplate("GSTR1SalesSheet.xlsx");
             var file = Workbook(System.IO.Path.Combine(Root, "einvoice.xlsx"), "b2b",
                 new object[] { "Summary For B2B" }, new object[] { "" }, new object[] { "" },
                 new object[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice number", "Invoice Date", "Invoice value", "Place of Supply", "Rate", "Taxable Value", "Integrated Tax", "Central Tax", "State/UT Tax", "Cess" },
@@ -70,7 +69,6 @@ namespace Tests.Gstr
         [Fact]
         public void Gstr1JsonBecomesSalesVouchers()
         {
-            ShippedTemplate("GSTR1SalesSheet.xlsx");
             string Invoice(string number, int day, int value, int taxable) =>
                 $"{{\"inum\":\"{number}{Number}\",\"idt\":\"0{day}-04-2024\",\"val\":{value},\"itms\":[{{\"num\":1,\"itm_det\":{{\"rt\":18,\"txval\":{taxable},\"iamt\":0,\"camt\":{taxable * 9 / 100},\"samt\":{taxable * 9 / 100},\"csamt\":0}}}}]}}";
             var file = System.IO.Path.Combine(Root, "gstr1.json");
@@ -91,7 +89,6 @@ namespace Tests.Gstr
         /// </summary>
         private void PurchaseReturn<T>(Form mapping, string fileBox) where T : Form
         {
-            ShippedTemplate(typeof(T) == typeof(Gstr2APurchaseForm) ? "GSTR2APurchaseSheet.xlsx" : "GSTR2BPurchaseSheet.xlsx");
             object[] Invoice(string number, int day, int value, int taxable) =>
                 new object[] { "27AAHCS3456M1Z4", "Sharma", number + Number, "Regular", new DateTime(2024, 4, day), value, "Maharashtra", "N", 18, taxable, 0, taxable * 0.09, taxable * 0.09, 0 };
             var file = Workbook(System.IO.Path.Combine(Root, "gstr2.xlsx"), "B2B",

@@ -2,6 +2,8 @@ using System.Linq;
 using JaldeTix;
 using Xunit;
 
+using static Tests.Screen;
+
 namespace Tests.Journal
 {
     /// <summary>The journal screens: three vouchers, the second naming a ledger Tally lacks (a typing slip).</summary>

@@ -6,6 +6,8 @@ using BusinessEntity;
 using JaldeTix;
 using Xunit;
 
+using static Tests.Screen;
+
 namespace Tests.Start
 {
     public partial class StartScreensTests

@@ -11,34 +11,17 @@ using JaldeTix.AppSettings;
 using LocalDbBusinessLayer;
 using Xunit;
 
+using static Tests.Screen;
+
 namespace Tests.Start
 {
     /// <summary>
-    /// The screens around the main window. The local stores go to a fresh XDG_CONFIG_HOME; the
+    /// The screens around the main window. The local stores go to a fresh application data folder; the
     /// account details come from the licence stand-in, which refuses every request.
     /// </summary>
     [Collection("LocalDb")]
-    public partial class StartScreensTests : IDisposable
+    public partial class StartScreensTests : AppData
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public StartScreensTests()
-        {
-            Directory.CreateDirectory(_root);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(_root, true);
-        }
-
-        internal static List<string> Dismissing(Action action) => ScreenJob.Dismissing(action);
-
-        internal static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
-
         [Fact]
         public void SettingsScreen_SavesThePortAndKeepsTheOtherSettings()
         {
