@@ -22,29 +22,15 @@ namespace Tests.LocalDb
     /// XDG_CONFIG_HOME; each test points it at a fresh temporary folder.
     /// </summary>
     [Collection("LocalDb")]
-    public class LocalDbStoreTests : IDisposable
+    public class LocalDbStoreTests : AppData
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "localdb-" + Guid.NewGuid().ToString("N"));
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly Guid _company = Guid.NewGuid();
-
-        public LocalDbStoreTests()
-        {
-            Directory.CreateDirectory(_root);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _root);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(_root, true);
-        }
 
         [Fact]
         public void StoresAreFilesUnderTheApplicationDataFolder()
         {
             new AppSettingsBl().GetAppSettings();
-            Assert.True(File.Exists(Path.Combine(_root, "PririRaApp", "LocalDb", "AppSettings", "AppSettings.db")));
+            Assert.True(File.Exists(Path.Combine(Root, "PririRaApp", "LocalDb", "AppSettings", "AppSettings.db")));
         }
 
         [Fact]
