@@ -1280,6 +1280,8 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventory
                             }
                         }
                     }
+                    // The upload screen checks Total against the item amount and its taxes.
+                    PurchaseWithInventoryEntity.TotalAmount = PurchaseWithInventoryEntity.InventoryAmount + PurchaseWithInventoryEntity.TaxEntities.Sum(t => t.TaxAmount);
                     PurchaseWithInventoryEntities.Add(PurchaseWithInventoryEntity);
                 }
             }

@@ -1187,6 +1187,8 @@ namespace JaldeTix.Tally.Template.SalesWithInventory
                             }
                         }
                     }
+                    // The upload screen checks Total against the item amount and its taxes.
+                    salesWithInventoryEntity.TotalAmount = salesWithInventoryEntity.InventoryAmount + salesWithInventoryEntity.TaxEntities.Sum(t => t.TaxAmount);
                     salesWithInventoryEntities.Add(salesWithInventoryEntity);
                 }
             }

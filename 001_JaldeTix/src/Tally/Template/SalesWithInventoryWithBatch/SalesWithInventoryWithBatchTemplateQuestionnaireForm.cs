@@ -1261,6 +1261,8 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatch
                             }
                         }
                     }
+                    // The upload screen checks Total against the item amount and its taxes.
+                    salesWithInventoryWithBatchEntity.TotalAmount = salesWithInventoryWithBatchEntity.InventoryAmount + salesWithInventoryWithBatchEntity.TaxEntities.Sum(t => t.TaxAmount);
                     salesWithInventoryWithBatchEntities.Add(salesWithInventoryWithBatchEntity);
                 }
 
