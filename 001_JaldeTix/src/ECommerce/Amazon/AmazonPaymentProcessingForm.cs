@@ -264,20 +264,20 @@ namespace JaldeTix.ECommerce.Amazon
                     }
                 }
 
-                // Each distinct order id gives one entity. The six amount columns must be typed as
-                // double, because Field<double?> throws on any other column type. Empty cells come
-                // through as null, and Convert.ToDecimal turns null into 0.
+                // Each distinct order id gives one entity. The amounts come as numbers from a
+                // workbook and as text from a CSV report. Empty cells come through as null, and
+                // Convert.ToDecimal turns null into 0.
                 var bankPaymentSummaries = from r in amazonPaymentDataTable.AsEnumerable()
                     group r by r.Field<string>("order-id") into g
                     select new
                     {
                         ReferenceNumber = g.Key,
-                        PriceTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("price-amount"))),
-                        ItemsRelatedFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("item-related-fee-amount"))),
-                        MiscFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("misc-fee-amount"))),
-                        OtherFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("other-fee-amount"))),
-                        DirectPaymentTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("direct-payment-amount"))),
-                        OtherTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<double?>("other-amount"))),
+                        PriceTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("price-amount"))),
+                        ItemsRelatedFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("item-related-fee-amount"))),
+                        MiscFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("misc-fee-amount"))),
+                        OtherFeeTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("other-fee-amount"))),
+                        DirectPaymentTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("direct-payment-amount"))),
+                        OtherTotalAmount = g.Sum(r => Convert.ToDecimal(r.Field<object>("other-amount"))),
                     };
 
                 foreach (var item in bankPaymentSummaries)
