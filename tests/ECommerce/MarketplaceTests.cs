@@ -103,6 +103,18 @@ namespace Tests.ECommerce
             $"Shipped,B{n},2024-04-16,LED Monitr 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
         });
 
+        /// <summary>The Meesho screen lets in a user with the Meesho right, as the main window does.</summary>
+        [Fact]
+        public void MeeshoScreenTakesTheMeeshoRight()
+        {
+            using (var job = new Job())
+            {
+                var screen = job.Open<MeeshoToTallyForm>();
+                Field<BusinessEntity.UserAuthorizationResult>(screen, "UserAuthorizationResult").AccessList.Remove("SHOPIFY_TO_TALLY");
+                Assert.IsType<JaldeTix.ECommerce.Meesho.B2C.MeeshoB2CIntegrationQuestionnaireForm>(job.Click(screen, "btnMeeshoB2CSalesToTally"));
+            }
+        }
+
         [Fact]
         public void ShopifyReportBecomesSalesVouchers() => SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesToTally", "Id", "Inventory does not exists in tally.", n => new[]
         {

@@ -82,9 +82,9 @@ public partial class MeeshoToTallyForm : Form
             // is refused instead of an exception being raised.
             if(UserAuthorizationResult != null && UserAuthorizationResult.AccessList != null && UserAuthorizationResult.AccessList.Any())
             {
-                // Only users whose access list holds the entry "SHOPIFY_TO_TALLY" get past this
+                // Only users whose access list holds the entry "MEESHO_TO_TALLY" get past this
                 // check.
-                isAllowed = UserAuthorizationResult.AccessList.Contains("SHOPIFY_TO_TALLY");
+                isAllowed = UserAuthorizationResult.AccessList.Contains("MEESHO_TO_TALLY");
             }
             if(!isAllowed)
             {
@@ -118,7 +118,7 @@ public partial class MeeshoToTallyForm : Form
             bool isAllowed = false;
             if (UserAuthorizationResult != null && UserAuthorizationResult.AccessList != null && UserAuthorizationResult.AccessList.Any())
             {
-                isAllowed = UserAuthorizationResult.AccessList.Contains("SHOPIFY_TO_TALLY");
+                isAllowed = UserAuthorizationResult.AccessList.Contains("MEESHO_TO_TALLY");
             }
             if (!isAllowed)
             {
