@@ -32,7 +32,7 @@ namespace Tests.ECommerce
         /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
         /// The next opening offers the saved mapping again.
         /// </summary>
-        private static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
+        internal static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
         {
             var answers = new Dictionary<string, string>(Answers) { ["VoucherType"] = isReturn ? "Credit Note" : "Sales" };
             using (var job = new Job())
@@ -102,6 +102,18 @@ namespace Tests.ECommerce
             $"Delivered,A{n},2024-04-15,LED Monitor 24in,8528,2,16000,18,Maharashtra,Maharashtra,Maharashtra",
             $"Shipped,B{n},2024-04-16,LED Monitr 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
         });
+
+        /// <summary>The Meesho screen lets in a user with the Meesho right, as the main window does.</summary>
+        [Fact]
+        public void MeeshoScreenTakesTheMeeshoRight()
+        {
+            using (var job = new Job())
+            {
+                var screen = job.Open<MeeshoToTallyForm>();
+                Field<BusinessEntity.UserAuthorizationResult>(screen, "UserAuthorizationResult").AccessList.Remove("SHOPIFY_TO_TALLY");
+                Assert.IsType<JaldeTix.ECommerce.Meesho.B2C.MeeshoB2CIntegrationQuestionnaireForm>(job.Click(screen, "btnMeeshoB2CSalesToTally"));
+            }
+        }
 
         [Fact]
         public void ShopifyReportBecomesSalesVouchers() => SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesToTally", "Id", "Inventory does not exists in tally.", n => new[]
