@@ -30,11 +30,11 @@ namespace Tests.Template
             "Voucher Number,Transaction Date,Narration,Freight Charges,Cash",
             "A{n},2024-04-15,freight,100,-100", "B{n},2024-04-16,unbalanced,100,-90" }));
 
-        [Fact(Skip = "the test takes out only the flagged line of voucher B, which leaves B's other line unbalanced; the upload then verifies again and stops ('Sum Of Credit and Debit Amount should be 0.'), so no row gets a status (the screen is right; the blank row between vouchers has no status either)")]
-        public void JournalByRowTemplate() => Assert.Single(Run("btnJournalByRowTempate", "Journal", new[] {
+        // Voucher B is one line without its ledger: the screen flags the ledger and the balance on that line, so the whole voucher stays out.
+        [Fact]
+        public void JournalByRowTemplate() => Assert.Equal(new[] { "Kindly select valid ledger name.", "Sum Of Credit and Debit Amount should be 0." }, Run("btnJournalByRowTempate", "Journal", new[] {
             "Voucher Number,Transaction Date,Ledger Name,Debit,Credit,Narration",
-            "A{n},2024-04-15,Freight Charges,100,,freight", "A{n},2024-04-15,Cash,,100,freight",
-            "B{n},2024-04-16,,100,,no ledger", "B{n},2024-04-16,Cash,,100,no ledger" }));
+            "A{n},2024-04-15,Freight Charges,100,,freight", "A{n},2024-04-15,Cash,,100,freight", "B{n},2024-04-16,,100,,no ledger" }));
 
         [Fact]
         public void SalesWithInventoryByColumnTemplate() => Assert.Single(Run("btnSalesWithInventoryByColumnFromTemplate", "Sales", new[] {
