@@ -163,6 +163,23 @@ namespace Tests.Template
         }
 
         [Fact]
+        public void BankWithForeignCurrencyTemplate()
+        {
+            string file = WriteFile("Transaction Date,Ledger Name,Local Deposit,Local Withdrawal,Foreign Deposit,Foreign Withdrawal,Foreign Currency Symbol,Narration",
+                $"2024-04-15,Mehta Electronics,8300,,100,,$,R{number}", $"2024-04-16,,,4150,,50,$,X{number}", $"2024-04-16,Sharma Suppliers,,4150,,50,$,P{number}");
+            var bank = (BankOrCashWithForeignCurrencyForm)Map("btnBankOrCashWithForeignCurrencyTemplate", file);
+            var banks = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
+            banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+            var (notes, statuses) = VerifyAndUpload(bank);
+            Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
+            Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
+            // The receipt is kept in the local currency.
+            Assert.Contains("<AMOUNT>8300", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + number).ToString());
+            Assert.Contains("P" + number, Vouchers("Payment"));
+            AssertOfferedAgain("btnBankOrCashWithForeignCurrencyTemplate", file);
+        }
+
+        [Fact]
         public void BankTemplate()
         {
             const string header = "Transaction Date,Ledger Name,Deposit,Withdrawal,Narration";
