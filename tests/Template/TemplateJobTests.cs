@@ -149,18 +149,16 @@ namespace Tests.Template
             "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
             $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
 
+        // Invoice A has two lines, B names no party; the cess column is left unmapped, as the file has none.
         [Fact]
-        public void SalesTemplateRowsGoToTheQuestionnaire()
-        {
-            string file = WriteFile("Invoice Number,Invoice Date,Customer Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value",
-                "S1,2024-04-15,Mehta Electronics,1000,9,90,9,90", "S1,2024-04-15,Mehta Electronics,500,9,45,9,45");
-            var questionnaire = (JaldeTix.Tally.Template.Sales.SalesTemplateQuestionnaireForm)Map("btnSalesFromTemplate", file);
-            var settings = (BusinessEntity.SalesTemplate.SalesTemplateDataSettings)Types(questionnaire).First().GetProperty("SalesTemplateDataSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(questionnaire);
-            Assert.Equal(2, settings.SalesTemplateDataTable.Rows.Count);
-            Assert.Equal("CGST Value", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "CGST_Value").SalesTemplateColumnName);
-            Assert.Equal("", settings.SalesTemplateFieldMappingList.Single(m => m.PririRaColumnName == "Cess_Value").SalesTemplateColumnName);
-            AssertOfferedAgain("btnSalesFromTemplate", file);
-        }
+        public void SalesTemplate() => Assert.Equal(new[] { "Kindly select valid customer name." }, RunThroughQuestionnaire("btnSalesFromTemplate", "Sales", new[] {
+            "Invoice Number,Invoice Date,Customer Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value",
+            "A{n},2024-04-15,Mehta Electronics,1000,9,90,9,90,,", "A{n},2024-04-15,Mehta Electronics,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,," }));
+
+        [Fact]
+        public void PurchaseTemplate() => Assert.Equal(new[] { "Kindly select valid supplier name." }, RunThroughQuestionnaire("btnPurchaseFromTemplate", "Purchase", new[] {
+            "Invoice Number,Invoice Date,Supplier Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value",
+            "A{n},2024-04-15,Sharma Suppliers,1000,9,90,9,90,,", "A{n},2024-04-15,Sharma Suppliers,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,," }));
 
         [Fact]
         public void BankWithForeignCurrencyTemplate()
@@ -198,6 +196,34 @@ namespace Tests.Template
             Assert.Contains("R" + number, Vouchers("Receipt"));
             Assert.Contains("P" + number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankTemplate", file);
+        }
+
+        /// <summary>
+        /// The job through its questionnaire: the file is mapped, the questionnaire answered as its
+        /// user fills it (voucher type, the sample company's ledgers) and loaded, the rows verified
+        /// and uploaded as in Run; invoice A (1770 in all) reaches the stand-in, B does not; the
+        /// mapping and the answers come back on the next opening. Returns the flag notes.
+        /// </summary>
+        private List<string> RunThroughQuestionnaire(string button, string voucherType, string[] lines)
+        {
+            string file = WriteFile(lines.Select(l => l.Replace("{n}", number)).ToArray());
+            var answers = new Dictionary<string, string> { ["VoucherType"] = voucherType, ["SalesLedger"] = "Sales @ 18%", ["PurchaseLedger"] = "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" };
+            var questionnaire = Map(button, file);
+            Tests.ECommerce.Job.Answer(questionnaire, null, answers);
+            messages.AddRange(Dismissing(() => Call(questionnaire, "btnLoad_Click", questionnaire, EventArgs.Empty)));
+            var (notes, statuses) = VerifyAndUpload(Application.OpenForms.Cast<Form>().Last());
+            Assert.True(statuses.Count == 1 && statuses[0] == "Uploaded", string.Join("\n", statuses.Concat(messages)));
+            var vouchers = System.Xml.Linq.XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").ToList();
+            Assert.Contains("1770", vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + number).ToString());
+            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + number);
+            AssertOfferedAgain(button, file);
+            using (var again = Map(button, file))
+            {
+                var saved = (System.Collections.IList)again.GetType().GetProperty(again.GetType().Name.Replace("QuestionnaireForm", "SettingsList")).GetValue(again);
+                Assert.NotEmpty(saved);
+                Assert.All(saved.Cast<object>(), s => Assert.Equal(voucherType, s.GetType().GetProperty("VoucherType").GetValue(s)));
+            }
+            return notes;
         }
     }
 }

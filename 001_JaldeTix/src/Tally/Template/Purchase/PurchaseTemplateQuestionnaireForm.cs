@@ -1079,6 +1079,7 @@ namespace JaldeTix.Tally.Template.Purchase
                         }
 
                         decimal.TryParse(dr[PurchaseTemplateFieldMappingMap["Taxable_Amount"]].ToString(), out decimal taxableAmount);
+                        purchaseEntity.TotalAmount += taxableAmount;
 
                         var isInSalesLedgerSummary = false;
                         // Taxable amounts are summed per purchase ledger name within an invoice.
@@ -1142,6 +1143,7 @@ namespace JaldeTix.Tally.Template.Purchase
                     // on whatever ledgers the single row names.
                     foreach (var taxEntity in taxEntities)
                     {
+                        purchaseEntity.TotalAmount += taxEntity.TaxAmount;
                         var isTaxEntityAlreadyExists = false;
                         foreach (var entity in purchaseEntity.TaxEntities)
                         {

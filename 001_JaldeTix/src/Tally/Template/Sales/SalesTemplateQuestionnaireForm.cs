@@ -962,6 +962,7 @@ namespace JaldeTix.Tally.Template.Sales
                             salesEntity.VoucherType = salesSettings.VoucherType;
                         }
                         decimal.TryParse(row[this.SalesTemplateFieldMappingMap["Taxable_Amount"]].ToString(), out decimal taxableAmount);
+                        salesEntity.TotalAmount += taxableAmount;
                         bool isLedgerExist = false;
                         // Taxable amounts are summed per sales ledger across the rows of one
                         // invoice. For example, two rows of 100 and 50 on the same ledger give one
@@ -1012,6 +1013,7 @@ namespace JaldeTix.Tally.Template.Sales
                     // The merged line keeps the rate of the first line added.
                     foreach (var taxEntity in taxEntities)
                     {
+                        salesEntity.TotalAmount += taxEntity.TaxAmount;
                         bool isDublicateTaxEntity = false;
                         foreach (var existingTaxEntity in salesEntity.TaxEntities)
                         {
