@@ -122,20 +122,6 @@ namespace Tests.Migration
             Assert.Equal(new object[] { "Capital Account", 100000m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Owner's Capital " + Tag).Single());
         }
 
-        /// <summary>Opens a migration of the hub for the given dates; gives the screen it opens with the documents.</summary>
-        private static T Fetch<T>(Form hub, string button, DateTime from, DateTime to) where T : Form
-        {
-            WithDialogsAnswered(() =>
-            {
-                Click(hub, button);
-                var criteria = Application.OpenForms.OfType<QuickBooksFetchCriteriaForm>().Single();
-                Field<DateTimePicker>(criteria, "dtpStartDate").Value = from;
-                Field<DateTimePicker>(criteria, "dtpEndDate").Value = to;
-                Click(criteria, "btnOk_Click");
-            });
-            return Application.OpenForms.OfType<T>().Last();
-        }
-
         /// <summary>
         /// The user's steps on a screen holding migrated documents: the ledger of the first row is renamed to one Tally
         /// lacks, verify offers to create it and is agreed to, the ledger is created, the documents are uploaded.
@@ -206,5 +192,28 @@ namespace Tests.Migration
             var file = Path.Combine(folder, "2023", "June", "Bill", "201", "bill-201.txt");
             Assert.Equal("Bill B-201 from Chetan Supplies: 4 widgets, stationery.", File.ReadAllText(file));
         }
+
+        [Fact]
+        public void QuickBooksSalesWithInventoryReachTallyOnceTheCustomerAndItemAreCreated()
+        {
+            var sales = Fetch<SalesWithInventoryForm>(QuickBooksToTally(), "btnSalesWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var customer = UploadWithNewPartyAndItem(sales, "salesWithInventorySpreadSheet", "customerNameColumnIndex", "Nos", typeof(CreateNewLedgerForm), typeof(CreateInventoryForm));
+            Assert.Equal((new DateTime(2023, 6, 10), "Sales", "INV-101", -11800m), Lines(customer).Single());
+            Assert.Equal(new object[] { 10m, 10000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Tag).Single());
+        }
+
+        [Fact]
+        public void QuickBooksBillsWithInventoryReachTallyOnceTheirLedgerIsMappedAndSupplierAndItemCreated()
+        {
+            var purchase = Fetch<PurchaseWithInventoryForm>(QuickBooksToTally(), "btnPurchaseWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            // QuickBooks names the item as the purchase ledger; the user writes Tally's.
+            Field<Spreadsheet>(purchase, "purchaseWithInventorySpreadSheet").ActiveSheet.Range[3, Field<int>(purchase, "purchaseLedgerNameColumnIndex")].Value = "Purchase @ 18%";
+            var supplier = UploadWithNewPartyAndItem(purchase, "purchaseWithInventorySpreadSheet", "supplierNameColumnIndex", "Nos", typeof(CreateNewLedgerForm), typeof(CreateInventoryForm));
+            Assert.Equal((new DateTime(2023, 6, 12), "Purchase", "B-201", 4720m), Lines(supplier).Single());
+            Assert.Equal(new object[] { 4m, -4000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Tag).Single());
+        }
+
+        [Fact]
+        public void QuickBooksBankRegisterImportedFromTheTallyScreenReachesTally() => BankRegisterReachesTally(QuickBooksToTally());
     }
 }

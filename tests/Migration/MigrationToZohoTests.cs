@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using BusinessEntity;
@@ -7,12 +8,15 @@ using BusinessEntity.Zoho;
 using JaldeTix;
 using JaldeTix.Helper;
 using JaldeTix.QBToZoho;
+using Newtonsoft.Json.Linq;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Tests.QuickBooks;
 using Tests.Zoho;
 using Utility;
 using Xunit;
 using ZohoBusinessLayer;
+using ZohoServiceLayer.ChartOfAccounts;
+using ZohoServiceLayer.Invoice;
 
 using static Tests.Screen;
 namespace Tests.Migration
@@ -98,5 +102,53 @@ namespace Tests.Migration
             WithDialogsAnswered(() => Click(journal, "btnUpload_Click"));
             Assert.Equal(new[] { "Uploaded", "Uploaded" }, new[] { sheet.Range[3, status].DisplayText, sheet.Range[4, status].DisplayText });
         }
+
+        /// <summary>
+        /// Upload is not run: these screens post an invoice whose request the code leaves empty
+        /// (ZohoInvoiceBl.GenerateCreateInvoiceRequestObject does not read the row).
+        /// </summary>
+        [Fact]
+        public void QuickBooksSalesAndBillsOfTheRangeReachTheZohoSheetsAndPartiesZohoLacksAreFlagged()
+        {
+            var hub = QuickBooksToZoho();
+            var none = Fetch<ZohoSalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
+            Assert.Empty(Rows(Field<Spreadsheet>(none, "salesSpreadSheet"), "Invoice_Number"));
+
+            var sales = Fetch<ZohoSalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var sheet = Field<Spreadsheet>(sales, "salesSpreadSheet");
+            var invoice = Rows(sheet, "Invoice_Number").Single();
+            Assert.Equal(("INV-101", "Asha Traders", "11800.00"), (invoice["Invoice_Number"], invoice["Customer_Name"], invoice["Total"]));
+            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(sales, "BtnVerify_Click")));
+            Assert.Equal("Kindly select valid customer name.", sheet.ActiveSheet.Range[3, Field<int>(sales, "customerNameColumnIndex")].Comment.Text);
+
+            var purchase = Fetch<ZohoPurchaseForm>(hub, "btnPurchaseDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            sheet = Field<Spreadsheet>(purchase, "purchaseSpreadSheet");
+            var bill = Rows(sheet, "Invoice_Number").Single();
+            Assert.Equal(("B-201", "Chetan Supplies", "1000", "5720.00"), (bill["Invoice_Number"], bill["Supplier_Name"], bill["Office Expenses"], bill["Total"]));
+            Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(purchase, "btnVerify_Click")));
+            Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[3, Field<int>(purchase, "supplierNameColumnIndex")].Comment.Text);
+        }
+
+        [Fact]
+        public void QuickBooksSalesWithInventoryReachZohoOnceTheCustomerAndItemAreCreated()
+        {
+            var hub = QuickBooksToZoho();
+            // Zoho counts as tax ledgers only accounts under GST Payable: this run's two, to which the user maps QuickBooks's tax columns.
+            var rows = new DataTable { Columns = { "Status", "StatusComments" } };
+            foreach (var tax in new[] { "CGST ", "SGST " })
+                new ZohoChartAccountService(_zoho).AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = tax + Tag, account_type = "other_current_liability", parent_account_id = "460000000000306" }, rows.Rows.Add());
+            var sales = Fetch<ZohoSalesWithInventoryForm>(hub, "btnSalesWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            var sheet = Field<Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
+            for (int c = 1; c < 40; c++) if (sheet.Range[2, c].DisplayText.EndsWith("GST 9%")) sheet.Range[2, c].Value = sheet.Range[2, c].DisplayText.Replace("9%", Tag);
+            sheet.Range[3, Field<int>(sales, "invoiceNumberColumnIndex")].Value = "INV-101-" + Tag;
+
+            var customer = UploadWithNewPartyAndItem(sales, "salesWithInventorySpreadSheet", "customerNameColumnIndex", "pcs", typeof(ZohoCreateNewLedgerForm), typeof(ZohoCreateInventoryForm));
+            var invoice = JObject.Parse(new ZohoInvoiceService(_zoho).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-101-" + Tag);
+            Assert.Equal(new ZohoContactBl().GetZohoContacts(_zoho).Single(c => c.Name == customer).LedgerId, (string)invoice["customer_id"]);
+            Assert.Equal(("2023-06-10", 10m, 1000m), ((string)invoice["date"], (decimal)invoice["line_items"][0]["quantity"], (decimal)invoice["line_items"][0]["rate"]));
+        }
+
+        [Fact]
+        public void QuickBooksBankRegisterImportedFromTheZohoScreenReachesTally() => BankRegisterReachesTally(QuickBooksToZoho());
     }
 }
