@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Syncfusion.WinForms.DataGrid;
 using Xunit;
 using static Tests.Screen;
-using static Tests.Start.StartScreensTests;
 
 namespace Tests.Template
 {
@@ -24,7 +23,7 @@ namespace Tests.Template
         /// </summary>
         private List<string> RunQuestionnaire(string button, string side, string item, params string[] lines)
         {
-            string file = WriteFile(lines.Select(l => l.Replace("{n}", number)).ToArray());
+            string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
             var questionnaire = Map(button, file);
             Find<RadioButton>(questionnaire, "rbCommon" + side + "Ledger").Checked = true;
             Find<ComboBox>(questionnaire, "cb" + side + "LedgerNames").SelectedItem = side + " @ 18%";
@@ -39,8 +38,8 @@ namespace Tests.Template
             Assert.True(statuses.Count > 0, "Nothing uploaded; the screens said: " + string.Join("\n", messages.Concat(notes)));
             Assert.True(statuses.All(s => s == "Uploaded"), string.Join("\n", statuses));
             var vouchers = XDocument.Parse(Vouchers(side)).Descendants("VOUCHER").ToList();
-            Assert.Equal(item, vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + number).Descendants("STOCKITEMNAME").Single().Value);
-            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + number);
+            Assert.Equal(item, vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number).Descendants("STOCKITEMNAME").Single().Value);
+            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + Number);
             AssertOfferedAgain(button, file);
             var again = Map(button, file);
             Assert.True(Find<RadioButton>(again, "rbCommon" + side + "Ledger").Checked);

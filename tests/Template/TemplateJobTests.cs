@@ -12,53 +12,23 @@ using JaldeTix.Tally.Template;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using TallyServiceLayer;
 using Xunit;
-using static Tests.Start.StartScreensTests;
 
 using static Tests.Screen;
 namespace Tests.Template
 {
     /// <summary>
-    /// Runs the template jobs from their buttons on the main window against the Tally stand-in. The
-    /// application data folder (XDG_CONFIG_HOME under Mono), where the mappings and answers are
-    /// kept, is a fresh temporary folder holding the base sheets.
+    /// Runs the template jobs from their buttons on the main window against the Tally stand-in; the
+    /// mappings and answers are kept in the fresh application data folder.
     /// </summary>
     [Collection("LocalDb")]
-    public partial class TemplateJobTests : IDisposable
+    public partial class TemplateJobTests : AppData
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "templ-" + Guid.NewGuid().ToString("N"));
-        private readonly string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly string number = Guid.NewGuid().ToString("N").Substring(0, 6);
         private readonly List<string> messages = new List<string>();
         private UploaderForm main;
 
-        public TemplateJobTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", root);
-            string app = Path.Combine(root, "PririRaApp");
-            foreach (var folder in new[] { "Input", "Output", Path.Combine("Data", "Spreadsheet") }) Directory.CreateDirectory(Path.Combine(app, folder));
-            // The base sheets, as the start puts them there.
-            foreach (var sheet in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Spreadsheet")))
-                File.Copy(sheet, Path.Combine(app, "Data", "Spreadsheet", Path.GetFileName(sheet)));
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-        }
-
-        public void Dispose()
-        {
-            foreach (var open in Application.OpenForms.Cast<Form>().ToList()) open.Dispose();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
-            Directory.Delete(root, true);
-        }
-
-        private static IEnumerable<Type> Types(object target)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType) yield return type;
-        }
-
-
         private string WriteFile(params string[] lines)
         {
-            string file = Path.Combine(root, Guid.NewGuid().ToString("N") + ".csv");
+            string file = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, lines);
             return file;
         }
@@ -129,15 +99,15 @@ namespace Tests.Template
         /// </summary>
         private List<string> Run(string button, string voucherType, string[] lines, Action<Form> prepare = null)
         {
-            string file = WriteFile(lines.Select(l => l.Replace("{n}", number)).ToArray());
+            string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
             var form = Map(button, file);
             prepare?.Invoke(form);
             var (notes, statuses) = VerifyAndUpload(form);
             Assert.True(statuses.Count > 0, "Nothing uploaded; the screens said: " + string.Join("\n", messages.Concat(notes)));
             Assert.True(statuses.All(s => s == "Uploaded"), string.Join("\n", statuses));
             string vouchers = Vouchers(voucherType);
-            Assert.Contains("A" + number, vouchers);
-            Assert.DoesNotContain("B" + number, vouchers);
+            Assert.Contains("A" + Number, vouchers);
+            Assert.DoesNotContain("B" + Number, vouchers);
             AssertOfferedAgain(button, file);
             return notes;
         }
@@ -164,7 +134,7 @@ namespace Tests.Template
         public void BankWithForeignCurrencyTemplate()
         {
             string file = WriteFile("Transaction Date,Ledger Name,Local Deposit,Local Withdrawal,Foreign Deposit,Foreign Withdrawal,Foreign Currency Symbol,Narration",
-                $"2024-04-15,Mehta Electronics,8300,,100,,$,R{number}", $"2024-04-16,,,4150,,50,$,X{number}", $"2024-04-16,Sharma Suppliers,,4150,,50,$,P{number}");
+                $"2024-04-15,Mehta Electronics,8300,,100,,$,R{Number}", $"2024-04-16,,,4150,,50,$,X{Number}", $"2024-04-16,Sharma Suppliers,,4150,,50,$,P{Number}");
             var bank = (BankOrCashWithForeignCurrencyForm)Map("btnBankOrCashWithForeignCurrencyTemplate", file);
             var banks = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
             banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
@@ -172,8 +142,8 @@ namespace Tests.Template
             Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
             Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
             // The receipt is kept in the local currency.
-            Assert.Contains("<AMOUNT>8300", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + number).ToString());
-            Assert.Contains("P" + number, Vouchers("Payment"));
+            Assert.Contains("<AMOUNT>8300", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number).ToString());
+            Assert.Contains("P" + Number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankOrCashWithForeignCurrencyTemplate", file);
         }
 
@@ -186,15 +156,15 @@ namespace Tests.Template
             Assert.Contains(messages, m => m.Contains("RowIndex: 3, ColumnName: Withdrawal"));
             Assert.Empty(Application.OpenForms.OfType<BankOrCashForm>());
 
-            string file = WriteFile(header, $"2024-04-15,Mehta Electronics,1180,,R{number}", "", $"2024-04-16,,,590,X{number}", $"2024-04-16,Sharma Suppliers,,590,P{number}");
+            string file = WriteFile(header, $"2024-04-15,Mehta Electronics,1180,,R{Number}", "", $"2024-04-16,,,590,X{Number}", $"2024-04-16,Sharma Suppliers,,590,P{Number}");
             var bank = (BankOrCashForm)Map("btnBankTemplate", file);
             var banks = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
             banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
             var (notes, statuses) = VerifyAndUpload(bank);
             Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
             Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
-            Assert.Contains("R" + number, Vouchers("Receipt"));
-            Assert.Contains("P" + number, Vouchers("Payment"));
+            Assert.Contains("R" + Number, Vouchers("Receipt"));
+            Assert.Contains("P" + Number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankTemplate", file);
         }
 
@@ -206,7 +176,7 @@ namespace Tests.Template
         /// </summary>
         private List<string> RunThroughQuestionnaire(string button, string voucherType, string[] lines)
         {
-            string file = WriteFile(lines.Select(l => l.Replace("{n}", number)).ToArray());
+            string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
             var answers = new Dictionary<string, string> { ["VoucherType"] = voucherType, ["SalesLedger"] = "Sales @ 18%", ["PurchaseLedger"] = "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" };
             var questionnaire = Map(button, file);
             Tests.ECommerce.Job.Answer(questionnaire, null, answers);
@@ -214,8 +184,8 @@ namespace Tests.Template
             var (notes, statuses) = VerifyAndUpload(Application.OpenForms.Cast<Form>().Last());
             Assert.True(statuses.Count == 1 && statuses[0] == "Uploaded", string.Join("\n", statuses.Concat(messages)));
             var vouchers = System.Xml.Linq.XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").ToList();
-            Assert.Contains("1770", vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + number).ToString());
-            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + number);
+            Assert.Contains("1770", vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number).ToString());
+            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + Number);
             AssertOfferedAgain(button, file);
             using (var again = Map(button, file))
             {
