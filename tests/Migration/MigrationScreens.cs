@@ -20,52 +20,9 @@ namespace Tests.Migration
     /// What the migration tests share: a fresh application data folder holding the shipped base sheets,
     /// the screens' private parts, their message boxes answered, the Tally company and what its stand-in holds.
     /// </summary>
-    public abstract class MigrationScreens : IDisposable
+    public abstract class MigrationScreens : AppData
     {
-        protected readonly string Root = Path.Combine(Path.GetTempPath(), "migration-" + Guid.NewGuid().ToString("N"));
-        protected readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        protected MigrationScreens()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
-            foreach (var folder in new[] { "Input", "Output" }) Directory.CreateDirectory(Path.Combine(Root, "PririRaApp", folder));
-            var data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-            foreach (var file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                var copy = Path.Combine(Root, "PririRaApp", "Data", file.Substring(data.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-        }
-
-        public void Dispose()
-        {
-            WithDialogsAnswered(() => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close()));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(Root, true);
-        }
-
         internal static object Click(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
-
-        /// <summary>Runs the action with every message box it opens closed (the one titled yesTo answered Yes); gives the titles of those boxes.</summary>
-        internal static List<string> WithDialogsAnswered(Action action, string yesTo = null)
-        {
-            var titles = new List<string>();
-            using (var timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f =>
-                {
-                    titles.Add(f.Text);
-                    if (f.Text == yesTo) f.DialogResult = DialogResult.Yes; else f.Close();
-                });
-                timer.Start();
-                action();
-            }
-            return titles;
-        }
 
         /// <summary>Opens a migration of the hub for the given dates; gives the screen it opens with the documents.</summary>
         internal static T Fetch<T>(Form hub, string button, DateTime from, DateTime to) where T : Form
@@ -89,8 +46,8 @@ namespace Tests.Migration
         internal string UploadWithNewPartyAndItem(Form screen, string sheet, string party, string unit, Type ledgersForm, Type itemsForm)
         {
             var rows = Field<Spreadsheet>(screen, sheet).ActiveSheet;
-            rows.Range[3, Field<int>(screen, party)].Value += " " + Tag;
-            rows.Range[3, Field<int>(screen, "inventoryNameColumnIndex")].Value += " " + Tag;
+            rows.Range[3, Field<int>(screen, party)].Value += " " + Number;
+            rows.Range[3, Field<int>(screen, "inventoryNameColumnIndex")].Value += " " + Number;
             rows.Range[3, Field<int>(screen, "inventoryUnitOfMeasurementColumnIndex")].Value = unit;
             foreach (var (missing, form) in new[] { ("Missing Ledger", ledgersForm), ("Missing Inventory", itemsForm) })
             {
@@ -108,8 +65,8 @@ namespace Tests.Migration
         internal void BankRegisterReachesTally(Form hub)
         {
             var file = Path.Combine(Root, "register.csv");
-            File.WriteAllText(file, "Date,Ref No.,Payee,Memo,Payment,Deposit\n2024-04-05,R1,Mehta Electronics,order " + Tag +
-                ",,1180.00\n2024-04-06,X1,Sharma Suppliers,charges " + Tag + ",,\n2024-04-07,P1,Sharma Suppliers,stationery " + Tag + ",500.00,\n");
+            File.WriteAllText(file, "Date,Ref No.,Payee,Memo,Payment,Deposit\n2024-04-05,R1,Mehta Electronics,order " + Number +
+                ",,1180.00\n2024-04-06,X1,Sharma Suppliers,charges " + Number + ",,\n2024-04-07,P1,Sharma Suppliers,stationery " + Number + ",500.00,\n");
             WithDialogsAnswered(() =>
             {
                 Click(hub, "btnImportBankStatements_Click");
@@ -124,7 +81,7 @@ namespace Tests.Migration
             sheet.DeleteRow(4);
             WithDialogsAnswered(() => Click(form, "btnUpload_Click"));
             var lines = Tally("SELECT v.`$VoucherTypeName`, e.`$LedgerName`, e.`$Amount` FROM Voucher v JOIN LedgerEntry e ON e.`$VoucherId` = v.`$MasterId` " +
-                "WHERE v.`$Narration` LIKE ? ORDER BY v.`$Date`, e.`$Amount`", "% " + Tag);
+                "WHERE v.`$Narration` LIKE ? ORDER BY v.`$Date`, e.`$Amount`", "% " + Number);
             Assert.Equal(new[] { "Receipt HDFC Bank -1180.00", "Receipt Mehta Electronics 1180.00", "Payment Sharma Suppliers -500.00", "Payment HDFC Bank 500.00" },
                 lines.Select(l => string.Join(" ", l.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)))));
         }

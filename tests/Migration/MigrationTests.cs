@@ -18,7 +18,7 @@ namespace Tests.Migration
     {
 
         /// <summary>Runs a click handler; the title of the last message box it opened (closed so the test goes on).</summary>
-        private static string Click(Form form, string handler) => MigrationScreens.WithDialogsAnswered(() => MigrationScreens.Click(form, handler)).LastOrDefault();
+        private static string Click(Form form, string handler) => WithDialogsAnswered(() => MigrationScreens.Click(form, handler)).LastOrDefault();
 
         [Fact]
         public void ZohoConfigurationIsSavedAndUsedAgain()

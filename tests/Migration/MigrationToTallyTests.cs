@@ -39,8 +39,8 @@ namespace Tests.Migration
             // A cash account (Zoho's cash type has no default Tally group) and a customer, new in each run.
             var account = new DataTable();
             foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" }) account.Columns.Add(column);
-            new ZohoLedgerBl().AddChartOfAccounts(configuration, account.Rows.Add("Till " + Tag, "cash", "", ""), new DateTime(2024, 4, 1));
-            new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + Tag });
+            new ZohoLedgerBl().AddChartOfAccounts(configuration, account.Rows.Add("Till " + Number, "cash", "", ""), new DateTime(2024, 4, 1));
+            new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + Number });
             var metadata = Metadata();
             IFileUtility fileUtility = new FileUtility();
             var access = new UserAuthorizationResult { AccessList = new List<string> { "ZOHO_TO_TALLY" } };
@@ -56,22 +56,22 @@ namespace Tests.Migration
             var parents = Rows(sheet, "Tally_Parent_Name");
             Assert.Equal("Direct Incomes", parents["Sales"]);
             Assert.Equal("Direct Expenses", parents["Office Supplies"]);
-            Assert.Equal("Sundry Debtors", parents["Asha Stores " + Tag]);
-            Assert.Equal("", parents["Till " + Tag]);
+            Assert.Equal("Sundry Debtors", parents["Asha Stores " + Number]);
+            Assert.Equal("", parents["Till " + Number]);
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
             int parent = Field<int>(import, "tallyParentNameColumnIndex");
-            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Till " + Tag), parent].Comment.Text);
+            Assert.Equal("Kindly select valid tally parent name.", sheet.ActiveSheet.Range[3 + names.IndexOf("Till " + Number), parent].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3 + names.IndexOf("Sales"), parent].Comment);
 
             // The user keeps this run's two masters, gives the cash account its Tally group and uploads.
-            for (int r = names.Count - 1; r >= 0; r--) if (!names[r].EndsWith(Tag)) sheet.ActiveSheet.DeleteRow(3 + r);
-            sheet.ActiveSheet.Range[3 + names.Where(n => n.EndsWith(Tag)).ToList().IndexOf("Till " + Tag), parent].Value = "Cash-in-Hand";
+            for (int r = names.Count - 1; r >= 0; r--) if (!names[r].EndsWith(Number)) sheet.ActiveSheet.DeleteRow(3 + r);
+            sheet.ActiveSheet.Range[3 + names.Where(n => n.EndsWith(Number)).ToList().IndexOf("Till " + Number), parent].Value = "Cash-in-Hand";
             WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
             var tally = new LedgerDL().GetAllLedgers();
-            Assert.Equal("Cash-in-Hand", tally.Single(l => l.Name == "Till " + Tag).Parent);
-            Assert.Equal("Sundry Debtors", tally.Single(l => l.Name == "Asha Stores " + Tag).Parent);
+            Assert.Equal("Cash-in-Hand", tally.Single(l => l.Name == "Till " + Number).Parent);
+            Assert.Equal("Sundry Debtors", tally.Single(l => l.Name == "Asha Stores " + Number).Parent);
         }
 
         /// <summary>The QuickBooks to Tally screen as the main window opens it, signed in through the stand-in.</summary>
@@ -116,10 +116,10 @@ namespace Tests.Migration
             Assert.All(names, n => Assert.Equal(held.Contains(n.ToUpper()), sheet.ActiveSheet.Range[3 + names.IndexOf(n), name].Comment != null));
 
             // The user gives the ledgers new names (the stand-in keeps what earlier runs created) and uploads.
-            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Tag;
+            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Number;
             WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
-            Assert.Equal(new object[] { "Sundry Debtors", -11800m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Asha Traders " + Tag).Single());
-            Assert.Equal(new object[] { "Capital Account", 100000m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Owner's Capital " + Tag).Single());
+            Assert.Equal(new object[] { "Sundry Debtors", -11800m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Asha Traders " + Number).Single());
+            Assert.Equal(new object[] { "Capital Account", 100000m }, Tally("SELECT `$Parent`, `$OpeningBalance` FROM Ledger WHERE `$Name` = ?", "Owner's Capital " + Number).Single());
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace Tests.Migration
         private string UploadWithANewLedger(Form screen, string sheet, string column)
         {
             var cell = Field<Spreadsheet>(screen, sheet).ActiveSheet.Range[3, Field<int>(screen, column)];
-            cell.Value += " " + Tag;
+            cell.Value += " " + Number;
             Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(screen, "btnVerify_Click"), "Missing Ledger"));
             WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateNewLedgerForm>().Single(), "btnCreate_Click"));
             WithDialogsAnswered(() => Click(screen, "btnUpload_Click"));
@@ -199,7 +199,7 @@ namespace Tests.Migration
             var sales = Fetch<SalesWithInventoryForm>(QuickBooksToTally(), "btnSalesWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             var customer = UploadWithNewPartyAndItem(sales, "salesWithInventorySpreadSheet", "customerNameColumnIndex", "Nos", typeof(CreateNewLedgerForm), typeof(CreateInventoryForm));
             Assert.Equal((new DateTime(2023, 6, 10), "Sales", "INV-101", -11800m), Lines(customer).Single());
-            Assert.Equal(new object[] { 10m, 10000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Tag).Single());
+            Assert.Equal(new object[] { 10m, 10000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Number).Single());
         }
 
         [Fact]
@@ -210,7 +210,7 @@ namespace Tests.Migration
             Field<Spreadsheet>(purchase, "purchaseWithInventorySpreadSheet").ActiveSheet.Range[3, Field<int>(purchase, "purchaseLedgerNameColumnIndex")].Value = "Purchase @ 18%";
             var supplier = UploadWithNewPartyAndItem(purchase, "purchaseWithInventorySpreadSheet", "supplierNameColumnIndex", "Nos", typeof(CreateNewLedgerForm), typeof(CreateInventoryForm));
             Assert.Equal((new DateTime(2023, 6, 12), "Purchase", "B-201", 4720m), Lines(supplier).Single());
-            Assert.Equal(new object[] { 4m, -4000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Tag).Single());
+            Assert.Equal(new object[] { 4m, -4000m }, Tally("SELECT `$ActualQty`, `$Amount` FROM InventoryEntry WHERE `$StockItemName` = ?", "Widget " + Number).Single());
         }
 
         [Fact]

@@ -68,14 +68,14 @@ namespace Tests.Migration
 
             // New names (the stand-in keeps what earlier runs created); the account type without a Zoho parent is flagged and then chosen.
             int name = Field<int>(import, "nameColumnIndex"), parent = Field<int>(import, "zohoParentNameColumnIndex");
-            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Tag;
+            for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Number;
             Assert.Equal(new[] { "ERROR" }, WithDialogsAnswered(() => Click(import, "btnVerify_Click")));
             var receivable = sheet.ActiveSheet.Range[3 + names.IndexOf("Accounts Receivable"), parent];
             Assert.Equal("Kindly select valid parent name.", receivable.Comment.Text);
             receivable.Value = "accounts_receivable";
             WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
             var accounts = new ZohoLedgerBl().GetChartOfAccounts(_zoho).Select(l => l.Name).ToList();
-            Assert.Contains("Sales " + Tag, accounts);
+            Assert.Contains("Sales " + Number, accounts);
         }
 
         [Fact]
@@ -95,7 +95,7 @@ namespace Tests.Migration
             Assert.Equal(new[] { "Office Expenses", "Cash" }, new[] { sheet.Range[3, ledger].DisplayText, sheet.Range[4, ledger].DisplayText });
 
             // An account Zoho lacks is flagged; the user writes one Zoho holds and uploads.
-            sheet.Range[3, ledger].Value += " " + Tag;
+            sheet.Range[3, ledger].Value += " " + Number;
             Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(journal, "btnVerify_Click")));
             sheet.Range[3, ledger].Value = "Office Supplies";
             sheet.Range[4, ledger].Value = "Other Charges";
@@ -136,14 +136,14 @@ namespace Tests.Migration
             // Zoho counts as tax ledgers only accounts under GST Payable: this run's two, to which the user maps QuickBooks's tax columns.
             var rows = new DataTable { Columns = { "Status", "StatusComments" } };
             foreach (var tax in new[] { "CGST ", "SGST " })
-                new ZohoChartAccountService(_zoho).AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = tax + Tag, account_type = "other_current_liability", parent_account_id = "460000000000306" }, rows.Rows.Add());
+                new ZohoChartAccountService(_zoho).AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = tax + Number, account_type = "other_current_liability", parent_account_id = "460000000000306" }, rows.Rows.Add());
             var sales = Fetch<ZohoSalesWithInventoryForm>(hub, "btnSalesWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             var sheet = Field<Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
-            for (int c = 1; c < 40; c++) if (sheet.Range[2, c].DisplayText.EndsWith("GST 9%")) sheet.Range[2, c].Value = sheet.Range[2, c].DisplayText.Replace("9%", Tag);
-            sheet.Range[3, Field<int>(sales, "invoiceNumberColumnIndex")].Value = "INV-101-" + Tag;
+            for (int c = 1; c < 40; c++) if (sheet.Range[2, c].DisplayText.EndsWith("GST 9%")) sheet.Range[2, c].Value = sheet.Range[2, c].DisplayText.Replace("9%", Number);
+            sheet.Range[3, Field<int>(sales, "invoiceNumberColumnIndex")].Value = "INV-101-" + Number;
 
             var customer = UploadWithNewPartyAndItem(sales, "salesWithInventorySpreadSheet", "customerNameColumnIndex", "pcs", typeof(ZohoCreateNewLedgerForm), typeof(ZohoCreateInventoryForm));
-            var invoice = JObject.Parse(new ZohoInvoiceService(_zoho).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-101-" + Tag);
+            var invoice = JObject.Parse(new ZohoInvoiceService(_zoho).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-101-" + Number);
             Assert.Equal(new ZohoContactBl().GetZohoContacts(_zoho).Single(c => c.Name == customer).LedgerId, (string)invoice["customer_id"]);
             Assert.Equal(("2023-06-10", 10m, 1000m), ((string)invoice["date"], (decimal)invoice["line_items"][0]["quantity"], (decimal)invoice["line_items"][0]["rate"]));
         }
