@@ -108,7 +108,7 @@ namespace Tests.Migration
         /// (ZohoInvoiceBl.GenerateCreateInvoiceRequestObject does not read the row).
         /// </summary>
         [Fact]
-        public void QuickBooksSalesAndBillsOfTheRangeReachTheZohoSheetsAndPartiesZohoLacksAreFlagged()
+        public void QuickBooksSalesAndBillsWithAndWithoutItemsOfTheRangeReachTheZohoSheetsAndPartiesZohoLacksAreFlagged()
         {
             var hub = QuickBooksToZoho();
             var none = Fetch<ZohoSalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
@@ -127,6 +127,12 @@ namespace Tests.Migration
             Assert.Equal(("B-201", "Chetan Supplies", "1000", "5720.00"), (bill["Invoice_Number"], bill["Supplier_Name"], bill["Office Expenses"], bill["Total"]));
             Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(purchase, "btnVerify_Click")));
             Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[3, Field<int>(purchase, "supplierNameColumnIndex")].Comment.Text);
+
+            var withItems = Fetch<ZohoPurchaseWithInventoryForm>(hub, "btnPurchaseWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
+            sheet = Field<Spreadsheet>(withItems, "purchaseWithInventorySpreadSheet");
+            Assert.Equal(("B-201", "Chetan Supplies"), Rows(sheet, "Invoice_Number").Select(r => (r["Invoice_Number"], r["Supplier_Name"])).First());
+            WithDialogsAnswered(() => Assert.False((bool)Call(withItems, "PopulateResultDataTableAndValidateData", false)));
+            Assert.Contains("Chetan Supplies", Field<List<string>>(withItems, "invalidPurchasePartyNameLedgers"));
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace Tests.Zoho
             Assert.Equal("expense", accounts.Single(a => a.Name == "Freight " + Number).ZohoAccountType);
         }
 
-        // Upload is not Number: the screen's Upload reads the rows and posts nothing to Zoho.
+        // Upload is not run: the screen's Upload reads the rows and posts nothing to Zoho.
         [Fact]
         public void PurchaseWithInventoryTakesZohoExpenseAccountsAndFlagsTheUnknownSupplier()
         {
