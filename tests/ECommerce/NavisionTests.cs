@@ -43,5 +43,36 @@ namespace Tests.ECommerce
                 Assert.Contains("N" + job.Number, Job.Vouchers("Sales"));
             }
         }
+
+        [Fact]
+        public void NavisionPurchaseInvoiceBecomesAPurchase()
+        {
+            using (var job = new Job())
+            {
+                // A supplier's Navision invoice in the same printed layout; the second item is misspelt.
+                string file = Job.Workbook(Path.Combine(job.Root, "navision-purchase.xlsx"),
+                    new object[] { "Tax Invoice" },
+                    new object[] { null, "Ship To" },
+                    new object[] { null, "Sharma Suppliers" },
+                    new object[] { null, "GSTIN No. : 27AAHCS3456M1Z4 Place of Supply : Maharashtra" },
+                    new object[] { null, null, null, null, null, null, null, "Invoice No. :- P" + job.Number, null, null, "Dated :- 16-Apr-2024" },
+                    new object[] { null, "Sl. No.", "Description of Goods", "Hsn/sac", "Qty", "Rate", "UOM" },
+                    new object[] { null, null, null, null, null, "(Rs)" },
+                    new object[] { null, "1", "Wireless Keyboard", "8471", 5, 900, "Nos" },
+                    new object[] { null, "2", "Wireles Keyboard", "8471", 1, 900, "Nos" });
+
+                var form = job.Click(job.Open<NavisionToTallyForm>(), "btnNavisionPurchaseToTally");
+                Job.Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
+                var purchase = job.Click(form, "btnLoad");
+                // The user picks the voucher type and purchase ledger on the sheet and has the
+                // totals worked out without rounding.
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(purchase, "purchaseWithInventorySpreadSheet").ActiveSheet;
+                foreach (var (column, value) in new[] { ("Voucher_Type", "Purchase"), ("Purchase_Ledger_Name", "Purchase @ 18%") })
+                    foreach (int row in new[] { 3, 4 }) sheet.Range[row, Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == column)].Value = value;
+                Call(purchase, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(purchase, "tsiNoRounding")));
+                Assert.Equal("Inventory does not exists in tally.", job.VerifyAndUpload(purchase, "purchaseWithInventorySpreadSheet"));
+                Assert.Contains("P" + job.Number, Job.Vouchers("Purchase"));
+            }
+        }
     }
 }

@@ -58,5 +58,68 @@ namespace Tests.ECommerce
                 Assert.Contains("Z" + job.Number, Job.Vouchers("Journal"));
             }
         }
+
+        /// <summary>
+        /// Runs a Zerodha ledger file from its button with the ledgers chosen (the last one
+        /// misspelt): verify flags the journal posted to it, the user corrects it and uploads.
+        /// The next opening offers the first ledger again.
+        /// </summary>
+        private static void Journals(Job job, string button, string file, (string Box, string Ledger)[] ledgers, string corrected, string[] lines, params string[] narrations)
+        {
+            var screen = job.Open<ZerodhaToTallyForm>();
+            var form = job.Click(screen, button);
+            form.Controls["txtFile"].Text = file;
+            foreach (var (box, ledger) in ledgers) form.Controls[box].Text = ledger;
+            var journal = job.Click(form, "btnLoad");
+            var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journal, "journalSpreadSheet").ActiveSheet;
+            job.Click(journal, "btnVerify", false);
+            Assert.Equal(lines, Enumerable.Range(3, lines.Length).Select(r => $"{sheet.Range[r, 5].DisplayText}/{sheet.Range[r, 6].DisplayText}/{sheet.Range[r, 7].DisplayText}"));
+            int flagged = Enumerable.Range(3, lines.Length).Single(r => sheet.Range[r, 5].Comment != null);
+            Assert.Equal("Ledger does not exists in tally.", sheet.Range[flagged, 5].Comment.Text);
+            sheet.Range[flagged, 5].Value = corrected;
+            job.Click(journal, "btnUpload", false);
+            Assert.StartsWith("Upload Completed", job.Messages.Last());
+            var vouchers = Job.Vouchers("Journal");
+            Assert.All(narrations, n => Assert.Contains(n, vouchers));
+            Assert.Equal(ledgers[0].Ledger, job.Click(screen, button).Controls[ledgers[0].Box].Text);
+        }
+
+        [Fact]
+        public void TaxPnlBecomesOneJournalATrade()
+        {
+            using (var job = new Job())
+            {
+                // Zerodha's tax P&L: title rows, then a section's header and its trades; an
+                // intraday profit, a short term loss and a long term profit.
+                string file = Job.Workbook(Path.Combine(job.Root, "taxpnl.xlsx"),
+                    new object[] { "Tax P&L Statement for Equity" }, new object[] { "Equity - Intraday and Delivery" },
+                    new object[] { "Symbol", "ISIN", "Entry Date", "Exit Date", "Quantity", "Buy Value", "Sell Value", "Profit", "Period of Holding" },
+                    new object[] { "I" + job.Number, "INE009A01021", "2024-04-05", "2024-04-05", 10, 15000, 15100, 100, "Intraday" },
+                    new object[] { "S" + job.Number, "INE081A01020", "2024-04-05", "2024-06-10", 20, 3000, 2950, -50, "66" },
+                    new object[] { "L" + job.Number, "INE081A01020", "2023-01-02", "2024-06-10", 5, 1000, 1300, 300, "525" });
+                Journals(job, "btnZerodhaTaxPnlToTally", file, new[] { ("LedgerName", "Capital"), ("Intraday", "Other Charges"), ("Short_Term_Capital_Gain", "Discount Received"), ("Long_Term_Capital_Gain", "Long Term Gain") }, "Other Charges",
+                    new[] { "Capital/100.00/", "Other Charges//100.00", "//", "Capital//50.00", "Discount Received/50.00/", "//", "Capital/300.00/", "Long Term Gain//300.00" },
+                    "I" + job.Number, "S" + job.Number, "L" + job.Number);
+            }
+        }
+
+        [Fact]
+        public void DpAndAmcChargesBecomeJournals()
+        {
+            using (var job = new Job())
+            {
+                // Zerodha's funds ledger: the header, then charges, a settlement and funds added.
+                string file = Job.Workbook(Path.Combine(job.Root, "ledger.xlsx"),
+                    new object[] { "Ledger for the period" },
+                    new object[] { "Particulars", "Posting Date", "Cost Center", "Voucher Type", "Debit", "Credit", "Net Balance" },
+                    new object[] { "DP Charges for Sale of INFY D" + job.Number, "2024-04-05", "NSE-EQ", "Book Voucher", 15.93, 0, -15.93 },
+                    new object[] { "Net settlement for Equity N" + job.Number, "2024-04-06", "NSE-EQ", "Bank Receipts", 0, 3000, 2984.07 },
+                    new object[] { "AMC for Demat Account A" + job.Number, "2024-04-07", "NSE-EQ", "Journal Entry", 88.5, 0, 2895.57 });
+                Journals(job, "btnZerodhaDpAmcChargesToTally", file, new[] { ("Zerodha", "HDFC Bank"), ("DPCharges", "Brokerage"), ("AMC", "Demat Charges") }, "Brokerage",
+                    new[] { "Brokerage/15.93/", "HDFC Bank//15.93", "//", "Demat Charges/88.50/", "HDFC Bank//88.50" },
+                    "D" + job.Number, "A" + job.Number);
+                Assert.DoesNotContain("N" + job.Number, Job.Vouchers("Journal"));
+            }
+        }
     }
 }
