@@ -1,43 +1,109 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using BusinessEntity.ViewModel;
 using JaldeTix.ECommerce.Marg;
+using Syncfusion.Windows.Forms.Tools;
+using Syncfusion.WinForms.ListView;
 using Xunit;
 
+using static Tests.Screen;
 namespace Tests.ECommerce
 {
-    /// <summary>Marg's GSTR-1 report from the Marg screen through questionnaire and mapping to sales in Tally.</summary>
+    /// <summary>Marg's GST reports and bank book from the Marg screen through questionnaire and mapping to vouchers in Tally.</summary>
     [Collection("LocalDb")]
     public class MargTests
     {
-        [Fact]
-        public void MargReportBecomesOneSaleAnInvoice()
+        /// <summary>
+        /// Marg's layout: four title rows, a two-row header (tax names over %age and Amount), a
+        /// section heading, then one row per invoice or note line; the first column is blank. The
+        /// second one's party is misspelt.
+        /// </summary>
+        private static string Report(Job job, string section, string party, string misspelt) => Job.Workbook(Path.Combine(job.Root, "marg.xlsx"),
+            new object[] { "x" }, new object[] { "Sample Traders Pvt Ltd" }, new object[] { "GSTR" }, new object[] { "April 2024" }, new object[] { "" },
+            new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess" },
+            new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
+            new object[] { null, section },
+            new object[] { null, "1", party, "", "2024-04-05", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0" },
+            new object[] { null, "2", misspelt, "", "2024-04-04", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0" });
+
+        /// <summary>
+        /// Runs a Marg report from its button as a user answers the questionnaire (no inventory, no
+        /// common party) and picks the narration on the mapping; A reaches Tally as the voucher
+        /// type, B is flagged. The next opening offers the saved narration again.
+        /// </summary>
+        private static void Voucher(string button, string ledger, string type, string sheet, string flag, string party, string misspelt, string number = "Invoice_Number")
         {
             using (var job = new Job())
             {
-                // Marg's layout: four title rows, a two-row header (tax names over %age and Amount),
-                // a section heading, then one row per invoice line; the first column is blank.
-                // The second invoice's customer is misspelt.
-                string file = Job.Workbook(Path.Combine(job.Root, "gstr1.xlsx"),
-                    new object[] { "x" }, new object[] { "Sample Traders Pvt Ltd" }, new object[] { "GSTR-1" }, new object[] { "April 2024" }, new object[] { "" },
-                    new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess" },
-                    new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
-                    new object[] { null, "B2B Invoices" },
-                    new object[] { null, "1", "Mehta Electronics", "", "2024-04-05", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0" },
-                    new object[] { null, "2", "Mehta Electronix", "", "2024-04-04", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0" });
-
-                var questionnaire = job.Click(job.Open<MargToTallyForm>(), "btnMargGstr1ToTally");
-                Job.Find<RadioButton>(questionnaire, "rbNoAccountingWithInventory").Checked = true;
-                Job.Find<RadioButton>(questionnaire, "rbNoCommonCustomers").Checked = true;
-                Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = "Sales", ["SalesLedger"] = "Sales @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
-                var sales = job.Click(job.Click(questionnaire, "btnNext"), "btnLoad");
-                Assert.Equal("Kindly select valid customer name.", job.VerifyAndUpload(sales, "salesSpreadSheet"));
-                Assert.Contains("Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.", job.Messages);
-                var vouchers = Job.Vouchers("Sales");
+                string file = Report(job, type == "Debit Note" ? "Less: Credit/Debit Note & Refund Vouchers" : "B2B Invoices", party, misspelt);
+                var screen = job.Open<MargToTallyForm>();
+                Form Mapping()
+                {
+                    var questionnaire = job.Click(screen, button);
+                    Job.Find<RadioButton>(questionnaire, "rbNoAccountingWithInventory").Checked = true;
+                    questionnaire.Controls.Find(party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers", true).Cast<RadioButton>().Single().Checked = true;
+                    Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = type, [ledger] = ledger == "SalesLedger" ? "Sales @ 18%" : "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
+                    return job.Click(questionnaire, "btnNext");
+                }
+                var mapping = Mapping();
+                Job.Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add("Invoice Type");
+                var upload = job.Click(mapping, "btnLoad");
+                if (type == "Credit Note")
+                {
+                    // The user picks the nature of the returns on the sheet.
+                    var cells = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(upload, sheet).ActiveSheet;
+                    int column = Enumerable.Range(1, cells.UsedRange.LastColumn).Single(c => cells.Range[2, c].DisplayText == "Nature_of_Return");
+                    foreach (int row in new[] { 3, 4 }) cells.Range[row, column].Value = "01-Sales Return";
+                }
+                Assert.Equal(flag, job.VerifyAndUpload(upload, sheet, number));
+                var vouchers = Job.Vouchers(type);
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
+                Assert.Equal(new object[] { "Invoice Type" }, Job.Find<SfComboBox>(Mapping(), "cbNarration").SelectedItems);
+            }
+        }
+
+        [Fact]
+        public void MargGstr1BecomesSales() => Voucher("btnMargGstr1ToTally", "SalesLedger", "Sales", "salesSpreadSheet", "Kindly select valid customer name.", "Mehta Electronics", "Mehta Electronix");
+
+        [Fact]
+        public void MargGstr1CreditNotesBecomeCreditNotes() => Voucher("btnMargGstr1CreditNotesToTally", "SalesLedger", "Credit Note", "creditNotesSpreadSheet", "Kindly select valid customer name.", "Mehta Electronics", "Mehta Electronix", "CN_Number");
+
+        [Fact]
+        public void MargGstr2BecomesPurchases() => Voucher("btnMargGstr2ToTally", "PurchaseLedger", "Purchase", "purchaseSpreadSheet", "Ledger does not exists in tally.", "Sharma Suppliers", "Sharma Supplers");
+
+        [Fact]
+        public void MargGstr2DebitNotesBecomeDebitNotes() => Voucher("btnMargGstr2DebitNotesToTally", "PurchaseLedger", "Debit Note", "debitNotesSpreadSheet", "Ledger does not exists in tally.", "Sharma Suppliers", "Sharma Supplers", "DN_Number");
+
+        [Fact]
+        public void MargBankBookBecomesReceiptsAndPayments()
+        {
+            using (var job = new Job())
+            {
+                // Marg's bank book: title rows, the header, the opening balance, then one row per
+                // entry (the party, a debit for money in, a credit for money out) with its narration
+                // on the next row, up to the total. The second party is misspelt.
+                string file = Job.Workbook(Path.Combine(job.Root, "bank.xlsx"),
+                    new object[] { "x" }, new object[] { null, "Sample Traders Pvt Ltd" }, new object[] { null, "HDFC Bank Book" },
+                    new object[] { null, "Date", "Particulars", "Debit", "Credit" },
+                    new object[] { null, null, "Opening Balance", "5000", null },
+                    new object[] { null, "05-04-2024", "Mehta Electronics", "1180", null }, new object[] { null, null, "R" + job.Number },
+                    new object[] { null, "06-04-2024", "Kumar Storez", "200", null }, new object[] { null, null, "X" + job.Number },
+                    new object[] { null, "07-04-2024", "Sharma Suppliers", null, "590" }, new object[] { null, null, "P" + job.Number },
+                    new object[] { null, "Total", null, "1380", "590" });
+                var form = job.Click(job.Open<MargToTallyForm>(), "btnMargBankToTally");
+                Job.Find<TextBox>(form, "txtMargBankTransactionsTemplateFile").Text = file;
+                var bank = job.Click(form, "btnLoad");
+                var banks = Job.Find<MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
+                banks.SelectedIndex = banks.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+                Assert.Equal("Ledger does not exists in tally.", job.VerifyAndUpload(bank, "bankOrCashSpreadSheet", "Ledger_Name"));
+                Assert.Contains("R" + job.Number, Job.Vouchers("Receipt"));
+                Assert.Contains("P" + job.Number, Job.Vouchers("Payment"));
+                Assert.DoesNotContain("X" + job.Number, Job.Vouchers(""));
             }
         }
     }

@@ -857,6 +857,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                         // A blank or non-numeric amount parses as 0 and still adds to or creates
                         // the ledger.
                         decimal.TryParse(row["Taxable Amount"].ToString(), out purchaseLedgerAmount);
+                        // The note's total is its Invoice Value, which every row of the note carries.
+                        decimal.TryParse(row["Invoice Value"].ToString(), out decimal invoiceValue);
+                        debitNotesEntity.TotalAmount = invoiceValue;
                         bool isLedgerPresent = false;
                         // Taxable amounts for the same purchase ledger are summed across the rows
                         // of one invoice. For example, rows of 1000 and 500 that resolve to the

@@ -751,6 +751,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                             }
 
                             decimal.TryParse(row["Taxable Amount"].ToString(), out decimal taxableAmount);
+                            // The invoice's total is its Invoice Value, which every row of the invoice carries.
+                            decimal.TryParse(row["Invoice Value"].ToString(), out decimal invoiceValue);
+                            purchaseEntity.TotalAmount = invoiceValue;
                             bool isLedgerExist = false;
                             foreach (var purchaseLedgerEntity in purchaseEntity.PurchaseLedgerEntities)
                             {
