@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -45,7 +44,7 @@ namespace Tests.ECommerce
                 {
                     var questionnaire = job.Click(screen, button);
                     Job.Find<RadioButton>(questionnaire, "rbNoAccountingWithInventory").Checked = true;
-                    questionnaire.Controls.Find(party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers", true).Cast<RadioButton>().Single().Checked = true;
+                    Job.Find<RadioButton>(questionnaire, party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers").Checked = true;
                     Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = type, [ledger] = ledger == "SalesLedger" ? "Sales @ 18%" : "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
                     return job.Click(questionnaire, "btnNext");
                 }
