@@ -91,6 +91,7 @@ INSERT INTO Ledger (`$Name`, `$Parent`, `$_PrimaryGroup`, `$GUID`) VALUES
 -- A marketplace that sells for the company and the tax it collects and deducts on the way.
 ('Flipkart', 'Sundry Debtors', 'Sundry Debtors', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000116'),
 ('Amazon', 'Sundry Debtors', 'Sundry Debtors', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000120'),
+('Jio', 'Sundry Debtors', 'Sundry Debtors', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000124'),
 ('TCS Receivable', 'Loans & Advances (Asset)', 'Current Assets', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000117'),
 ('TDS Receivable', 'Loans & Advances (Asset)', 'Current Assets', '6f1c2a3e-4b5d-4e6f-8a7b-9c0d1e2f3a4b-00000118'),
 -- Accounts the company also keeps in Zoho Books under the same names.
