@@ -8,7 +8,7 @@ using Xunit;
 using static Tests.Screen;
 namespace Tests.ECommerce
 {
-    /// <summary>Amazon's B2C sales report and payment report from the Amazon screen to Tally.</summary>
+    /// <summary>Amazon's B2C, vendor and return reports and payment report from the Amazon screen to Tally.</summary>
     [Collection("LocalDb")]
     public class AmazonTests
     {
@@ -18,6 +18,33 @@ namespace Tests.ECommerce
             "Transaction Type,Invoice Number,Invoice Date,Order Id,Order Date,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,Sgst Rate,Igst Rate",
             $"Shipment,A{n},2024-04-15,O-1,2024-04-14,Maharashtra,LED Monitor 24in,8528,2,16000,0.09,0",
             $"Shipment,B{n},2024-04-16,O-2,2024-04-15,Maharashtra,LED Monitr 24in,8528,1,8000,0.09,0",
+        });
+
+        /// <summary>The refunds of a B2B report become credit notes; its shipment (C) is left out.</summary>
+        [Fact]
+        public void AmazonB2BReturnsBecomeCreditNotes() => MarketplaceTests.SalesReport<AmazonToTallyForm>("btnAmazonB2BSalesReturnToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Transaction Type,Invoice Number,Invoice Date,Credit Note No,Credit Note Date,Order Id,Order Date,Buyer Name,Customer Bill To Gstid,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,Sgst Rate,Igst Rate",
+            $"Refund,I-1,2024-04-15,A{n},2024-04-20,O-1,2024-04-14,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,0.09,0",
+            $"Refund,I-2,2024-04-16,B{n},2024-04-21,O-2,2024-04-15,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,0.09,0",
+            $"Shipment,I-3,2024-04-16,B{n}C,2024-04-21,O-3,2024-04-15,Mehta Electronics,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,0.09,0",
+        }, true);
+
+        [Fact]
+        public void AmazonB2CReturnsBecomeCreditNotes() => MarketplaceTests.SalesReport<AmazonToTallyForm>("btnAmazonB2CSalesReturnToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Transaction Type,Invoice Number,Invoice Date,Credit Note No,Credit Note Date,Order Id,Order Date,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,Sgst Rate,Igst Rate",
+            $"Refund,I-1,2024-04-15,A{n},2024-04-20,O-1,2024-04-14,Maharashtra,LED Monitor 24in,8528,1,8000,0.09,0",
+            $"Refund,I-2,2024-04-16,B{n},2024-04-21,O-2,2024-04-15,Maharashtra,LED Monitr 24in,8528,1,8000,0.09,0",
+        }, true);
+
+        /// <summary>A vendor report gives one GST rate a row; a supply within the company's state takes CGST and SGST.</summary>
+        [Fact]
+        public void AmazonVendorReportBecomesSalesVouchers() => MarketplaceTests.SalesReport<AmazonToTallyForm>("btnAmazonVendorSalesToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Invoice Number,Invoice Date,Order Id,Ship To State,Sku,Hsn/sac,Quantity,Tax Exclusive Gross,GST Rate",
+            $"A{n},2024-04-15,PO-1,Maharashtra,LED Monitor 24in,8528,2,16000,18%",
+            $"B{n},2024-04-16,PO-2,Maharashtra,LED Monitr 24in,8528,1,8000,18%",
         });
 
         /// <summary>

@@ -417,7 +417,7 @@ namespace JaldeTix.ECommerce.Amazon.B2B
         }
 
         /// <summary>
-        /// Returns only the "Shipment" rows of the chosen .xls, .xlsx or .csv file.
+        /// Returns only the "Refund" rows of the chosen .xls, .xlsx or .csv file.
         /// </summary>
         private DataTable ReadAmazonB2BSalesReturnFile(AmazonDataSettings amazonDataSettings)
         {
@@ -451,10 +451,10 @@ namespace JaldeTix.ECommerce.Amazon.B2B
                 // DataRowCollection while enumerating it throws InvalidOperationException.
                 foreach (DataRow row in tbl.Rows)
                 {
-                    // "Shipment".Equals(object) is true only for a string value with exactly that
+                    // "Refund".Equals(object) is true only for a string value with exactly that
                     // case-sensitive text. DBNull and every other transaction type are dropped.
                     // The "Transaction Type" column must exist, or the indexer throws.
-                    if (!"Shipment".Equals(row["Transaction Type"]))
+                    if (!"Refund".Equals(row["Transaction Type"]))
                     {
                         deleteRows.Add(row);
                     }

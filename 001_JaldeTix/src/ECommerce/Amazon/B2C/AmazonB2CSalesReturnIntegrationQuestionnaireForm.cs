@@ -465,10 +465,10 @@ namespace JaldeTix.ECommerce.Amazon.B2C
                 List<DataRow> rowsWithShippingAsTransactionType = new List<DataRow>();
                 foreach (DataRow dataRow in datatable.Rows)
                 {
-                    // Only rows whose "Transaction Type" is exactly "Shipment" are kept.
+                    // Only rows whose "Transaction Type" is exactly "Refund" are kept.
                     // string.Equals(object) is false for DBNull and for any other value, so blank
                     // rows and all other types are dropped, and the match is case-sensitive.
-                    if (!"Shipment".Equals(dataRow["Transaction Type"]))
+                    if (!"Refund".Equals(dataRow["Transaction Type"]))
                     {
                         rowsWithShippingAsTransactionType.Add(dataRow);
                     }

@@ -32,6 +32,14 @@ namespace JaldeTix.ECommerce.Amazon.Vendor
             UiHelper.AddAmazonVendorFieldMapping(CompanyId, fieldMappings.Select(m => new AmazonFieldMapping(m.Field, m.Columns)).ToList(), Environment.UserName);
         }
 
+        protected override (bool IsLocal, decimal GstRate) GetTaxDetail(DataRow row)
+        {
+            // The vendor report gives one "GST Rate" ("18%"), read as the questionnaire reads it;
+            // a row supplied within the company's state is local.
+            decimal.TryParse(row["GST Rate"].ToString().Replace("%", string.Empty), out decimal rate);
+            return (string.Equals(GetValue(row, "Place_of_Supply"), EntityMetadata.Company.StateName, StringComparison.OrdinalIgnoreCase), (int)rate);
+        }
+
         protected override Form CreateUploadForm(List<Line> lines)
         {
             return new SalesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, ToSalesWithInventory(lines));
