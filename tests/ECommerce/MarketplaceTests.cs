@@ -88,6 +88,14 @@ namespace Tests.ECommerce
         }, true);
 
         [Fact]
+        public void FlipkartB2BReturnsBecomeCreditNotes() => SalesReport<FlipkartToTallyForm>("btnFlipkartB2BSalesReturnToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+        {
+            "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
+            $"Return,OD-1,I-1,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,9,0",
+            $"Return,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+        }, true);
+
+        [Fact]
         public void JioReportBecomesSalesVouchers() => SalesReport<JioMartToTallyForm>("btnJioMartSalesToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
         {
             "Invoice Number,Invoice Date,Order Id,Buyer Name,Customer's Delivery State,Product Title/Description,HSN Code,Item Quantity,Taxable Value,SGST Rate (or UTGST as applicable),IGST Rate",
