@@ -18,51 +18,50 @@ namespace Tests.ECommerce
     {
         /// <summary>
         /// Marg's layout: four title rows, a two-row header (tax names over %age and Amount), a
-        /// section heading, then one row per invoice or note line; the first column is blank. The
-        /// second one's party is misspelt.
+        /// section heading, then one row per invoice or note line with its item; the first column is
+        /// blank. The second one's party or item is misspelt.
         /// </summary>
-        private static string Report(Job job, string section, string party, string misspelt) => Job.Workbook(Path.Combine(job.Root, "marg.xlsx"),
+        private static string Report(Job job, string section, string party, string misspelt, string item) => Job.Workbook(Path.Combine(job.Root, "marg.xlsx"),
             new object[] { "x" }, new object[] { "Sample Traders Pvt Ltd" }, new object[] { "GSTR" }, new object[] { "April 2024" }, new object[] { "" },
-            new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess" },
+            new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess", "Item Name", "Quantity" },
             new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
             new object[] { null, section },
-            new object[] { null, "1", party, "", "2024-04-05", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0" },
-            new object[] { null, "2", misspelt, "", "2024-04-04", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0" });
+            new object[] { null, "1", party, "", "2024-04-05", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0", "Wireless Keyboard", "2" },
+            new object[] { null, "2", misspelt, "", "2024-04-04", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0", item, "1" });
 
         /// <summary>
-        /// Runs a Marg report from its button as a user answers the questionnaire (no inventory, no
-        /// common party) and picks the narration on the mapping; A reaches Tally as the voucher
-        /// type, B is flagged. The next opening offers the saved narration again.
+        /// Runs a Marg report from its button as a user answers the questionnaire (with or without
+        /// inventory, no common party) and picks the narration, or with inventory the item, on the
+        /// mapping; A reaches Tally as the voucher type, B is flagged. The next opening offers the
+        /// saved pick again.
         /// </summary>
-        private static void Voucher(string button, string ledger, string type, string sheet, string flag, string party, string misspelt, string number = "Invoice_Number")
+        private static void Voucher(string button, string ledger, string type, string sheet, string flag, string party, string misspelt, string number = "Invoice_Number", bool inventory = false)
         {
             using (var job = new Job())
             {
-                string file = Report(job, type == "Debit Note" ? "Less: Credit/Debit Note & Refund Vouchers" : "B2B Invoices", party, misspelt);
+                string file = Report(job, type == "Debit Note" ? "Less: Credit/Debit Note & Refund Vouchers" : "B2B Invoices", party, inventory ? party : misspelt, inventory ? misspelt : "Wireless Keyboard");
+                var (combo, pick) = inventory ? ("cbInventoryName", "Item Name") : ("cbNarration", "Invoice Type");
                 var screen = job.Open<MargToTallyForm>();
                 Form Mapping()
                 {
                     var questionnaire = job.Click(screen, button);
-                    Job.Find<RadioButton>(questionnaire, "rbNoAccountingWithInventory").Checked = true;
+                    Job.Find<RadioButton>(questionnaire, inventory ? "rbYesAccountingWithInventory" : "rbNoAccountingWithInventory").Checked = true;
                     Job.Find<RadioButton>(questionnaire, party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers").Checked = true;
                     Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = type, [ledger] = ledger == "SalesLedger" ? "Sales @ 18%" : "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
                     return job.Click(questionnaire, "btnNext");
                 }
                 var mapping = Mapping();
-                Job.Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add("Invoice Type");
+                Job.Find<SfComboBox>(mapping, combo).SelectedItems.Add(pick);
                 var upload = job.Click(mapping, "btnLoad");
-                if (type == "Credit Note")
-                {
-                    // The user picks the nature of the returns on the sheet.
-                    var cells = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(upload, sheet).ActiveSheet;
-                    int column = Enumerable.Range(1, cells.UsedRange.LastColumn).Single(c => cells.Range[2, c].DisplayText == "Nature_of_Return");
+                // The user picks the nature of the returns on the sheet, where it asks for one.
+                var cells = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(upload, sheet).ActiveSheet;
+                foreach (int column in Enumerable.Range(1, cells.UsedRange.LastColumn).Where(c => cells.Range[2, c].DisplayText == "Nature_of_Return"))
                     foreach (int row in new[] { 3, 4 }) cells.Range[row, column].Value = "01-Sales Return";
-                }
                 Assert.Equal(flag, job.VerifyAndUpload(upload, sheet, number));
                 var vouchers = Job.Vouchers(type);
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
-                Assert.Equal(new object[] { "Invoice Type" }, Job.Find<SfComboBox>(Mapping(), "cbNarration").SelectedItems);
+                Assert.Equal(new object[] { pick }, Job.Find<SfComboBox>(Mapping(), combo).SelectedItems);
             }
         }
 
@@ -77,6 +76,18 @@ namespace Tests.ECommerce
 
         [Fact]
         public void MargGstr2DebitNotesBecomeDebitNotes() => Voucher("btnMargGstr2DebitNotesToTally", "PurchaseLedger", "Debit Note", "debitNotesSpreadSheet", "Ledger does not exists in tally.", "Sharma Suppliers", "Sharma Supplers", "DN_Number");
+
+        [Fact]
+        public void MargGstr1WithInventoryBecomesSales() => Voucher("btnMargGstr1ToTally", "SalesLedger", "Sales", "salesWithInventorySpreadSheet", "Inventory does not exists in tally.", "Mehta Electronics", "Wireles Keyboard", inventory: true);
+
+        [Fact]
+        public void MargGstr1CreditNotesWithInventoryBecomeCreditNotes() => Voucher("btnMargGstr1CreditNotesToTally", "SalesLedger", "Credit Note", "creditNotesWithInventorySpreadSheet", "Inventory does not exists in tally.", "Mehta Electronics", "Wireles Keyboard", "CN_Number", true);
+
+        [Fact]
+        public void MargGstr2WithInventoryBecomesPurchases() => Voucher("btnMargGstr2ToTally", "PurchaseLedger", "Purchase", "purchaseWithInventorySpreadSheet", "Inventory does not exists in tally.", "Sharma Suppliers", "Wireles Keyboard", inventory: true);
+
+        [Fact]
+        public void MargGstr2DebitNotesWithInventoryBecomeDebitNotes() => Voucher("btnMargGstr2DebitNotesToTally", "PurchaseLedger", "Debit Note", "debitNotesWithInventorySpreadSheet", "Inventory does not exists in tally.", "Sharma Suppliers", "Wireles Keyboard", "DN_Number", true);
 
         [Fact]
         public void MargBankBookBecomesReceiptsAndPayments()

@@ -8,7 +8,7 @@ using Xunit;
 using static Tests.Screen;
 namespace Tests.ECommerce
 {
-    /// <summary>A Navision sales invoice from the Navision screen to a sale with items in Tally.</summary>
+    /// <summary>Navision sales invoices, and purchase invoices and delivery challans, from the Navision screen to vouchers with items in Tally.</summary>
     [Collection("LocalDb")]
     public class NavisionTests
     {
@@ -45,11 +45,17 @@ namespace Tests.ECommerce
         }
 
         [Fact]
-        public void NavisionPurchaseInvoiceBecomesAPurchase()
+        public void NavisionPurchaseInvoiceBecomesAPurchase() => Purchase("btnNavisionPurchaseToTally");
+
+        [Fact]
+        public void NavisionDeliveryChallanBecomesAPurchase() => Purchase("btnNavisionDeliveryChallanPurchaseToTally");
+
+        /// <summary>A supplier's Navision invoice or delivery challan from its button to a purchase with items in Tally.</summary>
+        private static void Purchase(string button)
         {
             using (var job = new Job())
             {
-                // A supplier's Navision invoice in the same printed layout; the second item is misspelt.
+                // A supplier's Navision printout in the same layout as an invoice; the second item is misspelt.
                 string file = Job.Workbook(Path.Combine(job.Root, "navision-purchase.xlsx"),
                     new object[] { "Tax Invoice" },
                     new object[] { null, "Ship To" },
@@ -61,7 +67,7 @@ namespace Tests.ECommerce
                     new object[] { null, "1", "Wireless Keyboard", "8471", 5, 900, "Nos" },
                     new object[] { null, "2", "Wireles Keyboard", "8471", 1, 900, "Nos" });
 
-                var form = job.Click(job.Open<NavisionToTallyForm>(), "btnNavisionPurchaseToTally");
+                var form = job.Click(job.Open<NavisionToTallyForm>(), button);
                 Job.Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
                 var purchase = job.Click(form, "btnLoad");
                 // The user picks the voucher type and purchase ledger on the sheet and has the

@@ -6,7 +6,7 @@ namespace JaldeTix.ECommerce.Navision.Purchase
 {
     /// <summary>
     /// A Navision delivery challan received from a supplier: read like a Navision purchase and
-    /// posted as a receipt note.
+    /// posted as a purchase with inventory.
     /// </summary>
     public class NavisionDeliveryChallanPurchaseForm : NavisionPurchaseForm
     {
@@ -16,6 +16,7 @@ namespace JaldeTix.ECommerce.Navision.Purchase
             Text = "Navision Delivery Challan Purchase Form";
         }
 
-        protected override string VoucherType => "Receipt Note";
+        // The purchase screen takes only voucher types under Purchase, so the user picks one there.
+        protected override string FileKind => "Delivery Challan Purchase";
     }
 }
