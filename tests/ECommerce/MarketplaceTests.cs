@@ -32,7 +32,7 @@ namespace Tests.ECommerce
         /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
         /// The next opening offers the saved mapping again.
         /// </summary>
-        private static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
+        internal static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
         {
             var answers = new Dictionary<string, string>(Answers) { ["VoucherType"] = isReturn ? "Credit Note" : "Sales" };
             using (var job = new Job())
