@@ -1,7 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using BusinessEntity.ViewModel;
 using JaldeTix.ECommerce.Flipkart;
+using Syncfusion.Windows.Forms.Tools;
+using Syncfusion.WinForms.ListView;
 using Xunit;
 
 using static Tests.Screen;
@@ -18,5 +23,33 @@ namespace Tests.ECommerce
             $"Sale,OD-1,I-1,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
             $"Sale,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
         });
+
+        /// <summary>
+        /// A payment report (a title row, its headers, a sub-header row, then one row per order) to
+        /// receipts from the Flipkart ledger into HDFC Bank, one a transfer: its two orders make one
+        /// receipt; the transfer settled with no amount is flagged. The ledger is offered again.
+        /// </summary>
+        internal static void PaymentReport<T>(string button) where T : Form
+        {
+            using (var job = new Job())
+            {
+                string file = Path.Combine(job.Root, "payment.csv");
+                int amount = 1000 + Convert.ToInt32(job.Number.Substring(0, 3), 16);
+                File.WriteAllLines(file, new[] { "Settlement,Orders,Dates,Amounts", "NEFT ID,Order ID,Payment Date,Bank Settlement Value (Rs.) = SUM(J:Q)", "-,-,-,-",
+                    $"A{job.Number},OD-1,2024-04-20,{amount}", $"A{job.Number},OD-2,2024-04-20,180", $"B{job.Number},OD-3,2024-04-20,-" });
+                var form = job.Click(job.Open<T>(), button);
+                Job.Find<TextBox>(form, "txtFlipkartPaymentFile").Text = file;
+                Job.Find<SfComboBox>(form, "cbLedgerName").SelectedValue = "Flipkart";
+                var settlement = job.Click(form, "btnLoad");
+                var bank = Field<MultiColumnComboBox>(settlement, "multiColumnBankNameComboBox");
+                bank.SelectedIndex = bank.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
+                Assert.Equal("Kindly provide either credit or debit amount.", job.VerifyAndUpload(settlement, "bankOrCashSpreadSheet", "Reference_Number"));
+                Assert.Contains($"<LEDGERNAME>Flipkart</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>{amount + 180}.00</AMOUNT>", Regex.Replace(Job.Vouchers("Receipt"), @"\s+<", "<"));
+                Assert.Equal("Flipkart", Job.Find<SfComboBox>(job.Click(job.Open<T>(), button), "cbLedgerName").SelectedValue);
+            }
+        }
+
+        [Fact]
+        public void PaymentReportBecomesReceipts() => PaymentReport<FlipkartToTallyForm>("btnFlipkartB2BPaymentToTally");
     }
 }
