@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -51,5 +52,41 @@ namespace Tests.ECommerce
 
         [Fact]
         public void PaymentReportBecomesReceipts() => PaymentReport<FlipkartToTallyForm>("btnFlipkartB2BPaymentToTally");
+
+        /// <summary>
+        /// A fees report to journals debiting each fee's ledger and its GST, crediting Flipkart; the
+        /// misspelt fee ledger is flagged, corrected by the user and both journals uploaded.
+        /// </summary>
+        [Fact]
+        public void FeesReportBecomesJournals()
+        {
+            using (var job = new Job())
+            {
+                string file = Path.Combine(job.Root, "fees.csv");
+                int amount = 1000 + Convert.ToInt32(job.Number.Substring(0, 3), 16);
+                File.WriteAllLines(file, new[] { "Date,Invoice Number,Fee Name,Fee Amount (Rs.),SGST/UTGST Amount,CGST Amount,IGST Amount",
+                    $"2024-04-20,A{job.Number},Freight Charges,-{amount},-9,-9,0", $"2024-04-21,B{job.Number},Freight Charge,-{amount + 1},0,0,0" });
+                var form = job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal");
+                Job.Find<TextBox>(form, "txtFlipkartExpenseFile").Text = file;
+                foreach (var (box, ledger) in new[] { ("cbExpensePartyLedgerName", "Flipkart"), ("cbIGSTExpenseLedgerName", "IGST"), ("cbSGSTExpenseLedgerName", "SGST"), ("cbCGSTExpenseLedgerName", "CGST") })
+                    Job.Find<SfComboBox>(form, box).SelectedValue = ledger;
+                Job.Find<SfComboBox>(form, "cbReferenceNumber").SelectedItems.Add("Invoice Number");
+                var journal = job.Click(form, "btnLoad");
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journal, "journalSpreadSheet").ActiveSheet;
+                job.Click(journal, "btnVerify", false);
+                // Each journal debits the fee and its GST and credits Flipkart with their sum, the invoice its reference.
+                Assert.Equal(new[] { "Freight Charges/" + amount, "SGST/9", "CGST/9", $"Flipkart//{amount + 18}/A{job.Number}", "", $"Freight Charge/{amount + 1}", $"Flipkart//{amount + 1}/B{job.Number}" },
+                    Enumerable.Range(3, 7).Select(r => string.Join("/", new[] { 5, 6, 7, 10 }.Select(c => sheet.Range[r, c].DisplayText.Replace(".00", ""))).TrimEnd('/')));
+                Assert.Equal("Ledger does not exists in tally.", sheet.Range[8, 5].Comment.Text);
+
+                // The user corrects the fee's ledger and uploads.
+                sheet.Range[8, 5].Value = "Freight Charges";
+                job.Click(journal, "btnUpload", false);
+                Assert.All(Field<DataTable>(journal, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r["Ledger_Name"].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
+                var journals = Regex.Replace(Job.Vouchers("Journal"), @"\s+<", "<");
+                foreach (int credit in new[] { amount + 18, amount + 1 }) Assert.Contains($"<LEDGERNAME>Flipkart</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>{credit}.00</AMOUNT>", journals);
+                Assert.Equal("SGST", Job.Find<SfComboBox>(job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal"), "cbSGSTExpenseLedgerName").SelectedValue);
+            }
+        }
     }
 }

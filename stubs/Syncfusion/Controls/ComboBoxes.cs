@@ -65,6 +65,8 @@ namespace Syncfusion.WinForms.ListView
         public SfComboBox()
         {
             AutoCompleteSource = AutoCompleteSource.ListItems;
+            // Each box keeps its own selection, also over a list it shares with other boxes.
+            BindingContext = new BindingContext();
             DropDownListView = new SfListView(this);
             SelectedItems.CollectionChanged += (s, e) => { if (enableToken) Text = string.Join(", ", SelectedItems); };
         }
