@@ -888,6 +888,8 @@ namespace JaldeTix.ECommerce.Jio
 
                         // reverse shipping fee
                         PopulatePurchaseEntityData(jioFeesMappings, purchaseEntity, row, isIntegratedTransactions, "Reverse shipping fee", "Reverse shipping fee GST", "Reverse_Shipping_Fee_Ledger_Name", "Reverse_Shipping_Fee_IGST", "Reverse_Shipping_Fee_SGST", "Reverse_Shipping_Fee_CGST");
+                        // The invoice total the purchase sheet checks its lines against: the fees and their GST.
+                        purchaseEntity.TotalAmount = purchaseEntity.PurchaseLedgerEntities.Sum(l => l.Amount) + purchaseEntity.TaxEntities.Sum(t => t.TaxAmount);
 
                         purchaseEntities.Add(purchaseEntity);
                     }
