@@ -35,7 +35,7 @@ namespace Tests.ECommerce
             using (var job = new Job())
             {
                 string file = Path.Combine(job.Root, "payment.csv");
-                int amount = 1000 + Convert.ToInt32(job.Number.Substring(0, 3), 16);
+                int amount = job.Amount;
                 File.WriteAllLines(file, new[] { "Settlement,Orders,Dates,Amounts", "NEFT ID,Order ID,Payment Date,Bank Settlement Value (Rs.) = SUM(J:Q)", "-,-,-,-",
                     $"A{job.Number},OD-1,2024-04-20,{amount}", $"A{job.Number},OD-2,2024-04-20,180", $"B{job.Number},OD-3,2024-04-20,-" });
                 var form = job.Click(job.Open<T>(), button);
@@ -63,7 +63,7 @@ namespace Tests.ECommerce
             using (var job = new Job())
             {
                 string file = Path.Combine(job.Root, "fees.csv");
-                int amount = 1000 + Convert.ToInt32(job.Number.Substring(0, 3), 16);
+                int amount = job.Amount;
                 File.WriteAllLines(file, new[] { "Date,Invoice Number,Fee Name,Fee Amount (Rs.),SGST/UTGST Amount,CGST Amount,IGST Amount",
                     $"2024-04-20,A{job.Number},Freight Charges,-{amount},-9,-9,0", $"2024-04-21,B{job.Number},Freight Charge,-{amount + 1},0,0,0" });
                 var form = job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal");

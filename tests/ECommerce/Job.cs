@@ -27,6 +27,8 @@ namespace Tests.ECommerce
         public readonly string Root = Path.Combine(Path.GetTempPath(), "ecom-" + Guid.NewGuid().ToString("N"));
         /// <summary>Unique per run, for voucher numbers: the stand-in's data outlives the tests.</summary>
         public readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+        /// <summary>Unique per run too, for vouchers that carry no number of their own.</summary>
+        public int Amount => 1000 + Convert.ToInt32(Number.Substring(0, 3), 16);
         public readonly FileUtility FileUtility = new FileUtility();
         public readonly EntityMetadata Metadata;
         public readonly UIHelper UiHelper;
