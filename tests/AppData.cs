@@ -13,9 +13,9 @@ namespace Tests
     /// </summary>
     public abstract class AppData : IDisposable
     {
-        protected readonly string Root = Path.Combine(Path.GetTempPath(), "app-" + Guid.NewGuid().ToString("N"));
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "app-" + Guid.NewGuid().ToString("N"));
         /// <summary>Unique per run, for names and voucher numbers: the stand-ins' data outlives the tests.</summary>
-        protected readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+        public readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
         private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         protected AppData()

@@ -1,17 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using BusinessEntity;
 using ClosedXML.Excel;
-using DataLayer;
-using JaldeTix.Helper;
 using Syncfusion.Windows.Forms.Spreadsheet;
-using TallyServiceLayer;
-using Utility;
 using Xunit;
 
 using static Tests.Screen;

@@ -60,12 +60,12 @@ namespace Tests.ECommerce
                 string file = Path.Combine(job.Root, "payment.csv");
                 File.WriteAllLines(file, new[] { "order-id,deposit-date,price-amount,item-related-fee-amount,misc-fee-amount,other-fee-amount,direct-payment-amount,other-amount",
                     $"A{job.Number},2024-04-20,500,-60,,,,", $"A{job.Number},2024-04-20,,,,-5,,", $"B{job.Number},2024-04-20,300,,,,,-300" });
-                int Receipts() => Regex.Matches(Job.Vouchers("Receipt"), "<LEDGERNAME>Amazon</LEDGERNAME>").Count;
+                int Receipts() => Regex.Matches(Vouchers("Receipt"), "<LEDGERNAME>Amazon</LEDGERNAME>").Count;
                 int before = Receipts();
                 var screen = job.Open<AmazonToTallyForm>();
                 var form = job.Click(screen, "btnAmazonB2BPaymentToTally");
                 form.Controls["txtAmazonPaymentFile"].Text = file;
-                Job.Find<SfComboBox>(form, "cbLedgerName").SelectedItem = "Amazon";
+                Find<SfComboBox>(form, "cbLedgerName").SelectedItem = "Amazon";
                 var settlement = job.Click(form, "btnLoad");
                 var bank = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(settlement, "multiColumnBankNameComboBox");
                 bank.SelectedIndex = bank.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
@@ -74,7 +74,7 @@ namespace Tests.ECommerce
                 Assert.Equal("Kindly provide either credit or debit amount.", job.VerifyAndUpload(settlement, "bankOrCashSpreadSheet", "Reference_Number"));
                 Assert.Equal(before + 1, Receipts());
 
-                Assert.Equal("Amazon", Job.Find<SfComboBox>(job.Click(screen, "btnAmazonB2BPaymentToTally"), "cbLedgerName").SelectedValue);
+                Assert.Equal("Amazon", Find<SfComboBox>(job.Click(screen, "btnAmazonB2BPaymentToTally"), "cbLedgerName").SelectedValue);
             }
         }
     }

@@ -39,14 +39,14 @@ namespace Tests.ECommerce
                 File.WriteAllLines(file, new[] { "Settlement,Orders,Dates,Amounts", "NEFT ID,Order ID,Payment Date,Bank Settlement Value (Rs.) = SUM(J:Q)", "-,-,-,-",
                     $"A{job.Number},OD-1,2024-04-20,{amount}", $"A{job.Number},OD-2,2024-04-20,180", $"B{job.Number},OD-3,2024-04-20,-" });
                 var form = job.Click(job.Open<T>(), button);
-                Job.Find<TextBox>(form, "txtFlipkartPaymentFile").Text = file;
-                Job.Find<SfComboBox>(form, "cbLedgerName").SelectedValue = "Flipkart";
+                Find<TextBox>(form, "txtFlipkartPaymentFile").Text = file;
+                Find<SfComboBox>(form, "cbLedgerName").SelectedValue = "Flipkart";
                 var settlement = job.Click(form, "btnLoad");
                 var bank = Field<MultiColumnComboBox>(settlement, "multiColumnBankNameComboBox");
                 bank.SelectedIndex = bank.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
                 Assert.Equal("Kindly provide either credit or debit amount.", job.VerifyAndUpload(settlement, "bankOrCashSpreadSheet", "Reference_Number"));
-                Assert.Contains($"<LEDGERNAME>Flipkart</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>{amount + 180}.00</AMOUNT>", Regex.Replace(Job.Vouchers("Receipt"), @"\s+<", "<"));
-                Assert.Equal("Flipkart", Job.Find<SfComboBox>(job.Click(job.Open<T>(), button), "cbLedgerName").SelectedValue);
+                Assert.Contains($"<LEDGERNAME>Flipkart</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>{amount + 180}.00</AMOUNT>", Regex.Replace(Vouchers("Receipt"), @"\s+<", "<"));
+                Assert.Equal("Flipkart", Find<SfComboBox>(job.Click(job.Open<T>(), button), "cbLedgerName").SelectedValue);
             }
         }
 
@@ -67,10 +67,10 @@ namespace Tests.ECommerce
                 File.WriteAllLines(file, new[] { "Date,Invoice Number,Fee Name,Fee Amount (Rs.),SGST/UTGST Amount,CGST Amount,IGST Amount",
                     $"2024-04-20,A{job.Number},Freight Charges,-{amount},-9,-9,0", $"2024-04-21,B{job.Number},Freight Charge,-{amount + 1},0,0,0" });
                 var form = job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal");
-                Job.Find<TextBox>(form, "txtFlipkartExpenseFile").Text = file;
+                Find<TextBox>(form, "txtFlipkartExpenseFile").Text = file;
                 foreach (var (box, ledger) in new[] { ("cbExpensePartyLedgerName", "Flipkart"), ("cbIGSTExpenseLedgerName", "IGST"), ("cbSGSTExpenseLedgerName", "SGST"), ("cbCGSTExpenseLedgerName", "CGST") })
-                    Job.Find<SfComboBox>(form, box).SelectedValue = ledger;
-                Job.Find<SfComboBox>(form, "cbReferenceNumber").SelectedItems.Add("Invoice Number");
+                    Find<SfComboBox>(form, box).SelectedValue = ledger;
+                Find<SfComboBox>(form, "cbReferenceNumber").SelectedItems.Add("Invoice Number");
                 var journal = job.Click(form, "btnLoad");
                 var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(journal, "journalSpreadSheet").ActiveSheet;
                 job.Click(journal, "btnVerify", false);
@@ -83,9 +83,9 @@ namespace Tests.ECommerce
                 sheet.Range[8, 5].Value = "Freight Charges";
                 job.Click(journal, "btnUpload", false);
                 Assert.All(Field<DataTable>(journal, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r["Ledger_Name"].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
-                var journals = Regex.Replace(Job.Vouchers("Journal"), @"\s+<", "<");
+                var journals = Regex.Replace(Vouchers("Journal"), @"\s+<", "<");
                 foreach (int credit in new[] { amount + 18, amount + 1 }) Assert.Contains($"<LEDGERNAME>Flipkart</LEDGERNAME><ISDEEMEDPOSITIVE>No</ISDEEMEDPOSITIVE><AMOUNT>{credit}.00</AMOUNT>", journals);
-                Assert.Equal("SGST", Job.Find<SfComboBox>(job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal"), "cbSGSTExpenseLedgerName").SelectedValue);
+                Assert.Equal("SGST", Find<SfComboBox>(job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartFeesToTallyJournal"), "cbSGSTExpenseLedgerName").SelectedValue);
             }
         }
     }

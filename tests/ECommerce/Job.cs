@@ -2,15 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BusinessEntity;
-using ClosedXML.Excel;
-using DataLayer;
 using JaldeTix.Helper;
-using TallyServiceLayer;
 using Utility;
 using Xunit;
 
@@ -19,39 +15,21 @@ namespace Tests.ECommerce
 {
     /// <summary>
     /// One marketplace job run as the main window starts it: the company from the Tally stand-in,
-    /// a user with the marketplace rights, a fresh application data folder (XDG_CONFIG_HOME under
-    /// Mono) holding the program's base sheets, and message boxes closed as they come up.
+    /// a user with the marketplace rights, a fresh application data folder, and message boxes closed as they come up.
     /// </summary>
-    internal sealed class Job : IDisposable
+    internal sealed class Job : AppData
     {
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "ecom-" + Guid.NewGuid().ToString("N"));
-        /// <summary>Unique per run, for voucher numbers: the stand-in's data outlives the tests.</summary>
-        public readonly string Number = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
         /// <summary>Unique per run too, for vouchers that carry no number of their own.</summary>
         public int Amount => 1000 + Convert.ToInt32(Number.Substring(0, 3), 16);
-        public readonly FileUtility FileUtility = new FileUtility();
+        public readonly FileUtility FileUtility;
         public readonly EntityMetadata Metadata;
         public readonly UIHelper UiHelper;
         public readonly List<string> Messages = new List<string>();
-        private readonly string _previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly Timer _timer = new Timer { Interval = 100 };
 
         public Job()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
-            foreach (var folder in new[] { "Input", "Output" }) Directory.CreateDirectory(Path.Combine(Root, "PririRaApp", folder));
-            var data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-            foreach (var file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(Root, "PririRaApp", "Data", file.Substring(data.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-            var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
-            Metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-            UiHelper = new UIHelper(FileUtility, Metadata);
+            (FileUtility, UiHelper, Metadata) = Dependencies();
             var text = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             _timer.Tick += (s, e) =>
             {
@@ -64,12 +42,10 @@ namespace Tests.ECommerce
             _timer.Start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _timer.Dispose();
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previous);
-            Directory.Delete(Root, true);
+            base.Dispose();
         }
 
         /// <summary>Opens a marketplace screen as the main window does, for a user holding all rights.</summary>
@@ -113,7 +89,6 @@ namespace Tests.ECommerce
         }
 
 
-        public static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         /// <summary>
         /// Answers a questionnaire as a user fills its grids: every blank ledger or voucher type of
@@ -130,23 +105,5 @@ namespace Tests.ECommerce
                     foreach (var property in row.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && answers.ContainsKey(p.Name)))
                         if (string.IsNullOrWhiteSpace((string)property.GetValue(row))) property.SetValue(row, answers[property.Name]);
         }
-
-        public static string Workbook(string path, params object[][] rows)
-        {
-            using (var workbook = new XLWorkbook())
-            {
-                var sheet = workbook.AddWorksheet("Sheet1");
-                for (int r = 0; r < rows.Length; r++)
-                    for (int c = 0; c < rows[r].Length; c++)
-                        if (rows[r][c] != null) sheet.Cell(r + 1, c + 1).Value = rows[r][c];
-                workbook.SaveAs(path);
-            }
-            return path;
-        }
-
-        /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>
-        public static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
-            "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
-            $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
     }
 }

@@ -21,7 +21,7 @@ namespace Tests.ECommerce
         /// section heading, then one row per invoice or note line with its item; the first column is
         /// blank. The second one's party or item is misspelt.
         /// </summary>
-        private static string Report(Job job, string section, string party, string misspelt, string item) => Job.Workbook(Path.Combine(job.Root, "marg.xlsx"),
+        private static string Report(Job job, string section, string party, string misspelt, string item) => Workbook(Path.Combine(job.Root, "marg.xlsx"), "Sheet1",
             new object[] { "x" }, new object[] { "Sample Traders Pvt Ltd" }, new object[] { "GSTR" }, new object[] { "April 2024" }, new object[] { "" },
             new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess", "Item Name", "Quantity" },
             new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
@@ -45,23 +45,23 @@ namespace Tests.ECommerce
                 Form Mapping()
                 {
                     var questionnaire = job.Click(screen, button);
-                    Job.Find<RadioButton>(questionnaire, inventory ? "rbYesAccountingWithInventory" : "rbNoAccountingWithInventory").Checked = true;
-                    Job.Find<RadioButton>(questionnaire, party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers").Checked = true;
+                    Find<RadioButton>(questionnaire, inventory ? "rbYesAccountingWithInventory" : "rbNoAccountingWithInventory").Checked = true;
+                    Find<RadioButton>(questionnaire, party == "Mehta Electronics" ? "rbNoCommonCustomers" : "rbNoCommonSuppliers").Checked = true;
                     Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = type, [ledger] = ledger == "SalesLedger" ? "Sales @ 18%" : "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" });
                     return job.Click(questionnaire, "btnNext");
                 }
                 var mapping = Mapping();
-                Job.Find<SfComboBox>(mapping, combo).SelectedItems.Add(pick);
+                Find<SfComboBox>(mapping, combo).SelectedItems.Add(pick);
                 var upload = job.Click(mapping, "btnLoad");
                 // The user picks the nature of the returns on the sheet, where it asks for one.
                 var cells = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(upload, sheet).ActiveSheet;
                 foreach (int column in Enumerable.Range(1, cells.UsedRange.LastColumn).Where(c => cells.Range[2, c].DisplayText == "Nature_of_Return"))
                     foreach (int row in new[] { 3, 4 }) cells.Range[row, column].Value = "01-Sales Return";
                 Assert.Equal(flag, job.VerifyAndUpload(upload, sheet, number));
-                var vouchers = Job.Vouchers(type);
+                var vouchers = Vouchers(type);
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
-                Assert.Equal(new object[] { pick }, Job.Find<SfComboBox>(Mapping(), combo).SelectedItems);
+                Assert.Equal(new object[] { pick }, Find<SfComboBox>(Mapping(), combo).SelectedItems);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Tests.ECommerce
                 // Marg's bank book: title rows, the header, the opening balance, then one row per
                 // entry (the party, a debit for money in, a credit for money out) with its narration
                 // on the next row, up to the total. The second party is misspelt.
-                string file = Job.Workbook(Path.Combine(job.Root, "bank.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "bank.xlsx"), "Sheet1",
                     new object[] { "x" }, new object[] { null, "Sample Traders Pvt Ltd" }, new object[] { null, "HDFC Bank Book" },
                     new object[] { null, "Date", "Particulars", "Debit", "Credit" },
                     new object[] { null, null, "Opening Balance", "5000", null },
@@ -106,14 +106,14 @@ namespace Tests.ECommerce
                     new object[] { null, "07-04-2024", "Sharma Suppliers", null, "590" }, new object[] { null, null, "P" + job.Number },
                     new object[] { null, "Total", null, "1380", "590" });
                 var form = job.Click(job.Open<MargToTallyForm>(), "btnMargBankToTally");
-                Job.Find<TextBox>(form, "txtMargBankTransactionsTemplateFile").Text = file;
+                Find<TextBox>(form, "txtMargBankTransactionsTemplateFile").Text = file;
                 var bank = job.Click(form, "btnLoad");
-                var banks = Job.Find<MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
+                var banks = Find<MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
                 banks.SelectedIndex = banks.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
                 Assert.Equal("Ledger does not exists in tally.", job.VerifyAndUpload(bank, "bankOrCashSpreadSheet", "Ledger_Name"));
-                Assert.Contains("R" + job.Number, Job.Vouchers("Receipt"));
-                Assert.Contains("P" + job.Number, Job.Vouchers("Payment"));
-                Assert.DoesNotContain("X" + job.Number, Job.Vouchers(""));
+                Assert.Contains("R" + job.Number, Vouchers("Receipt"));
+                Assert.Contains("P" + job.Number, Vouchers("Payment"));
+                Assert.DoesNotContain("X" + job.Number, Vouchers(""));
             }
         }
     }

@@ -43,7 +43,7 @@ namespace Tests.ECommerce
                 var questionnaire = job.Click(screen, button);
                 Job.Answer(questionnaire, file, answers);
                 var mapping = job.Click(questionnaire, "btnNext");
-                Job.Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add(narration);
+                Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add(narration);
                 var sales = job.Click(mapping, "btnLoad");
                 if (isReturn)
                 {
@@ -53,13 +53,13 @@ namespace Tests.ECommerce
                     foreach (int row in new[] { 3, 4 }) sheet.Range[row, column].Value = "01-Sales Return";
                 }
                 Assert.Equal(flag, isReturn ? job.VerifyAndUpload(sales, "creditNotesWithInventorySpreadSheet", "CN_Number") : job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
-                var vouchers = Job.Vouchers(isReturn ? "Credit Note" : "Sales");
+                var vouchers = Vouchers(isReturn ? "Credit Note" : "Sales");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.DoesNotContain("B" + job.Number, vouchers);
 
                 questionnaire = job.Click(screen, button);
                 Job.Answer(questionnaire, file, answers);
-                Assert.Equal(new object[] { narration }, Job.Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
+                Assert.Equal(new object[] { narration }, Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
             }
         }
 

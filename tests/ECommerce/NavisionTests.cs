@@ -19,7 +19,7 @@ namespace Tests.ECommerce
             {
                 // Navision's printed invoice: the ship-to party, its GSTIN and place of supply, the
                 // invoice number and date, then the item table; the second item is misspelt.
-                string file = Job.Workbook(Path.Combine(job.Root, "navision-sales.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "navision-sales.xlsx"), "Sheet1",
                     new object[] { "Tax Invoice" },
                     new object[] { null, "Ship To" },
                     new object[] { null, "Mehta Electronics" },
@@ -31,7 +31,7 @@ namespace Tests.ECommerce
                     new object[] { null, "2", "LED Monitr 24in", "8528", 1, 8000, "Nos" });
 
                 var form = job.Click(job.Open<NavisionToTallyForm>(), "btnNavisionSalesToTally");
-                Job.Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
+                Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
                 var sales = job.Click(form, "btnLoad");
                 // The invoice names no sales ledger and no totals: the user picks the ledger on the
                 // sheet and has the totals worked out without rounding.
@@ -40,7 +40,7 @@ namespace Tests.ECommerce
                 foreach (int row in new[] { 3, 4 }) sheet.Range[row, ledger].Value = "Sales @ 18%";
                 Call(sales, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(sales, "tsiNoRounding")));
                 Assert.Equal("Inventory does not exists in tally.", job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
-                Assert.Contains("N" + job.Number, Job.Vouchers("Sales"));
+                Assert.Contains("N" + job.Number, Vouchers("Sales"));
             }
         }
 
@@ -56,7 +56,7 @@ namespace Tests.ECommerce
             using (var job = new Job())
             {
                 // A supplier's Navision printout in the same layout as an invoice; the second item is misspelt.
-                string file = Job.Workbook(Path.Combine(job.Root, "navision-purchase.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "navision-purchase.xlsx"), "Sheet1",
                     new object[] { "Tax Invoice" },
                     new object[] { null, "Ship To" },
                     new object[] { null, "Sharma Suppliers" },
@@ -68,7 +68,7 @@ namespace Tests.ECommerce
                     new object[] { null, "2", "Wireles Keyboard", "8471", 1, 900, "Nos" });
 
                 var form = job.Click(job.Open<NavisionToTallyForm>(), button);
-                Job.Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
+                Find<TextBox>(form, "txtNavisionSalesFile").Text = file;
                 var purchase = job.Click(form, "btnLoad");
                 // The user picks the voucher type and purchase ledger on the sheet and has the
                 // totals worked out without rounding.
@@ -77,7 +77,7 @@ namespace Tests.ECommerce
                     foreach (int row in new[] { 3, 4 }) sheet.Range[row, Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == column)].Value = value;
                 Call(purchase, "splitRoundOffButton_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(purchase, "tsiNoRounding")));
                 Assert.Equal("Inventory does not exists in tally.", job.VerifyAndUpload(purchase, "purchaseWithInventorySpreadSheet"));
-                Assert.Contains("P" + job.Number, Job.Vouchers("Purchase"));
+                Assert.Contains("P" + job.Number, Vouchers("Purchase"));
             }
         }
     }

@@ -52,12 +52,12 @@ namespace Tests.ECommerce
                 sheet.Range[7, 5].Value = "TDS Receivable";
                 job.Click(journal, "btnUpload", false);
                 Assert.All(Field<DataTable>(journal, "ResultDataTable").Rows.Cast<DataRow>().Where(r => r["Voucher_Number"].ToString() != ""), r => Assert.Equal("Uploaded", r["Status"].ToString()));
-                var vouchers = Job.Vouchers("Journal");
+                var vouchers = Vouchers("Journal");
                 Assert.Contains("A" + job.Number, vouchers);
                 Assert.Contains("B" + job.Number, vouchers);
 
                 form = job.Click(screen, button);
-                Assert.Equal(new[] { "TCS Receivable", marketplace }, new[] { "TCSLedger", marketplace + "Ledger" }.Select(b => Job.Find<SfComboBox>(form, b).SelectedItem));
+                Assert.Equal(new[] { "TCS Receivable", marketplace }, new[] { "TCSLedger", marketplace + "Ledger" }.Select(b => Find<SfComboBox>(form, b).SelectedItem));
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Tests.ECommerce
             {
                 // Zerodha's layout: the note number and trade date, the trades, then the charges and
                 // the net amount with their values in the last column; the GST row is misspelt.
-                string file = Job.Workbook(Path.Combine(job.Root, "contract-note.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "contract-note.xlsx"), "Sheet1",
                     new object[] { "CONTRACT NOTE NO: Z" + job.Number },
                     new object[] { "Trade Date:", new DateTime(2024, 4, 5) },
                     new object[] { "Order No.", "Security/Contract Description", "Buy(B) / Sell(S)", "Quantity", "Net Rate per Unit (Rs)", "Net Total (Before Levies) (Rs)" },
@@ -55,7 +55,7 @@ namespace Tests.ECommerce
                 foreach (var (column, value) in new[] { (2, "Journal"), (3, "05-Apr-2024"), (4, "Z" + job.Number), (5, "State GST"), (6, "1.8") }) sheet.ActiveSheet.Range[last, column].Value = value;
                 job.Click(journalForm, "btnUpload", false);
                 Assert.StartsWith("Upload Completed", job.Messages.Last());
-                Assert.Contains("Z" + job.Number, Job.Vouchers("Journal"));
+                Assert.Contains("Z" + job.Number, Vouchers("Journal"));
             }
         }
 
@@ -79,7 +79,7 @@ namespace Tests.ECommerce
             sheet.Range[flagged, 5].Value = corrected;
             job.Click(journal, "btnUpload", false);
             Assert.StartsWith("Upload Completed", job.Messages.Last());
-            var vouchers = Job.Vouchers("Journal");
+            var vouchers = Vouchers("Journal");
             Assert.All(narrations, n => Assert.Contains(n, vouchers));
             Assert.Equal(ledgers[0].Ledger, job.Click(screen, button).Controls[ledgers[0].Box].Text);
         }
@@ -91,7 +91,7 @@ namespace Tests.ECommerce
             {
                 // Zerodha's tax P&L: title rows, then a section's header and its trades; an
                 // intraday profit, a short term loss and a long term profit.
-                string file = Job.Workbook(Path.Combine(job.Root, "taxpnl.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "taxpnl.xlsx"), "Sheet1",
                     new object[] { "Tax P&L Statement for Equity" }, new object[] { "Equity - Intraday and Delivery" },
                     new object[] { "Symbol", "ISIN", "Entry Date", "Exit Date", "Quantity", "Buy Value", "Sell Value", "Profit", "Period of Holding" },
                     new object[] { "I" + job.Number, "INE009A01021", "2024-04-05", "2024-04-05", 10, 15000, 15100, 100, "Intraday" },
@@ -109,7 +109,7 @@ namespace Tests.ECommerce
             using (var job = new Job())
             {
                 // Zerodha's funds ledger: the header, then charges, a settlement and funds added.
-                string file = Job.Workbook(Path.Combine(job.Root, "ledger.xlsx"),
+                string file = Workbook(Path.Combine(job.Root, "ledger.xlsx"), "Sheet1",
                     new object[] { "Ledger for the period" },
                     new object[] { "Particulars", "Posting Date", "Cost Center", "Voucher Type", "Debit", "Credit", "Net Balance" },
                     new object[] { "DP Charges for Sale of INFY D" + job.Number, "2024-04-05", "NSE-EQ", "Book Voucher", 15.93, 0, -15.93 },
@@ -118,7 +118,7 @@ namespace Tests.ECommerce
                 Journals(job, "btnZerodhaDpAmcChargesToTally", file, new[] { ("Zerodha", "HDFC Bank"), ("DPCharges", "Brokerage"), ("AMC", "Demat Charges") }, "Brokerage",
                     new[] { "Brokerage/15.93/", "HDFC Bank//15.93", "//", "Demat Charges/88.50/", "HDFC Bank//88.50" },
                     "D" + job.Number, "A" + job.Number);
-                Assert.DoesNotContain("N" + job.Number, Job.Vouchers("Journal"));
+                Assert.DoesNotContain("N" + job.Number, Vouchers("Journal"));
             }
         }
     }
