@@ -70,12 +70,13 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventoryByColumn
                     Narration = GetValue(row, "Narration"),
                     Discount = GetAmount(row, "Discount")
                 };
-                foreach (var ledgerAmount in GetLedgerAmounts(row))
+                var ledgerAmounts = GetLedgerAmounts(row);
+                foreach (var ledgerAmount in ledgerAmounts)
                 {
                     entity.TaxEntities.Add(new TaxEntity { TaxName = ledgerAmount.Item1, TaxAmount = ledgerAmount.Item2 });
                 }
                 // The line's total is its item amount and its ledger columns, as the next screen checks it.
-                entity.TotalAmount = entity.InventoryAmount + GetLedgerAmounts(row).Sum(l => l.Item2);
+                entity.TotalAmount = entity.InventoryAmount + ledgerAmounts.Sum(l => l.Item2);
                 entities.Add(entity);
             });
             new PurchaseWithInventoryForm(FileUtility, UiHelper, EntityMetadata, entities).Show();

@@ -74,7 +74,8 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryByColumn
                     InventoryAmount = GetAmount(row, "Inventory_Amount"),
                     Narration = GetValue(row, "Narration")
                 };
-                foreach (var ledgerAmount in GetLedgerAmounts(row))
+                var ledgerAmounts = GetLedgerAmounts(row);
+                foreach (var ledgerAmount in ledgerAmounts)
                 {
                     if (IsTaxLedger(ledgerAmount.Item1))
                     {
@@ -86,7 +87,7 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryByColumn
                     }
                 }
                 // The line's total is its item amount and its ledger columns, as the next screen checks it.
-                entity.TotalAmount = entity.InventoryAmount + GetLedgerAmounts(row).Sum(l => l.Item2);
+                entity.TotalAmount = entity.InventoryAmount + ledgerAmounts.Sum(l => l.Item2);
                 entities.Add(entity);
             });
             new SalesWithInventoryForm(FileUtility, UiHelper, EntityMetadata, entities).Show();

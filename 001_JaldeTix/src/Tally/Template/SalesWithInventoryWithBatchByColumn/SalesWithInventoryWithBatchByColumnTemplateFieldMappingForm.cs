@@ -78,7 +78,8 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatchByColumn
                     MfgDate = GetDate(row, "Mfg_Date"),
                     ExpiryDate = GetDate(row, "Expiry_Date")
                 };
-                foreach (var ledgerAmount in GetLedgerAmounts(row))
+                var ledgerAmounts = GetLedgerAmounts(row);
+                foreach (var ledgerAmount in ledgerAmounts)
                 {
                     if (IsTaxLedger(ledgerAmount.Item1))
                     {
@@ -90,7 +91,7 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatchByColumn
                     }
                 }
                 // The line's total is its item amount and its ledger columns, as the next screen checks it.
-                entity.TotalAmount = entity.InventoryAmount + GetLedgerAmounts(row).Sum(l => l.Item2);
+                entity.TotalAmount = entity.InventoryAmount + ledgerAmounts.Sum(l => l.Item2);
                 entities.Add(entity);
             });
             new SalesWithInventoryWithBatchForm(FileUtility, UiHelper, EntityMetadata, entities).Show();
