@@ -92,11 +92,11 @@ namespace Tests.ECommerce
 
         /// <summary>
         /// Answers a questionnaire as a user fills its grids: every blank ledger or voucher type of
-        /// its settings rows gets the sample company's ledger for it (and its file box the file, when given).
+        /// its settings rows gets the sample company's ledger for it.
         /// </summary>
         public static void Answer(Form questionnaire, string file, IDictionary<string, string> answers)
         {
-            if (file != null) questionnaire.Controls.Find(questionnaire.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+            questionnaire.Controls.Find(questionnaire.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                 .Single(f => f.Name.StartsWith("txt") && f.Name.EndsWith("File")).Name, true).Single().Text = file;
             foreach (var list in questionnaire.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Where(f => f.FieldType.IsGenericType && typeof(IList).IsAssignableFrom(f.FieldType) && f.FieldType.GetGenericArguments()[0].Name.EndsWith("Settings"))

@@ -18,10 +18,10 @@ namespace Tests.Template
         private const string Taxes = ",CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value", UnknownItem = "Inventory does not exists in tally.";
 
         /// <summary>
-        /// Maps the file, answers the questionnaire, verifies and uploads; voucher A reaches the stand-in
-        /// with its stock item and B does not; the mapping and the answers are offered again. Returns the flag notes.
+        /// Maps the file, answers the questionnaire, verifies and uploads; voucher A reaches the stand-in and B does not;
+        /// the mapping and the answers are offered again. Gives the flag notes and voucher A as the stand-in holds it.
         /// </summary>
-        private List<string> RunQuestionnaire(string button, string side, string item, params string[] lines)
+        private (List<string> Notes, XElement Voucher) RunQuestionnaire(string button, string side, params string[] lines)
         {
             string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
             var questionnaire = Map(button, file);
@@ -35,30 +35,38 @@ namespace Tests.Template
             }
             messages.AddRange(Dismissing(() => Find<Button>(questionnaire, "btnLoad").PerformClick()));
             var (notes, statuses) = VerifyAndUpload(Application.OpenForms.Cast<Form>().Last());
-            Assert.True(statuses.Count > 0, "Nothing uploaded; the screens said: " + string.Join("\n", messages.Concat(notes)));
-            Assert.True(statuses.All(s => s == "Uploaded"), string.Join("\n", statuses));
+            Assert.True(statuses.Count == 1 && statuses[0] == "Uploaded", string.Join("\n", statuses.Concat(messages).Concat(notes)));
             var vouchers = XDocument.Parse(Vouchers(side)).Descendants("VOUCHER").ToList();
-            Assert.Equal(item, vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number).Descendants("STOCKITEMNAME").Single().Value);
             Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + Number);
             AssertOfferedAgain(button, file);
             var again = Map(button, file);
             Assert.True(Find<RadioButton>(again, "rbCommon" + side + "Ledger").Checked);
             Assert.Equal(side + " @ 18%", Find<ComboBox>(again, "cb" + side + "LedgerNames").Text);
-            return notes;
+            var saved = (System.Collections.IList)again.GetType().GetProperty(again.GetType().Name.Replace("QuestionnaireForm", "SettingsList")).GetValue(again);
+            Assert.NotEmpty(saved);
+            Assert.All(saved.Cast<object>(), setting => Assert.Equal(side, setting.GetType().GetProperty("VoucherType").GetValue(setting)));
+            return (notes, vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number));
+        }
+
+        /// <summary>Voucher A carries its stock item; B, naming an item Tally lacks, is the one flagged.</summary>
+        private static void ItemOf(string item, (List<string> Notes, XElement Voucher) run)
+        {
+            Assert.Equal(new[] { UnknownItem }, run.Notes);
+            Assert.Equal(item, run.Voucher.Descendants("STOCKITEMNAME").Single().Value);
         }
 
         [Fact]
-        public void SalesWithInventoryTemplate() => Assert.Equal(new[] { UnknownItem }, RunQuestionnaire("btnSalesWithInventoryFromTemplate", "Sales", "LED Monitor 24in",
+        public void SalesWithInventoryTemplate() => ItemOf("LED Monitor 24in", RunQuestionnaire("btnSalesWithInventoryFromTemplate", "Sales",
             "Invoice Date,Invoice Number,Customer Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount" + Taxes,
             "2024-04-15,A{n},Mehta Electronics,LED Monitor 24in,1,9000,Nos,9000,9,810,9,810,,", "2024-04-16,B{n},Mehta Electronics,LED Monitor 42in,1,9000,Nos,9000,9,810,9,810,,"));
 
         [Fact]
-        public void PurchaseWithInventoryTemplate() => Assert.Equal(new[] { UnknownItem }, RunQuestionnaire("btnPurchaseWithInventoryFromTemplate", "Purchase", "Wireless Keyboard",
+        public void PurchaseWithInventoryTemplate() => ItemOf("Wireless Keyboard", RunQuestionnaire("btnPurchaseWithInventoryFromTemplate", "Purchase",
             "Invoice Date,Invoice Number,Supplier Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount" + Taxes,
             "2024-04-15,A{n},Sharma Suppliers,Wireless Keyboard,10,900,Nos,9000,9,810,9,810,,", "2024-04-16,B{n},Sharma Suppliers,Wired Keyboard,10,900,Nos,9000,9,810,9,810,,"));
 
         [Fact]
-        public void SalesWithInventoryWithBatchTemplate() => Assert.Equal(new[] { UnknownItem }, RunQuestionnaire("btnSalesWithInventoryWithBatchTemplate", "Sales", "LED Monitor 24in",
+        public void SalesWithInventoryWithBatchTemplate() => ItemOf("LED Monitor 24in", RunQuestionnaire("btnSalesWithInventoryWithBatchTemplate", "Sales",
             "Invoice Date,Invoice Number,Customer Name,Inventory Name,Inventory Qty,Inventory Rate,Inventory UOM,Inventory Amount,Batch Number,Godown Name" + Taxes,
             "2024-04-15,A{n},Mehta Electronics,LED Monitor 24in,1,9000,Nos,9000,B1,Main Location,9,810,9,810,,", "2024-04-16,B{n},Mehta Electronics,LED Monitor 42in,1,9000,Nos,9000,B1,Main Location,9,810,9,810,,"));
     }

@@ -114,21 +114,23 @@ namespace Tests.Template
 
         private static IEnumerable<Control> Controls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
-        /// <summary>The vouchers of that type the stand-in holds, as Tally's day book export lists them.</summary>
-        private static string Vouchers(string type) => new BaseService("http://localhost", "9000").SendRequest(
-            "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
-            $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
-
-        // Invoice A has two lines, B names no party; the cess column is left unmapped, as the file has none.
+        // The cess column is left unmapped, as the file has none.
         [Fact]
-        public void SalesTemplate() => Assert.Equal(new[] { "Kindly select valid customer name." }, RunThroughQuestionnaire("btnSalesFromTemplate", "Sales", new[] {
-            "Invoice Number,Invoice Date,Customer Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value",
-            "A{n},2024-04-15,Mehta Electronics,1000,9,90,9,90,,", "A{n},2024-04-15,Mehta Electronics,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,," }));
+        public void SalesTemplate() => TotalOf1770("Kindly select valid customer name.", RunQuestionnaire("btnSalesFromTemplate", "Sales",
+            "Invoice Number,Invoice Date,Customer Name,Taxable Amount" + Taxes,
+            "A{n},2024-04-15,Mehta Electronics,1000,9,90,9,90,,", "A{n},2024-04-15,Mehta Electronics,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,,"));
 
         [Fact]
-        public void PurchaseTemplate() => Assert.Equal(new[] { "Kindly select valid supplier name." }, RunThroughQuestionnaire("btnPurchaseFromTemplate", "Purchase", new[] {
-            "Invoice Number,Invoice Date,Supplier Name,Taxable Amount,CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value",
-            "A{n},2024-04-15,Sharma Suppliers,1000,9,90,9,90,,", "A{n},2024-04-15,Sharma Suppliers,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,," }));
+        public void PurchaseTemplate() => TotalOf1770("Kindly select valid supplier name.", RunQuestionnaire("btnPurchaseFromTemplate", "Purchase",
+            "Invoice Number,Invoice Date,Supplier Name,Taxable Amount" + Taxes,
+            "A{n},2024-04-15,Sharma Suppliers,1000,9,90,9,90,,", "A{n},2024-04-15,Sharma Suppliers,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,,"));
+
+        /// <summary>Invoice A's two lines reach the stand-in as one invoice of 1770 in all; invoice B, without party, is the one flagged.</summary>
+        private static void TotalOf1770(string flag, (List<string> Notes, System.Xml.Linq.XElement Voucher) run)
+        {
+            Assert.Equal(new[] { flag }, run.Notes);
+            Assert.Contains("1770", run.Voucher.ToString());
+        }
 
         [Fact]
         public void BankWithForeignCurrencyTemplate()
@@ -166,34 +168,6 @@ namespace Tests.Template
             Assert.Contains("R" + Number, Vouchers("Receipt"));
             Assert.Contains("P" + Number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankTemplate", file);
-        }
-
-        /// <summary>
-        /// The job through its questionnaire: the file is mapped, the questionnaire answered as its
-        /// user fills it (voucher type, the sample company's ledgers) and loaded, the rows verified
-        /// and uploaded as in Run; invoice A (1770 in all) reaches the stand-in, B does not; the
-        /// mapping and the answers come back on the next opening. Returns the flag notes.
-        /// </summary>
-        private List<string> RunThroughQuestionnaire(string button, string voucherType, string[] lines)
-        {
-            string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
-            var answers = new Dictionary<string, string> { ["VoucherType"] = voucherType, ["SalesLedger"] = "Sales @ 18%", ["PurchaseLedger"] = "Purchase @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST" };
-            var questionnaire = Map(button, file);
-            Tests.ECommerce.Job.Answer(questionnaire, null, answers);
-            messages.AddRange(Dismissing(() => Call(questionnaire, "btnLoad_Click", questionnaire, EventArgs.Empty)));
-            var (notes, statuses) = VerifyAndUpload(Application.OpenForms.Cast<Form>().Last());
-            Assert.True(statuses.Count == 1 && statuses[0] == "Uploaded", string.Join("\n", statuses.Concat(messages)));
-            var vouchers = System.Xml.Linq.XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").ToList();
-            Assert.Contains("1770", vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number).ToString());
-            Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + Number);
-            AssertOfferedAgain(button, file);
-            using (var again = Map(button, file))
-            {
-                var saved = (System.Collections.IList)again.GetType().GetProperty(again.GetType().Name.Replace("QuestionnaireForm", "SettingsList")).GetValue(again);
-                Assert.NotEmpty(saved);
-                Assert.All(saved.Cast<object>(), s => Assert.Equal(voucherType, s.GetType().GetProperty("VoucherType").GetValue(s)));
-            }
-            return notes;
         }
     }
 }
