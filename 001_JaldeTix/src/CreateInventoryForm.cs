@@ -128,14 +128,18 @@ namespace JaldeTix
                 var standardSellingRate = String.Empty;
                 var standardSellingUoMSymbol = string.Empty;
 
-                // These three placeholders are always filled with empty strings, and the opening
-                // stock fields below are always zero.
-                XMLRequest = XMLRequest.Replace("@RatesApplicableFrom", stringUtility.HandleSpecialCharacterForRequest(ratesApplicableFrom));
+                // The selling and costing price lists are always filled with empty strings, and the
+                // opening stock fields below are always zero. A placeholder that is a prefix of
+                // another (@StandardSellingRate, @OpeningStock) is replaced after the longer one.
+                XMLRequest = XMLRequest.Replace("@StandardSellingRatesApplicableFrom", stringUtility.HandleSpecialCharacterForRequest(ratesApplicableFrom));
                 XMLRequest = XMLRequest.Replace("@StandardSellingRate", stringUtility.HandleSpecialCharacterForRequest(standardSellingRate));
                 XMLRequest = XMLRequest.Replace("@StandardSellingUoMSymbol", stringUtility.HandleSpecialCharacterForRequest(standardSellingUoMSymbol));
-                XMLRequest = XMLRequest.Replace("@OpeningStock", stringUtility.HandleSpecialCharacterForRequest(0.ToString()));
+                XMLRequest = XMLRequest.Replace("@StandardCostingRatesApplicableFrom", stringUtility.HandleSpecialCharacterForRequest(ratesApplicableFrom));
+                XMLRequest = XMLRequest.Replace("@StandardCostingRate", stringUtility.HandleSpecialCharacterForRequest(standardSellingRate));
+                XMLRequest = XMLRequest.Replace("@StandardCostingUoMSymbol", stringUtility.HandleSpecialCharacterForRequest(standardSellingUoMSymbol));
                 XMLRequest = XMLRequest.Replace("@OpeningStockValue", stringUtility.HandleSpecialCharacterForRequest(0.ToString()));
                 XMLRequest = XMLRequest.Replace("@OpeningStockRate", stringUtility.HandleSpecialCharacterForRequest(0.ToString()));
+                XMLRequest = XMLRequest.Replace("@OpeningStock", stringUtility.HandleSpecialCharacterForRequest(0.ToString()));
                 // This value is inserted as-is and does not pass through
                 // HandleSpecialCharacterForRequest.
                 XMLRequest = XMLRequest.Replace("@EncodedStateName", "\u0004 Any");

@@ -1,51 +1,33 @@
-using System;
-using System.Data;
 using System.Linq;
-using System.Reflection;
-using BusinessEntity;
-using DataLayer;
 using JaldeTix;
-using JaldeTix.Helper;
-using Utility;
 using Xunit;
 
 namespace Tests.Templates
 {
     /// <summary>
-    /// The ledger master screen uploads its rows through the request templates it reads from the
-    /// program's resources; the Tally stand-in creates them and the read side then lists them.
+    /// The ledger master screen, given the user's file made from its base sheet: verify flags a ledger Tally already
+    /// holds; the others go through the request templates it reads from the program's resources to the Tally stand-in.
     /// </summary>
     [Collection("LocalDb")]
-    public class LedgerImportTests
+    public class LedgerImportTests : ScreenJob
     {
         [Fact]
         public void MasterDataImportFormCreatesTheLedgersAndFlagsAnExistingOne()
         {
-            BaseDL.PortNumber = "9000";
-            BaseDL.Platform = "64";
-            var company = new CompanyDL().GetAllCompanies().First(c => c.CompanyName == "Sample Traders Pvt Ltd");
-            var metadata = new EntityMetadata(company, string.Empty, string.Empty, string.Empty) { TallyServerPort = "9000" };
-            var fileUtility = new FileUtility();
-            var table = new DataTable();
-            foreach (var column in new[] { "TransactionType", "Name", "Parent", "State", "Address1", "Address2", "Address3", "Address4", "PinCode",
-                "GST_Registration_Type", "PartyGSTIN", "Credit", "Debit", "IsGstApplicable", "InventoryAffected", "HSNCode", "GstRate", "Status", "StatusComments" })
-                table.Columns.Add(column);
-            var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
-            table.Rows.Add("MASTER", "Rao & Sons " + suffix, "Sundry Debtors", "Karnataka", "9 Hill Road", "Mysuru", "", "", "570001", "Regular", "29AAACR1234A1Z5", "", "1500");
-            table.Rows.Add("MASTER", "Sales @ 5% " + suffix, "Sales Accounts", "", "", "", "", "", "", "", "", "", "", "Applicable", "Yes", "8528", "5");
-            table.Rows.Add("MASTER", "Mehta Electronics", "Sundry Debtors", "Maharashtra", "", "", "", "", "", "Regular", "", "", "");
-
-            using (var form = new MasterDataImportForm(fileUtility, new UIHelper(fileUtility, metadata), metadata))
+            var input = Sheet("MasterDataImportSheet.xlsx", "Name,Parent,Debit,State,Address1,Address2,PinCode,GST_Registration_Type,PartyGSTIN,IsGstApplicable,InventoryAffected,GstRate,HSNCode",
+                new object[] { "Rao & Sons " + Number, "Sundry Debtors", 1500, "Karnataka", "9 Hill Road", "Mysuru", "570001", "Regular", "29AAACR1234A1Z5", null, null, null, null },
+                new object[] { "Mehta Electronics", "Sundry Debtors", null, "Maharashtra", null, null, null, "Regular", null, null, null, null, null },
+                new object[] { "Sales @ 5% " + Number, "Sales Accounts", null, null, null, null, null, null, null, "Applicable", "Yes", 5, "8528" });
+            using (var form = Screen<MasterDataImportForm>("masterDataSpreadSheet", input))
             {
-                var upload = typeof(MasterDataImportForm).GetMethod("Upload", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(DataRow) }, null);
-                foreach (DataRow row in table.Rows) upload.Invoke(form, new object[] { row });
+                var (passed, flags) = Verify(form, "masterDataSpreadSheet");
+                Assert.False(passed);
+                Assert.Equal(new[] { (4, "Name is already available in tally.") }, flags);
+                Assert.Equal(new[] { "Uploaded", "Uploaded" }, Upload(form, "masterDataSpreadSheet", 4));
             }
-
-            Assert.Equal(new[] { "Uploaded", "Uploaded", "Failed" }, table.Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
-            Assert.Contains("already exists", table.Rows[2]["StatusComments"].ToString());
-            var party = new LedgerDL().GetSalesLedgerForPartyName().Single(l => l.Name == "Rao & Sons " + suffix);
-            Assert.Equal(("Sundry Debtors", "Karnataka", "570001", "29AAACR1234A1Z5", "9 Hill Road"), (party.Parent, party.State, party.PinCode, party.PartyGSTIN, party.Address1));
-            Assert.Contains(new LedgerDL().GetAllLedgers(), l => l.Name == "Sales @ 5% " + suffix && l.Parent == "Sales Accounts");
+            var ledgers = "SELECT `$Parent`, `$OpeningBalance`, `$LedStateName`, `$PartyGSTIN`, `$_Address1`, `$_Address2`, `$PINCode` FROM Ledger WHERE `$Name` = ?";
+            Assert.Equal(new object[] { "Sundry Debtors", -1500m, "Karnataka", "29AAACR1234A1Z5", "9 Hill Road", "Mysuru", "570001" }, Migration.MigrationScreens.Tally(ledgers, "Rao & Sons " + Number).Single());
+            Assert.Equal("Sales Accounts", Migration.MigrationScreens.Tally(ledgers, "Sales @ 5% " + Number).Single()[0]);
         }
     }
 }

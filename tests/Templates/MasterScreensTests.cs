@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using BusinessEntity;
 using DataLayer;
 using JaldeTix;
+using Syncfusion.WinForms.DataGrid;
 using Xunit;
 
 using static Tests.Screen;
@@ -35,12 +37,13 @@ namespace Tests.Templates
             Assert.Contains(items, s => s.Name == "Stylus " + Number && s.BaseUnits == "Box" && s.Parent == "Accessories");
         }
 
-        /// <summary>Opens the screen with the masters, creates them and gives each one's status.</summary>
-        private static void Create(System.Windows.Forms.Form form)
+        /// <summary>Opens the screen with the masters, lets the user edit them and creates them.</summary>
+        private static void Create(Form form, Action edit = null)
         {
             using (form)
             {
                 Dismissing(form.Show);
+                edit?.Invoke();
                 Dismissing(() => Call(form, "btnCreate_Click", form, EventArgs.Empty));
             }
         }
@@ -84,9 +87,20 @@ namespace Tests.Templates
             var items = new List<StockItem> { new StockItem("Tablet " + Number, "Nos", null, 18), new StockItem("HDMI Cable", "Box", null, 18), new StockItem("Stylus " + Number, "Nos", null, 18) };
             var form = new CreateInventoryForm(uiHelper, metadata, items, new List<string>());
             var created = Field<List<InventoryCreation>>(form, "<MissingInventories>k__BackingField");
-            Create(form);
+            Create(form, () =>
+            {
+                // The user opens the stylus's stock group drop-down and picks one.
+                var grid = Field<SfDataGrid>(form, "missingInventoryGrid");
+                ((DataGridView)grid).CurrentCell = grid.Rows[2].Cells["StockGroup"];
+                grid.BeginEdit(true);
+                var list = (ComboBox)grid.EditingControl;
+                list.SelectedIndex = list.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Accessories");
+                grid.EndEdit();
+            });
             Assert.Equal(new[] { "Created", "Failed", "Created" }, created.Select(i => i.Status));
-            Assert.Contains(new InventoryDL().GetAllInventories(), s => s.Name == "Stylus " + Number && s.BaseUnits == "Nos");
+            Assert.Contains(new InventoryDL().GetAllInventories(), s => s.Name == "Stylus " + Number && s.BaseUnits == "Nos" && s.Parent == "Accessories");
+            Assert.Equal(new object[] { "0 Nos", 0m, "0/Nos" },
+                Migration.MigrationScreens.Tally("SELECT `$OpeningBalance`, `$OpeningValue`, `$OpeningRate` FROM StockItem WHERE `$Name` = ?", "Tablet " + Number).Single());
         }
     }
 }

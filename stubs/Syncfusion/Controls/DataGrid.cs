@@ -92,7 +92,7 @@ namespace Syncfusion.WinForms.DataGrid
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // The text box base is not called: it would put Mono's own text editor in place of this one.
             var editor = (ComboEditingControl)DataGridView.EditingControl;
             var grid = (SfDataGrid)DataGridView;
             var column = grid.Columns.First(c => c.Column == OwningColumn) as GridComboBoxColumn;
