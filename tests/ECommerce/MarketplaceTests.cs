@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JaldeTix.ECommerce.Amazon;
 using JaldeTix.ECommerce.Flipkart;
@@ -30,9 +31,9 @@ namespace Tests.ECommerce
         /// <summary>
         /// A sales report from the marketplace screen's button through questionnaire and mapping
         /// (the narration picked by hand) to sales vouchers; row A reaches Tally, row B is flagged.
-        /// The next opening offers the saved mapping again.
+        /// The next opening offers the saved mapping again. Gives the vouchers of that type in Tally.
         /// </summary>
-        internal static void SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
+        internal static string SalesReport<T>(string button, string narration, string flag, Func<string, string[]> report, bool isReturn = false) where T : Form
         {
             var answers = new Dictionary<string, string>(Answers) { ["VoucherType"] = isReturn ? "Credit Note" : "Sales" };
             using (var job = new Job())
@@ -60,6 +61,7 @@ namespace Tests.ECommerce
                 questionnaire = job.Click(screen, button);
                 Job.Answer(questionnaire, file, answers);
                 Assert.Equal(new object[] { narration }, Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
+                return vouchers;
             }
         }
 
@@ -123,12 +125,21 @@ namespace Tests.ECommerce
             }
         }
 
+        /// <summary>The orders export has no line amount: two monitors at 8,000 make 16,000, with 9% CGST and 9% SGST on it.</summary>
         [Fact]
-        public void ShopifyReportBecomesSalesVouchers() => SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesToTally", "Id", "Inventory does not exists in tally.", n => new[]
+        public void ShopifyReportBecomesSalesVouchers()
         {
-            "Name,Id,Created at,Billing Name,Shipping Province Name,Lineitem name,Lineitem quantity,Lineitem price,Tax 1 Name",
-            $"A{n},S-1,2024-04-15,Mehta Electronics,Maharashtra,LED Monitor 24in,2,8000,CGST 9%",
-            $"B{n},S-2,2024-04-16,Mehta Electronics,Maharashtra,LED Monitr 24in,1,8000,CGST 9%",
-        });
+            string number = null;
+            string vouchers = SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesToTally", "Id", "Inventory does not exists in tally.", n => new[]
+            {
+                "Name,Id,Created at,Billing Name,Shipping Province Name,Lineitem name,Lineitem quantity,Lineitem price,Tax 1 Name",
+                $"A{number = n},S-1,2024-04-15,Mehta Electronics,Maharashtra,LED Monitor 24in,2,8000,CGST 9%",
+                $"B{n},S-2,2024-04-16,Mehta Electronics,Maharashtra,LED Monitr 24in,1,8000,CGST 9%",
+            });
+            string voucher = Regex.Match(Regex.Replace(vouchers, @"\s+<", "<"), $"<VOUCHERNUMBER>A{number}</VOUCHERNUMBER>.*?</VOUCHER>").Value;
+            foreach (var (ledger, amount) in new[] { ("Mehta Electronics", "-18880.00"), ("Sales @ 18%", "16000.00"), ("CGST", "1440.00"), ("SGST", "1440.00") })
+                Assert.Contains($"<LEDGERNAME>{ledger}</LEDGERNAME><ISDEEMEDPOSITIVE>{(amount.StartsWith("-") ? "Yes" : "No")}</ISDEEMEDPOSITIVE><AMOUNT>{amount}</AMOUNT>", voucher);
+            Assert.Contains("<STOCKITEMNAME>LED Monitor 24in</STOCKITEMNAME><RATE>8000.00/Nos</RATE><AMOUNT>16000.00</AMOUNT>", voucher);
+        }
     }
 }

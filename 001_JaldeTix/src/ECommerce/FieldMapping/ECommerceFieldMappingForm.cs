@@ -224,6 +224,9 @@ namespace JaldeTix.ECommerce
                 string noteDate = GetValue(row, NoteField + "_Date");
                 line.NoteDate = string.IsNullOrWhiteSpace(noteDate) ? line.Date : Convert.ToDateTime(noteDate);
                 line.Rate = GetValue(row, "Inventory_Rate") != string.Empty ? GetDecimal(row, "Inventory_Rate") : (line.Qty != 0 ? Math.Round(line.Amount / line.Qty, 2) : 0);
+                // Where no amount is mapped, as in Shopify's orders export, the amount is quantity x rate.
+                if (!FieldMappingMap.ContainsKey("Inventory_Amount"))
+                    line.Amount = Math.Round(line.Qty * line.Rate, 2);
 
                 if (gstRate > 0)
                 {
