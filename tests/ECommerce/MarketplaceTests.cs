@@ -113,6 +113,14 @@ namespace Tests.ECommerce
             $"Shipped,B{n},2024-04-16,LED Monitr 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
         });
 
+        [Fact]
+        public void MeeshoReturnsBecomeCreditNotes() => SalesReport<MeeshoToTallyForm>("btnMeeshoB2CSalesReturnToTally", "product_name", "Inventory does not exists in tally.", n => new[]
+        {
+            "order_status,sub_order_num,order_date,product_name,hsn_code,quantity,total_taxable_sale_value,gst_rate,state,reseller_state,end_customer_state_new",
+            $"Return,A{n},2024-04-15,LED Monitor 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
+            $"Return,B{n},2024-04-16,LED Monitr 24in,8528,1,8000,18,Maharashtra,Maharashtra,Maharashtra",
+        }, true);
+
         /// <summary>The Meesho screen lets in a user with the Meesho right, as the main window does.</summary>
         [Fact]
         public void MeeshoScreenTakesTheMeeshoRight()
@@ -141,5 +149,13 @@ namespace Tests.ECommerce
                 Assert.Contains($"<LEDGERNAME>{ledger}</LEDGERNAME><ISDEEMEDPOSITIVE>{(amount.StartsWith("-") ? "Yes" : "No")}</ISDEEMEDPOSITIVE><AMOUNT>{amount}</AMOUNT>", voucher);
             Assert.Contains("<STOCKITEMNAME>LED Monitor 24in</STOCKITEMNAME><RATE>8000.00/Nos</RATE><AMOUNT>16000.00</AMOUNT>", voucher);
         }
+
+        [Fact]
+        public void ShopifyReturnsBecomeCreditNotes() => SalesReport<ShopifyToTallyForm>("btnShopifyB2CSalesReturnToTally", "Id", "Inventory does not exists in tally.", n => new[]
+        {
+            "Name,Id,Created at,Billing Name,Shipping Province Name,Lineitem name,Lineitem quantity,Lineitem price,Tax 1 Name",
+            $"A{n},S-1,2024-04-15,Mehta Electronics,Maharashtra,LED Monitor 24in,1,8000,CGST 9%",
+            $"B{n},S-2,2024-04-16,Mehta Electronics,Maharashtra,LED Monitr 24in,1,8000,CGST 9%",
+        }, true);
     }
 }

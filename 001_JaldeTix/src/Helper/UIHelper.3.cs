@@ -706,11 +706,11 @@ namespace JaldeTix.Helper
         /// <summary>
         /// Shopify settings follow the same per-call, per-company pattern as the Flipkart settings.
         /// </summary>
-        public List<ShopifySettings> GetShopifyB2CSettings(Guid companyId)
+        public List<ShopifySettings> GetShopifyB2CSettings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId);
+                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId, isSalesReturn);
                 return shopifySettingBl.GetShopifyB2CSettings();
             }
             catch (Exception exception)
@@ -724,11 +724,11 @@ namespace JaldeTix.Helper
         /// This returns only the Shopify GST ledger choices. The plain settings come from the
         /// method above.
         /// </summary>
-        public List<ShopifyGstLedgerSettings> GetShopifyB2CGstLedgerSettings(Guid companyId)
+        public List<ShopifyGstLedgerSettings> GetShopifyB2CGstLedgerSettings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId);
+                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId, isSalesReturn);
                 return shopifySettingBl.GetShopifyB2CGstLedgerSettings();
             }
             catch (Exception exception)
@@ -741,11 +741,11 @@ namespace JaldeTix.Helper
         /// <summary>
         /// Every Shopify B2C setting for the company is cleared in one call.
         /// </summary>
-        public void DeleteShopifyB2CSettings(Guid companyId)
+        public void DeleteShopifyB2CSettings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId);
+                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId, isSalesReturn);
                 shopifySettingBl.DeleteShopifyB2CSettings();
             }
             catch (Exception exception)
@@ -759,11 +759,11 @@ namespace JaldeTix.Helper
         /// Plain settings and GST ledger choices are handed to the business object together in one
         /// call.
         /// </summary>
-        public void AddShopifyB2CSetting(Guid companyId, List<ShopifySettings> shopifySettings, List<ShopifyGstLedgerSettings> shopifyGstLedgerSettings, string userName)
+        public void AddShopifyB2CSetting(Guid companyId, List<ShopifySettings> shopifySettings, List<ShopifyGstLedgerSettings> shopifyGstLedgerSettings, string userName, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId);
+                IShopifyB2CSettingBl shopifySettingBl = new ShopifyB2CSettingBl(companyId, isSalesReturn);
                 shopifySettingBl.AddShopifyB2CSettings(shopifySettings, shopifyGstLedgerSettings, userName);
             }
             catch (Exception exception)
@@ -780,11 +780,11 @@ namespace JaldeTix.Helper
         /// <summary>
         /// The Shopify field mappings are returned just as the business object supplies them.
         /// </summary>
-        public List<ShopifyFieldMapping> GetShopifyB2CFieldMappings(Guid companyId)
+        public List<ShopifyFieldMapping> GetShopifyB2CFieldMappings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId);
+                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId, isSalesReturn);
                 return shopifyFieldMappingBl.GetShopifyB2CFieldMappings();
             }
             catch (Exception exception)
@@ -797,11 +797,11 @@ namespace JaldeTix.Helper
         /// <summary>
         /// Every Shopify field mapping for the company is cleared in one call.
         /// </summary>
-        public void DeleteShopifyB2CFieldMappings(Guid companyId)
+        public void DeleteShopifyB2CFieldMappings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId);
+                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId, isSalesReturn);
                 shopifyFieldMappingBl.DeleteShopifyB2CFieldMappings();
             }
             catch (Exception exception)
@@ -814,11 +814,11 @@ namespace JaldeTix.Helper
         /// <summary>
         /// The mappings and user name are passed through without any check.
         /// </summary>
-        public void AddShopifyB2CFieldMapping(Guid companyId, List<ShopifyFieldMapping> shopifyFieldMappings, string userName)
+        public void AddShopifyB2CFieldMapping(Guid companyId, List<ShopifyFieldMapping> shopifyFieldMappings, string userName, bool isSalesReturn = false)
         {
             try
             {
-                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId);
+                IShopifyB2CFieldMappingBl shopifyFieldMappingBl = new ShopifyB2CFieldMappingBl(companyId, isSalesReturn);
                 shopifyFieldMappingBl.AddShopifyB2CFieldMapping(shopifyFieldMappings, userName);
             }
             catch (Exception exception)
@@ -836,11 +836,11 @@ namespace JaldeTix.Helper
         /// Only reading is exposed here for Meesho settings. No add or clear method is present in
         /// this class for them.
         /// </summary>
-        public List<MeeshoSettings> GetMeeshoB2CSettings(Guid companyId)
+        public List<MeeshoSettings> GetMeeshoB2CSettings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
-                IMeeshoB2CSettingBl meeshoSettingBl = new MeeshoB2CSettingBl(companyId);
+                IMeeshoB2CSettingBl meeshoSettingBl = new MeeshoB2CSettingBl(companyId, isSalesReturn);
                 return meeshoSettingBl.GetMeeshoB2CSettings();
             }
             catch (Exception exception)

@@ -14,7 +14,7 @@ namespace JaldeTix.Helper
     public partial class UIHelper : JaldeTix.Helper.Interface.IUIHelper
     {
         // Get Meesho GST Ledger Settings
-        public List<MeeshoGstLedgerSettings> GetMeeshoB2CGstLedgerSettings(Guid companyId)
+        public List<MeeshoGstLedgerSettings> GetMeeshoB2CGstLedgerSettings(Guid companyId, bool isSalesReturn = false)
         {
             // Every method in this class follows the same pattern. It builds a fresh business
             // object for the given company, makes one call, logs any failure with its full detail,
@@ -25,7 +25,7 @@ namespace JaldeTix.Helper
             {
                 // A new business object is created on every call and is not kept. Two calls for
                 // different companies therefore never share state through this class.
-                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId);
+                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId, isSalesReturn);
                 // The list comes straight back from the business object. This method never turns a
                 // null into an empty list, so callers handle whatever the business object returns.
                 return meeshoB2BSettingBl.GetMeeshoB2CGstLedgerSettings();
@@ -46,13 +46,13 @@ namespace JaldeTix.Helper
         /// stored in this store, not one chosen row. The new business object is built with that id,
         /// and the id is the only thing that scopes the delete.
         /// </summary>
-        public void DeleteMeeshoB2CSettings(Guid companyId)
+        public void DeleteMeeshoB2CSettings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
                 // The Meesho B2C settings and their GST ledger settings are read through separate
                 // Get methods but removed by this single call.
-                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId);
+                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId, isSalesReturn);
                 meeshoB2BSettingBl.DeleteMeeshoB2CSettings();
             }
             catch (Exception exception)
@@ -68,13 +68,13 @@ namespace JaldeTix.Helper
         /// list still passes both, read back first with the matching Get methods, so the other list
         /// goes in as it was.
         /// </summary>
-        public void AddMeeshoB2CSetting(Guid companyId, List<MeeshoSettings> meeshoSettings, List<MeeshoGstLedgerSettings> meeshoGstLedgerSettings, string userName)
+        public void AddMeeshoB2CSetting(Guid companyId, List<MeeshoSettings> meeshoSettings, List<MeeshoGstLedgerSettings> meeshoGstLedgerSettings, string userName, bool isSalesReturn = false)
         {
             try
             {
                 // The business object is created with the company id, so the two lists are stored
                 // against that company and not against any id carried inside the items.
-                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId);
+                IMeeshoB2CSettingBl meeshoB2BSettingBl = new MeeshoB2CSettingBl(companyId, isSalesReturn);
                 meeshoB2BSettingBl.AddMeeshoB2CSettings(meeshoSettings, meeshoGstLedgerSettings, userName);
             }
             catch (Exception exception)
@@ -85,14 +85,14 @@ namespace JaldeTix.Helper
         }
 
         // Meesho B2C Field Mapping
-        public List<MeeshoFieldMapping> GetMeeshoB2CFieldMappings(Guid companyId)
+        public List<MeeshoFieldMapping> GetMeeshoB2CFieldMappings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
                 // Field mappings have their own business object and store, separate from the
                 // settings. Deleting settings here leaves the mappings in place, and the other way
                 // round.
-                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId);
+                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId, isSalesReturn);
                 return meeshoB2BFieldMappingBl.GetMeeshoB2CFieldMappings();
             }
             catch (Exception exception)
@@ -102,14 +102,14 @@ namespace JaldeTix.Helper
             }
         }
 
-        public void DeleteMeeshoB2CFieldMappings(Guid companyId)
+        public void DeleteMeeshoB2CFieldMappings(Guid companyId, bool isSalesReturn = false)
         {
             try
             {
                 // This removes all B2C field mappings for the company. A caller that wants to
                 // replace them can call this and then the Add method, but the two calls are
                 // separate and are not wrapped in one transaction here.
-                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId);
+                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId, isSalesReturn);
                 meeshoB2BFieldMappingBl.DeleteMeeshoB2CFieldMappings();
             }
             catch (Exception exception)
@@ -119,13 +119,13 @@ namespace JaldeTix.Helper
             }
         }
 
-        public void AddMeeshoB2CFieldMapping(Guid companyId, List<MeeshoFieldMapping> meeshoFieldMappings, string userName)
+        public void AddMeeshoB2CFieldMapping(Guid companyId, List<MeeshoFieldMapping> meeshoFieldMappings, string userName, bool isSalesReturn = false)
         {
             try
             {
                 // The user name is passed through as given. This method does not check it or the
                 // mapping list for null or empty.
-                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId);
+                IMeeshoB2CFieldMappingBl meeshoB2BFieldMappingBl = new MeeshoB2CFieldMappingBl(companyId, isSalesReturn);
                 meeshoB2BFieldMappingBl.AddMeeshoB2CFieldMapping(meeshoFieldMappings, userName);
             }
             catch (Exception exception)

@@ -130,6 +130,8 @@ public partial class MeeshoToTallyForm : Form
                 ShowErrorMessage("Tally And PririRa Company is not matching. Kindly refresh the Company in PririRa.", showDetailException: true);
                 return;
             }
+            // The sales questionnaire, told that it imports returns.
+            new MeeshoB2CIntegrationQuestionnaireForm(FileUtility, UiHelper, EntityMetadata, true).Show();
         }
         catch (Exception ex)
         {

@@ -139,6 +139,8 @@ namespace JaldeTix.ECommerce.Shopify
                     this.ShowErrorMessage("Tally And PririRa Company is not matching. Kindly refresh the Company in PririRa.", true);
                     return;
                 }
+                // The sales questionnaire, told that it imports returns.
+                new JaldeTix.ECommerce.Shopify.B2C.ShopifyB2CIntegrationQuestionnaireForm(this.FileUtility, this.UiHelper, this.EntityMetadata, true).Show();
             }
             catch (Exception ex)
             {

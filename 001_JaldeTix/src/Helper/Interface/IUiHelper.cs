@@ -489,20 +489,21 @@ namespace JaldeTix.Helper.Interface
         #region Shopify-B2C SetUp
 
         /// <summary>
-        /// Shopify has only a B2C block: settings, GST ledger settings and field mappings.
+        /// Shopify has only a B2C block: settings, GST ledger settings and field mappings, kept
+        /// apart for the sales return import when isSalesReturn is set.
         /// </summary>
-        void AddShopifyB2CSetting(Guid companyId, List<ShopifySettings> shopifySettings, List<ShopifyGstLedgerSettings> shopifyGstLedgerSettings, string userName);
+        void AddShopifyB2CSetting(Guid companyId, List<ShopifySettings> shopifySettings, List<ShopifyGstLedgerSettings> shopifyGstLedgerSettings, string userName, bool isSalesReturn = false);
 
-        void DeleteShopifyB2CSettings(Guid companyId);
+        void DeleteShopifyB2CSettings(Guid companyId, bool isSalesReturn = false);
 
-        List<ShopifySettings> GetShopifyB2CSettings(Guid companyId);
-        List<ShopifyGstLedgerSettings> GetShopifyB2CGstLedgerSettings(Guid companyId);
+        List<ShopifySettings> GetShopifyB2CSettings(Guid companyId, bool isSalesReturn = false);
+        List<ShopifyGstLedgerSettings> GetShopifyB2CGstLedgerSettings(Guid companyId, bool isSalesReturn = false);
 
-        List<ShopifyFieldMapping> GetShopifyB2CFieldMappings(Guid companyId);
+        List<ShopifyFieldMapping> GetShopifyB2CFieldMappings(Guid companyId, bool isSalesReturn = false);
 
-        void DeleteShopifyB2CFieldMappings(Guid companyId);
+        void DeleteShopifyB2CFieldMappings(Guid companyId, bool isSalesReturn = false);
 
-        void AddShopifyB2CFieldMapping(Guid companyId, List<ShopifyFieldMapping> shopifyFieldMappings, string userName);
+        void AddShopifyB2CFieldMapping(Guid companyId, List<ShopifyFieldMapping> shopifyFieldMappings, string userName, bool isSalesReturn = false);
 
         #endregion
 
@@ -511,18 +512,18 @@ namespace JaldeTix.Helper.Interface
         /// <summary>
         /// Meesho has only a B2C block, following the same layout as Shopify.
         /// </summary>
-        void AddMeeshoB2CSetting(Guid companyId, List<MeeshoSettings> meeshoSettings, List<MeeshoGstLedgerSettings> meeshoGstLedgerSettings, string userName);
+        void AddMeeshoB2CSetting(Guid companyId, List<MeeshoSettings> meeshoSettings, List<MeeshoGstLedgerSettings> meeshoGstLedgerSettings, string userName, bool isSalesReturn = false);
 
-        void DeleteMeeshoB2CSettings(Guid companyId);
+        void DeleteMeeshoB2CSettings(Guid companyId, bool isSalesReturn = false);
 
-        List<MeeshoSettings> GetMeeshoB2CSettings(Guid companyId);
-        List<MeeshoGstLedgerSettings> GetMeeshoB2CGstLedgerSettings(Guid companyId);
+        List<MeeshoSettings> GetMeeshoB2CSettings(Guid companyId, bool isSalesReturn = false);
+        List<MeeshoGstLedgerSettings> GetMeeshoB2CGstLedgerSettings(Guid companyId, bool isSalesReturn = false);
 
-        List<MeeshoFieldMapping> GetMeeshoB2CFieldMappings(Guid companyId);
+        List<MeeshoFieldMapping> GetMeeshoB2CFieldMappings(Guid companyId, bool isSalesReturn = false);
 
-        void DeleteMeeshoB2CFieldMappings(Guid companyId);
+        void DeleteMeeshoB2CFieldMappings(Guid companyId, bool isSalesReturn = false);
 
-        void AddMeeshoB2CFieldMapping(Guid companyId, List<MeeshoFieldMapping> meeshoFieldMappings, string userName);
+        void AddMeeshoB2CFieldMapping(Guid companyId, List<MeeshoFieldMapping> meeshoFieldMappings, string userName, bool isSalesReturn = false);
 
         #endregion
 

@@ -22,9 +22,13 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         public Guid CompanyId { get; }
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public MeeshoB2CFieldMappingBl(Guid companyId)
+        /// <summary>Whether this instance keeps the sales return import's field mappings rather than the sales import's.</summary>
+        public bool IsSalesReturn { get; }
+
+        public MeeshoB2CFieldMappingBl(Guid companyId, bool isSalesReturn = false)
         {
             CompanyId = companyId;
+            IsSalesReturn = isSalesReturn;
         }
 
         /// <summary>
@@ -36,7 +40,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
             try
             {
                 // A new data-layer object is built on every call, scoped to CompanyId.
-                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId);
+                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 dl.AddMeeshoB2CFieldMapping(meeshoFieldMappings, userName);
             }
             catch (Exception exc)
@@ -53,7 +57,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         {
             try
             {
-                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId);
+                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 // The delete is scoped to this company only.
                 dl.DeleteMeeshoB2CFieldMappings();
             }
@@ -69,7 +73,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         {
             try
             {
-                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId);
+                IMeeshoB2CFieldMappingDl dl = new MeeshoB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 // The list is returned exactly as the data layer gives it.
                 return dl.GetMeeshoB2CFieldMappings();
             }

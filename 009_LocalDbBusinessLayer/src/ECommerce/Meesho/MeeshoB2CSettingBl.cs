@@ -22,9 +22,13 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         public Guid CompanyId { get; }
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public MeeshoB2CSettingBl(Guid companyId)
+        /// <summary>Whether this instance keeps the sales return import's settings rather than the sales import's.</summary>
+        public bool IsSalesReturn { get; }
+
+        public MeeshoB2CSettingBl(Guid companyId, bool isSalesReturn = false)
         {
             CompanyId = companyId;
+            IsSalesReturn = isSalesReturn;
         }
 
         /// <summary>
@@ -37,7 +41,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
             {
                 // A new company-scoped data-layer object is built per call; nothing is cached
                 // between calls.
-                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId);
+                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId, IsSalesReturn);
                 dl.AddMeeshoB2CSettings(meeshoSettings, meeshoGstLedgerSettings, userName);
             }
             catch (Exception exc)
@@ -54,7 +58,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         {
             try
             {
-                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId);
+                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId, IsSalesReturn);
                 // Removal is scoped by CompanyId alone.
                 dl.DeleteMeeshoB2CSettings();
             }
@@ -70,7 +74,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         {
             try
             {
-                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId);
+                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId, IsSalesReturn);
                 // Returns the data layer's list with no filtering or null handling.
                 return dl.GetMeeshoB2CSettings();
             }
@@ -89,7 +93,7 @@ namespace LocalDbBusinessLayer.ECommerce.Meesho
         {
             try
             {
-                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId);
+                IMeeshoB2CSettingDl dl = new MeeshoB2CSettingDl(CompanyId, IsSalesReturn);
                 return dl.GetMeeshoB2CGstLedgerSettings();
             }
             catch (Exception exc)

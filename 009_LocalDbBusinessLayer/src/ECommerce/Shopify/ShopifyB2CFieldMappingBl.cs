@@ -27,9 +27,13 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         /// </summary>
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public ShopifyB2CFieldMappingBl(Guid companyId)
+        /// <summary>Whether this instance keeps the sales return import's field mappings rather than the sales import's.</summary>
+        public bool IsSalesReturn { get; }
+
+        public ShopifyB2CFieldMappingBl(Guid companyId, bool isSalesReturn = false)
         {
             CompanyId = companyId;
+            IsSalesReturn = isSalesReturn;
         }
 
         /// <summary>
@@ -42,7 +46,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
             {
                 // A new data-layer object is built on every call, scoped to this CompanyId, so no
                 // state is shared between calls.
-                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId);
+                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 dl.AddShopifyB2CFieldMapping(ShopifyFieldMappings, userName);
             }
             catch (Exception exc)
@@ -61,7 +65,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
             {
                 // The delete is scoped by CompanyId alone, so it covers this company's B2C
                 // mappings as the data layer defines them.
-                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId);
+                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 dl.DeleteShopifyB2CFieldMappings();
             }
             catch (Exception exc)
@@ -76,7 +80,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         {
             try
             {
-                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId);
+                IShopifyB2CFieldMappingDl dl = new ShopifyB2CFieldMappingDl(CompanyId, IsSalesReturn);
                 // The data layer's list is returned as is, with no null or empty handling here.
                 return dl.GetShopifyB2CFieldMappings();
             }

@@ -23,9 +23,13 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         public Guid CompanyId { get; }
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public ShopifyB2CSettingBl(Guid companyId)
+        /// <summary>Whether this instance keeps the sales return import's settings rather than the sales import's.</summary>
+        public bool IsSalesReturn { get; }
+
+        public ShopifyB2CSettingBl(Guid companyId, bool isSalesReturn = false)
         {
             CompanyId = companyId;
+            IsSalesReturn = isSalesReturn;
         }
 
         /// <summary>
@@ -38,7 +42,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
             {
                 // A new data-layer object is scoped to CompanyId on every call; this service keeps
                 // no cached state.
-                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId);
+                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId, IsSalesReturn);
                 dl.AddShopifyB2CSettings(ShopifySettings, ShopifyGstLedgerSettings, userName);
             }
             catch (Exception exc)
@@ -55,7 +59,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         {
             try
             {
-                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId);
+                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId, IsSalesReturn);
                 // Removal is scoped only by CompanyId.
                 dl.DeleteShopifyB2CSettings();
             }
@@ -71,7 +75,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         {
             try
             {
-                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId);
+                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId, IsSalesReturn);
                 // The result comes straight from the data layer; an empty or null result is not
                 // changed here.
                 return dl.GetShopifyB2CSettings();
@@ -91,7 +95,7 @@ namespace LocalDbBusinessLayer.ECommerce.Shopify
         {
             try
             {
-                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId);
+                IShopifyB2CSettingDl dl = new ShopifyB2CSettingDl(CompanyId, IsSalesReturn);
                 return dl.GetShopifyB2CGstLedgerSettings();
             }
             catch (Exception exc)

@@ -24,7 +24,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
         /// Uses the same per-company folder as the other local databases but a separate file. It is
         /// created on first open because FailIfMissing=false.
         /// </summary>
-        public MeeshoB2CFieldMappingDl(Guid companyId)
+        public MeeshoB2CFieldMappingDl(Guid companyId, bool isSalesReturn = false)
         {
             string appDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
@@ -39,7 +39,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                 Directory.CreateDirectory(localDbDirectoryPath);
             }
 
-            string localDbPath = Path.Combine(localDbDirectoryPath, "MeeshoFieldMappingB2C.db");
+            string localDbPath = Path.Combine(localDbDirectoryPath, isSalesReturn ? "MeeshoSalesReturnFieldMappingB2C.db" : "MeeshoFieldMappingB2C.db");
             localDbConnectionString = string.Format(@"Data Source=""" + localDbPath + "\"; Pooling=false; FailIfMissing=false;Version=3;BinaryGUID=False;");
         }
 

@@ -20,7 +20,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
         /// between companies. Both folders are created here, before any connection opens, because
         /// SQLite can create a missing database file but not a missing directory.
         /// </summary>
-        public MeeshoB2CSettingDl(Guid companyId)
+        public MeeshoB2CSettingDl(Guid companyId, bool isSalesReturn = false)
         {
             var baseDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             var dataDirPath = Path.Combine(baseDir, "PririRaApp", "LocalDb", "Tally");
@@ -29,7 +29,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
             var companyWiseDir = Path.Combine(dataDirPath, companyId.ToString());
             if (!Directory.Exists(companyWiseDir))
                 Directory.CreateDirectory(companyWiseDir);
-            var databasePath = Path.Combine(companyWiseDir, MeeshoSettingDb);
+            var databasePath = Path.Combine(companyWiseDir, isSalesReturn ? "MeeshoSalesReturnSettingB2C.db" : MeeshoSettingDb);
             // Pooling=false lets each using block close the file handle. FailIfMissing=false makes
             // the first Open create an empty database file. BinaryGUID=False stores any GUID as
             // text rather than as a blob.

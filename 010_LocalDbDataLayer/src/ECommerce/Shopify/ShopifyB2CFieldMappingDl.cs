@@ -25,7 +25,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
         /// Uses the same folder layout as the other local databases, so every file for one company
         /// sits in a single folder named by its Guid.
         /// </summary>
-        public ShopifyB2CFieldMappingDl(Guid companyId)
+        public ShopifyB2CFieldMappingDl(Guid companyId, bool isSalesReturn = false)
         {
             // Get the application data directory of the user profile.
             string localApp = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
@@ -42,7 +42,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
             }
             // The file name is fixed, and renaming it would orphan mappings that are already
             // saved.
-            string localDbFilePath = Path.Combine(localAppFolder, "ShopifyFieldMappingB2C.db");
+            string localDbFilePath = Path.Combine(localAppFolder, isSalesReturn ? "ShopifySalesReturnFieldMappingB2C.db" : "ShopifyFieldMappingB2C.db");
             // The path is quoted so spaces in the profile path are kept. With pooling off, the
             // file is released after each call, and a missing file is created on first open.
             localDbConnectionString = string.Format(@"Data Source=""" + localDbFilePath + @"""; Pooling=false; FailIfMissing=false;Version=3;BinaryGUID=False;");

@@ -25,7 +25,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
         /// company id, so each company has a separate database. The folders are created here, but
         /// the file itself is created on first open.
         /// </summary>
-        public ShopifyB2CSettingDl(Guid companyId)
+        public ShopifyB2CSettingDl(Guid companyId, bool isSalesReturn = false)
         {
             string appDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
@@ -43,7 +43,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
             // Pooling=false closes the file handle as soon as each using block ends.
             // FailIfMissing=false lets the first Open create an empty database file.
             // BinaryGUID=False stores any GUID values as text.
-            string localDbPath = Path.Combine(localDbDirectoryPath, "ShopifySettingB2C.db");
+            string localDbPath = Path.Combine(localDbDirectoryPath, isSalesReturn ? "ShopifySalesReturnSettingB2C.db" : "ShopifySettingB2C.db");
             localDbConnectionString = string.Format(@"Data Source=""" + localDbPath + "\"; Pooling=false; FailIfMissing=false;Version=3;BinaryGUID=False;");
         }
 

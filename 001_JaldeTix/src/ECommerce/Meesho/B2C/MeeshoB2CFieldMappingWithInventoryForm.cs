@@ -16,8 +16,14 @@ namespace JaldeTix.ECommerce.Meesho.B2C
     public class MeeshoB2CFieldMappingWithInventoryForm : ECommerceFieldMappingForm
     {
         public MeeshoB2CFieldMappingWithInventoryForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, MeeshoDataSettings dataSettings, DataTable dataTable)
-            : base(fileUtility, uiHelper, entityMetadata, dataTable, "Meesho B2C Field Mapping",
-                  "Invoice_Date", "Invoice_Number", "Order_Id", "Order_Date", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Inventory_Name", "Hsn_Code", "Inventory_Qty", "Inventory_Rate", "Unit", "Inventory_Amount", "Narration")
+            : this(fileUtility, uiHelper, entityMetadata, dataSettings, dataTable, "Meesho B2C Field Mapping")
+        {
+        }
+
+        /// <summary>The sales return screen puts its note fields before the sales fields.</summary>
+        protected MeeshoB2CFieldMappingWithInventoryForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, MeeshoDataSettings dataSettings, DataTable dataTable, string title, params string[] noteFields)
+            : base(fileUtility, uiHelper, entityMetadata, dataTable, title, noteFields.Concat(new[]
+                  { "Invoice_Date", "Invoice_Number", "Order_Id", "Order_Date", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Inventory_Name", "Hsn_Code", "Inventory_Qty", "Inventory_Rate", "Unit", "Inventory_Amount", "Narration" }).ToArray())
         {
             Settings = dataSettings.MeeshoSettingsList.Select(s => new Setting { StateName = s.StateName, TaxRate = s.TaxRate, VoucherType = s.VoucherType, Ledger = s.SalesLedger, Party = s.CustomerName, IsCommonParty = s.IsCommonCustomer, IsCommonGstLedger = s.IsCommonGstLedger }).ToList();
             GstLedgerSettings = dataSettings.MeeshoGstLedgerSettingsList.Select(g => (g.TaxRate, g.CGST, g.SGST, g.IGST)).ToList();

@@ -50,12 +50,19 @@ namespace JaldeTix.ECommerce.Meesho.B2C
         private Dictionary<decimal, string> TaxRatesMap = new Dictionary<decimal, string>();
         private List<string> salesChildVoucherTypes = new List<string>();
 
+        /// <summary>
+        /// Set for the sales return import: its settings and mapping are kept apart from the sales
+        /// import's, its voucher types are credit notes and its report becomes credit notes.
+        /// </summary>
+        private readonly bool IsSalesReturn;
+
         #endregion
 
         #region Public Constructor
 
-        public MeeshoB2CIntegrationQuestionnaireForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        public MeeshoB2CIntegrationQuestionnaireForm(global::Utility.Interface.IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, bool isSalesReturn = false)
         {
+            IsSalesReturn = isSalesReturn;
             EntityMetadata = entityMetadata;
             FileUtility = fileUtility;
             UiHelper = uiHelper;
@@ -206,7 +213,7 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                 if (salesChildVoucherTypes == null || salesChildVoucherTypes.Count == 0)
                 {
                     IVoucherTypeBL voucherTypeBL = new VoucherTypeBL();
-                    salesChildVoucherTypes = voucherTypeBL.GetAllSalesChildVouchers();
+                    salesChildVoucherTypes = IsSalesReturn ? voucherTypeBL.GetAllCreditNotesChildVouchers() : voucherTypeBL.GetAllSalesChildVouchers();
                 }
             }
             catch (Exception ex)
@@ -228,7 +235,7 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                 IUIHelper uiHelper = new UIHelper();
                 // Saved rows are fetched first so a missing VoucherType can be filled in before
                 // the grid binds.
-                MeeshoSettingsList = uiHelper.GetMeeshoB2CSettings(CompanyId);
+                MeeshoSettingsList = uiHelper.GetMeeshoB2CSettings(CompanyId, IsSalesReturn);
                 //get tax rates maps
                 SetTaxRatesMap();
                 //populate sales child voucher types
@@ -382,7 +389,7 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                 voucherTypeCmbColumn.HeaderText = "Voucher Type";
                 voucherTypeCmbColumn.ValueMember = "VoucherType";
                 voucherTypeCmbColumn.DisplayMember = "VoucherType";
-                voucherTypeCmbColumn.IDataSourceSelector = new SalesVoucherTypeSelector();
+                voucherTypeCmbColumn.IDataSourceSelector = IsSalesReturn ? new CreditNotesVoucherTypeSelector() : (Syncfusion.WinForms.DataGrid.IDataSourceSelector)new SalesVoucherTypeSelector();
                 voucherTypeCmbColumn.DropDownStyle = Syncfusion.WinForms.ListView.Enums.DropDownStyle.DropDown;
                 voucherTypeCmbColumn.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
 
@@ -467,8 +474,9 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                 {
                     // Only rows whose order_status is exactly "Shipped" or "Delivered" are kept.
                     // The match is case-sensitive, and a blank or non-text cell is dropped, so no
-                    // other order status reaches tax validation or field mapping.
-                    if (!("Shipped".Equals(dataRow["order_status"]) || "Delivered".Equals(dataRow["order_status"])))
+                    // other order status reaches tax validation or field mapping. A sales return
+                    // report is all returns, and every row of it is kept.
+                    if (!IsSalesReturn && !("Shipped".Equals(dataRow["order_status"]) || "Delivered".Equals(dataRow["order_status"])))
                     {
                         dataRowsToBeRemoved.Add(dataRow);
                     }
@@ -830,12 +838,12 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                     {
                         if (IsAccountingWithInventory(meeshoDataSettings))
                         {
-                            MeeshoB2CFieldMappingWithInventoryForm meeshoB2CFieldMappingForm = new MeeshoB2CFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable);
+                            MeeshoB2CFieldMappingWithInventoryForm meeshoB2CFieldMappingForm = IsSalesReturn ? new MeeshoB2CSalesReturnFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable) : new MeeshoB2CFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable);
                             meeshoB2CFieldMappingForm.Show();
                         }
                         else
                         {
-                            MeeshoB2CFieldMappingWithInventoryForm meeshoB2CFieldMappingForm = new MeeshoB2CFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable);
+                            MeeshoB2CFieldMappingWithInventoryForm meeshoB2CFieldMappingForm = IsSalesReturn ? new MeeshoB2CSalesReturnFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable) : new MeeshoB2CFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata, meeshoDataSettings, meeshoDataTable);
                             meeshoB2CFieldMappingForm.Show();
                         }
                         // This form closes only after validation passes and the mapping form is
@@ -941,8 +949,8 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                 IUIHelper uiHelper = new UIHelper();
                 // The company's existing settings are deleted before the add, so each save
                 // replaces them all.
-                uiHelper.DeleteMeeshoB2CSettings(CompanyId);
-                uiHelper.AddMeeshoB2CSetting(CompanyId, MeeshoSettingsList, MeeshoGstLedgerSettingsList, Environment.UserName);
+                uiHelper.DeleteMeeshoB2CSettings(CompanyId, IsSalesReturn);
+                uiHelper.AddMeeshoB2CSetting(CompanyId, MeeshoSettingsList, MeeshoGstLedgerSettingsList, Environment.UserName, IsSalesReturn);
                 return true;
             }
             catch (Exception exception)
@@ -1158,7 +1166,7 @@ namespace JaldeTix.ECommerce.Meesho.B2C
             {
                 List<MeeshoGstLedgerSettings> meeshoGstLedgerSettingList = new List<MeeshoGstLedgerSettings>();
                 IUIHelper uiHelper = new UIHelper();
-                meeshoGstLedgerSettingList = uiHelper.GetMeeshoB2CGstLedgerSettings(CompanyId);
+                meeshoGstLedgerSettingList = uiHelper.GetMeeshoB2CGstLedgerSettings(CompanyId, IsSalesReturn);
                 return meeshoGstLedgerSettingList;
             }
             catch (Exception exception)

@@ -53,8 +53,15 @@ namespace JaldeTix.ECommerce.Shopify.B2C
 
         private List<string> salesChildVoucherTypes = new List<string>();
 
-        public ShopifyB2CIntegrationQuestionnaireForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata)
+        /// <summary>
+        /// Set for the sales return import: its settings and mapping are kept apart from the sales
+        /// import's, its voucher types are credit notes and its report becomes credit notes.
+        /// </summary>
+        private readonly bool IsSalesReturn;
+
+        public ShopifyB2CIntegrationQuestionnaireForm(IFileUtility fileUtility, IUIHelper uiHelper, IEntityMetadata entityMetadata, bool isSalesReturn = false)
         {
+            this.IsSalesReturn = isSalesReturn;
             this.EntityMetadata = entityMetadata;
             this.FileUtility = fileUtility;
             this.UiHelper = uiHelper;
@@ -206,7 +213,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                 {
                     IVoucherTypeBL voucherTypeBL = new VoucherTypeBL();
 
-                    this.salesChildVoucherTypes = voucherTypeBL.GetAllSalesChildVouchers();
+                    this.salesChildVoucherTypes = this.IsSalesReturn ? voucherTypeBL.GetAllCreditNotesChildVouchers() : voucherTypeBL.GetAllSalesChildVouchers();
                 }
             }
             catch (Exception ex)
@@ -222,7 +229,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
             {
                 IUIHelper uiHelper = new UIHelper();
 
-                this.ShopifySettingsList = uiHelper.GetShopifyB2CSettings(this.CompanyId);
+                this.ShopifySettingsList = uiHelper.GetShopifyB2CSettings(this.CompanyId, this.IsSalesReturn);
 
                 // The tax-rate maps must be filled before default rows are seeded and before the
                 // GST grid is populated.
@@ -378,7 +385,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                     AutoCompleteMode = AutoCompleteMode.SuggestAppend
                 });
 
-                var salesVoucherTypeSelector = new SalesVoucherTypeSelector();
+                IDataSourceSelector voucherTypeSelector = this.IsSalesReturn ? new CreditNotesVoucherTypeSelector() : (IDataSourceSelector)new SalesVoucherTypeSelector();
 
                 this.dgSettingLayout.Columns.Add(new GridComboBoxColumn()
                 {
@@ -386,7 +393,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                     HeaderText = "Voucher Type",
                     ValueMember = "VoucherType",
                     DisplayMember = "VoucherType",
-                    IDataSourceSelector = salesVoucherTypeSelector,
+                    IDataSourceSelector = voucherTypeSelector,
                     DropDownStyle = Syncfusion.WinForms.ListView.Enums.DropDownStyle.DropDown,
                     AutoCompleteMode = AutoCompleteMode.SuggestAppend
                 });
@@ -897,12 +904,12 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                         // onto every row.
                         if (IsAccountingWithInventory(shopifyDataSettings))
                         {
-                            ShopifyB2CFieldMappingWithInventoryForm fieldMappingForm = new ShopifyB2CFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable);
+                            ShopifyB2CFieldMappingWithInventoryForm fieldMappingForm = this.IsSalesReturn ? new ShopifyB2CSalesReturnFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable) : new ShopifyB2CFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable);
                             fieldMappingForm.Show();
                         }
                         else
                         {
-                            ShopifyB2CFieldMappingWithInventoryForm fieldMappingForm = new ShopifyB2CFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable);
+                            ShopifyB2CFieldMappingWithInventoryForm fieldMappingForm = this.IsSalesReturn ? new ShopifyB2CSalesReturnFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable) : new ShopifyB2CFieldMappingWithInventoryForm(this.FileUtility, this.UiHelper, this.EntityMetadata, shopifyDataSettings, shopifyDataTable);
                             fieldMappingForm.Show();
                         }
 
@@ -1017,9 +1024,9 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                 // Stored settings are replaced as a whole. The company's old rows are deleted,
                 // then both current lists are written together with the Windows user name.
                 IUIHelper uiHelper = new UIHelper();
-                uiHelper.DeleteShopifyB2CSettings(this.CompanyId);
+                uiHelper.DeleteShopifyB2CSettings(this.CompanyId, this.IsSalesReturn);
 
-                uiHelper.AddShopifyB2CSetting(this.CompanyId, this.ShopifySettingsList, this.ShopifyGstLedgerSettingsList, Environment.UserName);
+                uiHelper.AddShopifyB2CSetting(this.CompanyId, this.ShopifySettingsList, this.ShopifyGstLedgerSettingsList, Environment.UserName, this.IsSalesReturn);
 
                 return true;
             }
@@ -1242,7 +1249,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
             try
             {
                 IUIHelper uiHelper = new UIHelper();
-                var shopifyGstLedgerSettings = uiHelper.GetShopifyB2CGstLedgerSettings(this.CompanyId);
+                var shopifyGstLedgerSettings = uiHelper.GetShopifyB2CGstLedgerSettings(this.CompanyId, this.IsSalesReturn);
                 return shopifyGstLedgerSettings;
             }
             catch (Exception ex)
