@@ -1401,6 +1401,9 @@ namespace JaldeTix
                                 journalSpreadSheet.ActiveSheet.Range[currentRowIndex, narrationColumnIndex].Value = journalEntity.Narration ?? string.Empty;
                                 journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, narrationColumnIndex);
 
+                                // The k-th debit and the k-th credit line go to the k-th
+                                // pair of ledger and amount columns.
+                                int debitCount = 0, creditCount = 0;
                                 foreach (JournalLedgerEntity journalLedgerEntity in journalEntity.JournalLedgerEntities)
                                 {
                                     // PostingType must be exactly Debit or Credit here, case
@@ -1408,17 +1411,19 @@ namespace JaldeTix
                                     // amount cells untouched.
                                     if ("Debit".Equals(journalLedgerEntity.PostingType))
                                     {
-                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, debitLedgerNameColumnIndex].Value = journalLedgerEntity.LedgerName ?? string.Empty;
-                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, debitLedgerNameColumnIndex);
-                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, debitAmountColumnIndex].Value = journalLedgerEntity.Amount.ToString() ?? string.Empty;
-                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, debitAmountColumnIndex);
+                                        int debitColumnIndex = GetLedgerPairColumnIndex("Debit", ++debitCount);
+                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, debitColumnIndex].Value = journalLedgerEntity.LedgerName ?? string.Empty;
+                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, debitColumnIndex);
+                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, debitColumnIndex + 1].Value = journalLedgerEntity.Amount.ToString() ?? string.Empty;
+                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, debitColumnIndex + 1);
                                     }
                                     else if ("Credit".Equals(journalLedgerEntity.PostingType))
                                     {
-                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, creditLedgerNameColumnIndex].Value = journalLedgerEntity.LedgerName ?? string.Empty;
-                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, creditLedgerNameColumnIndex);
-                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, creditAmountColumnIndex].Value = journalLedgerEntity.Amount.ToString() ?? string.Empty;
-                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, creditAmountColumnIndex);
+                                        int creditColumnIndex = GetLedgerPairColumnIndex("Credit", ++creditCount);
+                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, creditColumnIndex].Value = journalLedgerEntity.LedgerName ?? string.Empty;
+                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, creditColumnIndex);
+                                        journalSpreadSheet.ActiveSheet.Range[currentRowIndex, creditColumnIndex + 1].Value = journalLedgerEntity.Amount.ToString() ?? string.Empty;
+                                        journalSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, creditColumnIndex + 1);
                                     }
                                 }
 
@@ -1443,6 +1448,31 @@ namespace JaldeTix
                 _logger.Error("Exception while loading imported journal entities. Exception: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc));
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The one-based column of the pair's ledger name, say Debit_Ledger_Name_2; its amount
+        /// column follows it, as the upload reads it. A pair the sheet lacks is inserted right of
+        /// the pair before it, which moves the narration column two places right.
+        /// </summary>
+        private int GetLedgerPairColumnIndex(string postingType, int pair)
+        {
+            int colCount = journalSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
+            for (int colIndex = 0; colIndex < colCount; colIndex++)
+            {
+                if ((postingType + "_Ledger_Name_" + pair).Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
+                {
+                    return colIndex + 1;
+                }
+            }
+
+            int columnIndex = GetLedgerPairColumnIndex(postingType, pair - 1) + 2;
+            journalSpreadSheet.ActiveSheet.InsertColumn(columnIndex);
+            journalSpreadSheet.ActiveSheet.InsertColumn(columnIndex);
+            journalSpreadSheet.ActiveSheet.Range[1, columnIndex].Value = postingType + "_Ledger_Name_" + pair;
+            journalSpreadSheet.ActiveSheet.Range[1, columnIndex + 1].Value = postingType + "_Amount_" + pair;
+            narrationColumnIndex += 2;
+            return columnIndex;
         }
 
         private void SetCellEvents()

@@ -568,7 +568,8 @@ namespace JaldeTix
 
         /// <summary>
         /// This returns a map from ledger name (row 2) to the 1-based column index of each column
-        /// whose row 1 group header is "Duties and Taxes". A duplicate name keeps its last column.
+        /// whose row 1 group header is "Duties and Taxes" or "Expenses / Income". A duplicate name
+        /// keeps its last column.
         /// </summary>
         private Dictionary<string, int> GetTaxColumnsInSheet()
         {
@@ -585,7 +586,8 @@ namespace JaldeTix
                 int columnCount = purchaseWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
                 {
-                    if ("Duties and Taxes".Equals(purchaseWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText))
+                    if ("Duties and Taxes".Equals(purchaseWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText) ||
+                        "Expenses / Income".Equals(purchaseWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText))
                     {
                         taxColumns[purchaseWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText] = columnIndex + 1;
                     }
@@ -670,15 +672,14 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// This inserts one column per missing tax ledger after the existing tax columns and
-        /// returns each new name with its 1-based column.
+        /// This inserts one column of the ledger group per missing ledger after the existing tax
+        /// columns and returns each new name with its 1-based column.
         /// </summary>
-        private Dictionary<string, int> AddMissingTaxLedgerColumns()
+        private Dictionary<string, int> AddMissingTaxLedgerColumns(List<string> missingTaxLedgerColumns, string ledgerGroup)
         {
             try
             {
                 Dictionary<string, int> addedTaxLedgerColumns = new Dictionary<string, int>();
-                List<string> missingTaxLedgerColumns = GetMissingTaxLedgerColumns();
 
                 // The row count is taken before any insert, and inserting columns does not change
                 // it.
@@ -701,7 +702,7 @@ namespace JaldeTix
                     // Styles are copied from the column to the left so the new headers look like
                     // the existing tax headers.
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex].CellStyle = purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex - 1].CellStyle;
-                    purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex].Value = "Duties and Taxes";
+                    purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex].Value = ledgerGroup;
                     ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).InvalidateCell(1, totalLedgerIndex);
 
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[2, totalLedgerIndex].CellStyle = purchaseWithInventorySpreadSheet.ActiveSheet.Range[2, totalLedgerIndex - 1].CellStyle;

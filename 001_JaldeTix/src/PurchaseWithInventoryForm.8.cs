@@ -244,6 +244,13 @@ namespace JaldeTix
                             purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, taxColumnIndex);
                         }
 
+                        foreach (var purchaseLedgerEntity in purchaseWithInventoryEntity.PurchaseLedgerEntities)
+                        {
+                            int ledgerColumnIndex = taxLedgersNameAndIndexes[purchaseLedgerEntity.PurchaseLedgerName];
+                            purchaseWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, ledgerColumnIndex].Value = purchaseLedgerEntity.Amount.ToString();
+                            purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, ledgerColumnIndex);
+                        }
+
                         // Total is written last, after the tax cells for the row.
                         purchaseWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, totalColumnIndex].Value = string.IsNullOrEmpty(purchaseWithInventoryEntity.TotalAmount.ToString()) ? string.Empty : purchaseWithInventoryEntity.TotalAmount.ToString();
                         purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, totalColumnIndex);
@@ -390,7 +397,9 @@ namespace JaldeTix
                         _logger.Info($"Start importing the purchase with inventory data.");
 
                         // Add all the tax columns in the worksheet.
-                        var missingTaxLedgersNamesAndIndexes = AddMissingTaxLedgerColumns();
+                        var missingTaxLedgersNamesAndIndexes = AddMissingTaxLedgerColumns(GetMissingTaxLedgerColumns(), "Duties and Taxes");
+                        // The other ledgers get their columns after the tax columns in the same way.
+                        AddMissingTaxLedgerColumns(PurchaseWithInventoryEntities.SelectMany(p => p.PurchaseLedgerEntities).Select(l => l.PurchaseLedgerName).Distinct().Except(GetTaxColumnsInSheet().Keys).ToList(), "Expenses / Income");
                         var taxLedgerColumnsInSheet = GetTaxColumnsInSheet();
                         // Columns already in the sheet are merged over the added ones. For a name
                         // present in both maps, the sheet's existing index is kept.

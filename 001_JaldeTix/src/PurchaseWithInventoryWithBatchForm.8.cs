@@ -234,7 +234,7 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Returns all tax Ledger Columns In Sheet
+        /// Returns all tax and expense Ledger Columns In Sheet
         /// </summary>
         /// <returns>
         /// Key - Tax Ledger name
@@ -257,7 +257,8 @@ namespace JaldeTix
                     // Row 0 holds the "Duties and Taxes" group caption and row 1 holds the ledger
                     // name under it. If a ledger name repeats, the later column overwrites the
                     // earlier one in the map.
-                    if ("Duties and Taxes".Equals(purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText))
+                    if ("Duties and Taxes".Equals(purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText) ||
+                        "Expenses / Income".Equals(purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText))
                     {
                         pairs[purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText] = columnIndex + 1;
                     }
@@ -344,18 +345,17 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Adds the missing tax ledger columns on spread Sheet
+        /// Adds the missing ledger columns of the ledger group on spread Sheet
         /// </summary>
         /// <returns>
         /// Key - Tax Ledger name
         /// Value - Tax Ledger Column Index
         /// </returns>
-        private Dictionary<string, int> AddMissingTaxLedgerColumns()
+        private Dictionary<string, int> AddMissingTaxLedgerColumns(List<string> missingTaxLedgerNames, string ledgerGroup)
         {
             try
             {
                 Dictionary<string, int> pairs = new Dictionary<string, int>();
-                List<string> missingTaxLedgerNames = GetMissingTaxLedgerColumns();
                 int rowCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 if (rowCount == 0)
                 {
@@ -370,7 +370,7 @@ namespace JaldeTix
                     // The header style is copied from the column to the left so the new tax column
                     // matches the existing tax headers.
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex].CellStyle = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex - 1].CellStyle;
-                    purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex].Value = "Duties and Taxes";
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex].Value = ledgerGroup;
                     ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(1, lastTaxLedgerIndex);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex].CellStyle = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex - 1].CellStyle;
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex].Value = missingTaxLedger;
@@ -554,6 +554,12 @@ namespace JaldeTix
                         {
                             int columnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
+                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                        }
+                        foreach (PurchaseLedgerEntity purchaseLedgerEntity in purchaseEntity.PurchaseLedgerEntities)
+                        {
+                            int columnIndex = taxLedgersNamesAndIndexes[purchaseLedgerEntity.PurchaseLedgerName];
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = purchaseLedgerEntity.Amount.ToString();
                             ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
                         }
                         // Total is written last, after the tax columns. Its index must already

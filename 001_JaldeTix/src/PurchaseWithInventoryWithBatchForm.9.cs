@@ -100,7 +100,9 @@ namespace JaldeTix
                     if (PurchaseWithInventoryWithBatchEntities.Count < purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount)
                     {
                         _logger.Info("Start importing the purchase with inventory data.");
-                        var missingTaxColunms = this.AddMissingTaxLedgerColumns();
+                        var missingTaxColunms = this.AddMissingTaxLedgerColumns(GetMissingTaxLedgerColumns(), "Duties and Taxes");
+                        // The other ledgers get their columns after the tax columns in the same way.
+                        this.AddMissingTaxLedgerColumns(PurchaseWithInventoryWithBatchEntities.SelectMany(p => p.PurchaseLedgerEntities).Select(l => l.PurchaseLedgerName).Distinct().Except(GetTaxColumnsInSheet().Keys).ToList(), "Expenses / Income");
                         var taxColumnsInSheet = GetTaxColumnsInSheet();
                         foreach (var taxColumnInSheet in taxColumnsInSheet.Keys)
                         {

@@ -109,8 +109,9 @@ namespace JaldeTix
 		}
 
 		/// <summary>
-		/// Maps each tax name in the second row to its 1-based column, counting only columns whose
-		/// first-row header is exactly "Duties and Taxes". An empty sheet gives an empty map.
+		/// Maps each tax or expense name in the second row to its 1-based column, counting only
+		/// columns whose first-row header is exactly "Duties and Taxes" or "Expenses / Income". An
+		/// empty sheet gives an empty map.
 		/// </summary>
 		private Dictionary<String, int> GetTaxColumnsInSheet()
 		{
@@ -126,7 +127,8 @@ namespace JaldeTix
 					int columnsCount = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 					for (int index = 0; index < columnsCount; index++)
 					{
-						if ("Duties and Taxes".Equals(salesWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[index].DisplayText))
+						if ("Duties and Taxes".Equals(salesWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[index].DisplayText) ||
+							"Expenses / Income".Equals(salesWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[index].DisplayText))
 						{
 							// If the same tax name appears under two tax headers, the later column
 							// overwrites the earlier one in the map.
@@ -160,7 +162,9 @@ namespace JaldeTix
 						_logger.Info("Start importing the sales with inventory data.");
 						// Tax columns must be inserted before any values are written, because each
 						// insertion shifts every column to its right.
-						Dictionary<String, int> taxLedgersNamesAndIndexes = AddMissingTaxLedgerColumns();
+						Dictionary<String, int> taxLedgersNamesAndIndexes = AddMissingTaxLedgerColumns(GetMissingTaxLedgerColumns(), "Duties and Taxes");
+						// Expense ledgers get their columns after the tax columns in the same way.
+						AddMissingTaxLedgerColumns(SalesWithInventoryEntities.SelectMany(s => s.ExpenseEntities).Select(e => e.ExpenseLedgerName).Distinct().Except(GetTaxColumnsInSheet().Keys).ToList(), "Expenses / Income");
 						// After the insertions the sheet is scanned again. Where the same name
 						// appears in both maps, the position read from the sheet overwrites the
 						// position recorded during insertion.
@@ -227,17 +231,16 @@ namespace JaldeTix
 		}
 
 		/// <summary>
-		/// Inserts one column per missing tax name, starting at GetLastTaxLedgerIndex, and returns
-		/// each name with its 1-based column. Each new column goes one place right of the one
-		/// before, so the names keep their list order. Example: starting at 23 with names A and B
-		/// gives A at 23 and B at 24.
+		/// Inserts one column of the ledger group per missing name, starting at
+		/// GetLastTaxLedgerIndex, and returns each name with its 1-based column. Each new column
+		/// goes one place right of the one before, so the names keep their list order. Example:
+		/// starting at 23 with names A and B gives A at 23 and B at 24.
 		/// </summary>
-		private Dictionary<String, int> AddMissingTaxLedgerColumns()
+		private Dictionary<String, int> AddMissingTaxLedgerColumns(List<String> missingTaxLedgerColumns, String ledgerGroup)
 		{
 			try
 			{
 				Dictionary<String, int> taxNamesAndIndexes = new Dictionary<string, int>();
-				List<String> missingTaxLedgerColumns = GetMissingTaxLedgerColumns();
 				int rowsCount = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
 				if (rowsCount == 0)
 				{
@@ -253,9 +256,9 @@ namespace JaldeTix
 					salesWithInventorySpreadSheet.ActiveSheet.InsertColumn(lastIndex);
 
 					salesWithInventorySpreadSheet.ActiveSheet.Range[1, lastIndex].CellStyle = salesWithInventorySpreadSheet.ActiveSheet.Range[1, lastIndex - 1].CellStyle;
-					// The first-row header must read exactly "Duties and Taxes" so that
+					// The first-row header must read exactly the ledger group so that
 					// GetTaxColumnsInSheet later recognises this column.
-					salesWithInventorySpreadSheet.ActiveSheet.Range[1, lastIndex].Value = "Duties and Taxes";
+					salesWithInventorySpreadSheet.ActiveSheet.Range[1, lastIndex].Value = ledgerGroup;
 					(salesWithInventorySpreadSheet.ActiveGrid as SfCellGrid).InvalidateCell(1, lastIndex);
 
 					salesWithInventorySpreadSheet.ActiveSheet.Range[2, lastIndex].CellStyle = salesWithInventorySpreadSheet.ActiveSheet.Range[2, lastIndex - 1].CellStyle;
@@ -499,6 +502,14 @@ namespace JaldeTix
 							// below, and rows already written stay in the sheet.
 							int columnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
 							salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
+							(salesWithInventorySpreadSheet.ActiveGrid as SfCellGrid).InvalidateCell(rowIndex, columnIndex);
+						}
+
+						// ExpenseEntities
+						foreach (ExpenseEntity expenseEntity in salesWithInventoryEntity.ExpenseEntities)
+						{
+							int columnIndex = taxLedgersNamesAndIndexes[expenseEntity.ExpenseLedgerName];
+							salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = expenseEntity.ExpenseAmount.ToString();
 							(salesWithInventorySpreadSheet.ActiveGrid as SfCellGrid).InvalidateCell(rowIndex, columnIndex);
 						}
 

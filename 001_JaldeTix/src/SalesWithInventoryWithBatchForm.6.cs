@@ -112,7 +112,8 @@ namespace JaldeTix
                 int columnCount = salesWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 for (int i = 0; i < columnCount; i++)
                 {
-                    if ("Duties and Taxes" == (salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
+                    if ("Duties and Taxes" == (salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText) ||
+                        "Expenses / Income" == (salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                     {
                         // Keys are the ledger names from the second header row, and values are
                         // 1-based column numbers to match Range[row, column]. A repeated ledger
@@ -146,7 +147,9 @@ namespace JaldeTix
                         // Missing columns must be inserted before the sheet is rescanned.
                         // Inserting shifts every column to its right, so indexes taken before the
                         // insert would be stale.
-                        Dictionary<string, int> missingTaxLedgerColumnsAndIndexes = AddMissingTaxLedgerColumns();
+                        Dictionary<string, int> missingTaxLedgerColumnsAndIndexes = AddMissingTaxLedgerColumns(GetMissingTaxLedgerColumns(), "Duties and Taxes");
+                        // Expense ledgers get their columns after the tax columns in the same way.
+                        AddMissingTaxLedgerColumns(SalesWithInventoryWithBatchEntities.SelectMany(s => s.ExpenseEntities).Select(e => e.ExpenseLedgerName).Distinct().Except(GetTaxColumnsInSheet().Keys).ToList(), "Expenses / Income");
                         Dictionary<string, int> allTaxColumns = GetTaxColumnsInSheet();
                         // Fresh indexes from the rescan overwrite those returned by the insert
                         // step, so the map passed on reflects the final column positions.
@@ -206,15 +209,12 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Adding missing ledgers and returning the addedd temporary ledger name and their respective column index in sheet
+        /// Adding missing ledgers of the ledger group and returning the addedd temporary ledger name and their respective column index in sheet
         /// </summary>
-        private Dictionary<string, int> AddMissingTaxLedgerColumns() {
+        private Dictionary<string, int> AddMissingTaxLedgerColumns(List<string> missingTaxLedgerColumns, string ledgerGroup) {
             try
             {
                 Dictionary<string, int> missingLedgerNamesAndIndexes = new Dictionary<string, int>();
-                // The missing names are worked out before any insert, while the sheet still shows
-                // only its original tax columns.
-                List<string> missingTaxLedgerColumns = GetMissingTaxLedgerColumns();
                 // An empty used range means there are no header rows to copy styles from, so
                 // nothing is inserted.
                 int rowCount = salesWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
@@ -234,7 +234,7 @@ namespace JaldeTix
                     // neighbours. Row 1 gets the group marker and row 2 gets the ledger name; both
                     // rows are needed for GetTaxColumnsInSheet to find it again.
                     salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, columnIndex].CellStyle = salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, (columnIndex - 1)].CellStyle;
-                    salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, columnIndex].Value = "Duties and Taxes";
+                    salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, columnIndex].Value = ledgerGroup;
                     salesWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(1, columnIndex);
                     salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, columnIndex].CellStyle = salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, (columnIndex - 1)].CellStyle;
                     salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, columnIndex].Value = ledgerName;
@@ -473,6 +473,13 @@ namespace JaldeTix
                             int taxLedgerColumnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, taxLedgerColumnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
                             salesWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, taxLedgerColumnIndex);
+                        }
+
+                        foreach (ExpenseEntity expenseEntity in salesWithInventoryWithBatchEntity.ExpenseEntities)
+                        {
+                            int expenseLedgerColumnIndex = taxLedgersNamesAndIndexes[expenseEntity.ExpenseLedgerName];
+                            salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, expenseLedgerColumnIndex].Value = expenseEntity.ExpenseAmount.ToString();
+                            salesWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, expenseLedgerColumnIndex);
                         }
 
                         // The total is written after the taxes; row order does not matter, since

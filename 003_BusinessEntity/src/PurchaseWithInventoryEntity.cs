@@ -43,8 +43,10 @@ namespace BusinessEntity
         public decimal TotalAmount { get; set; }
 
         /// <summary>
-        /// The list starts empty, so callers can add to it without a null check.
+        /// The lists start empty, so callers can add to them without a null check.
         /// </summary>
         public List<TaxEntity> TaxEntities { get; set; } = new List<TaxEntity>();
+
+        public List<PurchaseLedgerEntity> PurchaseLedgerEntities { get; set; } = new List<PurchaseLedgerEntity>();
     }
 }

@@ -13,8 +13,8 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventoryByColumn
     /// <summary>
     /// Maps the columns of a purchase with inventory file laid out by column: one row an item line of
     /// an invoice, and every column that no field is mapped to a ledger holding its amount for that
-    /// line; tax ledgers become tax lines as the other ledgers do. The lines then go to the purchase
-    /// with inventory screen.
+    /// line; tax ledgers become tax lines, the others purchase ledger lines. The lines then go to the
+    /// purchase with inventory screen.
     /// </summary>
     public class PurchaseWithInventoryByColumnTemplateFieldMappingForm : TemplateFieldMappingForm
     {
@@ -73,7 +73,14 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventoryByColumn
                 var ledgerAmounts = GetLedgerAmounts(row);
                 foreach (var ledgerAmount in ledgerAmounts)
                 {
-                    entity.TaxEntities.Add(new TaxEntity { TaxName = ledgerAmount.Item1, TaxAmount = ledgerAmount.Item2 });
+                    if (IsTaxLedger(ledgerAmount.Item1))
+                    {
+                        entity.TaxEntities.Add(new TaxEntity { TaxName = ledgerAmount.Item1, TaxAmount = ledgerAmount.Item2 });
+                    }
+                    else
+                    {
+                        entity.PurchaseLedgerEntities.Add(new PurchaseLedgerEntity(ledgerAmount.Item1, ledgerAmount.Item2));
+                    }
                 }
                 // The line's total is its item amount and its ledger columns, as the next screen checks it.
                 entity.TotalAmount = entity.InventoryAmount + ledgerAmounts.Sum(l => l.Item2);
