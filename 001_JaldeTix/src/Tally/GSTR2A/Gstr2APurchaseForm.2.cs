@@ -57,16 +57,11 @@ namespace JaldeTix.Tally.GSTR2A
 
                 var narrationIndex = row.Table.Columns["Narration"].Ordinal;
 
-                var purchaseLedgersCount = PreProcessorLoader.GetInputLedgers()["Purchase"].Count();
-                var partyLedgers = PreProcessorLoader.GetInputLedgers()["Expenses / Income"].Count();
-                var taxLedgers = PreProcessorLoader.GetInputLedgers()["Duties and Taxes"].Count();
-
-                // Column layout rule: the ledger amount columns sit directly after Narration, in
-                // the order purchase, expense/income, then duties and taxes. The loop takes one
-                // more column than the three counts add up to. Example: Narration at ordinal 10
-                // with 2 purchase, 1 expense and 3 tax ledgers reads ordinals 11 to 17, which is
-                // seven columns. If the table has fewer columns than that, the indexer throws.
-                for (int i = narrationIndex + 1; i <= narrationIndex + purchaseLedgersCount + partyLedgers + taxLedgers + 1; i++)
+                // Column layout rule: the ledger amount columns are those between Narration and
+                // Total, the ones verify adds up: purchase, expense/income, duties and taxes, then
+                // round off. Example: Narration at ordinal 10 and Total at 18 reads ordinals 11 to
+                // 17.
+                for (int i = narrationIndex + 1; i < row.Table.Columns["Total"].Ordinal; i++)
                 {
                     purchaseLedgers.Add(row.Table.Columns[i].ColumnName);
                 }

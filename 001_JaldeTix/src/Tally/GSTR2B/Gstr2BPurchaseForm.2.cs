@@ -52,17 +52,12 @@ namespace JaldeTix.Tally.GSTR2B
                 // Ledger columns are found by position relative to Narration rather than by name,
                 // because their names are the user's ledger names.
                 var startIndex = row.Table.Columns["Narration"].Ordinal;
-                var purchaseLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Purchase"].Count();
-                var expenseLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Expenses / Income"].Count();
-                var taxLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Duties and Taxes"].Count();
 
-                // The ledger amount columns are taken to follow Narration directly: one per
-                // purchase, expense and tax input ledger, plus one more. For example, with
-                // Narration at ordinal 10 and 2 + 1 + 3 ledgers, columns 11 to 17 are read. The
-                // table must have at least that many columns after Narration, or the indexer
-                // throws.
-                int endIndex = startIndex + purchaseLedgerCount + expenseLedgerCount + taxLedgerCount + 1;
-                for (int index = startIndex + 1; index <= endIndex; index++)
+                // The ledger amount columns are those between Narration and Total, the ones
+                // verify adds up: the purchase, expense and tax columns, then the round-off
+                // column. For example, with Narration at ordinal 10 and Total at 18, columns 11
+                // to 17 are read.
+                for (int index = startIndex + 1; index < row.Table.Columns["Total"].Ordinal; index++)
                 {
                     ledgersToSkipForTally.Add(row.Table.Columns[index].ColumnName);
                 }

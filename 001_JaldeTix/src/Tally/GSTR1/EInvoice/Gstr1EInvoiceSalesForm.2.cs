@@ -65,17 +65,11 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 List<string> inputLedgers = new List<string>();
                 int inputLedgersStartIndex = row.Table.Columns["Narration"].Ordinal;
 
-                int saleLedgersCount = PreProcessorLoader.GetInputLedgers()["Sales"].Count();
-                int expenseLedgersCount = PreProcessorLoader.GetInputLedgers()["Expenses / Income"].Count();
-                int taxLedgersCount = PreProcessorLoader.GetInputLedgers()["Duties and Taxes"].Count();
-                int roundingOffLedgersCount = 1;
-
-                // The ledger columns are expected to sit right after Narration: every sales
-                // column, then every expense column, then every tax column, then one rounding-off
-                // column. For example, with Narration at ordinal 10 and 3 sales, 2 expense and 4
-                // tax ledgers, columns 11 to 20 are read. The counts come from the loader built by
-                // the last validation, so it must have run first.
-                for (int index = inputLedgersStartIndex + 1; index <= inputLedgersStartIndex + saleLedgersCount + expenseLedgersCount + taxLedgersCount + roundingOffLedgersCount; index++)
+                // The ledger columns are those between Narration and Total, the ones verify adds
+                // up: the sales, expense and tax columns the sheet holds once unused ones are
+                // deleted and mapped ones inserted, then the rounding-off column. For example,
+                // with Narration at ordinal 10 and Total at 16, columns 11 to 15 are read.
+                for (int index = inputLedgersStartIndex + 1; index < row.Table.Columns["Total"].Ordinal; index++)
                 {
                     inputLedgers.Add(row.Table.Columns[index].ColumnName);
                 }

@@ -57,18 +57,12 @@ namespace JaldeTix.Tally.GSTR1.Json
                 List<string> dynamicSalesLedgerColumnList = new List<string>();
 
                 int narrationIndex = row.Table.Columns["Narration"].Ordinal;
-                // These counts come from the loader built in SetPreProcessors and set the ledger
-                // column range below.
-                int totalSalesLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Sales"].Count();
-                int totalExpenseLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Expenses / Income"].Count();
-                int totalTaxLedgerCount = this.PreProcessorLoader.GetInputLedgers()["Duties and Taxes"].Count();
-                int roundOffLedgerCount = 1;
 
-                // Ledger amount columns must sit right after Narration, in this order: sales,
-                // expense, tax, then one round-off column. For example, with Narration at ordinal
-                // 10 and 3 sales, 1 expense and 2 tax ledgers, ordinals 11 to 17 are read. If
-                // there are fewer columns, the indexer throws.
-                for (int i = narrationIndex + 1; i <= narrationIndex + totalSalesLedgerCount + totalExpenseLedgerCount + totalTaxLedgerCount + roundOffLedgerCount; i++)
+                // Ledger amount columns are those between Narration and Total, the ones verify
+                // adds up: sales, expense, tax, then the round-off column, as many as the sheet
+                // holds. For example, with Narration at ordinal 10 and Total at 16, ordinals 11 to
+                // 15 are read.
+                for (int i = narrationIndex + 1; i < row.Table.Columns["Total"].Ordinal; i++)
                 {
                     dynamicSalesLedgerColumnList.Add(row.Table.Columns[i].ColumnName);
                 }

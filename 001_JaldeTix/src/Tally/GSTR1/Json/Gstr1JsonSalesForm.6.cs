@@ -841,13 +841,18 @@ namespace JaldeTix.Tally.GSTR1.Json
 
                                 if (invoice.itms != null && invoice.itms.Any())
                                 {
-                                    // Only the first item of the invoice supplies rate and tax
-                                    // amounts. Other items on the same invoice are not read.
-                                    dataRow["Rate"] = invoice.itms[0].itm_det.rt;
-                                    dataRow["Taxable Value"] = invoice.itms[0].itm_det.txval;
-                                    dataRow["Integrated Tax"] = invoice.itms[0].itm_det.iamt;
-                                    dataRow["Central Tax"] = invoice.itms[0].itm_det.camt;
-                                    dataRow["State/UT Tax"] = invoice.itms[0].itm_det.samt;
+                                    // Each item of the invoice becomes a row of its own with the
+                                    // invoice's values; the loader merges the rows of one invoice.
+                                    foreach (var item in invoice.itms)
+                                    {
+                                        dataRow["Rate"] = item.itm_det.rt;
+                                        dataRow["Taxable Value"] = item.itm_det.txval;
+                                        dataRow["Integrated Tax"] = item.itm_det.iamt;
+                                        dataRow["Central Tax"] = item.itm_det.camt;
+                                        dataRow["State/UT Tax"] = item.itm_det.samt;
+                                        gstr1DataTable.Rows.Add(dataRow.ItemArray);
+                                    }
+                                    continue;
                                 }
                                 gstr1DataTable.Rows.Add(dataRow);
                             }
