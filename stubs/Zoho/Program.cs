@@ -130,6 +130,10 @@ namespace ZohoStandIn
             {
                 return SaveOpeningBalance(body);
             }
+            if (path == "settings/openingbalances" && request.HttpMethod == "GET")
+            {
+                return (200, Ok("success", "opening_balance", data["opening_balance"] ?? new JObject { ["accounts"] = new JArray() }));
+            }
             string resource = Resources.Keys.FirstOrDefault(k => path == k || path.StartsWith(k + "/"));
             if (resource == null)
             {
@@ -212,8 +216,8 @@ namespace ZohoStandIn
         }
 
         /// <summary>
-        /// Opening balances name accounts of the chart of accounts; one opening balance is kept and
-        /// each save replaces it.
+        /// Opening balances name accounts of the chart of accounts; one opening balance is kept, and
+        /// each save sets its date and the balances of the accounts it names, keeping the others.
         /// </summary>
         private (int, JObject) SaveOpeningBalance(JObject openingBalance)
         {
@@ -224,9 +228,15 @@ namespace ZohoStandIn
                     return (400, Error(1002, "Account " + account["account_id"] + " does not exist."));
                 }
             }
-            openingBalance["opening_balance_id"] = (nextId++).ToString();
-            data["opening_balance"] = openingBalance;
-            return (200, Ok("The opening balances are saved!", "opening_balance", openingBalance));
+            var kept = (JObject)(data["opening_balance"] ?? (data["opening_balance"] = new JObject { ["opening_balance_id"] = (nextId++).ToString(), ["accounts"] = new JArray() }));
+            var accounts = (JArray)kept["accounts"];
+            foreach (JToken account in openingBalance["accounts"] ?? new JArray())
+            {
+                accounts.Where(a => (string)a["account_id"] == (string)account["account_id"]).ToList().ForEach(a => a.Remove());
+                accounts.Add(account);
+            }
+            kept["date"] = openingBalance["date"];
+            return (200, Ok("The opening balances are saved!", "opening_balance", kept));
         }
 
         /// <summary>
