@@ -34,6 +34,8 @@ namespace JaldeTix
             btnQbToZoho = new Syncfusion.WinForms.Controls.SfButton();
             btnZohoToTally = new Syncfusion.WinForms.Controls.SfButton();
             btnQbToTally = new Syncfusion.WinForms.Controls.SfButton();
+            btnZohoConfiguration = new Syncfusion.WinForms.Controls.SfButton();
+            btnZohoCreateBulkLedgers = new Syncfusion.WinForms.Controls.SfButton();
             tcMainScreen = new System.Windows.Forms.TabControl();
             tpExcelToTally = new System.Windows.Forms.TabPage();
             btnJournalWithInventory = new Syncfusion.WinForms.Controls.SfButton();
@@ -498,7 +500,6 @@ namespace JaldeTix
             btnQbToZoho.TabIndex = 31;
             btnQbToZoho.Text = "QuickBooks To Zoho";
             btnQbToZoho.UseVisualStyleBackColor = false;
-            btnQbToZoho.Visible = false;
             btnQbToZoho.Click += btnQbToZoho_Click;
             // 
             // btnZohoToTally
@@ -537,6 +538,48 @@ namespace JaldeTix
             btnQbToTally.TabIndex = 18;
             btnQbToTally.Text = "QuickBooks To Tally";
             btnQbToTally.Click += btnQbToTally_Click;
+            // 
+            // btnZohoConfiguration
+            // 
+            btnZohoConfiguration.AccessibleName = "Button";
+            btnZohoConfiguration.BackColor = System.Drawing.Color.PaleTurquoise;
+            btnZohoConfiguration.Font = new System.Drawing.Font("Segoe UI Semibold", 11F);
+            btnZohoConfiguration.ImageSize = new System.Drawing.Size(320, 56);
+            btnZohoConfiguration.Location = new System.Drawing.Point(2, 60);
+            btnZohoConfiguration.Name = "btnZohoConfiguration";
+            btnZohoConfiguration.Size = new System.Drawing.Size(320, 56);
+            btnZohoConfiguration.Style.BackColor = System.Drawing.Color.PaleTurquoise;
+            btnZohoConfiguration.Style.DisabledBackColor = System.Drawing.Color.PaleTurquoise;
+            btnZohoConfiguration.Style.DisabledForeColor = System.Drawing.Color.Black;
+            btnZohoConfiguration.Style.FocusedBackColor = System.Drawing.Color.PaleTurquoise;
+            btnZohoConfiguration.Style.ForeColor = System.Drawing.Color.Black;
+            btnZohoConfiguration.Style.HoverForeColor = System.Drawing.Color.Black;
+            btnZohoConfiguration.Style.PressedBackColor = System.Drawing.Color.PaleTurquoise;
+            btnZohoConfiguration.TabIndex = 32;
+            btnZohoConfiguration.Text = "Zoho Configuration";
+            btnZohoConfiguration.UseVisualStyleBackColor = false;
+            btnZohoConfiguration.Click += btnZohoConfiguration_Click;
+            // 
+            // btnZohoCreateBulkLedgers
+            // 
+            btnZohoCreateBulkLedgers.AccessibleName = "Button";
+            btnZohoCreateBulkLedgers.BackColor = System.Drawing.Color.Wheat;
+            btnZohoCreateBulkLedgers.Font = new System.Drawing.Font("Segoe UI Semibold", 11F);
+            btnZohoCreateBulkLedgers.ImageSize = new System.Drawing.Size(320, 56);
+            btnZohoCreateBulkLedgers.Location = new System.Drawing.Point(324, 60);
+            btnZohoCreateBulkLedgers.Name = "btnZohoCreateBulkLedgers";
+            btnZohoCreateBulkLedgers.Size = new System.Drawing.Size(320, 56);
+            btnZohoCreateBulkLedgers.Style.BackColor = System.Drawing.Color.Wheat;
+            btnZohoCreateBulkLedgers.Style.DisabledBackColor = System.Drawing.Color.Wheat;
+            btnZohoCreateBulkLedgers.Style.DisabledForeColor = System.Drawing.Color.Black;
+            btnZohoCreateBulkLedgers.Style.FocusedBackColor = System.Drawing.Color.Wheat;
+            btnZohoCreateBulkLedgers.Style.ForeColor = System.Drawing.Color.Black;
+            btnZohoCreateBulkLedgers.Style.HoverForeColor = System.Drawing.Color.Black;
+            btnZohoCreateBulkLedgers.Style.PressedBackColor = System.Drawing.Color.Wheat;
+            btnZohoCreateBulkLedgers.TabIndex = 33;
+            btnZohoCreateBulkLedgers.Text = "Zoho Bulk Ledgers";
+            btnZohoCreateBulkLedgers.UseVisualStyleBackColor = false;
+            btnZohoCreateBulkLedgers.Click += btnZohoCreateBulkLedgers_Click;
             // 
             // tcMainScreen
             // 
@@ -1496,6 +1539,8 @@ namespace JaldeTix
             tpMigration.Controls.Add(btnQbToTally);
             tpMigration.Controls.Add(btnZohoToTally);
             tpMigration.Controls.Add(btnQbToZoho);
+            tpMigration.Controls.Add(btnZohoConfiguration);
+            tpMigration.Controls.Add(btnZohoCreateBulkLedgers);
             tpMigration.Location = new System.Drawing.Point(4, 25);
             tpMigration.Name = "tpMigration";
             tpMigration.Padding = new System.Windows.Forms.Padding(3);

@@ -48,6 +48,8 @@ namespace JaldeTix
         private Syncfusion.WinForms.Controls.SfButton btnQbToTally;
         private Syncfusion.WinForms.Controls.SfButton btnZohoToTally;
         private Syncfusion.WinForms.Controls.SfButton btnQbToZoho;
+        private Syncfusion.WinForms.Controls.SfButton btnZohoConfiguration;
+        private Syncfusion.WinForms.Controls.SfButton btnZohoCreateBulkLedgers;
         private System.Windows.Forms.TabControl tcMainScreen;
         private System.Windows.Forms.TabPage tpExcelToTally;
         private System.Windows.Forms.TabPage tpMigration;

@@ -597,7 +597,7 @@ namespace JaldeTix
 				// Any exception from the upload is turned into a "Failed" status with a comment,
 				// so one bad row does not stop the loop.
 				ZohoBusinessLayer.Interface.IZohoInvoiceBl zohoInvoiceBl = new ZohoInvoiceBl();
-                zohoInvoiceBl.CreateZohoInvoice(ZohoConfiguration, row);
+                zohoInvoiceBl.CreateZohoBill(ZohoConfiguration, row);
 			}
 			catch (Exception ex)
 			{

@@ -85,6 +85,7 @@ namespace JaldeTix
                 // The template file path is AppData, then Company, then the company name, then
                 // Template.csv, so each company keeps its own saved input sheet.
                 string companyFolderLocation = Path.Combine(Path.Combine(AppDataFolder, "Company"), EntityMetadata.CompanyName);
+                fileUtility.CreateFolder(companyFolderLocation);
                 string fileName = "Template.csv";
                 companyFolderLocation = Path.Combine(companyFolderLocation, fileName);
                 SaveInputFile(companyFolderLocation);

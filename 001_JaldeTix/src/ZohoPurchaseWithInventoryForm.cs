@@ -496,6 +496,15 @@ namespace JaldeTix
                 {
                     throw new Exception("Invalid Transaction Type. It is null, empty or whitespace.");
                 }
+                IZohoInvoiceBl zohoInvoiceBl = new ZohoInvoiceBl();
+
+                // Creates one bill from all of its lines, with the suppliers loaded for the sheet.
+                var createResponse = zohoInvoiceBl.CreateZohoBillForPurchaseWithInventory(ZohoConfiguration, rows, ledgersMap["PurchasePartyNameLedgers"]);
+                foreach (var dataRow in rows)
+                {
+                    dataRow["StatusComments"] = createResponse.message;
+                    dataRow["Status"] = createResponse.message.Contains("The bill has been created.") ? "Uploaded" : "Failed";
+                }
             }
             catch (Exception ex)
             {

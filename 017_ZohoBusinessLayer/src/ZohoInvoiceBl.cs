@@ -11,6 +11,7 @@ using log4net;
 using Utility;
 using ZohoBusinessLayer.Interface;
 using ZohoResponseEntity;
+using ZohoServiceLayer.ChartOfAccounts;
 using ZohoServiceLayer.Invoice;
 
 namespace ZohoBusinessLayer
@@ -53,13 +54,80 @@ namespace ZohoBusinessLayer
         {
             try
             {
-                var invoiceRequestObject = GenerateCreateInvoiceRequestObject(row);
+                var invoiceRequestObject = GenerateCreateInvoiceRequestObject(zohoConfiguration, row);
                 string responseString = new ZohoInvoiceService(zohoConfiguration).CreateZohoInvoice(invoiceRequestObject);
 
             }
             catch (Exception e)
             {
                 _logger.Error($"Exception while creating zoho invoice. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Creates the zoho bill of a purchase row: one line a purchase or expense column.
+        /// </summary>
+        /// <param name="zohoConfiguration">The zoho configuration.</param>
+        /// <param name="row">The row.</param>
+        public void CreateZohoBill(IZohoConfiguration zohoConfiguration, DataRow row)
+        {
+            try
+            {
+                var billRequestObject = GenerateCreateBillRequestObject(row, new ZohoContactBl().GetZohoContacts(zohoConfiguration));
+                var lines = GetLedgerAmounts(row, new ZohoLedgerBl().GetPurchaseAndExpenseLedger(zohoConfiguration));
+                billRequestObject.line_items = lines.Select(l => new CreateBillRequestObject.Line_Items { account_id = Convert.ToInt64(l.Key.LedgerId), rate = l.Value, quantity = 1 }).ToArray();
+                new ZohoInvoiceService(zohoConfiguration).CreateZohoBill(billRequestObject);
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while creating zoho bill. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Creates one zoho bill of the rows of a purchase with inventory, a line a row.
+        /// </summary>
+        /// <param name="zohoConfiguration">The zoho configuration.</param>
+        /// <param name="rows">The rows.</param>
+        /// <param name="purchasePartyNameLedgers">The purchase party name ledgers.</param>
+        /// <returns>CreateBillResponse</returns>
+        /// <exception cref="Exception">purchaseLedger does not exists.</exception>
+        public CreateBillResponse CreateZohoBillForPurchaseWithInventory(IZohoConfiguration zohoConfiguration, List<DataRow> rows, List<Ledger> purchasePartyNameLedgers)
+        {
+            try
+            {
+                // Supplier, invoice number and date are read from the first row; the rows are
+                // taken as lines of one bill.
+                var billRequestObject = GenerateCreateBillRequestObject(rows[0], purchasePartyNameLedgers);
+                var chartOfAccountLedgers = new ZohoLedgerBl().GetChartOfAccounts(zohoConfiguration);
+
+                var lineItems = new CreateBillRequestObject.Line_Items[rows.Count];
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    string purchaseLedgerName = rows[i]["Purchase_Ledger_Name"].ToString();
+                    var purchaseLedger = chartOfAccountLedgers.FirstOrDefault(l => purchaseLedgerName.Equals(l.Name, StringComparison.OrdinalIgnoreCase));
+                    if (purchaseLedger == null)
+                    {
+                        throw new Exception("purchaseLedger does not exists.");
+                    }
+
+                    lineItems[i] = new CreateBillRequestObject.Line_Items();
+                    lineItems[i].name = rows[i]["Inventory_Name"].ToString();
+                    lineItems[i].quantity = Convert.ToDecimal(rows[i]["Inventory_Qty"]);
+                    lineItems[i].rate = Convert.ToDecimal(rows[i]["Inventory_Rate"]);
+                    lineItems[i].account_id = Convert.ToInt64(purchaseLedger.LedgerId);
+                }
+                billRequestObject.line_items = lineItems;
+
+                string responseString = new ZohoInvoiceService(zohoConfiguration).CreateZohoBill(billRequestObject);
+
+                return JsonConvert.DeserializeObject<CreateBillResponse>(responseString);
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while creating zoho bill for purchase with inventories. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
                 throw;
             }
         }
@@ -216,13 +284,59 @@ namespace ZohoBusinessLayer
         }
 
         /// <summary>
-        /// Returns an empty request object; the row is not read.
+        /// Builds the invoice of a sales row: one line a sales or expense column, each taxed with
+        /// the Zoho tax whose rate the tax columns (accounts under GST Payable) make of the lines.
         /// </summary>
-        private CreateInvoiceRequestObject GenerateCreateInvoiceRequestObject(DataRow row)
+        /// <exception cref="Exception">
+        /// Customer_Name does not exists.
+        /// or
+        /// No sales ledger amount found.
+        /// or
+        /// tax does not exists.
+        /// </exception>
+        private CreateInvoiceRequestObject GenerateCreateInvoiceRequestObject(IZohoConfiguration zohoConfiguration, DataRow row)
         {
             try
             {
                 CreateInvoiceRequestObject createInvoiceRequestObject = new CreateInvoiceRequestObject();
+
+                string customerName = row["Customer_Name"].ToString();
+                var customerLedger = new ZohoContactBl().GetZohoContacts(zohoConfiguration).FirstOrDefault(c => customerName.Equals(c.Name, StringComparison.OrdinalIgnoreCase));
+                if (customerLedger == null)
+                {
+                    throw new Exception("Customer_Name does not exists.");
+                }
+
+                createInvoiceRequestObject.customer_id = Convert.ToInt64(customerLedger.LedgerId);
+                createInvoiceRequestObject.invoice_number = row["Invoice_Number"].ToString();
+                createInvoiceRequestObject.place_of_supply = row["Place_of_Supply"].ToString();
+                createInvoiceRequestObject.date = Convert.ToDateTime(row["Invoice_Date"]).ToString("yyyy-MM-dd");
+                createInvoiceRequestObject.notes = new StringUtility().HandleSpecialCharacterForRequest(row["Narration"].ToString());
+
+                ZohoLedgerBl zohoLedgerBl = new ZohoLedgerBl();
+                var lines = GetLedgerAmounts(row, zohoLedgerBl.GetSalesAndExpenseLedger(zohoConfiguration));
+                var taxes = GetLedgerAmounts(row, zohoLedgerBl.GetAllSalesTaxesLedgers(zohoConfiguration));
+                if (!lines.Any())
+                {
+                    throw new Exception("No sales ledger amount found.");
+                }
+
+                string taxId = null;
+                if (taxes.Any())
+                {
+                    // Several tax columns (CGST and SGST) make a tax group, one (IGST) a tax.
+                    decimal taxPercentage = Math.Round(taxes.Sum(t => t.Value) * 100 / lines.Sum(l => l.Value), 2);
+                    string taxType = taxes.Count > 1 ? "tax_group" : "tax";
+                    var zohoTaxes = JsonConvert.DeserializeObject<GetTaxAccountsResponse>(new ZohoChartAccountService(zohoConfiguration).GetZohoTaxLedgers()).taxes;
+                    var tax = zohoTaxes.FirstOrDefault(t => taxPercentage == t.tax_percentage && taxType.Equals(t.tax_type));
+                    if (tax == null)
+                    {
+                        throw new Exception($"tax of {taxPercentage}% does not exists.");
+                    }
+                    taxId = tax.tax_id;
+                }
+
+                createInvoiceRequestObject.line_items = lines.Select(l => new CreateInvoiceRequestObject.Line_Items { account_id = Convert.ToInt64(l.Key.LedgerId), rate = l.Value, quantity = 1, tax_id = taxId }).ToArray();
 
                 return createInvoiceRequestObject;
             }
@@ -231,6 +345,56 @@ namespace ZohoBusinessLayer
                 _logger.Error($"Exception while generating creating invoice request object. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Builds the bill of a purchase row: vendor from Supplier_Name among the given contacts,
+        /// bill number and date.
+        /// </summary>
+        /// <exception cref="Exception">Supplier_Name does not exists.</exception>
+        private CreateBillRequestObject GenerateCreateBillRequestObject(DataRow row, List<Ledger> purchasePartyNameLedgers)
+        {
+            try
+            {
+                CreateBillRequestObject createBillRequestObject = new CreateBillRequestObject();
+
+                string supplierName = row["Supplier_Name"].ToString();
+                var supplierLedger = purchasePartyNameLedgers.FirstOrDefault(s => supplierName.Equals(s.Name, StringComparison.OrdinalIgnoreCase));
+                if (supplierLedger == null)
+                {
+                    throw new Exception("Supplier_Name does not exists.");
+                }
+
+                createBillRequestObject.vendor_id = Convert.ToInt64(supplierLedger.LedgerId);
+                createBillRequestObject.bill_number = row["Invoice_Number"].ToString();
+                createBillRequestObject.date = Convert.ToDateTime(row["Invoice_Date"]).ToString("yyyy-MM-dd");
+
+                return createBillRequestObject;
+            }
+            catch (Exception e)
+            {
+                _logger.Error($"Exception while generating creating bill request object. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The amounts of the row's columns named after the given ledgers (ignoring case), by
+        /// ledger; blank and zero cells are left out.
+        /// </summary>
+        private List<KeyValuePair<Ledger, decimal>> GetLedgerAmounts(DataRow row, List<Ledger> ledgers)
+        {
+            var amounts = new List<KeyValuePair<Ledger, decimal>>();
+            foreach (DataColumn column in row.Table.Columns)
+            {
+                var ledger = ledgers.FirstOrDefault(l => column.ColumnName.Equals(l.Name, StringComparison.OrdinalIgnoreCase));
+                decimal amount;
+                if (ledger != null && decimal.TryParse(row[column].ToString(), out amount) && amount != 0)
+                {
+                    amounts.Add(new KeyValuePair<Ledger, decimal>(ledger, amount));
+                }
+            }
+            return amounts;
         }
     }
 }

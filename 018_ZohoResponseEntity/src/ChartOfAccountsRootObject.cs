@@ -33,6 +33,7 @@ namespace ZohoResponseEntity
             public string tax_id { get; set; }
             public string tax_name { get; set; }
             public string tax_type { get; set; }
+            public decimal tax_percentage { get; set; }
         }
     }
 }

@@ -26,4 +26,13 @@ namespace ZohoResponseEntity
         public int code { get; set; }
         public string message { get; set; }
     }
+
+    /// <summary>
+    /// Reply after a bill is created; success reads "The bill has been created.".
+    /// </summary>
+    public class CreateBillResponse
+    {
+        public int code { get; set; }
+        public string message { get; set; }
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,11 +11,13 @@ using JaldeTix.Helper;
 using JaldeTix.QBToZoho;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Windows.Forms.Spreadsheet;
+using Syncfusion.XlsIO;
 using Tests.QuickBooks;
 using Tests.Zoho;
 using Utility;
 using Xunit;
 using ZohoBusinessLayer;
+using ZohoServiceLayer;
 using ZohoServiceLayer.ChartOfAccounts;
 using ZohoServiceLayer.Invoice;
 
@@ -69,6 +72,14 @@ namespace Tests.Migration
             // New names (the stand-in keeps what earlier runs created); the account type without a Zoho parent is flagged and then chosen.
             int name = Field<int>(import, "nameColumnIndex"), parent = Field<int>(import, "zohoParentNameColumnIndex");
             for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Number;
+            // The parent map lists the QuickBooks parent of the last row too; mapped there and applied, it sets that row's Zoho parent.
+            WithDialogsAnswered(() => Call(import, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("View Parent Map"))));
+            var mapForm = Application.OpenForms.OfType<ZohoParentLedgerMapForm>().Single();
+            var map = Field<Spreadsheet>(mapForm, "ledgerMapSpreadSheet").ActiveSheet;
+            map.Range[Enumerable.Range(2, 20).First(r => map.Range[r, 1].DisplayText == "Sundry Creditors"), 2].Value = "other_current_liability";
+            WithDialogsAnswered(() => Click(mapForm, "btnSave_Click"));
+            WithDialogsAnswered(() => Call(import, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Apply Parent Map"))));
+            Assert.Equal("other_current_liability", sheet.ActiveSheet.Range[2 + names.Count, parent].DisplayText);
             Assert.Equal(new[] { "ERROR" }, WithDialogsAnswered(() => Click(import, "btnVerify_Click")));
             var receivable = sheet.ActiveSheet.Range[3 + names.IndexOf("Accounts Receivable"), parent];
             Assert.Equal("Kindly select valid parent name.", receivable.Comment.Text);
@@ -104,13 +115,34 @@ namespace Tests.Migration
         }
 
         /// <summary>
-        /// Upload is not run: these screens post an invoice whose request the code leaves empty
-        /// (ZohoInvoiceBl.GenerateCreateInvoiceRequestObject does not read the row).
+        /// This run's CGST and SGST accounts of the type under the parent (Zoho counts as tax ledgers only those), made before the
+        /// screen opens; gives the step that maps QuickBooks's tax columns of a sheet to them.
         /// </summary>
+        private Action<IWorksheet> TaxAccounts(string prefix, string type, string parentId)
+        {
+            var rows = new DataTable { Columns = { "Status", "StatusComments" } };
+            foreach (var tax in new[] { "CGST ", "SGST " })
+                new ZohoChartAccountService(_zoho).AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = prefix + tax + Number, account_type = type, parent_account_id = parentId }, rows.Rows.Add());
+            return sheet => Headers(sheet, h => h.EndsWith("GST 9%") ? prefix + h.Replace("9%", Number) : h);
+        }
+
+        /// <summary>The user renames the sheet's headers (row 2).</summary>
+        private static void Headers(IWorksheet sheet, Func<string, string> name)
+        {
+            for (int c = 1; c < 40; c++) if (name(sheet.Range[2, c].DisplayText) != sheet.Range[2, c].DisplayText) sheet.Range[2, c].Value = name(sheet.Range[2, c].DisplayText);
+        }
+
         [Fact]
-        public void QuickBooksSalesAndBillsWithAndWithoutItemsOfTheRangeReachTheZohoSheetsAndPartiesZohoLacksAreFlagged()
+        public void QuickBooksSalesAndBillsWithAndWithoutItemsOfTheRangeReachTheZohoSheetsAndPartiesZohoLacksAreFlaggedThenUploaded()
         {
             var hub = QuickBooksToZoho();
+            // This run's customer, supplier and tax accounts (the stand-in keeps earlier runs'), to which the user corrects the documents.
+            foreach (var party in new[] { "Asha Traders ", "Chetan Supplies " }) new ZohoContactBl().AddZohoContacts(_zoho, new CreateNewContactRequestObject { contact_name = party + Number });
+            string Contact(string name) => new ZohoContactBl().GetZohoContacts(_zoho).Single(c => c.Name == name + " " + Number).LedgerId;
+            var salesTaxes = TaxAccounts("", "other_current_liability", "460000000000306");
+            var inputTaxCredits = new ZohoLedgerBl().GetChartOfAccounts(_zoho).FirstOrDefault(a => a.Name == "input_tax_credits")?.LedgerId ?? new ZohoChartAccountService(_zoho)
+                .AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = "input_tax_credits", account_type = "other_current_asset" }, new DataTable { Columns = { "Status", "StatusComments" } }.Rows.Add()).chart_of_account.account_id;
+            var purchaseTaxes = TaxAccounts("Input ", "other_current_asset", inputTaxCredits);
             var none = Fetch<ZohoSalesForm>(hub, "btnSalesDataMigration_Click", new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
             Assert.Empty(Rows(Field<Spreadsheet>(none, "salesSpreadSheet"), "Invoice_Number"));
 
@@ -120,6 +152,13 @@ namespace Tests.Migration
             Assert.Equal(("INV-101", "Asha Traders", "11800.00"), (invoice["Invoice_Number"], invoice["Customer_Name"], invoice["Total"]));
             Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(sales, "BtnVerify_Click")));
             Assert.Equal("Kindly select valid customer name.", sheet.ActiveSheet.Range[3, Field<int>(sales, "customerNameColumnIndex")].Comment.Text);
+            sheet.ActiveSheet.Range[3, Field<int>(sales, "customerNameColumnIndex")].Value += " " + Number;
+            sheet.ActiveSheet.Range[3, Field<int>(sales, "invoiceNumberColumnIndex")].Value += "-" + Number;
+            salesTaxes(sheet.ActiveSheet);
+            WithDialogsAnswered(() => Click(sales, "BtnUpload_Click"));
+            var posted = JObject.Parse(new ZohoInvoiceService(_zoho).GetZohoInvoices())["invoices"].Single(i => (string)i["invoice_number"] == "INV-101-" + Number);
+            Assert.Equal((Contact("Asha Traders"), "2023-06-10", "460000000000301", 10000m, "930679000000025423"), ((string)posted["customer_id"], (string)posted["date"],
+                (string)posted["line_items"].Single()["account_id"], (decimal)posted["line_items"][0]["rate"], (string)posted["line_items"][0]["tax_id"]));
 
             var purchase = Fetch<ZohoPurchaseForm>(hub, "btnPurchaseDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             sheet = Field<Spreadsheet>(purchase, "purchaseSpreadSheet");
@@ -127,6 +166,15 @@ namespace Tests.Migration
             Assert.Equal(("B-201", "Chetan Supplies", "1000", "5720.00"), (bill["Invoice_Number"], bill["Supplier_Name"], bill["Office Expenses"], bill["Total"]));
             Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Click(purchase, "btnVerify_Click")));
             Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[3, Field<int>(purchase, "supplierNameColumnIndex")].Comment.Text);
+            sheet.ActiveSheet.Range[3, Field<int>(purchase, "supplierNameColumnIndex")].Value += " " + Number;
+            sheet.ActiveSheet.Range[3, Field<int>(purchase, "invoiceNumberColumnIndex")].Value += "-" + Number;
+            Headers(sheet.ActiveSheet, h => h == "Widget" ? "Cost of Goods Sold" : h == "Office Expenses" ? "Office Supplies" : h);
+            purchaseTaxes(sheet.ActiveSheet);
+            // The hub's screens share their ledger lists: the user refreshes them, so that the purchase taxes replace the sales ones.
+            WithDialogsAnswered(() => Call(purchase, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Refresh Ledgers"))));
+            WithDialogsAnswered(() => Click(purchase, "btnUpload_Click"));
+            posted = JObject.Parse(new ZohoBaseService(_zoho).SendGetRequest(ConfigurationManager.AppSettings["ZohoBooksUrl"] + "bills?organization_id=60000000001"))["bills"].Single(b => (string)b["bill_number"] == "B-201-" + Number);
+            Assert.Equal((Contact("Chetan Supplies"), "2023-06-12", 5000m), ((string)posted["vendor_id"], (string)posted["date"], (decimal)posted["total"]));
 
             var withItems = Fetch<ZohoPurchaseWithInventoryForm>(hub, "btnPurchaseWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             sheet = Field<Spreadsheet>(withItems, "purchaseWithInventorySpreadSheet");
@@ -139,13 +187,10 @@ namespace Tests.Migration
         public void QuickBooksSalesWithInventoryReachZohoOnceTheCustomerAndItemAreCreated()
         {
             var hub = QuickBooksToZoho();
-            // Zoho counts as tax ledgers only accounts under GST Payable: this run's two, to which the user maps QuickBooks's tax columns.
-            var rows = new DataTable { Columns = { "Status", "StatusComments" } };
-            foreach (var tax in new[] { "CGST ", "SGST " })
-                new ZohoChartAccountService(_zoho).AddZohoChartOfAccounts(new ChartOfAccountsRequestObject { account_name = tax + Number, account_type = "other_current_liability", parent_account_id = "460000000000306" }, rows.Rows.Add());
+            var taxes = TaxAccounts("", "other_current_liability", "460000000000306");
             var sales = Fetch<ZohoSalesWithInventoryForm>(hub, "btnSalesWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             var sheet = Field<Spreadsheet>(sales, "salesWithInventorySpreadSheet").ActiveSheet;
-            for (int c = 1; c < 40; c++) if (sheet.Range[2, c].DisplayText.EndsWith("GST 9%")) sheet.Range[2, c].Value = sheet.Range[2, c].DisplayText.Replace("9%", Number);
+            taxes(sheet);
             sheet.Range[3, Field<int>(sales, "invoiceNumberColumnIndex")].Value = "INV-101-" + Number;
 
             var customer = UploadWithNewPartyAndItem(sales, "salesWithInventorySpreadSheet", "customerNameColumnIndex", "pcs", typeof(ZohoCreateNewLedgerForm), typeof(ZohoCreateInventoryForm));

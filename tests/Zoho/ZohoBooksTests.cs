@@ -7,9 +7,12 @@ using System.Net;
 using BusinessEntity;
 using BusinessEntity.Interface;
 using BusinessEntity.Zoho;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZohoBusinessLayer;
+using ZohoResponseEntity;
+using ZohoServiceLayer;
 using ZohoServiceLayer.Invoice;
 
 namespace Tests.Zoho
@@ -86,7 +89,11 @@ namespace Tests.Zoho
             Assert.Equal("Success", first["Status"]);
             Assert.Equal("Failed", repeat["Status"]);
             Assert.Contains($"\"account_name\":\"{name}\"", repeat["StatusComments"].ToString());
-            Assert.Single(new ZohoLedgerBl().GetChartOfAccounts(configuration), l => l.Name == name);
+            var account = new ZohoLedgerBl().GetChartOfAccounts(configuration).Single(l => l.Name == name).LedgerId;
+            // Zoho keeps each account's opening balance.
+            var balance = JsonConvert.DeserializeObject<UpdateOpeningBalanceResponseRootobject>(new ZohoBaseService(configuration).SendGetRequest(
+                ConfigurationManager.AppSettings["ZohoBooksUrl"] + "settings/openingbalances?organization_id=60000000001")).opening_balance.accounts.Single(a => a.account_id == account);
+            Assert.Equal(("debit", 500f), (balance.debit_or_credit, balance.amount));
         }
     }
 }

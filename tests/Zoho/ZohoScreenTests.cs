@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -14,6 +16,7 @@ using Syncfusion.Windows.Forms.Spreadsheet;
 using Utility;
 using Xunit;
 using ZohoBusinessLayer;
+using ZohoServiceLayer;
 using ZohoServiceLayer.Invoice;
 using static Tests.Screen;
 
@@ -86,9 +89,8 @@ namespace Tests.Zoho
             Assert.Equal("expense", accounts.Single(a => a.Name == "Freight " + Number).ZohoAccountType);
         }
 
-        // Upload is not run: the screen's Upload reads the rows and posts nothing to Zoho.
         [Fact]
-        public void PurchaseWithInventoryTakesZohoExpenseAccountsAndFlagsTheUnknownSupplier()
+        public void PurchaseWithInventoryTakesZohoExpenseAccountsFlagsTheUnknownSupplierAndPostsABillAnInvoice()
         {
             var (_, uiHelper, metadata) = Dependencies();
             new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Traders " + Number });
@@ -104,6 +106,16 @@ namespace Tests.Zoho
             Assert.Equal("Ledger does not exists in Zoho.", sheet.ActiveSheet.Range[4, Column(sheet, "Supplier_Name")].Comment.Text);
             Assert.Equal(new[] { "Asha Trader " + Number }, Field<List<string>>(form, "invalidPurchasePartyNameLedgers").Distinct());
             Assert.Empty(Field<List<string>>(form, "invalidPurchaseLedgers"));
+
+            sheet.ActiveSheet.Range[4, Column(sheet, "Supplier_Name")].Value = "Asha Traders " + Number;
+            WithDialogsAnswered(() => Call(form, "btnUpload_Click", null, EventArgs.Empty));
+            Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"]));
+            var bills = JObject.Parse(new ZohoBaseService(configuration).SendGetRequest(ConfigurationManager.AppSettings["ZohoBooksUrl"] + "bills?organization_id=60000000001"))["bills"]
+                .Where(b => ((string)b["bill_number"]).EndsWith(Number)).ToList();
+            var supplier = new ZohoContactBl().GetZohoContacts(configuration).Single(c => c.Name == "Asha Traders " + Number).LedgerId;
+            Assert.Equal(new[] { ("P" + Number, supplier, "2024-04-02"), ("Q" + Number, supplier, "2024-04-02") }, bills.Select(b => ((string)b["bill_number"], (string)b["vendor_id"], (string)b["date"])));
+            var line = bills[0]["line_items"].Single();
+            Assert.Equal(("LED Monitor 24in", 1m, 100m, "460000000000304"), ((string)line["name"], (decimal)line["quantity"], (decimal)line["rate"], (string)line["account_id"]));
         }
     }
 }

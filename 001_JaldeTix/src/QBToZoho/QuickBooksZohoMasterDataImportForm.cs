@@ -2605,7 +2605,7 @@ namespace JaldeTix.QBToZoho
                     if (this.qbParentNameColumnIndex != -1 && zohoParentNameColumnIndex != -1)
                     {
                         _logger.Info("Start reading parent ledger from the sheet.");
-                        for (int rowIndex = actualDataStartRow; rowIndex < rowCount; rowIndex++)
+                        for (int rowIndex = actualDataStartRow; rowIndex <= rowCount; rowIndex++)
                         {
                             string ledger = masterDataSpreadSheet.ActiveSheet.Range[rowIndex, this.qbParentNameColumnIndex].Value;
                             if (!string.IsNullOrWhiteSpace(ledger))
@@ -2717,7 +2717,7 @@ namespace JaldeTix.QBToZoho
                 if (this.qbParentNameColumnIndex != -1)
                 {
                     _logger.Info("Start reading parent ledger from the sheet.");
-                    for (int rowIndex = actualDataStartRow; rowIndex < rowCount; rowIndex++)
+                    for (int rowIndex = actualDataStartRow; rowIndex <= rowCount; rowIndex++)
                     {
                         string ledger = masterDataSpreadSheet.ActiveSheet.Range[rowIndex, this.qbParentNameColumnIndex].Value;
                         if (!string.IsNullOrWhiteSpace(ledger))

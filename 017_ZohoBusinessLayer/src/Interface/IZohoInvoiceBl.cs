@@ -17,6 +17,15 @@ namespace ZohoBusinessLayer.Interface
         /// </summary>
         void CreateZohoInvoice(IZohoConfiguration zohoConfiguration, DataRow row);
         /// <summary>
+        /// Creates a bill from a single purchase data row.
+        /// </summary>
+        void CreateZohoBill(IZohoConfiguration zohoConfiguration, DataRow row);
+        /// <summary>
+        /// Builds one bill from several purchase rows with items, looking up the supplier in the
+        /// supplied list.
+        /// </summary>
+        ZohoResponseEntity.CreateBillResponse CreateZohoBillForPurchaseWithInventory(IZohoConfiguration zohoConfiguration, List<DataRow> rows, List<Ledger> purchasePartyNameLedgers);
+        /// <summary>
         /// Builds one invoice from several rows, looking up parties and stock items in the supplied
         /// lists.
         /// </summary>

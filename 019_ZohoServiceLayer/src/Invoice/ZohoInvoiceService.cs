@@ -14,6 +14,8 @@ namespace ZohoServiceLayer.Invoice
         /// </summary>
         protected string ZohoInvoiceUrl => ZohoBooksUrl + "invoices?organization_id=" + ZohoConfiguration.OrganizationId;
 
+        protected string ZohoBillUrl => ZohoBooksUrl + "bills?organization_id=" + ZohoConfiguration.OrganizationId;
+
         private readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod()?.DeclaringType);
 
         public ZohoInvoiceService(IZohoConfiguration zohoConfiguration) : base(zohoConfiguration)
@@ -65,6 +67,22 @@ namespace ZohoServiceLayer.Invoice
             catch (Exception ex)
             {
                 _logger.Error("Exception while creating Zoho Invoice. Exception: " + ExceptionUtility.GetExceptionDetail(ex));
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Creates a bill, a purchase from a vendor, and returns the raw response.
+        /// </summary>
+        public string CreateZohoBill(CreateBillRequestObject createBillRequestObject)
+        {
+            try
+            {
+                return SendPostRequest(ZohoBillUrl, createBillRequestObject);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("Exception while creating Zoho Bill. Exception: " + ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
         }
