@@ -241,13 +241,15 @@ namespace TallyStandIn
                 return what + ": Voucher Type '" + type + "' does not exist!";
             }
 
-            // Every ledger line, the allocations inside inventory lines included; a debit is negative.
-            var ledgerLines = new List<(string Ledger, decimal Amount)>();
+            // Every ledger line, the allocations inside inventory lines included; a debit is negative. A foreign amount,
+            // "-$120.00 @ 83.50/$ = -10020.00" (the rate may be left out), counts at its value after '=' and keeps its symbol and figure.
+            var ledgerLines = new List<(string Ledger, decimal Amount, string Symbol, decimal? Forex)>();
             foreach (var line in voucher.Descendants().Where(e => e.Name.LocalName.EndsWith("LEDGERENTRIES.LIST") || e.Name.LocalName == "ACCOUNTINGALLOCATIONS.LIST"))
             {
-                var amount = Number(Text(line, "AMOUNT", false));
+                var forex = Regex.Match(Text(line, "AMOUNT", false), @"^(-?)\s*([^\d\s.,=@+-]*)\s*([\d,]*\.?\d+)[^=]*=(.*)$");
+                var amount = Number(forex.Success ? Regex.Replace(forex.Groups[4].Value, @"[^-\d.,]", "") : Text(line, "AMOUNT", false));
                 if (amount == null) return what + ": amount '" + Text(line, "AMOUNT", false) + "' is not valid.";
-                ledgerLines.Add((Text(line, "LEDGERNAME", false), amount.Value));
+                ledgerLines.Add((Text(line, "LEDGERNAME", false), amount.Value, forex.Success ? forex.Groups[2].Value : null, forex.Success ? Number(forex.Groups[1].Value + forex.Groups[3].Value) : null));
             }
             var inventoryLines = voucher.Descendants().Where(e => e.Name.LocalName.Contains("INVENTORYENTRIES")).Select(e => new
             {
@@ -280,7 +282,8 @@ namespace TallyStandIn
             lastVoucherId = Convert.ToInt32(Query("SELECT LAST_INSERT_ID()")[0][0]);
             foreach (var line in ledgerLines)
             {
-                Execute("INSERT INTO LedgerEntry VALUES (?, ?, ?)", lastVoucherId, line.Ledger, line.Amount);
+                Execute("INSERT INTO LedgerEntry (`$VoucherId`, `$LedgerName`, `$Amount`, `$ForexSymbol`, `$ForexAmount`) VALUES (?, ?, ?, ?, ?)",
+                    lastVoucherId, line.Ledger, line.Amount, line.Symbol, line.Forex);
                 Execute("UPDATE Ledger SET `$ClosingBalance` = `$ClosingBalance` + ? WHERE `$Name` = ?", line.Amount, line.Ledger);
             }
             foreach (var line in inventoryLines)
@@ -306,10 +309,11 @@ namespace TallyStandIn
                 var element = new XElement("VOUCHER", new XAttribute("VCHTYPE", v[2]), new XAttribute("ACTION", "Create"),
                     new XElement("DATE", v[1]), new XElement("VOUCHERTYPENAME", v[2]), new XElement("VOUCHERNUMBER", v[3]),
                     new XElement("PARTYLEDGERNAME", v[4]), new XElement("PARTYNAME", v[4]), new XElement("NARRATION", v[5]));
-                foreach (var l in Query("SELECT `$LedgerName`, `$Amount` FROM LedgerEntry WHERE `$VoucherId` = ?", v[0]))
+                foreach (var l in Query("SELECT `$LedgerName`, `$Amount`, `$ForexSymbol`, `$ForexAmount` FROM LedgerEntry WHERE `$VoucherId` = ?", v[0]))
                 {
+                    var amount = l[2].Length == 0 ? l[1] : (l[3].StartsWith("-") ? "-" : "") + l[2] + l[3].TrimStart('-') + " = " + l[1];
                     element.Add(new XElement("LEDGERENTRIES.LIST", new XElement("LEDGERNAME", l[0]),
-                        new XElement("ISDEEMEDPOSITIVE", l[1].StartsWith("-") ? "Yes" : "No"), new XElement("AMOUNT", l[1])));
+                        new XElement("ISDEEMEDPOSITIVE", l[1].StartsWith("-") ? "Yes" : "No"), new XElement("AMOUNT", amount)));
                 }
                 foreach (var i in Query("SELECT e.`$StockItemName`, e.`$ActualQty`, e.`$Rate`, e.`$Amount`, COALESCE(s.`$BaseUnits`, ''), e.`$GodownName`"
                     + " FROM InventoryEntry e LEFT JOIN StockItem s ON s.`$Name` = e.`$StockItemName` WHERE e.`$VoucherId` = ?", v[0]))

@@ -28,7 +28,9 @@ CREATE TABLE ListofGSTRegistrations (`$Name` VARCHAR(255) PRIMARY KEY, `$GSTRegN
 -- Vouchers and their lines: amounts as in Tally's XML, a debit negative.
 CREATE TABLE Voucher (`$MasterId` INT AUTO_INCREMENT PRIMARY KEY, `$GUID` VARCHAR(60), `$Date` DATE, `$VoucherTypeName` VARCHAR(255),
   `$VoucherNumber` VARCHAR(100), `$PartyLedgerName` VARCHAR(255), `$Narration` VARCHAR(1000));
-CREATE TABLE LedgerEntry (`$VoucherId` INT, `$LedgerName` VARCHAR(255), `$Amount` DECIMAL(18,2));
+-- A line in a foreign currency keeps its symbol and foreign figure beside its amount; INVISIBLE keeps inserts of three values working.
+CREATE TABLE LedgerEntry (`$VoucherId` INT, `$LedgerName` VARCHAR(255), `$Amount` DECIMAL(18,2),
+  `$ForexSymbol` VARCHAR(10) INVISIBLE, `$ForexAmount` DECIMAL(18,2) INVISIBLE);
 CREATE TABLE InventoryEntry (`$VoucherId` INT, `$StockItemName` VARCHAR(255), `$GodownName` VARCHAR(255), `$ActualQty` DECIMAL(18,4),
   `$Rate` DECIMAL(18,2), `$Amount` DECIMAL(18,2));
 

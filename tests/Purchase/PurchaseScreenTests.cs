@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using JaldeTix;
 using Xunit;
 
@@ -56,7 +57,7 @@ namespace Tests.Purchase
         /// <summary>A receipt, one whose cost centre Tally lacks (a typing slip) and a payment, from HDFC Bank.</summary>
         private void BankJob<T>(string baseSheet, string columns, Func<string, int, int, string, object[]> row) where T : Form
         {
-            var input = Sheet(baseSheet, columns, row("R" + Number, 500, 0, "Head Office"), row("X" + Number, 700, 0, "Head Ofice"), row("P" + Number, 0, 300, null));
+            var input = Sheet(baseSheet, columns, row("R" + Number, 10020, 0, "Head Office"), row("X" + Number, 835, 0, "Head Ofice"), row("P" + Number, 0, 4175, null));
             using (var form = Screen<T>("bankOrCashSpreadSheet", null))
             {
                 var bank = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(form, "multiColumnBankNameComboBox");
@@ -82,10 +83,16 @@ namespace Tests.Purchase
             "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
             (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
 
+        /// <summary>The receipt of $120 = ₹10,020 reads back with both figures on both its lines.</summary>
         [Fact]
-        public void BankOrCashWithForeignCurrencyForm() => BankJob<BankOrCashWithForeignCurrencyForm>("BankOrCashWithCurrencySheet.xlsx",
-            "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
-            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
-                receipt > 0 ? (object)(receipt / 100) : null, payment > 0 ? (object)(payment / 100) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+        public void BankOrCashWithForeignCurrencyForm()
+        {
+            BankJob<BankOrCashWithForeignCurrencyForm>("BankOrCashWithCurrencySheet.xlsx",
+                "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
+                (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
+                    receipt > 0 ? (object)(receipt / 83.5m) : null, payment > 0 ? (object)(payment / 83.5m) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+            var receipt = XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number);
+            Assert.Equal(new[] { "$120.00 = 10020.00", "-$120.00 = -10020.00" }, receipt.Descendants("AMOUNT").Select(a => a.Value).OrderBy(a => a, StringComparer.Ordinal));
+        }
     }
 }

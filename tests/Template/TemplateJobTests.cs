@@ -136,15 +136,15 @@ namespace Tests.Template
         public void BankWithForeignCurrencyTemplate()
         {
             string file = WriteFile("Transaction Date,Ledger Name,Local Deposit,Local Withdrawal,Foreign Deposit,Foreign Withdrawal,Foreign Currency Symbol,Narration",
-                $"2024-04-15,Mehta Electronics,8300,,100,,$,R{Number}", $"2024-04-16,,,4150,,50,$,X{Number}", $"2024-04-16,Sharma Suppliers,,4150,,50,$,P{Number}");
+                $"2024-04-15,Mehta Electronics,10020,,120,,$,R{Number}", $"2024-04-16,,,4150,,50,$,X{Number}", $"2024-04-16,Sharma Suppliers,,4150,,50,$,P{Number}");
             var bank = (BankOrCashWithForeignCurrencyForm)Map("btnBankOrCashWithForeignCurrencyTemplate", file);
             var banks = Field<Syncfusion.Windows.Forms.Tools.MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
             banks.SelectedIndex = banks.Items.Cast<BusinessEntity.ViewModel.LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
             var (notes, statuses) = VerifyAndUpload(bank);
             Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
             Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
-            // The receipt is kept in the local currency.
-            Assert.Contains("<AMOUNT>8300", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number).ToString());
+            // The receipt of $120 = ₹10,020 keeps both figures.
+            Assert.Contains("<AMOUNT>$120.00 = 10020.00</AMOUNT>", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number).ToString());
             Assert.Contains("P" + Number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankOrCashWithForeignCurrencyTemplate", file);
         }
