@@ -3,6 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The program is for Indian accountants: Mono takes the culture (day-first dates) from LANG.
+export LANG=en_IN.UTF-8
 dotnet build JaldeTix.sln -nologo -v q
 bash stubs/start-standins.sh
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')

@@ -124,7 +124,14 @@ namespace ExcelDataUtility
         internal static object CellValue(IExcelDataReader reader, int index, bool asText, bool trim)
         {
             var value = reader.GetValue(index);
-            if (value != null && asText && !(value is string))
+            // Excel shows its built-in short date (14) and date with time (22) in the machine's own date
+            // order, which the screens read back with the same culture.
+            var builtIn = value is DateTime && asText ? reader.GetNumberFormatIndex(index) : -1;
+            if (builtIn == 14 || builtIn == 22)
+            {
+                value = ((DateTime)value).ToString(builtIn == 14 ? "d" : "g", CultureInfo.CurrentCulture);
+            }
+            else if (value != null && asText && !(value is string))
             {
                 var format = new NumberFormat(reader.GetNumberFormatString(index) ?? "General");
                 value = format.IsValid ? format.Format(value, CultureInfo.CurrentCulture) : Convert.ToString(value, CultureInfo.CurrentCulture);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using BusinessEntity.ViewModel;
 using JaldeTix.ECommerce.Marg;
 using Syncfusion.Windows.Forms.Tools;
@@ -26,8 +27,8 @@ namespace Tests.ECommerce
             new object[] { null, "S.No", "Desc", "GSTIN", "Invoice Date", "Invoice No.", "Invoice Value", "Local/Central", "Invoice Type", "Taxable Amount", "CGST", null, "SGST", null, "IGST", null, "Cess", "Item Name", "Quantity" },
             new object[] { null, null, null, null, null, null, null, null, null, null, "%age", "Amount", "%age", "Amount", "%age", "Amount" },
             new object[] { null, section },
-            new object[] { null, "1", party, "", "2024-04-05", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0", "Wireless Keyboard", "2" },
-            new object[] { null, "2", misspelt, "", "2024-04-04", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0", item, "1" });
+            new object[] { null, "1", party, "", "2024-04-15", "A" + job.Number, "118", "Local", "B2B", "100", "9", "9", "9", "9", "0", "0", "0", "Wireless Keyboard", "2" },
+            new object[] { null, "2", misspelt, "", "2024-04-14", "B" + job.Number, "236", "Local", "B2B", "200", "9", "18", "9", "18", "0", "0", "0", item, "1" });
 
         /// <summary>
         /// Runs a Marg report from its button as a user answers the questionnaire (with or without
@@ -101,9 +102,9 @@ namespace Tests.ECommerce
                     new object[] { "x" }, new object[] { null, "Sample Traders Pvt Ltd" }, new object[] { null, "HDFC Bank Book" },
                     new object[] { null, "Date", "Particulars", "Debit", "Credit" },
                     new object[] { null, null, "Opening Balance", "5000", null },
-                    new object[] { null, "05-04-2024", "Mehta Electronics", "1180", null }, new object[] { null, null, "R" + job.Number },
-                    new object[] { null, "06-04-2024", "Kumar Storez", "200", null }, new object[] { null, null, "X" + job.Number },
-                    new object[] { null, "07-04-2024", "Sharma Suppliers", null, "590" }, new object[] { null, null, "P" + job.Number },
+                    new object[] { null, "15-04-2024", "Mehta Electronics", "1180", null }, new object[] { null, null, "R" + job.Number },
+                    new object[] { null, "16-04-2024", "Kumar Storez", "200", null }, new object[] { null, null, "X" + job.Number },
+                    new object[] { null, "17-04-2024", "Sharma Suppliers", null, "590" }, new object[] { null, null, "P" + job.Number },
                     new object[] { null, "Total", null, "1380", "590" });
                 var form = job.Click(job.Open<MargToTallyForm>(), "btnMargBankToTally");
                 Find<TextBox>(form, "txtMargBankTransactionsTemplateFile").Text = file;
@@ -111,7 +112,8 @@ namespace Tests.ECommerce
                 var banks = Find<MultiColumnComboBox>(bank, "multiColumnBankNameComboBox");
                 banks.SelectedIndex = banks.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
                 Assert.Equal("Ledger does not exists in tally.", job.VerifyAndUpload(bank, "bankOrCashSpreadSheet", "Ledger_Name"));
-                Assert.Contains("R" + job.Number, Vouchers("Receipt"));
+                // Each entry keeps the day-first date of its row.
+                Assert.Equal("20240415", (string)XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + job.Number).Element("DATE"));
                 Assert.Contains("P" + job.Number, Vouchers("Payment"));
                 Assert.DoesNotContain("X" + job.Number, Vouchers(""));
             }

@@ -24,7 +24,7 @@ namespace Tests.ECommerce
                 // the net amount with their values in the last column; the GST row is misspelt.
                 string file = Workbook(Path.Combine(job.Root, "contract-note.xlsx"), "Sheet1",
                     new object[] { "CONTRACT NOTE NO: Z" + job.Number },
-                    new object[] { "Trade Date:", new DateTime(2024, 4, 5) },
+                    new object[] { "Trade Date:", new DateTime(2024, 4, 15) },
                     new object[] { "Order No.", "Security/Contract Description", "Buy(B) / Sell(S)", "Quantity", "Net Rate per Unit (Rs)", "Net Total (Before Levies) (Rs)" },
                     new object[] { "1001", "INFOSYS LIMITED - EQ / INE009A01021", "B", 10, 1500, -15000 },
                     new object[] { "1002", "TATA STEEL LIMITED - EQ / INE081A01020", "S", 20, 150, 3000 },
@@ -52,7 +52,7 @@ namespace Tests.ECommerce
                 job.Click(journalForm, "btnVerify", false);
                 Assert.Equal(new[] { "Sum Of Credit and Debit Amount should be 0." }, job.Messages);
                 int last = sheet.ActiveSheet.UsedRange.LastRow + 1;
-                foreach (var (column, value) in new[] { (2, "Journal"), (3, "05-Apr-2024"), (4, "Z" + job.Number), (5, "State GST"), (6, "1.8") }) sheet.ActiveSheet.Range[last, column].Value = value;
+                foreach (var (column, value) in new[] { (2, "Journal"), (3, "15-Apr-2024"), (4, "Z" + job.Number), (5, "State GST"), (6, "1.8") }) sheet.ActiveSheet.Range[last, column].Value = value;
                 job.Click(journalForm, "btnUpload", false);
                 Assert.StartsWith("Upload Completed", job.Messages.Last());
                 Assert.Contains("Z" + job.Number, Vouchers("Journal"));
@@ -94,9 +94,9 @@ namespace Tests.ECommerce
                 string file = Workbook(Path.Combine(job.Root, "taxpnl.xlsx"), "Sheet1",
                     new object[] { "Tax P&L Statement for Equity" }, new object[] { "Equity - Intraday and Delivery" },
                     new object[] { "Symbol", "ISIN", "Entry Date", "Exit Date", "Quantity", "Buy Value", "Sell Value", "Profit", "Period of Holding" },
-                    new object[] { "I" + job.Number, "INE009A01021", "2024-04-05", "2024-04-05", 10, 15000, 15100, 100, "Intraday" },
-                    new object[] { "S" + job.Number, "INE081A01020", "2024-04-05", "2024-06-10", 20, 3000, 2950, -50, "66" },
-                    new object[] { "L" + job.Number, "INE081A01020", "2023-01-02", "2024-06-10", 5, 1000, 1300, 300, "525" });
+                    new object[] { "I" + job.Number, "INE009A01021", "2024-04-15", "2024-04-15", 10, 15000, 15100, 100, "Intraday" },
+                    new object[] { "S" + job.Number, "INE081A01020", "2024-04-15", "2024-06-20", 20, 3000, 2950, -50, "66" },
+                    new object[] { "L" + job.Number, "INE081A01020", "2023-01-22", "2024-06-20", 5, 1000, 1300, 300, "525" });
                 Journals(job, "btnZerodhaTaxPnlToTally", file, new[] { ("LedgerName", "Capital"), ("Intraday", "Other Charges"), ("Short_Term_Capital_Gain", "Discount Received"), ("Long_Term_Capital_Gain", "Long Term Gain") }, "Other Charges",
                     new[] { "Capital/100.00/", "Other Charges//100.00", "//", "Capital//50.00", "Discount Received/50.00/", "//", "Capital/300.00/", "Long Term Gain//300.00" },
                     "I" + job.Number, "S" + job.Number, "L" + job.Number);
@@ -112,9 +112,9 @@ namespace Tests.ECommerce
                 string file = Workbook(Path.Combine(job.Root, "ledger.xlsx"), "Sheet1",
                     new object[] { "Ledger for the period" },
                     new object[] { "Particulars", "Posting Date", "Cost Center", "Voucher Type", "Debit", "Credit", "Net Balance" },
-                    new object[] { "DP Charges for Sale of INFY D" + job.Number, "2024-04-05", "NSE-EQ", "Book Voucher", 15.93, 0, -15.93 },
-                    new object[] { "Net settlement for Equity N" + job.Number, "2024-04-06", "NSE-EQ", "Bank Receipts", 0, 3000, 2984.07 },
-                    new object[] { "AMC for Demat Account A" + job.Number, "2024-04-07", "NSE-EQ", "Journal Entry", 88.5, 0, 2895.57 });
+                    new object[] { "DP Charges for Sale of INFY D" + job.Number, "2024-04-15", "NSE-EQ", "Book Voucher", 15.93, 0, -15.93 },
+                    new object[] { "Net settlement for Equity N" + job.Number, "2024-04-16", "NSE-EQ", "Bank Receipts", 0, 3000, 2984.07 },
+                    new object[] { "AMC for Demat Account A" + job.Number, "2024-04-17", "NSE-EQ", "Journal Entry", 88.5, 0, 2895.57 });
                 Journals(job, "btnZerodhaDpAmcChargesToTally", file, new[] { ("Zerodha", "HDFC Bank"), ("DPCharges", "Brokerage"), ("AMC", "Demat Charges") }, "Brokerage",
                     new[] { "Brokerage/15.93/", "HDFC Bank//15.93", "//", "Demat Charges/88.50/", "HDFC Bank//88.50" },
                     "D" + job.Number, "A" + job.Number);

@@ -37,7 +37,7 @@ namespace Tests.Excel
             var path = SaveWorkbook(
                 new object[] { null, null, null, null, null, null, null, null, null, "Duties and Taxes", "Duties and Taxes" },
                 new object[] { "RowId", "Voucher_Type", "Invoice_Date", "Invoice_Number", "Customer_Name", "Customer_GSTIN", "Place_of_Supply", "Narration", "Total", "IGST", "CGST" },
-                new object[] { 1, "Sales", new DateTime(2024, 4, 5), 101, "Asha Traders", "27AAPFU0939F1ZV", "Maharashtra", "April", 1180.5, 0, 90 });
+                new object[] { 1, "Sales", new DateTime(2024, 4, 15), 101, "Asha Traders", "27AAPFU0939F1ZV", "Maharashtra", "April", 1180.5, 0, 90 });
             var metadata = new EntityMetadata(new CompanyMaster { CompanyName = "Demo Co" }) { FilePath = path };
             var loader = new SalesPreProcessorLoader(metadata, new Dictionary<string, List<string>>());
 
@@ -46,7 +46,7 @@ namespace Tests.Excel
             loader.ReadData(table, path);
 
             var row = Assert.Single(table.Rows.Cast<DataRow>());
-            Assert.Equal(new DateTime(2024, 4, 5), row["Invoice_Date"]);
+            Assert.Equal(new DateTime(2024, 4, 15), row["Invoice_Date"]);
             Assert.Equal("101", row["Invoice_Number"]);
             Assert.Equal(1180.5m, row["Total"]);
             Assert.Equal("Demo Co", row["CompanyName"]);
@@ -66,7 +66,7 @@ namespace Tests.Excel
             var table = new DataTable();
             foreach (var name in new[] { "CompanyName", "Invoice_Date", "Invoice_Number", "Supplier_Name", "Total", "Status", "StatusComments" })
                 table.Columns.Add(name);
-            var row = table.Rows.Add("Demo Co", "2024-04-05", "P-1", "Ravi Steel", "500", "", "");
+            var row = table.Rows.Add("Demo Co", "2024-04-15", "P-1", "Ravi Steel", "500", "", "");
             new PurchaseValidator().Validate(row, null);
             Assert.Equal("NotStarted", row["Status"]);
             row["Invoice_Date"] = "2024-13-45";
@@ -81,11 +81,12 @@ namespace Tests.Excel
             var path = SaveWorkbook(
                 new object[] { "Statement of account" },
                 new object[] { null },
-                new object[] { " Date ", "Narration", "Deposit Amt." },
-                new object[] { new DateTime(2023, 4, 5), "NEFT", 2500 });
+                new object[] { " Date ", "Narration", "Deposit Amt.", "Value Dt" },
+                new object[] { new DateTime(2023, 4, 25), "NEFT", 2500, new DateTime(2023, 4, 25, 10, 30, 0) });
             using (var workbook = new XLWorkbook(path))
             {
                 workbook.Worksheet(1).Cell(4, 1).Style.DateFormat.Format = "dd/mm/yy";
+                workbook.Worksheet(1).Cell(4, 4).Style.NumberFormat.NumberFormatId = 22;
                 workbook.Save();
             }
 
@@ -94,8 +95,10 @@ namespace Tests.Excel
             Assert.Equal(4, table.Rows.Count);
             Assert.Equal(DBNull.Value, table.Rows[1][0]);
             Assert.Equal("Date", table.Rows[2][0]);
-            Assert.Equal("05/04/23", table.Rows[3][0]);
-            Assert.Equal(new DateTime(2023, 4, 5), new ExcelDataHelper().ReadExcelData(path, false).Tables[0].Rows[3][0]);
+            // The date separator is the culture's, as Excel shows it; Excel's built-in date with time reads back unchanged.
+            Assert.Equal("25-04-23", table.Rows[3][0]);
+            Assert.Equal(new DateTime(2023, 4, 25, 10, 30, 0), Convert.ToDateTime(table.Rows[3][3]));
+            Assert.Equal(new DateTime(2023, 4, 25), new ExcelDataHelper().ReadExcelData(path, false).Tables[0].Rows[3][0]);
         }
 
         [Fact]

@@ -18,17 +18,17 @@ namespace Tests.Gstr
                 "HDFC BANK Ltd,,,,,,",
                 "Date,Narration,Chq./Ref.No.,Value Dt,Withdrawal Amt.,Deposit Amt.,Closing Balance",
                 "********,********,********,********,********,********,********",
-                "01/04/24,ALREADY IMPORTED,,01/04/24,,100.00,5100.00",
-                "05/04/24,NEFT-MEHTA ELECTRONICS,N123,05/04/24,,1180.00,6280.00",
-                "07/04/24,ATM WDL,,07/04/24,500.00,,5780.00",
+                "13/04/24,ALREADY IMPORTED,,13/04/24,,100.00,5100.00",
+                "15/04/24,NEFT-MEHTA ELECTRONICS,N123,15/04/24,,1180.00,6280.00",
+                "17/04/24,ATM WDL,,17/04/24,500.00,,5780.00",
                 ",,,,,,",
                 "STATEMENT SUMMARY,,,,,,",
             });
-            var entries = new HdfcBankStratergy(new BankStatementImportSettings(false, new DateTime(2024, 4, 2))).GetBankStatementEntities(path);
+            var entries = new HdfcBankStratergy(new BankStatementImportSettings(false, new DateTime(2024, 4, 14))).GetBankStatementEntities(path);
 
             // The row dated before the last import is left out; the two after it come in.
             Assert.Equal(new[] { "NEFT-MEHTA ELECTRONICS", "ATM WDL" }, entries.Select(e => e.Narration));
-            Assert.Equal(new DateTime(2024, 4, 5), entries[0].TransactionDate);
+            Assert.Equal(new DateTime(2024, 4, 15), entries[0].TransactionDate);
             Assert.Equal("N123", entries[0].InstrumentNumber);
             Assert.Equal(1180m, entries[0].Deposit);
             Assert.Equal(500m, entries[1].Withdrawal);

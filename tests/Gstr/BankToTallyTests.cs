@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using BusinessEntity.ViewModel;
 using JaldeTix;
 using JaldeTix.Tally.Bank;
@@ -44,7 +45,8 @@ namespace Tests.Gstr
                 WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
                 Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
             }
-            Assert.Contains("R" + Number, Vouchers("Receipt"));
+            // The receipt keeps the statement's date, 15 April.
+            Assert.Equal("20240415", (string)XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => ((string)v.Element("NARRATION")).Contains("R" + Number)).Element("DATE"));
             Assert.Contains("P" + Number, Vouchers("Payment"));
             Assert.DoesNotContain("X" + Number, Vouchers(""));
         }
@@ -56,9 +58,9 @@ namespace Tests.Gstr
                 new object[] { "HDFC BANK Ltd" },
                 new object[] { "Date", "Narration", "Chq./Ref.No.", "Value Dt", "Withdrawal Amt.", "Deposit Amt.", "Closing Balance" },
                 new object[] { "********", "********", "********", "********", "********", "********", "********" },
-                new object[] { "05/04/24", "NEFT-MEHTA R" + Number, "N1", "05/04/24", null, "1180.00", "6280.00" },
-                new object[] { "06/04/24", "CHARGES REVERSED X" + Number, null, "06/04/24", null, null, "6280.00" },
-                new object[] { "07/04/24", "TO SHARMA P" + Number, "C7", "07/04/24", "500.00", null, "5780.00" },
+                new object[] { "15/04/24", "NEFT-MEHTA R" + Number, "N1", "15/04/24", null, "1180.00", "6280.00" },
+                new object[] { "16/04/24", "CHARGES REVERSED X" + Number, null, "16/04/24", null, null, "6280.00" },
+                new object[] { "17/04/24", "TO SHARMA P" + Number, "C7", "17/04/24", "500.00", null, "5780.00" },
                 new object[0],
                 new object[] { "STATEMENT SUMMARY" });
             var (fileUtility, uiHelper, metadata) = Dependencies();
@@ -72,9 +74,9 @@ namespace Tests.Gstr
             string[][] rows =
             {
                 new[] { "Txn Date", "Value Date", "Description", "Ref No./ChequeNo.", "Debit", "Credit", "Balance" },
-                new[] { "5 Apr 2024", "5 Apr 2024", "NEFT MEHTA R" + Number, "N1", "", "1180.00", "6280.00" },
-                new[] { "6 Apr 2024", "6 Apr 2024", "CHARGES REVERSED X" + Number, "", "", "", "6280.00" },
-                new[] { "7 Apr 2024", "7 Apr 2024", "TO SHARMA P" + Number, "C7", "500.00", "", "5780.00" },
+                new[] { "15 Apr 2024", "15 Apr 2024", "NEFT MEHTA R" + Number, "N1", "", "1180.00", "6280.00" },
+                new[] { "16 Apr 2024", "16 Apr 2024", "CHARGES REVERSED X" + Number, "", "", "", "6280.00" },
+                new[] { "17 Apr 2024", "17 Apr 2024", "TO SHARMA P" + Number, "C7", "500.00", "", "5780.00" },
             };
             var builder = new PdfDocumentBuilder();
             var font = builder.AddStandard14Font(Standard14Font.Helvetica);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using JaldeTix.Tally.GSTR1.EInvoice;
 using JaldeTix.Tally.GSTR1.Json;
 using JaldeTix.Tally.GSTR2A;
@@ -43,9 +44,10 @@ namespace Tests.Gstr
                 Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
             }
             var vouchers = Vouchers(voucherType);
-            Assert.Contains("A" + Number, vouchers);
             Assert.Contains("C" + Number, vouchers);
             Assert.DoesNotContain("B" + Number, vouchers);
+            // Invoice A keeps its date, 15 April.
+            Assert.Equal("20240415", (string)XDocument.Parse(vouchers).Descendants("VOUCHER").Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number).Element("DATE"));
         }
 
         [Fact]
@@ -54,9 +56,9 @@ namespace Tests.Gstr
             var file = Workbook(System.IO.Path.Combine(Root, "einvoice.xlsx"), "b2b",
                 new object[] { "Summary For B2B" }, new object[] { "" }, new object[] { "" },
                 new object[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice number", "Invoice Date", "Invoice value", "Place of Supply", "Rate", "Taxable Value", "Integrated Tax", "Central Tax", "State/UT Tax", "Cess" },
-                new object[] { "27AAFCM5678K1Z2", "Mehta", "A" + Number, new DateTime(2024, 4, 5), 1180, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
-                new object[] { "27AAFCM5678K1Z2", "Mehta", "B" + Number, new DateTime(2024, 4, 6), 1811, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
-                new object[] { "27AAFCM5678K1Z2", "Mehta", "C" + Number, new DateTime(2024, 4, 7), 2360, "27-Maharashtra", 18, 2000, 0, 180, 180, 0 });
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "A" + Number, new DateTime(2024, 4, 15), 1180, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "B" + Number, new DateTime(2024, 4, 16), 1811, "27-Maharashtra", 18, 1000, 0, 90, 90, 0 },
+                new object[] { "27AAFCM5678K1Z2", "Mehta", "C" + Number, new DateTime(2024, 4, 17), 2360, "27-Maharashtra", 18, 2000, 0, 180, 180, 0 });
             var (fileUtility, uiHelper, metadata) = Dependencies();
             var mapping = new GSTR1EInvoiceFieldMappingForm(fileUtility, uiHelper, metadata);
             mapping.Show();
@@ -70,10 +72,10 @@ namespace Tests.Gstr
         public void Gstr1JsonBecomesSalesVouchers()
         {
             string Invoice(string number, int day, int value, int taxable) =>
-                $"{{\"inum\":\"{number}{Number}\",\"idt\":\"0{day}-04-2024\",\"val\":{value},\"itms\":[{{\"num\":1,\"itm_det\":{{\"rt\":18,\"txval\":{taxable},\"iamt\":0,\"camt\":{taxable * 9 / 100},\"samt\":{taxable * 9 / 100},\"csamt\":0}}}}]}}";
+                $"{{\"inum\":\"{number}{Number}\",\"idt\":\"{day}-04-2024\",\"val\":{value},\"itms\":[{{\"num\":1,\"itm_det\":{{\"rt\":18,\"txval\":{taxable},\"iamt\":0,\"camt\":{taxable * 9 / 100},\"samt\":{taxable * 9 / 100},\"csamt\":0}}}}]}}";
             var file = System.IO.Path.Combine(Root, "gstr1.json");
             System.IO.File.WriteAllText(file, "{\"gstin\":\"27AABCS1234F1Z5\",\"fp\":\"042024\",\"b2b\":[{\"ctin\":\"27AAFCM5678K1Z2\",\"inv\":[" +
-                Invoice("A", 5, 1180, 1000) + "," + Invoice("B", 6, 1811, 1000) + "," + Invoice("C", 7, 2360, 2000) + "]}]}");
+                Invoice("A", 15, 1180, 1000) + "," + Invoice("B", 16, 1811, 1000) + "," + Invoice("C", 17, 2360, 2000) + "]}]}");
             var (fileUtility, uiHelper, metadata) = Dependencies();
             var mapping = new GSTR1JsonFieldMappingForm(fileUtility, uiHelper, metadata);
             mapping.Show();
@@ -95,7 +97,7 @@ namespace Tests.Gstr
                 new object[] { "Goods and Services Tax - GSTR-2" }, new object[0], new object[0], new object[0],
                 new object[] { "GSTIN of supplier", "Trade/Legal name of the Supplier", "Invoice details", null, null, null, "Place of supply", "Reverse Charge", "Rate (%)", "Taxable Value (₹)", "Tax Amount" },
                 new object[] { null, null, "Invoice number", "Invoice type", "Invoice Date", "Invoice Value (₹)", null, null, null, null, "Integrated Tax  (₹)", "Central Tax (₹)", "State/UT tax (₹)", "Cess  (₹)" },
-                Invoice("A", 5, 1180, 1000), Invoice("B", 6, 1811, 1000), Invoice("C", 7, 2360, 2000));
+                Invoice("A", 15, 1180, 1000), Invoice("B", 16, 1811, 1000), Invoice("C", 17, 2360, 2000));
             mapping.Show();
             Find<TextBox>(mapping, fileBox).Text = file;
             foreach (dynamic row in Rows(mapping, "dgPurchaseLedgerMapping")) row.Purchase18Pct = "Purchase @ 18%";

@@ -28,8 +28,8 @@ namespace Tests.Journal
         /// <summary>A voucher's two lines, then the blank row that ends it.</summary>
         private object[][] Lines(int id, string number, string debit, string credit, int amount) => new[]
         {
-            new object[] { id, "Journal", April(12), number, debit, amount, null, "J " + number },
-            new object[] { id, "Journal", April(12), number, credit, null, amount, "J " + number },
+            new object[] { id, "Journal", April(22), number, debit, amount, null, "J " + number },
+            new object[] { id, "Journal", April(22), number, credit, null, amount, "J " + number },
             new object[8],
         };
 
@@ -42,9 +42,9 @@ namespace Tests.Journal
         [Fact]
         public void JournalByColumnForm() => Job<JournalByColumnForm>("journalSpreadSheet", "JournalByColumn.xlsx",
             "RowId,Voucher_Type,Date,Voucher_Number,Debit_Ledger_Name_1,Debit_Amount_1,Credit_Ledger_Name_1,Credit_Amount_1,Narration", 4, 1,
-            new object[] { 1, "Journal", April(12), "A" + Number, "Freight Charges", 40, "Cash", 40, "first" },
-            new object[] { 2, "Journal", April(12), "B" + Number, "Freight Charge", 50, "Cash", 50, "typo" },
-            new object[] { 3, "Journal", April(12), "C" + Number, "Freight Charges", 60, "HDFC Bank", 60, "third" });
+            new object[] { 1, "Journal", April(22), "A" + Number, "Freight Charges", 40, "Cash", 40, "first" },
+            new object[] { 2, "Journal", April(22), "B" + Number, "Freight Charge", 50, "Cash", 50, "typo" },
+            new object[] { 3, "Journal", April(22), "C" + Number, "Freight Charges", 60, "HDFC Bank", 60, "third" });
 
         [Fact]
         public void JournalWithInventoryByRowForm() => Job<JournalWithInventoryByRowForm>("journalWithInventorySpreadSheet", "JournalWithInventoryByRow.xlsx",

@@ -64,8 +64,8 @@ namespace Tests.Migration
         internal void BankRegisterReachesTally(Form hub)
         {
             var file = Path.Combine(Root, "register.csv");
-            File.WriteAllText(file, "Date,Ref No.,Payee,Memo,Payment,Deposit\n2024-04-05,R1,Mehta Electronics,order " + Number +
-                ",,1180.00\n2024-04-06,X1,Sharma Suppliers,charges " + Number + ",,\n2024-04-07,P1,Sharma Suppliers,stationery " + Number + ",500.00,\n");
+            File.WriteAllText(file, "Date,Ref No.,Payee,Memo,Payment,Deposit\n2024-04-15,R1,Mehta Electronics,order " + Number +
+                ",,1180.00\n2024-04-16,X1,Sharma Suppliers,charges " + Number + ",,\n2024-04-17,P1,Sharma Suppliers,stationery " + Number + ",500.00,\n");
             WithDialogsAnswered(() =>
             {
                 Click(hub, "btnImportBankStatements_Click");

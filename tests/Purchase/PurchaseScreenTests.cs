@@ -16,9 +16,9 @@ namespace Tests.Purchase
         public void PurchaseFormFlagsWrongTotalAndUploadsTheGoodRows()
         {
             var input = Sheet("PurchaseSheet.xlsx", "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Narration,Purchase>Purchase @ 18%,CGST,SGST,Round Off,Total",
-                new object[] { 1, "Purchase", April(5), "A" + Number, "Sharma Suppliers", "first", 100, 9, 9, 0, 118 },
-                new object[] { 2, "Purchase", April(6), "B" + Number, "Sharma Suppliers", "typo", 100, 9, 9, 0, 181 },
-                new object[] { 3, "Purchase", April(7), "C" + Number, "Gupta Traders", "third", 200, 18, 18, 0, 236 });
+                new object[] { 1, "Purchase", April(15), "A" + Number, "Sharma Suppliers", "first", 100, 9, 9, 0, 118 },
+                new object[] { 2, "Purchase", April(16), "B" + Number, "Sharma Suppliers", "typo", 100, 9, 9, 0, 181 },
+                new object[] { 3, "Purchase", April(17), "C" + Number, "Gupta Traders", "third", 200, 18, 18, 0, 236 });
             using (var form = Screen<PurchaseForm>("purchaseSpreadSheet", input))
             {
                 var (passed, flags) = Verify(form, "purchaseSpreadSheet");
@@ -37,22 +37,22 @@ namespace Tests.Purchase
         [Fact]
         public void PurchaseWithInventoryForm() => Job<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", "PurchaseWithInventorySheet.xlsx",
             "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
-            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+            (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
 
         [Fact]
         public void PurchaseWithInventoryWithBatchForm() => Job<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", "PurchaseWithInventoryWithBatchSheet.xlsx",
             "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
-            (id, number, party) => new object[] { id, "Purchase", April(5), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+            (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
 
         [Fact]
         public void DebitNotesForm() => Job<DebitNotesForm>("debitNotesSpreadSheet", "DebitNoteSheet.xlsx",
             "RowId,Voucher_Type,DN_Date,DN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Supplier_Name,Purchase>Purchase @ 18%,CGST,SGST,Round Off,Total", "Debit Note",
-            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+            (id, number, party) => new object[] { id, "Debit Note", April(15), number, April(14), "P" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
 
         [Fact]
         public void DebitNotesWithInventoryForm() => Job<DebitNotesWithInventoryForm>("debitNotesWithInventorySpreadSheet", "DNWithInventorySheet.xlsx",
             "RowId,Voucher_Type,DN_Date,DN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Debit Note",
-            (id, number, party) => new object[] { id, "Debit Note", April(5), number, April(1), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+            (id, number, party) => new object[] { id, "Debit Note", April(15), number, April(14), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
 
         /// <summary>A receipt, one whose cost centre Tally lacks (a typing slip) and a payment, from HDFC Bank.</summary>
         private void BankJob<T>(string baseSheet, string columns, Func<string, int, int, string, object[]> row) where T : Form
@@ -76,12 +76,12 @@ namespace Tests.Purchase
         [Fact]
         public void BankOrCashFormFlagsUnknownCostCentreAndUploadsTheGoodRows() => BankJob<BankOrCashForm>("BankOrCashSheet.xlsx",
             "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
-            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+            (narration, receipt, payment, centre) => new object[] { April(18), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
 
         [Fact]
         public void BankOrCashSettlementForm() => BankJob<BankOrCashSettlementForm>("BankOrCashSheet.xlsx",
             "Date,Ledger_Name,Narration,Receipt/Deposit,Payment/Withdrawal,Cost_Centre",
-            (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
+            (narration, receipt, payment, centre) => new object[] { April(18), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
 
         /// <summary>The receipt of $120 = ₹10,020 reads back with both figures on both its lines.</summary>
         [Fact]
@@ -89,7 +89,7 @@ namespace Tests.Purchase
         {
             BankJob<BankOrCashWithForeignCurrencyForm>("BankOrCashWithCurrencySheet.xlsx",
                 "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
-                (narration, receipt, payment, centre) => new object[] { April(8), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
+                (narration, receipt, payment, centre) => new object[] { April(18), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
                     receipt > 0 ? (object)(receipt / 83.5m) : null, payment > 0 ? (object)(payment / 83.5m) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
             var receipt = XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number);
             Assert.Equal(new[] { "$120.00 = 10020.00", "-$120.00 = -10020.00" }, receipt.Descendants("AMOUNT").Select(a => a.Value).OrderBy(a => a, StringComparer.Ordinal));
