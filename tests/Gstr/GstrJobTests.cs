@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using JaldeTix.Tally.GSTR1.EInvoice;
 using JaldeTix.Tally.GSTR1.Json;
 using JaldeTix.Tally.GSTR2A;
@@ -28,7 +29,7 @@ namespace Tests.Gstr
         /// <summary>
         /// Goes on from the filled mapping screen to the upload screen, verifies, checks the flag on
         /// the second invoice's total, takes that row out, uploads, and reads the vouchers back: each
-        /// voucher holds the party, the interstate ledger and IGST with the invoice's amounts.
+        /// voucher holds the party, the interstate ledger and IGST with the invoice's amounts, and its date.
         /// </summary>
         private void UploadFromMapping<T>(Form mapping, string sheetName, string voucherType, string party, string ledger, int sign) where T : Form
         {
@@ -43,8 +44,10 @@ namespace Tests.Gstr
                 WithDialogsAnswered(() => Call(form, "btnUpload_Click", form, EventArgs.Empty));
                 Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
             }
-            var vouchers = System.Xml.Linq.XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").Where(v => v.Element("VOUCHERNUMBER").Value.EndsWith(Number))
-                .ToDictionary(v => v.Element("VOUCHERNUMBER").Value, v => v.Elements("LEDGERENTRIES.LIST").Select(l => l.Element("LEDGERNAME").Value + " " + l.Element("AMOUNT").Value));
+            var ours = XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").Where(v => v.Element("VOUCHERNUMBER").Value.EndsWith(Number)).ToList();
+            // Invoice A keeps its date, 15 April.
+            Assert.Equal("20240415", ours.Single(v => v.Element("VOUCHERNUMBER").Value == "A" + Number).Element("DATE").Value);
+            var vouchers = ours.ToDictionary(v => v.Element("VOUCHERNUMBER").Value, v => v.Elements("LEDGERENTRIES.LIST").Select(l => l.Element("LEDGERNAME").Value + " " + l.Element("AMOUNT").Value));
             Assert.Equal(new[] { "A" + Number, "C" + Number }, vouchers.Keys.OrderBy(k => k));
             foreach (var (number, value, taxable) in new[] { ("A", 1475, 1250), ("C", 2360, 2000) })
                 Assert.Equal(new[] { $"{party} {-sign * value}.00", $"{ledger} {sign * taxable}.00", $"IGST {sign * (value - taxable)}.00" }, vouchers[number + Number]);
@@ -63,9 +66,9 @@ namespace Tests.Gstr
             var file = Workbook(System.IO.Path.Combine(Root, "einvoice.xlsx"), "b2b",
                 new object[] { "Summary For B2B" }, new object[] { "" }, new object[] { "" },
                 new object[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice number", "Invoice Date", "Invoice value", "Place of Supply", "Rate", "Taxable Value", "Integrated Tax", "Central Tax", "State/UT Tax", "Cess" },
-                new object[] { "29AAGCK9012L1Z8", "Kumar", "A" + Number, new DateTime(2024, 4, 5), 1475, "29-Karnataka", 18, 1250, 225, 0, 0, 0 },
-                new object[] { "29AAGCK9012L1Z8", "Kumar", "B" + Number, new DateTime(2024, 4, 6), 1811, "29-Karnataka", 18, 1000, 180, 0, 0, 0 },
-                new object[] { "29AAGCK9012L1Z8", "Kumar", "C" + Number, new DateTime(2024, 4, 7), 2360, "29-Karnataka", 18, 2000, 360, 0, 0, 0 });
+                new object[] { "29AAGCK9012L1Z8", "Kumar", "A" + Number, new DateTime(2024, 4, 15), 1475, "29-Karnataka", 18, 1250, 225, 0, 0, 0 },
+                new object[] { "29AAGCK9012L1Z8", "Kumar", "B" + Number, new DateTime(2024, 4, 16), 1811, "29-Karnataka", 18, 1000, 180, 0, 0, 0 },
+                new object[] { "29AAGCK9012L1Z8", "Kumar", "C" + Number, new DateTime(2024, 4, 17), 2360, "29-Karnataka", 18, 2000, 360, 0, 0, 0 });
             var (fileUtility, uiHelper, metadata) = Dependencies();
             var mapping = new GSTR1EInvoiceFieldMappingForm(fileUtility, uiHelper, metadata);
             mapping.Show();
@@ -79,10 +82,10 @@ namespace Tests.Gstr
         {
             string Item(int taxable) => $"{{\"num\":1,\"itm_det\":{{\"rt\":18,\"txval\":{taxable},\"iamt\":{taxable * 18 / 100},\"camt\":0,\"samt\":0,\"csamt\":0}}}}";
             string Invoice(string number, int day, int value, params int[] taxables) =>
-                $"{{\"inum\":\"{number}{Number}\",\"idt\":\"0{day}-04-2024\",\"val\":{value},\"itms\":[{string.Join(",", taxables.Select(Item))}]}}";
+                $"{{\"inum\":\"{number}{Number}\",\"idt\":\"{day}-04-2024\",\"val\":{value},\"itms\":[{string.Join(",", taxables.Select(Item))}]}}";
             var file = System.IO.Path.Combine(Root, "gstr1.json");
             System.IO.File.WriteAllText(file, "{\"gstin\":\"27AABCS1234F1Z5\",\"fp\":\"042024\",\"b2b\":[{\"ctin\":\"29AAGCK9012L1Z8\",\"inv\":[" +
-                Invoice("A", 5, 1475, 1000, 250) + "," + Invoice("B", 6, 1811, 1000) + "," + Invoice("C", 7, 2360, 2000) + "]}]}");
+                Invoice("A", 15, 1475, 1000, 250) + "," + Invoice("B", 16, 1811, 1000) + "," + Invoice("C", 17, 2360, 2000) + "]}]}");
             var (fileUtility, uiHelper, metadata) = Dependencies();
             var mapping = new GSTR1JsonFieldMappingForm(fileUtility, uiHelper, metadata);
             mapping.Show();
@@ -104,7 +107,7 @@ namespace Tests.Gstr
                 new object[] { "Goods and Services Tax - GSTR-2" }, new object[0], new object[0], new object[0],
                 new object[] { "GSTIN of supplier", "Trade/Legal name of the Supplier", "Invoice details", null, null, null, "Place of supply", "Reverse Charge", "Rate (%)", "Taxable Value (₹)", "Tax Amount" },
                 new object[] { null, null, "Invoice number", "Invoice type", "Invoice Date", "Invoice Value (₹)", null, null, null, null, "Integrated Tax  (₹)", "Central Tax (₹)", "State/UT tax (₹)", "Cess  (₹)" },
-                Invoice("A", 5, 1475, 1250), Invoice("B", 6, 1811, 1000), Invoice("C", 7, 2360, 2000));
+                Invoice("A", 15, 1475, 1250), Invoice("B", 16, 1811, 1000), Invoice("C", 17, 2360, 2000));
             mapping.Show();
             Find<TextBox>(mapping, fileBox).Text = file;
             foreach (dynamic row in Rows(mapping, "dgPurchaseLedgerMapping")) row.Purchase18Pct = row.State == "Local Purchase" ? "Purchase @ 18%" : "Interstate Purchase @ 18%";
