@@ -94,6 +94,10 @@ namespace Tests
             "<ENVELOPE><HEADER><TALLYREQUEST>Export Data</TALLYREQUEST></HEADER><BODY><EXPORTDATA><REQUESTDESC><STATICVARIABLES>" +
             $"<SVCURRENTCOMPANY>Sample Traders Pvt Ltd</SVCURRENTCOMPANY><VOUCHERTYPENAME>{type}</VOUCHERTYPENAME></STATICVARIABLES></REQUESTDESC></EXPORTDATA></BODY></ENVELOPE>");
 
+        /// <summary>The one voucher of that type in the stand-in's export that matches.</summary>
+        internal static System.Xml.Linq.XElement Voucher(string type, Func<System.Xml.Linq.XElement, bool> match) =>
+            System.Xml.Linq.XDocument.Parse(Vouchers(type)).Descendants("VOUCHER").Single(match);
+
         /// <summary>A workbook of one sheet holding the rows from its first row.</summary>
         internal static string Workbook(string path, string sheetName, params object[][] rows)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using BusinessEntity.ViewModel;
 using JaldeTix.ECommerce.Marg;
 using Syncfusion.Windows.Forms.Tools;
@@ -113,7 +112,7 @@ namespace Tests.ECommerce
                 banks.SelectedIndex = banks.Items.Cast<LedgerViewModel>().ToList().FindIndex(l => l.Name == "HDFC Bank");
                 Assert.Equal("Ledger does not exists in tally.", job.VerifyAndUpload(bank, "bankOrCashSpreadSheet", "Ledger_Name"));
                 // Each entry keeps the day-first date of its row.
-                Assert.Equal("20240415", (string)XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + job.Number).Element("DATE"));
+                Assert.Equal("20240415", (string)Screen.Voucher("Receipt", v => (string)v.Element("NARRATION") == "R" + job.Number).Element("DATE"));
                 Assert.Contains("P" + job.Number, Vouchers("Payment"));
                 Assert.DoesNotContain("X" + job.Number, Vouchers(""));
             }

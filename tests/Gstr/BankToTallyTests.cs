@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using BusinessEntity.ViewModel;
 using JaldeTix;
 using JaldeTix.Tally.Bank;
@@ -46,7 +45,7 @@ namespace Tests.Gstr
                 Assert.Equal(new[] { "Uploaded", "Uploaded" }, Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()));
             }
             // The receipt keeps the statement's date, 15 April.
-            Assert.Equal("20240415", (string)XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => ((string)v.Element("NARRATION")).Contains("R" + Number)).Element("DATE"));
+            Assert.Equal("20240415", (string)Voucher("Receipt", v => ((string)v.Element("NARRATION")).Contains("R" + Number)).Element("DATE"));
             Assert.Contains("P" + Number, Vouchers("Payment"));
             Assert.DoesNotContain("X" + Number, Vouchers(""));
         }

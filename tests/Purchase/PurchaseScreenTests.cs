@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using JaldeTix;
 using Xunit;
 
@@ -91,7 +90,7 @@ namespace Tests.Purchase
                 "Date,Ledger_Name,Narration,Foreign Currency Symbol,Receipt/Deposit_Foreign Currency,Payment/Withdrawal_Foreign Currency,Receipt/Deposit_Local Currency,Payment/Withdrawal_Local Currency,Cost_Centre",
                 (narration, receipt, payment, centre) => new object[] { April(18), receipt > 0 ? "Mehta Electronics" : "Sharma Suppliers", narration, "$",
                     receipt > 0 ? (object)(receipt / 83.5m) : null, payment > 0 ? (object)(payment / 83.5m) : null, receipt > 0 ? (object)receipt : null, payment > 0 ? (object)payment : null, centre });
-            var receipt = XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number);
+            var receipt = Voucher("Receipt", v => (string)v.Element("NARRATION") == "R" + Number);
             Assert.Equal(new[] { "$120.00 = 10020.00", "-$120.00 = -10020.00" }, receipt.Descendants("AMOUNT").Select(a => a.Value).OrderBy(a => a, StringComparer.Ordinal));
         }
     }

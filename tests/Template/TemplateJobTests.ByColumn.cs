@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Xml.Linq;
 using Xunit;
 using static Tests.Screen;
 
@@ -31,7 +30,7 @@ namespace Tests.Template
         /// <summary>Voucher A, as the stand-in holds it, has each of these ledger lines ("ledger amount").</summary>
         private void AssertLinesOfA(string voucherType, params string[] lines)
         {
-            var held = XDocument.Parse(Vouchers(voucherType)).Descendants("VOUCHER").Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number)
+            var held = Voucher(voucherType, v => (string)v.Element("VOUCHERNUMBER") == "A" + Number)
                 .Descendants("LEDGERNAME").Select(l => l.Value + " " + (string)l.Parent.Element("AMOUNT")).ToList();
             Assert.All(lines, line => Assert.Contains(line, held));
         }

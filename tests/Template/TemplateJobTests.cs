@@ -144,7 +144,7 @@ namespace Tests.Template
             Assert.Equal(new[] { "Kindly select valid ledger name." }, notes);
             Assert.Equal(new[] { "Uploaded", "Uploaded" }, statuses);
             // The receipt of $120 = ₹10,020 keeps both figures.
-            Assert.Contains("<AMOUNT>$120.00 = 10020.00</AMOUNT>", System.Xml.Linq.XDocument.Parse(Vouchers("Receipt")).Descendants("VOUCHER").Single(v => (string)v.Element("NARRATION") == "R" + Number).ToString());
+            Assert.Contains("<AMOUNT>$120.00 = 10020.00</AMOUNT>", Voucher("Receipt", v => (string)v.Element("NARRATION") == "R" + Number).ToString());
             Assert.Contains("P" + Number, Vouchers("Payment"));
             AssertOfferedAgain("btnBankOrCashWithForeignCurrencyTemplate", file);
         }
