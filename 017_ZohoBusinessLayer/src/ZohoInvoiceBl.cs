@@ -66,7 +66,8 @@ namespace ZohoBusinessLayer
         }
 
         /// <summary>
-        /// Creates the zoho bill of a purchase row: one line a purchase or expense column.
+        /// Creates the zoho bill of a purchase row: one line a purchase or expense column, each taxed
+        /// with the Zoho tax whose rate the purchase tax columns make of the lines.
         /// </summary>
         /// <param name="zohoConfiguration">The zoho configuration.</param>
         /// <param name="row">The row.</param>
@@ -75,8 +76,10 @@ namespace ZohoBusinessLayer
             try
             {
                 var billRequestObject = GenerateCreateBillRequestObject(row, new ZohoContactBl().GetZohoContacts(zohoConfiguration));
-                var lines = GetLedgerAmounts(row, new ZohoLedgerBl().GetPurchaseAndExpenseLedger(zohoConfiguration));
-                billRequestObject.line_items = lines.Select(l => new CreateBillRequestObject.Line_Items { account_id = Convert.ToInt64(l.Key.LedgerId), rate = l.Value, quantity = 1 }).ToArray();
+                ZohoLedgerBl zohoLedgerBl = new ZohoLedgerBl();
+                var lines = GetLedgerAmounts(row, zohoLedgerBl.GetPurchaseAndExpenseLedger(zohoConfiguration));
+                string taxId = GetZohoTaxId(zohoConfiguration, GetLedgerAmounts(row, zohoLedgerBl.GetAllPurchaseTaxesLedgers(zohoConfiguration)), lines.Sum(l => l.Value));
+                billRequestObject.line_items = lines.Select(l => new CreateBillRequestObject.Line_Items { account_id = Convert.ToInt64(l.Key.LedgerId), rate = l.Value, quantity = 1, tax_id = taxId }).ToArray();
                 new ZohoInvoiceService(zohoConfiguration).CreateZohoBill(billRequestObject);
             }
             catch (Exception e)
@@ -99,9 +102,11 @@ namespace ZohoBusinessLayer
             try
             {
                 // Supplier, invoice number and date are read from the first row; the rows are
-                // taken as lines of one bill.
+                // taken as lines of one bill, each taxed with the tax its row's tax columns make.
                 var billRequestObject = GenerateCreateBillRequestObject(rows[0], purchasePartyNameLedgers);
-                var chartOfAccountLedgers = new ZohoLedgerBl().GetChartOfAccounts(zohoConfiguration);
+                ZohoLedgerBl zohoLedgerBl = new ZohoLedgerBl();
+                var chartOfAccountLedgers = zohoLedgerBl.GetChartOfAccounts(zohoConfiguration);
+                var purchaseTaxLedgers = zohoLedgerBl.GetAllPurchaseTaxesLedgers(zohoConfiguration);
 
                 var lineItems = new CreateBillRequestObject.Line_Items[rows.Count];
                 for (int i = 0; i < rows.Count; i++)
@@ -118,6 +123,7 @@ namespace ZohoBusinessLayer
                     lineItems[i].quantity = Convert.ToDecimal(rows[i]["Inventory_Qty"]);
                     lineItems[i].rate = Convert.ToDecimal(rows[i]["Inventory_Rate"]);
                     lineItems[i].account_id = Convert.ToInt64(purchaseLedger.LedgerId);
+                    lineItems[i].tax_id = GetZohoTaxId(zohoConfiguration, GetLedgerAmounts(rows[i], purchaseTaxLedgers), lineItems[i].quantity * lineItems[i].rate);
                 }
                 billRequestObject.line_items = lineItems;
 
@@ -321,20 +327,7 @@ namespace ZohoBusinessLayer
                     throw new Exception("No sales ledger amount found.");
                 }
 
-                string taxId = null;
-                if (taxes.Any())
-                {
-                    // Several tax columns (CGST and SGST) make a tax group, one (IGST) a tax.
-                    decimal taxPercentage = Math.Round(taxes.Sum(t => t.Value) * 100 / lines.Sum(l => l.Value), 2);
-                    string taxType = taxes.Count > 1 ? "tax_group" : "tax";
-                    var zohoTaxes = JsonConvert.DeserializeObject<GetTaxAccountsResponse>(new ZohoChartAccountService(zohoConfiguration).GetZohoTaxLedgers()).taxes;
-                    var tax = zohoTaxes.FirstOrDefault(t => taxPercentage == t.tax_percentage && taxType.Equals(t.tax_type));
-                    if (tax == null)
-                    {
-                        throw new Exception($"tax of {taxPercentage}% does not exists.");
-                    }
-                    taxId = tax.tax_id;
-                }
+                string taxId = GetZohoTaxId(zohoConfiguration, taxes, lines.Sum(l => l.Value));
 
                 createInvoiceRequestObject.line_items = lines.Select(l => new CreateInvoiceRequestObject.Line_Items { account_id = Convert.ToInt64(l.Key.LedgerId), rate = l.Value, quantity = 1, tax_id = taxId }).ToArray();
 
@@ -345,6 +338,30 @@ namespace ZohoBusinessLayer
                 _logger.Error($"Exception while generating creating invoice request object. Exception: {ExceptionUtility.GetExceptionDetail(e)}");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The id of the Zoho tax whose rate the tax amounts make of the amount; null without tax
+        /// amounts.
+        /// </summary>
+        /// <exception cref="Exception">tax does not exists.</exception>
+        private string GetZohoTaxId(IZohoConfiguration zohoConfiguration, List<KeyValuePair<Ledger, decimal>> taxes, decimal amount)
+        {
+            if (!taxes.Any())
+            {
+                return null;
+            }
+
+            // Several tax columns (CGST and SGST) make a tax group, one (IGST) a tax.
+            decimal taxPercentage = Math.Round(taxes.Sum(t => t.Value) * 100 / amount, 2);
+            string taxType = taxes.Count > 1 ? "tax_group" : "tax";
+            var zohoTaxes = JsonConvert.DeserializeObject<GetTaxAccountsResponse>(new ZohoChartAccountService(zohoConfiguration).GetZohoTaxLedgers()).taxes;
+            var tax = zohoTaxes.FirstOrDefault(t => taxPercentage == t.tax_percentage && taxType.Equals(t.tax_type));
+            if (tax == null)
+            {
+                throw new Exception($"tax of {taxPercentage}% does not exists.");
+            }
+            return tax.tax_id;
         }
 
         /// <summary>

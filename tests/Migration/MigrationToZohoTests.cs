@@ -172,15 +172,42 @@ namespace Tests.Migration
             purchaseTaxes(sheet.ActiveSheet);
             // The hub's screens share their ledger lists: the user refreshes them, so that the purchase taxes replace the sales ones.
             WithDialogsAnswered(() => Call(purchase, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Refresh Ledgers"))));
+            // The bill's GST is on the widgets alone, so over the whole bill it makes no Zoho tax; the user also bills them
+            // apart (a tax group of their 18%) and the stationery without tax.
+            var bills = sheet.ActiveSheet;
+            int Column(IWorksheet rows, string header) => Enumerable.Range(1, 40).First(c => rows.Range[2, c].DisplayText == header);
+            foreach (var (row, number, goods, stationery, tax) in new[] { (4, "B-202-", "4000", "", "360"), (5, "B-203-", "", "1000", "") })
+            {
+                for (int c = 1; c < 40; c++) bills.Range[row, c].Value = bills.Range[3, c].Value;
+                (bills.Range[row, Column(bills, "Invoice_Number")].Value, bills.Range[row, Column(bills, "Cost of Goods Sold")].Value) = (number + Number, goods);
+                (bills.Range[row, Column(bills, "Office Supplies")].Value, bills.Range[row, Column(bills, "Total")].Value) = (stationery, tax == "" ? "1000" : "4720");
+                bills.Range[row, Column(bills, "Input CGST " + Number)].Value = bills.Range[row, Column(bills, "Input SGST " + Number)].Value = tax;
+            }
             WithDialogsAnswered(() => Click(purchase, "btnUpload_Click"));
-            posted = JObject.Parse(new ZohoBaseService(_zoho).SendGetRequest(ConfigurationManager.AppSettings["ZohoBooksUrl"] + "bills?organization_id=60000000001"))["bills"].Single(b => (string)b["bill_number"] == "B-201-" + Number);
-            Assert.Equal((Contact("Chetan Supplies"), "2023-06-12", 5000m), ((string)posted["vendor_id"], (string)posted["date"], (decimal)posted["total"]));
+            Assert.Contains("tax of 14.4% does not exists.", bills.Range[3, Field<int>(purchase, "statusCommentsColumnIndex")].DisplayText);
+            JToken Bill(string number) => JObject.Parse(new ZohoBaseService(_zoho).SendGetRequest(ConfigurationManager.AppSettings["ZohoBooksUrl"] + "bills?organization_id=60000000001"))["bills"].Single(b => (string)b["bill_number"] == number + Number);
+            posted = Bill("B-202-");
+            Assert.Equal((Contact("Chetan Supplies"), "2023-06-12", "460000000000303", "930679000000025423"), ((string)posted["vendor_id"], (string)posted["date"],
+                (string)posted["line_items"].Single()["account_id"], (string)posted["line_items"][0]["tax_id"]));
+            Assert.Equal(("460000000000304", null), ((string)Bill("B-203-")["line_items"].Single()["account_id"], (string)Bill("B-203-")["line_items"][0]["tax_id"]));
 
             var withItems = Fetch<ZohoPurchaseWithInventoryForm>(hub, "btnPurchaseWithInventoryDataMigration_Click", new DateTime(2023, 6, 1), new DateTime(2023, 6, 30));
             sheet = Field<Spreadsheet>(withItems, "purchaseWithInventorySpreadSheet");
             Assert.Equal(("B-201", "Chetan Supplies"), Rows(sheet, "Invoice_Number").Select(r => (r["Invoice_Number"], r["Supplier_Name"])).First());
             WithDialogsAnswered(() => Assert.False((bool)Call(withItems, "PopulateResultDataTableAndValidateData", false)));
             Assert.Contains("Chetan Supplies", Field<List<string>>(withItems, "invalidPurchasePartyNameLedgers"));
+            // The user writes Zoho's supplier and account and a voucher type, and the item is created; the widgets' line takes the tax group of their GST.
+            var lines = sheet.ActiveSheet;
+            lines.Range[3, Field<int>(withItems, "supplierNameColumnIndex")].Value += " " + Number;
+            lines.Range[3, Field<int>(withItems, "invoiceNumberColumnIndex")].Value = "B-204-" + Number;
+            (lines.Range[3, Column(lines, "Purchase_Ledger_Name")].Value, lines.Range[3, Column(lines, "Voucher_Type")].Value) = ("Cost of Goods Sold", "Purchase");
+            lines.Range[3, Field<int>(withItems, "inventoryNameColumnIndex")].Value += " " + Number;
+            lines.Range[3, Field<int>(withItems, "inventoryUnitOfMeasurementColumnIndex")].Value = "Nos";
+            purchaseTaxes(lines);
+            Assert.Equal("Missing Inventory", WithDialogsAnswered(() => Click(withItems, "btnVerify_Click"), "Missing Inventory").Last());
+            WithDialogsAnswered(() => Click(Application.OpenForms.OfType<CreateInventoryForm>().Last(), "btnCreate_Click"));
+            WithDialogsAnswered(() => Click(withItems, "btnUpload_Click"));
+            Assert.Equal("930679000000025423", (string)Bill("B-204-")["line_items"].Single()["tax_id"]);
         }
 
         [Fact]

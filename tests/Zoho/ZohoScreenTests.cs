@@ -115,7 +115,8 @@ namespace Tests.Zoho
             var supplier = new ZohoContactBl().GetZohoContacts(configuration).Single(c => c.Name == "Asha Traders " + Number).LedgerId;
             Assert.Equal(new[] { ("P" + Number, supplier, "2024-04-02"), ("Q" + Number, supplier, "2024-04-02") }, bills.Select(b => ((string)b["bill_number"], (string)b["vendor_id"], (string)b["date"])));
             var line = bills[0]["line_items"].Single();
-            Assert.Equal(("LED Monitor 24in", 1m, 100m, "460000000000304"), ((string)line["name"], (decimal)line["quantity"], (decimal)line["rate"], (string)line["account_id"]));
+            // The rows have no tax amounts, so the line has no tax.
+            Assert.Equal(("LED Monitor 24in", 1m, 100m, "460000000000304", null), ((string)line["name"], (decimal)line["quantity"], (decimal)line["rate"], (string)line["account_id"], (string)line["tax_id"]));
         }
     }
 }

@@ -20,6 +20,10 @@ namespace BusinessEntity.Zoho
             public long account_id { get; set; }
             public decimal rate { get; set; }
             public decimal quantity { get; set; }
+            /// <summary>
+            /// The Zoho tax (or tax group) of the line; null on a line without tax.
+            /// </summary>
+            public string tax_id { get; set; }
         }
     }
 }
