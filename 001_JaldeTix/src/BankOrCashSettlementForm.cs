@@ -563,7 +563,7 @@ namespace JaldeTix
                 inputFolderPath = Path.Combine(inputFolderPath, inputFileName);
 
                 // The loader reads the saved CSV, not the grid, so the sheet must be saved first.
-                // Edits made to the grid after this point are not in ResultDataTable.
+                // The Verify path saves it again after trimming.
                 this.SaveInputFile(inputFolderPath);
 
                 this.EntityMetadata.FilePath = inputFolderPath;
@@ -581,6 +581,7 @@ namespace JaldeTix
                 {
                     // Ledger names are trimmed only on Verify; Upload leaves them as typed.
                     TrimColumnValues("Ledger_Name");
+                    this.SaveInputFile(inputFolderPath);
                 }
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, inputFolderPath);
                 PopulateSummary();
@@ -728,11 +729,12 @@ namespace JaldeTix
                         // loop.
                         _logger.Info(string.Format("*****************START PROCESSING ROW #{0}***********************", rowCnt));
                         this.Validator.Validate(lastRow, this.EntityMetadata);
-                        if(!"NotStarted".Equals(lastRow["Status"].ToString()))
+                        bool isAlreadyProcessed = !"NotStarted".Equals(lastRow["Status"].ToString());
+                        if(isAlreadyProcessed)
                         {
                             _logger.Info(string.Format("*****************ROW #{0} IS ALREADY PROCEED. SKIPPING THE PROCESSING.***********************", rowCnt));
                         }
-                        if(this.PreProcessorUploader != null)
+                        if(!isAlreadyProcessed && this.PreProcessorUploader != null)
                         {
                             _logger.Info("Start Preprocessing the row.");
                             this.PreProcessorUploader.Process(lastRow);
@@ -741,7 +743,10 @@ namespace JaldeTix
 
                         // Upload catches its own exceptions and writes Failed onto lastRow. A
                         // failing group therefore never stops the groups after it.
-                        Upload(lastRow, bankSettlementEntities);
+                        if(!isAlreadyProcessed)
+                        {
+                            Upload(lastRow, bankSettlementEntities);
+                        }
                         // Upload has finished with the lines at this point, so the list can be
                         // emptied and reused for the next group.
                         bankSettlementEntities.Clear();
@@ -769,14 +774,23 @@ namespace JaldeTix
                     // once the loop ends.
                     if(lastRow != null)
                     {
-                        if(this.PreProcessorUploader != null)
+                        this.Validator.Validate(lastRow, this.EntityMetadata);
+                        bool isLastRowAlreadyProcessed = !"NotStarted".Equals(lastRow["Status"].ToString());
+                        if(isLastRowAlreadyProcessed)
+                        {
+                            _logger.Info(string.Format("*****************ROW #{0} IS ALREADY PROCEED. SKIPPING THE PROCESSING.***********************", rowCnt));
+                        }
+                        if(!isLastRowAlreadyProcessed && this.PreProcessorUploader != null)
                         {
                             _logger.Info("Start Preprocessing the row.");
                             this.PreProcessorUploader.Process(lastRow);
                             _logger.Info("Successfull preprocessed the row.");
                         }
 
-                        Upload(lastRow, bankSettlementEntities);
+                        if(!isLastRowAlreadyProcessed)
+                        {
+                            Upload(lastRow, bankSettlementEntities);
+                        }
                         foreach(DataRow finalDR in lastRows)
                         {
                             finalDR["StatusComments"] = lastRow["StatusComments"];
@@ -1088,7 +1102,7 @@ namespace JaldeTix
                         int indexForCostCentre = data.IndexOf("</SERVICETAXDETAILS.LIST>") + "</SERVICETAXDETAILS.LIST>".Length;
                         data = data.Insert(indexForCostCentre, costCentreData);
                         data = data.Replace("@CostCentreName", this.stringUtility.HandleSpecialCharacterForRequest(costCentreName));
-                        data = data.Replace("@CostCentreAmount", this.stringUtility.HandleSpecialCharacterForRequest(debitAmount.ToString()));
+                        data = data.Replace("@CostCentreAmount", this.stringUtility.HandleSpecialCharacterForRequest(bankStatement.Amount.ToString()));
                         string categoryName = this.GetCostCentreCategory(costCentreName);
                         data = data.Replace("@CostCentreCategory", this.stringUtility.HandleSpecialCharacterForRequest(categoryName));
                     }
@@ -1681,9 +1695,8 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
                 
-                // Setup runs only when the workbook has more than one sheet grid; a single-sheet
-                // workbook skips it.
-                if(args.GridCollection != null && args.GridCollection.Count > 1)
+                // Setup runs when the workbook has at least one sheet grid.
+                if(args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1825,7 +1838,7 @@ namespace JaldeTix
                 {
                     Columns =
                 {
-                    new DataColumn("Date",typeof(DateTime)),
+                    new DataColumn("Date",typeof(string)),
                     new DataColumn("Ledger_Name",typeof(string)),
                     new DataColumn("Deposit",typeof(decimal)),
                     new DataColumn("Withdrawl",typeof(decimal)),
@@ -1954,8 +1967,8 @@ namespace JaldeTix
                     return;
                 }
 
-                // Set before the work and cleared after it; an exception in between leaves it set
-                // and skips later changes.
+                // Set before the work and cleared after it, or in the catch block when the work
+                // throws.
                 this.cellValueChangedEventTriggered = true;
                 var cellValue = bankOrCashSpreadSheet.ActiveSheet.Range[e.Range.Row, e.Range.Column].Value;
                 HighlightMissingLedgerName(e.Range.Row, e.Range.Column, cellValue);
@@ -1965,6 +1978,7 @@ namespace JaldeTix
             }
             catch(Exception ex)
             {
+                this.cellValueChangedEventTriggered = false;
                 var message = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(message);
                 ShowErrorMessage(message);
@@ -2362,9 +2376,9 @@ namespace JaldeTix
                     dataValidationForDate.ErrorBoxTitle = "Error";
                     dataValidationForDate.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidationForDate.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // The DateTime.MinValue bound admits any date, so only the type is enforced.
-                    // The bound is written in the current culture's date format.
-                    dataValidationForDate.FirstFormula = DateTime.MinValue.ToString();
+                    // The bound of serial 1 (the first spreadsheet date) admits any date, so only
+                    // the type is enforced.
+                    dataValidationForDate.FirstFormula = "1";
                     dataValidationForDate.ShowPromptBox = true;
 
                     var dataValidationForInstrumentDate = bankOrCashSpreadSheet.ActiveSheet.Range[i, this.instrumentDateColumnIndex].DataValidation;
@@ -2373,7 +2387,7 @@ namespace JaldeTix
                     dataValidationForInstrumentDate.ErrorBoxTitle = "Error";
                     dataValidationForInstrumentDate.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidationForInstrumentDate.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    dataValidationForInstrumentDate.FirstFormula = DateTime.MinValue.ToString();
+                    dataValidationForInstrumentDate.FirstFormula = "1";
                     dataValidationForInstrumentDate.ShowPromptBox = true;
                 }
             }
@@ -3399,9 +3413,9 @@ namespace JaldeTix
                 int rowCount = bankOrCashSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int colCount = bankOrCashSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool isLastValidationErorrCellFound = false;
-                for(int i = this.currentRowValidationIndex; i < rowCount; i++)
+                for(int i = this.currentRowValidationIndex; i <= rowCount; i++)
                 {
-                    for(int j = this.currentColumnValidationIndex; j < colCount; j++)
+                    for(int j = this.currentColumnValidationIndex; j <= colCount; j++)
                     {
                         if(bankOrCashSpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                         {
