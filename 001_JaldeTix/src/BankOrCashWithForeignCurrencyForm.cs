@@ -540,6 +540,7 @@ namespace JaldeTix
                 if (showSuccessPopUp)
                 {
                     TrimColumnValues("Ledger_Name");
+                    SaveInputFile(inputFolderPath);
                 }
                 PreProcessorLoader.ReadData(this.ResultDataTable, inputFolderPath);
                 PopulateSummary();
@@ -1758,9 +1759,9 @@ namespace JaldeTix
                     bankOrCashSpreadSheet.ActiveSheet = bankOrCashSpreadSheet.Workbook.Worksheets[0];
                     SetSheetMaxRowCount();
                 }
-                // Setup runs only for workbooks with more than one sheet, such as the company
-                // template once its hidden list sheets exist.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // Setup runs for any workbook with at least one sheet, the company template and
+                // a file of one sheet alike.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1901,7 +1902,7 @@ namespace JaldeTix
                 DataTable dataTable = new DataTable
                 {
                     Columns = {
-                    new DataColumn("Date",typeof(DateTime)),
+                    new DataColumn("Date",typeof(string)),
                     new DataColumn("Ledger_Name",typeof(string)),
                     new DataColumn("LocalDeposit",typeof(decimal)),
                     new DataColumn("LocalWithdrawal",typeof(decimal)),
@@ -2037,6 +2038,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage);
@@ -2180,10 +2182,10 @@ namespace JaldeTix
                     }
                 }
                 lblTotalRecord.Text = "Total Records: " + (startIndex - actualStartDataRow +1).ToString();
-                // Only a column whose row-1 header is exactly Payment/Withdrawal or
-                // Receipt/Deposit changes the totals. Edits elsewhere refresh only the record
-                // count and the closing balance.
-                if ("Payment/Withdrawal".Equals(this.bankOrCashSpreadSheet.ActiveSheet.Range[1, currentColumnIndex].Value))
+                // Only a column whose row-1 header is exactly Payment/Withdrawal_Local Currency or
+                // Receipt/Deposit_Local Currency changes the totals. Edits elsewhere refresh only
+                // the record count and the closing balance.
+                if ("Payment/Withdrawal_Local Currency".Equals(this.bankOrCashSpreadSheet.ActiveSheet.Range[1, currentColumnIndex].Value))
                 {
                     int totalRowsInSheet = this.bankOrCashSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                     // Payment/Withdrawal feeds totalCredit and Receipt/Deposit feeds totalDebit,
@@ -2211,7 +2213,7 @@ namespace JaldeTix
                     string totalDebitAmountString = this.stringUtility.GetLocalCurrencyData(totalCredit);
                     lblTotalCredit.Text = $"Total Credit: {totalDebitAmountString}";
                 }
-                if ("Receipt/Deposit".Equals(this.bankOrCashSpreadSheet.ActiveSheet.Range[1, currentColumnIndex].Value))
+                if ("Receipt/Deposit_Local Currency".Equals(this.bankOrCashSpreadSheet.ActiveSheet.Range[1, currentColumnIndex].Value))
                 {
                     int totalRowsInSheet = this.bankOrCashSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                     totalDebit = 0;
@@ -2491,7 +2493,7 @@ namespace JaldeTix
                     invoiceDateDataValidation.ErrorBoxTitle = "Error";
                     invoiceDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     invoiceDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    invoiceDateDataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    invoiceDateDataValidation.FirstFormula = "1";
                     invoiceDateDataValidation.ShowPromptBox = true;
 
                     IDataValidation instrumentDateDataValidation = this.bankOrCashSpreadSheet.ActiveSheet.Range[rowIndex, instrumentDateColumnIndex].DataValidation;
@@ -2500,7 +2502,7 @@ namespace JaldeTix
                     instrumentDateDataValidation.ErrorBoxTitle = "Error";
                     instrumentDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     instrumentDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    instrumentDateDataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    instrumentDateDataValidation.FirstFormula = "1";
                     instrumentDateDataValidation.ShowPromptBox = true;
                 }
             }
@@ -3515,9 +3517,9 @@ namespace JaldeTix
                 int totalRows = bankOrCashSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int totalColumns = bankOrCashSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool found = false;
-                for (int rowIndex = currentRowValidationIndex; rowIndex < totalRows; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= totalRows; rowIndex++)
                 {
-                    for (int columnIndex = currentColumnValidationIndex; columnIndex < totalColumns; columnIndex++)
+                    for (int columnIndex = currentColumnValidationIndex; columnIndex <= totalColumns; columnIndex++)
                     {
                         if (bankOrCashSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
                         {
