@@ -305,10 +305,10 @@ namespace JaldeTix
                 if (copyPasteEventTriggered) { return; }
                 if (cellValueChangedEventTriggered) { return; }
                 if (e.Range.Row < actualDataStartRow) { return; }
-                if (e.OldValue.Equals(e.NewValue)) { return; }
+                if (object.Equals(e.OldValue, e.NewValue)) { return; }
 
-                // The flag is cleared again only at the end of the try block, after all derived
-                // cells have been written.
+                // The flag is cleared again at the end of the try block, after all derived
+                // cells have been written, or in the catch block when validation throws.
                 cellValueChangedEventTriggered = true;
 
                 // The Status columns only change the progress message; the same validation still
@@ -338,6 +338,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 var msg = $"Exception while handling active sheet value change event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(msg);
                 ShowErrorMessage(msg);
@@ -744,9 +745,9 @@ namespace JaldeTix
 
                 bool foundComment = false;
 
-                for (int i = currentRowValidationIndex; i < totalRows; i++)
+                for (int i = currentRowValidationIndex; i <= totalRows; i++)
                 {
-                    for (int j = currentColumnValidationIndex; j < totalCols; j++)
+                    for (int j = currentColumnValidationIndex; j <= totalCols; j++)
                     {
                         if (creditNotesSpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                         {
