@@ -212,15 +212,15 @@ namespace JaldeTix
         {
             try
             {
-                // When the template file is missing there is nothing to clear and the call does
-                // nothing.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                // When the company template file is missing there is nothing to clear and the call
+                // does nothing.
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
 
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet sheet = workbook.Worksheets[0];
@@ -237,7 +237,7 @@ namespace JaldeTix
                         int lastColumn = sheet.UsedRange.Columns.Count();
                         int lastRow = creditNotesSpreadSheet.ActiveGrid.RowCount;
                         sheet.Range[actualDataStartRow, 1, lastRow, lastColumn].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
 
                     }
                 }
