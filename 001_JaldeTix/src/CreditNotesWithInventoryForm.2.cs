@@ -120,7 +120,7 @@ namespace JaldeTix
                     if (noOfRows > 0)
                     {
                         int noOfColumns = worksheet.UsedRange.Columns.Count();
-                        for (int column = 1; column < noOfColumns; column++)
+                        for (int column = 1; column <= noOfColumns; column++)
                         {
                             if ("Inventory_UOM".ToUpper().Equals(worksheet.Range[actualDataStartRow - 1, column].Value.ToUpper()))
                             {
@@ -129,11 +129,10 @@ namespace JaldeTix
                             }
                         }
                     }
-                    // Unlike the inventory name method, there is no check that the Inventory_UOM
-                    // header was found, so inventoryUnitColumn can still be -1 when this range is
-                    // built.
-                    var billPartyNameCell = worksheet.Range[startRow, inventoryUnitColumn, noOfRows, inventoryUnitColumn];
-                    var billPartyNameDataValidation = billPartyNameCell.DataValidation;
+                    // The range is only built when the Inventory_UOM header was found; otherwise
+                    // no unit validation is written.
+                    var billPartyNameCell = inventoryUnitColumn != -1 ? worksheet.Range[startRow, inventoryUnitColumn, noOfRows, inventoryUnitColumn] : null;
+                    var billPartyNameDataValidation = billPartyNameCell != null ? billPartyNameCell.DataValidation : null;
                     units.Sort();
                     if (workbook.Worksheets.Where(w => "STOCK_UNITS".Equals(w.Name)).Count() == 0)
                     {
@@ -142,7 +141,7 @@ namespace JaldeTix
                     var stockItemUnits = workbook.Worksheets["STOCK_UNITS"];
                     stockItemUnits.Clear();
                     stockItemUnits.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
-                    if (units.Count > 0)
+                    if (billPartyNameDataValidation != null && units.Count > 0)
                     {
                         // Duplicate unit names are removed here because the same base unit can
                         // belong to several stock items; only the distinct values go into the list
