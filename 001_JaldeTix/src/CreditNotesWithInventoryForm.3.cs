@@ -423,12 +423,12 @@ namespace JaldeTix
                     }
                 }
 
-                // This parse overwrites the value from the Value check, so the return comes from
-                // DisplayText. When DisplayText does not parse, the method returns 0 even if Value
-                // held a number.
+                // When DisplayText parses, the return comes from DisplayText. When it does not
+                // parse, the value from the Value check is kept.
                 var displayValueObj = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
-                if (decimal.TryParse(displayValueObj, out value))
+                if (decimal.TryParse(displayValueObj, out decimal displayValue))
                 {
+                    value = displayValue;
                     bool hasValidDisplayDecimal = HasValidDecimal(displayValueObj);
                     if (!hasValidDisplayDecimal)
                     {
@@ -533,8 +533,8 @@ namespace JaldeTix
                 }
 
                 // Trimming and rounding run only on the verify path. They change the grid after
-                // the CSV was saved, but ReadData reads the CSV that was saved earlier, so these
-                // edits are not in this load.
+                // the CSV was saved, so the grid is saved again and the table rebuilt from that
+                // file, because ReadData copies the rows the loader read when the table was built.
                 if (showSuccessPopUp)
                 {
                     TrimColumnValues("Customer_Name");
@@ -547,6 +547,8 @@ namespace JaldeTix
                     RoundOffColumn("Discount");
 
                     CalculateInventoryAmount();
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
