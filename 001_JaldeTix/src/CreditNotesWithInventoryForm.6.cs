@@ -279,10 +279,9 @@ namespace JaldeTix
                         orgInvoicDateDataValidation.ErrorBoxTitle = "Error";
                         orgInvoicDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         orgInvoicDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime dt = DateTime.MinValue;
-                        // DateTime.MinValue as the lower bound accepts any date. Its text form
-                        // follows the current culture.
-                        orgInvoicDateDataValidation.FirstFormula = dt.ToString();
+                        // Serial 1 (the first spreadsheet date) as the lower bound accepts any
+                        // real date.
+                        orgInvoicDateDataValidation.FirstFormula = "1";
                         orgInvoicDateDataValidation.ShowPromptBox = true;
 
                         IDataValidation cnDateDataValidation = this.creditNotesWithInventorySpreadSheet.ActiveSheet.Range[currentRow, this.cnDateColumnIndex].DataValidation;
@@ -291,8 +290,7 @@ namespace JaldeTix
                         cnDateDataValidation.ErrorBoxTitle = "Error";
                         cnDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         cnDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        dt = DateTime.MinValue;
-                        cnDateDataValidation.FirstFormula = dt.ToString();
+                        cnDateDataValidation.FirstFormula = "1";
                         cnDateDataValidation.ShowPromptBox = true;
                     }
                 }
@@ -339,8 +337,8 @@ namespace JaldeTix
                     this.creditNotesWithInventorySpreadSheet.ActiveSheet = this.creditNotesWithInventorySpreadSheet.Workbook.Worksheets[0];
                 }
 
-                // Setup runs only when more than one grid was loaded.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // Setup runs only when at least one grid was loaded.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -625,13 +623,13 @@ namespace JaldeTix
                     return;
                 }
 
-                // An unchanged value skips all work. The comparison calls Equals on OldValue.
-                if (e.OldValue.Equals(e.NewValue))
+                // An unchanged value skips all work. An empty cell's OldValue is null.
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
 
-                // The flag is set here and cleared only at the end of the normal path.
+                // The flag is set here and cleared at the end of the normal path or in the catch block.
                 cellValueChangedEventTriggered = true;
 
                 //Updating status message cell
@@ -662,6 +660,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var errorMessage = $"Exception while handling cell value changed event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
