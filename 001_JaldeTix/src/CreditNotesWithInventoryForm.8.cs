@@ -453,9 +453,9 @@ namespace JaldeTix
 
                 // The scan resumes from the saved row and column, so each click moves on from the
                 // last cell shown. A cell counts as an error only when it has a comment.
-                for (int i = currentRowValidationIndex; i < rowCount; i++)
+                for (int i = currentRowValidationIndex; i <= rowCount; i++)
                 {
-                    for (int j = currentColumnValidationIndex; j < columnCount; j++)
+                    for (int j = currentColumnValidationIndex; j <= columnCount; j++)
                     {
                         //Move cursor to next cell containing comment
                         if (creditNotesWithInventorySpreadSheet.ActiveSheet.Range[i, j].Comment != null)
