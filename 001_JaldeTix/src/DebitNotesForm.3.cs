@@ -407,7 +407,7 @@ namespace JaldeTix
                     return;
                 }
 
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -444,12 +444,13 @@ namespace JaldeTix
                 SetTotalRecords();
                 SetFinalTotal();
                 ResetProgressBar();
-                // Cleared only after all writes in this handler, so they do not trigger nested
-                // validation.
+                // Cleared after all writes in this handler, so they do not trigger nested
+                // validation; the catch block clears it too.
                 cellValueChangedEventTriggered = false;
             }
             catch (Exception exception)
             {
+                cellValueChangedEventTriggered = false;
                 string message = "Exception while handling cell value changed event. Excpetion: " +
                                  global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 DebitNotesForm._logger.Error(message);
@@ -697,9 +698,9 @@ namespace JaldeTix
                     this.SetSheetMaxRowCount();
                 }
 
-                // Events, data types and formats are set up only when the loaded workbook produced
-                // more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // Events, data types and formats are set up when the loaded workbook produced at
+                // least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     this.ResetStatusColumnBackColor();
                     this.SetDataTypeOnSheet();
