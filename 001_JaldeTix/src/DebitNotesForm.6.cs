@@ -243,7 +243,7 @@ namespace JaldeTix
                     if (debitNotesSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int totalColumns = inputWorksheet.UsedRange.Columns.Count();
-                        for (int colIndex = 1; colIndex < totalColumns; colIndex++)
+                        for (int colIndex = 1; colIndex <= totalColumns; colIndex++)
                         {
                             // The header is matched case-insensitively, so "rounding off" also
                             // qualifies. Every matching column contributes one ledger name.
