@@ -249,7 +249,7 @@ namespace JaldeTix
                 sellerAddress.Append(("," + stringUtility.HandleSpecialCharacterForRequest(row["Seller_Address2"].ToString())));
                 string sellerAddressMerge = sellerAddress.ToString().TrimEnd(',');
 
-                xmlRequest = xmlRequest.Replace(@"@SellerAddress", stringUtility.HandleSpecialCharacterForRequest(sellerAddressMerge));
+                xmlRequest = xmlRequest.Replace(@"@SellerAddress", sellerAddressMerge);
 
                 // If Total is blank or does not parse, TryParse leaves the amount at zero, so the
                 // supplier line is sent as 0. Otherwise Total is rounded half away from zero to
@@ -309,7 +309,7 @@ namespace JaldeTix
                 }
 
                 xmlRequest = xmlRequest.Replace(@"@SupplierAddress1", stringUtility.HandleSpecialCharacterForRequest(supplierAddress1));
-                xmlRequest = xmlRequest.Replace(@"@SupplierAddress", stringUtility.HandleSpecialCharacterForRequest(supplierAddressMerge));
+                xmlRequest = xmlRequest.Replace(@"@SupplierAddress", supplierAddressMerge);
                 xmlRequest = xmlRequest.Replace(@"@SupplierState", stringUtility.HandleSpecialCharacterForRequest(supplierState));
                 xmlRequest = xmlRequest.Replace(@"@SupplierEmail", stringUtility.HandleSpecialCharacterForRequest(supplierEmail));
                 xmlRequest = xmlRequest.Replace(@"@SupplierGSTIN", stringUtility.HandleSpecialCharacterForRequest(supplierGSTIN));
@@ -783,6 +783,10 @@ namespace JaldeTix
                     debitNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
                 var displayText = debitNotesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return num;
+                }
                 if (decimal.TryParse(displayText, out num) && !HasValidDecimal(displayText))
                 {
                     num = Math.Round(num, 2, MidpointRounding.AwayFromZero);
