@@ -115,9 +115,9 @@ namespace JaldeTix
 
                 bool foundNextValidationError = false;
 
-                for (int rowIndex = currentRowValidationIndex; rowIndex < rowCount; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= rowCount; rowIndex++)
                 {
-                    for (int columnIndex = currentColumnValidationIndex; columnIndex < columnCount; columnIndex++)
+                    for (int columnIndex = currentColumnValidationIndex; columnIndex <= columnCount; columnIndex++)
                     {
                         // stop at the next cell that has a comment
                         if (debitNotesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
