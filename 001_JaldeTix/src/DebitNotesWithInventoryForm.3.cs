@@ -275,6 +275,10 @@ namespace JaldeTix
                 }
 
                 var dispVal = debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(dispVal, out _))
+                {
+                    return decimalValue;
+                }
 
                 if (decimal.TryParse(dispVal, out decimalValue) && !HasValidDecimal(dispVal))
                 {
@@ -384,6 +388,10 @@ namespace JaldeTix
                     RoundOffColumn("Inventory_Rate");
                     RoundOffColumn("Discount");
                     CalculateInventoryAmount();
+                    // Save again and rebuild the table from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    this.SaveInputFile(filePath);
+                    this.ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, filePath);
