@@ -272,9 +272,10 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // Using DateTime.MinValue as the lower bound accepts any date the sheet
-                        // can hold, so the rule only rejects values that are not dates.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // Using serial 1 (the first spreadsheet date) as the lower bound accepts
+                        // any date the sheet can hold, so the rule only rejects values that are not
+                        // dates.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
 
                         var dataValidation2 = debitNotesWithInventorySpreadSheet.ActiveSheet.Range[currentRow, dnDateColumnIndex].DataValidation;
@@ -283,7 +284,7 @@ namespace JaldeTix
                         dataValidation2.ErrorBoxTitle = "Error";
                         dataValidation2.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation2.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        dataValidation2.FirstFormula = DateTime.MinValue.ToString();
+                        dataValidation2.FirstFormula = "1";
                         dataValidation2.ShowPromptBox = true;
                     }
                 }
@@ -329,9 +330,9 @@ namespace JaldeTix
                     debitNotesWithInventorySpreadSheet.ActiveSheet = debitNotesWithInventorySpreadSheet.Workbook.Worksheets[0];
                 }
 
-                // Setup runs only when the load produced more than one grid; otherwise no
+                // Setup runs only when the load produced at least one grid; otherwise no
                 // validation, formats or cell handlers are attached.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     // Handlers are attached after validation and formats are set, so this setup
                     // does not pass through the run-time checks.
@@ -605,7 +606,7 @@ namespace JaldeTix
 
                 // An unchanged value means no work, so re-entering the same value does not trigger
                 // a recalculation.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -642,6 +643,8 @@ namespace JaldeTix
             {
                 string errorMessage = $"Exception while handling cell value changed event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(errorMessage);
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 ShowErrorMessage(errorMessage, false);
             }
         }
