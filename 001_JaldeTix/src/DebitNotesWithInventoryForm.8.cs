@@ -638,9 +638,9 @@ namespace JaldeTix
                 var hasValid = false;
                 // The row starts where the last hit was. The inner loop starts at the stored
                 // column, so only the first row scanned is partial.
-                for (var i = currentRowValidationIndex; i < rowCount; i++)
+                for (var i = currentRowValidationIndex; i <= rowCount; i++)
                 {
-                    for (var j = currentColumnValidationIndex; j < colCount; j++)
+                    for (var j = currentColumnValidationIndex; j <= colCount; j++)
                     {
                         var c = debitNotesWithInventorySpreadSheet.ActiveSheet.Range[i, j].Comment;
                         if (c != null)
