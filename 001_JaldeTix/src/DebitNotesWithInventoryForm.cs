@@ -186,8 +186,8 @@ namespace JaldeTix
             {
                 // The path is worked out again on every read. When the reset toggle is active, the
                 // company's own template is used if it exists; otherwise, and whenever the toggle
-                // is off, the shared base template is used. Every load, clear and save in this
-                // form goes through this property, so they all hit the same file.
+                // is off, the shared base template is used. Every load and dropdown save in this
+                // form goes through this property; ClearTemplateFile works on the company template.
                 if (this.toggleResetButton.ToggleState.Equals(Syncfusion.Windows.Forms.Tools.ToggleButtonState.Active))
                 {
                     if (!(string.IsNullOrWhiteSpace(this.CompanyTemplateFilePath)) && this.fileUtility.IsFileExists(this.CompanyTemplateFilePath))
@@ -266,7 +266,7 @@ namespace JaldeTix
         {
             try
             {
-                if (this.fileUtility.IsFileExists(this.CsvTemplateFilePath))
+                if (this.fileUtility.IsFileExists(this.CompanyTemplateFilePath))
                 {
                     // The template is only cleared when the file exists. Otherwise nothing happens
                     // and no file is created.
@@ -278,7 +278,7 @@ namespace JaldeTix
                         // Each routine opens, edits and saves the template on its own. The
                         // dropdown setters therefore each read what the previous one saved, and
                         // every one of them touches the file on disk.
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(this.CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet sheet = workbook.Worksheets[0];
 
@@ -298,7 +298,7 @@ namespace JaldeTix
                         // this clears rows 3 to 50 across columns 1 to 20.
                         sheet.Range[this.actualDataStartRow, 1, lastRow, lastColumn].Clear();
 
-                        workbook.SaveAs(this.CsvTemplateFilePath);
+                        workbook.SaveAs(this.CompanyTemplateFilePath);
                     }
                 }
             }
@@ -744,7 +744,7 @@ namespace JaldeTix
                     if (lastRowActiveGrid > 0)
                     {
                         int totalColumns = dataEntrySheet.UsedRange.Columns.Count();
-                        for (int currenthHeaderIndex = 1; currenthHeaderIndex < totalColumns; currenthHeaderIndex++)
+                        for (int currenthHeaderIndex = 1; currenthHeaderIndex <= totalColumns; currenthHeaderIndex++)
                         {
                             if ("Inventory_UOM".ToUpper().Equals(dataEntrySheet.Range[actualDataStartRow - 1, currenthHeaderIndex].Value.ToUpper()))
                             {
@@ -756,7 +756,7 @@ namespace JaldeTix
 
                     // The unit column found in the header row is used to build the validation
                     // range.
-                    IDataValidation dataValidation = dataEntrySheet.Range[startingRowIndex, columnIndex, lastRowActiveGrid, columnIndex].DataValidation;
+                    IDataValidation dataValidation = columnIndex != -1 ? dataEntrySheet.Range[startingRowIndex, columnIndex, lastRowActiveGrid, columnIndex].DataValidation : null;
 
                     this.units.Sort();
 
@@ -771,7 +771,7 @@ namespace JaldeTix
                     // The unit list sheet is hidden, so it only serves as the dropdown source.
                     stockUnitsSheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
 
-                    if (this.units.Count > 0)
+                    if (dataValidation != null && this.units.Count > 0)
                     {
                         // Duplicates are removed again before writing, so each unit appears once
                         // in the dropdown even if units gained repeats after loading.
