@@ -872,7 +872,7 @@ namespace JaldeTix.ECommerce.Amazon.B2B
                         amazonSetting.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         amazonSetting.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         amazonSetting.GiftWrapExpenseLedgerName = cbGiftWrapLedgerName.Text != null ? cbGiftWrapLedgerName.Text.ToString() : string.Empty;
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             amazonSetting.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1206,8 +1206,12 @@ namespace JaldeTix.ECommerce.Amazon.B2B
         {
             try
             {
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 string selectedSalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
-                // The chosen ledger is applied to every row, for both states and all rates.
+                // In common mode the chosen ledger is applied to every row, for both states and all rates.
                 foreach (var settings in AmazonSettingsList)
                 {
                     settings.SalesLedger = selectedSalesLedger;
