@@ -273,8 +273,8 @@ namespace JaldeTix.ECommerce.Amazon.B2B
                     this.cbSalesLedgerNames.Enabled = this.rbCommonSalesLedger.Checked;
                     if (!String.IsNullOrWhiteSpace(this.AmazonSettingsList[0].SalesLedger))
                     {
-                        // If setting Text or the data source changes the selected value,
-                        // cbSalesLedgerNames_SelectedValueChanged writes it into every loaded row.
+                        // In common mode, if setting Text or the data source changes the selected
+                        // value, cbSalesLedgerNames_SelectedValueChanged writes it into every loaded row.
                         this.cbSalesLedgerNames.Text = this.AmazonSettingsList[0].SalesLedger;
                     }
                     if (!String.IsNullOrWhiteSpace(this.AmazonSettingsList[0].ShippingExpenseLedgerName))
@@ -884,9 +884,9 @@ namespace JaldeTix.ECommerce.Amazon.B2B
                         amazonSetting.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : String.Empty;
                         amazonSetting.GiftWrapExpenseLedgerName = this.cbGiftWrapLedgerName.Text != null ? cbGiftWrapLedgerName.Text.ToString() : String.Empty;
 
-                        // When the common sales ledger combo has a value, it overwrites
+                        // In common sales ledger mode, when the combo has a value, it overwrites
                         // SalesLedger on every row.
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             amazonSetting.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1222,8 +1222,12 @@ namespace JaldeTix.ECommerce.Amazon.B2B
         {
             try
             {
-                // The chosen ledger is written into every settings row, whichever tax rate or
-                // state the row has.
+                // In common sales ledger mode, the chosen ledger is written into every settings
+                // row, whichever tax rate or state the row has.
+                if (!this.rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 var value = cbSalesLedgerNames.SelectedValue.ToString();
                 foreach (var record in this.AmazonSettingsList)
                 {
