@@ -930,7 +930,7 @@ namespace JaldeTix.ECommerce.Amazon.B2C
                         amazonSettings.GiftWrapExpenseLedgerName = this.cbGiftWrapLedgerName.Text != null ? this.cbGiftWrapLedgerName.Text.ToString() : string.Empty;
                         // With no selection in the common sales ledger box, each row keeps the
                         // ledger it already has.
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             amazonSettings.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1253,8 +1253,13 @@ namespace JaldeTix.ECommerce.Amazon.B2C
         {
             try
             {
-                // Every settings row receives the chosen ledger, whatever sales ledger mode is
-                // selected; the grid is rebound and refreshed so the new values show.
+                // In common sales ledger mode every settings row receives the chosen ledger; the
+                // grid is rebound and refreshed so the new values show.
+                if (!this.rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
+
                 string selectedSalesLedgerName = this.cbSalesLedgerNames.SelectedValue.ToString();
                 foreach(AmazonSettings amazonSettings in this.AmazonSettingsList)
                 {
