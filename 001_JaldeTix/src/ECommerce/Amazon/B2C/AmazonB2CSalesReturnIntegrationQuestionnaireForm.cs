@@ -939,7 +939,7 @@ namespace JaldeTix.ECommerce.Amazon.B2C
                         amazonSettings.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? this.cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         amazonSettings.GiftWrapExpenseLedgerName = this.cbGiftWrapLedgerName.Text != null ? this.cbGiftWrapLedgerName.Text.ToString() : string.Empty;
 
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             amazonSettings.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1265,6 +1265,10 @@ namespace JaldeTix.ECommerce.Amazon.B2C
             {
                 // Pushes the chosen ledger into every settings row, then rebinds so the grid shows
                 // it.
+                if (!this.rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 string salesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                 foreach (AmazonSettings amazonSettings in this.AmazonSettingsList)
                 {
