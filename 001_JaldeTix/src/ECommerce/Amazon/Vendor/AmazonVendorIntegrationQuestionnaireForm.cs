@@ -877,8 +877,8 @@ namespace JaldeTix.ECommerce.Amazon.Vendor
                         amazonSetting.IsCommonSalesLedger = rbCommonSalesLedger.Checked;
                         amazonSetting.IsCommonGstLedger = rbCommonGstLedger.Checked;
 
-                        // Whenever the combo has a selection, its ledger is copied onto every row.
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        // In common sales ledger mode, the combo's ledger is copied onto every row.
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             amazonSetting.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1205,7 +1205,12 @@ namespace JaldeTix.ECommerce.Amazon.Vendor
         {
             try
             {
-                // The new ledger is pushed to every settings row, whatever the sales ledger mode.
+                // In common sales ledger mode, the new ledger is pushed to every settings row.
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
+
                 var ledgerName = cbSalesLedgerNames.SelectedValue.ToString();
                 foreach (var amazonSetting in AmazonSettingsList)
                 {
