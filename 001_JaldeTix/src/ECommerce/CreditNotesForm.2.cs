@@ -188,8 +188,8 @@ namespace JaldeTix.ECommerce
 
 		/// <summary>
 		/// Reads the template file and stores the row-two names under every "Rounding Off" header,
-		/// replacing any earlier list. The column loop starts at one and stops before the last used
-		/// column, so that column is never read.
+		/// replacing any earlier list. The column loop runs from one through the last used
+		/// column.
 		/// </summary>
 		private void SetInputRoundingOffLedgers()
 		{
@@ -207,7 +207,7 @@ namespace JaldeTix.ECommerce
 					if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
 					{
 						int totalColumns = inputLedgersWorksheet.UsedRange.Columns.Count();
-						for (int columnIndex = 1; columnIndex < totalColumns; columnIndex++)
+						for (int columnIndex = 1; columnIndex <= totalColumns; columnIndex++)
 						{
 							if ("Rounding Off".ToUpper().Equals(inputLedgersWorksheet.Range[1, columnIndex].Value.ToUpper()))
 							{
@@ -551,9 +551,14 @@ namespace JaldeTix.ECommerce
 				}
 
 				// Checked a second time against the display text because the displayed string can
-				// differ from the raw value; the return value comes from this parse, so a display
-				// text that does not parse returns zero even if the raw value parsed.
+				// differ from the raw value; the return value comes from this parse, and a display
+				// text that does not parse returns the value parsed from the raw value.
 				string datagridCellValue = creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+				if (!decimal.TryParse(datagridCellValue, out _))
+				{
+					return cellValue;
+				}
+
 				if (decimal.TryParse(datagridCellValue, out cellValue))
 				{
 					if (!HasValidDecimal(datagridCellValue))
@@ -595,7 +600,7 @@ namespace JaldeTix.ECommerce
 
 		/// <summary>
 		/// Same approach as the rounding-off loader, applied to "Expenses / Income" headers; it
-		/// skips the last column and leaves an empty list when the grid has no rows.
+		/// leaves an empty list when the grid has no rows.
 		/// </summary>
 		private void SetInputExpenseLedgers()
 		{
@@ -611,7 +616,7 @@ namespace JaldeTix.ECommerce
 					if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
 					{
 						int totalColumns = inputLedgersWorksheet.UsedRange.Columns.Count();
-						for (int columnIndex = 1; columnIndex < totalColumns; columnIndex++)
+						for (int columnIndex = 1; columnIndex <= totalColumns; columnIndex++)
 						{
 							if ("Expenses / Income".ToUpper().Equals(inputLedgersWorksheet.Range[1, columnIndex].Value.ToUpper()))
 							{
