@@ -56,7 +56,7 @@ namespace JaldeTix.ECommerce
                     {
                         int columnsCount = sheet.UsedRange.Columns.Count();
 
-                        for (int columnIndex = 1; columnIndex < columnsCount; columnIndex++)
+                        for (int columnIndex = 1; columnIndex <= columnsCount; columnIndex++)
                         {
                             // Row 1 of the template holds the ledger group and row 2 the ledger
                             // name. For example, a column headed "Duties and Taxes" over "Output
@@ -104,7 +104,7 @@ namespace JaldeTix.ECommerce
                     {
                         int columnsCount = sheet.UsedRange.Columns.Count();
 
-                        for (int columnIndex = 1; columnIndex < columnsCount; columnIndex++)
+                        for (int columnIndex = 1; columnIndex <= columnsCount; columnIndex++)
                         {
                             // This matches the same way as the tax scan, keyed on the "Sales"
                             // group heading.
@@ -439,6 +439,8 @@ namespace JaldeTix.ECommerce
                     this.TrimColumnValues("Customer_Name");
                     this.TrimColumnValues("Invoice_Number");
                     this.TrimColumnValues("CN_Number");
+                    this.SaveInputFile(inputFolderPath);
+                    this.ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 // Rows are read from the CSV saved above, not from the live grid.
@@ -686,7 +688,7 @@ namespace JaldeTix.ECommerce
                     {
                         int columnsCount = sheet.UsedRange.Columns.Count();
 
-                        for (int columnIndex = 1; columnIndex < columnsCount; columnIndex++)
+                        for (int columnIndex = 1; columnIndex <= columnsCount; columnIndex++)
                         {
                             if ("Expenses / Income".ToUpper().Equals(sheet.Range[1, columnIndex].Value.ToUpper()))
                             {
@@ -780,7 +782,7 @@ namespace JaldeTix.ECommerce
                     {
                         int columnsCount = sheet.UsedRange.Columns.Count();
 
-                        for (int columnIndex = 1; columnIndex < columnsCount; columnIndex++)
+                        for (int columnIndex = 1; columnIndex <= columnsCount; columnIndex++)
                         {
                             if ("Duties and Taxes".ToUpper().Equals(sheet.Range[1, columnIndex].Value.ToUpper()))
                             {
