@@ -113,7 +113,7 @@ namespace JaldeTix.ECommerce
                     int totalColumns = creditNotesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
                     // totalColumns is read once before any deletion.
-                    for (int colIndex = 1; colIndex < totalColumns; colIndex++)
+                    for (int colIndex = 1; colIndex <= totalColumns; colIndex++)
                     {
                         if ("Sales".ToUpper().Equals(creditNotesSpreadSheet.ActiveSheet.Range[1, colIndex].Value.ToUpper()))    // First Row
                         {
@@ -148,7 +148,7 @@ namespace JaldeTix.ECommerce
                 {
                     int totalColumns = creditNotesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
-                    for (int colIndex = 1; colIndex < totalColumns; colIndex++)
+                    for (int colIndex = 1; colIndex <= totalColumns; colIndex++)
                     {
                         if ("Duties and Taxes".ToUpper().Equals(creditNotesSpreadSheet.ActiveSheet.Range[1, colIndex].Value.ToUpper()) && !"Cess".ToUpper().Equals(creditNotesSpreadSheet.ActiveSheet.Range[2, colIndex].Value.ToUpper()))    // First Row
                         {
@@ -410,13 +410,13 @@ namespace JaldeTix.ECommerce
                     }
 
                     // When the value is unchanged, no recompute is done.
-                    if (e.OldValue.Equals(e.NewValue))
+                    if (object.Equals(e.OldValue, e.NewValue))
                     {
                         return;
                     }
 
                     // Set before any writes so that nested change events return at once. It is
-                    // reset at the end of the successful path.
+                    // reset at the end of the successful path, or in the catch below.
                     cellValueChangedEventTriggered = true;
                     if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                     {
@@ -444,6 +444,8 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 String message = $"Exception while handling active sheet value change event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
                 ShowErrorMessage(message, showDetailException: false);
