@@ -34,9 +34,9 @@ namespace JaldeTix.ECommerce
                 Boolean isValidationFoundInNextCells = false;
 
                 // Resume from the cell saved by the previous call.
-                for (Int32 iterationRowIndex = currentRowValidationIndex; iterationRowIndex < totalRowsCount; iterationRowIndex++)
+                for (Int32 iterationRowIndex = currentRowValidationIndex; iterationRowIndex <= totalRowsCount; iterationRowIndex++)
                 {
-                    for (Int32 iterationColumnIndex = currentColumnValidationIndex; iterationColumnIndex < totalColumnsCount; iterationColumnIndex++)
+                    for (Int32 iterationColumnIndex = currentColumnValidationIndex; iterationColumnIndex <= totalColumnsCount; iterationColumnIndex++)
                     {
                         if (creditNotesSpreadSheet.ActiveSheet.Range[iterationRowIndex, iterationColumnIndex].Comment != null)
                         {
