@@ -20,9 +20,9 @@ namespace JaldeTix.ECommerce
                 int rows = creditNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int columns = creditNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool isCommentIdentified = false;
-                for (int rowIndex = currentRowValidationIndex; rowIndex < rows; ++rowIndex)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= rows; ++rowIndex)
                 {
-                    for (int columnIndex = currentColumnValidationIndex; columnIndex < columns; ++columnIndex)
+                    for (int columnIndex = currentColumnValidationIndex; columnIndex <= columns; ++columnIndex)
                     {
 
                         if (creditNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
