@@ -114,9 +114,9 @@ namespace JaldeTix.ECommerce
         }
 
         /// <summary>
-        /// Unlike the other list builders, the column is not checked for -1 before the range is
-        /// built, so a template without an "Inventory_UOM" header in the row above the data reaches
-        /// the range with column -1.
+        /// Like the other list builders, the column is checked for -1 before the range is built,
+        /// so a template without an "Inventory_UOM" header in the row above the data skips the
+        /// drop-down and the template is still saved.
         /// </summary>
         private void SetInventoryUnitDropdownValues()
         {
@@ -138,7 +138,7 @@ namespace JaldeTix.ECommerce
                     if (itemRowEnd > 0)
                     {
                         int columnCount = activeWorksheet.UsedRange.Columns.Count();
-                        for (int c = 1; c < columnCount; c++)
+                        for (int c = 1; c <= columnCount; c++)
                         {
                             if ("Inventory_UOM".ToUpper().Equals(activeWorksheet.Range[actualDataStartRow - 1, c].Value.ToUpper()))
                             {
@@ -146,6 +146,12 @@ namespace JaldeTix.ECommerce
                                 break;
                             }
                         }
+                    }
+
+                    if (itemColumn == -1)
+                    {
+                        workbook.SaveAs(CsvTemplateFilePath);
+                        return;
                     }
 
                     IDataValidation itemDataValidation = activeWorksheet.Range[itemRowStart, itemColumn, itemRowEnd, itemColumn].DataValidation;
@@ -224,7 +230,7 @@ namespace JaldeTix.ECommerce
                     if (this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = activeWorksheet.UsedRange.Columns.Count();
-                        for (int c = 1; c < columnCount; c++)
+                        for (int c = 1; c <= columnCount; c++)
                         {
                             // This search looks at row 1, while the inventory columns are searched
                             // in the row above the data. Every matching column is collected, not
@@ -309,7 +315,7 @@ namespace JaldeTix.ECommerce
                     if (this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = activeWorksheet.UsedRange.Columns.Count();
-                        for (int c = 1; c < columnCount; c++)
+                        for (int c = 1; c <= columnCount; c++)
                         {
                             if ("Expenses / Income".ToUpper().Equals(activeWorksheet.Range[1, c].Value.ToUpper()))
                             {
@@ -383,7 +389,7 @@ namespace JaldeTix.ECommerce
                     if (this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = activeWorksheet.UsedRange.Columns.Count();
-                        for (int c = 1; c < columnCount; c++)
+                        for (int c = 1; c <= columnCount; c++)
                         {
                             if ("Duties and Taxes".ToUpper().Equals(activeWorksheet.Range[1, c].Value.ToUpper()))
                             {
