@@ -388,6 +388,11 @@ namespace JaldeTix.ECommerce
                 }
 
                 string cellDisplayValue = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(cellDisplayValue, out _))
+                {
+                    return value;
+                }
+
                 if (decimal.TryParse(cellDisplayValue, out value) && !HasValidDecimal(cellDisplayValue))
                 {
 
@@ -397,8 +402,8 @@ namespace JaldeTix.ECommerce
 
                 }
 
-                // The result comes from parsing the display text, so it is 0 when the display text
-                // is not a number, even if the raw value parsed.
+                // The result comes from parsing the display text; when the display text is not a
+                // number, the value parsed from the raw value is returned above.
                 return value;
             }
             catch (Exception ex)
@@ -501,6 +506,8 @@ namespace JaldeTix.ECommerce
                     RoundOffColumn("Inventory_Rate");
                     RoundOffColumn("Discount");
                     CalculateInventoryAmount();
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
@@ -684,7 +691,7 @@ namespace JaldeTix.ECommerce
                             // units gets the comment.
                             if (string.IsNullOrWhiteSpace(unitName) || units.Contains(unitName))
                             {
-                                creditNotesWithInventorySpreadSheet.ActiveSheet.Range[row, inventoryUnitOfMeasurementColumnIndex].Comment.Remove();
+                                creditNotesWithInventorySpreadSheet.ActiveSheet.Range[row, inventoryUnitOfMeasurementColumnIndex].Comment?.Remove();
                                 creditNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(row, inventoryUnitOfMeasurementColumnIndex);
                             }
                             else
