@@ -42,6 +42,7 @@ namespace JaldeTix.ECommerce
                 creditNoteChildVoucherTypeColumnIndex = -1;
                 natureOfReturnColumnIndex = -1;
                 hsnCodeColumnIndex = -1;
+                creditNoteDateColumnIndex = -1;
                 // Validate if data available for upload
                 // Get total rows count
                 var totalRowsCount = creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
