@@ -429,7 +429,7 @@ namespace JaldeTix.ECommerce
                 // @CustomerAddress must be replaced after @CustomerAddress1 to 3, because it is a
                 // prefix of them. Replacing it first would turn "@CustomerAddress1" into the
                 // address followed by "1".
-                request = request.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                request = request.Replace("@CustomerAddress", address);
                 request = request.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(state));
                 request = request.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGSTIN));
                 request = request.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
@@ -494,10 +494,10 @@ namespace JaldeTix.ECommerce
                             if (!string.IsNullOrWhiteSpace(gstDataRow[ledgerHeader].ToString()))
                             {
                                 // Each ledger column sums across every row of the invoice, with
-                                // only the first non-blank value negated. For example, values 10,
-                                // 5 and 3 give -10 + 5 + 3 = -2, not -18. Later rows add onto the
+                                // every non-blank value negated. For example, values 10,
+                                // 5 and 3 give -10 - 5 - 3 = -18. Later rows are subtracted from the
                                 // already-negated running total.
-                                gstDataRow[ledgerHeader] = Convert.ToDecimal(gstDataRow[ledgerHeader].ToString()) + Convert.ToDecimal(dr[ledgerHeader].ToString());
+                                gstDataRow[ledgerHeader] = Convert.ToDecimal(gstDataRow[ledgerHeader].ToString()) - Convert.ToDecimal(dr[ledgerHeader].ToString());
                             }
                             else
                             {
