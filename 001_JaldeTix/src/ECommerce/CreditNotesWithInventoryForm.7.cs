@@ -227,11 +227,15 @@ namespace JaldeTix.ECommerce
             WriteCell(currentRow, discountColumnIndex, entity.Discount.ToString());
             WriteCell(currentRow, inventoryAmountColumnIndex, entity.InventoryAmount.ToString());
 
-            // Every TaxName on the entity must be a key in taxLedgersNamesAndIndexes, or the
+            // Every non-blank TaxName on the entity must be a key in taxLedgersNamesAndIndexes, or the
             // indexer throws KeyNotFoundException. The missing tax columns therefore have to be
             // added and the dictionary rebuilt before rows are written.
-            foreach (TaxEntity tax in entity.TaxEntities)
+            foreach (TaxEntity tax in entity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
             {
+                if (tax == null || string.IsNullOrWhiteSpace(tax.TaxName))
+                {
+                    continue;
+                }
                 int taxColIndex = taxLedgersNamesAndIndexes[tax.TaxName];
                 WriteCell(currentRow, taxColIndex, tax.TaxAmount.ToString());
             }
@@ -342,8 +346,13 @@ namespace JaldeTix.ECommerce
                 }
 
                 // Insertion starts just after the rightmost existing tax column, so the new
-                // ledgers stay grouped with the old ones.
+                // ledgers stay grouped with the old ones. With no tax column, it starts after the
+                // last used column.
                 int insertIndex = GetLastTaxLedgerIndex();
+                if (insertIndex == 0)
+                {
+                    insertIndex = creditNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
 
                 foreach (string taxLedgerName in missingTaxLedgerNames)
                 {
@@ -510,8 +519,12 @@ namespace JaldeTix.ECommerce
                 }
 
                 // New expense ledgers are inserted just after the rightmost existing "Expenses /
-                // Income" column.
+                // Income" column, or after the last used column when there is none.
                 int insertIndex = GetLastExpenseLedgerIndex();
+                if (insertIndex == 0)
+                {
+                    insertIndex = creditNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
 
                 foreach (string expenseLedgerName in missingExpenseLedgerNames)
                 {
