@@ -270,7 +270,7 @@ namespace JaldeTix.ECommerce
                 }
                 // Re-entering the same value does nothing. This avoids adding duplicate comments
                 // and redoing the totals.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -303,12 +303,14 @@ namespace JaldeTix.ECommerce
                 SetTotalRecords();
                 SetFinalTotal();
                 ResetProgressBar();
-                // The flag is cleared only on success. If a step throws, the catch below does not
-                // reset it, and later edits return early at the guard above.
+                // The flag is cleared here on success. If a step throws, the catch below clears it
+                // and resets the progress bar, so later edits are still validated.
                 cellValueChangedEventTriggered = false;
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var errorMsg = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
