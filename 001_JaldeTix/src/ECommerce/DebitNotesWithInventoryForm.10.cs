@@ -156,11 +156,11 @@ namespace JaldeTix.ECommerce
                 bool validationMistakeFound = false;
               
                     #region Validation Mistakes Flag Update
-                    for (var rowIndex = currentRowValidationIndex; rowIndex < totalRows; rowIndex++)
+                    for (var rowIndex = currentRowValidationIndex; rowIndex <= totalRows; rowIndex++)
                     {
                         // Only the row where the search resumes starts at the saved column. Every
                         // later row starts at column 1 because of the reset below.
-                        for (var columnIndex = currentColumnValidationIndex; columnIndex < totalColumns; columnIndex++)
+                        for (var columnIndex = currentColumnValidationIndex; columnIndex <= totalColumns; columnIndex++)
                         {
                             if (debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
                             {
