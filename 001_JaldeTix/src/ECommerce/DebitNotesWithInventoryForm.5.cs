@@ -159,7 +159,7 @@ namespace JaldeTix.ECommerce
                 request = request.Replace("@CustomerAddress3", stringUtility.HandleSpecialCharacterForRequest(address3));
                 // @CustomerAddress is replaced after @CustomerAddress1, 2 and 3 because it is a
                 // prefix of them; swapping the order would corrupt those placeholders.
-                request = request.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                request = request.Replace("@CustomerAddress", address);
 
                 request = request.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(state));
                 request = request.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(partyGSTIn));
@@ -234,13 +234,11 @@ namespace JaldeTix.ECommerce
                     {
                         if (!string.IsNullOrWhiteSpace(dr[col].ToString()))
                         {
-                            // The first non-blank value for a column is stored negated and later
-                            // values are added unnegated, so the total carries the sign of the
-                            // first row only. For example, values 100 then 50 give -100 + 50 =
-                            // -50, not -150.
+                            // Every non-blank value for a column is negated before it is summed.
+                            // For example, values 100 then 50 give -100 - 50 = -150.
                             if (!(String.IsNullOrWhiteSpace(drTotal[col].ToString())))
                             {
-                                drTotal[col] = Convert.ToDecimal(drTotal[col].ToString()) + Convert.ToDecimal(dr[col].ToString());
+                                drTotal[col] = Convert.ToDecimal(drTotal[col].ToString()) - Convert.ToDecimal(dr[col].ToString());
                             }
                             else
                             {
@@ -280,7 +278,7 @@ namespace JaldeTix.ECommerce
                         decimal curColAmount = Convert.ToDecimal(drTotal[col]);
 
                         // The stored total is negated again before going into the request, so for
-                        // the example above -50 is written as 50.
+                        // the example above -150 is written as 150.
                         request = request.Replace("@SaleAmount", ((-1) * curColAmount).ToString());
                     }
                 }
