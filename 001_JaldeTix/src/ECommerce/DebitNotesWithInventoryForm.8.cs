@@ -91,7 +91,7 @@ namespace JaldeTix.ECommerce
                     return;
                 }
 
-                if ((e.OldValue as string).Equals(e.NewValue as string))
+                if (Object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -136,6 +136,8 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception exc)
             {
+                this.cellValueChangedEventTriggered = false;
+                this.ResetProgressBar();
                 string errorMessage = "Exception while handling cell value changed event. " +
              "Excpetion: " + ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(errorMessage);
