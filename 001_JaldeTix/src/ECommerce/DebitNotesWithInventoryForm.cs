@@ -325,16 +325,15 @@ namespace JaldeTix.ECommerce
         {
             try
             {
-                // CsvTemplateFilePath is read again on each use, and it depends on the toggle
-                // state, so the file checked, opened and saved is the one the toggle selects at
-                // that moment.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                // The company template is cleared whatever the toggle state, since it is the
+                // file that the sheet was saved to.
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         // Worksheets 0 and 1 keep their content; only sheets from index 2 onward
@@ -351,10 +350,13 @@ namespace JaldeTix.ECommerce
                         // lookup by header name still works after clearing. With
                         // actualDataStartRow = 3 and 40 used rows by 12 used columns, the range
                         // cleared is rows 3 to 40, columns 1 to 12.
-                        worksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
+                        if (rowCount >= actualDataStartRow)
+                        {
+                            worksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
+                        }
                         // The cleared workbook overwrites the template it was read from, so the
-                        // next load of CsvTemplateFilePath starts with empty data rows.
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        // next load of the company template starts with empty data rows.
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
