@@ -262,7 +262,8 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
                     if (!string.IsNullOrWhiteSpace(FlipkartSettingsList[0].SalesLedger))
                     {
                         // Setting the text selects the saved ledger, which raises
-                        // SelectedValueChanged and copies it into every row.
+                        // SelectedValueChanged and, with a common sales ledger, copies it into
+                        // every row.
                         cbSalesLedgerNames.Text = FlipkartSettingsList[0].SalesLedger;
                     }
                 }
@@ -834,9 +835,9 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
                         item.IsAccountingWithInventory = this.rbYesAccountingWithInventory.Checked;
                         item.IsCommonSalesLedger = this.rbCommonSalesLedger.Checked;
                         item.IsCommonGstLedger = this.rbCommonGstLedger.Checked;
-                        // Whenever the combo box has a selection, its value overwrites each row's
-                        // SalesLedger, whichever sales ledger option is checked.
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        // With a common sales ledger and a selection in the combo box, its value
+                        // overwrites each row's SalesLedger.
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             item.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1185,13 +1186,17 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
         }
 
         /// <summary>
-        /// The chosen ledger is written into every settings row, and the grid is rebound so the
-        /// change shows at once.
+        /// With a common sales ledger, the chosen ledger is written into every settings row, and
+        /// the grid is rebound so the change shows at once.
         /// </summary>
         private void cbSalesLedgerNames_SelectedValueChanged(object sender, EventArgs e)
         {
             try
             {
+                if (!this.rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 string selectedSalesLedgerName = this.cbSalesLedgerNames.SelectedValue.ToString();
                 foreach(var flipkartSetting in FlipkartSettingsList)
                 {
