@@ -901,9 +901,9 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
                         flipkartSettings.IsAccountingWithInventory = rbYesAccountingWithInventory.Checked;
                         flipkartSettings.IsCommonSalesLedger = rbCommonSalesLedger.Checked;
                         flipkartSettings.IsCommonGstLedger = rbCommonGstLedger.Checked;
-                        // Whenever the combo has a selection, its value is written to every row,
-                        // whichever sales-ledger option is checked.
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        // In common sales-ledger mode the combo's selected value is written to
+                        // every row.
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             flipkartSettings.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1258,6 +1258,10 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
             {
                 // Choosing a common sales ledger overwrites SalesLedger on every settings row. The
                 // grid is rebound and refreshed so the change shows.
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 string salesLedgerName = cbSalesLedgerNames.SelectedValue.ToString();
 
                 foreach (FlipkartSettings flipkartSetting in FlipkartSettingsList)
