@@ -967,9 +967,9 @@ namespace JaldeTix.ECommerce.Flipkart.B2C
                         flipkartSettings.IsCommonSalesLedger = this.rbCommonSalesLedger.Checked;
                         flipkartSettings.IsCommonGstLedger = this.rbCommonGstLedger.Checked;
 
-                        // When the combo has a selection, it overwrites every row's sales ledger,
-                        // whichever sales-ledger option is checked.
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        // In common sales ledger mode, the combo's selection overwrites every
+                        // row's sales ledger.
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             flipkartSettings.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1344,7 +1344,7 @@ namespace JaldeTix.ECommerce.Flipkart.B2C
         {
             try
             {
-                if (this.cbSalesLedgerNames.SelectedValue == null)
+                if (this.cbSalesLedgerNames.SelectedValue == null || !this.rbCommonSalesLedger.Checked)
                 {
                     return;
                 }
