@@ -904,9 +904,9 @@ namespace JaldeTix.ECommerce.Flipkart.B2C
                         flipkartSettings.IsCommonSalesLedger = this.rbCommonSalesLedger.Checked;
                         flipkartSettings.IsCommonGstLedger = this.rbCommonGstLedger.Checked;
 
-                        // Whenever the combo has a selection, it overwrites SalesLedger on every
-                        // row, whichever sales-ledger option is checked.
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        // When a common sales ledger is checked and the combo has a selection, it
+                        // overwrites SalesLedger on every row.
+                        if (this.rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             flipkartSettings.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1273,7 +1273,7 @@ namespace JaldeTix.ECommerce.Flipkart.B2C
         {
             try
             {
-                if (cbSalesLedgerNames.SelectedValue == null)
+                if (cbSalesLedgerNames.SelectedValue == null || !rbCommonSalesLedger.Checked)
                 {
                     return;
                 }
