@@ -527,10 +527,11 @@ namespace JaldeTix.ECommerce.Flipkart
                         FlipkartExpenseMapping flipkartReferenceNumberMapping = flipkartExpenseMappings.FirstOrDefault(f => @"Reference_Number".Equals(f.FlipkartExpenseLedgerName));
                         if (flipkartReferenceNumberMapping != null && !string.IsNullOrWhiteSpace(flipkartReferenceNumberMapping.FlipkartExpenseLedgerValue))
                         {
-                            // The saved value is used as a column name of the row. A name that is
+                            // Each comma-separated name in the saved value is used as a column name
+                            // of the row. A name that is
                             // not among the table's columns makes the DataRow indexer throw, and
                             // that aborts the whole load.
-                            referenceNumber = row[flipkartReferenceNumberMapping.FlipkartExpenseLedgerValue].ToString();
+                            referenceNumber = string.Join(",", flipkartReferenceNumberMapping.FlipkartExpenseLedgerValue.Split(',').Select(c => row[c].ToString()));
                         }
 
                         FlipkartExpenseMapping flipkartPartyLedgerMapping = flipkartExpenseMappings.FirstOrDefault(f => @"TCS_Party_Name_Ledger_Name".Equals(f.FlipkartExpenseLedgerName));
