@@ -896,7 +896,7 @@ namespace JaldeTix.ECommerce.Jio
                         jioSetting.IsCommonSalesLedger = rbCommonSalesLedger.Checked;
                         jioSetting.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         jioSetting.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             jioSetting.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1127,6 +1127,10 @@ namespace JaldeTix.ECommerce.Jio
             {
                 // The chosen sales ledger is copied to every settings row, which is how the common
                 // sales ledger reaches each state and rate.
+                if (!rbCommonSalesLedger.Checked || cbSalesLedgerNames.SelectedValue == null)
+                {
+                    return;
+                }
                 string salesLedgerName = cbSalesLedgerNames.SelectedValue.ToString();
                 foreach (var jioSetting in JioSettingsList)
                 {
