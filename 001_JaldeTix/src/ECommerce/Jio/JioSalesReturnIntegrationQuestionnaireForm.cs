@@ -961,7 +961,7 @@ namespace JaldeTix.ECommerce.Jio
 
                         jioSalesReturnSettings.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
 
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             jioSalesReturnSettings.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1210,15 +1210,15 @@ namespace JaldeTix.ECommerce.Jio
         {
             try
             {
-                if (cbSalesLedgerNames.SelectedValue == null)
+                if (cbSalesLedgerNames.SelectedValue == null || !rbCommonSalesLedger.Checked)
                 {
                     return;
                 }
 
                 var salesLedgerValue = cbSalesLedgerNames.SelectedValue.ToString();
 
-                // The chosen ledger is written to every settings row. The grid is then rebound so
-                // the new values show.
+                // In common sales ledger mode the chosen ledger is written to every settings row.
+                // The grid is then rebound so the new values show.
                 foreach (var jioSalesReturnSettings in JioSalesReturnSettingsList)
                 {
                     jioSalesReturnSettings.SalesLedger = salesLedgerValue;
