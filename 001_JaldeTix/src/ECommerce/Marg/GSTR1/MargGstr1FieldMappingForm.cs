@@ -514,8 +514,8 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
                         if (!string.IsNullOrWhiteSpace(gstRateString))
                         {
                             // When the common-ledger flag is set, the rate comparison is bypassed
-                            // and every settings row adds an entry. MargSettingsList must hold at
-                            // least one item.
+                            // and only the first settings row adds an entry. MargSettingsList must
+                            // hold at least one item.
                             foreach (var settings in MargDataSettings.MargGstLedgerSettingsList)
                             {
                                 //Check if the setting matches to the gstRateString or if the common ledger checkbox is checked
@@ -536,6 +536,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
                                             gstLedgers.Add((Rate: gstRate, GstAmount: gstTaxValue, LedgerName: settings.IGST));
                                             break;
                                     }
+
+                                    if (MargDataSettings.MargSettingsList[0].IsCommonGstLedger)
+                                        break;
                                 }
                             }
                         }
