@@ -1093,9 +1093,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
                         margGSTR1Setting.IsCommonSalesLedger = this.rbCommonSalesLedger.Checked;
                         margGSTR1Setting.IsCommonGstLedger = this.rbCommonGstLedger.Checked;
                         margGSTR1Setting.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? this.cbExpenseLedgerNames.Text.ToString() : string.Empty;
-                        // Whenever the combo has a selection, it overwrites each row's own sales
-                        // ledger.
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        // In common sales ledger mode, a combo selection overwrites each row's own
+                        // sales ledger.
+                        if (this.rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             margGSTR1Setting.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1376,8 +1376,8 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
         {
             try
             {
-                // A cleared selection leaves each row's sales ledger as it was.
-                if (this.cbSalesLedgerNames.SelectedValue == null)
+                // A cleared selection, or percent-wise mode, leaves each row's sales ledger as it was.
+                if (this.cbSalesLedgerNames.SelectedValue == null || !this.rbCommonSalesLedger.Checked)
                 {
                     return;
                 }
