@@ -970,7 +970,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR1CreditNotes
                         recordData.IsCommonSalesLedger = rbCommonSalesLedger.Checked;
                         recordData.IsCommonGstLedger =  rbCommonGstLedger.Checked;
                         recordData.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             recordData.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1322,6 +1322,12 @@ namespace JaldeTix.ECommerce.Marg.GSTR1CreditNotes
         {
             try
             {
+                // Rows are left untouched in % wise mode.
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
+
                 string selectedItem = cbSalesLedgerNames.SelectedValue.ToString();
 
                 // A picked common sales ledger is written into every settings row, then the grid
