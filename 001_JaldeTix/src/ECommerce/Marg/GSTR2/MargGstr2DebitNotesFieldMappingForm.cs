@@ -566,9 +566,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                             foreach (MargGstLedgerSettings margGstLedgerSettings in MargDataSettings.MargGstLedgerSettingsList)
                             {
                                 // Without a common GST ledger, only settings whose tax rate string
-                                // matches are used. With it, every setting in the list adds an
-                                // entry for this tax type, and those entries are later merged by
-                                // ledger name. Only the first MargSettingsList entry decides this.
+                                // matches are used. With it, only the first setting in the list
+                                // adds an entry for this tax type. Only the first MargSettingsList
+                                // entry decides this.
                                 if (!margGstRate.Equals(margGstLedgerSettings.TaxRate) && !MargDataSettings.MargSettingsList[0].IsCommonGstLedger)
                                 {
                                     continue;
@@ -585,6 +585,10 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                                     case "IGST":
                                         gstLedgers.Add((gstRate, gstTaxValue, margGstLedgerSettings.IGST));
                                         break;
+                                }
+                                if (MargDataSettings.MargSettingsList[0].IsCommonGstLedger)
+                                {
+                                    break;
                                 }
                             }
                         }
