@@ -907,10 +907,10 @@ namespace JaldeTix.ECommerce.Meesho.B2C
                         meeshoSetting.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         meeshoSetting.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         meeshoSetting.GiftWrapExpenseLedgerName = cbGiftWrapLedgerName.Text != null ? cbGiftWrapLedgerName.Text.ToString() : string.Empty;
-                        // SalesLedger is overwritten whenever the common ledger box has a
-                        // selection, whichever sales ledger option is checked. Without a selection
-                        // each row keeps its grid value.
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        // SalesLedger is overwritten only when the common sales ledger option is
+                        // checked and the box has a selection. Otherwise each row keeps its grid
+                        // value.
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             meeshoSetting.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1228,13 +1228,17 @@ namespace JaldeTix.ECommerce.Meesho.B2C
         }
 
         /// <summary>
-        /// Any change of the common sales ledger overwrites SalesLedger on every settings row,
-        /// including per-rate choices, then rebinds the grid to show it.
+        /// In common sales ledger mode, a change of the common sales ledger overwrites SalesLedger
+        /// on every settings row, then rebinds the grid to show it.
         /// </summary>
         private void cbSalesLedgerNames_SelectedValueChanged(object sender, EventArgs e)
         {
             try
             {
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 string salesLedgerSelectedQuestionnaire = cbSalesLedgerNames.SelectedValue.ToString();
                 foreach (MeeshoSettings meeshoSetting in MeeshoSettingsList)
                 {
