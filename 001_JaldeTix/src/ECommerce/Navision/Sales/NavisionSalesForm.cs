@@ -148,7 +148,7 @@ namespace JaldeTix.ECommerce.Navision.Sales
                             invoiceDate = Convert.ToDateTime(dataRow[10].ToString().Substring(dataRow[10].ToString().IndexOf("Dated :-") + "Dated :-".Length).Trim());
                         }
                     }
-                    else if ("Sl. No.".Equals(dataRow[1]))
+                    else if ("Sl. No.".Equals(dataRow[1].ToString().Trim()))
                     {
                         break;
                     }
