@@ -204,9 +204,9 @@ namespace JaldeTix.ECommerce
 
                 // The search resumes from the position saved by the previous click, so repeated
                 // clicks step through the notes in order.
-                for (int x = currentRowValidationIndex; x < rowCount; x++)
+                for (int x = currentRowValidationIndex; x <= rowCount; x++)
                 {
-                    for (int y = currentColumnValidationIndex; y < colCount; y++)
+                    for (int y = currentColumnValidationIndex; y <= colCount; y++)
                     {
                         ///Checking if normal range has comment
                         if (salesWithInventorySpreadSheet.ActiveSheet.Range[x, y].Comment != null)
