@@ -43,7 +43,7 @@ namespace JaldeTix.ECommerce
                         // The header is read from the row just above the first data row. The
                         // search stops at the first match, so only one unit column receives the
                         // dropdown.
-                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j < i; j++)
+                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j <= i; j++)
                         {
                             // The header text is compared in upper case, so "inventory_uom" and
                             // "INVENTORY_UOM" both match.
@@ -54,6 +54,11 @@ namespace JaldeTix.ECommerce
                                 break;
                             }
                         }
+                    }
+
+                    if (unitOfMeasurementIndex == -1)
+                    {
+                        return;
                     }
 
                     // The validation spans every grid row from the first data row to the grid's
@@ -146,7 +151,7 @@ namespace JaldeTix.ECommerce
                     IWorksheet worksheet = workbook.Worksheets[0];
                     if (salesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j < i; j++)
+                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j <= i; j++)
                         {
                             // Unlike the unit column, these headers are read from row 1, and every
                             // matching column is collected, not only the first.
@@ -237,7 +242,7 @@ namespace JaldeTix.ECommerce
                     IWorksheet worksheet = workbook.Worksheets[0];
                     if (salesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j < i; j++)
+                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j <= i; j++)
                         {
                             if ("Expenses / Income".ToUpper().Equals(worksheet.Range[1, j].Value.ToUpper()))
                             {
@@ -313,7 +318,7 @@ namespace JaldeTix.ECommerce
                     IWorksheet worksheet = workbook.Worksheets[0];
                     if (salesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j < i; j++)
+                        for (int i = worksheet.UsedRange.Columns.Count(), j = 1; j <= i; j++)
                         {
                             if ("Duties and Taxes".ToUpper().Equals(worksheet.Range[1, j].Value.ToUpper()))
                             {
@@ -461,6 +466,8 @@ namespace JaldeTix.ECommerce
                     // This runs after rate and discount are rounded, so the amount is computed
                     // from the rounded values.
                     CalculateInventoryAmount();
+                    SaveInputFile(salesWithInventoryCopyFileDirectory);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, salesWithInventoryCopyFileDirectory);
@@ -652,7 +659,7 @@ namespace JaldeTix.ECommerce
                             {
                                 // Any earlier "missing" note is removed once the unit becomes
                                 // known, for example after it is created.
-                                salesWithInventorySpreadSheet.ActiveSheet.Range[i, inventoryUnitOfMeasurementColumnIndex].Comment.Remove();
+                                salesWithInventorySpreadSheet.ActiveSheet.Range[i, inventoryUnitOfMeasurementColumnIndex].Comment?.Remove();
                                 salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(i, inventoryUnitOfMeasurementColumnIndex);
                             }
                             else
