@@ -157,7 +157,7 @@ namespace JaldeTix.ECommerce
                 {
                     return;
                 }
-                if (((Object)e.OldValue).Equals(e.NewValue))
+                if (Object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -189,6 +189,8 @@ namespace JaldeTix.ECommerce
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = $"Exception while handling cell value changed event. " +
                                                 $"Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(errorMessage);
