@@ -367,14 +367,19 @@ namespace JaldeTix.ECommerce
                 }
 
                 string cellDisplayValue = this.salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(cellDisplayValue, out _))
+                {
+                    return cellValueDecimal;
+                }
+
                 if (decimal.TryParse(cellDisplayValue, out cellValueDecimal) && !HasValidDecimal(cellDisplayValue))
                 {
                     cellValueDecimal = Math.Round(cellValueDecimal, decimalPoints, MidpointRounding.AwayFromZero);
                     this.salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = cellValueDecimal.ToString();
                     this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
-                // The result comes from parsing DisplayText. If that text is not a number,
-                // TryParse leaves 0 here, even when Value parsed.
+                // The result comes from parsing DisplayText. If that text is not a number, the
+                // value parsed from Value is returned instead.
                 return cellValueDecimal;
             }
             catch (Exception ex)
@@ -517,12 +522,11 @@ namespace JaldeTix.ECommerce
                         dataDateValidaiton.ErrorBoxText = "Only Date values are allowed.";
                         dataDateValidaiton.ErrorBoxTitle = "Error";
                         dataDateValidaiton.ErrorStyle = ExcelErrorStyle.Stop;
-                        // The lower bound is DateTime.MinValue, so any real date passes the
-                        // comparison. Only the Date type actually restricts input.
+                        // The lower bound is serial 1 (the first spreadsheet date), so any real
+                        // date passes the comparison. Only the Date type actually restricts input.
                         dataDateValidaiton.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime DateMin = DateTime.MinValue;
 
-                        dataDateValidaiton.FirstFormula = DateMin.ToString();
+                        dataDateValidaiton.FirstFormula = "1";
                         dataDateValidaiton.ShowPromptBox = true;
 
                     }
