@@ -707,13 +707,13 @@ namespace JaldeTix.ECommerce
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(this.CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet sheet = workbook.Worksheets[0];
                         // Sheets at index 0 and 1 are not cleared here; the first sheet is trimmed
@@ -728,7 +728,7 @@ namespace JaldeTix.ECommerce
                         // rows.
                         sheet.Range[this.actualDataStartRow, 1, maxRowCount, headerColumnCount].Clear();
                         sheet.Range[this.actualDataStartRow, 1, maxRowCount, headerColumnCount].Clear(ExcelClearOptions.ClearAll);
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
