@@ -980,7 +980,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
                         shopifySettings.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? (this.cbExpenseLedgerNames.Text.ToString()) : string.Empty;
                         shopifySettings.GiftWrapExpenseLedgerName = this.cbGiftWrapLedgerName.Text != null ? (this.cbGiftWrapLedgerName.Text.ToString()) : string.Empty;
 
-                        if (this.cbSalesLedgerNames.SelectedValue != null)
+                        if (rbCommonSalesLedger.Checked && this.cbSalesLedgerNames.SelectedValue != null)
                         {
                             shopifySettings.SalesLedger = this.cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1322,6 +1322,11 @@ namespace JaldeTix.ECommerce.Shopify.B2C
         {
             try
             {
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
+
                 var salesLedgerName = this.cbSalesLedgerNames.SelectedValue.ToString();
 
                 foreach (var shopifySetting in this.ShopifySettingsList)
