@@ -98,11 +98,27 @@ namespace JaldeTix.Helper.Grid
                 return;
 
             IEnumerator enumerator = dataSource.GetEnumerator();
+            PropertyDescriptorCollection properties = null;
+            // Pasted display text is mapped to the value of the matching item.
+            if (!string.IsNullOrEmpty(displayMember) && !string.IsNullOrEmpty(valueMember))
+            {
+                string pastedText = Convert.ToString(changedValue);
+                while (enumerator.MoveNext())
+                {
+                    if (properties == null)
+                        properties = TypeDescriptor.GetProperties(enumerator.Current.GetType());
+                    if (Convert.ToString(properties.GetValue(enumerator.Current, displayMember)) == pastedText)
+                    {
+                        changedValue = properties.GetValue(enumerator.Current, valueMember);
+                        return;
+                    }
+                }
+                enumerator = dataSource.GetEnumerator();
+            }
 
             // Convert.ChangeType throws if the pasted value cannot be converted to the property
             // type.
             object machedValue = Convert.ChangeType(changedValue, type);
-            PropertyDescriptorCollection properties = null;
             if (!string.IsNullOrEmpty(valueMember))
             {
                 while (enumerator.MoveNext())
