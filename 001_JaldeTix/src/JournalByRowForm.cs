@@ -286,7 +286,7 @@ namespace JaldeTix
 
 
         /// <summary>
-        /// Empties the active template so the form opens with the layout only. Every sheet from the
+        /// Empties the company template so the form opens with the layout only. Every sheet from the
         /// third on is cleared, and rows 3 to maxRowCount of the first sheet lose their values and
         /// data validations. Nothing happens when the file is missing.
         /// </summary>
@@ -294,13 +294,13 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         for (int worksheetIndex = 2; worksheetIndex < workbook.Worksheets.Count; worksheetIndex++)
@@ -313,7 +313,7 @@ namespace JaldeTix
                         // maxRowCount must already be set; Load calls SetSheetMaxRowCount first.
                         worksheet.Range[actualDataStartRow, 1, maxRowCount, columnCount].Clear();
                         worksheet.Range[actualDataStartRow, 1, maxRowCount, columnCount].Clear(ExcelClearOptions.ClearDataValidations);
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -768,7 +768,7 @@ namespace JaldeTix
                         int columnCount = journalSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                         for (int i = 0; i < columnCount; i++)
                         {
-                            if ("Voucher_Type".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                            if ("Voucher_Type".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                             {
                                 voucherTypeColumnIndex = (i + 1);
                                 break;
@@ -911,8 +911,11 @@ namespace JaldeTix
                                     || !string.IsNullOrWhiteSpace(displayText))
                                 {
                                     decimal qty = RoundingCellValue(rowIndex, colIndex + 1);
-                                    journalSpreadSheet.ActiveSheet.Range[rowIndex, colIndex + 1].Value = qty.ToString();
-                                    journalSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, colIndex + 1);
+                                    if (decimal.TryParse(journalSpreadSheet.ActiveSheet.Range[rowIndex, colIndex + 1].DisplayText, out decimal parsedDisplay))
+                                    {
+                                        journalSpreadSheet.ActiveSheet.Range[rowIndex, colIndex + 1].Value = qty.ToString();
+                                        journalSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, colIndex + 1);
+                                    }
                                 }
                             }
                         }
@@ -1561,9 +1564,8 @@ namespace JaldeTix
 
         /// <summary>
         /// Saves the current sheet, data included, as the company template; ClearTemplateFile then
-        /// empties the data rows of the active template path. With Recent Format on, that is the
-        /// file just saved, so only the layout is kept for next time. Errors are logged and not
-        /// rethrown.
+        /// empties the data rows of that file, so only the layout is kept for next time. Errors
+        /// are logged and not rethrown.
         /// </summary>
         private void SaveTemplateFile()
         {
@@ -1895,7 +1897,7 @@ namespace JaldeTix
                                 int key;
                                 if (!string.IsNullOrWhiteSpace(costCentreName))
                                 {
-                                    key = dynamicXmlRequestAllItemRows.IndexOf("</SERVICETAXDETAILS.LIST>") + ("</SERVICETAXDETAILS.LIST>".Length);
+                                    key = dynamicXmlRequestAllItemRows.LastIndexOf("</SERVICETAXDETAILS.LIST>") + ("</SERVICETAXDETAILS.LIST>".Length);
                                     dynamicXmlRequestAllItemRows = dynamicXmlRequestAllItemRows.Insert(key, requestBodyCostCentre);
                                 }
                                 if (!string.IsNullOrWhiteSpace(referenceNumber))
@@ -2006,8 +2008,8 @@ namespace JaldeTix
                     this.journalSpreadSheet.ActiveSheet = journalSpreadSheet.Workbook.Worksheets[0];
                     SetSheetMaxRowCount();
                 }
-                // The remaining setup runs only when the workbook has more than one sheet.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The remaining setup runs when the workbook has at least one sheet.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -2292,13 +2294,14 @@ namespace JaldeTix
                     Columns =
                         {
                             new DataColumn("Voucher_Type",typeof(string)),
-                            new DataColumn("Date",typeof(DateTime)),
+                            new DataColumn("Date",typeof(string)),
                             new DataColumn("Voucher_Number",typeof(string)),
                             new DataColumn("Ledger_Name", typeof(string)),
                             new DataColumn("Debit_Amount", typeof(string)),
                             new DataColumn("Credit_Amount", typeof(string)),
                             new DataColumn("ControlCheck", typeof(string)),
                             new DataColumn("Narration", typeof(string)),
+                            new DataColumn("Reference_Number", typeof(string)),
                             new DataColumn("Status", typeof(string)),
                             new DataColumn("StatusComments", typeof(string))
                         }
@@ -2314,8 +2317,8 @@ namespace JaldeTix
 
         /// <summary>
         /// Uses the same row layout as the in-sheet import, except that a blank row follows every
-        /// journal, even one with no lines. Voucher_Type, ControlCheck, Narration, Status and
-        /// StatusComments stay empty. The file is saved under Import with a Journal_ prefix and a
+        /// journal, even one with no lines. ControlCheck, Status and StatusComments stay empty.
+        /// The file is saved under Import with a Journal_ prefix and a
         /// timestamp to the second.
         /// </summary>
         private string GenerateSheetToImportData()
@@ -2332,7 +2335,10 @@ namespace JaldeTix
                             DataRow newRow = dt.NewRow();
                             newRow["Date"] = salesEntity.TransactionDate.ToString("dd-MMM-yy");
                             newRow["Voucher_Number"] = salesEntity.VoucherNumber;
+                            newRow["Voucher_Type"] = voucherTypes?.FirstOrDefault(v => v.Equals("Journal")) ?? string.Empty;
+                            newRow["Narration"] = salesEntity.Narration ?? string.Empty;
                             newRow["Ledger_Name"] = journalLedgerEntity.LedgerName ?? string.Empty;
+                            newRow["Reference_Number"] = journalLedgerEntity.ReferenceNumber ?? string.Empty;
                             if ("Debit".Equals(journalLedgerEntity.PostingType, StringComparison.InvariantCultureIgnoreCase))
                             {
                                 newRow["Debit_Amount"] = journalLedgerEntity.Amount.ToString() ?? string.Empty;
@@ -2471,8 +2477,8 @@ namespace JaldeTix
                         dataValidationDate.ErrorBoxTitle = "Error";
                         dataValidationDate.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidationDate.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime minDateValue = DateTime.MinValue;
-                        dataValidationDate.FirstFormula = minDateValue.ToString();
+                        // Serial 1 is the first spreadsheet date, so every real date passes.
+                        dataValidationDate.FirstFormula = "1";
                         dataValidationDate.ShowPromptBox = true;
                     }
                 }
@@ -2718,7 +2724,7 @@ namespace JaldeTix
                 {
                     return;
                 }
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -2743,6 +2749,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 string message = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(message);
                 ShowErrorMessage(message);
@@ -3197,9 +3204,9 @@ namespace JaldeTix
                 int rowCount = journalSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int columnCount = journalSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool isFoundErrorCell = false;
-                for (int rowIndex = currentRowValidationIndex; rowIndex < rowCount; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= rowCount; rowIndex++)
                 {
-                    for (int columnIndex = currentColumnValidationIndex; columnIndex < columnCount; columnIndex++)
+                    for (int columnIndex = currentColumnValidationIndex; columnIndex <= columnCount; columnIndex++)
                     {
                         if (journalSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
                         {
