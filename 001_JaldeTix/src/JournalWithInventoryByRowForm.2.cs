@@ -69,6 +69,11 @@ namespace JaldeTix
                         }
                     }
 
+                    if (unitColumn == -1)
+                    {
+                        return;
+                    }
+
                     IDataValidation dataValidation = worksheet.Range[startRow, unitColumn, endRow, unitColumn].DataValidation;
                     // Sorting before Distinct keeps the unit list alphabetical. Distinct keeps
                     // each value's first occurrence, so the order holds.
@@ -306,7 +311,7 @@ namespace JaldeTix
 
                         for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
                         {
-                            if ("Voucher_Type".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
+                            if ("Voucher_Type".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[columnIndex].DisplayText))
                             {
                                 this.voucherTypeColumnIndex = columnIndex + 1;
                                 break;
@@ -468,8 +473,12 @@ namespace JaldeTix
                                 // The returned value comes from parsing the display text, so that
                                 // is what is written back.
                                 decimal returnVal = this.RoundingCellValue(rowIndex, columnIndex + 1);
-                                this.journalWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex + 1].Value = returnVal.ToString();
-                                this.journalWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex + 1);
+                                decimal parsedDisplay;
+                                if (decimal.TryParse(this.journalWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex + 1].DisplayText, out parsedDisplay))
+                                {
+                                    this.journalWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex + 1].Value = returnVal.ToString();
+                                    this.journalWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex + 1);
+                                }
                             }
                         }
                     }
@@ -537,8 +546,11 @@ namespace JaldeTix
                 // The display text is checked after the raw value, so a formula result shown with
                 // extra decimals is also rounded and stored as a plain value.
                 string cellDisplayText = this.journalWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
-                // A failed TryParse sets value to 0, so a display text that does not parse makes
-                // this method return 0.
+                // A display text that does not parse returns the value from the Value check.
+                if (!decimal.TryParse(cellDisplayText, out _))
+                {
+                    return value;
+                }
                 if (decimal.TryParse(cellDisplayText, out value) && !this.HasValidDecimal(cellDisplayText))
                 {
                     value = Math.Round(value, decimalPoints, MidpointRounding.AwayFromZero);
