@@ -424,19 +424,17 @@ namespace JaldeTix
                 int columnIndex = -1;
                 for (int colIndex = 0; colIndex < maxColForSecondSheet; colIndex++)
                 {
-                    // This lookup reads headers from the row at index 1, not index 0 as the
-                    // validation pass does.
-                    if (columnName.Equals("Inventory_Name") && "Inventory_Name".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    if (columnName.Equals("Inventory_Name") && "Inventory_Name".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
                     }
-                    else if (columnName.Equals("Inventory_UOM") && "Inventory_UOM".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    else if (columnName.Equals("Inventory_UOM") && "Inventory_UOM".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
                     }
-                    else if (columnName.Equals("Invoice_Number") && "Invoice_Number".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    else if (columnName.Equals("Invoice_Number") && "Invoice_Number".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
@@ -492,17 +490,17 @@ namespace JaldeTix
                 int columnIndex = -1;
                 for (int colIndex = 0; colIndex < maxColForSecondSheet; colIndex++)
                 {
-                    if (columnName.Equals("Inventory_Qty") && "Inventory_Qty".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    if (columnName.Equals("Inventory_Qty") && "Inventory_Qty".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
                     }
-                    else if (columnName.Equals("Inventory_Rate") && "Inventory_Rate".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    else if (columnName.Equals("Inventory_Rate") && "Inventory_Rate".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
                     }
-                    else if (columnName.Equals("Discount") && "Discount".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    else if (columnName.Equals("Discount") && "Discount".Equals(this.journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         columnIndex = colIndex + 1;
                         break;
