@@ -37,8 +37,8 @@ namespace JaldeTix
                 // overwrite the same snapshot.
                 string fileName = DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";
                 inputFilePath = Path.Combine(inputFilePath, fileName);
-                // The loaders read the sheet from this saved CSV, not from the live grid. Any
-                // edits made after this point are not seen.
+                // The loaders read the sheet from this saved CSV, not from the live grid. The
+                // verify path saves it again after its cleanup.
                 SaveInputFile(inputFilePath);
                 EntityMetadata.FilePath = inputFilePath;
                 SetPreProcessors();
@@ -53,6 +53,7 @@ namespace JaldeTix
                     RoundOffColumn("Inventory_Rate");
                     RoundOffColumn("Discount");
                     CalculateInventoryAmount();
+                    SaveInputFile(inputFilePath);
                 }
 
                 ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
@@ -187,19 +188,20 @@ namespace JaldeTix
                     int endColumnIndex = journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                     if (units != null && units.Any())
                     {
+                        inventoryUnitOfMeasurementColumnIndex = -1;
                         for (int col = 0; col < endColumnIndex; col++)
                         {
                             // Matching is exact and case-sensitive on the header text. The index
                             // found is kept in a field and reused by other methods.
-                            if ("Inventory_UOM".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[col].DisplayText))
+                            if ("Inventory_UOM".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[col].DisplayText))
                             {
                                 inventoryUnitOfMeasurementColumnIndex = col + 1;
                                 break;
                             }
                         }
 
-                        // The index keeps its value from earlier calls. It only triggers this
-                        // message if the field was already -1 and no header matched.
+                        // The index is reset before the search, so this message shows when no
+                        // header matched.
                         if (inventoryUnitOfMeasurementColumnIndex == -1)
                         {
                             ShowErrorMessage("Inventory_UOM column does not exists.", false);
@@ -410,8 +412,8 @@ namespace JaldeTix
                 int rowIndex = actualDataStartRow;
                 successCount = 0;
                 failedCount = 0;
-                // The header is read from sheet row 0 here, while HighlightMissingUnitName reads
-                // row 1. Both use the Columns collection with a zero-based index, and the +1 below
+                // The header is read from sheet row 0 here, as in HighlightMissingUnitName.
+                // Both use the Columns collection with a zero-based index, and the +1 below
                 // turns it into a one-based Range column.
                 int totalColumn = journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                 for (int index = 0; index < totalColumn; index++)
@@ -666,7 +668,7 @@ namespace JaldeTix
                             inventoryDebitEntryRequest = inventoryDebitEntryRequest.Replace("@InventoryUOM", stringUtility.HandleSpecialCharacterForRequest(inventoryUOM));
                             inventoryDebitEntryRequest = inventoryDebitEntryRequest.Replace("@InventoryAmount", value.ToString());
                             inventoryDebitEntryRequest = inventoryDebitEntryRequest.Replace("@InventoryQty", inventoryQty);
-                            inventoryDebitEntryRequest = inventoryDebitEntryRequest.Replace("@GodownName", GodownName);
+                            inventoryDebitEntryRequest = inventoryDebitEntryRequest.Replace("@GodownName", stringUtility.HandleSpecialCharacterForRequest(GodownName));
                         }
                         else if (columnName.Contains("Credit_Amount"))
                         {
@@ -715,7 +717,7 @@ namespace JaldeTix
                             jsonRequestTemplate = jsonRequestTemplate.Replace("@InventoryUOM", stringUtility.HandleSpecialCharacterForRequest(inventoryUOM));
                             jsonRequestTemplate = jsonRequestTemplate.Replace("@InventoryAmount", creditAmount);
                             jsonRequestTemplate = jsonRequestTemplate.Replace("@InventoryQty", inventoryQty);
-                            jsonRequestTemplate = jsonRequestTemplate.Replace("@GodownName", GodownName);
+                            jsonRequestTemplate = jsonRequestTemplate.Replace("@GodownName", stringUtility.HandleSpecialCharacterForRequest(GodownName));
                         }
                     }
                 }
@@ -749,9 +751,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // The sheet setup steps run only when the loaded workbook produced more than one
+                // The sheet setup steps run only when the loaded workbook produced at least one
                 // grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
