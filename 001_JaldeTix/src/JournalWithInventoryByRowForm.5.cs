@@ -374,7 +374,7 @@ namespace JaldeTix
                     Columns =
         {
             new DataColumn("Voucher_Type", typeof(string)),
-            new DataColumn("Date", typeof(DateTime)),
+            new DataColumn("Date", typeof(string)),
             new DataColumn("Voucher_Number",typeof(string)),
             new DataColumn("Ledger_Name", typeof(string)),
             new DataColumn("Debit_Amount", typeof(string)),
@@ -413,7 +413,9 @@ namespace JaldeTix
                             // on how the exporter formats dates, not on this pattern.
                             journalWithInventoryDataRow["Date"] = journalWithInventoryEntity.TransactionDate.ToString("dd-MMM-yy");
                             journalWithInventoryDataRow["Voucher_Number"] = journalWithInventoryEntity.VoucherNumber;
-                            // Voucher_Type, ControlCheck, Narration and the status columns are
+                            journalWithInventoryDataRow["Voucher_Type"] = voucherTypes?.FirstOrDefault(v => v.Equals("Journal")) ?? string.Empty;
+                            journalWithInventoryDataRow["Narration"] = journalWithInventoryEntity.Narration ?? string.Empty;
+                            // ControlCheck and the status columns are
                             // left unset, so they stay DBNull in every row.
                             journalWithInventoryDataRow["Ledger_Name"] = journalWithInventoryLedgerEntity.LedgerName ?? string.Empty;
                             if ("Debit".Equals(journalWithInventoryLedgerEntity.PostingType, StringComparison.InvariantCultureIgnoreCase))
@@ -575,10 +577,10 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = Syncfusion.XlsIO.ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = Syncfusion.XlsIO.ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // The lower bound DateTime.MinValue means any date passes the comparison.
-                        // The rule mainly enforces the Date type, with Stop blocking entry of
-                        // non-dates.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // The lower bound of serial 1 (the first spreadsheet date) means any date
+                        // passes the comparison. The rule mainly enforces the Date type, with Stop
+                        // blocking entry of non-dates.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
 
