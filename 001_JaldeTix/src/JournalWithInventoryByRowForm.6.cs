@@ -81,14 +81,13 @@ namespace JaldeTix
                 {
                     return;
                 }
-                // This assumes OldValue is not null. A null old value would throw here, and the
-                // catch below would log it and show it.
-                if (e.OldValue.Equals(e.NewValue))
+                // A null old value, from a cell that was empty, is compared without throwing.
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
-                // The flag is cleared only on the success path. If HandleRunTimeCalculations
-                // throws, the flag stays true and later value-change events return early.
+                // The flag is cleared at the end, or in the catch block if
+                // HandleRunTimeCalculations throws, so later value-change events are still handled.
                 cellValueChangedEventTriggered = true;
                 if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                 {
@@ -110,6 +109,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
@@ -871,10 +871,10 @@ namespace JaldeTix
                 int rowCount = journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int colCount = journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool isCellLocationFound = false;
-                // Both bounds are exclusive, so the last used row and column are not searched.
-                for (int i = currentRowValidationIndex; i < rowCount; i++)
+                // Both bounds are inclusive, so the last used row and column are searched too.
+                for (int i = currentRowValidationIndex; i <= rowCount; i++)
                 {
-                    for (int j = currentColumnValidationIndex; j < colCount; j++)
+                    for (int j = currentColumnValidationIndex; j <= colCount; j++)
                     {
                         if (journalWithInventorySpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                         {
