@@ -310,10 +310,23 @@ namespace JaldeTix
                 IUIHelper uiHelper = new UIHelper();
                 // The delete runs before the add, so the stored map ends up as exactly the grid
                 // rows collected above.
+                var previousLedgerNarrations = uiHelper.GetLedgerNarrations(this.CompanyId, this.LedgerId, this.PririRaContext);
                 uiHelper.DeleteLedgerNarrations(this.CompanyId, this.LedgerId, this.PririRaContext);
 
                 // Save the New Ledger Narration Map
-                uiHelper.AddLedgerNarration(this.CompanyId, this.LedgerId, ledgerNarrationEntities, System.Environment.UserName);
+                try
+                {
+                    uiHelper.AddLedgerNarration(this.CompanyId, this.LedgerId, ledgerNarrationEntities, System.Environment.UserName);
+                }
+                catch
+                {
+                    // Put back the map that was stored before the delete, in place of any rows
+                    // the failed add wrote
+                    previousLedgerNarrations.ForEach(p => p.PririRaContext = this.PririRaContext);
+                    uiHelper.DeleteLedgerNarrations(this.CompanyId, this.LedgerId, this.PririRaContext);
+                    uiHelper.AddLedgerNarration(this.CompanyId, this.LedgerId, previousLedgerNarrations, System.Environment.UserName);
+                    throw;
+                }
                 ResetProgressBar();
                 ShowSuccessMessage("Ledger Narration Map saved successfully.");
 
