@@ -303,20 +303,20 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Empties every sheet after the first in the template file, which holds the hidden
-        /// dropdown lists. Clears the first sheet from row 3 down, keeping the header rows, then
-        /// saves the file. Does nothing when the template file does not exist.
+        /// Empties every sheet after the first in the company template file, which holds the
+        /// hidden dropdown lists. Clears the first sheet from row 3 down, keeping the header rows,
+        /// then saves the file. Does nothing when the template file does not exist.
         /// </summary>
         private void ClearTemplateFile()
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         excelEngine.Excel.DefaultVersion = ExcelVersion.Excel2016;
-                        excelEngine.Excel.Workbooks.Add(CsvTemplateFilePath);
+                        excelEngine.Excel.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = excelEngine.Excel.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         for (int i = 1; i < workbook.Worksheets.Count; i++)
@@ -330,7 +330,7 @@ namespace JaldeTix
                         int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 
                         worksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -1438,13 +1438,13 @@ namespace JaldeTix
                     return;
                 }
 
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
 
                 // Set before any cell is written below, so those writes return at the check above.
-                // It is cleared at the end of this block.
+                // It is cleared at the end of this block, or in the catch block when a check throws.
                 cellValueChangedEventTriggered = true;
                 // ActiveGrid_CurrentCellBeginEdit blocks typing in these columns, so changes here
                 // come from other writes such as upload results. Only the progress text differs.
@@ -1477,6 +1477,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 var message = $"Exception while handling cell value changed event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(message);
                 ShowErrorMessage(message);
@@ -1839,8 +1840,8 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Stores the current grid as the company template, then empties the data rows of the
-        /// template selected by the toggle. The grid itself keeps its rows. Errors are logged and
+        /// Stores the current grid as the company template, then empties the data rows of that
+        /// template. The grid itself keeps its rows. Errors are logged and
         /// not rethrown, so an upload goes on even when this step fails.
         /// </summary>
         private void SaveAndClearTemplateFile()
@@ -2645,6 +2646,10 @@ namespace JaldeTix
                 {
                     TrimColumnValues("Name");
                     TrimColumnValues("Parent");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
@@ -2861,7 +2866,7 @@ namespace JaldeTix
                     if (parentNameColumnIndex != -1)
                     {
                         _logger.Info(@"Start reading parent ledger from the sheet.");
-                        for (int rowIndex = actualDataStartRow; rowIndex < rowCount; rowIndex++)
+                        for (int rowIndex = actualDataStartRow; rowIndex <= rowCount; rowIndex++)
                         {
                             string parentLedgerNameValue = masterDataSpreadSheet.ActiveSheet.Range[rowIndex, parentNameColumnIndex].Value;
                             if (!string.IsNullOrWhiteSpace(parentLedgerNameValue))
@@ -2907,7 +2912,7 @@ namespace JaldeTix
                 if (parentNameColumnIndex != -1)
                 {
                     _logger.Info(@"Start reading parent ledger from the sheet.");
-                    for (int rowIndex = actualDataStartRow; rowIndex < rowCount; rowIndex++)
+                    for (int rowIndex = actualDataStartRow; rowIndex <= rowCount; rowIndex++)
                     {
                         string parentLedgerNameValue = masterDataSpreadSheet.ActiveSheet.Range[rowIndex, parentNameColumnIndex].Value;
                         if (!string.IsNullOrWhiteSpace(parentLedgerNameValue))
@@ -3158,9 +3163,9 @@ namespace JaldeTix
                 var rRowCount = masterDataSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 var jColumnCount = masterDataSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool canStop = false;
-                for (int ri = currentRowValidationIndex; ri < rRowCount; ri++)
+                for (int ri = currentRowValidationIndex; ri <= rRowCount; ri++)
                 {
-                    for (int rj = currentColumnValidationIndex; rj < jColumnCount; rj++)
+                    for (int rj = currentColumnValidationIndex; rj <= jColumnCount; rj++)
                     {
                         if (masterDataSpreadSheet.ActiveSheet.Range[ri, rj].Comment != null)
                         {
