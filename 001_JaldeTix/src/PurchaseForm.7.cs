@@ -125,8 +125,12 @@ namespace JaldeTix
                 }
                 string cellDisplayText = purchaseSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
                 // Both Value and DisplayText are checked because the text shown can differ from
-                // the stored value. If DisplayText does not parse, TryParse sets the result to 0,
-                // so the method returns 0 even when Value parsed.
+                // the stored value. If DisplayText does not parse, the value from Value is
+                // returned.
+                if (!decimal.TryParse(cellDisplayText, out _))
+                {
+                    return cellDecimalValue;
+                }
                 if (decimal.TryParse(cellDisplayText, out cellDecimalValue))
                 {
                     if (!HasValidDecimal(cellDisplayText))
@@ -534,9 +538,9 @@ namespace JaldeTix
                 // where the last hit left off. After a row with no hit, both saved indexes go back
                 // to 1, so the next row starts at column 1, and if nothing is found the next click
                 // starts again from the top.
-                for (int rowIndex = currentRowValidationIndex; rowIndex < rowsCount; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= rowsCount; rowIndex++)
                 {
-                    for (int colIndex = currentColumnValidationIndex; colIndex < colsCount; colIndex++)
+                    for (int colIndex = currentColumnValidationIndex; colIndex <= colsCount; colIndex++)
                     {
                         if ((purchaseSpreadSheet.ActiveSheet.Range[rowIndex, colIndex]).Comment != null)
                         {
