@@ -288,7 +288,7 @@ namespace JaldeTix
                     if (existingRowCount > 0)
                     {
                         int numberOfColumn = worksheet.UsedRange.Columns.Count();
-                        for (int columnIndex = 1; columnIndex < numberOfColumn; columnIndex++)
+                        for (int columnIndex = 1; columnIndex <= numberOfColumn; columnIndex++)
                         {
                             string columnName = worksheet.Range[this.actualDataStartRow - 1, columnIndex].Value;
                             if ("Inventory_UOM".ToUpper().Equals(columnName.ToUpper()))
@@ -466,6 +466,7 @@ namespace JaldeTix
                 {
                     errorMessage = "Total column does not exists.";
                     this.ShowErrorMessage(errorMessage, true);
+                    return;
                 }
 
                 if (this.inventoryAmountColumnIndex == -1)
