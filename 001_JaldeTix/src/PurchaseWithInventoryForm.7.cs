@@ -164,10 +164,10 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // With DateTime.MinValue as the lower bound, every date passes the
-                        // comparison. In practice the rule only enforces that the cell holds a
-                        // date.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // With serial 1 (the first spreadsheet date) as the lower bound, every
+                        // date passes the comparison. In practice the rule only enforces that the
+                        // cell holds a date.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
@@ -547,9 +547,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // The setup steps run only when the load produced more than one grid. Data types
+                // The setup steps run only when the load produced at least one grid. Data types
                 // and cell events are set before the entities are loaded.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -638,8 +638,8 @@ namespace JaldeTix
 
         /// <summary>
         /// This returns the 1-based column just after the last "Duties and Taxes" column. For
-        /// example, tax columns ending at column 8 give 9. With no tax column, the result is -1 + 1
-        /// = 0.
+        /// example, tax columns ending at column 8 give 9. With no tax column, the result is the
+        /// column just after Inventory_Amount.
         /// </summary>
         private int GetLastTaxLedgerIndex()
         {
@@ -662,7 +662,7 @@ namespace JaldeTix
                     }
                 }
 
-                return lastIndex + 1;
+                return (lastIndex == -1 ? inventoryAmountColumnIndex : lastIndex) + 1;
             }
             catch (Exception exception)
             {
