@@ -624,9 +624,9 @@ namespace JaldeTix
                 int rowCount = purchaseWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int columnCount = purchaseWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool hasValdationErrors = false;
-                for (int rowIndex = currentRowValidationIndex; rowIndex < rowCount; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= rowCount; rowIndex++)
                 {
-                    for (int colIndex = currentColumnValidationIndex; colIndex < columnCount; colIndex++)
+                    for (int colIndex = currentColumnValidationIndex; colIndex <= columnCount; colIndex++)
                     {
                         var currentCell = purchaseWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, colIndex];
                         var currentComment = currentCell.Comment;
