@@ -305,9 +305,9 @@ namespace JaldeTix
                 bool commentFound = false;
                 // The search resumes where the previous click stopped. The saved column applies
                 // only to the first row scanned.
-                for (int row = currentRowValidationIndex; row < rowCount; row++)
+                for (int row = currentRowValidationIndex; row <= rowCount; row++)
                 {
-                    for (int column = currentColumnValidationIndex; column < columnCount; column++)
+                    for (int column = currentColumnValidationIndex; column <= columnCount; column++)
                     {
                         // A validation error is recognised only by the cell carrying a comment;
                         // any other comment on a cell counts as an error too.
