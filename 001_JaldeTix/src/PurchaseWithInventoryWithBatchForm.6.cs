@@ -186,7 +186,7 @@ namespace JaldeTix
 
                 // A write that leaves the value the same triggers no validation and no total
                 // refresh.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -226,6 +226,8 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
+                this.cellValueChangedEventTriggered = false;
+                this.ResetProgressBar();
                 string message = "Exception while handling cell value changed event. Excpetion: " +
                                  global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
