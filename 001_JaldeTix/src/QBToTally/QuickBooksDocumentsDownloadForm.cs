@@ -90,7 +90,7 @@ namespace JaldeTix.QBToTally
                     return;
                 }
 
-                var fromDate = dtpFromDate.Value;
+                var fromDate = dtpFromDate.Value.Date;
                 var toDate = dtpToDate.Value;
                 if (dtpFromDate.Value > dtpToDate.Value)
                 {
@@ -101,8 +101,8 @@ namespace JaldeTix.QBToTally
                 _logger.Info("Start getting the attachments.");
                 var result = ((QuickBooksBusinessLayer.Interface.IQBAttachmentBl)new QuickBooksBusinessLayer.QBAttachmentBl(QuickBooksConfiguration)).GetAttachments(null);
 
-                // Filtering happens here on the returned list. Both bounds are inclusive and
-                // compare full DateTime values, including any time of day the pickers hold.
+                // Filtering happens here on the returned list. Both bounds are inclusive. The lower
+                // bound starts at midnight of the From Date, the upper keeps the To Date's time of day.
                 result = result.Where(a => a.AttachmentDate >= fromDate && a.AttachmentDate <= toDate).ToList();
                 // The maximum is the filtered count. Every attachment, whether skipped or
                 // downloaded, adds exactly one, so the bar ends at the maximum.
