@@ -350,15 +350,16 @@ namespace JaldeTix.QBToTally
 
 		/// <summary>
 		/// Keeps the first two rows of the first sheet and empties every other sheet and every data
-		/// row from actualDataStartRow down, then saves. With the toggle active this is the company
-		/// template, so its layout survives a restart but its data does not. Nothing happens when
-		/// the file is missing.
+		/// row from actualDataStartRow down, then saves. Without a path this is the template the
+		/// toggle picks; after an upload it is the company template just saved, so its layout
+		/// survives a restart but its data does not. Nothing happens when the file is missing.
 		/// </summary>
-		private void ClearTemplateFile()
+		private void ClearTemplateFile(string templateFilePath = null)
 		{
 			try
 			{
-				if (!fileUtility.IsFileExists(CsvTemplateFilePath))
+				templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+				if (!fileUtility.IsFileExists(templateFilePath))
 				{
 					return;
 				}
@@ -366,7 +367,7 @@ namespace JaldeTix.QBToTally
 				{
 					IApplication excel = excelEngine.Excel;
 					excel.DefaultVersion = ExcelVersion.Excel2016;
-					excel.Workbooks.Add(CsvTemplateFilePath);
+					excel.Workbooks.Add(templateFilePath);
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet activeWorksheet = workbook.Worksheets[0];
 					for (int i = 1; i < workbook.Worksheets.Count; i++)
@@ -378,7 +379,7 @@ namespace JaldeTix.QBToTally
 					// opened.
 					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
 					activeWorksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
-					workbook.SaveAs(CsvTemplateFilePath);
+					workbook.SaveAs(templateFilePath);
 				}
 			}
 			catch (Exception ex)
@@ -1424,12 +1425,12 @@ namespace JaldeTix.QBToTally
 				// copyPasteEventTriggered leaves pasted ranges to CopyPaste_Pasted, which checks
 				// every pasted cell itself. Rows above actualDataStartRow are the rows above the
 				// data and are never checked.
-				if (!doRunTimeChecks || copyPasteEventTriggered || cellValueChangedEventTriggered || e.Range.Row < actualDataStartRow || e.OldValue.Equals(e.NewValue))
+				if (!doRunTimeChecks || copyPasteEventTriggered || cellValueChangedEventTriggered || e.Range.Row < actualDataStartRow || object.Equals(e.OldValue, e.NewValue))
 				{
 					return;
 				}
-				// Set before any of the cell writes below and cleared only at the end of the
-				// normal path.
+				// Set before any of the cell writes below and cleared at the end of the normal
+				// path and in the catch.
 				cellValueChangedEventTriggered = true;
 				if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
 				{
@@ -1456,6 +1457,8 @@ namespace JaldeTix.QBToTally
 			}
 			catch (Exception ex)
 			{
+				cellValueChangedEventTriggered = false;
+				ResetProgressBar();
 				string text = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
 				_logger.Error(text);
 				ShowErrorMessage(text);
@@ -1748,7 +1751,7 @@ namespace JaldeTix.QBToTally
 			try
 			{
 				SaveTemplateFile();
-				ClearTemplateFile();
+				ClearTemplateFile(CompanyTemplateFilePath);
 			}
 			catch (Exception ex)
 			{
@@ -2459,6 +2462,10 @@ namespace JaldeTix.QBToTally
 				{
 					TrimColumnValues("Name");
 					TrimColumnValues("Parent");
+					// Saved again and the table rebuilt from that file, because the loader keeps
+					// the rows it read when the table was first built.
+					SaveInputFile(inputFilePath);
+					ResultDataTable = PreProcessorLoader.CreateTableSchema();
 				}
 				PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
 				PopulateSummary();
@@ -2718,7 +2725,7 @@ namespace JaldeTix.QBToTally
 				_logger.Info("Start reading parent ledger from the sheet.");
 				// Source parents are trimmed and looked up with exact case. A match overwrites
 				// Tally_Parent_Name; a miss leaves it as it is.
-				for (int j = actualDataStartRow; j < rowCount; j++)
+				for (int j = actualDataStartRow; j <= rowCount; j++)
 				{
 					string value = masterDataSpreadSheet.ActiveSheet.Range[j, qbParentNameColumnIndex].Value;
 					if (!string.IsNullOrWhiteSpace(value))
@@ -2757,7 +2764,7 @@ namespace JaldeTix.QBToTally
 				if (qbParentNameColumnIndex != -1)
 				{
 					_logger.Info("Start reading parent ledger from the sheet.");
-					for (int j = actualDataStartRow; j < rowCount; j++)
+					for (int j = actualDataStartRow; j <= rowCount; j++)
 					{
 						string value = masterDataSpreadSheet.ActiveSheet.Range[j, qbParentNameColumnIndex].Value;
 						if (!string.IsNullOrWhiteSpace(value))
@@ -2991,9 +2998,9 @@ namespace JaldeTix.QBToTally
 				// with the column going back to 1 at each new row. After a hit the column is
 				// advanced so the next click finds the following comment. When nothing is found,
 				// both indexes are back at 1 and the next click starts from the top.
-				for (int i = currentRowValidationIndex; i < rowCount; i++)
+				for (int i = currentRowValidationIndex; i <= rowCount; i++)
 				{
-					for (int j = currentColumnValidationIndex; j < columnCount; j++)
+					for (int j = currentColumnValidationIndex; j <= columnCount; j++)
 					{
 						if (masterDataSpreadSheet.ActiveSheet.Range[i, j].Comment != null)
 						{
