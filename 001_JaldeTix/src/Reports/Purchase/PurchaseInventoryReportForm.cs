@@ -312,10 +312,10 @@ namespace JaldeTix.Reports.Purchase
 
                 int length = s.Length;
                 decimal decimalValue = 0;
-                // Tries ever shorter prefixes, starting one character short of the whole string,
-                // and keeps the first that parses. For example, "5 Nos" fails as "5 No" and "5 N",
+                // Tries ever shorter prefixes, starting with the whole string,
+                // and keeps the first that parses. For example, "5 Nos" fails whole and as "5 No" and "5 N",
                 // then "5 " parses to 5. If no prefix parses, TryParse has left 0 in decimalValue.
-                for (int i = length - 1; i >= 0; i--)
+                for (int i = length; i >= 0; i--)
                 {
                     if (decimal.TryParse(s.Substring(0, i), out decimalValue))
                     {
