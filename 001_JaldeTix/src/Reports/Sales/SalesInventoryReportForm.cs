@@ -304,9 +304,9 @@ namespace JaldeTix.Reports.Sales
                     // one month, which the grouping guarantees.
                     for (int i = 0; i < listOfMonths.Count(); i++)
                     {
-                        // A month matches only when the "MMM" text of the total's date equals the
-                        // first three letters of the full month name in the current culture.
-                        if (salesInventoryAmountByYearData[ctr].InvoiceDate.ToString("MMM") != listOfMonths[i])
+                        // A month matches when the month number of the total's date equals the
+                        // position of the month in the list.
+                        if (salesInventoryAmountByYearData[ctr].InvoiceDate.Month != i + 1)
                         {
                             series.Points.Add(new DateTime(salesInventoryAmountByYear[j].Year, i + 1, 1), 0);
                         }
