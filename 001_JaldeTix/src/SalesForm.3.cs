@@ -232,6 +232,7 @@ namespace JaldeTix
                 // satisfy the checks below.
                 this.customerNameColumnIndex = -1;
                 this.customerGstInColumnIndex = -1;
+                this.placeOfSupplyColumnIndex = -1;
                 this.statusColumnIndex = -1;
                 this.statusCommentsColumnIndex = -1;
                 this.totalColumnIndex = -1;
@@ -604,7 +605,7 @@ namespace JaldeTix
                     {
                         int usedcCol = sheet.UsedRange.Columns.Count();
 
-                        for (int usedCol = 1; usedCol < usedcCol; usedCol++)
+                        for (int usedCol = 1; usedCol <= usedcCol; usedCol++)
                         {
                             if ("Rounding Off".ToUpper().Equals(sheet.Range[1, usedCol].Value.ToUpper()))
                             {
