@@ -427,6 +427,7 @@ namespace JaldeTix
                         salesSpreadSheet.ActiveSheet.Range[rowIndex, narrationColumnIndex].Value = salesEntity.Narration ?? string.Empty;
                         salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, narrationColumnIndex);
 
+                        if (salesEntity.TaxEntities != null)
                         foreach (var taxEntity in salesEntity.TaxEntities)
                         {
                             // The returned value is a column index, looked up by tax name.
@@ -527,6 +528,11 @@ namespace JaldeTix
                             Process.Start(saveFilePath);
                         }
 
+                        // Unused ledger columns are removed while the imported values are still
+                        // present, before the rows are cleared.
+                        DeleteUnusedSalesLedgers();
+                        DeleteUnusedTaxLedgers();
+
                         int columnCount = salesSpreadSheet.Workbook.Worksheets[0].UsedRange.Columns.Count();
                         int rowCount = salesSpreadSheet.ActiveGrid.RowCount;
                         // After saving, the imported data rows are cleared from the first
@@ -537,12 +543,12 @@ namespace JaldeTix
                     else
                     {
                         PopulateSalesFromImportedData(salesLedgerNamesAndIndexes, taxLedgersNamesAndIndexes);
-                    }
 
-                    // Deletion runs after population, so only ledger columns that received no
-                    // value for any row are removed.
-                    DeleteUnusedSalesLedgers();
-                    DeleteUnusedTaxLedgers();
+                        // Deletion runs after population, so only ledger columns that received no
+                        // value for any row are removed.
+                        DeleteUnusedSalesLedgers();
+                        DeleteUnusedTaxLedgers();
+                    }
                 }
             }
             catch (Exception ex)
@@ -803,7 +809,7 @@ namespace JaldeTix
                     return;
                 }
 
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -847,6 +853,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = "Exception while handling active sheet value change event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
