@@ -152,6 +152,10 @@ namespace JaldeTix
                 // The display text is checked separately from the stored value, so a cell whose
                 // shown text still has more than two decimals is rounded as well.
                 string displayText = salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return cellValue;
+                }
                 if (decimal.TryParse(displayText, out cellValue) && !HasValidDecimal(displayText))
                 {
                     cellValue = Math.Round(cellValue, 2, MidpointRounding.AwayFromZero);
@@ -160,7 +164,7 @@ namespace JaldeTix
                 }
 
                 // The result comes from parsing the display text. When that text is not a number,
-                // TryParse leaves cellValue at 0, so the cell adds nothing to a sum.
+                // the value parsed from Value is returned above.
                 return cellValue;
             }
             catch (Exception ex)
@@ -545,9 +549,9 @@ namespace JaldeTix
                 var columnCount = salesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool isValidationError = false;
                 // The scan resumes from the cell after the one found by the previous click.
-                for (int row = currentRowValidationIndex; row < rowCount; row++)
+                for (int row = currentRowValidationIndex; row <= rowCount; row++)
                 {
-                    for (int column = currentColumnValidationIndex; column < columnCount; column++)
+                    for (int column = currentColumnValidationIndex; column <= columnCount; column++)
                     {
                         // A cell counts as a validation error when it carries a comment.
                         if (salesSpreadSheet.ActiveSheet.Range[row, column].Comment != null)
