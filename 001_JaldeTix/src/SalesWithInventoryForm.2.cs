@@ -157,7 +157,7 @@ namespace JaldeTix
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@CustomerCreditAmount", creditAmount.ToString());
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@Narration", stringUtility.HandleSpecialCharacterForRequest(firstRow["Narration"].ToString()));
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@VoucherType", stringUtility.HandleSpecialCharacterForRequest(firstRow["Voucher_Type"].ToString()));
-                salesWithInventoryRequest = salesWithInventoryRequest.Replace("@BuyerState", stringUtility.HandleSpecialCharacterForRequest(firstRow["Consignee_Address"].ToString()));
+                salesWithInventoryRequest = salesWithInventoryRequest.Replace("@ConsigneeAddress", stringUtility.HandleSpecialCharacterForRequest(firstRow["Consignee_Address"].ToString()));
 
                 string salesLedgerName = firstRow["Customer_Name"].ToString();
                 Ledger salesLedger = GetSalesLedgerByName(salesLedgerName);
@@ -209,7 +209,7 @@ namespace JaldeTix
                 // This runs after the numbered @CustomerAddress1..3 replacements on purpose.
                 // Replacing @CustomerAddress first would also match the front of
                 // "@CustomerAddress1" and leave a stray "1" behind.
-                salesWithInventoryRequest = salesWithInventoryRequest.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                salesWithInventoryRequest = salesWithInventoryRequest.Replace("@CustomerAddress", customerAddress);
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGstin));
                 salesWithInventoryRequest = salesWithInventoryRequest.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(PlaceOfSupply));
