@@ -144,7 +144,7 @@ namespace JaldeTix
                     //Find the column at which unit is mentioned
                     if (lastRow > 0)
                     {
-                        for (int i = 1; i < worksheet.UsedRange.Columns.Count(); i++)
+                        for (int i = 1; i <= worksheet.UsedRange.Columns.Count(); i++)
                         {
                             if ("Inventory_UOM".ToUpper().Equals(worksheet.Range[actualDataStartRow - 1, i].Value.ToUpper()))
                             {
@@ -153,6 +153,9 @@ namespace JaldeTix
                             }
                         }
                     }
+
+                    if (column == -1)
+                        return;
 
                     IDataValidation dataValidation = worksheet.Range[startRow, column, lastRow, column].DataValidation;
                     units.Sort();
@@ -232,7 +235,7 @@ namespace JaldeTix
                     //Find the columns at which rounding off is mentioned
                     if (this.salesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int i = 1; i < worksheet.UsedRange.Columns.Count(); i++)
+                        for (int i = 1; i <= worksheet.UsedRange.Columns.Count(); i++)
                         {
                             // These headers are matched in row 1, unlike the GST and unit headers,
                             // which are matched in the row above the data.
@@ -534,6 +537,11 @@ namespace JaldeTix
                     // Amounts are recalculated after Inventory_Rate and Discount are rounded, so
                     // the total uses the rounded values.
                     CalculateInventoryAmount();
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(filePath);
+                    this.ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, filePath);
