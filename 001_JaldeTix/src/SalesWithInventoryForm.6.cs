@@ -43,9 +43,9 @@ namespace JaldeTix
 					SetSheetMaxRowCount();
 				}
 
-				// Formatting and data loading run only when the control reports more than one
+				// Formatting and data loading run only when the control reports at least one
 				// grid.
-				if (args.GridCollection != null && args.GridCollection.Count > 1)
+				if (args.GridCollection != null && args.GridCollection.Count > 0)
 				{
 					ResetStatusColumnBackColor();
 					SetDataTypeOnSheet();
@@ -495,7 +495,7 @@ namespace JaldeTix
 						(salesWithInventorySpreadSheet.ActiveGrid as SfCellGrid).InvalidateCell(rowIndex, inventoryAmountColumnIndex);
 
 						// TaxEntities
-						foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+						foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
 						{
 							// The dictionary indexer throws KeyNotFoundException for a tax name
 							// that has no column in the map. That exception is logged and rethrown
@@ -561,7 +561,7 @@ namespace JaldeTix
 					dataRow["Inventory_UOM"] = item.UnitOfMeasurement;
 					dataRow["Discount"] = item.Discount;
 					dataRow["Inventory_Amount"] = item.InventoryAmount;
-					foreach (TaxEntity taxEntity in item.TaxEntities)
+					foreach (TaxEntity taxEntity in item.TaxEntities ?? Enumerable.Empty<TaxEntity>())
 					{
 						// Relies on GenerateDataTable having added a column for every tax name.
 						// The DataRow indexer throws for a name that has no column.
@@ -595,7 +595,7 @@ namespace JaldeTix
 			{
 				DataTable resultRecords = new DataTable();
 				resultRecords.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-				resultRecords.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+				resultRecords.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
 				resultRecords.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
 				resultRecords.Columns.Add(new DataColumn("Customer_Name", typeof(string)));
 				resultRecords.Columns.Add(new DataColumn("Customer_GSTIN", typeof(string)));
@@ -616,7 +616,7 @@ namespace JaldeTix
 				resultRecords.Columns.Add(new DataColumn("Income", typeof(string)));
 				foreach (SalesWithInventoryEntity entry in SalesWithInventoryEntities)
 				{
-					foreach (TaxEntity taxEntity in entry.TaxEntities)
+					foreach (TaxEntity taxEntity in entry.TaxEntities ?? Enumerable.Empty<TaxEntity>())
 					{
 						// DataColumnCollection.Contains ignores case. Tax names that differ only
 						// in case therefore share one column.
