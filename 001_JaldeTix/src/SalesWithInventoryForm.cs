@@ -582,11 +582,11 @@ namespace JaldeTix {
         /// </summary>
         private void ClearTemplateFile() {
             try {
-                if (this.fileUtility.IsFileExists(this.CsvTemplateFilePath)) {
+                if (this.fileUtility.IsFileExists(this.CompanyTemplateFilePath)) {
                     using (ExcelEngine excelEngine = new ExcelEngine()) {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(this.CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         // Worksheets from index 2 onward are emptied. The first two sheets are
@@ -600,7 +600,7 @@ namespace JaldeTix {
                         // The second call also drops the data validation rules on those rows.
                         worksheet.Range[this.actualDataStartRow, 1, this.maxRowCount, colCount].Clear();
                         worksheet.Range[this.actualDataStartRow, 1, this.maxRowCount, colCount].Clear(ExcelClearOptions.ClearDataValidations);
-                        workbook.SaveAs(this.CsvTemplateFilePath);
+                        workbook.SaveAs(this.CompanyTemplateFilePath);
                     }
                 }
             } catch (Exception ex) {
