@@ -242,9 +242,9 @@ namespace JaldeTix
 
                 // The scan resumes from the cursor saved by the previous click, so each click
                 // advances to the next commented cell.
-                for (int row = currentRowValidationIndex; row < totalRowCount; row++)
+                for (int row = currentRowValidationIndex; row <= totalRowCount; row++)
                 {
-                    for (int col = currentColumnValidationIndex; col < totalColumnCount; col++)
+                    for (int col = currentColumnValidationIndex; col <= totalColumnCount; col++)
                     {
                         // A cell comment is what marks a validation error.
                         if (salesWithInventorySpreadSheet.ActiveSheet.Range[row, col].Comment != null)
