@@ -557,9 +557,9 @@ namespace JaldeTix
                 // Each click resumes from the cell after the last error found, so repeated clicks
                 // step through the flagged cells one at a time. Any cell comment counts as a flag,
                 // and the header row is scanned too.
-                for (int rowIndex = this.currentRowValidationIndex; rowIndex < totalRowCount; rowIndex++)
+                for (int rowIndex = this.currentRowValidationIndex; rowIndex <= totalRowCount; rowIndex++)
                 {
-                    for (int columnIndex = this.currentColumnValidationIndex; columnIndex < totalColumnCount; columnIndex++)
+                    for (int columnIndex = this.currentColumnValidationIndex; columnIndex <= totalColumnCount; columnIndex++)
                     {
                         if (this.salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Comment != null)
                         {
@@ -586,7 +586,7 @@ namespace JaldeTix
                 {
                     this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.MoveCurrentCell(this.currentRowValidationIndex, this.currentColumnValidationIndex);
                     // Move past the found cell so the next click does not stop on the same
-                    // comment. If this reaches the column count, the next scan simply moves on to
+                    // comment. If this passes the column count, the next scan simply moves on to
                     // the following row.
                     this.currentColumnValidationIndex++;
                 }
