@@ -137,7 +137,7 @@ namespace JaldeTix
 
                     if (endRow > 0)
                     {
-                        for (int c = 1, k = worksheet.UsedRange.Columns.Count(); c < k; c++)
+                        for (int c = 1, k = worksheet.UsedRange.Columns.Count(); c <= k; c++)
                         {
                             // Same header lookup as for voucher types, on the "Inventory_UOM"
                             // column.
@@ -149,9 +149,9 @@ namespace JaldeTix
                         }
                     }
 
-                    // Unlike the voucher type method, nothing guards against columnIndex staying
-                    // -1 before this range is built.
-                    IDataValidation validation = worksheet.Range[startRow, columnIndex, endRow, columnIndex].DataValidation;
+                    // With no grid rows or no "Inventory_UOM" header, no range is built and no
+                    // pick list is set, but the template is still saved below.
+                    IDataValidation validation = columnIndex != -1 ? worksheet.Range[startRow, columnIndex, endRow, columnIndex].DataValidation : null;
 
                     // Sorting and then Distinct keeps the sorted order while dropping repeated
                     // unit names; the shared units list is replaced by the de-duplicated copy.
@@ -165,7 +165,7 @@ namespace JaldeTix
                     unitWorkSheet.Clear();
                     unitWorkSheet.Visibility = WorksheetVisibility.Hidden;
 
-                    if (units.Count > 0)
+                    if (units.Count > 0 && validation != null)
                     {
                         units = units.Distinct().ToList();
                         int rowCount = unitWorkSheet.UsedRange.Rows.Count();
@@ -226,7 +226,7 @@ namespace JaldeTix
 
                     if (salesWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int c = 1, k = worksheet.UsedRange.Columns.Count(); c < k; c++)
+                        for (int c = 1, k = worksheet.UsedRange.Columns.Count(); c <= k; c++)
                         {
                             // This matches on row 1, a group header above the column names, not on
                             // the row just above the data. Every matching column is kept, since
@@ -537,6 +537,11 @@ namespace JaldeTix
                     RoundOffColumn("Inventory_Rate");
                     RoundOffColumn("Discount");
                     CalculateInventoryAmount();
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 //Populate entity for the result datatable
