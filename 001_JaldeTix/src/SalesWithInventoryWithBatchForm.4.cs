@@ -110,6 +110,7 @@ namespace JaldeTix
                 inventoryAmountColumnIndex = -1;
                 roundOffColumnIndex = -1;
                 invoiceDateColumnIndex = -1;
+                invoiceNumberColumnIndex = -1;
                 hsnCodeColumnIndex = -1;
                 narrationColumnIndex = -1;
                 inventoryQtyColumnIndex = -1;
@@ -568,10 +569,10 @@ namespace JaldeTix
                         // Stop style blocks an invalid entry rather than only warning about it.
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // A lower bound of DateTime.MinValue together with GreaterOrEqual lets any
-                        // date through, so the rule limits the type and not the range. The bound
-                        // text follows the current culture's date format.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // A lower bound of serial 1 (the first spreadsheet date) together with
+                        // GreaterOrEqual lets any date through, so the rule limits the type and not
+                        // the range.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
@@ -623,9 +624,10 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // A lower bound of DateTime.MinValue together with GreaterOrEqual lets any
-                        // date through, so the rule limits the type and not the range.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // A lower bound of serial 1 (the first spreadsheet date) together with
+                        // GreaterOrEqual lets any date through, so the rule limits the type and not
+                        // the range.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
