@@ -38,9 +38,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // Setup and data loading run only when the grid collection holds more than one
+                // Setup and data loading run only when the grid collection holds at least one
                 // grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -402,7 +402,7 @@ namespace JaldeTix
                     inventoryNameColumnIndex != -1 && hsnCodeColumnIndex != -1 && inventoryQtyColumnIndex != -1 && inventoryRateColumnIndex != -1 &&
                     inventoryUnitOfMeasurementColumnIndex != -1 && discountColumnIndex != -1 && inventoryAmountColumnIndex != -1 && totalColumnIndex != -1 &&
                     mfgDateColumnIndex != -1 && expDateColumnIndex != -1 && batchNumberColumnIndex != -1 && godownNameColumnIndex != -1) {
-                    // Writing begins at 1-based row 2, just under the two header rows, and each
+                    // Writing begins at 1-based row 3, just under the two header rows, and each
                     // invoice line takes the next row.
                     int rowIndex = actualDataStartRow;
 
@@ -467,8 +467,8 @@ namespace JaldeTix
 
                         // Every tax name must be a key in the map, or the lookup throws
                         // KeyNotFoundException, which aborts the whole load. A null TaxEntities
-                        // list would throw as well.
-                        foreach (TaxEntity taxEntity in salesWithInventoryWithBatchEntity.TaxEntities)
+                        // list writes no tax.
+                        foreach (TaxEntity taxEntity in salesWithInventoryWithBatchEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                         {
                             int taxLedgerColumnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, taxLedgerColumnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
@@ -531,7 +531,7 @@ namespace JaldeTix
                     dataTableRow["Inventory_Amount"] = SalesWithInventoryWithBatchEntity.InventoryAmount;
                     // Each tax name is used as a column name, so GenerateDataTable must already
                     // hold a column for every tax that appears in the entities.
-                    foreach (TaxEntity taxEntity in SalesWithInventoryWithBatchEntity.TaxEntities)
+                    foreach (TaxEntity taxEntity in SalesWithInventoryWithBatchEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         dataTableRow[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
                     }
