@@ -705,14 +705,14 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
 
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook sampleWorkbook = application.Workbooks[0];
                         IWorksheet sampleWorksheet = sampleWorkbook.Worksheets[0];
                         // The loop starts at index 2, so the first two worksheets are not cleared
@@ -726,7 +726,7 @@ namespace JaldeTix
                         sampleWorksheet.Range[actualDataStartRow, 1, maxRowCount, totalColumnCount].Clear();
                         // Remove the Data Validations below the header rows.
                         sampleWorksheet.Range[actualDataStartRow, 1, maxRowCount, totalColumnCount].Clear(ExcelClearOptions.ClearDataValidations);
-                        sampleWorkbook.SaveAs(CsvTemplateFilePath);
+                        sampleWorkbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
