@@ -129,10 +129,12 @@ namespace JaldeTix.Tally.Bank.Stratergy
 
                     foreach (DataColumn column in dataTable.Columns)
                     {
-                        // Every column is renamed, blank headers included. Two blank header cells
-                        // would both be named "", and the DataTable rejects the duplicate name and
-                        // throws.
-                        column.ColumnName = dtRow[column].ToString().Trim();
+                        // Columns with a blank header cell keep their default name.
+                        var headerName = dtRow[column].ToString().Trim();
+                        if (!string.IsNullOrEmpty(headerName))
+                        {
+                            column.ColumnName = headerName;
+                        }
                     }
                     dataTable.Rows.RemoveAt(0);
                     // Two rows are removed: the header row and the row straight after it. If the
