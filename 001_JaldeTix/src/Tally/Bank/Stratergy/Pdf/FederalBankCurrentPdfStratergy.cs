@@ -96,13 +96,19 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Withdrawals"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Withdrawals"].ToString(), out var withdraw);
+                            if (!decimal.TryParse(dataRow["Withdrawals"].ToString(), out var withdraw))
+                            {
+                                _logger.Warn($"Withdrawal amount could not be read in row no: {rowCount}. Value: {dataRow["Withdrawals"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdraw;
                         }
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Deposits"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Deposits"].ToString(), out var deposit);
+                            if (!decimal.TryParse(dataRow["Deposits"].ToString(), out var deposit))
+                            {
+                                _logger.Warn($"Deposit amount could not be read in row no: {rowCount}. Value: {dataRow["Deposits"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
 
@@ -124,6 +130,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             try
             {
                 DataTable federalBankTable = new DataTable();
+                List<int> sourceColumnIndexes = new List<int>();
 
                 string filePath = bankStatementFilePath;
                 using (PdfDocument document = PdfDocument.Open(filePath, new ParsingOptions() { ClipPaths = true }))
@@ -149,8 +156,8 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                             for (int k = 0; k < table.Rows.Count; k++)
                             {
-                                // Header row. Blank header cells are dropped, so data cells are
-                                // placed by position against the non-blank names only.
+                                // Header row. Blank header cells are dropped, and the source
+                                // position of each named column is kept for reading data cells.
                                 if (i == 1 && k == 0)
                                 {
                                     for (int column = 0; column < table.ColumnCount; column++)
@@ -161,6 +168,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                         if (!string.IsNullOrWhiteSpace(text))
                                         {
                                             federalBankTable.Columns.Add(text);
+                                            sourceColumnIndexes.Add(column);
                                         }
                                     }
                                 }
@@ -176,7 +184,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                     bool isRowEmpty = true;
                                     for (int column = 0; column < federalBankTable.Columns.Count; column++)
                                     {
-                                        string text = table.Rows[k][column].GetText();
+                                        string text = table.Rows[k][sourceColumnIndexes[column]].GetText();
                                         text = text.Replace("\r", string.Empty);
                                         text = text.Replace("\n", string.Empty);
 
