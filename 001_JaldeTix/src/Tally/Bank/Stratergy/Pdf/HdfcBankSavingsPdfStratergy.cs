@@ -247,9 +247,9 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                             DataRow dataRow = dataTable.NewRow();
                                             bool isEmpty = true;
 
-                                            // Reads one fewer cell than there are columns, so the
-                                            // last column is never filled by this loop.
-                                            for (int countColumn = 0; countColumn < dataTable.Columns.Count-1; countColumn++)
+                                            // Reads one cell per column, so the last column is
+                                            // consumed with the rest of its row.
+                                            for (int countColumn = 0; countColumn < dataTable.Columns.Count; countColumn++)
                                             {
                                                 string cellData = table.Cells[j].GetText();
                                                 cellData = cellData.Replace("\r", string.Empty);
