@@ -99,14 +99,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     if (!string.IsNullOrWhiteSpace(dataRow["Withdrawal Amount"].ToString()))
                     {
                         decimal withdrawal;
-                        decimal.TryParse(dataRow["Withdrawal Amount"].ToString(), out withdrawal);
+                        if (!decimal.TryParse(dataRow["Withdrawal Amount"].ToString(), out withdrawal))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Withdrawal Amount"]}");
+                        }
                         bankStatementEntity.Withdrawal = withdrawal;
                     }
 
                     if (!string.IsNullOrWhiteSpace(dataRow["Deposit Amount"].ToString()))
                     {
                         decimal deposit;
-                        decimal.TryParse(dataRow["Deposit Amount"].ToString(), out deposit);
+                        if (!decimal.TryParse(dataRow["Deposit Amount"].ToString(), out deposit))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Deposit Amount"]}");
+                        }
                         bankStatementEntity.Deposit = deposit;
                     }
 
@@ -157,7 +163,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                                 // Header columns are added only on page one and only while the
                                 // table has fewer columns than the grid; later header rows on
-                                // other pages fall through and are stored as data rows.
+                                // other pages are recognised by their first cell and skipped.
                                 if (pageNumber == 1 && dataTable.Columns.Count < tab.ColumnCount)
                                 {
                                     for (int countColumn = 0; countColumn < tab.ColumnCount; countColumn++)
@@ -173,6 +179,10 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                         columnHeader = columnHeader.Trim();
                                         dataTable.Columns.Add(columnHeader);
                                     }
+                                }
+                                else if (dataTable.Columns.Count > 0 && tab.Rows[j][0].GetText().Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("(", string.Empty).Replace(")", string.Empty).Trim() == dataTable.Columns[0].ColumnName)
+                                {
+                                    continue;
                                 }
                                 else
                                 {
