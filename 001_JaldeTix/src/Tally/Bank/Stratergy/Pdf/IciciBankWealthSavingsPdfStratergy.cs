@@ -3,6 +3,7 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Reflection;
 using Tabula;
 using Tabula.Extractors;
@@ -44,7 +45,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         break;
                     }
 
-                    bankStatementEntity.TransactionDate = Convert.ToDateTime(drBankStatement["Transaction Date"].ToString());
+                    bankStatementEntity.TransactionDate = Convert.ToDateTime(drBankStatement["Transaction Date"].ToString(), CultureInfo.GetCultureInfo("en-IN"));
 
                     if (BankStatementImportSettings.UploadAllData || !(BankStatementImportSettings.FromDateTime > bankStatementEntity.TransactionDate))
                     {
@@ -75,12 +76,18 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(drBankStatement["Withdrawal Amount"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["Withdrawal Amount"].ToString(), out decimal withdrawal);
+                            if (!decimal.TryParse(drBankStatement["Withdrawal Amount"].ToString(), out decimal withdrawal))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["Withdrawal Amount"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdrawal;
                         }
                         if (!string.IsNullOrWhiteSpace(drBankStatement["Deposit Amount"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["Deposit Amount"].ToString(), out decimal deposit);
+                            if (!decimal.TryParse(drBankStatement["Deposit Amount"].ToString(), out decimal deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["Deposit Amount"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
                         bankStatementEntities.Add(bankStatementEntity);
@@ -129,8 +136,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                 if (!string.IsNullOrWhiteSpace(table.Rows[rowIndex][0].GetText()))
                                 {
                                     // Headers are taken only on page 1; on later pages a repeated
-                                    // header row is loaded as data, and its date text then fails
-                                    // Convert.ToDateTime.
+                                    // header row is recognised by its first cell and skipped.
                                     if (i == 1 && dt.Columns.Count < table.ColumnCount)
                                     {
                                         for (int columnIndex = 0; columnIndex < table.ColumnCount; columnIndex++)
@@ -147,13 +153,13 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                             dt.Columns.Add(columnValue);
                                         }
                                     }
-                                    else
+                                    else if (dt.Columns.Count == 0 || table.Rows[rowIndex][0].GetText().Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("(", string.Empty).Replace(")", string.Empty).Trim() != dt.Columns[0].ColumnName)
                                     {
                                         DataRow dataRow = dt.NewRow();
                                         bool isEmptyRow = true;
-                                        // Columns are indexed by position, so a table with more
-                                        // columns than page 1's header makes the assignment throw.
-                                        for (int columnIndex = 0; columnIndex < table.ColumnCount; columnIndex++)
+                                        // Columns are indexed by position; cells beyond the
+                                        // columns of page 1's header are ignored.
+                                        for (int columnIndex = 0; columnIndex < table.ColumnCount && columnIndex < dt.Columns.Count; columnIndex++)
                                         {
                                             string columnValue = table.Rows[rowIndex][columnIndex].GetText();
                                             columnValue = columnValue.Replace("\r", string.Empty);
