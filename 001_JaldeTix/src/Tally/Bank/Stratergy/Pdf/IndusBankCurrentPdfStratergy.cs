@@ -97,14 +97,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     if (!string.IsNullOrWhiteSpace(dataRow["Withdrawal"].ToString()))
                     {
                         decimal withdrawal;
-                        decimal.TryParse(dataRow["Withdrawal"].ToString(), out withdrawal);
+                        if (!decimal.TryParse(dataRow["Withdrawal"].ToString(), out withdrawal))
+                        {
+                            this._logger.Warn("Unable to parse withdrawal amount '" + dataRow["Withdrawal"].ToString() + "' for transaction dated " + bankStatementEntity.TransactionDate.ToString() + "; amount set to zero.");
+                        }
                         bankStatementEntity.Withdrawal = withdrawal;
                     }
 
                     if (!string.IsNullOrWhiteSpace(dataRow["Deposit"].ToString()))
                     {
                         decimal deposit;
-                        decimal.TryParse(dataRow["Deposit"].ToString(), out deposit);
+                        if (!decimal.TryParse(dataRow["Deposit"].ToString(), out deposit))
+                        {
+                            this._logger.Warn("Unable to parse deposit amount '" + dataRow["Deposit"].ToString() + "' for transaction dated " + bankStatementEntity.TransactionDate.ToString() + "; amount set to zero.");
+                        }
                         bankStatementEntity.Deposit = deposit;
                     }
 
