@@ -90,15 +90,15 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(dataRow["WITHDRAWAL AMT"].ToString()))
                         {
-                            // A failed parse leaves the amount at zero instead of throwing, so
-                            // text such as a thousands separator the culture rejects becomes 0.
-                            decimal.TryParse(dataRow["WITHDRAWAL AMT"].ToString(), out var withdraw);
+                            // Text that the current culture cannot parse throws instead of
+                            // becoming 0.
+                            var withdraw = decimal.Parse(dataRow["WITHDRAWAL AMT"].ToString());
                             bankStatementEntity.Withdrawal = withdraw;
                         }
 
                         if (!string.IsNullOrWhiteSpace(dataRow["DEPOSIT AMT"].ToString()))
                         {
-                            decimal.TryParse(dataRow["DEPOSIT AMT"].ToString(), out var deposit);
+                            var deposit = decimal.Parse(dataRow["DEPOSIT AMT"].ToString());
                             bankStatementEntity.Deposit = deposit;
                         }
 
@@ -148,9 +148,9 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                 continue;
                             }
 
-                            // On the last page only the first table is read, and later tables such
-                            // as summaries are ignored.
-                            if (i == totalPages && j >= 1)
+                            // On the last page only the first kept table is read, and later tables
+                            // such as summaries are ignored.
+                            if (i == totalPages && j >= (i == 1 ? 2 : 1))
                             {
                                 break;
                             }
