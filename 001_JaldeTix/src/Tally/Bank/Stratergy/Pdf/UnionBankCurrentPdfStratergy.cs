@@ -132,6 +132,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                                 DataRow newRow = resultDataTable.NewRow();
                                 bool isEmpty = true;
+                                bool isHeader = true;
                                 for (int k = 0; k < table.ColumnCount; k++)
                                 {
                                     newRow[k] = table.Cells[j].GetText();
@@ -139,10 +140,15 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                     {
                                         isEmpty = false;
                                     }
+                                    if (isHeader && !string.IsNullOrWhiteSpace(newRow[k].ToString())
+                                        && newRow[k].ToString() != resultDataTable.Columns[k].ColumnName)
+                                    {
+                                        isHeader = false;
+                                    }
                                     j++;
                                 }
                                 j--;
-                                if (!isEmpty)
+                                if (!isEmpty && !isHeader)
                                 {
                                     resultDataTable.Rows.Add(newRow);
                                 }
