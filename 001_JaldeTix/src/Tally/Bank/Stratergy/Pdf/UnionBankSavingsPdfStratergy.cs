@@ -108,6 +108,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
             try
             {
                 DataTable resultDataTable = new DataTable();
+                List<string> headerTexts = new List<string>();
 
                 using (PdfDocument document = PdfDocument.Open(bankStatementFilePath, new ParsingOptions() { ClipPaths = true }))
                 {
@@ -127,11 +128,13 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                 if (resultDataTable.Columns.Count < table.ColumnCount)
                                 {
                                     resultDataTable.Columns.Add(table.Cells[j].GetText());
+                                    headerTexts.Add(table.Cells[j].GetText());
                                     continue;
                                 }
 
                                 DataRow newRow = resultDataTable.NewRow();
                                 bool isEmpty = true;
+                                bool isHeader = true;
                                 for (int k = 0; k < table.ColumnCount; k++)
                                 {
                                     newRow[k] = table.Cells[j].GetText();
@@ -139,10 +142,14 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                     {
                                         isEmpty = false;
                                     }
+                                    if (isHeader && newRow[k].ToString() != headerTexts[k])
+                                    {
+                                        isHeader = false;
+                                    }
                                     j++;
                                 }
                                 j--;
-                                if (!isEmpty)
+                                if (!isEmpty && !isHeader)
                                 {
                                     resultDataTable.Rows.Add(newRow);
                                 }
