@@ -131,9 +131,9 @@ namespace JaldeTix.Tally.Bank.Stratergy
 
                 // Remove blank columns
                 dataTable.Columns.RemoveAt(0);
-                dataTable.Columns.RemoveAt(1);
-                dataTable.Columns.RemoveAt(2);
-                dataTable.Columns.RemoveAt(3);
+                dataTable.Columns.RemoveAt(0);
+                dataTable.Columns.RemoveAt(0);
+                dataTable.Columns.RemoveAt(0);
 
                 // take only the rows after the data table header
                 var rowsToDelete = new List<DataRow>();
