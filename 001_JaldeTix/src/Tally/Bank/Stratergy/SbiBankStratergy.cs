@@ -171,7 +171,12 @@ namespace JaldeTix.Tally.Bank.Stratergy
                     {
                         // Header text is trimmed so that the exact names looked up later, such as
                         // "Ref No./Cheque No.", match despite padding in the file.
-                        dataColumn.ColumnName = dataRow[dataColumn].ToString().Trim();
+                        // An empty or repeated header cell leaves the column with its default name.
+                        string headerText = dataRow[dataColumn].ToString().Trim();
+                        if (!string.IsNullOrEmpty(headerText) && !dt.Columns.Contains(headerText))
+                        {
+                            dataColumn.ColumnName = headerText;
+                        }
                     }
                     // The header row is dropped once its values have become column names, so it is
                     // not read as a transaction.
