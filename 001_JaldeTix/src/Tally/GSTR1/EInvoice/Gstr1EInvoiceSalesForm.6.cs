@@ -139,8 +139,8 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 AddMissingTaxLedgerColumns(missingTaxLedgerColumns);
 
                 // Cell setup and loading of the e-invoice file run only when the loaded workbook
-                // has more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // has at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -368,11 +368,11 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                     }
 
                     decimal total = 0;
-                    // The sum runs from the Narration column up to the column just before Total,
-                    // leaving Total out. Non-numeric cells such as Narration add 0. For example,
-                    // Narration at 0-based 5 and Total at 0-based 12 give narrationColumnIndex 6
-                    // and roundOffColumnIndex 12, so columns 6 to 11 are summed.
-                    for (int itemColumnIndex = narrationColumnIndex; itemColumnIndex < roundOffColumnIndex; itemColumnIndex++)
+                    // The sum runs from the column after Narration up to the column just before
+                    // RoundOff. For example, Narration at 0-based 5 and RoundOff at 0-based 11
+                    // give narrationColumnIndex 6 and roundOffColumnIndex 12, so columns 7 to 11
+                    // are summed.
+                    for (int itemColumnIndex = narrationColumnIndex + 1; itemColumnIndex < roundOffColumnIndex; itemColumnIndex++)
                     {
                         decimal amount = RoundingCellValue(rowIndex, itemColumnIndex);
                         total += amount;
@@ -652,14 +652,18 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 }
 
                 string displayValue = salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayValue, out _))
+                {
+                    return cellValue;
+                }
                 if (decimal.TryParse(displayValue, out cellValue) && !HasValidDecimal(displayValue))
                 {
                     cellValue = Math.Round(cellValue, 2, MidpointRounding.AwayFromZero);
                     salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = cellValue.ToString();
                     salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
-                // The result comes from the display text. When that text is not a number, TryParse
-                // leaves cellValue at 0, so the cell adds nothing to the row total.
+                // The result comes from the display text. When that text is not a number, the
+                // value from the raw value check is returned above.
                 return cellValue;
             }
             catch (Exception ex)
@@ -701,6 +705,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 if (!HasAnyFailedRecords())
                 {
                     ShowSuccessMessage("There are no Failed records in Sheet.");
+                    triggeredFailedLoadEntries = false;
                     return;
                 }
 
@@ -746,6 +751,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
+                triggeredFailedLoadEntries = false;
                 _logger.Error("Exception while handling load failed entries event. Exception: " + ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
