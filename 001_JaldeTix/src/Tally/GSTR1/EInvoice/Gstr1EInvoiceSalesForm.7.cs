@@ -103,7 +103,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                                             PopulateCustomerNameFromGSTIn(currentRow);
                                             break;
                                         }
-                                    case "Cess Amount":
+                                    case "Cess":
                                         {
                                             if (cessColumnIndex == -1) continue;
                                             string existingCellValue = salesSpreadSheet.ActiveSheet.Range[currentRow, cessColumnIndex].Value;
@@ -112,7 +112,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                                             {
                                                 decimal.TryParse(existingCellValue, out existingCessValue);
                                             }
-                                            string newCessValue = row["Cess  (₹)"].ToString();
+                                            string newCessValue = row[column.ColumnName].ToString();
                                             decimal newCessAmount = 0;
                                             if (!string.IsNullOrWhiteSpace(newCessValue))
                                             {
