@@ -212,7 +212,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                         // Percent mode compares the difference to the sheet's Total. For example,
                         // Total 1000 with a sum of 998.50 gives 1.50 / 1000 * 100 = 0.15, so a
                         // threshold of 0.1 paints the cell red.
-                        if (((Convert.ToDouble(Math.Abs(totalValue - totalAmount) / totalValue)) * 100) > Gstr1TotalDifferenceSettings.ThresholdValue)
+                        if (totalValue == Decimal.Zero ? totalAmount != Decimal.Zero : ((Convert.ToDouble(Math.Abs(totalValue - totalAmount) / totalValue)) * 100) > Gstr1TotalDifferenceSettings.ThresholdValue)
                         {
                            salesSpreadSheet.ActiveSheet.Range[r, totalColumnIndex].CellStyle.Color = Color.Red;
                            salesSpreadSheet.ActiveGrid.InvalidateCell(r, totalColumnIndex);
@@ -390,9 +390,9 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
 
             bool isValidationErrorExist = false;
             // The search resumes from the position stored by the previous click.
-            for (int i = currentRowValidationIndex; i < rowCount; i++)
+            for (int i = currentRowValidationIndex; i <= rowCount; i++)
             {
-               for (int j = currentColumnValidationIndex; j < colCount; j++)
+               for (int j = currentColumnValidationIndex; j <= colCount; j++)
                {
                   if (salesSpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                   {
