@@ -63,12 +63,12 @@ namespace JaldeTix.Tally.GSTR1.Json
                         //The type of error message to display.
                         validationObj.ErrorStyle = ExcelErrorStyle.Stop;
 
-                        // With DateTime.MinValue as the lower bound every date passes the
-                        // comparison, so the rule in effect checks only that the value is a date.
+                        // With serial 1 (the first spreadsheet date) as the lower bound every
+                        // date passes the comparison, so the rule in effect checks only that the
+                        // value is a date.
                         validationObj.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
 
-                        DateTime minDate = DateTime.MinValue;
-                        validationObj.FirstFormula = minDate.ToString();
+                        validationObj.FirstFormula = "1";
 
                         validationObj.ShowPromptBox = true;
                     }
@@ -225,7 +225,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                 if (copyPasteEventTriggered || cellValueChangedEventTriggered) { return; }
                 // Changes in header rows above actualDataStartRow are ignored.
                 if (e.Range.Row < actualDataStartRow) { return; }
-                if (e.OldValue.Equals(e.NewValue)) { return; }
+                if (object.Equals(e.OldValue, e.NewValue)) { return; }
 
                 // Set before any cell is written below and cleared at the end, so everything
                 // written in between is ignored by this handler.
@@ -264,6 +264,8 @@ namespace JaldeTix.Tally.GSTR1.Json
             {
                 // Event handlers catch and show the error instead of rethrowing, so a failure in
                 // the helpers does not propagate out of the grid's event.
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string exceptionMessage = "Exception while handling cell value changed event. Excpetion: " + exc.GetExceptionDetail();
 
                 _logger.Error(exceptionMessage);
