@@ -127,7 +127,7 @@ namespace JaldeTix.Tally.GSTR1.Json
 										// row, which was written by the invoice's first line.
 										PopulateCustomerNameFromGSTIn(currentRow);
 										break;
-									case "Cess Amount":
+									case "Cess":
 										if (cessColumnIndex == -1)
 										{
 											continue;
@@ -139,7 +139,7 @@ namespace JaldeTix.Tally.GSTR1.Json
 											decimal.TryParse(cessColumnValue, out cessValue); 
 										}
 
-										string cessColumnValue2 = row["Cess  (₹)"].ToString();
+										string cessColumnValue2 = row[column.ColumnName].ToString();
 										decimal cessValue2 = 0;
 										if (!string.IsNullOrWhiteSpace(cessColumnValue2))
 										{
