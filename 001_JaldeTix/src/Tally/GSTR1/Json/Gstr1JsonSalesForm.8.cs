@@ -220,7 +220,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                                 // The difference as a percentage of Total. With Total 1000 and a
                                 // sum of 990 that is 1%, so a threshold of 2 leaves the cell
                                 // white.
-                                if (((double)(Math.Abs(totalDebitAmount - totalDifference) / totalDebitAmount) * 100) > Gstr1JsonTotalDifferenceSettings.ThresholdValue)
+                                if (totalDebitAmount == decimal.Zero ? totalDifference != decimal.Zero : ((double)(Math.Abs(totalDebitAmount - totalDifference) / totalDebitAmount) * 100) > Gstr1JsonTotalDifferenceSettings.ThresholdValue)
                                 {
                                     salesSpreadSheet.ActiveSheet.Range[rowIndex, totalColumnIndex].CellStyle.Color = Color.Red;
                                     (salesSpreadSheet.ActiveGrid as SfCellGrid).InvalidateCell(rowIndex, totalColumnIndex);
@@ -413,9 +413,9 @@ namespace JaldeTix.Tally.GSTR1.Json
                 var totalRows = salesSpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 var totalColumns = salesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 var hasNextError = false;
-                for (var rowIndex = currentRowValidationIndex; rowIndex < totalRows; rowIndex++)
+                for (var rowIndex = currentRowValidationIndex; rowIndex <= totalRows; rowIndex++)
                 {
-                    for (var columnIndex = currentColumnValidationIndex; columnIndex < totalColumns; columnIndex++)
+                    for (var columnIndex = currentColumnValidationIndex; columnIndex <= totalColumns; columnIndex++)
                     {
                         // Any cell comment counts as a validation error, including the mismatch
                         // comments added by HighlightTotalDifferences.
