@@ -29,10 +29,10 @@ namespace JaldeTix.Tally.GSTR2A
                 bool isValid = true;
 
                 // Column indexes are reset so a value found by an earlier run on another sheet
-                // cannot pass the missing-column checks. placeOfSupplyColumnIndex and
-                // cessColumnIndex are not reset here, so their -1 checks depend on their values
-                // from before this call.
+                // cannot pass the missing-column checks.
                 errorMessage = string.Empty;
+                placeOfSupplyColumnIndex = -1;
+                cessColumnIndex = -1;
                 supplierNameColumnIndex = -1;
                 statusColumnIndex = -1;
                 statusCommentsColumnIndex = -1;
@@ -532,9 +532,9 @@ namespace JaldeTix.Tally.GSTR2A
                     if (purchaseSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int usedColumnCount = inputSheet.UsedRange.Columns.Count();
-                        // The loop starts at 1 and stops before usedColumnCount, so the last used
-                        // column is never examined. A null header Value would throw on ToUpper.
-                        for (int columnIndex = 1; columnIndex < usedColumnCount; columnIndex++)
+                        // The loop runs from 1 through usedColumnCount, so the last used column is
+                        // examined too. A null header Value would throw on ToUpper.
+                        for (int columnIndex = 1; columnIndex <= usedColumnCount; columnIndex++)
                         {
                             if ("Rounding Off".ToUpper().Equals(inputSheet.Range[1, columnIndex].Value.ToUpper()))
                             {
