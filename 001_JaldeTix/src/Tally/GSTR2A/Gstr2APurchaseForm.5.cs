@@ -59,9 +59,9 @@ namespace JaldeTix.Tally.GSTR2A
                     dataValidation.ErrorBoxTitle = "Error";
                     dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // Setting the lower bound to the smallest DateTime lets any real date pass.
-                    // The check is then only that the value is a date.
-                    dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    // Setting the lower bound to serial 1 (the first spreadsheet date) lets any
+                    // real date pass. The check is then only that the value is a date.
+                    dataValidation.FirstFormula = "1";
                     dataValidation.ShowPromptBox = true;
                 }
             }
@@ -237,7 +237,7 @@ namespace JaldeTix.Tally.GSTR2A
                     return;
                 }
 
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -268,6 +268,8 @@ namespace JaldeTix.Tally.GSTR2A
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
