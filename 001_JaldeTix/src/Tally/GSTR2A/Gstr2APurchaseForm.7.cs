@@ -117,8 +117,7 @@ namespace JaldeTix.Tally.GSTR2A
                                         break;
                                     // This adds the cess of an extra item to the cess already on
                                     // the merged row, instead of overwriting it.
-                                    case "Cess  (₹)":
-                                    case "Cess(₹)":
+                                    case "Cess":
                                         {
                                             if (cessColumnIndex != -1)
                                             {
@@ -128,7 +127,7 @@ namespace JaldeTix.Tally.GSTR2A
                                                 {
                                                     decimal.TryParse(sheetCessValueStr, out sheetCessValue);
                                                 }
-                                                var invoiceItemCess = row["Cess  (₹)"].ToString();
+                                                var invoiceItemCess = row[column.ColumnName].ToString();
                                                 decimal invoiceItemAmount = new decimal();
                                                 if (!string.IsNullOrWhiteSpace(invoiceItemCess))
                                                 {
@@ -717,6 +716,7 @@ namespace JaldeTix.Tally.GSTR2A
                 StateAndGstNumberMap["JHARKHAND"] = "20";
                 StateAndGstNumberMap["ODISHA"] = "21";
                 StateAndGstNumberMap["CHATTISGARH"] = "22";
+                StateAndGstNumberMap["CHHATTISGARH"] = "22";
                 StateAndGstNumberMap["MADHYA PRADESH"] = "23";
                 StateAndGstNumberMap["GUJARAT"] = "24";
                 StateAndGstNumberMap["DADRA AND NAGAR HAVELI AND DAMAN & DIU"] = "26";
