@@ -498,9 +498,9 @@ namespace JaldeTix.Tally.GSTR2A
                 bool commentExists = false;
                 // The search resumes at the last saved row and column. The column start applies to
                 // every row scanned in this call.
-                for (int rowIndex = currentRowValidationIndex; rowIndex < noOfRows; rowIndex++)
+                for (int rowIndex = currentRowValidationIndex; rowIndex <= noOfRows; rowIndex++)
                 {
-                    for (int colIndex = currentColumnValidationIndex; colIndex < noOfColumns; colIndex++)
+                    for (int colIndex = currentColumnValidationIndex; colIndex <= noOfColumns; colIndex++)
                     {
                         if (purchaseSpreadSheet.ActiveSheet.Range[rowIndex, colIndex].Comment != null)
                         {
