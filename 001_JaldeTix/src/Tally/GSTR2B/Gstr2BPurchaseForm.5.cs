@@ -58,9 +58,9 @@ namespace JaldeTix.Tally.GSTR2B
                     dataValidation.ErrorBoxTitle = "Error";
                     dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // Comparing greater-or-equal to DateTime.MinValue only limits the type to
-                    // dates. It does not set a real lower bound.
-                    dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    // Comparing greater-or-equal to serial 1 (the first spreadsheet date) only
+                    // limits the type to dates. It does not set a real lower bound.
+                    dataValidation.FirstFormula = "1";
                     dataValidation.ShowPromptBox = true;
                 }
             }
@@ -268,6 +268,8 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
+                this.cellValueChangedEventTriggered = false;
+                this.ResetProgressBar();
                 string msg = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(msg);
                 ShowErrorMessage(msg, false);
