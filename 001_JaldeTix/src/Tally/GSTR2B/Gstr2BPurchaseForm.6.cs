@@ -208,9 +208,8 @@ namespace JaldeTix.Tally.GSTR2B
                 List<string> missingTaxLedgerColumns = taxLedgerInMapping.Except(currentTaxLedgers).ToList();
                 AddMissingTaxLedgerColumns(missingTaxLedgerColumns);
 
-                // The remaining setup runs only when the workbook has more than one grid, which is
-                // the case for the template carrying its hidden dropdown sheets.
-                if (args.GridCollection!=null && args.GridCollection.Count > 1)
+                // The remaining setup runs only when the workbook has at least one grid.
+                if (args.GridCollection!=null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -465,8 +464,8 @@ namespace JaldeTix.Tally.GSTR2B
                     decimal sum = 0;
                     // Amounts are summed from the column after Narration up to, but not including,
                     // RoundOff. For example, Narration in column 10 and RoundOff in column 19
-                    // gives columns 10 to 18. Each cell is rounded to 2 places as it is read.
-                    for (int col = narrationColumnIndex; col < roundOffColumnIndex; col++)
+                    // gives columns 11 to 18. Each cell is rounded to 2 places as it is read.
+                    for (int col = narrationColumnIndex + 1; col < roundOffColumnIndex; col++)
                     {
                         var cellValue = RoundingCellValue(row, col);
                         sum += cellValue;
@@ -798,6 +797,10 @@ namespace JaldeTix.Tally.GSTR2B
                 }
 
                 string displayText = purchaseSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return cValue;
+                }
                 if (decimal.TryParse(displayText, out cValue))
                 {
                     if (!HasValidDecimal(displayText))
@@ -807,8 +810,8 @@ namespace JaldeTix.Tally.GSTR2B
                         purchaseSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                     }
                 }
-                // The display text's parse decides the result. If it does not parse, TryParse
-                // leaves cValue at 0, even when the raw value was a number.
+                // The display text's parse decides the result. If it does not parse, the value
+                // from the raw value check is returned above.
                 return cValue;
             }
             catch (Exception ex)
@@ -857,6 +860,7 @@ namespace JaldeTix.Tally.GSTR2B
                 if (!HasAnyFailedRecords())
                 {
                     ShowSuccessMessage("There are no Failed records in Sheet.");
+                    triggeredFailedLoadEntries = false;
                     return;
                 }
 
@@ -907,6 +911,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
             catch (Exception ex)
             {
+                triggeredFailedLoadEntries = false;
                 _logger.Error("Exception while handling load failed entries event. Exception: " + ExceptionUtility.GetExceptionDetail(ex));
                 throw;
             }
