@@ -134,14 +134,10 @@ namespace JaldeTix.Tally.GSTR2B
                                         }
 
 
-                                    // The mapped value for both cess headers is "Cess", so neither
-                                    // of these labels matches what comes out of the map, and this
-                                    // branch is only reached if that changes. It reads the
-                                    // double-spaced header directly, which fails if the table has
-                                    // only the other spelling.
-                                    case "Cess(₹)":
-
-                                    case "Cess  (₹)":
+                                    // The mapped value for both cess headers is "Cess". The amount
+                                    // is read from this line's own cess column, whichever spelling
+                                    // the table uses.
+                                    case "Cess":
 
                                         if (cessColumnIndex != -1)
                                         {
@@ -157,7 +153,7 @@ namespace JaldeTix.Tally.GSTR2B
                                                 decimal.TryParse(existingCessColumnValue, out currentCessValue);
                                             }
 
-                                            var cessColumnValueString = i2Row["Cess  (₹)"].ToString();
+                                            var cessColumnValueString = i2Row[i2Column.ColumnName].ToString();
 
                                             decimal cessColumnValue = 0;
 
@@ -327,8 +323,7 @@ namespace JaldeTix.Tally.GSTR2B
                                         }
 
                                     // Cess is written as it is on the first line. Later lines of
-                                    // the same invoice reach the cess cases of the merge branch,
-                                    // which don't match the mapped value "Cess".
+                                    // the same invoice add their cess in the merge branch.
                                     case "Cess":
                                         if (cessColumnIndex != -1)
                                         {
@@ -966,6 +961,8 @@ namespace JaldeTix.Tally.GSTR2B
                 StateAndGstNumberMap["ODISHA"] = "21";
 
                 StateAndGstNumberMap["CHATTISGARH"] = "22";
+
+                StateAndGstNumberMap["CHHATTISGARH"] = "22";
 
                 StateAndGstNumberMap["MADHYA PRADESH"] = "23";
 
