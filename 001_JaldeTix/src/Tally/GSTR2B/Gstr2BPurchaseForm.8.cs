@@ -318,7 +318,7 @@ namespace JaldeTix.Tally.GSTR2B
                                 // Measured as a percentage of Total. For example, a difference of
                                 // 10 on a total of 1000 is 1%, which turns red when ThresholdValue
                                 // is below 1.
-                                if ((double)(Math.Abs(total - currentRowSum) / total) * (100) > Gstr2BTotalDifferenceSettings.ThresholdValue)
+                                if (total == 0 ? currentRowSum != 0 : (double)(Math.Abs(total - currentRowSum) / total) * (100) > Gstr2BTotalDifferenceSettings.ThresholdValue)
                                 {
                                     purchaseSpreadSheet.ActiveSheet.Range[rIndex, totalColumnIndex].CellStyle.Color = Color.Red;
                                     purchaseSpreadSheet.ActiveGrid.InvalidateCell(rIndex, totalColumnIndex);
@@ -518,9 +518,9 @@ namespace JaldeTix.Tally.GSTR2B
                 int columnCount = purchaseSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
                 bool commentsFound = false;
-                for (int rIndex = currentRowValidationIndex; rIndex < rowCount; rIndex++)
+                for (int rIndex = currentRowValidationIndex; rIndex <= rowCount; rIndex++)
                 {
-                    for (int cIndex = currentColumnValidationIndex; cIndex < columnCount; cIndex++)
+                    for (int cIndex = currentColumnValidationIndex; cIndex <= columnCount; cIndex++)
                     {
                         var comment = purchaseSpreadSheet.ActiveSheet.Range[rIndex, cIndex].Comment;
                         if (comment != null)
