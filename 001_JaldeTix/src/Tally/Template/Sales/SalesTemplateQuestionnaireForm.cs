@@ -1003,9 +1003,9 @@ namespace JaldeTix.Tally.Template.Sales
                     if(salesSettings != null && !string.IsNullOrWhiteSpace(salesSettings.CessLedgerName)
                         && SalesTemplateFieldMappingMap.ContainsKey("Cess_Value") && !string.IsNullOrWhiteSpace(SalesTemplateFieldMappingMap["Cess_Value"]))
                     {
-                        // Convert.ToDecimal throws on an empty (DBNull) or non-numeric cell, which
-                        // ends the load with the row number.
-                        taxEntities.Add(new TaxEntity() { TaxName = salesSettings.CessLedgerName, TaxAmount = Convert.ToDecimal(row[this.SalesTemplateFieldMappingMap["Cess_Value"]]) });
+                        // An empty or non-numeric cell counts as 0.
+                        decimal.TryParse(row[this.SalesTemplateFieldMappingMap["Cess_Value"]].ToString(), out decimal cessValue);
+                        taxEntities.Add(new TaxEntity() { TaxName = salesSettings.CessLedgerName, TaxAmount = cessValue });
                     }
 
                     // Tax lines are merged by ledger name, and amounts add up across the rows of
@@ -1222,9 +1222,9 @@ namespace JaldeTix.Tally.Template.Sales
                         item.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         item.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         item.CessLedgerName = cbCessLedgerName.Text != null ? cbCessLedgerName.Text.ToString() : string.Empty;
-                        // The common sales ledger overwrites each row's ledger whenever the combo
-                        // has a selected value, whether or not the combo is enabled.
-                        if (cbSalesLedgerNames.SelectedValue != null)
+                        // In common mode, the common sales ledger overwrites each row's ledger
+                        // whenever the combo has a selected value.
+                        if (rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             item.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1401,8 +1401,12 @@ namespace JaldeTix.Tally.Template.Sales
         {
             try
             {
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 var salesLedger = cbSalesLedgerNames.SelectedValue.ToString();
-                // Every settings row takes the chosen common sales ledger.
+                // In common mode, every settings row takes the chosen common sales ledger.
                 foreach (var salesTemplateSettings in SalesTemplateSettingsList)
                 {
                     salesTemplateSettings.SalesLedger = salesLedger;
