@@ -951,17 +951,17 @@ namespace JaldeTix.Tally.Template.SalesWithInventory
 
                     // Cess is added only when a cess ledger was chosen and Cess_Value is mapped.
                     // Unlike the loop below, the mapped value is used as a single column name and
-                    // is not split on commas. Convert.ToDecimal throws on a blank or non-numeric
-                    // cell, which fails the row.
+                    // is not split on commas. A blank or non-numeric cell counts as 0.
                     if (currentSalesWithInventoryTemplateSetting != null && 
                         !string.IsNullOrWhiteSpace(currentSalesWithInventoryTemplateSetting.CessLedgerName) && 
                         SalesWithInventoryTemplateFieldMappingMap.ContainsKey("Cess_Value") && 
                         !string.IsNullOrWhiteSpace(SalesWithInventoryTemplateFieldMappingMap["Cess_Value"]))
                     {
+                        decimal.TryParse(row[this.SalesWithInventoryTemplateFieldMappingMap["Cess_Value"]].ToString(), out decimal cessValue);
                         taxEntities.Add(new BusinessEntity.QuickBooks.TaxEntity()
                         {
                             TaxName = currentSalesWithInventoryTemplateSetting.CessLedgerName,
-                            TaxAmount = Convert.ToDecimal(row[this.SalesWithInventoryTemplateFieldMappingMap["Cess_Value"]])
+                            TaxAmount = cessValue
                         });
                     }
 
@@ -1506,7 +1506,11 @@ namespace JaldeTix.Tally.Template.SalesWithInventory
         {
             try
             {
-                // Pushes the chosen name onto every settings row.
+                // With the common option on, pushes the chosen name onto every settings row.
+                if (!rbCommonSalesLedger.Checked || cbSalesLedgerNames.SelectedValue == null)
+                {
+                    return;
+                }
                 var selectedSalesLedgerName = cbSalesLedgerNames.SelectedValue.ToString();
                 foreach(SalesWithInventoryTemplateSettings salesWithInventoryTemplateSetting in SalesWithInventoryTemplateSettingsList)
                 {
