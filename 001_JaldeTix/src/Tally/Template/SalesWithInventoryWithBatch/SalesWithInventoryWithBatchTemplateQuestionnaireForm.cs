@@ -1003,12 +1003,12 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatch
                     }
 
                     // Cess is added only when the matched settings name a cess ledger and the
-                    // field mapping has a non-blank Cess_Value column. Each row must then hold a
-                    // number there, because Convert.ToDecimal throws on a blank (DBNull) cell or
-                    // on text.
+                    // field mapping has a non-blank Cess_Value column. A blank or non-numeric cell
+                    // counts as 0.
                     if (salesTemplateSettings != null && !string.IsNullOrWhiteSpace(salesTemplateSettings.CessLedgerName) && SalesWithInventoryWithBatchTemplateFieldMappingMap.ContainsKey("Cess_Value") && !string.IsNullOrWhiteSpace(SalesWithInventoryWithBatchTemplateFieldMappingMap["Cess_Value"]))
                     {
-                        taxEntities.Add(new TaxEntity { TaxName = salesTemplateSettings.CessLedgerName, TaxAmount = Convert.ToDecimal(row[SalesWithInventoryWithBatchTemplateFieldMappingMap["Cess_Value"]]) });
+                        decimal.TryParse(row[SalesWithInventoryWithBatchTemplateFieldMappingMap["Cess_Value"]].ToString(), out decimal cessValue);
+                        taxEntities.Add(new TaxEntity { TaxName = salesTemplateSettings.CessLedgerName, TaxAmount = cessValue });
                     }
 
                     // Entries that share a ledger name are merged by adding their amounts. For
@@ -1405,8 +1405,8 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatch
                         salesWithInventoryWithBatchTemplateSetting.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? this.cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         salesWithInventoryWithBatchTemplateSetting.CessLedgerName = this.cbCessLedgerName.Text != null ? this.cbCessLedgerName.Text.ToString() : string.Empty;
                         // The common sales ledger is copied to every row whenever the combo has a
-                        // selected value. This happens whichever sales ledger option is checked.
-                        if(cbSalesLedgerNames.SelectedValue != null)
+                        // selected value. This happens only when the common sales ledger option is checked.
+                        if(rbCommonSalesLedger.Checked && cbSalesLedgerNames.SelectedValue != null)
                         {
                             salesWithInventoryWithBatchTemplateSetting.SalesLedger = cbSalesLedgerNames.SelectedValue.ToString();
                         }
@@ -1591,9 +1591,13 @@ namespace JaldeTix.Tally.Template.SalesWithInventoryWithBatch
         {
             try
             {
+                if (!rbCommonSalesLedger.Checked)
+                {
+                    return;
+                }
                 var ledgerName = cbSalesLedgerNames.SelectedValue.ToString();
-                // Picking a common sales ledger overwrites the sales ledger of every settings row,
-                // including rows edited in percent-wise mode.
+                // In common mode, picking a sales ledger overwrites the sales ledger of every
+                // settings row.
                 foreach (SalesWithInventoryWithBatchTemplateSettings settings in SalesWithInventoryWithBatchTemplateSettingsList)
                 {
                     settings.SalesLedger = ledgerName;
