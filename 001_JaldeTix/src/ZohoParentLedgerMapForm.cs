@@ -397,7 +397,7 @@ namespace JaldeTix
                     workBook.CalculationOptions.CalculationMode = ExcelCalculationMode.Automatic;
                     int rows = ledgerMapSpreadSheet.ActiveGrid.RowCount;
 
-                    //add worksheet to hold data
+                    //add LedgerMap worksheet; the data is written to the first sheet below
                     if (workBook.Worksheets.Where(w => "LedgerMap".Equals(w.Name)).Count() == 0)
                     {
                         workBook.Worksheets.Create("LedgerMap");
@@ -412,7 +412,7 @@ namespace JaldeTix
                     mainWorkSheet.Range[2, 1, noOfRows, columns].Clear();
 
                     //populate ledger map
-                    IRange cells = ledgerMap.Range;
+                    IRange cells = mainWorkSheet.Range;
                     // Rows are incremented before writing, so data starts at row 2. Example: 3
                     // saved maps fill rows 2-4, then 2 missing parents fill rows 5-6 with column 2
                     // left empty.
