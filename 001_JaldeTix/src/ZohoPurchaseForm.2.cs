@@ -84,6 +84,11 @@ namespace JaldeTix
                     // Trim details
                     TrimColumnValues("Supplier_Name");
                     TrimColumnValues("Invoice_Number");
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(appDataFilePath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 // ReadData runs after trimming, so the table holds the trimmed supplier names and
