@@ -200,7 +200,7 @@ namespace JaldeTix
                 }
 
                 //Check the new and old values are same then ignore the event as nothing buck new value is same as previous value.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -236,6 +236,8 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var excDetail = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(excDetail);
                 ShowErrorMessage(excDetail);
@@ -837,8 +839,8 @@ namespace JaldeTix
                     // to it.
                     purchaseSpreadSheet.ActiveSheet = purchaseSpreadSheet.Workbook.Worksheets[0];
                 }
-                // The following steps run only when the load produced more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The following steps run only when the load produced at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
