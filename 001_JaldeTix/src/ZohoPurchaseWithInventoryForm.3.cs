@@ -101,18 +101,20 @@ namespace JaldeTix
                     }
                 }
 
-                // A missing column is reported but execution continues, so the row loop below
-                // still runs with the index left at -1.
+                // A missing column is reported and the check stops there, so the row loop below
+                // never runs with an index left at -1.
                 if (totalColumnIndex == -1)
                 {
                     errorMessage = "Total column does not exists.";
                     this.ShowErrorMessage(errorMessage, true);
+                    return;
                 }
 
                 if (inventoryAmountColumnIndex == -1)
                 {
                     errorMessage = "Inventory_Amount column does not exists.";
                     this.ShowErrorMessage(errorMessage, true);
+                    return;
                 }
 
                 if (roundOffColumnIndex == -1)
