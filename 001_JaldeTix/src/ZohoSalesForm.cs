@@ -448,11 +448,12 @@ namespace JaldeTix
                 throw;
             }
         }
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (ExcelEngine xlEngine = new ExcelEngine())
                     {
@@ -460,7 +461,7 @@ namespace JaldeTix
                         xlApplication.DefaultVersion = ExcelVersion.Excel2016;
 
                         //Open the Template File
-                        xlApplication.Workbooks.Add(CsvTemplateFilePath);
+                        xlApplication.Workbooks.Add(templateFilePath);
                         IWorkbook xlWorkbook = xlApplication.Workbooks[0];
                         IWorksheet activeSheet = xlWorkbook.Worksheets[0];
                         //Clear Other Worksheet except Master Sheet
@@ -476,7 +477,7 @@ namespace JaldeTix
                         int rowsCount = activeSheet.UsedRange.Rows.Count();
                         // Keeps the two header rows and clears from row 3 to the last used row.
                         activeSheet.Range[actualDataStartRow, 1, rowsCount, columnsCount].Clear();
-                        xlWorkbook.SaveAs(CsvTemplateFilePath);
+                        xlWorkbook.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -491,7 +492,7 @@ namespace JaldeTix
             try
             {
                 SaveTemplateFile();
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception ex)
             {
@@ -533,7 +534,7 @@ namespace JaldeTix
                     {
                         //Set the column index of the Master Sheet
                         int columnsCount = activeSheet.UsedRange.Columns.Count();
-                        for (int colIndex = 1; colIndex < columnsCount; colIndex++)
+                        for (int colIndex = 1; colIndex <= columnsCount; colIndex++)
                         {
                             if ("Rounding Off".ToUpper().Equals(activeSheet.Range[1, colIndex].Value.ToUpper()))
                             {
@@ -1262,6 +1263,7 @@ namespace JaldeTix
                 #region INIT INDEX
                 customerNameColumnIndex = -1;
                 customerGstInColumnIndex = -1;
+                placeOfSupplyColumnIndex = -1;
                 statusColumnIndex = -1;
                 statusCommentsColumnIndex = -1;
                 totalColumnIndex = -1;
@@ -1502,7 +1504,7 @@ namespace JaldeTix
                     xlApplication.DefaultVersion = ExcelVersion.Excel2016;
 
                     //Open the Template File
-                    xlApplication.Workbooks.Add(CsvTemplateFilePath);
+                    xlApplication.Workbooks.Add(CompanyTemplateFilePath);
                     IWorkbook xlWorkbook = xlApplication.Workbooks[0];
                     IWorksheet activeSheet = xlWorkbook.Worksheets[0];
                     if (salesSpreadSheet.ActiveGrid.RowCount > 0)
@@ -1542,7 +1544,7 @@ namespace JaldeTix
                     xlApplication.DefaultVersion = ExcelVersion.Excel2016;
 
                     //Open the Template File
-                    xlApplication.Workbooks.Add(CsvTemplateFilePath);
+                    xlApplication.Workbooks.Add(CompanyTemplateFilePath);
                     IWorkbook xlWorkbook = xlApplication.Workbooks[0];
                     IWorksheet activeSheet = xlWorkbook.Worksheets[0];
                     if (salesSpreadSheet.ActiveGrid.RowCount > 0)
@@ -1578,7 +1580,7 @@ namespace JaldeTix
                     xlApplication.DefaultVersion = ExcelVersion.Excel2016;
 
                     //Open the Template File
-                    xlApplication.Workbooks.Add(CsvTemplateFilePath);
+                    xlApplication.Workbooks.Add(CompanyTemplateFilePath);
                     IWorkbook xlWorkbook = xlApplication.Workbooks[0];
                     IWorksheet activeSheet = xlWorkbook.Worksheets[0];
                     if (salesSpreadSheet.ActiveGrid.RowCount > 0)
@@ -1608,9 +1610,8 @@ namespace JaldeTix
             try
             {
                 // This must run first because the SetInput*Ledgers calls below read ledger names
-                // from the template file, not the live sheet. When the toggle is Active that file
-                // is the organisation template just saved. When inactive it is the base template,
-                // which this save does not update.
+                // from the organisation template file, not the live sheet, whatever the toggle
+                // state. That file is the one this save has just written from the live sheet.
                 SaveTemplateFile();
                 invalidInputSalesPartyNameLedgers.Clear();
                 invalidInputSalesLedgers.Clear();
@@ -1638,6 +1639,10 @@ namespace JaldeTix
                 {
                     TrimColumnValues("Customer_Name");
                     TrimColumnValues("Invoice_Number");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, inputFilePath);
                 PopulateSummary();
@@ -1907,9 +1912,8 @@ namespace JaldeTix
                     // sheet.
                     salesSpreadSheet.ActiveSheet = salesSpreadSheet.Workbook.Worksheets[0];
                 }
-                // The setup steps run only for workbooks with more than one sheet, such as the
-                // template with its hidden list sheets.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The setup steps run for every workbook with at least one sheet.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -2260,6 +2264,7 @@ namespace JaldeTix
                         salesSpreadSheet.ActiveGrid.InvalidateCell(salesRowIndex, placeOfSupplyColumnIndex);
                         salesSpreadSheet.ActiveSheet.Range[salesRowIndex, narrationColumnIndex].Value = salesEntity.Narration ?? string.Empty;
                         salesSpreadSheet.ActiveGrid.InvalidateCell(salesRowIndex, narrationColumnIndex);
+                        if (salesEntity.TaxEntities != null)
                         foreach (var purchaseIGSTEntity in salesEntity.TaxEntities)
                         {
                             // Every tax and sales ledger name used by the entities must be in
@@ -2477,7 +2482,7 @@ namespace JaldeTix
                 }
                 // Skips events where the value did not change, including rewriting a cell with the
                 // same value.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -2508,6 +2513,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var errorMessage = $"Exception while handling active sheet value change event. Excpetion: {ExceptionUtility.GetExceptionDetail(ex)}";
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage);
@@ -3002,10 +3009,8 @@ namespace JaldeTix
                     customerNameDataValidation.ErrorBoxTitle = "Error";
                     customerNameDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     customerNameDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // DateTime.MinValue admits any date. The bound is written in the current
-                    // culture's date format.
-                    DateTime compareDate = DateTime.MinValue;
-                    customerNameDataValidation.FirstFormula = compareDate.ToString();
+                    // Serial 1, the first spreadsheet date, as the lower bound admits any date.
+                    customerNameDataValidation.FirstFormula = "1";
                     customerNameDataValidation.ShowPromptBox = true;
                 }
             }
@@ -3416,8 +3421,8 @@ namespace JaldeTix
         /// <summary>
         /// Parses the cell as a decimal and, when it has more than two decimal digits, rounds it to
         /// two and writes the rounded value back. The raw value is checked first, then the
-        /// displayed text, and the displayed text decides the return value. A blank or non-numeric
-        /// cell returns 0.
+        /// displayed text, and the displayed text decides the return value; when it does not
+        /// parse, the raw value does. A blank or non-numeric cell returns 0.
         /// </summary>
         private decimal RoundingCellValue(int rowIndex, int columnIndex)
         {
@@ -3434,6 +3439,10 @@ namespace JaldeTix
                     salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
                 var cellDisplayText = salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(cellDisplayText, out _))
+                {
+                    return resultValue;
+                }
                 if ((decimal.TryParse(cellDisplayText, out resultValue)) && !HasValidDecimal(cellDisplayText))
                 {
                     resultValue = Math.Round(resultValue, 2, MidpointRounding.AwayFromZero);
@@ -3499,6 +3508,7 @@ namespace JaldeTix
                 // Saved under a new time-stamped name and reopened, so the workbook-loaded steps
                 // run again on the reduced sheet.
                 salesSpreadSheet.Workbook.SaveAs(saveFilePath);
+                this.SalesEntities = new List<BusinessEntity.QuickBooks.SalesEntity>();
                 salesSpreadSheet.Open(saveFilePath);
             }
             catch (Exception ex)
