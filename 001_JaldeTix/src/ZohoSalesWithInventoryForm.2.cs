@@ -234,8 +234,13 @@ namespace JaldeTix
                         }
                     }
 
-                    // This range is built whether or not an Inventory_UOM header was found, so the
-                    // column number used here can still be -1 at this point.
+                    // If no Inventory_UOM header was found, no validation is added, but the
+                    // workbook is still saved.
+                    if (slotNameColumnNumber == -1)
+                    {
+                        workbook.SaveAs(CsvTemplateFilePath);
+                        return;
+                    }
                     IDataValidation validationAuditCategorySlotCallCenter = workSheet.Range[dataStartRow, slotNameColumnNumber, dataEndRow, slotNameColumnNumber].DataValidation;
                     stockItems.Sort();
 
@@ -318,7 +323,7 @@ namespace JaldeTix
 
                     if (salesWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int i = 1, ColumnCount = workSheet.UsedRange.Columns.Count(); i < ColumnCount; i++)
+                        for (int i = 1, ColumnCount = workSheet.UsedRange.Columns.Count(); i <= ColumnCount; i++)
                         {
                             // Unlike the item and unit dropdowns, this looks for the header text
                             // in row 1. Every matching column is collected, not just the first.
@@ -631,6 +636,10 @@ namespace JaldeTix
                     
                     
                     CalculateInventoryAmount();
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(desktopPath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 // Data is read after the cleanup above, so the summary and checks see the trimmed
