@@ -40,9 +40,9 @@ namespace JaldeTix
                 errorMessage = string.Empty;
 
                 // Indexes are reset to -1 on every run so a column removed since the last check is
-                // reported as missing. Place_of_Supply, Customer_GSTIN and Invoice_Number are not
-                // all reset here.
+                // reported as missing. Place_of_Supply is not reset here.
                 customerNameColumnIndex = -1;
+                invoiceNumberColumnIndex = -1;
                 customerGstInColumnIndex = -1;
                 statusColumnIndex = -1;
                 statusCommentsColumnIndex = -1;
