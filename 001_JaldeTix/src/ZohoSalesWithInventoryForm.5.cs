@@ -224,7 +224,7 @@ namespace JaldeTix
                         salesWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, this.inventoryAmountColumnIndex].Value = salesWithInventoryEntity.InventoryAmount.ToString() ?? string.Empty;
                         salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, this.inventoryAmountColumnIndex);
 
-                        foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                        foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                         {
                             // Each tax name must be a key in taxLedgersNamesAndIndexes. A tax with
                             // no key throws KeyNotFoundException, which is logged and rethrown.
@@ -258,9 +258,8 @@ namespace JaldeTix
                 {
                     DataRow salesWithInventoryDataRow = salesWithInventoryDataTable.NewRow();
                     salesWithInventoryDataRow["VoucherType"] = salesWithInventoryEntity.VoucherType;
-                    // The formatted date text is stored in a DateTime column, so the DataTable
-                    // parses it back into a date; how the value is written depends on
-                    // uiHelper.Export.
+                    // The formatted date text is stored in a string column, so the file keeps
+                    // the dd-MMM-yy text.
                     salesWithInventoryDataRow["Invoice_Date"] = salesWithInventoryEntity.InvoiceDate.ToString("dd-MMM-yy");
                     salesWithInventoryDataRow["Invoice_Number"] = salesWithInventoryEntity.InvoiceNumber;
                     salesWithInventoryDataRow["Customer_Name"] = salesWithInventoryEntity.CustomerName;
@@ -280,7 +279,7 @@ namespace JaldeTix
 
 
 
-                    foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                    foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         salesWithInventoryDataRow[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
                     }
@@ -310,7 +309,7 @@ namespace JaldeTix
             {
                 DataTable quickBookSalesWithInventoryDataTable = new DataTable();
                 quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
                 quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("Customer_Name", typeof(string)));
                 quickBookSalesWithInventoryDataTable.Columns.Add(new DataColumn("Customer_GSTIN", typeof(string)));
@@ -340,7 +339,7 @@ namespace JaldeTix
                 // records.
                 foreach (SalesWithInventoryEntity salesWithInventoryEntity in SalesWithInventoryEntities)
                 {
-                    foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                    foreach (TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         if (!quickBookSalesWithInventoryDataTable.Columns.Contains(taxEntity.TaxName))
                         {
@@ -573,13 +572,13 @@ namespace JaldeTix
                 }
                 // Ignores writes that leave the value unchanged, such as re-setting a cell to its
                 // own text, so they do not trigger a recalculation.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
                 // Set only after the cheap early exits, so a skipped change never leaves the flag
-                // raised. An exception after this point leaves it true, because the catch does not
-                // clear it.
+                // raised. The catch also clears it, so an exception after this point does not leave
+                // it raised.
                 cellValueChangedEventTriggered = true;
                 if (statusColumnIndex.Equals(e.Range.Column) ||
                     statusCommentsColumnIndex.Equals(e.Range.Column))
@@ -606,6 +605,8 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = $"Exception while handling cell value changed event. Excpetion: {ExceptionUtility.GetExceptionDetail(exception)}";
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
