@@ -110,8 +110,8 @@ namespace JaldeTix
         /// Rewrites the cell only when it holds more than two decimal places, rounding half away
         /// from zero, so 2.345 becomes 2.35. It checks the raw Value first and then the
         /// DisplayText, because a formula cell can show a result that the stored Value does not
-        /// hold. The return value is the parse of DisplayText. If that text does not parse, it is
-        /// 0, even when the Value parsed.
+        /// hold. The return value is the parse of DisplayText. If that text does not parse, the
+        /// value parsed from Value is returned.
         /// </summary>
         private decimal RoundingCellValue(int rowIndex, int columnIndex, int decimalPoints = 2)
         {
@@ -131,6 +131,10 @@ namespace JaldeTix
                 }
 
                 var displayText = salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return decimalValue;
+                }
                 if (decimal.TryParse(displayText, out decimalValue) && !HasValidDecimal(displayText))
                 {
                     decimalValue = Math.Round(decimalValue, decimalPoints, MidpointRounding.AwayFromZero);
@@ -291,9 +295,9 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // Allowing any date on or after DateTime.MinValue keeps the type check
-                        // while accepting every real date.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // Allowing any date on or after serial 1 (the first spreadsheet date) keeps
+                        // the type check while accepting every real date.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
