@@ -461,17 +461,22 @@ namespace JaldeTix
 
         private void ClearTemplateFile()
         {
+            // CsvTemplateFilePath depends on the reset toggle. With it active this clears the
+            // organisation template, otherwise the base template.
+            ClearTemplateFile(CsvTemplateFilePath);
+        }
+
+        private void ClearTemplateFile(string templateFilePath)
+        {
             try
             {
-                // CsvTemplateFilePath depends on the reset toggle. With it active this clears the
-                // organisation template just saved, otherwise the base template.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
 
                         IWorkbook book = application.Workbooks[0];
                         IWorksheet sheet = book.Worksheets[0];
@@ -487,7 +492,7 @@ namespace JaldeTix
                         // Clearing starts at actualDataStartRow, which keeps the header rows the
                         // sheet needs when it is reopened.
                         sheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
-                        book.SaveAs(CsvTemplateFilePath);
+                        book.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -506,7 +511,7 @@ namespace JaldeTix
                 // The full sheet, with data, is saved first. ClearTemplateFile then strips the
                 // data rows and keeps the layout and header rows.
                 salesWithInventorySpreadSheet.SaveAs(CompanyTemplateFilePath);
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception ex)
             {
