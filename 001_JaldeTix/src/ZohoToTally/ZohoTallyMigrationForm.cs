@@ -175,6 +175,7 @@ namespace JaldeTix.ZohoToTally
                 
                 if (contactLedgers != null)
                 {
+                    ledgers = ledgers ?? new List<Ledger>();
                     ledgers.AddRange(contactLedgers);
                 }
                 
