@@ -136,9 +136,9 @@ namespace JaldeTix
             {
                 // With the toggle Active ("Recent Format"), the company template is used if it was
                 // saved before and still exists; otherwise the base template is used. With the
-                // toggle Inactive ("Default Format"), the base template is always used. Clearing,
-                // dropdown writing and opening all go through this property, so they act on the
-                // same file.
+                // toggle Inactive ("Default Format"), the base template is always used. Clearing on
+                // load, dropdown writing and opening all go through this property, so they act on
+                // the same file; after an upload the company template just saved is cleared.
                 if (toggleResetButton.ToggleState.Equals(ToggleButtonState.Active))
                 {
                     if (!string.IsNullOrWhiteSpace(CompanyTemplateFilePath) && fileUtility.IsFileExists(CompanyTemplateFilePath))
@@ -251,17 +251,18 @@ namespace JaldeTix
             }
         }
 
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         for (int worksheetIndex = 1; worksheetIndex < workbook.Worksheets.Count; worksheetIndex++)
@@ -275,7 +276,7 @@ namespace JaldeTix
                         // sheet 0 keeps its headers while every other sheet, including the hidden
                         // list sheets, is cleared fully.
                         worksheet.Range[actualDataStartRow, 1, rowsCount, columnsCount].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -937,7 +938,7 @@ namespace JaldeTix
                     // so it is made active even if the workbook opened on a hidden list sheet.
                     masterDataSpreadSheet.ActiveSheet = masterDataSpreadSheet.Workbook.Worksheets[0];
                 }
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1357,7 +1358,7 @@ namespace JaldeTix
                 // A write that leaves the value unchanged triggers no checks.
                 if (Equals(e.OldValue, e.NewValue)) return;
                 // Set before any cell is written, so every change made by the checks below hits
-                // the guard above. It is cleared only after all checks have run.
+                // the guard above. It is cleared after all checks have run, or in the catch.
                 cellValueChangedEventTriggered = true;
                 if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                 {
@@ -1380,6 +1381,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errMsg = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errMsg);
                 ShowErrorMessage(errMsg);
@@ -1673,7 +1676,7 @@ namespace JaldeTix
             try
             {
                 this.SaveTemplateFile();
-                this.ClearTemplateFile();
+                this.ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception ex)
             {
@@ -2426,6 +2429,10 @@ namespace JaldeTix
                 {
                     this.TrimColumnValues("Name");
                     this.TrimColumnValues("Parent");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
                 this.PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
                 this.PopulateSummary();
@@ -2684,7 +2691,7 @@ namespace JaldeTix
                     if (tallyParentNameColumnIndex != -1 && zohoParentNameColumnIndex != -1)
                     {
                         _logger.Info("Start reading parent ledger from the sheet.");
-                        for (int currentRow = actualDataStartRow; currentRow < rowsCount; currentRow++)
+                        for (int currentRow = actualDataStartRow; currentRow <= rowsCount; currentRow++)
                         {
                             // Zoho parent names are trimmed and looked up with exact case in the
                             // saved parent map. Rows with no mapping or a blank mapping keep their
@@ -2728,7 +2735,7 @@ namespace JaldeTix
                 if (tallyParentNameColumnIndex != -1)
                 {
                     _logger.Info("Start reading parent ledger from the sheet.");
-                    for (int currentRow = actualDataStartRow; currentRow < rowsCount; currentRow++)
+                    for (int currentRow = actualDataStartRow; currentRow <= rowsCount; currentRow++)
                     {
                         var parentName = this.masterDataSpreadSheet.ActiveSheet.Range[currentRow, tallyParentNameColumnIndex].Value;
                         if (!string.IsNullOrWhiteSpace(parentName))
