@@ -156,9 +156,8 @@ namespace TorbeZaWebClient
                     client.DefaultRequestHeaders.Accept.Clear();
                     client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
-                    // This call blocks on .Result instead of awaiting, so the calling thread waits
-                    // for the request to finish before the response is read.
-                    var response = client.PostAsJsonAsync("api/users/GetUserInfo", userCriteria).Result;
+                    // This call is awaited, so the request finishes before the response is read.
+                    var response = await client.PostAsJsonAsync("api/users/GetUserInfo", userCriteria);
                     if (response.IsSuccessStatusCode)
                     {
                         var result = await response.Content.ReadAsAsync<UserAccountDetails>();                        
