@@ -467,7 +467,9 @@ namespace BusinessEntity.Reports.Purchase
             /// <summary>
             /// Every byte rate or count below accepts only whole numbers from 0 to 255. A
             /// fractional rate such as 12.5, a negative value or anything above 255 throws during
-            /// Deserialize and fails the entire voucher batch. An absent element reads as 0.
+            /// Deserialize and fails the entire voucher batch, except that the VAT and GST rates
+            /// are read through decimal properties and so accept fractions. An absent element
+            /// reads as 0.
             /// </summary>
             private byte sTCRADJPERCENTField;
             
@@ -479,6 +481,8 @@ namespace BusinessEntity.Reports.Purchase
             
             private byte vATTAXRATEField;
             
+            private decimal vATTAXRATEDecimalField;
+            
             private byte vATITEMQTYField;
             
             private byte pREVINVTOTALNUMField;
@@ -486,6 +490,8 @@ namespace BusinessEntity.Reports.Purchase
             private byte vATWCDEDUCTIONRATEField;
             
             private byte gSTTAXRATEField;
+            
+            private decimal gSTTAXRATEDecimalField;
             
             private byte oRIGINVGOODSQTYField;
             
@@ -1217,15 +1223,28 @@ namespace BusinessEntity.Reports.Purchase
             }
             
             /// <summary>
-            /// A whole-number VAT rate from 0 to 255. A fractional rate in the export throws while
-            /// deserializing.
+            /// The whole-number part of the VAT rate, from 0 to 255. The exported value is read
+            /// through VATTAXRATEDECIMAL, so a fractional rate loads.
             /// </summary>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
             public byte VATTAXRATE {
                 get {
                     return this.vATTAXRATEField;
                 }
                 set {
                     this.vATTAXRATEField = value;
+                    this.vATTAXRATEDecimalField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute("VATTAXRATE")]
+            public decimal VATTAXRATEDECIMAL {
+                get {
+                    return this.vATTAXRATEDecimalField;
+                }
+                set {
+                    this.vATTAXRATEDecimalField = value;
+                    this.vATTAXRATEField = (byte)value;
                 }
             }
             
@@ -1257,15 +1276,28 @@ namespace BusinessEntity.Reports.Purchase
             }
             
             /// <summary>
-            /// A whole-number GST rate. For example, 18 parses, but 2.5 makes XmlSerializer throw,
-            /// so a fractional rate in any ledger entry fails the load.
+            /// The whole-number part of the GST rate. The exported value, such as 18 or 2.5, is
+            /// read through GSTTAXRATEDECIMAL, so a fractional rate loads.
             /// </summary>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
             public byte GSTTAXRATE {
                 get {
                     return this.gSTTAXRATEField;
                 }
                 set {
                     this.gSTTAXRATEField = value;
+                    this.gSTTAXRATEDecimalField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute("GSTTAXRATE")]
+            public decimal GSTTAXRATEDECIMAL {
+                get {
+                    return this.gSTTAXRATEDecimalField;
+                }
+                set {
+                    this.gSTTAXRATEDecimalField = value;
+                    this.gSTTAXRATEField = (byte)value;
                 }
             }
             
