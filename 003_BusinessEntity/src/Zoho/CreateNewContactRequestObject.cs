@@ -34,7 +34,7 @@ namespace BusinessEntity.Zoho
             public string first_name { get; set; }
             public string last_name { get; set; }
             public string salutation { get; set; }
-            public int mobile { get; set; }
+            public long mobile { get; set; }
             public string email { get; set; }
         }
 
