@@ -158,6 +158,9 @@ namespace LocalDbDataLayer
 
                     using (SQLiteCommand cmd = cn.CreateCommand())
                     {
+                        cmd.CommandText = @"CREATE TABLE IF NOT EXISTS ActivityMaster(ActivityId INTEGER PRIMARY KEY AUTOINCREMENT, UploadId Guid, ActivityName TEXT, Count INTEGER, ActivityDateTime DATETIME, Uploaded BOOLEAN)";
+                        cmd.ExecuteNonQuery();
+
                         cmd.CommandText = @"SELECT ActivityId, UploadId, ActivityName, Count, ActivityDateTime FROM ActivityMaster WHERE Uploaded = 0";
 
                         using (SQLiteDataReader rdr = cmd.ExecuteReader())
