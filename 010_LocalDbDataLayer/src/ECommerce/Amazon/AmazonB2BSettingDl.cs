@@ -123,9 +123,10 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var amazonSetting in amazonSettings)
                             {
                                 // One command is reused for every row, and its parameter
-                                // collection is never cleared. Each pass adds the same names
+                                // collection is cleared before each pass adds the same names
                                 // again.
                                 sqlCommand.CommandText = "INSERT INTO AmazonB2BSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, GiftWrapExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @GiftWrapExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
                                 SQLiteParameter parameterIsCommonCustomer = sqlCommand.CreateParameter();
                                 parameterIsCommonCustomer.ParameterName = "@IsCommonCustomer";
                                 parameterIsCommonCustomer.Value = amazonSetting.IsCommonCustomer;
@@ -243,6 +244,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var amazonSetting in AmazonGstLedgerSettings)
                             {
                                 sqlCommand.CommandText = "INSERT INTO AmazonB2BGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
 
                                 SQLiteParameter parameterTaxRate = sqlCommand.CreateParameter();
                                 parameterTaxRate.ParameterName = "@TaxRate";
@@ -330,23 +332,22 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 {
                                     AmazonSettings settings = new AmazonSettings();
                                     // The reads go by column position and must follow the SELECT
-                                    // list. GetString throws on a NULL, so every text column must
-                                    // have been saved with a value.
+                                    // list. A NULL text column is read as null.
                                     settings.IsCommonCustomer = reader.GetBoolean(0);
                                     settings.IsAccountingWithInventory = reader.GetBoolean(1);
                                     settings.IsCommonSalesLedger = reader.GetBoolean(2);
                                     settings.IsCommonGstLedger = reader.GetBoolean(3);
-                                    settings.ShippingExpenseLedgerName = reader.GetString(4);
-                                    settings.GiftWrapExpenseLedgerName = reader.GetString(5);
-                                    settings.StateName = reader.GetString(6);
-                                    settings.TaxRate = reader.GetString(7);
-                                    settings.VoucherType = reader.GetString(8);
-                                    settings.CustomerName = reader.GetString(9);
-                                    settings.SalesLedger = reader.GetString(10);
-                                    settings.SGST = reader.GetString(11);
-                                    settings.CGST = reader.GetString(12);
-                                    settings.IGST = reader.GetString(13);
-                                    settings.CreatedBy = reader.GetString(14);
+                                    settings.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    settings.GiftWrapExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    settings.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    settings.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    settings.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    settings.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    settings.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    settings.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    settings.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    settings.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    settings.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     // A date that cannot be parsed becomes DateTime.MinValue
                                     // instead of throwing.
                                     DateTime.TryParse(reader.GetString(15), out DateTime createdDate);
@@ -392,11 +393,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (reader.Read())
                                 {
                                     AmazonGstLedgerSettings settings = new AmazonGstLedgerSettings();
-                                    settings.TaxRate = reader.GetString(0);
-                                    settings.SGST = reader.GetString(1);
-                                    settings.CGST = reader.GetString(2);
-                                    settings.IGST = reader.GetString(3);
-                                    settings.CreatedBy = reader.GetString(4);
+                                    settings.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    settings.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    settings.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    settings.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    settings.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     DateTime.TryParse(reader.GetString(5), out DateTime createdDate);
                                     settings.CreatedDate = createdDate;
                                     AmazonGstLedgerSettings.Add(settings);
