@@ -129,6 +129,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (AmazonSettings setting in amazonSalesReturnSettings)
                             {
                                 command.CommandText = @"INSERT INTO AmazonB2CSalesReturnSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, GiftWrapExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @GiftWrapExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@IsCommonCustomer";
                                 parameter.Value = setting.IsCommonCustomer;
@@ -234,6 +235,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var setting in AmazonGstLedgerSettings)
                             {
                                 command.CommandText = @"INSERT INTO AmazonB2CSalesReturnGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@TaxRate";
                                 parameter.Value = setting.TaxRate;
@@ -328,18 +330,18 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                     setting.IsAccountingWithInventory = reader.GetBoolean(1);
                                     setting.IsCommonSalesLedger = reader.GetBoolean(2);
                                     setting.IsCommonGstLedger = reader.GetBoolean(3);
-                                    // GetString expects text in each string column.
-                                    setting.ShippingExpenseLedgerName = reader.GetString(4);
-                                    setting.GiftWrapExpenseLedgerName = reader.GetString(5);
-                                    setting.StateName = reader.GetString(6);
-                                    setting.TaxRate = reader.GetString(7);
-                                    setting.VoucherType = reader.GetString(8);
-                                    setting.CustomerName = reader.GetString(9);
-                                    setting.SalesLedger = reader.GetString(10);
-                                    setting.SGST = reader.GetString(11);
-                                    setting.CGST = reader.GetString(12);
-                                    setting.IGST = reader.GetString(13);
-                                    setting.CreatedBy = reader.GetString(14);
+                                    // A NULL string column is read as null.
+                                    setting.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    setting.GiftWrapExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    setting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    setting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    setting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    setting.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    setting.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    setting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    setting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    setting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    setting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     DateTime lastAttempt;
                                     // An unparsable stored date leaves the value at
                                     // DateTime.MinValue, with no error.
@@ -389,11 +391,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (reader.Read())
                                 {
                                     AmazonGstLedgerSettings setting = new AmazonGstLedgerSettings();
-                                    setting.TaxRate = reader.GetString(0);
-                                    setting.SGST = reader.GetString(1);
-                                    setting.CGST = reader.GetString(2);
-                                    setting.IGST = reader.GetString(3);
-                                    setting.CreatedBy = reader.GetString(4);
+                                    setting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    setting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    setting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    setting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    setting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     DateTime lastAttempt;
                                     // If TryParse fails, CreatedDate is DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(5), out lastAttempt);
