@@ -136,6 +136,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (AmazonSettings amazonSetting in amazonSettings)
                             {
                                 sqlCommand.CommandText = "INSERT INTO AmazonVendorSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
                                 var paramIsCommonCustomer = sqlCommand.CreateParameter();
                                 paramIsCommonCustomer.ParameterName = "@IsCommonCustomer";
                                 paramIsCommonCustomer.Value = amazonSetting.IsCommonCustomer;
@@ -246,6 +247,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var gstLedgerSettings in AmazonGstLedgerSettings)
                             {
                                 sqlCommand.CommandText = "INSERT INTO AmazonVendorGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
 
                                 var paramTaxRate = sqlCommand.CreateParameter();
                                 paramTaxRate.ParameterName = "@TaxRate";
@@ -342,15 +344,15 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                     amazonSetting.IsAccountingWithInventory = sqlDataReader.GetBoolean(1);
                                     amazonSetting.IsCommonSalesLedger = sqlDataReader.GetBoolean(2);
                                     amazonSetting.IsCommonGstLedger = sqlDataReader.GetBoolean(3);
-                                    amazonSetting.StateName = sqlDataReader.GetString(4);
-                                    amazonSetting.TaxRate = sqlDataReader.GetString(5);
-                                    amazonSetting.VoucherType = sqlDataReader.GetString(6);
-                                    amazonSetting.CustomerName = sqlDataReader.GetString(7);
-                                    amazonSetting.SalesLedger = sqlDataReader.GetString(8);
-                                    amazonSetting.SGST = sqlDataReader.GetString(9);
-                                    amazonSetting.CGST = sqlDataReader.GetString(10);
-                                    amazonSetting.IGST = sqlDataReader.GetString(11);
-                                    amazonSetting.CreatedBy = sqlDataReader.GetString(12);
+                                    amazonSetting.StateName = sqlDataReader.IsDBNull(4) ? null : sqlDataReader.GetString(4);
+                                    amazonSetting.TaxRate = sqlDataReader.IsDBNull(5) ? null : sqlDataReader.GetString(5);
+                                    amazonSetting.VoucherType = sqlDataReader.IsDBNull(6) ? null : sqlDataReader.GetString(6);
+                                    amazonSetting.CustomerName = sqlDataReader.IsDBNull(7) ? null : sqlDataReader.GetString(7);
+                                    amazonSetting.SalesLedger = sqlDataReader.IsDBNull(8) ? null : sqlDataReader.GetString(8);
+                                    amazonSetting.SGST = sqlDataReader.IsDBNull(9) ? null : sqlDataReader.GetString(9);
+                                    amazonSetting.CGST = sqlDataReader.IsDBNull(10) ? null : sqlDataReader.GetString(10);
+                                    amazonSetting.IGST = sqlDataReader.IsDBNull(11) ? null : sqlDataReader.GetString(11);
+                                    amazonSetting.CreatedBy = sqlDataReader.IsDBNull(12) ? null : sqlDataReader.GetString(12);
                                     // If CreatedDate text does not parse, TryParse leaves
                                     // createdDate at DateTime.MinValue instead of throwing.
                                     DateTime.TryParse(sqlDataReader.GetString(13), out DateTime createdDate);
@@ -397,11 +399,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (sqlDataReader.Read())
                                 {
                                     AmazonGstLedgerSettings gstLedgerSetting = new AmazonGstLedgerSettings();
-                                    gstLedgerSetting.TaxRate = sqlDataReader.GetString(0);
-                                    gstLedgerSetting.SGST = sqlDataReader.GetString(1);
-                                    gstLedgerSetting.CGST = sqlDataReader.GetString(2);
-                                    gstLedgerSetting.IGST = sqlDataReader.GetString(3);
-                                    gstLedgerSetting.CreatedBy = sqlDataReader.GetString(4);
+                                    gstLedgerSetting.TaxRate = sqlDataReader.IsDBNull(0) ? null : sqlDataReader.GetString(0);
+                                    gstLedgerSetting.SGST = sqlDataReader.IsDBNull(1) ? null : sqlDataReader.GetString(1);
+                                    gstLedgerSetting.CGST = sqlDataReader.IsDBNull(2) ? null : sqlDataReader.GetString(2);
+                                    gstLedgerSetting.IGST = sqlDataReader.IsDBNull(3) ? null : sqlDataReader.GetString(3);
+                                    gstLedgerSetting.CreatedBy = sqlDataReader.IsDBNull(4) ? null : sqlDataReader.GetString(4);
                                     // An unparsable date becomes DateTime.MinValue, matching the
                                     // settings read above.
                                     DateTime.TryParse(sqlDataReader.GetString(5), out DateTime createdDate);
