@@ -158,9 +158,10 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                         {
                             foreach (var flipkartSetting in flipkartSettings)
                             {
-                                // One command object is reused for every row. Only the SQL text is
-                                // set again for each row.
+                                // One command object is reused for every row. Its parameters are
+                                // cleared and set again for each row.
                                 command.CommandText = @"INSERT INTO FlipkartB2BSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var isCommonCustomerParameter = command.CreateParameter();
                                 isCommonCustomerParameter.ParameterName = "@IsCommonCustomer";
@@ -276,6 +277,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             foreach (var flipkartGstLedgerSetting in flipkartGstLedgerSettings)
                             {
                                 command.CommandText = @"INSERT INTO FlipkartB2BGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var taxRateParameter = command.CreateParameter();
                                 taxRateParameter.ParameterName = "@TaxRate";
@@ -386,15 +388,15 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     flipkartSetting.IsAccountingWithInventory = dataReader.GetBoolean(1);
                                     flipkartSetting.IsCommonSalesLedger = dataReader.GetBoolean(2);
                                     flipkartSetting.IsCommonGstLedger = dataReader.GetBoolean(3);
-                                    flipkartSetting.StateName = dataReader.GetString(4);
-                                    flipkartSetting.TaxRate = dataReader.GetString(5);
-                                    flipkartSetting.VoucherType = dataReader.GetString(6);
-                                    flipkartSetting.CustomerName = dataReader.GetString(7);
-                                    flipkartSetting.SalesLedger = dataReader.GetString(8);
-                                    flipkartSetting.SGST = dataReader.GetString(9);
-                                    flipkartSetting.CGST = dataReader.GetString(10);
-                                    flipkartSetting.IGST = dataReader.GetString(11);
-                                    flipkartSetting.CreatedBy = dataReader.GetString(12);
+                                    flipkartSetting.StateName = dataReader.IsDBNull(4) ? null : dataReader.GetString(4);
+                                    flipkartSetting.TaxRate = dataReader.IsDBNull(5) ? null : dataReader.GetString(5);
+                                    flipkartSetting.VoucherType = dataReader.IsDBNull(6) ? null : dataReader.GetString(6);
+                                    flipkartSetting.CustomerName = dataReader.IsDBNull(7) ? null : dataReader.GetString(7);
+                                    flipkartSetting.SalesLedger = dataReader.IsDBNull(8) ? null : dataReader.GetString(8);
+                                    flipkartSetting.SGST = dataReader.IsDBNull(9) ? null : dataReader.GetString(9);
+                                    flipkartSetting.CGST = dataReader.IsDBNull(10) ? null : dataReader.GetString(10);
+                                    flipkartSetting.IGST = dataReader.IsDBNull(11) ? null : dataReader.GetString(11);
+                                    flipkartSetting.CreatedBy = dataReader.IsDBNull(12) ? null : dataReader.GetString(12);
 
                                     DateTime modifiedAt;
                                     // If the stored text does not parse, the TryParse result is
@@ -450,11 +452,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     FlipkartGstLedgerSettings flipkartGstLedgerSetting = new FlipkartGstLedgerSettings();
                                     // The indexes match the SELECT column order: TaxRate 0 through
                                     // CreatedDate 5.
-                                    flipkartGstLedgerSetting.TaxRate = dataReader.GetString(0);
-                                    flipkartGstLedgerSetting.SGST = dataReader.GetString(1);
-                                    flipkartGstLedgerSetting.CGST = dataReader.GetString(2);
-                                    flipkartGstLedgerSetting.IGST = dataReader.GetString(3);
-                                    flipkartGstLedgerSetting.CreatedBy = dataReader.GetString(4);
+                                    flipkartGstLedgerSetting.TaxRate = dataReader.IsDBNull(0) ? null : dataReader.GetString(0);
+                                    flipkartGstLedgerSetting.SGST = dataReader.IsDBNull(1) ? null : dataReader.GetString(1);
+                                    flipkartGstLedgerSetting.CGST = dataReader.IsDBNull(2) ? null : dataReader.GetString(2);
+                                    flipkartGstLedgerSetting.IGST = dataReader.IsDBNull(3) ? null : dataReader.GetString(3);
+                                    flipkartGstLedgerSetting.CreatedBy = dataReader.IsDBNull(4) ? null : dataReader.GetString(4);
 
                                     DateTime modifiedAt;
                                     // A date that cannot be parsed becomes DateTime.MinValue.
