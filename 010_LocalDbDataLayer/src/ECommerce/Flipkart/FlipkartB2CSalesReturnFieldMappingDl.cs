@@ -66,12 +66,12 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 // Each row is its own implicit transaction; an error partway keeps
                                 // the rows already written.
                                 command.CommandText = @"INSERT INTO FlipkartB2CSalesReturnFieldMapping(PririRaColumnName, FlipkartColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @FlipkartColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 var paramPririRaColumnName = command.CreateParameter();
                                 paramPririRaColumnName.ParameterName = "@PririRaColumnName";
                                 paramPririRaColumnName.Value = item.PririRaColumnName;                                
-                                // Parameters pile up across rows because the collection is not
-                                // cleared. Binding is by name, and it may use the first parameter
-                                // added under that name.
+                                // The collection is cleared at the start of each pass, so each row
+                                // binds only its own values by name.
                                 command.Parameters.Add(paramPririRaColumnName);
 
                                 var paramFlipkartColumnName = command.CreateParameter();
@@ -155,11 +155,10 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (dr.Read())
                                 {
                                     FlipkartFieldMapping flipkartFieldMapping = new FlipkartFieldMapping();
-                                    flipkartFieldMapping.PririRaColumnName = dr.GetString(0);
-                                    // Unlike the ledger mappers, this column is also read without
-                                    // a null check, so a stored NULL in any column throws.
-                                    flipkartFieldMapping.FlipkartColumnName = dr.GetString(1);
-                                    flipkartFieldMapping.CreatedBy = dr.GetString(2);                                    
+                                    flipkartFieldMapping.PririRaColumnName = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    // A stored NULL in these columns is read as null.
+                                    flipkartFieldMapping.FlipkartColumnName = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    flipkartFieldMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);                                    
                                     // An unparsable date yields DateTime.MinValue rather than an
                                     // error.
                                     DateTime.TryParse(dr.GetString(3), out DateTime createdDateString);
