@@ -125,6 +125,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                         {
                             foreach (var flipkartSalesReturnSetting in flipkartSalesReturnSettings)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.CommandText = "INSERT INTO FlipkartB2CSalesReturnSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
 
                                 var prmIsCommonCustomer = cmd.CreateParameter();
@@ -235,6 +236,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                         {
                             foreach (var flipkartSalesReturnSetting in FlipkartGstLedgerSettings)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.CommandText = "INSERT INTO FlipkartB2CSalesReturnGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
 
                                 var prmTaxRate = cmd.CreateParameter();
@@ -337,18 +339,16 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     flipkartSalesReturnSetting.IsAccountingWithInventory = dr.GetBoolean(1);
                                     flipkartSalesReturnSetting.IsCommonSalesLedger = dr.GetBoolean(2);
                                     flipkartSalesReturnSetting.IsCommonGstLedger = dr.GetBoolean(3);
-                                    // GetString expects a non-null value. Every text column must
-                                    // therefore have been stored with a value for the read to
-                                    // succeed.
-                                    flipkartSalesReturnSetting.StateName = dr.GetString(4);
-                                    flipkartSalesReturnSetting.TaxRate = dr.GetString(5);
-                                    flipkartSalesReturnSetting.VoucherType = dr.GetString(6);
-                                    flipkartSalesReturnSetting.CustomerName = dr.GetString(7);
-                                    flipkartSalesReturnSetting.SalesLedger = dr.GetString(8);
-                                    flipkartSalesReturnSetting.SGST = dr.GetString(9);
-                                    flipkartSalesReturnSetting.CGST = dr.GetString(10);
-                                    flipkartSalesReturnSetting.IGST = dr.GetString(11);
-                                    flipkartSalesReturnSetting.CreatedBy = dr.GetString(12);
+                                    // A text column stored as NULL is read as null.
+                                    flipkartSalesReturnSetting.StateName = dr.IsDBNull(4) ? null : dr.GetString(4);
+                                    flipkartSalesReturnSetting.TaxRate = dr.IsDBNull(5) ? null : dr.GetString(5);
+                                    flipkartSalesReturnSetting.VoucherType = dr.IsDBNull(6) ? null : dr.GetString(6);
+                                    flipkartSalesReturnSetting.CustomerName = dr.IsDBNull(7) ? null : dr.GetString(7);
+                                    flipkartSalesReturnSetting.SalesLedger = dr.IsDBNull(8) ? null : dr.GetString(8);
+                                    flipkartSalesReturnSetting.SGST = dr.IsDBNull(9) ? null : dr.GetString(9);
+                                    flipkartSalesReturnSetting.CGST = dr.IsDBNull(10) ? null : dr.GetString(10);
+                                    flipkartSalesReturnSetting.IGST = dr.IsDBNull(11) ? null : dr.GetString(11);
+                                    flipkartSalesReturnSetting.CreatedBy = dr.IsDBNull(12) ? null : dr.GetString(12);
                                     DateTime createdDate;
                                     // CreatedDate is read back as text and parsed. If parsing
                                     // fails, createdDate stays DateTime.MinValue and the row is
@@ -399,11 +399,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 {
                                     var flipkartSalesReturnSetting = new FlipkartGstLedgerSettings();
                                     // The ordinals follow the SELECT column order above.
-                                    flipkartSalesReturnSetting.TaxRate = dr.GetString(0);
-                                    flipkartSalesReturnSetting.SGST = dr.GetString(1);
-                                    flipkartSalesReturnSetting.CGST = dr.GetString(2);
-                                    flipkartSalesReturnSetting.IGST = dr.GetString(3);
-                                    flipkartSalesReturnSetting.CreatedBy = dr.GetString(4);
+                                    flipkartSalesReturnSetting.TaxRate = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    flipkartSalesReturnSetting.SGST = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    flipkartSalesReturnSetting.CGST = dr.IsDBNull(2) ? null : dr.GetString(2);
+                                    flipkartSalesReturnSetting.IGST = dr.IsDBNull(3) ? null : dr.GetString(3);
+                                    flipkartSalesReturnSetting.CreatedBy = dr.IsDBNull(4) ? null : dr.GetString(4);
                                     DateTime createdDate;
                                     // An unparsable date leaves DateTime.MinValue rather than
                                     // throwing.
