@@ -131,6 +131,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             foreach (FlipkartSettings flipkartSetting in flipkartSettings)
                             {
                                 command.CommandText = "INSERT INTO FlipkartB2CSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter parameterIsCommonCustomer = command.CreateParameter();
                                 parameterIsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -244,6 +245,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             foreach (FlipkartGstLedgerSettings flipkartGstLedgerSetting in FlipkartGstLedgerSettings)
                             {
                                 command.CommandText = "INSERT INTO FlipkartB2CGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter parameterTaxRate = command.CreateParameter();
                                 parameterTaxRate.ParameterName = "@TaxRate";
@@ -344,15 +346,15 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     flipkartSetting.IsAccountingWithInventory = reader.GetBoolean(1);
                                     flipkartSetting.IsCommonSalesLedger = reader.GetBoolean(2);
                                     flipkartSetting.IsCommonGstLedger = reader.GetBoolean(3);
-                                    flipkartSetting.StateName = reader.GetString(4);
-                                    flipkartSetting.TaxRate = reader.GetString(5);
-                                    flipkartSetting.VoucherType = reader.GetString(6);
-                                    flipkartSetting.CustomerName = reader.GetString(7);
-                                    flipkartSetting.SalesLedger = reader.GetString(8);
-                                    flipkartSetting.SGST = reader.GetString(9);
-                                    flipkartSetting.CGST = reader.GetString(10);
-                                    flipkartSetting.IGST = reader.GetString(11);
-                                    flipkartSetting.CreatedBy = reader.GetString(12);
+                                    flipkartSetting.StateName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    flipkartSetting.TaxRate = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    flipkartSetting.VoucherType = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    flipkartSetting.CustomerName = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    flipkartSetting.SalesLedger = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    flipkartSetting.SGST = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    flipkartSetting.CGST = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    flipkartSetting.IGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    flipkartSetting.CreatedBy = reader.IsDBNull(12) ? null : reader.GetString(12);
                                     DateTime createdDate;
                                     // The stored value is read back as text and parsed. If parsing
                                     // fails, createdDate is left as DateTime.MinValue instead of
@@ -400,11 +402,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (reader.Read())
                                 {
                                     FlipkartGstLedgerSettings flipkartGstLedgerSetting = new FlipkartGstLedgerSettings();
-                                    flipkartGstLedgerSetting.TaxRate = reader.GetString(0);
-                                    flipkartGstLedgerSetting.SGST = reader.GetString(1);
-                                    flipkartGstLedgerSetting.CGST = reader.GetString(2);
-                                    flipkartGstLedgerSetting.IGST = reader.GetString(3);
-                                    flipkartGstLedgerSetting.CreatedBy = reader.GetString(4);
+                                    flipkartGstLedgerSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    flipkartGstLedgerSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    flipkartGstLedgerSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    flipkartGstLedgerSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    flipkartGstLedgerSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     DateTime createdDate;
                                     // If the stored date text cannot be parsed, CreatedDate
                                     // becomes DateTime.MinValue.
