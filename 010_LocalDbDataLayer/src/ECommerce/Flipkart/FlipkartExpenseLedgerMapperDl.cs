@@ -69,13 +69,12 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 // Rows are inserted one by one with no transaction; a failure
                                 // midway leaves the earlier rows of the list committed.
                                 command.CommandText = @"INSERT INTO FlipkartExpenseLedgerMapping(FlipkartExpenseLedgerName, FlipkartExpenseLedgerValue, CreatedBy, CreatedDate) VALUES(@FlipkartExpenseLedgerName, @FlipkartExpenseLedgerValue, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 var paramFlipkartExpenseLedgerName = command.CreateParameter();
                                 paramFlipkartExpenseLedgerName.ParameterName = "@FlipkartExpenseLedgerName";
                                 paramFlipkartExpenseLedgerName.Value = item.FlipkartExpenseLedgerName;                                
-                                // Parameters are added to the same command on each pass, so later
-                                // rows carry the earlier parameters too. The values are still
-                                // bound by name, and for each name the first-added parameter may
-                                // be the one that binds.
+                                // Parameters are cleared at the start of each pass on the same
+                                // command, so each row binds only its own values by name.
                                 command.Parameters.Add(paramFlipkartExpenseLedgerName);
 
                                 var paramFlipkartExpenseLedgerValue = command.CreateParameter();
@@ -160,13 +159,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (dr.Read())
                                 {
                                     FlipkartExpenseMapping flipkartExpenseMapping = new FlipkartExpenseMapping();
-                                    // The name, CreatedBy and CreatedDate columns are read as
-                                    // strings without a null check, so a NULL in any of them
-                                    // throws here and is rethrown. Only the value column falls
-                                    // back to an empty string.
-                                    flipkartExpenseMapping.FlipkartExpenseLedgerName = dr.GetString(0);
+                                    // A NULL name or CreatedBy is read as null, and a NULL value as
+                                    // an empty string.
+                                    flipkartExpenseMapping.FlipkartExpenseLedgerName = dr.IsDBNull(0) ? null : dr.GetString(0);
                                     flipkartExpenseMapping.FlipkartExpenseLedgerValue = dr.IsDBNull(1) ? string.Empty : dr.GetString(1);
-                                    flipkartExpenseMapping.CreatedBy = dr.GetString(2);                                    
+                                    flipkartExpenseMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);                                    
                                     // An unparsable date is not an error; CreatedDate becomes
                                     // DateTime.MinValue.
                                     DateTime.TryParse(dr.GetString(3), out DateTime createdDateString);
