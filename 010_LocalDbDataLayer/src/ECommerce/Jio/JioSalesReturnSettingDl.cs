@@ -152,6 +152,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             {
                                 //To add settings 
                                 dbCommand.CommandText = "INSERT INTO JioSalesReturnSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                dbCommand.Parameters.Clear();
 
                                 SQLiteParameter IsCommonCustomer = dbCommand.CreateParameter();
                                 IsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -272,6 +273,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             {
                                 //To add settings 
                                 dbCommand.CommandText = "INSERT INTO JioSalesReturnGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                dbCommand.Parameters.Clear();
 
                                 SQLiteParameter TaxRate = dbCommand.CreateParameter();
                                 TaxRate.ParameterName = "@TaxRate";
@@ -373,23 +375,23 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (dbDataReader.Read())
                                 {
                                     var JioSales = new JioSalesReturnSettings();
-                                    // GetBoolean and GetString expect a value in every column. The
-                                    // insert takes each value from the entity, so a null string
-                                    // property is stored as NULL and reading it back throws here.
+                                    // GetBoolean expects a value in every column. The insert takes
+                                    // each value from the entity, so a null string property is
+                                    // stored as NULL and is read back here as null.
                                     JioSales.IsCommonCustomer = dbDataReader.GetBoolean(0);
                                     JioSales.IsAccountingWithInventory = dbDataReader.GetBoolean(1);
                                     JioSales.IsCommonSalesLedger = dbDataReader.GetBoolean(2);
                                     JioSales.IsCommonGstLedger = dbDataReader.GetBoolean(3);
-                                    JioSales.ShippingExpenseLedgerName = dbDataReader.GetString(4);
-                                    JioSales.StateName = dbDataReader.GetString(5);
-                                    JioSales.TaxRate = dbDataReader.GetString(6);
-                                    JioSales.VoucherType = dbDataReader.GetString(7);
-                                    JioSales.CustomerName = dbDataReader.GetString(8);
-                                    JioSales.SalesLedger = dbDataReader.GetString(9);
-                                    JioSales.SGST = dbDataReader.GetString(10);
-                                    JioSales.CGST = dbDataReader.GetString(11);
-                                    JioSales.IGST = dbDataReader.GetString(12);
-                                    JioSales.CreatedBy = dbDataReader.GetString(13);
+                                    JioSales.ShippingExpenseLedgerName = dbDataReader.IsDBNull(4) ? null : dbDataReader.GetString(4);
+                                    JioSales.StateName = dbDataReader.IsDBNull(5) ? null : dbDataReader.GetString(5);
+                                    JioSales.TaxRate = dbDataReader.IsDBNull(6) ? null : dbDataReader.GetString(6);
+                                    JioSales.VoucherType = dbDataReader.IsDBNull(7) ? null : dbDataReader.GetString(7);
+                                    JioSales.CustomerName = dbDataReader.IsDBNull(8) ? null : dbDataReader.GetString(8);
+                                    JioSales.SalesLedger = dbDataReader.IsDBNull(9) ? null : dbDataReader.GetString(9);
+                                    JioSales.SGST = dbDataReader.IsDBNull(10) ? null : dbDataReader.GetString(10);
+                                    JioSales.CGST = dbDataReader.IsDBNull(11) ? null : dbDataReader.GetString(11);
+                                    JioSales.IGST = dbDataReader.IsDBNull(12) ? null : dbDataReader.GetString(12);
+                                    JioSales.CreatedBy = dbDataReader.IsDBNull(13) ? null : dbDataReader.GetString(13);
 
                                     // A date that cannot be parsed is not an error: TryParse
                                     // leaves DateTime.MinValue, and that is what gets assigned.
@@ -444,11 +446,11 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (dbDataReader.Read())
                                 {
                                     var JioGstLedger = new JioSalesReturnGstLedgerSettings();
-                                    JioGstLedger.TaxRate = dbDataReader.GetString(0);
-                                    JioGstLedger.SGST = dbDataReader.GetString(1);
-                                    JioGstLedger.CGST = dbDataReader.GetString(2);
-                                    JioGstLedger.IGST = dbDataReader.GetString(3);
-                                    JioGstLedger.CreatedBy = dbDataReader.GetString(4);
+                                    JioGstLedger.TaxRate = dbDataReader.IsDBNull(0) ? null : dbDataReader.GetString(0);
+                                    JioGstLedger.SGST = dbDataReader.IsDBNull(1) ? null : dbDataReader.GetString(1);
+                                    JioGstLedger.CGST = dbDataReader.IsDBNull(2) ? null : dbDataReader.GetString(2);
+                                    JioGstLedger.IGST = dbDataReader.IsDBNull(3) ? null : dbDataReader.GetString(3);
+                                    JioGstLedger.CreatedBy = dbDataReader.IsDBNull(4) ? null : dbDataReader.GetString(4);
 
                                     DateTime.TryParse(dbDataReader.GetString(5), out DateTime createdDate);
                                     JioGstLedger.CreatedDate = createdDate;
