@@ -112,9 +112,10 @@ namespace LocalDbDataLayer.ECommerce.Marg
 						{
 							foreach (var margSetting in margSettings)
 							{
-								// The same command object is reused for each row, and parameters
-								// are added again on every pass through the loop.
+								// The same command object is reused for each row, and its parameters
+								// are cleared and added again on every pass through the loop.
 								cmd.CommandText = "INSERT INTO MargGSTR1CreditNotesSettings(IsCommonCustomer, IsAccountingWithInventory, IncludeExemptedRecords, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IncludeExemptedRecords, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+								cmd.Parameters.Clear();
 								var isCommonCustomer = cmd.CreateParameter();
 								isCommonCustomer.ParameterName = "@IsCommonCustomer";
 								isCommonCustomer.Value = margSetting.IsCommonCustomer;
@@ -216,6 +217,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
 							foreach (var margSetting in margGstLedgerSettings)
 							{
 								cmd.CommandText = "INSERT INTO MargGSTR1CreditNotesGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+								cmd.Parameters.Clear();
 								var taxRate = cmd.CreateParameter();
 								taxRate.ParameterName = "@TaxRate";
 								taxRate.Value = margSetting.TaxRate;
@@ -295,23 +297,23 @@ namespace LocalDbDataLayer.ECommerce.Marg
 								while (reader.Read())
 								{
 									MargGSTR1Settings margSetting = new MargGSTR1Settings();
-									// GetBoolean and GetString throw on NULL columns, so a row
-									// with any NULL value makes the whole read fail and rethrow.
+									// GetBoolean throws on NULL columns; NULL text columns are
+									// read back as null.
 									margSetting.IsCommonCustomer = reader.GetBoolean(0);
 									margSetting.IsAccountingWithInventory = reader.GetBoolean(1);
 									margSetting.IncludeExemptedRecords = reader.GetBoolean(2);
 									margSetting.IsCommonSalesLedger = reader.GetBoolean(3);
 									margSetting.IsCommonGstLedger = reader.GetBoolean(4);
-									margSetting.ShippingExpenseLedgerName = reader.GetString(5);
-									margSetting.StateName = reader.GetString(6);
-									margSetting.TaxRate = reader.GetString(7);
-									margSetting.VoucherType = reader.GetString(8);
-									margSetting.CustomerName = reader.GetString(9);
-									margSetting.SalesLedger = reader.GetString(10);
-									margSetting.SGST = reader.GetString(11);
-									margSetting.CGST = reader.GetString(12);
-									margSetting.IGST = reader.GetString(13);
-									margSetting.CreatedBy = reader.GetString(14);
+									margSetting.ShippingExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+									margSetting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+									margSetting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+									margSetting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+									margSetting.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+									margSetting.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+									margSetting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+									margSetting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+									margSetting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+									margSetting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
 									// If CreatedDate cannot be parsed, TryParse leaves it at
 									// DateTime.MinValue instead of failing.
 									DateTime.TryParse(reader.GetString(15), out DateTime createdDate);
@@ -355,11 +357,11 @@ namespace LocalDbDataLayer.ECommerce.Marg
 								while (reader.Read())
 								{
 									MargGstLedgerSettings margSetting = new MargGstLedgerSettings();
-									margSetting.TaxRate = reader.GetString(0);
-									margSetting.SGST = reader.GetString(1);
-									margSetting.CGST = reader.GetString(2);
-									margSetting.IGST = reader.GetString(3);
-									margSetting.CreatedBy = reader.GetString(4);
+									margSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+									margSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+									margSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+									margSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+									margSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
 									DateTime.TryParse(reader.GetString(5), out DateTime createdDate);
 									margSetting.CreatedDate = createdDate;
 									margSettings.Add(margSetting);
