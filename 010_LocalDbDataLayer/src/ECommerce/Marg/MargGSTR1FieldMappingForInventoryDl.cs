@@ -71,6 +71,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 // The command text is set again on each pass, but the same command
                                 // object is reused for every mapping.
                                 oCmd.CommandText = @"INSERT INTO MargGSTR1FieldMappingForInventory(PririRaColumnName, MargColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @MargColumnName, @CreatedBy, @CreatedDate)";
+                                oCmd.Parameters.Clear();
 
                                 var sqlParam = oCmd.CreateParameter();
 
@@ -163,9 +164,9 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (rdr.Read())
                                 {
                                     MargFieldMapping margFieldMapping = new MargFieldMapping();
-                                    margFieldMapping.PririRaColumnName = rdr.GetString(0);
-                                    margFieldMapping.MargColumnName = rdr.GetString(1);
-                                    margFieldMapping.CreatedBy = rdr.GetString(2);
+                                    margFieldMapping.PririRaColumnName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    margFieldMapping.MargColumnName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                                    margFieldMapping.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
                                     // If the stored text does not parse as a date, TryParse leaves
                                     // createDate at DateTime.MinValue, so such a row is still
                                     // returned rather than failing the read.
