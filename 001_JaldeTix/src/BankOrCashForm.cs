@@ -530,8 +530,10 @@ namespace JaldeTix
                 //Trim Column Values
                 if (showSuccessPopUp)
                 {
-                    // Trimming runs only on the Verify path.
+                    // Trimming runs only on the Verify path. The grid is saved again so the
+                    // file ReadData reads holds the trimmed names.
                     TrimColumnValues("Ledger_Name");
+                    SaveInputFile(inputFolder);
                 }
 
                 // Read Data
@@ -1655,10 +1657,8 @@ namespace JaldeTix
                     bankOrCashSpreadSheet.ActiveSheet = bankOrCashSpreadSheet.Workbook.Worksheets[0];
                     SetSheetMaxRowCount();
                 }
-                // The setup chain runs only when the loaded workbook has more than one sheet. The
-                // company template qualifies once its hidden ALL_LEDGERS or ALL_COST_CENTRES sheet
-                // has been added.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The setup chain runs when the loaded workbook has at least one sheet.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1801,7 +1801,7 @@ namespace JaldeTix
                 {
                     Columns =
                     {
-                        new DataColumn("Date", typeof(DateTime)),
+                        new DataColumn("Date", typeof(string)),
                         new DataColumn("Ledger_Name", typeof(string)),
                         new DataColumn("Deposit", typeof(decimal)),
                         new DataColumn("Withdrawl", typeof(decimal)),
@@ -1936,7 +1936,7 @@ namespace JaldeTix
                     return;
                 }
                 // This flag blocks nested CellValueChanged handling while this handler is running.
-                // It is cleared again at the end.
+                // It is cleared again at the end, or in the catch block when the work throws.
                 cellValueChangedEventTriggered = true;
                 // The cell is read for every edit. HighlightMissingLedgerName acts only when the
                 // column header is Ledger_Name, and PopulateRunningSummary updates totals only for
@@ -1949,6 +1949,7 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
@@ -2358,8 +2359,7 @@ namespace JaldeTix
                     invoiceDateValidation.ErrorBoxTitle = "Error";
                     invoiceDateValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     invoiceDateValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    DateTime minDate = DateTime.MinValue;
-                    invoiceDateValidation.FirstFormula = minDate.ToString();
+                    invoiceDateValidation.FirstFormula = "1";
                     invoiceDateValidation.ShowPromptBox = true;
 
                     IDataValidation instrumentDateValidation = bankOrCashSpreadSheet.ActiveSheet.Range[rowIndex, instrumentDateColumnIndex].DataValidation;
@@ -2368,8 +2368,7 @@ namespace JaldeTix
                     instrumentDateValidation.ErrorBoxTitle = "Error";
                     instrumentDateValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     instrumentDateValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    minDate = DateTime.MinValue;
-                    instrumentDateValidation.FirstFormula = minDate.ToString();
+                    instrumentDateValidation.FirstFormula = "1";
                     instrumentDateValidation.ShowPromptBox = true;
                 }
             }
@@ -3399,9 +3398,9 @@ namespace JaldeTix
                 int totalNumberOfColumns = bankOrCashSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
                 bool found = false;
-                for (int i = currentRowValidationIndex; i < totalNumberOfRows; i++)
+                for (int i = currentRowValidationIndex; i <= totalNumberOfRows; i++)
                 {
-                    for (int j = currentColumnValidationIndex; j < totalNumberOfColumns; j++)
+                    for (int j = currentColumnValidationIndex; j <= totalNumberOfColumns; j++)
                     {
                         if (bankOrCashSpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                         {
