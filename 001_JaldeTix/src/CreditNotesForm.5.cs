@@ -635,7 +635,7 @@ namespace JaldeTix
                 reqTemplateString = reqTemplateString.Replace("@CustomerAddress3", stringUtility.HandleSpecialCharacterForRequest(customerAdd3));
                 // @CustomerAddress1 to 3 must be replaced before @CustomerAddress. Otherwise the
                 // shorter token would match inside "@CustomerAddress1" and leave a stray "1".
-                reqTemplateString = reqTemplateString.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                reqTemplateString = reqTemplateString.Replace("@CustomerAddress", customerAddress);
                 reqTemplateString = reqTemplateString.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 reqTemplateString = reqTemplateString.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGSTIN));
                 reqTemplateString = reqTemplateString.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
