@@ -80,9 +80,9 @@ namespace JaldeTix
                     companyNameValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     companyNameValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
 
-                    // A lower bound of DateTime.MinValue with GreaterOrEqual accepts any date, so
-                    // in effect the rule only checks that the value is a date.
-                    companyNameValidation.FirstFormula = DateTime.MinValue.ToString();
+                    // A lower bound of serial 1 (the first spreadsheet date) with GreaterOrEqual
+                    // accepts any date, so in effect the rule only checks that the value is a date.
+                    companyNameValidation.FirstFormula = "1";
                     companyNameValidation.ShowPromptBox = true;
 
                     IDataValidation dnDateValidation = creditNotesSpreadSheet.ActiveSheet.Range[row, cnDateColumnIndex].DataValidation;
@@ -92,7 +92,7 @@ namespace JaldeTix
                     dnDateValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dnDateValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
 
-                    dnDateValidation.FirstFormula = DateTime.MinValue.ToString();
+                    dnDateValidation.FirstFormula = "1";
                     dnDateValidation.ShowPromptBox = true;
                 }
             }
@@ -213,10 +213,10 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // The setup and import run only when the grid collection has more than one grid.
+                // The setup and import run when the grid collection has at least one grid.
                 // They run in this order: reset colours, entry rules, cell events, number formats,
                 // then the import.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
 
@@ -632,6 +632,7 @@ namespace JaldeTix
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, natureOfReturnColumnIndex].Value = creditNote.NatureOfReturn ?? string.Empty;
                         ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, natureOfReturnColumnIndex);
 
+                        if (creditNote.TaxEntities != null)
                         foreach (TaxEntity taxEntity in creditNote.TaxEntities)
                         {
                             // The map lookup throws KeyNotFoundException when a tax name has no
