@@ -305,14 +305,14 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
 
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
 
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet sheet = workbook.Worksheets[0];
@@ -332,7 +332,7 @@ namespace JaldeTix
                         //Clear rows
                         sheet.Range[actualDataStartRow, 1, rowIndex, colIndex].Clear();
 
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -1120,10 +1120,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // Setup runs only when the workbook has more than one grid, as the template has
-                // once the hidden list sheets exist. A file with a single sheet gets no
-                // validations, events or imported entities.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // Setup runs when the workbook has at least one grid, so a file with a single
+                // sheet also gets validations, events and imported entities.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1151,7 +1150,7 @@ namespace JaldeTix
                     Columns =
                         {
                             new DataColumn("Voucher_Type", typeof(string)),
-                            new DataColumn("Date", typeof(DateTime)),
+                            new DataColumn("Date", typeof(string)),
                             new DataColumn("Voucher_Number", typeof(string)),
                             new DataColumn("Ledger_Name", typeof(string)),
                             new DataColumn("Debit_Amount", typeof(string)),
@@ -1192,6 +1191,8 @@ namespace JaldeTix
                             DataRow row = dt.NewRow();
                             row["Date"] = journalEntity.TransactionDate.ToString("dd-MMM-yy");
                             row["Voucher_Number"] = journalEntity.VoucherNumber;
+                            row["Voucher_Type"] = voucherTypes?.FirstOrDefault(v => v.Equals("Journal")) ?? string.Empty;
+                            row["Narration"] = journalEntity.Narration ?? string.Empty;
 
                             row["Ledger_Name"] = journalLedgerEntity.LedgerName ?? string.Empty;
 
@@ -1654,7 +1655,7 @@ namespace JaldeTix
                     return;
                 }
 
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -1686,6 +1687,7 @@ namespace JaldeTix
             }
             catch (Exception exc)
             {
+                cellValueChangedEventTriggered = false;
                 string error = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exc);
                 _logger.Error(error);
                 ShowErrorMessage(error);
@@ -2186,9 +2188,8 @@ namespace JaldeTix
                         validationTextBox.ErrorBoxTitle = "Error";
                         validationTextBox.ErrorStyle = ExcelErrorStyle.Stop;
                         validationTextBox.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime dataTime = DateTime.MinValue;
-                        // ToString uses the current culture's date format.
-                        validationTextBox.FirstFormula = dataTime.ToString();
+                        // Serial 1 is the first spreadsheet date, so every real date passes.
+                        validationTextBox.FirstFormula = "1";
                         validationTextBox.ShowPromptBox = true;
                     }
                 }
@@ -2274,7 +2275,7 @@ namespace JaldeTix
 
                         for (int i = 0; i < colCount; i++)
                         {
-                            if ("Voucher_Type".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                            if ("Voucher_Type".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                             {
                                 voucherTypeColumnIndex = i + 1;
                                 break;
@@ -2404,8 +2405,11 @@ namespace JaldeTix
                             {
                                 decimal roundOffVal = RoundingCellValue(rIndex, colIndex + 1, 2);
 
-                                journalSpreadSheet.ActiveSheet.Range[rIndex, colIndex + 1].Value = roundOffVal.ToString();
-                                journalSpreadSheet.ActiveGrid.InvalidateCell(rIndex, colIndex + 1);
+                                if (decimal.TryParse(journalSpreadSheet.ActiveSheet.Range[rIndex, colIndex + 1].DisplayText, out decimal parsedDisplay))
+                                {
+                                    journalSpreadSheet.ActiveSheet.Range[rIndex, colIndex + 1].Value = roundOffVal.ToString();
+                                    journalSpreadSheet.ActiveGrid.InvalidateCell(rIndex, colIndex + 1);
+                                }
                             }
                         }
                     }
@@ -3140,9 +3144,9 @@ namespace JaldeTix
                 var colCount = journalSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
                 bool found = false;
-                for (int rIndex = currentRowValidationIndex; rIndex < rowCount; rIndex++)
+                for (int rIndex = currentRowValidationIndex; rIndex <= rowCount; rIndex++)
                 {
-                    for (int cIndex = currentColumnValidationIndex; cIndex < colCount; cIndex++)
+                    for (int cIndex = currentColumnValidationIndex; cIndex <= colCount; cIndex++)
                     {
                         if (journalSpreadSheet.ActiveSheet.Range[rIndex, cIndex].Comment != null)
                         {
