@@ -620,22 +620,22 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Empties the template on disk, whichever file CsvTemplateFilePath names, while keeping
-        /// rows 1 and 2. Every sheet after the first is cleared, which empties the drop-down list
-        /// sheets. The first sheet loses everything from row 3 down to the grid's row count. Does
-        /// nothing when the file is missing.
+        /// Empties the company template on disk while keeping rows 1 and 2. Every sheet after the
+        /// first is cleared, which empties the drop-down list sheets. The first sheet loses
+        /// everything from row 3 down to the grid's row count. Does nothing when the file is
+        /// missing.
         /// </summary>
         private void ClearTemplateFile()
         {
             try
             {
-                if (this.fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (this.fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook book = application.Workbooks[0];
                         IWorksheet sheet1 = book.Worksheets[0];
                         for (int i = 1; i < book.Worksheets.Count; i++)
@@ -647,7 +647,7 @@ namespace JaldeTix
                         // are left as they are.
                         int totalRow = this.masterDataInventorySpreadSheet.ActiveGrid.RowCount;
                         sheet1.Range[actualDataStartRow, 1, totalRow, totalCol].Clear();
-                        book.SaveAs(CsvTemplateFilePath);
+                        book.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -1003,7 +1003,7 @@ namespace JaldeTix
                         dateColumnValidation.ErrorBoxTitle = "Error";
                         dateColumnValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dateColumnValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        dateColumnValidation.FirstFormula = DateTime.MinValue.ToString();
+                        dateColumnValidation.FirstFormula = "1";
                         dateColumnValidation.ShowPromptBox = true;
 
                         IDataValidation dateColumnValidation1 = masterDataInventorySpreadSheet.ActiveSheet.Range[i, costingRatesApplicableFromColumnIndex].DataValidation;
@@ -1012,7 +1012,7 @@ namespace JaldeTix
                         dateColumnValidation1.ErrorBoxTitle = "Error";
                         dateColumnValidation1.ErrorStyle = ExcelErrorStyle.Stop;
                         dateColumnValidation1.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        dateColumnValidation1.FirstFormula = DateTime.MinValue.ToString();
+                        dateColumnValidation1.FirstFormula = "1";
                         dateColumnValidation1.ShowPromptBox = true;
                     }
                 }
@@ -1228,7 +1228,7 @@ namespace JaldeTix
                 {
                     return;
                 }
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -1260,6 +1260,7 @@ namespace JaldeTix
             }
             catch (Exception exception)
             {
+                this.cellValueChangedEventTriggered = false;
                 string result = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(result);
                 this.ShowErrorMessage(result, false);
@@ -2496,6 +2497,10 @@ namespace JaldeTix
                     // Trimming happens only on Verify, not on Upload.
                     TrimColumnValues("Name");
                     TrimColumnValues("Unit");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(folderPath);
+                    this.ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, folderPath);
                 PopulateSummary();
@@ -3056,9 +3061,9 @@ namespace JaldeTix
                 int totalRows = masterDataInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 int totalColumns = masterDataInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 bool anyError = false;
-                for (int i = this.currentRowValidationIndex; i < totalRows; i++)
+                for (int i = this.currentRowValidationIndex; i <= totalRows; i++)
                 {
-                    for (int j = this.currentColumnValidationIndex; j < totalColumns; j++)
+                    for (int j = this.currentColumnValidationIndex; j <= totalColumns; j++)
                     {
                         if (masterDataInventorySpreadSheet.ActiveSheet.Range[i, j].Comment != null)
                         {
