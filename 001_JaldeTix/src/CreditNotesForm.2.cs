@@ -240,7 +240,7 @@ namespace JaldeTix
                     {
                         // column holds the used column count and i starts at 1, matching the
                         // 1-based Range indexing of the template sheet.
-                        for (int column = destinationSheet.UsedRange.Columns.Count(), i = 1; i < column; i++)
+                        for (int column = destinationSheet.UsedRange.Columns.Count(), i = 1; i <= column; i++)
                         {
                             if ("Rounding Off".ToUpper().Equals(destinationSheet.Range[1, i].Value.ToUpper()))
                             {
@@ -590,7 +590,11 @@ namespace JaldeTix
                 }
                 var amount = this.creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
                 // This reads DisplayText after any rewrite above, so it normally sees the already
-                // rounded value.
+                // rounded value. If DisplayText does not parse, the value from Value is returned.
+                if (!decimal.TryParse(amount, out _))
+                {
+                    return debitAmount;
+                }
                 if (decimal.TryParse(amount, out debitAmount) && !HasValidDecimal(amount))
                 {
                     debitAmount = Math.Round(debitAmount, 2, MidpointRounding.AwayFromZero);
