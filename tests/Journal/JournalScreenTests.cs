@@ -46,10 +46,21 @@ namespace Tests.Journal
             new object[] { 2, "Journal", April(22), "B" + Number, "Freight Charge", 50, "Cash", 50, "typo" },
             new object[] { 3, "Journal", April(22), "C" + Number, "Freight Charges", 60, "HDFC Bank", 60, "third" });
 
+        /// <summary>Also: with runtime checks on, a ledger Tally lacks typed into an empty cell of a one-sheet file is flagged at once.</summary>
         [Fact]
-        public void JournalWithInventoryByRowForm() => Job<JournalWithInventoryByRowForm>("journalWithInventorySpreadSheet", "JournalWithInventoryByRow.xlsx",
+        public void JournalWithInventoryByRowForm()
+        {
+            Job<JournalWithInventoryByRowForm>("journalWithInventorySpreadSheet", "JournalWithInventoryByRow.xlsx",
             "RowId,Voucher_Type,Date,Voucher_Number,Ledger_Name,Debit_Amount,Credit_Amount,Narration,Inventory_Name,Godown_Name,Inventory_Qty,Inventory_UOM,Inventory_Rate,Inventory_Amount", 6, 3,
             new[] { "A", "B", "C" }.SelectMany((letter, i) => Lines(i + 1, letter + Number, letter == "B" ? "Purchase @ 18" : "Purchase @ 18%", "Sharma Suppliers", 100)
                 .Select((line, l) => l == 0 ? line.Concat(new object[] { "LED Monitor 24in", "Main Location", 1, "Nos", 100, 100 }).ToArray() : line.Concat(new object[6]).ToArray())).ToArray());
+            using (var form = Screen<JournalWithInventoryByRowForm>("journalWithInventorySpreadSheet", Sheet("JournalWithInventoryByRow.xlsx", "RowId", new object[] { 1 })))
+            {
+                Field<System.Windows.Forms.CheckBox>(form, "cbRunTimeChecks").CheckState = System.Windows.Forms.CheckState.Checked;
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "journalWithInventorySpreadSheet").ActiveSheet;
+                Assert.Empty(Dismissing(() => sheet.Range[3, 5].Value = "Freight Charge"));
+                Assert.Equal("Ledger does not exists in tally.", sheet.Range[3, 5].Comment?.Text);
+            }
+        }
     }
 }
