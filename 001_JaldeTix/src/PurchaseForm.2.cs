@@ -128,7 +128,7 @@ namespace JaldeTix
                 // shorter placeholder would match the front of the longer one and leave a stray
                 // "1" in the XML.
                 request = request.Replace("@SupplierAddress1", stringUtility.HandleSpecialCharacterForRequest(supplierAddress1));
-                request = request.Replace("@SupplierAddress", stringUtility.HandleSpecialCharacterForRequest(supplierAddress));
+                request = request.Replace("@SupplierAddress", supplierAddress);
                 request = request.Replace("@SupplierState", stringUtility.HandleSpecialCharacterForRequest(supplierState));
                 request = request.Replace("@SupplierGSTIN", stringUtility.HandleSpecialCharacterForRequest(supplierGstInNo));
                 request = request.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
@@ -452,6 +452,10 @@ namespace JaldeTix
                 {
                     TrimColumnValues("Supplier_Name");
                     TrimColumnValues("Invoice_Number");
+                    // Save again and rebuild the table from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputFolder);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(ResultDataTable, inputFolder);
