@@ -323,6 +323,10 @@ namespace JaldeTix
                     RoundOffColumn("Inventory_Rate");
                     RoundOffColumn("Discount");
                     CalculateInventoryAmount();
+                    // Save again and rebuild the table from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(directoryPath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
                 
                 PreProcessorLoader.ReadData(ResultDataTable, directoryPath);
