@@ -83,6 +83,10 @@ namespace JaldeTix
                     RoundOffColumn("Discount");
 
                     CalculateInventoryAmount();
+                    // Save again and rebuild the table from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(AppDataFolderForInput);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 // ReadData runs after the cleanup above so that the result table and the summary
@@ -566,16 +570,16 @@ namespace JaldeTix
                     return;
                 }
 
-                // Edits that leave the value unchanged are skipped. OldValue is dereferenced
-                // without a null check.
-                if (e.OldValue.Equals(e.NewValue))
+                // Edits that leave the value unchanged are skipped. An empty cell's OldValue is
+                // null.
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
 
                 // Set before the recalculation so cells written by the calculation handlers return
-                // at the guard above. It is not cleared if an exception is thrown below, so later
-                // edits stay ignored until something else resets it.
+                // at the guard above. It is cleared at the end, or in the catch block when an
+                // exception is thrown below.
                 cellValueChangedEventTriggered = true;
 
                 // The status columns get a different progress text only; the recalculation below
@@ -609,6 +613,8 @@ namespace JaldeTix
             }
             catch (Exception Ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var errorMsg = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(Ex);
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
