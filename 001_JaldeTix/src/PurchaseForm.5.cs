@@ -87,7 +87,7 @@ namespace JaldeTix
                     return;
 
                 // If the value is not changed do not process it.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                     return;
 
                 // Set before any cell is written, so the writes made below return at the check
@@ -123,6 +123,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
@@ -632,9 +634,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // The setup steps run only when more than one grid is loaded. LoadPurchaseEntities
+                // The setup steps run only when at least one grid is loaded. LoadPurchaseEntities
                 // runs last, after formats and events are in place.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -734,8 +736,8 @@ namespace JaldeTix
                 }
                 // One past the last tax column. For example, if the last tax column is at
                 // zero-based position 5, lastIndex is 6 and the method returns 7. With no tax
-                // column it returns 0.
-                return lastIndex + 1;
+                // column it returns the column just after the last Purchase column.
+                return lastIndex == -1 ? GetLastPurchaseLedgerIndex() : lastIndex + 1;
             }
             catch (Exception ex)
             {
