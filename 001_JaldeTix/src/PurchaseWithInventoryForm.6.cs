@@ -692,7 +692,11 @@ namespace JaldeTix
                 //recordType is General
                 var cellValueGeneral = purchaseWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
                 // The value returned comes from this second parse. If DisplayText does not parse,
-                // TryParse sets value to 0, and 0 is returned even when the first parse succeeded.
+                // the value from the first parse is returned.
+                if (!decimal.TryParse(cellValueGeneral, out _))
+                {
+                    return value;
+                }
                 if (decimal.TryParse(cellValueGeneral, out value))
                 {
                     if (!HasValidDecimal(cellValueGeneral))
