@@ -296,6 +296,10 @@ namespace JaldeTix
                 // digits after Value has passed the first check. Value is overwritten only when
                 // rounding is actually needed.
                 string display = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(display, out _))
+                {
+                    return value;
+                }
                 if (decimal.TryParse(display, out value) && !HasValidDecimal(display))
                 {
                     value = Math.Round(value, decimalPoints, MidpointRounding.AwayFromZero);
@@ -303,8 +307,8 @@ namespace JaldeTix
                     ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
                 }
 
-                // The return comes from parsing DisplayText. When that text does not parse,
-                // TryParse leaves the value at 0, so callers get 0 even if Value held a number.
+                // The return comes from parsing DisplayText. When that text does not parse, the
+                // value from Value is returned above.
                 return value;
             }
             catch (Exception ex)
@@ -531,10 +535,10 @@ namespace JaldeTix
                         posdataValidation.ErrorBoxText = "Only Date values are allowed.";
                         posdataValidation.ErrorBoxTitle = "Error";
                         posdataValidation.ErrorStyle = ExcelErrorStyle.Stop;
-                        // With DateTime.MinValue as the lower bound, any date passes, so the rule
-                        // in effect only enforces the date type.
+                        // With serial 1 (the first spreadsheet date) as the lower bound, any date
+                        // passes, so the rule in effect only enforces the date type.
                         posdataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        posdataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        posdataValidation.FirstFormula = "1";
                         posdataValidation.ShowPromptBox = true;
                     }
                 }
@@ -586,7 +590,7 @@ namespace JaldeTix
                         posdataValidation.ErrorBoxTitle = "Error";
                         posdataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         posdataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        posdataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        posdataValidation.FirstFormula = "1";
                         posdataValidation.ShowPromptBox = true;
                     }
                 }
@@ -638,7 +642,7 @@ namespace JaldeTix
                         posdataValidation.ErrorBoxTitle = "Error";
                         posdataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         posdataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        posdataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        posdataValidation.FirstFormula = "1";
                         posdataValidation.ShowPromptBox = true;
                     }
                 }
