@@ -464,7 +464,7 @@ namespace JaldeTix
                     if (lastRow > 0)
                     {
                         int cellCount = sheet.UsedRange.Columns.Count();
-                        for (int i = 1; i < cellCount; i++)
+                        for (int i = 1; i <= cellCount; i++)
                         {
                             if ("Inventory_UOM".ToUpper().Equals(sheet.Range[actualDataStartRow - 1, i].Value.ToUpper()))
                             {
@@ -651,12 +651,14 @@ namespace JaldeTix
                         this.inventoryAmountColumnIndex = i + 1;
                 }
 
-                // These messages do not stop the loop below. If a column is missing, its index
-                // stays -1 and is still used afterwards.
+                // A missing Total column stops the check here. The other messages do not stop the
+                // loop below. If such a column is missing, its index stays -1 and is still used
+                // afterwards.
                 if (this.totalColumnIndex == -1)
                 {
                     errorMessage = "Total column does not exists.";
                     ShowErrorMessage(errorMessage, true);
+                    return;
                 }
 
                 if (inventoryAmountColumnIndex == -1)
