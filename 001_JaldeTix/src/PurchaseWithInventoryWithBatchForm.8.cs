@@ -208,9 +208,9 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // The formatting and loading steps run only when the workbook has more than one
+                // The formatting and loading steps run only when the workbook has at least one
                 // grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -333,9 +333,9 @@ namespace JaldeTix
                     }
                 }
                 // One column is added past the last "Duties and Taxes" column. For example, if the
-                // last tax column is 12, the result is 13. When no tax column exists, index stays
-                // -1 and the result is 0.
-                return index + 1;
+                // last tax column is 12, the result is 13. When no tax column exists, the result is
+                // the column just after Inventory_Amount.
+                return (index == -1 ? inventoryAmountColumnIndex : index) + 1;
             }
             catch (Exception exception)
             {
@@ -550,7 +550,7 @@ namespace JaldeTix
                         // Each tax amount goes to the column keyed by its ledger name. A name that
                         // isn't in the map throws KeyNotFoundException, which is logged and
                         // rethrown.
-                        foreach (TaxEntity taxEntity in purchaseEntity.TaxEntities)
+                        foreach (TaxEntity taxEntity in purchaseEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                         {
                             int columnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
@@ -590,9 +590,9 @@ namespace JaldeTix
                 DataTable dataTable = new DataTable();
                 // This column is named VoucherType, while the sheet header is Voucher_Type.
                 dataTable.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                // Only Invoice_Date is typed as DateTime; every other field, amounts included, is
-                // stored as a string.
-                dataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                // Every field, the dd-MMM-yy invoice date and amounts included, is stored as a
+                // string.
+                dataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Supplier_Name", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Supplier_GSTIN", typeof(string)));
@@ -612,7 +612,7 @@ namespace JaldeTix
                     // Tax columns are added in the order each ledger is first seen across the
                     // entities. A name already present is skipped, since DataColumnCollection
                     // rejects duplicate names.
-                    foreach (var taxEntity in purchaseEntity.TaxEntities)
+                    foreach (var taxEntity in purchaseEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         if (!dataTable.Columns.Contains(taxEntity.TaxName))
                         {
