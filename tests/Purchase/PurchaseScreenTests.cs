@@ -53,6 +53,22 @@ namespace Tests.Purchase
             "RowId,Voucher_Type,DN_Date,DN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Debit Note",
             (id, number, party) => new object[] { id, "Debit Note", April(15), number, April(14), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
 
+        /// <summary>With run-time checks on, a discount typed into a row's empty cell works out its amount.</summary>
+        [Fact]
+        public void DebitNotesWithInventoryFormWorksOutTheAmountOfATypedDiscount()
+        {
+            var input = Sheet("DNWithInventorySheet.xlsx", "RowId,Voucher_Type,DN_Date,DN_Number,Supplier_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount",
+                new object[] { 1, "Debit Note", April(15), "A" + Number, "Sharma Suppliers", "LED Monitor 24in", 1, 100, "Nos", 100 });
+            using (var form = Screen<DebitNotesWithInventoryForm>("debitNotesWithInventorySpreadSheet", input))
+            {
+                var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "debitNotesWithInventorySpreadSheet").ActiveSheet;
+                int Column(string header) => Enumerable.Range(1, sheet.UsedRange.LastColumn).First(c => sheet.Range[2, c].Value == header);
+                Find<Syncfusion.Windows.Forms.Tools.CheckBoxAdv>(form, "cbRunTimeChecks").CheckState = CheckState.Checked;
+                Assert.Empty(Dismissing(() => sheet.Range[3, Column("Discount")].Value = "10"));
+                Assert.Equal(90m, decimal.Parse(sheet.Range[3, Column("Inventory_Amount")].Value));
+            }
+        }
+
         /// <summary>A receipt, one whose cost centre Tally lacks (a typing slip) and a payment, from HDFC Bank.</summary>
         private void BankJob<T>(string baseSheet, string columns, Func<string, int, int, string, object[]> row) where T : Form
         {
