@@ -53,7 +53,7 @@ namespace Tests.Purchase
             "RowId,Voucher_Type,DN_Date,DN_Number,Original_Invoice_Date,Original_Invoice_Number,Nature_of_Return,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Debit Note",
             (id, number, party) => new object[] { id, "Debit Note", April(15), number, April(14), "P" + number, "01-Sales Return", party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
 
-        /// <summary>With run-time checks on, a discount typed into a row's empty cell works out its amount.</summary>
+        /// <summary>With run-time checks on, a discount typed into a row's empty cell works out its amount; the row's error is shown though it is the last row.</summary>
         [Fact]
         public void DebitNotesWithInventoryFormWorksOutTheAmountOfATypedDiscount()
         {
@@ -66,6 +66,8 @@ namespace Tests.Purchase
                 Find<Syncfusion.Windows.Forms.Tools.CheckBoxAdv>(form, "cbRunTimeChecks").CheckState = CheckState.Checked;
                 Assert.Empty(Dismissing(() => sheet.Range[3, Column("Discount")].Value = "10"));
                 Assert.Equal(90m, decimal.Parse(sheet.Range[3, Column("Inventory_Amount")].Value));
+                Assert.Contains(Verify(form, "debitNotesWithInventorySpreadSheet").Flags, f => f.Row == 3);
+                Assert.DoesNotContain("There are no more validation errors.", Dismissing(() => Call(form, "ShowValidationErrorMessage")));
             }
         }
 
