@@ -42,7 +42,7 @@ namespace JaldeTix
 
                 purchaseDataTable.Columns.Add(new DataColumn("VoucherType", typeof(string)));
 
-                purchaseDataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                purchaseDataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
 
                 purchaseDataTable.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
                 
@@ -85,7 +85,7 @@ namespace JaldeTix
                 // one column. The columns appear in the order they are first met.
                 foreach (var salesWithInventoryWithBatchEntity in SalesWithInventoryWithBatchEntities)
                 {
-                    foreach (var taxEntity in salesWithInventoryWithBatchEntity.TaxEntities)
+                    foreach (var taxEntity in salesWithInventoryWithBatchEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         if (!purchaseDataTable.Columns.Contains(taxEntity.TaxName))
                         {
@@ -363,13 +363,13 @@ namespace JaldeTix
                 }
 
                 // Re-entering the same value does not start a recalculation.
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
 
                 // Set before any cell is written so that the nested CellValueChanged events return
-                // early. It is cleared only at the end of the try block.
+                // early. It is cleared at the end of the try block, or in the catch block.
                 this.cellValueChangedEventTriggered = true;
 
                 if (this.statusColumnIndex.Equals(e.Range.Column) || this.statusCommentsColumnIndex.Equals(e.Range.Column))
@@ -404,6 +404,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                this.cellValueChangedEventTriggered = false;
+                this.ResetProgressBar();
                 var errorMsg = $"Exception while handling cell value changed event. Excpetion: {(global::Utility.ExceptionUtility.GetExceptionDetail(ex))}";
                 _logger.Error(errorMsg);
                 ShowErrorMessage(errorMsg, false);
