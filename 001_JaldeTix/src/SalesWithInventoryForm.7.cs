@@ -172,7 +172,7 @@ namespace JaldeTix
                     return;
                 }
 
-                if ((e.OldValue).Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -209,6 +209,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                this.cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 var errorMessage = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage, false);
