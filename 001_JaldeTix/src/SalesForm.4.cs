@@ -71,11 +71,14 @@ namespace JaldeTix
                 }
 
                 // Trimming runs only on the verify path, after schema validation but before
-                // ReadData, so the data table receives the trimmed values.
+                // ReadData. The sheet is saved again and the table rebuilt from that file, because
+                // the loader keeps the rows it read when the table was first built.
                 if (showSuccessPopUp)
                 {
                     TrimColumnValues("Customer_Name");
                     TrimColumnValues("Invoice_Number");
+                    SaveInputFile(inputDataFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 // reading data
@@ -364,7 +367,7 @@ namespace JaldeTix
                 // This runs after @CustomerAddress1..3 are replaced. Replacing the shorter token
                 // first would also rewrite the prefix of those numbered tokens and leave stray
                 // digits behind.
-                salesRequestTemplate = salesRequestTemplate.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                salesRequestTemplate = salesRequestTemplate.Replace("@CustomerAddress", customerAddress);
                 salesRequestTemplate = salesRequestTemplate.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 salesRequestTemplate = salesRequestTemplate.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGSTIN));
                 salesRequestTemplate = salesRequestTemplate.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupplyState));
@@ -845,8 +848,8 @@ namespace JaldeTix
                     SetSheetMaxRowCount();
                 }
 
-                // Grid setup runs only when more than one grid was loaded.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // Grid setup runs only when at least one grid was loaded.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
