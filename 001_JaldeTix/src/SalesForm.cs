@@ -636,7 +636,7 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
@@ -644,7 +644,7 @@ namespace JaldeTix
 
                         application.DefaultVersion = ExcelVersion.Excel2016;
 
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         
                         IWorkbook workbook = application.Workbooks[0];
                         
@@ -668,7 +668,7 @@ namespace JaldeTix
 
                         sheet.Range[actualDataStartRow, 1, maxRowCount, maxColumnCount].Clear(ExcelClearOptions.ClearAll);
 
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
