@@ -1,5 +1,11 @@
+using System.IO;
+using System.Linq;
 using JaldeTix;
+using Syncfusion.Windows.Forms.Spreadsheet;
+using Syncfusion.Windows.Forms.Tools;
+using Syncfusion.XlsIO;
 using Xunit;
+using static Tests.Screen;
 
 namespace Tests.Sales
 {
@@ -14,10 +20,23 @@ namespace Tests.Sales
             "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total", "Sales",
             (id, number, party) => new object[] { id, "Sales", April(15), number, party, 100, 9, 9, 0, 118 });
 
+        private const string InventoryColumns = "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total";
+        private static object[] InventoryRow(int id, string number, string party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 };
+
+        /// <summary>Then, with the company template switched off, an upload still leaves the saved company template without data rows.</summary>
         [Fact]
-        public void SalesWithInventoryForm() => Job<SalesWithInventoryForm>("salesWithInventorySpreadSheet", "SalesWithInventorySheet.xlsx",
-            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
-            (id, number, party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+        public void SalesWithInventoryForm()
+        {
+            Job<SalesWithInventoryForm>("salesWithInventorySpreadSheet", "SalesWithInventorySheet.xlsx", InventoryColumns, "Sales", InventoryRow);
+            using (var form = Screen<SalesWithInventoryForm>("salesWithInventorySpreadSheet", null))
+            {
+                Find<ToggleButton>(form, "toggleResetButton").ToggleState = ToggleButtonState.Inactive;
+                Field<Spreadsheet>(form, "salesWithInventorySpreadSheet").Open(Sheet("SalesWithInventorySheet.xlsx", InventoryColumns, InventoryRow(4, "D" + Number, Parties[0])));
+                Assert.Equal(new[] { "Uploaded" }, Upload(form, "salesWithInventorySpreadSheet", 50));
+            }
+            var template = Directory.GetFiles(Path.Combine(Root, "PririRaApp", "Template"), "SalesWithInventory.xlsx", SearchOption.AllDirectories).Single();
+            Assert.Equal(2, new ExcelEngine().Excel.Workbooks.Add(template).Worksheets[0].UsedRange.LastRow);
+        }
 
         [Fact]
         public void SalesWithInventoryWithBatchForm() => Job<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", "SalesWithInventoryWithBatchSheet.xlsx",
