@@ -16,6 +16,8 @@ namespace Tests.Template
     public partial class TemplateJobTests
     {
         private const string Taxes = ",CGST Rate,CGST Value,SGST Rate,SGST Value,IGST Rate,IGST Value", UnknownItem = "Inventory does not exists in tally.";
+        /// <summary>The questionnaire is answered with a ledger on each rate's row instead of one common ledger.</summary>
+        private bool ledgerPerRate;
 
         /// <summary>
         /// Maps the file, answers the questionnaire, verifies and uploads; voucher A reaches the stand-in and B does not;
@@ -25,13 +27,15 @@ namespace Tests.Template
         {
             string file = WriteFile(lines.Select(l => l.Replace("{n}", Number)).ToArray());
             var questionnaire = Map(button, file);
-            Find<RadioButton>(questionnaire, "rbCommon" + side + "Ledger").Checked = true;
-            Find<ComboBox>(questionnaire, "cb" + side + "LedgerNames").SelectedItem = side + " @ 18%";
+            Find<RadioButton>(questionnaire, (ledgerPerRate ? "rbPctWise" : "rbCommon") + side + "Ledger").Checked = true;
+            // With a ledger per rate, the disabled common ledger still holds an earlier pick.
+            Find<ComboBox>(questionnaire, "cb" + side + "LedgerNames").SelectedItem = (ledgerPerRate ? "Interstate " : "") + side + " @ 18%";
             Find<RadioButton>(questionnaire, "rbCommonGstLedger").Checked = true;
             foreach (var (grid, column, value) in new[] { ("dgSettingLayout", "VoucherType", side), ("dgGstLedgerSetting", "CGST", "CGST"), ("dgGstLedgerSetting", "SGST", "SGST"), ("dgGstLedgerSetting", "IGST", "IGST") })
             {
                 var view = Find<SfDataGrid>(questionnaire, grid).View;
                 foreach (var record in view.Records) view.GetPropertyAccessProvider().SetValue(record.Data, column, value);
+                if (ledgerPerRate && grid == "dgSettingLayout") foreach (var record in view.Records) view.GetPropertyAccessProvider().SetValue(record.Data, side + "Ledger", side + " @ 18%");
             }
             messages.AddRange(Dismissing(() => Find<Button>(questionnaire, "btnLoad").PerformClick()));
             var (notes, statuses) = VerifyAndUpload(Application.OpenForms.Cast<Form>().Last());
@@ -40,11 +44,12 @@ namespace Tests.Template
             Assert.DoesNotContain(vouchers, v => (string)v.Element("VOUCHERNUMBER") == "B" + Number);
             AssertOfferedAgain(button, file);
             var again = Map(button, file);
-            Assert.True(Find<RadioButton>(again, "rbCommon" + side + "Ledger").Checked);
-            Assert.Equal(side + " @ 18%", Find<ComboBox>(again, "cb" + side + "LedgerNames").Text);
+            Assert.True(Find<RadioButton>(again, (ledgerPerRate ? "rbPctWise" : "rbCommon") + side + "Ledger").Checked);
+            if (!ledgerPerRate) Assert.Equal(side + " @ 18%", Find<ComboBox>(again, "cb" + side + "LedgerNames").Text);
             var saved = (System.Collections.IList)again.GetType().GetProperty(again.GetType().Name.Replace("QuestionnaireForm", "SettingsList")).GetValue(again);
             Assert.NotEmpty(saved);
             Assert.All(saved.Cast<object>(), setting => Assert.Equal(side, setting.GetType().GetProperty("VoucherType").GetValue(setting)));
+            if (ledgerPerRate) Assert.All(saved.Cast<object>(), setting => Assert.Equal(side + " @ 18%", setting.GetType().GetProperty(side + "Ledger").GetValue(setting)));
             return (notes, vouchers.Single(v => (string)v.Element("VOUCHERNUMBER") == "A" + Number));
         }
 

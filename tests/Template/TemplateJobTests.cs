@@ -114,11 +114,22 @@ namespace Tests.Template
 
         private static IEnumerable<Control> Controls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
+        private static readonly string[] SalesLines = { "Invoice Number,Invoice Date,Customer Name,Taxable Amount" + Taxes,
+            "A{n},2024-04-15,Mehta Electronics,1000,9,90,9,90,,", "A{n},2024-04-15,Mehta Electronics,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,," };
+
         // The cess column is left unmapped, as the file has none.
         [Fact]
-        public void SalesTemplate() => TotalOf1770("Kindly select valid customer name.", RunQuestionnaire("btnSalesFromTemplate", "Sales",
-            "Invoice Number,Invoice Date,Customer Name,Taxable Amount" + Taxes,
-            "A{n},2024-04-15,Mehta Electronics,1000,9,90,9,90,,", "A{n},2024-04-15,Mehta Electronics,500,9,45,9,45,,", "B{n},2024-04-16,,200,9,18,9,18,,"));
+        public void SalesTemplate() => TotalOf1770("Kindly select valid customer name.", RunQuestionnaire("btnSalesFromTemplate", "Sales", SalesLines));
+
+        /// <summary>With a sales ledger on each rate's row, the voucher posts to that ledger, not to the disabled common ledger's.</summary>
+        [Fact]
+        public void SalesTemplateWithLedgerPerRate()
+        {
+            ledgerPerRate = true;
+            var run = RunQuestionnaire("btnSalesFromTemplate", "Sales", SalesLines);
+            TotalOf1770("Kindly select valid customer name.", run);
+            Assert.Contains(run.Voucher.Descendants("LEDGERNAME"), l => l.Value == "Sales @ 18%");
+        }
 
         [Fact]
         public void PurchaseTemplate() => TotalOf1770("Kindly select valid supplier name.", RunQuestionnaire("btnPurchaseFromTemplate", "Purchase",
