@@ -1001,9 +1001,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                         margGSTR2Setting.IsCommonPurchaseLedger = rbCommonPurchaseLedger.Checked;
                         margGSTR2Setting.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         margGSTR2Setting.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
-                        // Only when the combo has a selection does this overwrite every row's
-                        // purchase ledger, and it does so whatever the purchase-ledger mode is.
-                        if (cbPurchaseLedgerNames.SelectedValue != null)
+                        // Only with a common purchase ledger and a selection in the combo does this
+                        // overwrite every row's purchase ledger.
+                        if (rbCommonPurchaseLedger.Checked && cbPurchaseLedgerNames.SelectedValue != null)
                         {
                             margGSTR2Setting.PurchaseLedger = cbPurchaseLedgerNames.SelectedValue.ToString();
                         }
@@ -1232,7 +1232,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
         {
             try
             {
-                if (cbPurchaseLedgerNames.SelectedValue == null)
+                if (cbPurchaseLedgerNames.SelectedValue == null || !rbCommonPurchaseLedger.Checked)
                 {
                     return;
                 }
