@@ -957,9 +957,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2DebitNotes
                         margSettingsRecord.IsCommonPurchaseLedger = rbCommonPurchaseLedger.Checked;
                         margSettingsRecord.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         margSettingsRecord.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
-                        // Any selected value in the purchase ledger combo replaces each row's own
-                        // ledger. Rows keep their own ledger only while nothing is selected.
-                        if (cbPurchaseLedgerNames.SelectedValue != null)
+                        // With a common purchase ledger, a selected value in the purchase ledger
+                        // combo replaces each row's own ledger.
+                        if (rbCommonPurchaseLedger.Checked && cbPurchaseLedgerNames.SelectedValue != null)
                         {
                             margSettingsRecord.PurchaseLedger = cbPurchaseLedgerNames.SelectedValue.ToString();
                         }
@@ -1311,13 +1311,17 @@ namespace JaldeTix.ECommerce.Marg.GSTR2DebitNotes
         }
 
         /// <summary>
-        /// Runs on every selection change and writes the chosen name into every settings row,
-        /// whichever purchase-ledger option is set. The grid is rebound so it shows the new values.
+        /// Runs on every selection change and, with a common purchase ledger, writes the chosen
+        /// name into every settings row. The grid is rebound so it shows the new values.
         /// </summary>
         private void cbPurchaseLedgerNames_SelectedValueChanged(object sender, EventArgs e)
         {
             try
             {
+                if (!rbCommonPurchaseLedger.Checked)
+                {
+                    return;
+                }
                 var selectedPurchaseLedgerName = cbPurchaseLedgerNames.SelectedValue.ToString();
                 foreach (var margGSTR2Setting in MargGSTR2SettingsList)
                 {
