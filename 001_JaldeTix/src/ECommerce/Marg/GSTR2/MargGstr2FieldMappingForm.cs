@@ -497,8 +497,8 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                         {
                             foreach (MargGstLedgerSettings margGstLedgerSettings in this.MargDataSettings.MargGstLedgerSettingsList)
                             {
-                                // When IsCommonGstLedger is set on the first settings entry, every
-                                // entry in the list matches, so one tuple is added per entry. This
+                                // When IsCommonGstLedger is set on the first settings entry, the
+                                // first entry in the list matches and only it adds a tuple. This
                                 // line needs MargSettingsList to hold at least one entry.
                                 if (taxRate.Equals(margGstLedgerSettings.TaxRate) || this.MargDataSettings.MargSettingsList[0].IsCommonGstLedger)
                                 {
@@ -515,6 +515,10 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                                             break;
                                     }
 
+                                    if (this.MargDataSettings.MargSettingsList[0].IsCommonGstLedger)
+                                    {
+                                        break;
+                                    }
                                 }
                             }
                         }
