@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JaldeTix.ECommerce.Amazon;
@@ -43,6 +44,8 @@ namespace Tests.ECommerce
                 var screen = job.Open<T>();
                 var questionnaire = job.Click(screen, button);
                 Job.Answer(questionnaire, file, answers);
+                // Percent-wise, the rows for outside the state take their own sales ledger; the next opening keeps it.
+                foreach (var row in OutsideStateRows(questionnaire)) row.GetType().GetProperty("SalesLedger").SetValue(row, "Interstate Sales @ 18%");
                 var mapping = job.Click(questionnaire, "btnNext");
                 Find<SfComboBox>(mapping, "cbNarration").SelectedItems.Add(narration);
                 var sales = job.Click(mapping, "btnLoad");
@@ -59,11 +62,17 @@ namespace Tests.ECommerce
                 Assert.DoesNotContain("B" + job.Number, vouchers);
 
                 questionnaire = job.Click(screen, button);
+                Assert.Equal(new object[] { "Interstate Sales @ 18%" }, OutsideStateRows(questionnaire).Select(r => r.GetType().GetProperty("SalesLedger").GetValue(r)).Distinct());
                 Job.Answer(questionnaire, file, answers);
                 Assert.Equal(new object[] { narration }, Find<SfComboBox>(job.Click(questionnaire, "btnNext"), "cbNarration").SelectedItems);
                 return vouchers;
             }
         }
+
+        /// <summary>The questionnaire's settings rows for outside the company's state.</summary>
+        private static IEnumerable<object> OutsideStateRows(Form questionnaire) => questionnaire.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+            .Select(f => f.GetValue(questionnaire)).OfType<System.Collections.IList>().SelectMany(l => l.Cast<object>())
+            .Where(r => r.GetType().GetProperty("SalesLedger") != null && "Outside State".Equals(r.GetType().GetProperty("StateName")?.GetValue(r)));
 
         [Fact]
         public void AmazonB2BReportBecomesSalesVouchers() => SalesReport<AmazonToTallyForm>("btnAmazonB2BSalesToTally", "Remarks", "Inventory does not exists in tally.", n => new[]
