@@ -55,14 +55,15 @@ namespace Tests.ECommerce
         {
             using (var job = new Job())
             {
-                // A supplier's Navision printout in the same layout as an invoice; the second item is misspelt.
+                // A supplier's Navision printout in the same layout as an invoice, its item table's
+                // first label padded with a space; the second item is misspelt.
                 string file = Workbook(Path.Combine(job.Root, "navision-purchase.xlsx"), "Sheet1",
                     new object[] { "Tax Invoice" },
                     new object[] { null, "Ship To" },
                     new object[] { null, "Sharma Suppliers" },
                     new object[] { null, "GSTIN No. : 27AAHCS3456M1Z4 Place of Supply : Maharashtra" },
                     new object[] { null, null, null, null, null, null, null, "Invoice No. :- P" + job.Number, null, null, "Dated :- 16-Apr-2024" },
-                    new object[] { null, "Sl. No.", "Description of Goods", "Hsn/sac", "Qty", "Rate", "UOM" },
+                    new object[] { null, "Sl. No. ", "Description of Goods", "Hsn/sac", "Qty", "Rate", "UOM" },
                     new object[] { null, null, null, null, null, "(Rs)" },
                     new object[] { null, "1", "Wireless Keyboard", "8471", 5, 900, "Nos" },
                     new object[] { null, "2", "Wireles Keyboard", "8471", 1, 900, "Nos" });
