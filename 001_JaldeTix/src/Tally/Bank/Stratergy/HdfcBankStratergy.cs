@@ -136,8 +136,12 @@ namespace JaldeTix.Tally.Bank.Stratergy
                     foreach (DataColumn column in dataTable.Columns)
                     {
                         // Column names are trimmed so that lookups such as "Deposit Amt." match
-                        // even if the file pads the header cells.
-                        column.ColumnName = firstRow[column].ToString().Trim();
+                        // even if the file pads the header cells. Blank header cells keep their
+                        // default names.
+                        if (!string.IsNullOrWhiteSpace(firstRow[column].ToString()))
+                        {
+                            column.ColumnName = firstRow[column].ToString().Trim();
+                        }
                     }
 
                     // The first removal drops the header row itself, which has just been copied
