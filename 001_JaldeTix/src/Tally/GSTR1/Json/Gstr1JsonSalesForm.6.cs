@@ -220,9 +220,9 @@ namespace JaldeTix.Tally.GSTR1.Json
 
                 AddMissingTaxLedgerColumns(missingTaxLedgerColumns);
 
-                // Grid setup and file loading run only when the event reports more than one grid.
+                // Grid setup and file loading run only when the event reports at least one grid.
                 if (args.GridCollection != null &&
-                   args.GridCollection.Count > 1)
+                   args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
 
@@ -548,10 +548,8 @@ namespace JaldeTix.Tally.GSTR1.Json
                         break;
                     }
                     decimal itemTotal = 0;
-                    // Sums the cells from Narration up to the column before RoundOff. Narration
-                    // text does not parse, so it adds 0 and only the amount columns between them
-                    // count.
-                    for (int columnIndex = narrationColumnIndex; columnIndex < roundOffColumnIndex; columnIndex++)
+                    // Sums the amount cells after Narration up to the column before RoundOff.
+                    for (int columnIndex = narrationColumnIndex + 1; columnIndex < roundOffColumnIndex; columnIndex++)
                     {
                         decimal columnValue = RoundingCellValue(rowIndex, columnIndex);
                         itemTotal += columnValue;
@@ -630,8 +628,12 @@ namespace JaldeTix.Tally.GSTR1.Json
 
                 string cellDisplayValue = salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
 
-                // The return value comes from this second parse. If the display text is not
-                // numeric, TryParse leaves 0, so the cell counts as 0 in any sum.
+                // When the display text parses, the return value comes from it. When it does not,
+                // the value from the raw value check is returned.
+                if (!decimal.TryParse(cellDisplayValue, out _))
+                {
+                    return rCellVal;
+                }
                 if (decimal.TryParse(cellDisplayValue, out rCellVal))
                 {
                     if (!HasValidDecimal(cellDisplayValue))
@@ -682,6 +684,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                 if (!HasAnyFailedRecords())
                 {
                     ShowSuccessMessage("There are no Failed records in Sheet.");
+                    triggeredFailedLoadEntries = false;
                     return;
                 }
                 for (int i = actualDataStartRow; i < actualDataStartRow + ResultDataTable.Rows.Count; i++)
@@ -726,6 +729,7 @@ namespace JaldeTix.Tally.GSTR1.Json
             }
             catch (Exception exception)
             {
+                triggeredFailedLoadEntries = false;
                 _logger.Error("Exception while handling load failed entries event. Exception: " + ExceptionUtility.GetExceptionDetail(exception));
                 throw;
             }
