@@ -199,9 +199,9 @@ namespace JaldeTix.Tally.GSTR2A
 				// Add Missing Ledger Columns
 				AddMissingTaxLedgerColumns(missingTaxLedgerColumns);
 
-				// Formatting and loading only run when the workbook loaded with more than one
+				// Formatting and loading only run when the workbook loaded with at least one
 				// grid.
-				if (args.GridCollection != null && args.GridCollection.Count > 1)
+				if (args.GridCollection != null && args.GridCollection.Count > 0)
 				{
 					ResetStatusColumnBackColor();
 					SetDataTypeOnSheet();
@@ -449,9 +449,8 @@ namespace JaldeTix.Tally.GSTR2A
 					}
 
 					decimal rowTotal = 0M;
-					// The sum runs from the Narration column up to, but not including, round-off.
-					// Text cells such as the narration add 0.
-					for (int j = this.narrationColumnIndex; j < this.roundOffColumnIndex; j++)
+					// The sum runs from the column after Narration up to, but not including, round-off.
+					for (int j = this.narrationColumnIndex + 1; j < this.roundOffColumnIndex; j++)
 					{
 						// Rounding Cell Value
 						decimal cellInputValue = RoundingCellValue(i, j);
@@ -762,6 +761,10 @@ namespace JaldeTix.Tally.GSTR2A
 				// The displayed text is checked again, since the cell format can show more
 				// decimals than the raw value has.
 				var displayText = this.purchaseSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+				if (!decimal.TryParse(displayText, out _))
+				{
+					return cellValue;
+				}
 				if (decimal.TryParse(displayText, out cellValue) && !HasValidDecimal(displayText))
 				{
 					cellValue = Math.Round(cellValue, 2, MidpointRounding.AwayFromZero);
@@ -769,8 +772,8 @@ namespace JaldeTix.Tally.GSTR2A
 					this.purchaseSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
 				}
 
-				// TryParse sets cellValue to 0 when the display text isn't a number, so
-				// non-numeric cells count as zero in row totals.
+				// When the display text isn't a number, the value from the raw value check is
+				// returned above.
 				return cellValue;
 			}
 			catch (Exception ex)
@@ -812,6 +815,7 @@ namespace JaldeTix.Tally.GSTR2A
 				if (!this.HasAnyFailedRecords())
 				{
 					ShowSuccessMessage("There are no Failed records in Sheet.");
+					this.triggeredFailedLoadEntries = false;
 					return;
 				}
 
@@ -857,6 +861,7 @@ namespace JaldeTix.Tally.GSTR2A
 			}
 			catch (Exception ex)
 			{
+				this.triggeredFailedLoadEntries = false;
 				_logger.Error("Exception while handling load failed entries event. Exception: " + ExceptionUtility.GetExceptionDetail(ex));
 				throw;
 			}
