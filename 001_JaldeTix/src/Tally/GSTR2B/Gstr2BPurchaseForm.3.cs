@@ -26,6 +26,8 @@ namespace JaldeTix.Tally.GSTR2B
             {
                 bool success = true;
                 errorMessage = string.Empty;
+                placeOfSupplyColumnIndex = -1;
+                cessColumnIndex = -1;
                 supplierNameColumnIndex = -1;
                 statusColumnIndex = -1;
                 statusCommentsColumnIndex = -1;
@@ -530,7 +532,7 @@ namespace JaldeTix.Tally.GSTR2B
                     // empty list.
                     if (purchaseSpreadSheet.ActiveGrid.RowCount > 0)
                     {
-                        for (int itr = 1; itr < totalCols; itr++)
+                        for (int itr = 1; itr <= totalCols; itr++)
                         {
                             // Row 1 of the template holds headers. The value read is from row 2 of
                             // each Rounding Off column.
