@@ -35,6 +35,8 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
 
                 // Indexes from an earlier run are cleared so that a header removed since then is
                 // reported as missing.
+                this.placeOfSupplyColumnIndex = -1;
+                this.cessColumnIndex = -1;
                 this.customerNameColumnIndex = -1;
                 this.statusColumnIndex = -1;
                 this.statusCommentsColumnIndex = -1;
@@ -567,7 +569,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                     if (this.salesSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         var columnCount1 = sheet.UsedRange.Columns.Count();
-                        for (int j = 1; j < columnCount1; j++)
+                        for (int j = 1; j <= columnCount1; j++)
                         {
                             if ("Rounding Off".ToUpper().Equals(sheet.Range[1, j].Value.ToUpper()))
                             {
