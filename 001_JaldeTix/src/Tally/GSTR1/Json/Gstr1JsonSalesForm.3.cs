@@ -28,6 +28,8 @@ namespace JaldeTix.Tally.GSTR1.Json
                 errorMessage = string.Empty;
                 // Indexes are reset so that a column found on an earlier run is not reused if it
                 // is gone now.
+                placeOfSupplyColumnIndex = -1;
+                cessColumnIndex = -1;
                 customerNameColumnIndex = -1;
                 statusColumnIndex = -1;
                 statusCommentsColumnIndex = -1;
@@ -501,7 +503,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                     if(salesSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = workSheet.UsedRange.Columns.Count();
-                        for (int column = 1; column < columnCount; column++)
+                        for (int column = 1; column <= columnCount; column++)
                         {
                             if ("Rounding Off".ToUpper().Equals(workSheet.Range[1, column].Value.ToUpper()))
                             {
