@@ -58,9 +58,9 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                     validation.ErrorBoxTitle = "Error";
                     validation.ErrorStyle = ExcelErrorStyle.Stop;
                     // The Date type with Stop style rejects non-date entries. Comparing against
-                    // DateTime.MinValue lets any real date through.
+                    // serial 1 (the first spreadsheet date) lets any real date through.
                     validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    validation.FirstFormula = DateTime.MinValue.ToString();
+                    validation.FirstFormula = "1";
                     validation.ShowPromptBox = true;
                 }
             }
@@ -262,6 +262,8 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
             }
             catch (Exception ex)
             {
+                this.cellValueChangedEventTriggered = false;
+                this.ResetProgressBar();
                 string excpMsg = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 Gstr1EInvoiceSalesForm._logger.Error(excpMsg);
                 this.ShowErrorMessage(excpMsg, false);
