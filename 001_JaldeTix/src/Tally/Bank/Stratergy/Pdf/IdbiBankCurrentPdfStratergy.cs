@@ -84,13 +84,19 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Withdrawals"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Withdrawals"].ToString(), out var withdraw);
+                            if (!decimal.TryParse(dataRow["Withdrawals"].ToString(), out var withdraw))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Withdrawals"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdraw;
                         }
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Deposits"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Deposits"].ToString(), out var deposit);
+                            if (!decimal.TryParse(dataRow["Deposits"].ToString(), out var deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Deposits"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
 
