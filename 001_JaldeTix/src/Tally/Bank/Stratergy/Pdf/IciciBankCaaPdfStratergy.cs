@@ -78,12 +78,18 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(drBankStatement["Withdrawl(Dr)"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["Withdrawl(Dr)"].ToString(),out decimal withdrawal);
+                            if (!decimal.TryParse(drBankStatement["Withdrawl(Dr)"].ToString(), out decimal withdrawal))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["Withdrawl(Dr)"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdrawal;
                         }
                         if (!string.IsNullOrWhiteSpace(drBankStatement["Deposit(Cr)"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["Deposit(Cr)"].ToString(),out decimal deposit);
+                            if (!decimal.TryParse(drBankStatement["Deposit(Cr)"].ToString(), out decimal deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["Deposit(Cr)"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
                         bankStatementEntities.Add(bankStatementEntity);
