@@ -103,14 +103,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         if (!string.IsNullOrWhiteSpace(row["Withdrawal"].ToString()))
                         {
                             // TryParse yields 0 on failure, so malformed amount text is imported
-                            // as zero rather than reported.
-                            decimal.TryParse(row["Withdrawal"].ToString(), out decimal debitAmount);
+                            // as zero, with a warning in the log.
+                            if (!decimal.TryParse(row["Withdrawal"].ToString(), out decimal debitAmount))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {row["Withdrawal"]}");
+                            }
                             bankStatementEntity.Withdrawal = debitAmount;
                         }
 
                         if (!string.IsNullOrWhiteSpace(row["Deposits"].ToString()))
                         {
-                            decimal.TryParse(row["Deposits"].ToString(), out decimal creditAmount);
+                            if (!decimal.TryParse(row["Deposits"].ToString(), out decimal creditAmount))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {row["Deposits"]}");
+                            }
                             bankStatementEntity.Deposit = creditAmount;
                         }
 
