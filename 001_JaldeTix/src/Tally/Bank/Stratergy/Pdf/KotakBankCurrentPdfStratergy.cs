@@ -117,13 +117,19 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Withdrawal"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Withdrawal"].ToString(), out var withdraw);
+                            if (!decimal.TryParse(dataRow["Withdrawal"].ToString(), out var withdraw))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Withdrawal"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdraw;
                         }
 
                         if (!string.IsNullOrWhiteSpace(dataRow["Deposit"].ToString()))
                         {
-                            decimal.TryParse(dataRow["Deposit"].ToString(), out var deposit);
+                            if (!decimal.TryParse(dataRow["Deposit"].ToString(), out var deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Deposit"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
 
