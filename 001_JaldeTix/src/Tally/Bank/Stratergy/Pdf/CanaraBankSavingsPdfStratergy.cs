@@ -93,14 +93,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         {
                             // If the amount does not parse, TryParse leaves zero, so the row is
                             // still added with a zero withdrawal.
-                            decimal.TryParse(drBankStatement["WITHDRAWS"].ToString(),out decimal withdrawal);
+                            if (!decimal.TryParse(drBankStatement["WITHDRAWS"].ToString(), out decimal withdrawal))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["WITHDRAWS"]}");
+                            }
                             bankStatementEntity.Withdrawal = withdrawal;
                         }
                         if (!string.IsNullOrWhiteSpace(drBankStatement["DEPOSIT"].ToString()))
                         {
                             // An unparseable deposit likewise becomes zero instead of failing the
                             // row.
-                            decimal.TryParse(drBankStatement["DEPOSIT"].ToString(), out decimal deposit);
+                            if (!decimal.TryParse(drBankStatement["DEPOSIT"].ToString(), out decimal deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["DEPOSIT"]}");
+                            }
                             bankStatementEntity.Deposit = deposit;
                         }
                         bankStatementEntities.Add(bankStatementEntity);
