@@ -88,14 +88,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     if (!string.IsNullOrWhiteSpace(dataRow["Debit"].ToString()))
                     {
                         decimal withdrawal;
-                        decimal.TryParse(dataRow["Debit"].ToString(), out withdrawal);
+                        if (!decimal.TryParse(dataRow["Debit"].ToString(), out withdrawal))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Debit"]}");
+                        }
                         bankStatementEntity.Withdrawal = withdrawal;
                     }
 
                     if (!string.IsNullOrWhiteSpace(dataRow["Credit"].ToString()))
                     {
                         decimal deposit;
-                        decimal.TryParse(dataRow["Credit"].ToString(), out deposit);
+                        if (!decimal.TryParse(dataRow["Credit"].ToString(), out deposit))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["Credit"]}");
+                        }
                         bankStatementEntity.Deposit = deposit;
                     }
 
