@@ -92,14 +92,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                         if (!string.IsNullOrWhiteSpace(drBankStatement["DEBIT"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["DEBIT"].ToString(), out decimal withdrawal);
+                            if (!decimal.TryParse(drBankStatement["DEBIT"].ToString(), out decimal withdrawal))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["DEBIT"]}");
+                            }
                             // Amounts are stored as absolute values, so a debit printed with a
                             // minus sign still yields a positive withdrawal.
                             bankStatementEntity.Withdrawal = Math.Abs(withdrawal);
                         }
                         if (!string.IsNullOrWhiteSpace(drBankStatement["CREDIT"].ToString()))
                         {
-                            decimal.TryParse(drBankStatement["CREDIT"].ToString(), out decimal deposit);
+                            if (!decimal.TryParse(drBankStatement["CREDIT"].ToString(), out decimal deposit))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {drBankStatement["CREDIT"]}");
+                            }
                             bankStatementEntity.Deposit = Math.Abs(deposit);
                         }
                         bankStatementEntities.Add(bankStatementEntity);
