@@ -98,13 +98,19 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         {
                             // TryParse leaves 0 when the text is not a number, so such amounts are
                             // imported as zero.
-                            decimal.TryParse(row["DebitAmount"].ToString(), out decimal debitAmount);
+                            if (!decimal.TryParse(row["DebitAmount"].ToString(), out decimal debitAmount))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {row["DebitAmount"]}");
+                            }
                             bankStatementEntity.Withdrawal = debitAmount;
                         }
 
                         if (!string.IsNullOrWhiteSpace(row["CreditAmount"].ToString()))
                         {
-                            decimal.TryParse(row["CreditAmount"].ToString(), out decimal creditAmount);
+                            if (!decimal.TryParse(row["CreditAmount"].ToString(), out decimal creditAmount))
+                            {
+                                _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {row["CreditAmount"]}");
+                            }
                             bankStatementEntity.Deposit = creditAmount;
                         }
 
