@@ -99,14 +99,20 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     if (!string.IsNullOrWhiteSpace(dataRow["WITHDRAWS"].ToString()))
                     {
                         decimal withdrawal;
-                        decimal.TryParse(dataRow["WITHDRAWS"].ToString(), out withdrawal);
+                        if (!decimal.TryParse(dataRow["WITHDRAWS"].ToString(), out withdrawal))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["WITHDRAWS"]}");
+                        }
                         bankStatementEntity.Withdrawal = withdrawal;
                     }
 
                     if (!string.IsNullOrWhiteSpace(dataRow["DEPOSIT"].ToString()))
                     {
                         decimal deposit;
-                        decimal.TryParse(dataRow["DEPOSIT"].ToString(), out deposit);
+                        if (!decimal.TryParse(dataRow["DEPOSIT"].ToString(), out deposit))
+                        {
+                            _logger.Warn($"Amount could not be read, so it is taken as zero. Value: {dataRow["DEPOSIT"]}");
+                        }
                         bankStatementEntity.Deposit = deposit;
                     }
 
