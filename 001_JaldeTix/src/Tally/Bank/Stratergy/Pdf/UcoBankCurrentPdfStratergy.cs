@@ -184,9 +184,10 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                             break;
                                         }
 
-                                        // The "GRAND TOTAL" row also stops before any cell is
-                                        // written, so it is never added.
-                                        if(j == 0 && "GRAND TOTAL".Equals(text))
+                                        // The "GRAND TOTAL" row and a header row repeated on a
+                                        // later page also stop before any cell is written, so
+                                        // they are never added.
+                                        if(j == 0 && ("GRAND TOTAL".Equals(text) || dataTable.Columns[0].ColumnName.Equals(text)))
                                         {
                                             j += output.ColumnCount;
                                             break;
