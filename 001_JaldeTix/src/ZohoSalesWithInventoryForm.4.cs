@@ -363,8 +363,8 @@ namespace JaldeTix
                     // ActiveSheet.
                     salesWithInventorySpreadSheet.ActiveSheet = salesWithInventorySpreadSheet.Workbook.Worksheets[0];
                 }
-                // The setup steps run only when the load reports more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The setup steps run when the load reports at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
