@@ -582,6 +582,10 @@ namespace JaldeTix
                     RoundOffColumn("Discount");
 
                     CalculateInventoryAmount();
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(voucherWithInventoryInputFolderPath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(ResultDataTable, voucherWithInventoryInputFolderPath);
