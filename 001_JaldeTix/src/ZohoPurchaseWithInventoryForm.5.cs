@@ -244,12 +244,12 @@ namespace JaldeTix
                     return;
                 }
                 //Don't perforam any activity if not value is not get changed
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
-                // The flag is set only after all the early returns, and it is cleared only once
-                // the totals have been refreshed.
+                // The flag is set only after all the early returns, and it is cleared once the
+                // totals have been refreshed, or in the catch.
                 cellValueChangedEventTriggered = true;
                 if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                 {
@@ -275,6 +275,8 @@ namespace JaldeTix
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string message = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(message);
                 ShowErrorMessage(message, false);
