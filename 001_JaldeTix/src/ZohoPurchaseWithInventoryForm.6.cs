@@ -410,8 +410,12 @@ namespace JaldeTix
                 }
 
                 // The return value comes from this second parse of DisplayText. If DisplayText
-                // does not parse, the method returns 0 even when Value held a number.
+                // does not parse, the number from Value is returned.
                 string displayText = purchaseWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return valueToReturn;
+                }
                 if (decimal.TryParse(displayText, out valueToReturn) && !HasValidDecimal(displayText))
                 {
                     valueToReturn = Math.Round(valueToReturn, decimalPoints, MidpointRounding.AwayFromZero);
@@ -631,9 +635,9 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // Allowing any date from DateTime.MinValue onward means only the type of
-                        // the value is enforced, not a range.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // Allowing any date from serial 1 (the first spreadsheet date) onward means
+                        // only the type of the value is enforced, not a range.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
