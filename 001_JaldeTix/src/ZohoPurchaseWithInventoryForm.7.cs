@@ -86,8 +86,8 @@ namespace JaldeTix
                 {
                     this.purchaseWithInventorySpreadSheet.ActiveSheet = this.purchaseWithInventorySpreadSheet.Workbook.Worksheets[0];
                 }
-                // The steps below run only when the workbook has more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The steps below run when the workbook has at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     this.ResetStatusColumnBackColor();
 
@@ -390,6 +390,7 @@ namespace JaldeTix
                         this.purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryAmountColumnIndex);
                         // Tax amounts go only into the columns for taxes present on this voucher.
                         // Other tax cells in the row are left as they were.
+                        if (voucherEntity.TaxEntities != null)
                         foreach (var taxEntity in voucherEntity.TaxEntities)
                         {
                             int taxLedgerColumnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
@@ -414,7 +415,7 @@ namespace JaldeTix
             {
                 DataTable resultDt = new DataTable();
                 resultDt.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                resultDt.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                resultDt.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 resultDt.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
                 resultDt.Columns.Add(new DataColumn("Supplier_Name", typeof(string)));
                 resultDt.Columns.Add(new DataColumn("Supplier_GSTIN", typeof(string)));
@@ -432,6 +433,7 @@ namespace JaldeTix
                 resultDt.Columns.Add(new DataColumn("Misc Exp 2", typeof(string)));
                 foreach (PurchaseWithInventoryEntity purchaseWithInventoryEntity in PurchaseWithInventoryEntities)
                 {
+                    if (purchaseWithInventoryEntity.TaxEntities != null)
                     foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities)
                     {
                         // One column is added per distinct tax name, in first-seen order, placed
@@ -477,6 +479,7 @@ namespace JaldeTix
                     dr["Inventory_Rate"] = voucherEntity.InventoryRate;
                     dr["Inventory_UOM"] = voucherEntity.UnitOfMeasurement;
                     dr["Inventory_Amount"] = voucherEntity.InventoryAmount;
+                    if (voucherEntity.TaxEntities != null)
                     foreach (var taxEntity in voucherEntity.TaxEntities)
                     {
                         dr[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
