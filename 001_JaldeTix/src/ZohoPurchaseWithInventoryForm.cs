@@ -631,17 +631,18 @@ namespace JaldeTix
             }
         }
 
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
                         // Worksheets from index 2 onward are emptied, which leaves the first two
@@ -656,7 +657,7 @@ namespace JaldeTix
                         // rows above actualDataStartRow are kept.
                         worksheet.Range[actualDataStartRow, 1, rows, cols].Clear();
                         // The cleared workbook overwrites the same template path it was read from.
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -674,9 +675,9 @@ namespace JaldeTix
                 // The folder must exist before SaveAs can write the company template.
                 fileUtility.CreateFolder(CompanyTemplateFolderPath);
                 this.purchaseWithInventorySpreadSheet.SaveAs(CompanyTemplateFilePath);
-                // After saving, the template that CsvTemplateFilePath now points to is emptied of
-                // data rows, which keeps only the headers for the next load.
-                ClearTemplateFile();
+                // After saving, the company template just written is emptied of data rows, which
+                // keeps only the headers for the next load.
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception ex)
             {
