@@ -340,17 +340,18 @@ namespace JaldeTix
 			}
 		}
 
-		private void ClearTemplateFile()
+		private void ClearTemplateFile(string templateFilePath = null)
 		{
             try
             {
-				if(fileUtility.IsFileExists(CsvTemplateFilePath))
+				templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+				if(fileUtility.IsFileExists(templateFilePath))
 				{
 					using (ExcelEngine excelEngine = new ExcelEngine())
 					{
 						IApplication application = excelEngine.Excel;
 						application.DefaultVersion = ExcelVersion.Excel2016;
-						application.Workbooks.Add(CsvTemplateFilePath);
+						application.Workbooks.Add(templateFilePath);
 						IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
 						// Every worksheet except the first is fully cleared. On the first sheet,
@@ -365,7 +366,7 @@ namespace JaldeTix
 						// holds more rows than the grid, rows past the grid count keep their data.
 						int rowCount = this.purchaseSpreadSheet.ActiveGrid.RowCount;
                         worksheet.Range[actualDataStartRow, 1, rowCount, lastColumn].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
 				}
             }
@@ -432,7 +433,7 @@ namespace JaldeTix
             try
             {
                 SaveTemplateFile();
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
 			catch(Exception ex)
 			{
