@@ -50,7 +50,7 @@ namespace JaldeTix
                         int colCount = worksheet.UsedRange.Columns.Count();
                         // Columns are 1-based. Row 1 holds the ledger group of each column, and
                         // the compare is case-insensitive, so "rounding off" also matches.
-                        for (int i = 1; i < colCount; i++)
+                        for (int i = 1; i <= colCount; i++)
                         {
                             if ("Rounding Off".ToUpper().Equals(worksheet.Range[1, i].Value.ToUpper()))
                             {
@@ -731,10 +731,9 @@ namespace JaldeTix
                     Validation.ErrorBoxTitle = "Error";
                     Validation.ErrorStyle = ExcelErrorStyle.Stop;
                     Validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    DateTime minDate = DateTime.MinValue;
-                    // Comparing with the minimum date accepts any valid date, so only non-date
-                    // input is stopped. The bound text follows the current culture.
-                    Validation.FirstFormula = minDate.ToString();
+                    // Comparing with serial 1, the first spreadsheet date, accepts any valid date,
+                    // so only non-date input is stopped.
+                    Validation.FirstFormula = "1";
                     Validation.ShowPromptBox = true;
                 }
             }
