@@ -272,17 +272,18 @@ namespace JaldeTix.Zoho
         /// <summary>
         /// Clears the existing data from template file
         /// </summary>
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
 
                         //Accessing workbook
                         IWorkbook workbook = application.Workbooks[0];
@@ -308,7 +309,7 @@ namespace JaldeTix.Zoho
                         worksheet.Range[actualDataStartRow, 1, rowCount, columnsCount].Clear();
 
                         //Saving and closing workbook
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -845,9 +846,9 @@ namespace JaldeTix.Zoho
                     }
                 }
 
-                // The per-sheet setup (validation, cell events, number format) runs only when the
-                // load produced more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The per-sheet setup (validation, cell events, number format) runs when the load
+                // produced at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1311,14 +1312,14 @@ namespace JaldeTix.Zoho
                 }
 
                 //Return if there is not any value changed
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
 
                 // This is set before any check writes to the sheet, so the Country fill and the
                 // rounding writes do not re-enter this handler. It is cleared again after the
-                // checks.
+                // checks, or in the catch.
                 cellValueChangedEventTriggered = true;
                 if (statusColumnIndex.Equals(e.Range.Column) || statusCommentsColumnIndex.Equals(e.Range.Column))
                 {
@@ -1344,6 +1345,8 @@ namespace JaldeTix.Zoho
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string errorMessage = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(errorMessage);
                 ShowErrorMessage(errorMessage);
@@ -1707,11 +1710,11 @@ namespace JaldeTix.Zoho
             try
             {
                 // The current sheet is saved as the company template first, then the data rows of
-                // the template file are cleared. With the toggle Active, the cleared file is the
-                // one just saved, so the next "Recent Format" open keeps columns and lists but no
-                // data. Failures are only logged and do not stop an upload.
+                // the company template just saved are cleared, so the next "Recent Format" open
+                // keeps columns and lists but no data. Failures are only logged and do not stop an
+                // upload.
                 SaveTemplateFile();
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch(Exception ex)
             {
@@ -2538,6 +2541,10 @@ namespace JaldeTix.Zoho
                 {
                     TrimColumnValues("Name");
                     TrimColumnValues("Parent");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputPath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
                 this.PreProcessorLoader.ReadData(ResultDataTable, inputPath);
                 PopulateSummary();
