@@ -252,17 +252,18 @@ namespace JaldeTix.QBToZoho
         /// entirely. On the first sheet, rows from 3 down are cleared and the two header rows are
         /// kept. The file is saved in place.
         /// </summary>
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (Syncfusion.XlsIO.ExcelEngine excelEngine = new Syncfusion.XlsIO.ExcelEngine())
                     {
                         Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                         application.DefaultVersion = Syncfusion.XlsIO.ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
 
                         Syncfusion.XlsIO.IWorkbook workbook = application.Workbooks[0];
                         Syncfusion.XlsIO.IWorksheet oSheet = workbook.Worksheets[0];
@@ -275,7 +276,7 @@ namespace JaldeTix.QBToZoho
                         int totalcol = oSheet.UsedRange.Columns.Count();
                         int totalrow = oSheet.UsedRange.Rows.Count();
                         oSheet.Range[actualDataStartRow, 1, totalrow, totalcol].Clear();
-                        workbook.SaveAs(this.CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
                 }
             }
@@ -768,7 +769,8 @@ namespace JaldeTix.QBToZoho
         /// <summary>
         /// When the stored value or the display text shows more than two decimals, it is rounded
         /// half away from zero and written back. 12.345 becomes 12.35 and -12.345 becomes -12.35.
-        /// The returned number comes from the display text.
+        /// The returned number comes from the display text, or from the stored value when the
+        /// display text does not parse.
         /// </summary>
         private decimal RoundingCellValue(int rowIndex, int columnIndex, int decimalPoints = 2)
         {
@@ -784,6 +786,10 @@ namespace JaldeTix.QBToZoho
                 }
 
                 string displayValue = journalSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayValue, out _))
+                {
+                    return roundValue;
+                }
                 if (decimal.TryParse(displayValue, out roundValue) && !HasValidDecimal(displayValue))
                 {
                     roundValue = Math.Round(roundValue, decimalPoints, MidpointRounding.AwayFromZero);
@@ -1255,7 +1261,7 @@ namespace JaldeTix.QBToZoho
             {
                 fileUtility.CreateFolder(CompanyTemplateFolderPath);
                 journalSpreadSheet.SaveAs(CompanyTemplateFilePath);
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception ex)
             {
@@ -1626,7 +1632,7 @@ namespace JaldeTix.QBToZoho
                     this.journalSpreadSheet.ActiveSheet = this.journalSpreadSheet.Workbook.Worksheets[0];
                 }
 
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -1785,7 +1791,7 @@ namespace JaldeTix.QBToZoho
                     Columns =
                 {
                     new DataColumn("Voucher_Type", typeof(string)),
-                    new DataColumn("Date", typeof(DateTime)),
+                    new DataColumn("Date", typeof(string)),
                     new DataColumn("Voucher_Number", typeof(string)),
                     new DataColumn("Ledger_Name", typeof(string)),
                     new DataColumn("Debit_Amount", typeof(string)),
@@ -1926,8 +1932,8 @@ namespace JaldeTix.QBToZoho
         }
 
         /// <summary>
-        /// "Greater or equal to DateTime.MinValue" admits any date. The Stop style rejects entries
-        /// that are not dates. Only the first Date column is covered.
+        /// "Greater or equal to 1", the first spreadsheet date serial, admits any date. The Stop
+        /// style rejects entries that are not dates. Only the first Date column is covered.
         /// </summary>
         private void SetOrderDateColumnDataType()
         {
@@ -1959,8 +1965,7 @@ namespace JaldeTix.QBToZoho
                         dateValidation.ErrorBoxTitle = "Error";
                         dateValidation.ErrorStyle = Syncfusion.XlsIO.ExcelErrorStyle.Stop;
                         dateValidation.CompareOperator = Syncfusion.XlsIO.ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime minimumDate = DateTime.MinValue;
-                        dateValidation.FirstFormula = minimumDate.ToString();
+                        dateValidation.FirstFormula = "1";
                         dateValidation.ShowPromptBox = true;
                     }
                 }
@@ -2211,6 +2216,8 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception ex)
             {
+                cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string message = "Exception while handling cell value changed event. Excpetion: " + ExceptionUtility.GetExceptionDetail(ex);
                 _logger.Error(message);
                 ShowErrorMessage(message, false);
