@@ -257,17 +257,18 @@ namespace JaldeTix.QBToZoho
         /// Empties the template file in place. Other sheets are cleared but kept, and rows from row
         /// 3 down are cleared so the header rows survive. Does nothing when the file is missing.
         /// </summary>
-        private void ClearTemplateFile()
+        private void ClearTemplateFile(string templateFilePath = null)
         {
             try
             {
-                if (fileUtility.IsFileExists(this.CsvTemplateFilePath))
+                templateFilePath = templateFilePath ?? this.CsvTemplateFilePath;
+                if (fileUtility.IsFileExists(templateFilePath))
                 {
                     using (Syncfusion.XlsIO.ExcelEngine excelEngine = new Syncfusion.XlsIO.ExcelEngine())
                     {
                         Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                         application.DefaultVersion = Syncfusion.XlsIO.ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(templateFilePath);
 
                         Syncfusion.XlsIO.IWorkbook workbook = application.Workbooks[0];
                         Syncfusion.XlsIO.IWorksheet worksheet = workbook.Worksheets[0];
@@ -282,7 +283,7 @@ namespace JaldeTix.QBToZoho
                         int lastRowIndex = masterDataSpreadSheet.ActiveGrid.RowCount;
                         worksheet.Range[this.actualDataStartRow, 1, lastRowIndex, lastColumnIndex].Clear();
 
-                        workbook.SaveAs(this.CsvTemplateFilePath);
+                        workbook.SaveAs(templateFilePath);
                     }
                 }
 
@@ -1281,7 +1282,7 @@ namespace JaldeTix.QBToZoho
                 {
                     return;
                 }
-                if (e.OldValue.Equals(e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -1311,6 +1312,8 @@ namespace JaldeTix.QBToZoho
             }
             catch (Exception exception)
             {
+                this.cellValueChangedEventTriggered = false;
+                ResetProgressBar();
                 string message = "Exception while handling cell value changed event. Excpetion: " + global::Utility.ExceptionUtility.GetExceptionDetail(exception);
                 _logger.Error(message);
                 ShowErrorMessage(message);
@@ -1629,7 +1632,7 @@ namespace JaldeTix.QBToZoho
             try
             {
                 SaveTemplateFile();
-                ClearTemplateFile();
+                ClearTemplateFile(CompanyTemplateFilePath);
             }
             catch (Exception exception)
             {
@@ -2402,6 +2405,10 @@ namespace JaldeTix.QBToZoho
                 {
                     TrimColumnValues("Name");
                     TrimColumnValues("Parent");
+                    // Saved again and the table rebuilt from that file, because the loader keeps
+                    // the rows it read when the table was first built.
+                    SaveInputFile(inputFileLocation);
+                    this.ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
                 this.PreProcessorLoader.ReadData(this.ResultDataTable, inputFileLocation);
                 PopulateSummary();
