@@ -373,8 +373,8 @@ namespace JaldeTix
 
                     //Set the calculation mode.
                     workbook.CalculationOptions.CalculationMode = ExcelCalculationMode.Automatic;
-                    // The LedgerMap sheet is created when it is missing so the writes below always
-                    // have a target.
+                    // The LedgerMap sheet is created when it is missing. The writes below go to the
+                    // first sheet, which the grid shows and Save reads back.
                     if (workbook.Worksheets.Where(w => "LedgerMap".Equals(w.Name)).Count() == 0)
                     {
                         workbook.Worksheets.Create("LedgerMap");
@@ -388,7 +388,7 @@ namespace JaldeTix
                     // shorter new list leaves no rows from the earlier one. For example, with 10
                     // old rows and 6 new ones, rows 8 to 11 would otherwise stay.
                     currSheet.Range[2, 1, row, colCounts].Clear();
-                    IRange rng = ledgerMapSheet.Range;
+                    IRange rng = currSheet.Range;
                     //Start from 1, as the row 1 contains header
                     int index = 1;
                     // LedgerMappingEntities must have been loaded by SetLedgersMap before this
