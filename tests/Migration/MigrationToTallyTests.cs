@@ -107,6 +107,14 @@ namespace Tests.Migration
             Assert.Equal("Direct Incomes", parents["Sales"]);
             Assert.Equal("Sundry Debtors", parents["Asha Traders"]);
             Assert.Equal("11800", Rows(sheet, "Debit")["Asha Traders"]);
+            // With runtime checks on, typing into an empty cell is checked without an error dialog.
+            var checks = Field<CheckBox>(import, "cbRunTimeChecks");
+            checks.CheckState = CheckState.Unchecked;
+            checks.CheckState = CheckState.Checked;
+            int nameColumn = Enumerable.Range(1, 40).First(c => sheet.ActiveSheet.Range[2, c].DisplayText == "Name");
+            Assert.Empty(Dismissing(() => sheet.ActiveSheet.Range[3 + parents.Count, nameColumn].Value = "Petty Cash " + Number));
+            checks.CheckState = CheckState.Unchecked;
+            sheet.ActiveSheet.DeleteRow(3 + parents.Count);
 
             WithDialogsAnswered(() => Assert.False((bool)Call(import, "PopulateResultDataTableAndValidateData", false)));
             var names = parents.Keys.ToList();
