@@ -47,11 +47,13 @@ namespace Tests.Zoho
 
             var form = new ZohoSalesWithInventoryForm(new FileUtility(), uiHelper, metadata, configuration);
             form.Show();
+            // Default Format: the upload below saves the company template, which must then be left without data rows.
+            WithDialogsAnswered(() => Field<Syncfusion.Windows.Forms.Tools.ToggleButton>(form, "toggleResetButton").ToggleState = Syncfusion.Windows.Forms.Tools.ToggleButtonState.Inactive);
             var sheet = Field<Spreadsheet>(form, "salesWithInventorySpreadSheet");
             sheet.Open(input);
             WithDialogsAnswered(() => Assert.False((bool)Call(form, "PopulateResultDataTableAndValidateData", false)), "Missing Inventory");
             int total = Column(sheet, "Total");
-            Assert.Equal("Total value is not matching. Total credit amount is: 20", sheet.ActiveSheet.Range[4, total].Comment.Text);
+            Assert.Equal("Total value is not matching. Total credit amount is: 20.00", sheet.ActiveSheet.Range[4, total].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3, total].Comment);
 
             // The item the file names is not in Zoho yet: the screen offers to create it.
@@ -63,6 +65,8 @@ namespace Tests.Zoho
             var invoices = JObject.Parse(new ZohoInvoiceService(configuration).GetZohoInvoices())["invoices"];
             Assert.Equal(3m, (decimal)invoices.Single(i => (string)i["invoice_number"] == "A" + Number)["line_items"][0]["quantity"]);
             Assert.Equal(20m, (decimal)invoices.Single(i => (string)i["invoice_number"] == "B" + Number)["total"]);
+            using (var template = new ClosedXML.Excel.XLWorkbook((string)Call(form, "get_CompanyTemplateFilePath")))
+                Assert.All(template.Worksheet(1).Row(3).CellsUsed(), c => Assert.Equal("", c.GetString()));
         }
 
         [Fact]
