@@ -349,7 +349,7 @@ namespace JaldeTix.ECommerce
                         // Unlike the other dropdown scans, this one reads headers from row 1 and
                         // collects every matching column, not just the first.
                         int columns = worksheet.UsedRange.Columns.Count();
-                        for (int i = 1; i < columns; i++)
+                        for (int i = 1; i <= columns; i++)
                         {
                             string cellValue = worksheet.Range[1, i].Value;
                             if ("Rounding Off".ToUpper().Equals(cellValue.ToUpper()))
