@@ -76,9 +76,10 @@ namespace JaldeTix.ECommerce
                     invoiceDateDataValidation.ErrorBoxTitle = "Error";
                     invoiceDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     invoiceDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterThanOrEqual;
-                    // The lower bound is DateTime.MinValue, so the comparison accepts any date;
-                    // the rule serves to reject non-date input with the Stop error box.
-                    invoiceDateDataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    // The lower bound is serial 1 (the first spreadsheet date), so the comparison
+                    // accepts any date; the rule serves to reject non-date input with the Stop
+                    // error box.
+                    invoiceDateDataValidation.FirstFormula = "1";
                     invoiceDateDataValidation.ShowPromptBox = true;
 
                     IDataValidation cnDateDataValidation = creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, cnDateColumnIndex].DataValidation;
@@ -87,7 +88,7 @@ namespace JaldeTix.ECommerce
                     cnDateDataValidation.ErrorBoxTitle = "Error";
                     cnDateDataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     cnDateDataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterThanOrEqual;
-                    cnDateDataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    cnDateDataValidation.FirstFormula = "1";
                     cnDateDataValidation.ShowPromptBox = true;
                 }
             }
@@ -253,10 +254,9 @@ namespace JaldeTix.ECommerce
                     creditNotesSpreadSheet.ActiveSheet = creditNotesSpreadSheet.Workbook.Worksheets[0];
                     SetSheetMaxRowCount();
                 }
-                // The setup chain runs only when the event reports more than one grid; with one or
-                // none, the sheet is sized but gets no validation, formats, events or imported
-                // data.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The setup chain runs only when the event reports at least one grid; with none,
+                // the sheet is sized but gets no validation, formats, events or imported data.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -295,10 +295,13 @@ namespace JaldeTix.ECommerce
                     return taxLedgersNamesAndIndexes;
                 }
 
-                // The insertion point is the column just after the last "Duties and Taxes" column.
-                // With no such column the helper returns 0, and the style copy from column -1
-                // below would then fail.
+                // The insertion point is the column just after the last "Duties and Taxes" column,
+                // or after the last used column when there is none.
                 int taxLedgerStartColumnIndex = GetLastTaxLedgerIndex();
+                if (taxLedgerStartColumnIndex == 0)
+                {
+                    taxLedgerStartColumnIndex = creditNotesSpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
                 foreach (string missingTaxLedgerName in missingNamesOfTaxLedgers)
                 {
                     // Each insert pushes the columns to the right along by one, so column indices
@@ -716,7 +719,7 @@ namespace JaldeTix.ECommerce
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, natureOfReturnColumnIndex].Value = cnEntity.NatureOfReturn ?? string.Empty;
                         creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, natureOfReturnColumnIndex);
 
-                        foreach (TaxEntity taxEntity in cnEntity.TaxEntities)
+                        foreach (TaxEntity taxEntity in cnEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                         {
                             // The indexer throws KeyNotFoundException for any tax name not in the
                             // map. The map holds only the columns added in this pass, so a tax
