@@ -258,13 +258,13 @@ namespace JaldeTix.ECommerce
         {
             try
             {
-                if (fileUtility.IsFileExists(this.CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(this.CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(this.CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
 
@@ -288,7 +288,7 @@ namespace JaldeTix.ECommerce
                         // titles and validations. The column span comes from the template's used
                         // range, not the grid.
                         worksheet.Range[this.actualDataStartRow, 1, rowCount, columnCount].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -460,10 +460,9 @@ namespace JaldeTix.ECommerce
                     if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = worksheet.UsedRange.Columns.Count();
-                        // The loop starts at column 1 and stops before columnCount, so a "Sales"
-                        // header in the last used column is never picked up. Headers are matched
+                        // The loop runs from column 1 through columnCount. Headers are matched
                         // case-insensitively against the first row.
-                        for (int col = 1; col < columnCount; col++)
+                        for (int col = 1; col <= columnCount; col++)
                         {
                             // Any empty header cell in the scanned span must give back a string
                             // here, since ToUpper is called on the cell value directly.
