@@ -357,14 +357,14 @@ namespace JaldeTix.ECommerce
             try
             {
                 // Nothing happens when the template file is missing; no file is created here.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
 
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
 
                         IWorkbook wb = application.Workbooks[0];
 
@@ -383,10 +383,12 @@ namespace JaldeTix.ECommerce
                         // Only rows from actualDataStartRow down are cleared, so the title and
                         // header rows survive. Example: with 10 used rows and 30 columns, the
                         // range row 3 col 1 to row 10 col 30 is cleared.
-                        worksheet.Range[actualDataStartRow, 1, totalRowCount, totalColumnCount].Clear();
-                        // The cleared workbook overwrites whichever template file
-                        // CsvTemplateFilePath chose at this moment.
-                        wb.SaveAs(CsvTemplateFilePath);
+                        if (totalRowCount >= actualDataStartRow)
+                        {
+                            worksheet.Range[actualDataStartRow, 1, totalRowCount, totalColumnCount].Clear();
+                        }
+                        // The cleared workbook overwrites the company template just saved.
+                        wb.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
