@@ -27,7 +27,7 @@ namespace JaldeTix.ECommerce {
                     int dataColumnIndex = -1;
                     if (rowCount > 0) {
                         int actualColumnCount = templateWorkSheet.UsedRange.Columns.Count();
-                        for (int columnIndex = 1; columnIndex < actualColumnCount; columnIndex++) {
+                        for (int columnIndex = 1; columnIndex <= actualColumnCount; columnIndex++) {
                             // Headers are read from the row just above the first data row. The
                             // comparison upper-cases both sides, so the header's case does not
                             // matter.
@@ -36,6 +36,9 @@ namespace JaldeTix.ECommerce {
                                 break;
                             }
                         }
+                    }
+                    if (dataColumnIndex == -1) {
+                        return;
                     }
                     // The validation covers the unit column from the first data row down to the
                     // grid's current row count.
@@ -111,7 +114,7 @@ namespace JaldeTix.ECommerce {
                     Syncfusion.XlsIO.IWorksheet templateWorkSheet = workBook.Worksheets[0];
                     if (this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0) {
                         int actualColumnCount = templateWorkSheet.UsedRange.Columns.Count();
-                        for (int columnIndex = 1; columnIndex < actualColumnCount; columnIndex++) {
+                        for (int columnIndex = 1; columnIndex <= actualColumnCount; columnIndex++) {
                             // This setter matches headers in sheet row 1. It collects every column
                             // titled "Rounding Off", not just the first.
                             if ("Rounding Off".ToUpper().Equals(templateWorkSheet.Range[1, columnIndex].Value.ToUpper())) {
@@ -176,7 +179,7 @@ namespace JaldeTix.ECommerce {
                     Syncfusion.XlsIO.IWorksheet templateWorkSheet = workBook.Worksheets[0];
                     if (this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0) {
                         int actualColumnCount = templateWorkSheet.UsedRange.Columns.Count();
-                        for (int columnIndex = 1; columnIndex < actualColumnCount; columnIndex++) {
+                        for (int columnIndex = 1; columnIndex <= actualColumnCount; columnIndex++) {
                             // Every column titled "Expenses / Income" in row 1 gets the same
                             // expense-ledger dropdown.
                             if ("Expenses / Income".ToUpper().Equals(templateWorkSheet.Range[1, columnIndex].Value.ToUpper())) {
@@ -233,7 +236,7 @@ namespace JaldeTix.ECommerce {
                     Syncfusion.XlsIO.IWorksheet templateWorkSheet = workBook.Worksheets[0];
                     if (this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount > 0) {
                         int actualColumnCount = templateWorkSheet.UsedRange.Columns.Count();
-                        for (int columnIndex = 1; columnIndex < actualColumnCount; columnIndex++) {
+                        for (int columnIndex = 1; columnIndex <= actualColumnCount; columnIndex++) {
                             // Every column titled "Duties and Taxes" in row 1 gets the tax-ledger
                             // dropdown.
                             if ("Duties and Taxes".ToUpper().Equals(templateWorkSheet.Range[1, columnIndex].Value.ToUpper())) {
