@@ -441,9 +441,13 @@ namespace JaldeTix.ECommerce
                 }
 
                 // DisplayText is checked after Value because formatting can show more decimals
-                // than Value holds. The result comes from this second parse, so it is 0 when the
-                // displayed text is not a number.
+                // than Value holds. The result comes from this second parse; when the displayed
+                // text is not a number, the value parsed from Value is returned.
                 string cellText = this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(cellText, out _))
+                {
+                    return cellValue;
+                }
 
                 if (decimal.TryParse(cellText, out cellValue) && this.HasValidDecimal(cellText) == false)
                 {
@@ -562,10 +566,11 @@ namespace JaldeTix.ECommerce
                     this.RoundOffColumn("Inventory_Rate");
                     this.RoundOffColumn("Discount");
                     this.CalculateInventoryAmount();
+                    this.SaveInputFile(currentAppDataFolder);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
-                // Reads from the saved file, so trimming and rounding made above after the save do
-                // not reach this read.
+                // Reads from the saved file, saved again above after trimming and rounding.
                 this.PreProcessorLoader.ReadData(ResultDataTable, currentAppDataFolder);
 
                 this.PopulateSummary();
@@ -721,7 +726,7 @@ namespace JaldeTix.ECommerce
                             // Any other text gets a "does not exist" comment.
                             if (string.IsNullOrWhiteSpace(inventoryUnit) || this.units.Contains(inventoryUnit))
                             {
-                                this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.inventoryUnitOfMeasurementColumnIndex].Comment.Remove();
+                                this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.inventoryUnitOfMeasurementColumnIndex].Comment?.Remove();
                                 ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, this.inventoryUnitOfMeasurementColumnIndex);
                             }
                             else
