@@ -284,9 +284,9 @@ namespace JaldeTix.ECommerce
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // DateTime.MinValue as the floor means the only rule enforced is that the
-                        // value is a date.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // Serial 1 (the first spreadsheet date) as the floor means the only rule
+                        // enforced is that the value is a date.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
 
                         IDataValidation dataValidationDnDate = debitNotesWithInventorySpreadSheet.ActiveSheet.Range[row, dnDateColumnIndex].DataValidation;
@@ -295,7 +295,7 @@ namespace JaldeTix.ECommerce
                         dataValidationDnDate.ErrorBoxTitle = "Error";
                         dataValidationDnDate.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidationDnDate.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        dataValidationDnDate.FirstFormula = DateTime.MinValue.ToString();
+                        dataValidationDnDate.FirstFormula = "1";
                         dataValidationDnDate.ShowPromptBox = true;
                     }
                 }
@@ -346,9 +346,9 @@ namespace JaldeTix.ECommerce
                 }
 
                 //Performing data refine and data verification
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
-                    // These steps run only when more than one grid is loaded. Validation and
+                    // These steps run only when at least one grid is loaded. Validation and
                     // formats are set before LoadDebitNotesWithInventoryEntities inserts any
                     // ledger columns.
                     ResetStatusColumnBackColor();
@@ -462,6 +462,10 @@ namespace JaldeTix.ECommerce
                 // New columns start just after the last expense column. Each insertion moves the
                 // next position one to the right, so the new names keep the order of the list.
                 int newColumnIndex = this.GetLastExpenseLedgerIndex();
+                if (newColumnIndex == 0)
+                {
+                    newColumnIndex = debitNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
                 foreach (var missingExpenseLedgerColumn in missingExpenseLedgerColumns)
                 {
                     debitNotesWithInventorySpreadSheet.ActiveSheet.InsertColumn(newColumnIndex);
@@ -650,6 +654,10 @@ namespace JaldeTix.ECommerce
                 // Tax columns are inserted after the expense columns were added and mapped, so
                 // expense indexes computed earlier are used as they stand.
                 int newColumnIndex = this.GetLastTaxLedgerIndex();
+                if (newColumnIndex == 0)
+                {
+                    newColumnIndex = debitNotesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
                 foreach (var missingTaxLedgerColumn in missingTaxLedgerColumns)
                 {
                     debitNotesWithInventorySpreadSheet.ActiveSheet.InsertColumn(newColumnIndex);
@@ -750,9 +758,9 @@ namespace JaldeTix.ECommerce
             {
                 var destinationTable = new DataTable();
                 destinationTable.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                destinationTable.Columns.Add(new DataColumn("Original_Invoice_Date", typeof(DateTime)));
+                destinationTable.Columns.Add(new DataColumn("Original_Invoice_Date", typeof(string)));
                 destinationTable.Columns.Add(new DataColumn("Original_Invoice_Number", typeof(string)));
-                destinationTable.Columns.Add(new DataColumn("Order_Date", typeof(DateTime)));
+                destinationTable.Columns.Add(new DataColumn("Order_Date", typeof(string)));
                 destinationTable.Columns.Add(new DataColumn("Order_Number", typeof(string)));
                 destinationTable.Columns.Add(new DataColumn("Customer_Name", typeof(string)));
                 destinationTable.Columns.Add(new DataColumn("Customer_GSTIN", typeof(string)));
@@ -794,7 +802,7 @@ namespace JaldeTix.ECommerce
                 //Tax Ledgers
                 foreach (var debitNotesWithInvetory in this.DebitNotesWithInventoryEntities)
                 {
-                    foreach (BusinessEntity.QuickBooks.TaxEntity tax in debitNotesWithInvetory.TaxEntities)
+                    foreach (BusinessEntity.QuickBooks.TaxEntity tax in debitNotesWithInvetory.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         if (!destinationTable.Columns.Contains(tax.TaxName))
                         {
