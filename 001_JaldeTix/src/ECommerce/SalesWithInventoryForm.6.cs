@@ -38,6 +38,10 @@ namespace JaldeTix.ECommerce
                     return taxLedgerIndexes;
                 }
                 int startTaxLedgerColumnIndex = GetLastTaxLedgerIndex();
+                if (startTaxLedgerColumnIndex == 0)
+                {
+                    startTaxLedgerColumnIndex = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
                 foreach (string taxLedgerName in taxLedgerNames)
                 {
                     // InsertColumn shifts the existing column at this index one place right, so
@@ -95,6 +99,10 @@ namespace JaldeTix.ECommerce
                 // This start index is read after any earlier insert, so if tax columns are added
                 // first the lookup sees the sheet as it stands after them.
                 int startExpenseLedgerColumnIndex = GetLastExpenseLedgerIndex();
+                if (startExpenseLedgerColumnIndex == 0)
+                {
+                    startExpenseLedgerColumnIndex = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count() + 1;
+                }
                 foreach (string expenseLedgerName in expenseLedgerNames)
                 {
                     // The column that was at this index moves right, which shifts any column index
@@ -321,7 +329,7 @@ namespace JaldeTix.ECommerce
                         salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryAmountColumnIndex);
                         // Each tax name must be a key in the map passed in; a name missing from it
                         // throws KeyNotFoundException, which is logged and rethrown below.
-                        foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                        foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                         {
                             int columnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
@@ -365,8 +373,7 @@ namespace JaldeTix.ECommerce
                     // Column names here must match those made in GenerateDataTable exactly; an
                     // unknown name throws ArgumentException.
                     dataRow["VoucherType"] = salesWithInventoryEntity.VoucherType;
-                    // The date columns are typed DateTime, so the dd-MMM-yy text is parsed back to
-                    // a date by the DataTable under the current culture before export.
+                    // The date columns are strings, so the dd-MMM-yy text is exported as written.
                     dataRow["Invoice_Date"] = salesWithInventoryEntity.InvoiceDate.ToString("dd-MMM-yy");
                     dataRow["Invoice_Number"] = salesWithInventoryEntity.InvoiceNumber;
                     dataRow["Order_Date"] = salesWithInventoryEntity.OrderDate.ToString("dd-MMM-yy");
@@ -393,7 +400,7 @@ namespace JaldeTix.ECommerce
                     {
                         dataRow[expenseEntity.ExpenseLedgerName] = expenseEntity.ExpenseAmount.ToString() ?? string.Empty;
                     }
-                    foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                    foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         dataRow[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
                     }
@@ -425,9 +432,9 @@ namespace JaldeTix.ECommerce
             {
                 DataTable dataTable = new DataTable();
                 dataTable.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                dataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                dataTable.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
-                dataTable.Columns.Add(new DataColumn("Order_Date", typeof(DateTime)));
+                dataTable.Columns.Add(new DataColumn("Order_Date", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Order_Number", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Customer_Name", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Customer_GSTIN", typeof(string)));
@@ -463,7 +470,7 @@ namespace JaldeTix.ECommerce
                 }
                 foreach (BusinessEntity.SalesWithInventoryEntity salesWithInventoryEntity in SalesWithInventoryEntities)
                 {
-                    foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities)
+                    foreach (BusinessEntity.QuickBooks.TaxEntity taxEntity in salesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         if (!dataTable.Columns.Contains(taxEntity.TaxName))
                         {
