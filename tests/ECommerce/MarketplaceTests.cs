@@ -54,7 +54,7 @@ namespace Tests.ECommerce
                     // The user picks the nature of the returns on the sheet.
                     var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(sales, "creditNotesWithInventorySpreadSheet").ActiveSheet;
                     int column = Enumerable.Range(1, sheet.UsedRange.LastColumn).Single(c => sheet.Range[2, c].DisplayText == "Nature_of_Return");
-                    foreach (int row in new[] { 3, 4 }) sheet.Range[row, column].Value = "01-Sales Return";
+                    foreach (int row in Enumerable.Range(3, sheet.UsedRange.LastRow - 2)) sheet.Range[row, column].Value = "01-Sales Return";
                 }
                 Assert.Equal(flag, isReturn ? job.VerifyAndUpload(sales, "creditNotesWithInventorySpreadSheet", "CN_Number") : job.VerifyAndUpload(sales, "salesWithInventorySpreadSheet"));
                 var vouchers = Vouchers(isReturn ? "Credit Note" : "Sales");
@@ -98,13 +98,20 @@ namespace Tests.ECommerce
             $"Return,OD-2,I-2,2024-04-15,B{n},2024-04-16,,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
         }, true);
 
+        /// <summary>Return A has two lines of 8,000 each; their 9% CGST adds up to 1,440 on the note.</summary>
         [Fact]
-        public void FlipkartB2BReturnsBecomeCreditNotes() => SalesReport<FlipkartToTallyForm>("btnFlipkartB2BSalesReturnToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+        public void FlipkartB2BReturnsBecomeCreditNotes()
         {
-            "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
-            $"Return,OD-1,I-1,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,9,0",
-            $"Return,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
-        }, true);
+            string number = null;
+            string vouchers = SalesReport<FlipkartToTallyForm>("btnFlipkartB2BSalesReturnToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+            {
+                "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
+                $"Return,OD-1,I-1,2024-04-14,A{number = n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,9,0",
+                $"Return,OD-1,I-3,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,1,8000,9,0",
+                $"Return,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+            }, true);
+            Assert.Contains("<LEDGERNAME>CGST</LEDGERNAME><ISDEEMEDPOSITIVE>Yes</ISDEEMEDPOSITIVE><AMOUNT>-1440.00</AMOUNT>", Regex.Match(Regex.Replace(vouchers, @"\s+<", "<"), $"<VOUCHERNUMBER>A{number}</VOUCHERNUMBER>.*?</VOUCHER>").Value);
+        }
 
         [Fact]
         public void JioReportBecomesSalesVouchers() => SalesReport<JioMartToTallyForm>("btnJioMartSalesToTally", "Order Id", "Inventory does not exists in tally.", n => new[]
