@@ -131,7 +131,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                 requestString = requestString.Replace("@CustomerAddress1", stringUtility.HandleSpecialCharacterForRequest(address1));
                 requestString = requestString.Replace("@CustomerAddress2", stringUtility.HandleSpecialCharacterForRequest(address2));
                 requestString = requestString.Replace("@CustomerAddress3", stringUtility.HandleSpecialCharacterForRequest(address3));
-                requestString = requestString.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                requestString = requestString.Replace("@CustomerAddress", customerAddress);
                 requestString = requestString.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(state));
                 requestString = requestString.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(partyGstin));
                 requestString = requestString.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(customerPlaceOfSupply));
@@ -430,6 +430,11 @@ namespace JaldeTix.Tally.GSTR1.Json
                 {
                     TrimColumnValues("Customer_Name");
                     TrimColumnValues("Invoice_Number");
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(folderPath);
+                    ResultDataTable = this.PreProcessorLoader.CreateTableSchema();
                 }
 
                 this.PreProcessorLoader.ReadData(ResultDataTable, folderPath);
