@@ -133,7 +133,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 xmlData = xmlData.Replace("@CustomerAddress1", stringUtility.HandleSpecialCharacterForRequest(customerAddress1));
                 xmlData = xmlData.Replace("@CustomerAddress2", stringUtility.HandleSpecialCharacterForRequest(customerAddress2));
                 xmlData = xmlData.Replace("@CustomerAddress3", stringUtility.HandleSpecialCharacterForRequest(customerAddress3));
-                xmlData = xmlData.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                xmlData = xmlData.Replace("@CustomerAddress", customerAddress);
                 xmlData = xmlData.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 xmlData = xmlData.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGstIn));
                 xmlData = xmlData.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
@@ -440,6 +440,11 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                 {
                     TrimColumnValues("Customer_Name");
                     TrimColumnValues("Invoice_Number");
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(filePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, filePath);
