@@ -136,7 +136,7 @@ namespace JaldeTix.Tally.GSTR2A
                 // @SupplierAddress1 must be replaced before @SupplierAddress. Otherwise the
                 // shorter placeholder would match inside the longer one and leave a stray "1"
                 // behind.
-                request = request.Replace("@SupplierAddress", stringUtility.HandleSpecialCharacterForRequest(suppAddress));
+                request = request.Replace("@SupplierAddress", suppAddress);
                 request = request.Replace("@SupplierState", stringUtility.HandleSpecialCharacterForRequest(supplierState));
                 request = request.Replace("@SupplierGSTIN", stringUtility.HandleSpecialCharacterForRequest(supplierGstin));
                 request = request.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
@@ -442,6 +442,11 @@ namespace JaldeTix.Tally.GSTR2A
                 {
                     TrimColumnValues("Supplier_Name");
                     TrimColumnValues("Invoice_Number");
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(filePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, filePath);
