@@ -126,7 +126,7 @@ namespace JaldeTix.Tally.GSTR2B
                 // @SupplierAddress1 must be replaced before @SupplierAddress. Otherwise the
                 // shorter token would match inside the longer one and leave a stray "1".
                 purchaseRequest = purchaseRequest.Replace("@SupplierAddress1", stringUtility.HandleSpecialCharacterForRequest(partyAddresLine1));
-                purchaseRequest = purchaseRequest.Replace("@SupplierAddress", stringUtility.HandleSpecialCharacterForRequest(addressLine));
+                purchaseRequest = purchaseRequest.Replace("@SupplierAddress", addressLine);
                 purchaseRequest = purchaseRequest.Replace("@SupplierState", stringUtility.HandleSpecialCharacterForRequest(partyState));
                 purchaseRequest = purchaseRequest.Replace("@SupplierGSTIN", stringUtility.HandleSpecialCharacterForRequest(partyGSTIN));
                 purchaseRequest = purchaseRequest.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(partyPlaceOfSupply));
@@ -415,6 +415,11 @@ namespace JaldeTix.Tally.GSTR2B
                 {
                     TrimColumnValues("Supplier_Name");
                     TrimColumnValues("Invoice_Number");
+
+                    // Save again and rebuild the table from that file, because the loader keeps the
+                    // rows it read when the table was first built.
+                    SaveInputFile(input);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, input);
