@@ -479,13 +479,13 @@ namespace JaldeTix.Tally.GSTR1.Json
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine xlsxEngines = new ExcelEngine())
                     {
                         IApplication xlsxApplication = xlsxEngines.Excel;
                         xlsxApplication.DefaultVersion = ExcelVersion.Excel2016;
-                        xlsxApplication.Workbooks.Add(CsvTemplateFilePath);
+                        xlsxApplication.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook templateWorkbook = xlsxApplication.Workbooks[0];
                         IWorksheet salesSheet = templateWorkbook.Worksheets[0];
                         // Counts down to 1, so the first worksheet is kept and every later sheet
@@ -500,7 +500,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                         // kept. The last row comes from the on-screen grid's RowCount, not from
                         // the workbook.
                         salesSheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
-                        templateWorkbook.SaveAs(CsvTemplateFilePath);
+                        templateWorkbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -555,7 +555,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                 }
                 ShowProgressBar("Upload", ResultDataTable.Rows.Count, false);
                 // Runs after validation and before any row is uploaded. The sheet is saved to the
-                // company template, then the file at CsvTemplateFilePath is cleared. The open
+                // company template, then the company template's data rows are cleared. The open
                 // sheet keeps its rows for the status write-back below. Errors in this step are
                 // logged and swallowed, so the upload goes on even if saving fails.
                 SaveAndClearTemplateFile();
