@@ -448,13 +448,13 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet workSheet = workbook.Worksheets[0];
                         for (int i = 1; i < workbook.Worksheets.Count; i++)
@@ -469,7 +469,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                         workSheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
                         // Overwrites the same file it loaded. If the file is missing, the method
                         // does nothing.
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
