@@ -494,13 +494,13 @@ namespace JaldeTix.Tally.GSTR2A
             {
                 // The template is cleared only if it exists, which means the first load with no
                 // template file does nothing here.
-                if (fileUtility.IsFileExists(this.CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(this.CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new Syncfusion.XlsIO.ExcelEngine())
                     {
                         Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                         application.DefaultVersion = Syncfusion.XlsIO.ExcelVersion.Excel2016;
-                        application.Workbooks.Add(this.CsvTemplateFilePath);
+                        application.Workbooks.Add(this.CompanyTemplateFilePath);
 
                         Syncfusion.XlsIO.IWorkbook workbook = application.Workbooks[0];
                         Syncfusion.XlsIO.IWorksheet worksheet = workbook.Worksheets[0];
@@ -519,7 +519,7 @@ namespace JaldeTix.Tally.GSTR2A
                         worksheet.Range[this.actualDataStartRow, 1, rowCount, columnCount].Clear();
 
                         // The cleared workbook overwrites the same template file that was opened.
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
