@@ -500,7 +500,7 @@ namespace JaldeTix.Tally.GSTR2B
             }
         }
         /// <summary>
-        /// Rewrites whichever template CsvTemplateFilePath selects at call time. All worksheets
+        /// Rewrites the company template, the file the upload saves the sheet to. All worksheets
         /// except the first are cleared. On the first sheet, everything from actualDataStartRow to
         /// the grid's current row count is cleared, which keeps the header rows. Nothing happens if
         /// that file does not exist.
@@ -509,13 +509,13 @@ namespace JaldeTix.Tally.GSTR2B
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
 
                         var workbook = application.Workbooks[0];
                         var workSheet = workbook.Worksheets[0];
@@ -532,7 +532,7 @@ namespace JaldeTix.Tally.GSTR2B
                         // more rows than the grid shows, rows beyond that count stay in the file.
                         workSheet.Range[actualDataStartRow, 1, rowCount, totalColumns].Clear();
 
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -545,7 +545,7 @@ namespace JaldeTix.Tally.GSTR2B
 
         /// <summary>
         /// The order is required. The current sheet, with its data, is saved as the company
-        /// template first, and then the selected template is cleared of data rows. Errors are
+        /// template first, and then that template is cleared of data rows. Errors are
         /// logged and swallowed, so upload continues even if saving fails.
         /// </summary>
         private void SaveAndClearTemplateFile()
