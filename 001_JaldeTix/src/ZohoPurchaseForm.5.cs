@@ -449,6 +449,7 @@ namespace JaldeTix
                         this.purchaseSpreadSheet.ActiveSheet.Range[rowIndex, this.narrationColumnIndex].Value = (purchase.Narration ?? string.Empty);
                         this.purchaseSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.narrationColumnIndex);
 
+                        if (purchase.TaxEntities != null)
                         foreach (var taxEntiry in purchase.TaxEntities)
                         {
                             // The indexer throws KeyNotFoundException for a tax name not in the
