@@ -127,7 +127,7 @@ namespace JaldeTix
         /// <summary>
         /// Rounds the cell to two decimals in two passes, first on the stored value and then on the
         /// displayed text, and returns the last parsed number. If the displayed text does not
-        /// parse, the result is 0 even when the first pass rounded the value. For example, 12.345
+        /// parse, the number from the first pass is returned. For example, 12.345
         /// becomes 12.35, 12.344 becomes 12.34 and -2.675 becomes -2.68.
         /// </summary>
         private decimal RoundingCellValue(int rowIndex, int columnIndex)
@@ -147,6 +147,10 @@ namespace JaldeTix
                 // The second pass reads the text after any rewrite above, so a value already cut
                 // to two places is parsed again and returned unchanged.
                 var handledText = this.purchaseSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(handledText, out _))
+                {
+                    return result;
+                }
                 if (decimal.TryParse(handledText, out result) && !this.HasValidDecimal(handledText))
                 {
                     result = Math.Round(result, 2, MidpointRounding.AwayFromZero);
