@@ -161,7 +161,7 @@ namespace JaldeTix
                     if (purchaseWithInventorySpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columnCount = worksheet.UsedRange.Columns.Count();
-                        for (int i = 1; i < columnCount; i++)
+                        for (int i = 1; i <= columnCount; i++)
                         {
                             if ("Rounding Off".ToUpper().Equals(worksheet.Range[1, i].Value.ToUpper()))
                             {
