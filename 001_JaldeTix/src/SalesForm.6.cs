@@ -588,7 +588,7 @@ namespace JaldeTix
 
         /// <summary>
         /// Limits the invoice date column to date input using the same any-value rule, with
-        /// DateTime.MinValue formatted in the current culture.
+        /// serial 1 (the first spreadsheet date) as the lower bound.
         /// </summary>
         private void SetInvoiceDateColumnDataType()
         {
@@ -625,7 +625,7 @@ namespace JaldeTix
                     validation.ErrorBoxTitle = "Error";
                     validation.ErrorStyle = ExcelErrorStyle.Stop;
                     validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    validation.FirstFormula = DateTime.MinValue.ToString();
+                    validation.FirstFormula = "1";
                     validation.ShowPromptBox = true;
                 }
             }
