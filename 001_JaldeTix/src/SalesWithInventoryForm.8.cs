@@ -435,8 +435,8 @@ namespace JaldeTix
         /// <summary>
         /// Rounds a cell to the given number of places only when it holds more than 2 decimal
         /// digits. The check is made on the stored value first and then on the displayed text. The
-        /// method returns the number parsed from the display text, or 0 when that text does not
-        /// parse.
+        /// method returns the number parsed from the display text, or the one parsed from the
+        /// stored value when that text does not parse.
         /// </summary>
         private decimal RoundingCellValue(int rowIndex, int columnIndex, int decimalPoints = 2)
         {
@@ -457,9 +457,13 @@ namespace JaldeTix
                 }
 
                 // The display text is checked again because it can differ from the stored value,
-                // for example when the cell is formatted. This second pass also sets the value
-                // that the method returns.
+                // for example when the cell is formatted. When it parses, this second pass also
+                // sets the value that the method returns.
                 string readerDisplayTextValue = salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!Decimal.TryParse(readerDisplayTextValue, out _))
+                {
+                    return decimalValue;
+                }
                 if (Decimal.TryParse(readerDisplayTextValue, out decimalValue) && !HasValidDecimal(readerDisplayTextValue))
                 {
                     decimalValue = Math.Round(decimalValue, decimalPoints, MidpointRounding.AwayFromZero);
@@ -619,11 +623,10 @@ namespace JaldeTix
                         validation.ErrorBoxText = "Only Date values are allowed.";
                         validation.ErrorBoxTitle = "Error";
                         validation.ErrorStyle = ExcelErrorStyle.Stop;
-                        // Requiring a date on or after DateTime.MinValue accepts any date. Its
-                        // only effect is that the cell must hold a date.
+                        // Requiring a date on or after serial 1 (the first spreadsheet date) accepts
+                        // any date. Its only effect is that the cell must hold a date.
                         validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        DateTime minvalue = DateTime.MinValue;
-                        validation.FirstFormula = minvalue.ToString();
+                        validation.FirstFormula = "1";
                         validation.ShowPromptBox = true;
                     }
                 }
