@@ -241,7 +241,7 @@ namespace JaldeTix
                 request = request.Replace("@CustomerAddress1", stringUtility.HandleSpecialCharacterForRequest(address1));
                 request = request.Replace("@CustomerAddress2", stringUtility.HandleSpecialCharacterForRequest(address2));
                 request = request.Replace("@CustomerAddress3", stringUtility.HandleSpecialCharacterForRequest(address3));
-                request = request.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                request = request.Replace("@CustomerAddress", address);
                 request = request.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(state));
                 request = request.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGstIn));
                 request = request.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
