@@ -595,6 +595,10 @@ namespace JaldeTix
                 // The display text is checked again after the value write, because formatting can
                 // still show extra digits.
                 String displayText = salesWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
+                if (!decimal.TryParse(displayText, out _))
+                {
+                    return decimalCellValue;
+                }
                 if (decimal.TryParse(displayText, out decimalCellValue))
                 {
                     if (!HasValidDecimal(displayText))
@@ -606,7 +610,7 @@ namespace JaldeTix
                 }
 
                 // The result is the number parsed from the display text. If that text fails to
-                // parse, TryParse has set it to 0, even when the stored value was numeric.
+                // parse, the number parsed from the stored value is returned above.
                 return decimalCellValue;
             }
             catch (Exception ex)
@@ -767,10 +771,10 @@ namespace JaldeTix
                         dataValidation.ErrorBoxTitle = "Error";
                         dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                         dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.Greater;
-                        // The lower bound is DateTime.MinValue as text under the current culture,
-                        // so with the Greater comparison any ordinary date passes and only
-                        // non-dates are rejected.
-                        dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                        // The lower bound is serial 1 (the first spreadsheet date), so with the
+                        // Greater comparison any ordinary date passes and only non-dates are
+                        // rejected.
+                        dataValidation.FirstFormula = "1";
                         dataValidation.ShowPromptBox = true;
                     }
                 }
