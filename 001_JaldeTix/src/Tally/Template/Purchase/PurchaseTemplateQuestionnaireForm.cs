@@ -1130,10 +1130,12 @@ namespace JaldeTix.Tally.Template.Purchase
                     {
                         if (PurchaseTemplateFieldMappingMap.ContainsKey("Cess_Value") && !string.IsNullOrWhiteSpace(PurchaseTemplateFieldMappingMap["Cess_Value"]))
                         {
+                            // An empty or non-numeric cell counts as 0.
+                            decimal.TryParse(dr[PurchaseTemplateFieldMappingMap["Cess_Value"]].ToString(), out decimal cessValue);
                             taxEntities.Add(new TaxEntity()
                             {
                                 TaxName = purchaseTemplateSetting.CessLedgerName,
-                                TaxAmount = Convert.ToDecimal(dr[PurchaseTemplateFieldMappingMap["Cess_Value"]])
+                                TaxAmount = cessValue
                             });
                         }
 
@@ -1359,7 +1361,7 @@ namespace JaldeTix.Tally.Template.Purchase
                         data.IsCommonGstLedger = rbCommonGstLedger.Checked;
                         data.ShippingExpenseLedgerName = cbExpenseLedgerNames.Text != null ? cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         data.CessLedgerName = cbCessLedgerName.Text != null ? cbCessLedgerName.Text.ToString() : string.Empty;
-                        if (cbPurchaseLedgerNames.SelectedValue != null)
+                        if (rbCommonPurchaseLedger.Checked && cbPurchaseLedgerNames.SelectedValue != null)
                         {
                             data.PurchaseLedger = cbPurchaseLedgerNames.SelectedValue.ToString();
                         }
@@ -1543,8 +1545,13 @@ namespace JaldeTix.Tally.Template.Purchase
         {
             try
             {
-                // The chosen ledger is pushed into every settings row. The grid is rebound and
-                // refreshed so the new values are shown.
+                if (!rbCommonPurchaseLedger.Checked)
+                {
+                    return;
+                }
+
+                // In common mode, the chosen ledger is pushed into every settings row. The grid is
+                // rebound and refreshed so the new values are shown.
                 var purchaseLedger = cbPurchaseLedgerNames.SelectedValue.ToString();
 
                 foreach (var data in this.PurchaseTemplateSettingsList)
