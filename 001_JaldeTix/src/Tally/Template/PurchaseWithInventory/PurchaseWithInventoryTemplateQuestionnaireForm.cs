@@ -1045,17 +1045,18 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventory
                     }
                     
                     // Cess is added only when a cess ledger is set and the mapping names a
-                    // Cess_Value column. A blank or non-numeric cell makes Convert.ToDecimal
-                    // throw, which fails the load at this row. No rate is set on the cess entry.
+                    // Cess_Value column. A blank or non-numeric cell counts as 0. No rate is set on
+                    // the cess entry.
                     if (PurchaseWithInventoryTemplateSettings != null &&
                         !string.IsNullOrWhiteSpace(PurchaseWithInventoryTemplateSettings.CessLedgerName) &&
                         PurchaseWithInventoryTemplateFieldMappingMap.ContainsKey("Cess_Value") &&
                         !string.IsNullOrWhiteSpace(PurchaseWithInventoryTemplateFieldMappingMap["Cess_Value"]))
                     {
+                        decimal.TryParse(row[PurchaseWithInventoryTemplateFieldMappingMap["Cess_Value"]].ToString(), out decimal cessValue);
                         TaxEntities.Add(new BusinessEntity.QuickBooks.TaxEntity()
                         {
                             TaxName = PurchaseWithInventoryTemplateSettings.CessLedgerName,
-                            TaxAmount = Convert.ToDecimal(row[PurchaseWithInventoryTemplateFieldMappingMap["Cess_Value"]])
+                            TaxAmount = cessValue
                         });
                     }
 
@@ -1419,7 +1420,7 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventory
                         PurchaseWithInventorySetting.IsCommonGstLedger = this.rbCommonGstLedger.Checked;
                         PurchaseWithInventorySetting.ShippingExpenseLedgerName = this.cbExpenseLedgerNames.Text != null ? this.cbExpenseLedgerNames.Text.ToString() : string.Empty;
                         PurchaseWithInventorySetting.CessLedgerName = this.cbCessLedgerName.Text != null ? this.cbCessLedgerName.Text.ToString() : string.Empty;
-                        if (cbPurchaseLedgerNames.SelectedValue != null)
+                        if (rbCommonPurchaseLedger.Checked && cbPurchaseLedgerNames.SelectedValue != null)
                         {
                             PurchaseWithInventorySetting.PurchaseLedger = cbPurchaseLedgerNames.SelectedValue.ToString();
                         }
@@ -1603,14 +1604,14 @@ namespace JaldeTix.Tally.Template.PurchaseWithInventory
         }
 
         /// <summary>
-        /// Pushes the common ledger into every settings row and rebinds so the grid shows it. A
-        /// null selection leaves the rows untouched.
+        /// In common mode, pushes the common ledger into every settings row and rebinds so the
+        /// grid shows it. A null selection, or percent-wise mode, leaves the rows untouched.
         /// </summary>
         private void cbPurchaseLedgerNames_SelectedValueChanged(object sender, EventArgs e)
         {
             try
             {
-                if (cbPurchaseLedgerNames.SelectedValue == null)
+                if (!rbCommonPurchaseLedger.Checked || cbPurchaseLedgerNames.SelectedValue == null)
                 {
                     return;
                 }
