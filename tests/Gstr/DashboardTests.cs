@@ -59,6 +59,13 @@ namespace Tests.Gstr
                 Find<Button>(form, "btnLoad").PerformClick();
                 Assert.Equal("Wireless K (3)", Find<ChartControl>(form, "purchaseInventoryUnitChart").Series[0].Styles[0].Text);
                 Assert.Contains("750", Find<ChartControl>(form, "purchaseInventoryAmountChart").Series[0].Styles[0].Text);
+
+                // Tally's own export: a quantity with no unit, and a ledger line with a fractional GST rate.
+                var reports = (System.Collections.Generic.List<BusinessEntity.Reports.Purchase.PurchaseInventoryReport>)Call(form, "GetPurchaseInventoryReports",
+                    "<ENVELOPE><BODY><DATA><TALLYMESSAGE><VOUCHER><LEDGERENTRIES.LIST><LEDGERNAME>Input IGST</LEDGERNAME><GSTTAXRATE>2.5</GSTTAXRATE><AMOUNT>-12.5</AMOUNT></LEDGERENTRIES.LIST>" +
+                    "<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>100</ACTUALQTY><RATE>5</RATE><AMOUNT>-500</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER></TALLYMESSAGE></DATA></BODY></ENVELOPE>");
+                Assert.Equal(100m, reports[0].Quantity);
+                Assert.Equal(5m, reports[0].Rate);
             }
         }
     }
