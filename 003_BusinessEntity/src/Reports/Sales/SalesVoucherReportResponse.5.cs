@@ -315,11 +315,11 @@ namespace BusinessEntity.Reports.Sales
             private byte rOUNDLIMITField;
             private byte rATEOFADDLVATField;
             private byte rATEOFCESSONVATField;
-            private byte vATTAXRATEField;
+            private decimal vATTAXRATEField;
             private byte vATITEMQTYField;
             private byte pREVINVTOTALNUMField;
             private byte vATWCDEDUCTIONRATEField;
-            private byte gSTTAXRATEField;
+            private decimal gSTTAXRATEField;
             private byte oRIGINVGOODSQTYField;
             private byte cAPVATTAXRATEField;
             private decimal aMOUNTField;
@@ -797,10 +797,9 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// VATTAXRATE is whole-number only. A rate like 12.5 in the XML cannot be stored here
-            /// and makes the read throw.
+            /// VATTAXRATE is a decimal, so a rate like 12.5 in the XML is read as it is.
             /// </summary>
-            public byte VATTAXRATE
+            public decimal VATTAXRATE
             {
                 get { return vATTAXRATEField; }
                 set { vATTAXRATEField = value; }
@@ -829,17 +828,16 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// GSTTAXRATE has the same byte limits. For example, "18" parses to 18, while "18.00"
-            /// fails.
+            /// GSTTAXRATE is a decimal too. For example, "18", "18.00" and "2.5" all parse.
             /// </summary>
-            public byte GSTTAXRATE
+            public decimal GSTTAXRATE
             {
                 get { return gSTTAXRATEField; }
                 set { gSTTAXRATEField = value; }
             }
 
             /// <summary>
-            /// ORIGINVGOODSQTY has the same limits, 0 to 255, with whole numbers only.
+            /// ORIGINVGOODSQTY is a byte: 0 to 255, with whole numbers only.
             /// </summary>
             public byte ORIGINVGOODSQTY
             {
