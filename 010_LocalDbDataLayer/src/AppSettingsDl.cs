@@ -201,6 +201,7 @@ namespace LocalDbDataLayer
                             foreach (PririRaAppSettings appSettings in appSettingsList)
                             {
                                 cmd.CommandText = @"INSERT INTO AppSettings(AppSettingsName, AppSettingsValue, CreatedBy, CreatedDate) VALUES(@AppSettingsName, @AppSettingsValue, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter appSettingsNameParam = cmd.CreateParameter();
                                 appSettingsNameParam.ParameterName = "@AppSettingsName";
