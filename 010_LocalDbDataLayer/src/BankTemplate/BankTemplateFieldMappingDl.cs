@@ -99,6 +99,7 @@ namespace LocalDbDataLayer.BankTemplate
                             foreach (BankTemplateFieldMapping bankTemplateFieldMapping in bankTemplateFieldMappings)
                             {
                                 cmd.CommandText = "INSERT INTO BankTemplateFieldMapping(PririRaColumnName, BankTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @BankTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter gstrCompanyDealerTypeMapping = cmd.CreateParameter();
                                 gstrCompanyDealerTypeMapping.ParameterName = "@PririRaColumnName";
@@ -184,12 +185,11 @@ namespace LocalDbDataLayer.BankTemplate
                                 {
                                     BankTemplateFieldMapping bankTemplateFieldMapping = new BankTemplateFieldMapping();
 
-                                    // Unlike the GSTR2B reader, these columns have no NULL check.
-                                    // A NULL in any of the four columns makes GetString throw.
-                                    bankTemplateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    bankTemplateFieldMapping.BankTemplateColumnName = reader.GetString(1);
+                                    // A NULL in any of the three text columns is read as null.
+                                    bankTemplateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    bankTemplateFieldMapping.BankTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                                    bankTemplateFieldMapping.CreatedBy = reader.GetString(2);
+                                    bankTemplateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A date that does not parse becomes DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
                                     bankTemplateFieldMapping.CreatedDate = createdDate;
