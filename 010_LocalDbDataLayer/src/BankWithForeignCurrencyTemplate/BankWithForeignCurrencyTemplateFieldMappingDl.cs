@@ -119,10 +119,10 @@ namespace LocalDbDataLayer.BankWithForeignCurrencyTemplate
                         {
                             foreach (var bankWithForeignCurrencyTemplate in bankWithForeignCurrencyTemplates)
                             {
-                                // The same command is reused for every row and a fresh set of four
-                                // parameters is added each time, so the command's parameter list
-                                // keeps growing with every row.
+                                // The same command is reused for every row; its parameters are cleared
+                                // and a fresh set of four is added each time.
                                 command.CommandText = "INSERT INTO BankWithForeignCurrencyTemplateFieldMapping(PririRaColumnName, BankWithForeignCurrencyTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @BankWithForeignCurrencyTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var PririRaColumnName = command.CreateParameter();
                                 PririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -212,11 +212,10 @@ namespace LocalDbDataLayer.BankWithForeignCurrencyTemplate
                                 while (reader.Read())
                                 {
                                     var bankWithForeignCurrencyTemplate = new BankWithForeignCurrencyTemplateFieldMapping();
-                                    // GetString is used on every column, so a row with a NULL in
-                                    // any of them makes the read throw.
-                                    bankWithForeignCurrencyTemplate.PririRaColumnName = reader.GetString(0);
-                                    bankWithForeignCurrencyTemplate.BankWithForeignCurrencyTemplateColumnName = reader.GetString(1);
-                                    bankWithForeignCurrencyTemplate.CreatedBy = reader.GetString(2);
+                                    // A NULL in a text column is read as null.
+                                    bankWithForeignCurrencyTemplate.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    bankWithForeignCurrencyTemplate.BankWithForeignCurrencyTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    bankWithForeignCurrencyTemplate.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // When the stored date text does not parse, CreatedDate is
                                     // left as DateTime.MinValue rather than failing the read.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
