@@ -110,6 +110,7 @@ namespace LocalDbDataLayer.CreditNotesTemplate
                                 // The command is shared by every pass of the loop and is given the
                                 // same four parameter names each time.
                                 cmd.CommandText = @"INSERT INTO CreditNotesByColumnTemplateFieldMapping(PririRaColumnName, CreditNotesByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @CreditNotesByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var parameterPririRaColumnName = cmd.CreateParameter();
                                 parameterPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -196,12 +197,11 @@ namespace LocalDbDataLayer.CreditNotesTemplate
                                 while (dr.Read())
                                 {
                                     CreditNotesByColumnTemplateFieldMapping creditNotesByColumnTemplateFieldMapping = new CreditNotesByColumnTemplateFieldMapping();
-                                    // GetString throws when a column is NULL, as it is when a
-                                    // mapping was saved with a null value, and the catch logs the
-                                    // exception and passes it on.
-                                    creditNotesByColumnTemplateFieldMapping.PririRaColumnName = dr.GetString(0);
-                                    creditNotesByColumnTemplateFieldMapping.CreditNotesByColumnTemplateColumnName = dr.GetString(1);
-                                    creditNotesByColumnTemplateFieldMapping.CreatedBy = dr.GetString(2);
+                                    // A column that is NULL, as it is when a mapping was saved with a
+                                    // null value, is read as null.
+                                    creditNotesByColumnTemplateFieldMapping.PririRaColumnName = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    creditNotesByColumnTemplateFieldMapping.CreditNotesByColumnTemplateColumnName = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    creditNotesByColumnTemplateFieldMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);
                                     DateTime createdDate;
                                     // If the date text cannot be parsed, the value becomes
                                     // DateTime.MinValue and no error is raised.
