@@ -110,6 +110,7 @@ namespace LocalDbDataLayer.DebitNotesTemplate
                                 // The same command is reused in every pass, which sets the same
                                 // four parameter names again each time.
                                 cmd.CommandText = @"INSERT INTO DebitNotesByColumnTemplateFieldMapping(PririRaColumnName, DebitNotesByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @DebitNotesByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var parameterPririRaColumnName = cmd.CreateParameter();
                                 parameterPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -197,12 +198,11 @@ namespace LocalDbDataLayer.DebitNotesTemplate
                                 while (dr.Read())
                                 {
                                     DebitNotesByColumnTemplateFieldMapping debitNotesByColumnTemplateFieldMapping = new DebitNotesByColumnTemplateFieldMapping();
-                                    // A NULL value in a column makes GetString throw, for example
-                                    // when a mapping was saved with a null name or user, and the
-                                    // catch below logs the exception and passes it on.
-                                    debitNotesByColumnTemplateFieldMapping.PririRaColumnName = dr.GetString(0);
-                                    debitNotesByColumnTemplateFieldMapping.DebitNotesByColumnTemplateColumnName = dr.GetString(1);
-                                    debitNotesByColumnTemplateFieldMapping.CreatedBy = dr.GetString(2);
+                                    // A NULL value in a text column, for example when a mapping was
+                                    // saved with a null name or user, is read as null.
+                                    debitNotesByColumnTemplateFieldMapping.PririRaColumnName = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    debitNotesByColumnTemplateFieldMapping.DebitNotesByColumnTemplateColumnName = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    debitNotesByColumnTemplateFieldMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);
                                     DateTime createdDate;
                                     // A date that fails to parse becomes DateTime.MinValue and is
                                     // not treated as an error.
