@@ -70,6 +70,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var amazonSalesReturnFieldMapping in amazonSalesReturnFieldMappings)
                             {
                                 command.CommandText = "INSERT INTO AmazonB2BSalesReturnFieldMapping(PririRaColumnName, AmazonColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @AmazonColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter parameterPririRaColumnName = command.CreateParameter();
                                 parameterPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -164,9 +165,9 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (reader.Read())
                                 {
                                     AmazonFieldMapping amazonSalesReturnFieldMapping = new AmazonFieldMapping();
-                                    amazonSalesReturnFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    amazonSalesReturnFieldMapping.AmazonColumnName = reader.GetString(1);
-                                    amazonSalesReturnFieldMapping.CreatedBy = reader.GetString(2);
+                                    amazonSalesReturnFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    amazonSalesReturnFieldMapping.AmazonColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    amazonSalesReturnFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime createdDate;
                                     // If the stored date text is unparsable, CreatedDate becomes
                                     // DateTime.MinValue instead of throwing.
