@@ -365,24 +365,22 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                     AmazonSettings amazonSalesInvoiceSetting = new AmazonSettings();
 
                                     // Reads are by ordinal, so they depend on the SELECT column
-                                    // order above. Every text column must hold a non-null value,
-                                    // because GetString on a NULL cell throws and the whole read
-                                    // fails.
+                                    // order above. A NULL text cell is read as null.
                                     amazonSalesInvoiceSetting.IsCommonCustomer = reader.GetBoolean(0);
                                     amazonSalesInvoiceSetting.IsAccountingWithInventory = reader.GetBoolean(1);
                                     amazonSalesInvoiceSetting.IsCommonSalesLedger = reader.GetBoolean(2);
                                     amazonSalesInvoiceSetting.IsCommonGstLedger = reader.GetBoolean(3);
-                                    amazonSalesInvoiceSetting.ShippingExpenseLedgerName = reader.GetString(4);
-                                    amazonSalesInvoiceSetting.GiftWrapExpenseLedgerName = reader.GetString(5);
-                                    amazonSalesInvoiceSetting.StateName = reader.GetString(6);
-                                    amazonSalesInvoiceSetting.TaxRate = reader.GetString(7);
-                                    amazonSalesInvoiceSetting.VoucherType = reader.GetString(8);
-                                    amazonSalesInvoiceSetting.CustomerName = reader.GetString(9);
-                                    amazonSalesInvoiceSetting.SalesLedger = reader.GetString(10);
-                                    amazonSalesInvoiceSetting.SGST = reader.GetString(11);
-                                    amazonSalesInvoiceSetting.CGST = reader.GetString(12);
-                                    amazonSalesInvoiceSetting.IGST = reader.GetString(13);
-                                    amazonSalesInvoiceSetting.CreatedBy = reader.GetString(14);
+                                    amazonSalesInvoiceSetting.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    amazonSalesInvoiceSetting.GiftWrapExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    amazonSalesInvoiceSetting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    amazonSalesInvoiceSetting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    amazonSalesInvoiceSetting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    amazonSalesInvoiceSetting.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    amazonSalesInvoiceSetting.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    amazonSalesInvoiceSetting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    amazonSalesInvoiceSetting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    amazonSalesInvoiceSetting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    amazonSalesInvoiceSetting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     DateTime createdDate;
                                     // If the stored date cannot be parsed, TryParse leaves
                                     // createdDate as DateTime.MinValue and the row is still
@@ -435,11 +433,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 {
                                     AmazonGstLedgerSettings AmazonGstLedgerSetting = new AmazonGstLedgerSettings();
 
-                                    AmazonGstLedgerSetting.TaxRate = reader.GetString(0);
-                                    AmazonGstLedgerSetting.SGST = reader.GetString(1);
-                                    AmazonGstLedgerSetting.CGST = reader.GetString(2);
-                                    AmazonGstLedgerSetting.IGST = reader.GetString(3);
-                                    AmazonGstLedgerSetting.CreatedBy = reader.GetString(4);
+                                    AmazonGstLedgerSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    AmazonGstLedgerSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    AmazonGstLedgerSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    AmazonGstLedgerSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    AmazonGstLedgerSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     DateTime createdDate;
                                     // An unparseable date becomes DateTime.MinValue instead of an
                                     // exception.
