@@ -76,6 +76,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var mapping in amazonFieldMappings)
                             {
                                 localDbCommand.CommandText = "INSERT INTO AmazonB2CFieldMapping(PririRaColumnName, AmazonColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @AmazonColumnName, @CreatedBy, @CreatedDate)";
+                                localDbCommand.Parameters.Clear();
                                 SQLiteParameter param = localDbCommand.CreateParameter();
                                 param.ParameterName = "@PririRaColumnName";
                                 param.Value = mapping.PririRaColumnName;
@@ -165,9 +166,9 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 {
                                     AmazonFieldMapping amazonFieldMapping = new AmazonFieldMapping
                                     {
-                                        PririRaColumnName = localDbReader.GetString(0),
-                                        AmazonColumnName = localDbReader.GetString(1),
-                                        CreatedBy = localDbReader.GetString(2),
+                                        PririRaColumnName = localDbReader.IsDBNull(0) ? null : localDbReader.GetString(0),
+                                        AmazonColumnName = localDbReader.IsDBNull(1) ? null : localDbReader.GetString(1),
+                                        CreatedBy = localDbReader.IsDBNull(2) ? null : localDbReader.GetString(2),
                                     };
                                     // If the date text does not parse, CreatedDate becomes
                                     // DateTime.MinValue and the row is still returned.
