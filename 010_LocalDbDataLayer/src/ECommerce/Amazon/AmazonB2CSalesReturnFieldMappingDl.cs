@@ -86,6 +86,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (AmazonFieldMapping fieldMap in amazonSalesReturnFieldMappings)
                             {
                                 command.CommandText = @"INSERT INTO AmazonB2CSalesReturnFieldMapping(PririRaColumnName, AmazonColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @AmazonColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@PririRaColumnName";
                                 parameter.Value = fieldMap.PririRaColumnName;
@@ -190,10 +191,10 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (reader.Read())
                                 {
                                     AmazonFieldMapping fieldMap = new AmazonFieldMapping();
-                                    // GetString expects text in each of these columns.
-                                    fieldMap.PririRaColumnName = reader.GetString(0);
-                                    fieldMap.AmazonColumnName = reader.GetString(1);
-                                    fieldMap.CreatedBy = reader.GetString(2);
+                                    // A NULL in these columns is read as null.
+                                    fieldMap.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    fieldMap.AmazonColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    fieldMap.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime createdDate;
                                     // If the stored date cannot be parsed, createdDate stays at
                                     // DateTime.MinValue and no exception is raised.
