@@ -146,6 +146,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 "@IsCommonGstLedger, @ShippingExpenseLedgerName, @GiftWrapExpenseLedgerName, " +
                                 "@State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, " +
                                 "@CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter IsCommonCustomerParam = command.CreateParameter();
                                 IsCommonCustomerParam.ParameterName = "@IsCommonCustomer";
@@ -269,6 +270,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 command.CommandText = "INSERT INTO AmazonB2CGstLedgerSettings" +
                                 "(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) " +
                                 "VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter TaxRateParam = command.CreateParameter();
                                 TaxRateParam.ParameterName = "@TaxRate";
@@ -376,19 +378,18 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                     amazonSetting.IsAccountingWithInventory = sqlLiteReader.GetBoolean(1);
                                     amazonSetting.IsCommonSalesLedger = sqlLiteReader.GetBoolean(2);
                                     amazonSetting.IsCommonGstLedger = sqlLiteReader.GetBoolean(3);
-                                    // GetString is used for every text column, so each stored text
-                                    // value must be non-null to be read back through this method.
-                                    amazonSetting.ShippingExpenseLedgerName = sqlLiteReader.GetString(4);
-                                    amazonSetting.GiftWrapExpenseLedgerName = sqlLiteReader.GetString(5);
-                                    amazonSetting.StateName = sqlLiteReader.GetString(6);
-                                    amazonSetting.TaxRate = sqlLiteReader.GetString(7);
-                                    amazonSetting.VoucherType = sqlLiteReader.GetString(8);
-                                    amazonSetting.CustomerName = sqlLiteReader.GetString(9);
-                                    amazonSetting.SalesLedger = sqlLiteReader.GetString(10);
-                                    amazonSetting.SGST = sqlLiteReader.GetString(11);
-                                    amazonSetting.CGST = sqlLiteReader.GetString(12);
-                                    amazonSetting.IGST = sqlLiteReader.GetString(13);
-                                    amazonSetting.CreatedBy = sqlLiteReader.GetString(14);
+                                    // A text column stored as NULL is read back as null.
+                                    amazonSetting.ShippingExpenseLedgerName = sqlLiteReader.IsDBNull(4) ? null : sqlLiteReader.GetString(4);
+                                    amazonSetting.GiftWrapExpenseLedgerName = sqlLiteReader.IsDBNull(5) ? null : sqlLiteReader.GetString(5);
+                                    amazonSetting.StateName = sqlLiteReader.IsDBNull(6) ? null : sqlLiteReader.GetString(6);
+                                    amazonSetting.TaxRate = sqlLiteReader.IsDBNull(7) ? null : sqlLiteReader.GetString(7);
+                                    amazonSetting.VoucherType = sqlLiteReader.IsDBNull(8) ? null : sqlLiteReader.GetString(8);
+                                    amazonSetting.CustomerName = sqlLiteReader.IsDBNull(9) ? null : sqlLiteReader.GetString(9);
+                                    amazonSetting.SalesLedger = sqlLiteReader.IsDBNull(10) ? null : sqlLiteReader.GetString(10);
+                                    amazonSetting.SGST = sqlLiteReader.IsDBNull(11) ? null : sqlLiteReader.GetString(11);
+                                    amazonSetting.CGST = sqlLiteReader.IsDBNull(12) ? null : sqlLiteReader.GetString(12);
+                                    amazonSetting.IGST = sqlLiteReader.IsDBNull(13) ? null : sqlLiteReader.GetString(13);
+                                    amazonSetting.CreatedBy = sqlLiteReader.IsDBNull(14) ? null : sqlLiteReader.GetString(14);
                                     DateTime createdDate;
                                     // When the stored text cannot be parsed, TryParse leaves
                                     // createdDate at DateTime.MinValue, so a bad timestamp yields
@@ -440,11 +441,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                     AmazonGstLedgerSettings amazonSetting = new AmazonGstLedgerSettings();
                                     // The ordinals 0 to 5 follow the column order of the SELECT
                                     // above.
-                                    amazonSetting.TaxRate = sqlLiteReader.GetString(0);
-                                    amazonSetting.SGST = sqlLiteReader.GetString(1);
-                                    amazonSetting.CGST = sqlLiteReader.GetString(2);
-                                    amazonSetting.IGST = sqlLiteReader.GetString(3);
-                                    amazonSetting.CreatedBy = sqlLiteReader.GetString(4);
+                                    amazonSetting.TaxRate = sqlLiteReader.IsDBNull(0) ? null : sqlLiteReader.GetString(0);
+                                    amazonSetting.SGST = sqlLiteReader.IsDBNull(1) ? null : sqlLiteReader.GetString(1);
+                                    amazonSetting.CGST = sqlLiteReader.IsDBNull(2) ? null : sqlLiteReader.GetString(2);
+                                    amazonSetting.IGST = sqlLiteReader.IsDBNull(3) ? null : sqlLiteReader.GetString(3);
+                                    amazonSetting.CreatedBy = sqlLiteReader.IsDBNull(4) ? null : sqlLiteReader.GetString(4);
                                     DateTime createdDate;
                                     // When the stored text cannot be parsed, TryParse leaves
                                     // createdDate at DateTime.MinValue, so a bad timestamp yields
