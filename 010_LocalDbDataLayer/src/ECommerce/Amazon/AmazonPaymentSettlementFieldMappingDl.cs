@@ -67,6 +67,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (AmazonPaymentSettlementFieldMapping filedMapping in amazonPaymentSettlementFieldMappings)
                             {
                                 sqlCommand.CommandText = "INSERT INTO AmazonPaymentSettlementFieldMapping(PririRaColumnName, AmazonColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @AmazonColumnName, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
                                 var paramPririRaColumnName = sqlCommand.CreateParameter();
                                 paramPririRaColumnName.ParameterName = "@PririRaColumnName";
                                 paramPririRaColumnName.Value = filedMapping.PririRaColumnName;
@@ -158,9 +159,9 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 while (sqlDataReader.Read())
                                 {
                                     AmazonPaymentSettlementFieldMapping fieldMapping = new AmazonPaymentSettlementFieldMapping();
-                                    fieldMapping.PririRaColumnName = sqlDataReader.GetString(0);
-                                    fieldMapping.AmazonColumnName = sqlDataReader.GetString(1);
-                                    fieldMapping.CreatedBy = sqlDataReader.GetString(2);
+                                    fieldMapping.PririRaColumnName = sqlDataReader.IsDBNull(0) ? null : sqlDataReader.GetString(0);
+                                    fieldMapping.AmazonColumnName = sqlDataReader.IsDBNull(1) ? null : sqlDataReader.GetString(1);
+                                    fieldMapping.CreatedBy = sqlDataReader.IsDBNull(2) ? null : sqlDataReader.GetString(2);
                                     // An unparsable date leaves CreatedDate at DateTime.MinValue.
                                     DateTime.TryParse(sqlDataReader.GetString(3), out DateTime createdDate);
                                     fieldMapping.CreatedDate = createdDate;
