@@ -80,6 +80,7 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                             foreach (var mapping in amazonTcsMappings)
                             {
                                 localDbCommand.CommandText = "INSERT INTO AmazonTcsLedgerMapping(AmazonTcsLedgerName, AmazonTcsLedgerValue, CreatedBy, CreatedDate) VALUES(@AmazonTcsLedgerName, @AmazonTcsLedgerValue, @CreatedBy, @CreatedDate)";
+                                localDbCommand.Parameters.Clear();
                                 SQLiteParameter param = localDbCommand.CreateParameter();
                                 param.ParameterName = "@AmazonTcsLedgerName";
                                 param.Value = mapping.AmazonTcsLedgerName;
@@ -169,9 +170,9 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 {
                                     AmazonTcsMapping amazonTcsMapping = new AmazonTcsMapping
                                     {
-                                        AmazonTcsLedgerName = localDbReader.GetString(0),
+                                        AmazonTcsLedgerName = localDbReader.IsDBNull(0) ? null : localDbReader.GetString(0),
                                         AmazonTcsLedgerValue = localDbReader.IsDBNull(1) ? string.Empty : localDbReader.GetString(1),
-                                        CreatedBy = localDbReader.GetString(2),
+                                        CreatedBy = localDbReader.IsDBNull(2) ? null : localDbReader.GetString(2),
                                     };
                                     // If the stored date does not parse, TryParse leaves
                                     // createdDate as DateTime.MinValue. The row is still returned
