@@ -175,11 +175,11 @@ namespace LocalDbDataLayer.ECommerce.Amazon
                                 {
                                     AmazonFieldMapping AmazonFieldMapping = new AmazonFieldMapping();
 
-                                    // Reads by ordinal match the SELECT order. A NULL in any text
-                                    // column makes GetString throw and the whole read fail.
-                                    AmazonFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    AmazonFieldMapping.AmazonColumnName = reader.GetString(1);
-                                    AmazonFieldMapping.CreatedBy = reader.GetString(2);
+                                    // Reads by ordinal match the SELECT order. A NULL in a text
+                                    // column is read as null.
+                                    AmazonFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    AmazonFieldMapping.AmazonColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    AmazonFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
 
                                     DateTime createdDate;
                                     // An unparseable stored date becomes DateTime.MinValue and the
