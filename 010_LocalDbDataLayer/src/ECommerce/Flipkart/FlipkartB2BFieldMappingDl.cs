@@ -80,6 +80,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             foreach (var item in flipkartFieldMappings)
                             {
                                 command.CommandText = "INSERT INTO FlipkartB2BFieldMapping(PririRaColumnName, FlipkartColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @FlipkartColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@PririRaColumnName";
                                 parameter.Value = item.PririRaColumnName;
@@ -168,11 +169,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (reader.Read())
                                 {
                                     FlipkartFieldMapping FlipkartFieldMapping = new FlipkartFieldMapping();
-                                    // The column positions follow the SELECT list. A NULL in any
-                                    // text column makes GetString throw and fails the whole read.
-                                    FlipkartFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    FlipkartFieldMapping.FlipkartColumnName = reader.GetString(1);
-                                    FlipkartFieldMapping.CreatedBy = reader.GetString(2);
+                                    // The column positions follow the SELECT list. A NULL in a
+                                    // text column is read as null.
+                                    FlipkartFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    FlipkartFieldMapping.FlipkartColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    FlipkartFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A stored date that does not parse becomes DateTime.MinValue
                                     // instead of throwing.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
