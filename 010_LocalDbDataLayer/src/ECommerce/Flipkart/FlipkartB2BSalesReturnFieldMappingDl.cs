@@ -63,12 +63,12 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             {
                                 // No transaction, so rows before a failing one remain stored.
                                 command.CommandText = @"INSERT INTO FlipkartB2BSalesReturnFieldMapping(PririRaColumnName, FlipkartColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @FlipkartColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 var paramPririRaColumnName = command.CreateParameter();
                                 paramPririRaColumnName.ParameterName = "@PririRaColumnName";
                                 paramPririRaColumnName.Value = item.PririRaColumnName;                                
-                                // The same command keeps every earlier parameter, because the
-                                // collection is not cleared. Binding is by name, and it may use
-                                // the first parameter added under that name.
+                                // The collection is cleared at the start of each pass, so each row
+                                // binds only its own values by name.
                                 command.Parameters.Add(paramPririRaColumnName);
 
                                 var paramFlipkartColumnName = command.CreateParameter();
@@ -152,11 +152,10 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (dr.Read())
                                 {
                                     FlipkartFieldMapping flipkartFieldMapping = new FlipkartFieldMapping();
-                                    flipkartFieldMapping.PririRaColumnName = dr.GetString(0);
-                                    // All four columns are read without null checks, so a NULL in
-                                    // any of them throws and is rethrown.
-                                    flipkartFieldMapping.FlipkartColumnName = dr.GetString(1);
-                                    flipkartFieldMapping.CreatedBy = dr.GetString(2);                                    
+                                    flipkartFieldMapping.PririRaColumnName = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    // A NULL in the three text columns is read as null.
+                                    flipkartFieldMapping.FlipkartColumnName = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    flipkartFieldMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);                                    
                                     // A date that fails to parse becomes DateTime.MinValue
                                     // silently.
                                     DateTime.TryParse(dr.GetString(3), out DateTime createdDateString);
