@@ -140,6 +140,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 // TABLE above. Add any new column to both, and to the SELECT in
                                 // the read method.
                                 command.CommandText = "INSERT INTO FlipkartB2BSalesReturnSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@IsCommonCustomer";
                                 parameter.Value = item.IsCommonCustomer;
@@ -248,6 +249,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                             foreach (var item in FlipkartGstLedgerSettings)
                             {
                                 command.CommandText = "INSERT INTO FlipkartB2BSalesReturnGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter parameter = command.CreateParameter();
                                 parameter.ParameterName = "@TaxRate";
                                 parameter.Value = item.TaxRate;
@@ -340,17 +342,16 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     FlipkartSetting.IsAccountingWithInventory = reader.GetBoolean(1);
                                     FlipkartSetting.IsCommonSalesLedger = reader.GetBoolean(2);
                                     FlipkartSetting.IsCommonGstLedger = reader.GetBoolean(3);
-                                    // GetString throws on a NULL column, so every text field must
-                                    // have been saved non-null or the whole read fails.
-                                    FlipkartSetting.StateName = reader.GetString(4);
-                                    FlipkartSetting.TaxRate = reader.GetString(5);
-                                    FlipkartSetting.VoucherType = reader.GetString(6);
-                                    FlipkartSetting.CustomerName = reader.GetString(7);
-                                    FlipkartSetting.SalesLedger = reader.GetString(8);
-                                    FlipkartSetting.SGST = reader.GetString(9);
-                                    FlipkartSetting.CGST = reader.GetString(10);
-                                    FlipkartSetting.IGST = reader.GetString(11);
-                                    FlipkartSetting.CreatedBy = reader.GetString(12);
+                                    // A NULL text column is read as null.
+                                    FlipkartSetting.StateName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    FlipkartSetting.TaxRate = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    FlipkartSetting.VoucherType = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    FlipkartSetting.CustomerName = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    FlipkartSetting.SalesLedger = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    FlipkartSetting.SGST = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    FlipkartSetting.CGST = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    FlipkartSetting.IGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    FlipkartSetting.CreatedBy = reader.IsDBNull(12) ? null : reader.GetString(12);
                                     // If the stored date cannot be parsed, TryParse leaves
                                     // createdDate as DateTime.MinValue. The row is still returned.
                                     DateTime.TryParse(reader.GetString(13), out DateTime createdDate);
@@ -372,7 +373,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
         }
 
         /// <summary>
-        /// Returns an empty list, never null. The same non-null rule applies to every text column.
+        /// Returns an empty list, never null. A NULL text column is read as null here too.
         /// </summary>
         public List<FlipkartGstLedgerSettings> GetFlipkartB2BSalesReturnGstLedgerSettings()
         {
@@ -393,11 +394,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (reader.Read())
                                 {
                                     FlipkartGstLedgerSettings FlipkartGSTLedgerSetting = new FlipkartGstLedgerSettings();
-                                    FlipkartGSTLedgerSetting.TaxRate = reader.GetString(0);
-                                    FlipkartGSTLedgerSetting.SGST = reader.GetString(1);
-                                    FlipkartGSTLedgerSetting.CGST = reader.GetString(2);
-                                    FlipkartGSTLedgerSetting.IGST = reader.GetString(3);
-                                    FlipkartGSTLedgerSetting.CreatedBy = reader.GetString(4);
+                                    FlipkartGSTLedgerSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    FlipkartGSTLedgerSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    FlipkartGSTLedgerSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    FlipkartGSTLedgerSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    FlipkartGSTLedgerSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     // A date that does not parse becomes DateTime.MinValue instead
                                     // of failing the read.
                                     DateTime.TryParse(reader.GetString(5), out DateTime createdDate);
