@@ -85,6 +85,7 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 // There is no transaction, so each row commits as it is inserted,
                                 // and an error part way keeps the earlier rows.
                                 command.CommandText = @"INSERT INTO FlipkartB2CFieldMapping(PririRaColumnName, FlipkartColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @FlipkartColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var pririRaColumnNameParameter = command.CreateParameter();
                                 pririRaColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -181,9 +182,9 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                     FlipkartFieldMapping fieldMapping = new FlipkartFieldMapping();
                                     // The ordinals follow the SELECT column order:
                                     // PririRaColumnName 0 through CreatedDate 3.
-                                    fieldMapping.PririRaColumnName = dataReader.GetString(0);
-                                    fieldMapping.FlipkartColumnName = dataReader.GetString(1);
-                                    fieldMapping.CreatedBy = dataReader.GetString(2);
+                                    fieldMapping.PririRaColumnName = dataReader.IsDBNull(0) ? null : dataReader.GetString(0);
+                                    fieldMapping.FlipkartColumnName = dataReader.IsDBNull(1) ? null : dataReader.GetString(1);
+                                    fieldMapping.CreatedBy = dataReader.IsDBNull(2) ? null : dataReader.GetString(2);
 
                                     DateTime createdDate;
                                     // Text that fails to parse gives DateTime.MinValue. Parsing
