@@ -68,14 +68,15 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
 
                         if (flipkartPaymentSettlementFieldMappings != null)
                         {
-                            // The command and its Parameters collection are reused for each row
-                            // and never cleared, so parameters pile up across iterations.
+                            // The command is reused for each row, and its Parameters collection
+                            // is cleared at the start of each.
                             foreach (var flipkartSettlementMapping in flipkartPaymentSettlementFieldMappings)
                             {
                                 // The column order must match the SELECT in
                                 // GetFlipkartPaymentSettlementFieldMappings, which reads by
                                 // ordinal.
                                 sqliteCommand.CommandText = "INSERT INTO FlipkartPaymentSettlementFieldMapping(PririRaColumnName, FlipkartColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @FlipkartColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
 
                                 var sqliteParamPririRaColumnName = sqliteCommand.CreateParameter();
                                 sqliteParamPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -166,11 +167,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (sqliteDataReader.Read())
                                 {
                                     var flipkartSettlementMapping = new FlipkartPaymentSettlementFieldMapping();
-                                    // GetString throws if a NULL column was stored, for example
-                                    // from a null user name or a null column name.
-                                    flipkartSettlementMapping.PririRaColumnName = sqliteDataReader.GetString(0);
-                                    flipkartSettlementMapping.FlipkartColumnName = sqliteDataReader.GetString(1);
-                                    flipkartSettlementMapping.CreatedBy = sqliteDataReader.GetString(2);
+                                    // A NULL column, for example from a null user name or a null
+                                    // column name, is read as null.
+                                    flipkartSettlementMapping.PririRaColumnName = sqliteDataReader.IsDBNull(0) ? null : sqliteDataReader.GetString(0);
+                                    flipkartSettlementMapping.FlipkartColumnName = sqliteDataReader.IsDBNull(1) ? null : sqliteDataReader.GetString(1);
+                                    flipkartSettlementMapping.CreatedBy = sqliteDataReader.IsDBNull(2) ? null : sqliteDataReader.GetString(2);
                                     DateTime CreatedDate;
                                     // Text that does not parse leaves CreatedDate at
                                     // DateTime.MinValue with no error.
