@@ -69,12 +69,12 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 // No transaction wraps the loop, so a failing row leaves the rows
                                 // before it in place.
                                 command.CommandText = @"INSERT INTO FlipkartTcsLedgerMapping(FlipkartTcsLedgerName, FlipkartTcsLedgerValue, CreatedBy, CreatedDate) VALUES(@FlipkartTcsLedgerName, @FlipkartTcsLedgerValue, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 var paramFlipkartTcsLedgerName = command.CreateParameter();
                                 paramFlipkartTcsLedgerName.ParameterName = "@FlipkartTcsLedgerName";
                                 paramFlipkartTcsLedgerName.Value = item.FlipkartTcsLedgerName;                                
-                                // The parameter collection is never cleared, so it grows by four
-                                // on each row. Binding goes by name, and it may use the first
-                                // parameter added under that name.
+                                // The parameter collection is cleared at the start of each row, so
+                                // each row binds only its own values by name.
                                 command.Parameters.Add(paramFlipkartTcsLedgerName);
 
                                 var paramFlipkartTcsLedgerValue = command.CreateParameter();
@@ -157,11 +157,11 @@ namespace LocalDbDataLayer.ECommerce.Flipkart
                                 while (dr.Read())
                                 {
                                     FlipkartTcsMapping flipkartTcsMapping = new FlipkartTcsMapping();
-                                    // Only the value column tolerates NULL; a NULL name, creator
-                                    // or date throws and is rethrown.
-                                    flipkartTcsMapping.FlipkartTcsLedgerName = dr.GetString(0);
+                                    // A NULL name or creator is read as null and a NULL value as an
+                                    // empty string; a NULL date throws and is rethrown.
+                                    flipkartTcsMapping.FlipkartTcsLedgerName = dr.IsDBNull(0) ? null : dr.GetString(0);
                                     flipkartTcsMapping.FlipkartTcsLedgerValue = dr.IsDBNull(1) ? string.Empty : dr.GetString(1);
-                                    flipkartTcsMapping.CreatedBy = dr.GetString(2);                                    
+                                    flipkartTcsMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);                                    
                                     // A date that does not parse leaves CreatedDate as
                                     // DateTime.MinValue instead of failing the read.
                                     DateTime.TryParse(dr.GetString(3), out DateTime createdDateString);
