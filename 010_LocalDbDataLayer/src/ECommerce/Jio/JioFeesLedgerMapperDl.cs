@@ -70,6 +70,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             foreach (JioFeesMapping item in jioFeesMappings)
                             {
                                 sqliteCmd.CommandText = "INSERT INTO JioFeesLedgerMapping(JioFeesLedgerName, JioFeesLedgerValue, CreatedBy, CreatedDate) VALUES(@JioFeesLedgerName, @JioFeesLedgerValue, @CreatedBy, @CreatedDate)";
+                                sqliteCmd.Parameters.Clear();
 
                                 var jioFeesLedgerName = sqliteCmd.CreateParameter();
                                 jioFeesLedgerName.ParameterName = "@JioFeesLedgerName";
@@ -161,11 +162,11 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (sqliteDataReader.Read())
                                 {
                                     JioFeesMapping jioFeesMapping = new JioFeesMapping();
-                                    // A NULL name throws here, while a NULL value is read as an
-                                    // empty string.
-                                    jioFeesMapping.JioFeesLedgerName = sqliteDataReader.GetString(0);
+                                    // A NULL name is read as null, and a NULL value as an empty
+                                    // string.
+                                    jioFeesMapping.JioFeesLedgerName = sqliteDataReader.IsDBNull(0) ? null : sqliteDataReader.GetString(0);
                                     jioFeesMapping.JioFeesLedgerValue = sqliteDataReader.IsDBNull(1) ? string.Empty : sqliteDataReader.GetString(1);
-                                    jioFeesMapping.CreatedBy = sqliteDataReader.GetString(2);
+                                    jioFeesMapping.CreatedBy = sqliteDataReader.IsDBNull(2) ? null : sqliteDataReader.GetString(2);
                                     // If the stored date cannot be parsed, CreatedDate ends up as
                                     // DateTime.MinValue rather than throwing.
                                     DateTime.TryParse(sqliteDataReader.GetString(3), out DateTime createdDate);
