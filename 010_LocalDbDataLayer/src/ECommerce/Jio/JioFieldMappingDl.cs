@@ -69,6 +69,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             foreach (JioFieldMapping item in jioFieldMappings)
                             {
                                 sqliteCmd.CommandText = "INSERT INTO JioFieldMapping(PririRaColumnName, JioColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JioColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCmd.Parameters.Clear();
                                 var jioFieldName = sqliteCmd.CreateParameter();
                                 jioFieldName.ParameterName = "@PririRaColumnName";
                                 jioFieldName.Value = item.PririRaColumnName;
@@ -158,11 +159,10 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (sqliteDataReader.Read())
                                 {
                                     JioFieldMapping jioFieldMapping = new JioFieldMapping();
-                                    // Unlike the fee ledger value, neither column name has a NULL
-                                    // guard, so a NULL in either throws.
-                                    jioFieldMapping.PririRaColumnName = sqliteDataReader.GetString(0);
-                                    jioFieldMapping.JioColumnName = sqliteDataReader.GetString(1);
-                                    jioFieldMapping.CreatedBy = sqliteDataReader.GetString(2);
+                                    // A NULL in either column name is read as null.
+                                    jioFieldMapping.PririRaColumnName = sqliteDataReader.IsDBNull(0) ? null : sqliteDataReader.GetString(0);
+                                    jioFieldMapping.JioColumnName = sqliteDataReader.IsDBNull(1) ? null : sqliteDataReader.GetString(1);
+                                    jioFieldMapping.CreatedBy = sqliteDataReader.IsDBNull(2) ? null : sqliteDataReader.GetString(2);
                                     // An unparsable stored date leaves CreatedDate at
                                     // DateTime.MinValue.
                                     DateTime.TryParse(sqliteDataReader.GetString(3), out DateTime createdDate);
