@@ -70,6 +70,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             foreach (JioFieldMapping item in JioFieldMappings)
                             {
                                 sqliteCmd.CommandText = "INSERT INTO JioFieldMappingForInventory(PririRaColumnName, JioColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JioColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCmd.Parameters.Clear();
                                 var jioFieldName = sqliteCmd.CreateParameter();
                                 jioFieldName.ParameterName = "@PririRaColumnName";
                                 jioFieldName.Value = item.PririRaColumnName;
@@ -158,11 +159,10 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (sqliteDataReader.Read())
                                 {
                                     JioFieldMapping jioFieldMapping = new JioFieldMapping();
-                                    jioFieldMapping.PririRaColumnName = sqliteDataReader.GetString(0);
-                                    // A NULL in either column name throws, because neither has a
-                                    // DBNull check.
-                                    jioFieldMapping.JioColumnName = sqliteDataReader.GetString(1);
-                                    jioFieldMapping.CreatedBy = sqliteDataReader.GetString(2);
+                                    jioFieldMapping.PririRaColumnName = sqliteDataReader.IsDBNull(0) ? null : sqliteDataReader.GetString(0);
+                                    // A NULL in either column name is read as null.
+                                    jioFieldMapping.JioColumnName = sqliteDataReader.IsDBNull(1) ? null : sqliteDataReader.GetString(1);
+                                    jioFieldMapping.CreatedBy = sqliteDataReader.IsDBNull(2) ? null : sqliteDataReader.GetString(2);
                                     // If the date text cannot be parsed, CreatedDate falls back to
                                     // DateTime.MinValue instead of throwing.
                                     DateTime.TryParse(sqliteDataReader.GetString(3), out DateTime createdDate);
