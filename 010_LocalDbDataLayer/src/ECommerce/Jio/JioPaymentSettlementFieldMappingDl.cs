@@ -85,6 +85,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 // There is no uniqueness on either column name. Calling this again
                                 // without deleting first stores duplicate mappings.
                                 cmd.CommandText = @"INSERT INTO JioPaymentSettlementFieldMapping(PririRaColumnName, JioColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JioColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter sqlParameter_1 = cmd.CreateParameter();
                                 sqlParameter_1.ParameterName = "@PririRaColumnName";
@@ -183,9 +184,9 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (reader.Read())
                                 {
                                     JioPaymentSettlementFieldMapping mapping = new JioPaymentSettlementFieldMapping();
-                                    mapping.PririRaColumnName = reader.GetString(0);
-                                    mapping.JioColumnName = reader.GetString(1);
-                                    mapping.CreatedBy = reader.GetString(2);
+                                    mapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    mapping.JioColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    mapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // An unparsable stored date gives DateTime.MinValue without an
                                     // error.
                                     DateTime.TryParse(reader.GetString(3), out var createdDate);
