@@ -67,8 +67,9 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             foreach (JioSalesReturnFieldMapping tallyFieldMapping in jioFieldMappings)
                             {
                                 // One command is reused for all rows, and its parameter collection
-                                // carries over from earlier iterations.
+                                // is cleared on each pass.
                                 cmd.CommandText = "INSERT INTO JioSalesReturnFieldMapping(PririRaColumnName, JioColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JioColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter param = cmd.CreateParameter();
                                 param.ParameterName = "@PririRaColumnName";
@@ -161,11 +162,10 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (rdr.Read())
                                 {
                                     JioSalesReturnFieldMapping jioSalesReturnFieldMapping = new JioSalesReturnFieldMapping();
-                                    // A NULL in any text column makes GetString throw, which is
-                                    // logged and rethrown.
-                                    jioSalesReturnFieldMapping.PririRaColumnName = rdr.GetString(0);
-                                    jioSalesReturnFieldMapping.JioColumnName = rdr.GetString(1);
-                                    jioSalesReturnFieldMapping.CreatedBy = rdr.GetString(2);
+                                    // A NULL in a text column is read as null.
+                                    jioSalesReturnFieldMapping.PririRaColumnName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    jioSalesReturnFieldMapping.JioColumnName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                                    jioSalesReturnFieldMapping.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
 
                                     DateTime createdDate;
                                     // An unparseable date leaves CreatedDate as DateTime.MinValue
