@@ -66,9 +66,10 @@ namespace LocalDbDataLayer.ECommerce.Jio
                         {
                             foreach (JioSalesReturnFieldMapping JioSalesReturnFieldMapping in JioSalesReturnFieldMappings)
                             {
-                                // The same command object is reused for every row, so parameters
-                                // added for earlier rows stay in its collection across iterations.
+                                // The same command object is reused for every row, and the
+                                // parameters of earlier rows are cleared on each pass.
                                 cmd.CommandText = "INSERT INTO JioSalesReturnFieldMappingForInventory(PririRaColumnName, JioColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JioColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter param = cmd.CreateParameter();
                                 param.ParameterName = "@PririRaColumnName";
@@ -163,11 +164,11 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (rdr.Read())
                                 {
                                     JioSalesReturnFieldMapping jioSalesReturnFieldMapping = new JioSalesReturnFieldMapping();
-                                    // GetString throws on a NULL column, and the insert can store
-                                    // NULL if a mapping property or the user name was null.
-                                    jioSalesReturnFieldMapping.PririRaColumnName = rdr.GetString(0);
-                                    jioSalesReturnFieldMapping.JioColumnName = rdr.GetString(1);
-                                    jioSalesReturnFieldMapping.CreatedBy = rdr.GetString(2);
+                                    // The insert can store NULL if a mapping property or the user name
+                                    // was null; such a column is read as null.
+                                    jioSalesReturnFieldMapping.PririRaColumnName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    jioSalesReturnFieldMapping.JioColumnName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                                    jioSalesReturnFieldMapping.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
 
                                     DateTime createdDate;
                                     // If the stored text does not parse, the return value is
