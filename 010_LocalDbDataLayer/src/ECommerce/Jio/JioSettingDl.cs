@@ -127,14 +127,14 @@ namespace LocalDbDataLayer.ECommerce.Jio
                     {
                         if (JioSettings != null)
                         {
-                            // The command object is reused for every row, and Parameters is never
-                            // cleared. From the second row on, the collection holds more than one
-                            // parameter with each name.
+                            // The command object is reused for every row, and Parameters is
+                            // cleared on each pass, so it holds one parameter with each name.
                             foreach (var FlipkartSetting in JioSettings)
                             {
                                 // Each rows' column order here must match the SELECT in
                                 // GetJioSettings, which reads columns by ordinal, not by name.
                                 sqliteCommand.CommandText = "INSERT INTO JioSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
 
                                 var sqliteParamIsCommonCustomer = sqliteCommand.CreateParameter();
                                 sqliteParamIsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -256,6 +256,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 // Column order must match the SELECT in GetJioGstLedgerSettings,
                                 // which reads by ordinal.
                                 sqliteCommand.CommandText = "INSERT INTO JioGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
 
                                 var sqliteParamTaxRate = sqliteCommand.CreateParameter();
                                 sqliteParamTaxRate.ParameterName = "@TaxRate";
@@ -351,19 +352,18 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                     jioSettings.IsAccountingWithInventory = sqliteDataReader.GetBoolean(1);
                                     jioSettings.IsCommonSalesLedger = sqliteDataReader.GetBoolean(2);
                                     jioSettings.IsCommonGstLedger = sqliteDataReader.GetBoolean(3);
-                                    // GetString throws on a NULL column. A row saved with any null
-                                    // text property, null user name included, makes the whole read
-                                    // fail.
-                                    jioSettings.ShippingExpenseLedgerName = sqliteDataReader.GetString(4);
-                                    jioSettings.StateName = sqliteDataReader.GetString(5);
-                                    jioSettings.TaxRate = sqliteDataReader.GetString(6);
-                                    jioSettings.VoucherType = sqliteDataReader.GetString(7);
-                                    jioSettings.CustomerName = sqliteDataReader.GetString(8);
-                                    jioSettings.SalesLedger = sqliteDataReader.GetString(9);
-                                    jioSettings.SGST = sqliteDataReader.GetString(10);
-                                    jioSettings.CGST = sqliteDataReader.GetString(11);
-                                    jioSettings.IGST = sqliteDataReader.GetString(12);
-                                    jioSettings.CreatedBy = sqliteDataReader.GetString(13);
+                                    // A text property saved as null, null user name included, is read
+                                    // back as null.
+                                    jioSettings.ShippingExpenseLedgerName = sqliteDataReader.IsDBNull(4) ? null : sqliteDataReader.GetString(4);
+                                    jioSettings.StateName = sqliteDataReader.IsDBNull(5) ? null : sqliteDataReader.GetString(5);
+                                    jioSettings.TaxRate = sqliteDataReader.IsDBNull(6) ? null : sqliteDataReader.GetString(6);
+                                    jioSettings.VoucherType = sqliteDataReader.IsDBNull(7) ? null : sqliteDataReader.GetString(7);
+                                    jioSettings.CustomerName = sqliteDataReader.IsDBNull(8) ? null : sqliteDataReader.GetString(8);
+                                    jioSettings.SalesLedger = sqliteDataReader.IsDBNull(9) ? null : sqliteDataReader.GetString(9);
+                                    jioSettings.SGST = sqliteDataReader.IsDBNull(10) ? null : sqliteDataReader.GetString(10);
+                                    jioSettings.CGST = sqliteDataReader.IsDBNull(11) ? null : sqliteDataReader.GetString(11);
+                                    jioSettings.IGST = sqliteDataReader.IsDBNull(12) ? null : sqliteDataReader.GetString(12);
+                                    jioSettings.CreatedBy = sqliteDataReader.IsDBNull(13) ? null : sqliteDataReader.GetString(13);
                                     DateTime CreatedDate;
                                     // If the stored text cannot be parsed, TryParse's result is
                                     // ignored, and CreatedDate is left at DateTime.MinValue with
@@ -410,13 +410,12 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (sqliteDataReader.Read())
                                 {
                                     var jioGstLedgerSettings = new JioGstLedgerSettings();
-                                    jioGstLedgerSettings.TaxRate = sqliteDataReader.GetString(0);
-                                    // Any NULL text column makes GetString throw and ends the
-                                    // whole read.
-                                    jioGstLedgerSettings.SGST = sqliteDataReader.GetString(1);
-                                    jioGstLedgerSettings.CGST = sqliteDataReader.GetString(2);
-                                    jioGstLedgerSettings.IGST = sqliteDataReader.GetString(3);
-                                    jioGstLedgerSettings.CreatedBy = sqliteDataReader.GetString(4);
+                                    jioGstLedgerSettings.TaxRate = sqliteDataReader.IsDBNull(0) ? null : sqliteDataReader.GetString(0);
+                                    // A NULL text column is read as null.
+                                    jioGstLedgerSettings.SGST = sqliteDataReader.IsDBNull(1) ? null : sqliteDataReader.GetString(1);
+                                    jioGstLedgerSettings.CGST = sqliteDataReader.IsDBNull(2) ? null : sqliteDataReader.GetString(2);
+                                    jioGstLedgerSettings.IGST = sqliteDataReader.IsDBNull(3) ? null : sqliteDataReader.GetString(3);
+                                    jioGstLedgerSettings.CreatedBy = sqliteDataReader.IsDBNull(4) ? null : sqliteDataReader.GetString(4);
                                     DateTime CreatedDate;
                                     // An unparseable date gives DateTime.MinValue silently.
                                     DateTime.TryParse(sqliteDataReader.GetString(5), out CreatedDate);
