@@ -76,6 +76,7 @@ namespace LocalDbDataLayer.ECommerce.Jio
                             {
                                 //To save jioTcs
                                 dbCommand.CommandText = "INSERT INTO JioTcsLedgerMapping(JioTcsLedgerName, JioTcsLedgerValue, CreatedBy, CreatedDate) VALUES(@JioTcsLedgerName, @JioTcsLedgerValue, @CreatedBy, @CreatedDate)";
+                                dbCommand.Parameters.Clear();
 
                                 SQLiteParameter JioTcsLedgerName = dbCommand.CreateParameter();
                                 JioTcsLedgerName.ParameterName = "@JioTcsLedgerName";
@@ -175,12 +176,11 @@ namespace LocalDbDataLayer.ECommerce.Jio
                                 while (dbDataReader.Read())
                                 {
                                     var jioTcs = new JioTcsMapping();
-                                    jioTcs.JioTcsLedgerName = dbDataReader.GetString(0);
-                                    // Only the value column is checked for NULL, giving an empty
-                                    // string. A NULL name or CreatedBy still throws from
-                                    // GetString.
+                                    jioTcs.JioTcsLedgerName = dbDataReader.IsDBNull(0) ? null : dbDataReader.GetString(0);
+                                    // A NULL value is read as an empty string, and a NULL name or
+                                    // CreatedBy as null.
                                     jioTcs.JioTcsLedgerValue = dbDataReader.IsDBNull(1) ? String.Empty : dbDataReader.GetString(1);
-                                    jioTcs.CreatedBy = dbDataReader.GetString(2);
+                                    jioTcs.CreatedBy = dbDataReader.IsDBNull(2) ? null : dbDataReader.GetString(2);
 
                                     DateTime.TryParse(dbDataReader.GetString(3), out DateTime createdDate);
                                     jioTcs.CreatedDate = createdDate;
