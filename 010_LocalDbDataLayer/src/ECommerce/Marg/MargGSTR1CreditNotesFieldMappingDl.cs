@@ -70,6 +70,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             foreach (var margFieldMapping in margFieldMappings)
                             {
                                 cmd.CommandText = "INSERT INTO MargGSTR1CreditNotesFieldMapping(PririRaColumnName, MargColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @MargColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var pririRaColumnName = cmd.CreateParameter();
                                 pririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -164,11 +165,10 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (reader.Read())
                                 {
                                     var margFieldMapping = new MargFieldMapping();
-                                    // GetString needs a non-NULL text value, so every row must
-                                    // have all three text columns filled or the read throws.
-                                    margFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    margFieldMapping.MargColumnName = reader.GetString(1);
-                                    margFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A NULL in any of the three text columns is read as null.
+                                    margFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    margFieldMapping.MargColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    margFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
 
                                     DateTime createdDate;
                                     // If the stored date does not parse, TryParse leaves
