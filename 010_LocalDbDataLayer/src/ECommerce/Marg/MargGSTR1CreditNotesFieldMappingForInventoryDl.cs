@@ -63,6 +63,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
 							foreach (var margFieldMapping in margFieldMappings)
 							{
 								cmd.CommandText = "INSERT INTO MargGSTR1CreditNotesFieldMappingForInventory(PririRaColumnName, MargColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @MargColumnName, @CreatedBy, @CreatedDate)";
+								cmd.Parameters.Clear();
 								var pririRaColumnName = cmd.CreateParameter();
 								pririRaColumnName.ParameterName = "@PririRaColumnName";
 								pririRaColumnName.Value = margFieldMapping.PririRaColumnName;
@@ -141,10 +142,10 @@ namespace LocalDbDataLayer.ECommerce.Marg
 								while (reader.Read())
 								{
 									MargFieldMapping margFieldMapping = new MargFieldMapping();
-									// A NULL in any column throws here, and the whole read fails.
-									margFieldMapping.PririRaColumnName = reader.GetString(0);
-									margFieldMapping.MargColumnName = reader.GetString(1);
-									margFieldMapping.CreatedBy = reader.GetString(2);
+									// A NULL in a text column is read as null.
+									margFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+									margFieldMapping.MargColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+									margFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
 									// A CreatedDate that cannot be parsed becomes
 									// DateTime.MinValue.
 									DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
