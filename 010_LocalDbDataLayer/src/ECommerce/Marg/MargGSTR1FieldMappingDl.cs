@@ -70,6 +70,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 // The same command is reused for each mapping, with the insert
                                 // text assigned again on every pass.
                                 oCmd.CommandText = @"INSERT INTO MargGSTR1FieldMapping(PririRaColumnName, MargColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @MargColumnName, @CreatedBy, @CreatedDate)";
+                                oCmd.Parameters.Clear();
 
                                 var sqlParam = oCmd.CreateParameter();
 
@@ -160,9 +161,9 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (rdr.Read())
                                 {
                                     MargFieldMapping margFieldMapping = new MargFieldMapping();
-                                    margFieldMapping.PririRaColumnName = rdr.GetString(0);
-                                    margFieldMapping.MargColumnName = rdr.GetString(1);
-                                    margFieldMapping.CreatedBy = rdr.GetString(2);
+                                    margFieldMapping.PririRaColumnName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    margFieldMapping.MargColumnName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                                    margFieldMapping.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
                                     // A date string that does not parse yields DateTime.MinValue
                                     // instead of an exception, so the row is still returned.
                                     DateTime.TryParse(rdr.GetString(3), out DateTime createDate);
