@@ -149,6 +149,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             foreach (var setting in margSettings)
                             {
                                 cmd.CommandText = @"INSERT INTO MargGSTR1Settings(IsCommonCustomer, IsAccountingWithInventory, IncludeExemptedRecords, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IncludeExemptedRecords, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter sqlParameter_1 = cmd.CreateParameter();
                                 sqlParameter_1.ParameterName = "@IsCommonCustomer";
@@ -273,6 +274,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             foreach (var setting in margGstLedgerSettings)
                             {
                                 cmd.CommandText = @"INSERT INTO MargGSTR1GstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter sqlParameter_11 = cmd.CreateParameter();
                                 sqlParameter_11.ParameterName = "@TaxRate";
@@ -383,16 +385,16 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                     setting.IncludeExemptedRecords = reader.GetBoolean(2);
                                     setting.IsCommonSalesLedger = reader.GetBoolean(3);
                                     setting.IsCommonGstLedger = reader.GetBoolean(4);
-                                    setting.ShippingExpenseLedgerName = reader.GetString(5);
-                                    setting.StateName = reader.GetString(6);
-                                    setting.TaxRate = reader.GetString(7);
-                                    setting.VoucherType = reader.GetString(8);
-                                    setting.CustomerName = reader.GetString(9);
-                                    setting.SalesLedger = reader.GetString(10);
-                                    setting.SGST = reader.GetString(11);
-                                    setting.CGST = reader.GetString(12);
-                                    setting.IGST = reader.GetString(13);
-                                    setting.CreatedBy = reader.GetString(14);
+                                    setting.ShippingExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    setting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    setting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    setting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    setting.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    setting.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    setting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    setting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    setting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    setting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     // If the stored date cannot be parsed, TryParse leaves
                                     // createdDate at DateTime.MinValue, and no exception is
                                     // raised.
@@ -445,11 +447,11 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (reader.Read())
                                 {
                                     MargGstLedgerSettings setting = new MargGstLedgerSettings();
-                                    setting.TaxRate = reader.GetString(0);
-                                    setting.SGST = reader.GetString(1);
-                                    setting.CGST = reader.GetString(2);
-                                    setting.IGST = reader.GetString(3);
-                                    setting.CreatedBy = reader.GetString(4);
+                                    setting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    setting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    setting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    setting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    setting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     // An unparsable date becomes DateTime.MinValue, and reading
                                     // continues.
                                     DateTime.TryParse(reader.GetString(5), out var createdDate);
