@@ -124,6 +124,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                     "CreatedDate) VALUES(@IsCommonSupplier, @IsAccountingWithInventory, " +
                                     "@IncludeExemptedRecords, @IsCommonPurchaseLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @SupplierName, " +
                                     "@PurchaseLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var isCommonSupplier = cmd.CreateParameter();
                                 isCommonSupplier.ParameterName = "@IsCommonSupplier";
@@ -243,6 +244,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             {
                                 cmd.CommandText = "INSERT INTO MargGSTR2DebitNotesGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) " + 
                                     "VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var taxRate = cmd.CreateParameter();
                                 taxRate.ParameterName = "@TaxRate";
@@ -307,8 +309,8 @@ namespace LocalDbDataLayer.ECommerce.Marg
         }
 
         /// <summary>
-        /// Returns an empty list, never null, when nothing has been saved. All text columns must be
-        /// non-NULL, because GetString throws on NULL.
+        /// Returns an empty list, never null, when nothing has been saved. A NULL text column is
+        /// read as null.
         /// </summary>
         public List<MargGSTR2Settings> GetMargGSTR2DebitNotesSettings()
         {
@@ -340,16 +342,16 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                     margSetting.IncludeExemptedRecords = reader.GetBoolean(2);
                                     margSetting.IsCommonPurchaseLedger = reader.GetBoolean(3);
                                     margSetting.IsCommonGstLedger = reader.GetBoolean(4);
-                                    margSetting.ShippingExpenseLedgerName = reader.GetString(5);
-                                    margSetting.StateName = reader.GetString(6);
-                                    margSetting.TaxRate = reader.GetString(7);
-                                    margSetting.VoucherType = reader.GetString(8);
-                                    margSetting.SupplierName = reader.GetString(9);
-                                    margSetting.PurchaseLedger = reader.GetString(10);
-                                    margSetting.SGST = reader.GetString(11);
-                                    margSetting.CGST = reader.GetString(12);
-                                    margSetting.IGST = reader.GetString(13);
-                                    margSetting.CreatedBy = reader.GetString(14);
+                                    margSetting.ShippingExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    margSetting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    margSetting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    margSetting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    margSetting.SupplierName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    margSetting.PurchaseLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    margSetting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    margSetting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    margSetting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    margSetting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
 
                                     DateTime createdDate;
                                     // If the stored date does not parse, createdDate stays at
@@ -397,11 +399,11 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (reader.Read())
                                 {
                                     var margGstLedgerSetting = new MargGstLedgerSettings();
-                                    margGstLedgerSetting.TaxRate = reader.GetString(0);
-                                    margGstLedgerSetting.SGST = reader.GetString(1);
-                                    margGstLedgerSetting.CGST = reader.GetString(2);
-                                    margGstLedgerSetting.IGST = reader.GetString(3);
-                                    margGstLedgerSetting.CreatedBy = reader.GetString(4);
+                                    margGstLedgerSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    margGstLedgerSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    margGstLedgerSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    margGstLedgerSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    margGstLedgerSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
 
                                     DateTime createdDate;
                                     DateTime.TryParse(reader.GetString(5), out createdDate);
