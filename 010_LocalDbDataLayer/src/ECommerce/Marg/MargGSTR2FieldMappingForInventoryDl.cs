@@ -92,6 +92,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             {
                                 command.CommandText = "INSERT INTO MargGSTR2FieldMappingForInventory (PririRaColumnName, MargColumnName, CreatedBy, CreatedDate) " +
                                                         "VALUES(@PririRaColumnName, @MargColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 command.Parameters.Add(new SQLiteParameter("@PririRaColumnName", item.PririRaColumnName));
                                 command.Parameters.Add(new SQLiteParameter("@MargColumnName", item.MargColumnName));
@@ -177,11 +178,10 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (rdr.Read())
                                 {
                                     var margGSTR2FieldMapping = new MargFieldMapping();
-                                    // GetString throws if the column is NULL, and that exception
-                                    // goes to the catch below.
-                                    margGSTR2FieldMapping.PririRaColumnName = rdr.GetString(0);
-                                    margGSTR2FieldMapping.MargColumnName = rdr.GetString(1);
-                                    margGSTR2FieldMapping.CreatedBy = rdr.GetString(2);
+                                    // A NULL text column is read as null.
+                                    margGSTR2FieldMapping.PririRaColumnName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    margGSTR2FieldMapping.MargColumnName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                                    margGSTR2FieldMapping.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
                                     DateTime createdDate;
                                     // If the stored text does not parse, createdDate stays
                                     // DateTime.MinValue and no error is raised.
