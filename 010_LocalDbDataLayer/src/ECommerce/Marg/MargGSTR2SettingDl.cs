@@ -114,6 +114,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             foreach (var setting in margSettings)
                             {
                                 cmd.CommandText = "INSERT INTO MargGSTR2Settings(IsCommonSupplier, IsAccountingWithInventory, IncludeExemptedRecords, IsCommonPurchaseLedger, IsCommonGstLedger, ShippingExpenseLedgerName, State, TaxRate, VoucherType, SupplierName, PurchaseLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonSupplier, @IsAccountingWithInventory, @IncludeExemptedRecords, @IsCommonPurchaseLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @State, @TaxRate, @VoucherType, @SupplierName, @PurchaseLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var param = cmd.CreateParameter();
                                 param.ParameterName = "@IsCommonSupplier";
@@ -231,6 +232,7 @@ namespace LocalDbDataLayer.ECommerce.Marg
                             foreach (var ledgerSetting in margGstLedgerSettings)
                             {
                                 cmd.CommandText = "INSERT INTO MargGSTR2GstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var param = cmd.CreateParameter();
                                 param.ParameterName = "@TaxRate";
@@ -336,16 +338,16 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                     margSetting.IncludeExemptedRecords = sqLiteDataReader.GetBoolean(2);
                                     margSetting.IsCommonPurchaseLedger = sqLiteDataReader.GetBoolean(3);
                                     margSetting.IsCommonGstLedger = sqLiteDataReader.GetBoolean(4);
-                                    margSetting.ShippingExpenseLedgerName = sqLiteDataReader.GetString(5);
-                                    margSetting.StateName = sqLiteDataReader.GetString(6);
-                                    margSetting.TaxRate = sqLiteDataReader.GetString(7);
-                                    margSetting.VoucherType = sqLiteDataReader.GetString(8);
-                                    margSetting.SupplierName = sqLiteDataReader.GetString(9);
-                                    margSetting.PurchaseLedger = sqLiteDataReader.GetString(10);
-                                    margSetting.SGST = sqLiteDataReader.GetString(11);
-                                    margSetting.CGST = sqLiteDataReader.GetString(12);
-                                    margSetting.IGST = sqLiteDataReader.GetString(13);
-                                    margSetting.CreatedBy = sqLiteDataReader.GetString(14);
+                                    margSetting.ShippingExpenseLedgerName = sqLiteDataReader.IsDBNull(5) ? null : sqLiteDataReader.GetString(5);
+                                    margSetting.StateName = sqLiteDataReader.IsDBNull(6) ? null : sqLiteDataReader.GetString(6);
+                                    margSetting.TaxRate = sqLiteDataReader.IsDBNull(7) ? null : sqLiteDataReader.GetString(7);
+                                    margSetting.VoucherType = sqLiteDataReader.IsDBNull(8) ? null : sqLiteDataReader.GetString(8);
+                                    margSetting.SupplierName = sqLiteDataReader.IsDBNull(9) ? null : sqLiteDataReader.GetString(9);
+                                    margSetting.PurchaseLedger = sqLiteDataReader.IsDBNull(10) ? null : sqLiteDataReader.GetString(10);
+                                    margSetting.SGST = sqLiteDataReader.IsDBNull(11) ? null : sqLiteDataReader.GetString(11);
+                                    margSetting.CGST = sqLiteDataReader.IsDBNull(12) ? null : sqLiteDataReader.GetString(12);
+                                    margSetting.IGST = sqLiteDataReader.IsDBNull(13) ? null : sqLiteDataReader.GetString(13);
+                                    margSetting.CreatedBy = sqLiteDataReader.IsDBNull(14) ? null : sqLiteDataReader.GetString(14);
                                     DateTime ledgerDate;
                                     // If the stored text does not parse, TryParse leaves
                                     // ledgerDate at DateTime.MinValue and no error is raised, so a
@@ -396,11 +398,11 @@ namespace LocalDbDataLayer.ECommerce.Marg
                                 while (sqLiteDataReader.Read())
                                 {
                                     var margGstLedgerSetting = new MargGstLedgerSettings();
-                                    margGstLedgerSetting.TaxRate = sqLiteDataReader.GetString(0);
-                                    margGstLedgerSetting.SGST = sqLiteDataReader.GetString(1);
-                                    margGstLedgerSetting.CGST = sqLiteDataReader.GetString(2);
-                                    margGstLedgerSetting.IGST = sqLiteDataReader.GetString(3);
-                                    margGstLedgerSetting.CreatedBy = sqLiteDataReader.GetString(4);
+                                    margGstLedgerSetting.TaxRate = sqLiteDataReader.IsDBNull(0) ? null : sqLiteDataReader.GetString(0);
+                                    margGstLedgerSetting.SGST = sqLiteDataReader.IsDBNull(1) ? null : sqLiteDataReader.GetString(1);
+                                    margGstLedgerSetting.CGST = sqLiteDataReader.IsDBNull(2) ? null : sqLiteDataReader.GetString(2);
+                                    margGstLedgerSetting.IGST = sqLiteDataReader.IsDBNull(3) ? null : sqLiteDataReader.GetString(3);
+                                    margGstLedgerSetting.CreatedBy = sqLiteDataReader.IsDBNull(4) ? null : sqLiteDataReader.GetString(4);
                                     DateTime ledgerDate;
                                     // An unparsable stored date becomes DateTime.MinValue rather
                                     // than an error.
