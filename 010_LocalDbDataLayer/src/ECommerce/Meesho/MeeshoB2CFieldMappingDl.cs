@@ -72,6 +72,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                             foreach (var meeshoFieldMapping in meeshoFieldMappings)
                             {
                                 localDbCmd.CommandText = "INSERT INTO MeeshoB2CFieldMapping(PririRaColumnName, MeeshoColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @MeeshoColumnName, @CreatedBy, @CreatedDate)";
+                                localDbCmd.Parameters.Clear();
 
                                 SQLiteParameter pPririRaColumnName = localDbCmd.CreateParameter();
                                 pPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -146,7 +147,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
 
         /// <summary>
         /// Returns every mapping in storage order, or an empty list when there are none. A NULL in
-        /// any column makes GetString throw and fails the whole read.
+        /// a text column is read as null.
         /// </summary>
         public List<MeeshoFieldMapping> GetMeeshoB2CFieldMappings()
         {
@@ -172,9 +173,9 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                                 {
                                     MeeshoFieldMapping meeshoFieldMapping = new MeeshoFieldMapping();
                                     {
-                                        meeshoFieldMapping.PririRaColumnName = localDbReader.GetString(0);
-                                        meeshoFieldMapping.MeeshoColumnName = localDbReader.GetString(1);
-                                        meeshoFieldMapping.CreatedBy = localDbReader.GetString(2);
+                                        meeshoFieldMapping.PririRaColumnName = localDbReader.IsDBNull(0) ? null : localDbReader.GetString(0);
+                                        meeshoFieldMapping.MeeshoColumnName = localDbReader.IsDBNull(1) ? null : localDbReader.GetString(1);
+                                        meeshoFieldMapping.CreatedBy = localDbReader.IsDBNull(2) ? null : localDbReader.GetString(2);
                                         DateTime createdDate;
                                         // An unparseable date gives DateTime.MinValue instead of
                                         // an error.
