@@ -106,6 +106,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                             foreach(var meeshoSetting in meeshoSettings)
                             {
                                 comm.CommandText = "INSERT INTO MeeshoB2CSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, GiftWrapExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @GiftWrapExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                comm.Parameters.Clear();
 
                                 var prmIsCommonCustomer = comm.CreateParameter();
                                 prmIsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -224,6 +225,7 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                             foreach (var meeshoGstLedgerSetting in meeshoGstLedgerSettings)
                             {
                                 comm.CommandText = "INSERT INTO MeeshoB2CGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                comm.Parameters.Clear();
 
                                 var prmTaxRate = comm.CreateParameter();
                                 prmTaxRate.ParameterName = "@TaxRate";
@@ -318,20 +320,19 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                                     meeshoSetting.IsAccountingWithInventory = reader.GetBoolean(1);
                                     meeshoSetting.IsCommonSalesLedger = reader.GetBoolean(2);
                                     meeshoSetting.IsCommonGstLedger = reader.GetBoolean(3);
-                                    // GetString throws on a NULL column. Any setting saved with a
-                                    // null text value therefore makes the whole read fail, and
-                                    // that error is logged and rethrown.
-                                    meeshoSetting.ShippingExpenseLedgerName = reader.GetString(4);
-                                    meeshoSetting.GiftWrapExpenseLedgerName = reader.GetString(5);
-                                    meeshoSetting.StateName = reader.GetString(6);
-                                    meeshoSetting.TaxRate = reader.GetString(7);
-                                    meeshoSetting.VoucherType = reader.GetString(8);
-                                    meeshoSetting.CustomerName = reader.GetString(9);
-                                    meeshoSetting.SalesLedger = reader.GetString(10);
-                                    meeshoSetting.SGST = reader.GetString(11);
-                                    meeshoSetting.CGST = reader.GetString(12);
-                                    meeshoSetting.IGST = reader.GetString(13);
-                                    meeshoSetting.CreatedBy = reader.GetString(14);
+                                    // A setting saved with a null text value is read back with null
+                                    // there.
+                                    meeshoSetting.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    meeshoSetting.GiftWrapExpenseLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    meeshoSetting.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    meeshoSetting.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    meeshoSetting.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    meeshoSetting.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    meeshoSetting.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    meeshoSetting.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    meeshoSetting.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    meeshoSetting.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    meeshoSetting.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     // The date comes back as text. If it does not parse, TryParse
                                     // leaves createdDate at DateTime.MinValue, and no error is
                                     // raised.
@@ -374,11 +375,11 @@ namespace LocalDbDataLayer.ECommerce.Meesho
                                     MeeshoGstLedgerSettings meeshoGstLedgerSetting = new MeeshoGstLedgerSettings();
                                     // Indexes follow the SELECT order: 0 is TaxRate, through 5 is
                                     // CreatedDate.
-                                    meeshoGstLedgerSetting.TaxRate = reader.GetString(0);
-                                    meeshoGstLedgerSetting.SGST = reader.GetString(1);
-                                    meeshoGstLedgerSetting.CGST = reader.GetString(2);
-                                    meeshoGstLedgerSetting.IGST = reader.GetString(3);
-                                    meeshoGstLedgerSetting.CreatedBy = reader.GetString(4);
+                                    meeshoGstLedgerSetting.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    meeshoGstLedgerSetting.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    meeshoGstLedgerSetting.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    meeshoGstLedgerSetting.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    meeshoGstLedgerSetting.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     // An unparsable stored date becomes DateTime.MinValue rather
                                     // than an error.
                                     DateTime.TryParse(reader.GetString(5), out DateTime createdDate);
