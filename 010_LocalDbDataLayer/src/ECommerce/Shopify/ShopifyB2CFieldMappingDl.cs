@@ -73,6 +73,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                             foreach (var ShopifyFieldMapping in ShopifyFieldMappings)
                             {
                                 sqLiteCommand.CommandText = @"INSERT INTO ShopifyB2CFieldMapping(PririRaColumnName, ShopifyColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @ShopifyColumnName, @CreatedBy, @CreatedDate)";
+                                sqLiteCommand.Parameters.Clear();
 
                                 var parameterStoreName = sqLiteCommand.CreateParameter();
                                 parameterStoreName.ParameterName = "@PririRaColumnName";
@@ -163,12 +164,11 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                                 while (sqLiteDataReader.Read())
                                 {
                                     var ShopifyFieldMapping = new ShopifyFieldMapping();
-                                    // These columns are read with no NULL check. A mapping saved
-                                    // with a null column name or user name makes GetString throw,
-                                    // and the whole read fails.
-                                    ShopifyFieldMapping.PririRaColumnName = sqLiteDataReader.GetString(0);
-                                    ShopifyFieldMapping.ShopifyColumnName = sqLiteDataReader.GetString(1);
-                                    ShopifyFieldMapping.CreatedBy = sqLiteDataReader.GetString(2);
+                                    // A mapping saved with a null column name or user name is read
+                                    // back with null there.
+                                    ShopifyFieldMapping.PririRaColumnName = sqLiteDataReader.IsDBNull(0) ? null : sqLiteDataReader.GetString(0);
+                                    ShopifyFieldMapping.ShopifyColumnName = sqLiteDataReader.IsDBNull(1) ? null : sqLiteDataReader.GetString(1);
+                                    ShopifyFieldMapping.CreatedBy = sqLiteDataReader.IsDBNull(2) ? null : sqLiteDataReader.GetString(2);
                                     // If the date cannot be parsed, CreatedDate is set to
                                     // DateTime.MinValue.
                                     DateTime.TryParse(sqLiteDataReader.GetString(3), out DateTime createdDate);
