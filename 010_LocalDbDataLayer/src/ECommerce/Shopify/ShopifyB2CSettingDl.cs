@@ -136,6 +136,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                             foreach (var shopifySetting in ShopifySettings)
                             {
                                 localDbCmd.CommandText = "INSERT INTO ShopifyB2CSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, GiftWrapExpenseLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @GiftWrapExpenseLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                localDbCmd.Parameters.Clear();
 
                                 SQLiteParameter pIsCommonCustomer = localDbCmd.CreateParameter();
                                 pIsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -260,6 +261,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                             foreach (var shopifyGstLedger in ShopifyGstLedgerSettings)
                             {
                                 localDbCmd.CommandText = "INSERT INTO ShopifyB2CGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                localDbCmd.Parameters.Clear();
 
                                 SQLiteParameter pTaxRate = localDbCmd.CreateParameter();
                                 pTaxRate.ParameterName = "@TaxRate";
@@ -357,24 +359,23 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                                     ShopifySettings shopifySetting = new ShopifySettings();
                                     {
                                         // The ordinals follow the SELECT column list above. Every
-                                        // column is read as non-null, so a row holding NULL in any
-                                        // of them makes GetBoolean or GetString throw, and the
-                                        // whole read fails.
+                                        // text column stored as NULL is read as null, while a NULL flag
+                                        // makes GetBoolean throw and the whole read fail.
                                         shopifySetting.IsCommonCustomer = localDbReader.GetBoolean(0);
                                         shopifySetting.IsAccountingWithInventory = localDbReader.GetBoolean(1);
                                         shopifySetting.IsCommonSalesLedger = localDbReader.GetBoolean(2);
                                         shopifySetting.IsCommonGstLedger = localDbReader.GetBoolean(3);
-                                        shopifySetting.ShippingExpenseLedgerName = localDbReader.GetString(4);
-                                        shopifySetting.GiftWrapExpenseLedgerName = localDbReader.GetString(5);
-                                        shopifySetting.StateName = localDbReader.GetString(6);
-                                        shopifySetting.TaxRate = localDbReader.GetString(7);
-                                        shopifySetting.VoucherType = localDbReader.GetString(8);
-                                        shopifySetting.CustomerName = localDbReader.GetString(9);
-                                        shopifySetting.SalesLedger = localDbReader.GetString(10);
-                                        shopifySetting.SGST = localDbReader.GetString(11);
-                                        shopifySetting.CGST = localDbReader.GetString(12);
-                                        shopifySetting.IGST = localDbReader.GetString(13);
-                                        shopifySetting.CreatedBy = localDbReader.GetString(14);
+                                        shopifySetting.ShippingExpenseLedgerName = localDbReader.IsDBNull(4) ? null : localDbReader.GetString(4);
+                                        shopifySetting.GiftWrapExpenseLedgerName = localDbReader.IsDBNull(5) ? null : localDbReader.GetString(5);
+                                        shopifySetting.StateName = localDbReader.IsDBNull(6) ? null : localDbReader.GetString(6);
+                                        shopifySetting.TaxRate = localDbReader.IsDBNull(7) ? null : localDbReader.GetString(7);
+                                        shopifySetting.VoucherType = localDbReader.IsDBNull(8) ? null : localDbReader.GetString(8);
+                                        shopifySetting.CustomerName = localDbReader.IsDBNull(9) ? null : localDbReader.GetString(9);
+                                        shopifySetting.SalesLedger = localDbReader.IsDBNull(10) ? null : localDbReader.GetString(10);
+                                        shopifySetting.SGST = localDbReader.IsDBNull(11) ? null : localDbReader.GetString(11);
+                                        shopifySetting.CGST = localDbReader.IsDBNull(12) ? null : localDbReader.GetString(12);
+                                        shopifySetting.IGST = localDbReader.IsDBNull(13) ? null : localDbReader.GetString(13);
+                                        shopifySetting.CreatedBy = localDbReader.IsDBNull(14) ? null : localDbReader.GetString(14);
                                         DateTime createdDate;
                                         // If the stored date text cannot be parsed, TryParse
                                         // leaves createdDate at DateTime.MinValue. The row is
@@ -401,7 +402,7 @@ namespace LocalDbDataLayer.ECommerce.Shopify
 
         /// <summary>
         /// Returns all GST ledger rows as a list, which is empty when none are stored. The reads
-        /// follow the same non-null and date rules as the main settings.
+        /// follow the same NULL and date rules as the main settings.
         /// </summary>
         public List<ShopifyGstLedgerSettings> GetShopifyB2CGstLedgerSettings()
         {
@@ -427,11 +428,11 @@ namespace LocalDbDataLayer.ECommerce.Shopify
                                     ShopifyGstLedgerSettings shopifyGstLedgerSetting = new ShopifyGstLedgerSettings();
                                     {
                                         // The ordinals match the column order of the SELECT above.
-                                        shopifyGstLedgerSetting.TaxRate = localDbReader.GetString(0);
-                                        shopifyGstLedgerSetting.SGST = localDbReader.GetString(1);
-                                        shopifyGstLedgerSetting.CGST = localDbReader.GetString(2);
-                                        shopifyGstLedgerSetting.IGST = localDbReader.GetString(3);
-                                        shopifyGstLedgerSetting.CreatedBy = localDbReader.GetString(4);
+                                        shopifyGstLedgerSetting.TaxRate = localDbReader.IsDBNull(0) ? null : localDbReader.GetString(0);
+                                        shopifyGstLedgerSetting.SGST = localDbReader.IsDBNull(1) ? null : localDbReader.GetString(1);
+                                        shopifyGstLedgerSetting.CGST = localDbReader.IsDBNull(2) ? null : localDbReader.GetString(2);
+                                        shopifyGstLedgerSetting.IGST = localDbReader.IsDBNull(3) ? null : localDbReader.GetString(3);
+                                        shopifyGstLedgerSetting.CreatedBy = localDbReader.IsDBNull(4) ? null : localDbReader.GetString(4);
                                         DateTime createdDate;
                                         DateTime.TryParse(localDbReader.GetString(5), out createdDate);
                                         shopifyGstLedgerSetting.CreatedDate = createdDate;
