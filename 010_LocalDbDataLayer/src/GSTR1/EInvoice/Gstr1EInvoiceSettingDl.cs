@@ -99,6 +99,7 @@ namespace LocalDbDataLayer.GSTR1.EInvoice
                                     // string, so null and empty do not round-trip as different
                                     // values.
                                     sqLiteCommand.CommandText = @"INSERT INTO GSTR1EInvoiceSalesLedgerSettings(State, Sales0Pct, Sales3Pct, Sales5Pct, Sales12Pct, Sales18Pct,  Sales28Pct, CreatedBy, CreatedDate) VALUES(@State, @Sales0Pct, @Sales3Pct, @Sales5Pct, @Sales12Pct, @Sales18Pct, @Sales28Pct, @CreatedBy, @CreatedDate)";
+                                    sqLiteCommand.Parameters.Clear();
 
                                     var parameterState = sqLiteCommand.CreateParameter();
                                     parameterState.ParameterName = "@State";
@@ -161,6 +162,7 @@ namespace LocalDbDataLayer.GSTR1.EInvoice
                                     // The table name is singular, unlike the sales table. Keep it
                                     // exactly as written in all three methods.
                                     sqLiteCommand.CommandText = @"INSERT INTO GSTR1EInvoiceTaxLedgerSetting(TaxType, Rate3Pct, Rate5Pct, Rate12Pct, Rate18Pct,  Rate28Pct, Cess, CreatedBy, CreatedDate) VALUES(@TaxType, @Rate3Pct, @Rate5Pct, @Rate12Pct, @Rate18Pct, @Rate28Pct, @Cess, @CreatedBy, @CreatedDate)";
+                                    sqLiteCommand.Parameters.Clear();
 
                                     var parameterTaxType = sqLiteCommand.CreateParameter();
                                     parameterTaxType.ParameterName = "@TaxType";
