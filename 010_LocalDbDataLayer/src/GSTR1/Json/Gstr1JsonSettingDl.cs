@@ -81,10 +81,11 @@ namespace LocalDbDataLayer.GSTR1.Json
                             {
                                 foreach (var gstr1JsonSalesLedgerSetting in gstr1JsonSetting.Gstr1JsonSalesLedgerSettings)
                                 {
-                                    // One command object is reused for every row. Only CommandText
-                                    // is set again on each pass, and parameters are added to it
+                                    // One command object is reused for every row. CommandText is set
+                                    // again on each pass, and its parameters are cleared and added again
                                     // inside the loop.
                                     command.CommandText = "INSERT INTO GSTR1JsonSalesLedgerSettings(State, Sales0Pct, Sales3Pct, Sales5Pct, Sales12Pct, Sales18Pct,  Sales28Pct, CreatedBy, CreatedDate) VALUES(@State, @Sales0Pct, @Sales3Pct, @Sales5Pct, @Sales12Pct, @Sales18Pct, @Sales28Pct, @CreatedBy, @CreatedDate)";
+                                    command.Parameters.Clear();
                                     var stateParam = command.CreateParameter();
                                     stateParam.ParameterName = "@State";
                                     stateParam.Value = gstr1JsonSalesLedgerSetting.State;
@@ -147,6 +148,7 @@ namespace LocalDbDataLayer.GSTR1.Json
                                     // Tax rows have no 0% column and add a Cess column. Sales rows
                                     // instead carry State and a 0% column.
                                     command.CommandText = "INSERT INTO GSTR1JsonTaxLedgerSetting(TaxType, Rate3Pct, Rate5Pct, Rate12Pct, Rate18Pct,  Rate28Pct, Cess, CreatedBy, CreatedDate) VALUES(@TaxType, @Rate3Pct, @Rate5Pct, @Rate12Pct, @Rate18Pct, @Rate28Pct, @Cess, @CreatedBy, @CreatedDate)";
+                                    command.Parameters.Clear();
                                     var taxTypeParam = command.CreateParameter();
                                     taxTypeParam.ParameterName = "@TaxType";
                                     taxTypeParam.Value = gstr1JsonTaxLedgerSetting.TaxType;
