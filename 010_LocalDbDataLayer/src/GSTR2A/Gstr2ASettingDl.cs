@@ -89,6 +89,7 @@ namespace LocalDbDataLayer.GSTR2A
                                     // all rows of both tables in this call, so the parameter list
                                     // keeps growing.
                                     sqliteCommand.CommandText = @"INSERT INTO GSTR2APurchaseLedgerSettings(State, Purchase0Pct, Purchase3Pct, Purchase5Pct, Purchase12Pct, Purchase18Pct,  Purchase28Pct, CreatedBy, CreatedDate) VALUES(@State, @Purchase0Pct, @Purchase3Pct, @Purchase5Pct, @Purchase12Pct, @Purchase18Pct, @Purchase28Pct, @CreatedBy, @CreatedDate)";
+                                    sqliteCommand.Parameters.Clear();
 
                                     var state = sqliteCommand.CreateParameter();
                                     state.ParameterName = "@State";
@@ -148,6 +149,7 @@ namespace LocalDbDataLayer.GSTR2A
                                     // Column order here must match the SELECT in
                                     // GetGstr2ASettings, because the reader maps columns by index.
                                     sqliteCommand.CommandText = @"INSERT INTO GSTR2ATaxLedgerSetting(TaxType, Rate3Pct, Rate5Pct, Rate12Pct, Rate18Pct,  Rate28Pct, Cess, CreatedBy, CreatedDate) VALUES(@TaxType, @Rate3Pct, @Rate5Pct, @Rate12Pct, @Rate18Pct, @Rate28Pct, @Cess, @CreatedBy, @CreatedDate)";
+                                    sqliteCommand.Parameters.Clear();
 
                                     var taxType = sqliteCommand.CreateParameter();
                                     taxType.ParameterName = "@TaxType";
