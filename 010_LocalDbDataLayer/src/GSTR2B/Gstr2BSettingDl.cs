@@ -78,6 +78,7 @@ namespace LocalDbDataLayer.GSTR2B
                                     // All seven columns are TEXT, so the values saved per rate are
                                     // strings, not numbers.
                                     cmd.CommandText = "INSERT INTO GSTR2BPurchaseLedgerSettings(State, Purchase0Pct, Purchase3Pct, Purchase5Pct, Purchase12Pct, Purchase18Pct,  Purchase28Pct, CreatedBy, CreatedDate) VALUES(@State, @Purchase0Pct, @Purchase3Pct, @Purchase5Pct, @Purchase12Pct, @Purchase18Pct, @Purchase28Pct, @CreatedBy, @CreatedDate)";
+                                    cmd.Parameters.Clear();
 
                                     SQLiteParameter gstrCompanyDealerTypeMapping = cmd.CreateParameter();
                                     gstrCompanyDealerTypeMapping.ParameterName = "@State";
@@ -141,6 +142,7 @@ namespace LocalDbDataLayer.GSTR2B
                                     // instead, so the seven values line up differently from the
                                     // purchase rows.
                                     cmd.CommandText = "INSERT INTO GSTR2BTaxLedgerSetting(TaxType, Rate3Pct, Rate5Pct, Rate12Pct, Rate18Pct,  Rate28Pct, Cess, CreatedBy, CreatedDate) VALUES(@TaxType, @Rate3Pct, @Rate5Pct, @Rate12Pct, @Rate18Pct, @Rate28Pct, @Cess, @CreatedBy, @CreatedDate)";
+                                    cmd.Parameters.Clear();
 
                                     SQLiteParameter gstrCompanyDealerTypeMapping = cmd.CreateParameter();
                                     gstrCompanyDealerTypeMapping.ParameterName = "@TaxType";
