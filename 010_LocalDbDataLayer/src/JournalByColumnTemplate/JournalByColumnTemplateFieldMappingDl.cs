@@ -114,6 +114,7 @@ namespace LocalDbDataLayer.JournalByColumnTemplate
                                 // One command object is reused across the loop, so each pass sets
                                 // the same four parameter names again.
                                 cmd.CommandText = @"INSERT INTO JournalByColumnTemplateFieldMapping(PririRaColumnName, JournalByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JournalByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 var parameterPririRaColumnName = cmd.CreateParameter();
                                 parameterPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -202,12 +203,11 @@ namespace LocalDbDataLayer.JournalByColumnTemplate
                                 while (dr.Read())
                                 {
                                     JournalByColumnTemplateFieldMapping journalByColumnTemplateFieldMapping = new JournalByColumnTemplateFieldMapping();
-                                    // GetString throws on a NULL column, for example a mapping
-                                    // saved with a null column name or user name, and that
-                                    // exception goes to the catch and is passed on.
-                                    journalByColumnTemplateFieldMapping.PririRaColumnName = dr.GetString(0);
-                                    journalByColumnTemplateFieldMapping.JournalByColumnTemplateColumnName = dr.GetString(1);
-                                    journalByColumnTemplateFieldMapping.CreatedBy = dr.GetString(2);
+                                    // A NULL column, for example a mapping saved with a null column
+                                    // name or user name, is read as null.
+                                    journalByColumnTemplateFieldMapping.PririRaColumnName = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    journalByColumnTemplateFieldMapping.JournalByColumnTemplateColumnName = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    journalByColumnTemplateFieldMapping.CreatedBy = dr.IsDBNull(2) ? null : dr.GetString(2);
                                     DateTime createdDate;
                                     // A date text that cannot be parsed turns into
                                     // DateTime.MinValue and is not treated as an error.
