@@ -123,6 +123,7 @@ namespace LocalDbDataLayer.JournalByRowTemplate
                             foreach (var journalByRowTemplateFieldMapping in JournalByRowTemplateFieldMappings)
                             {
                                 command.CommandText = @"INSERT INTO JournalByRowTemplateFieldMapping(PririRaColumnName, JournalByRowTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @JournalByRowTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var parameterPririRaColumnName = command.CreateParameter();
                                 parameterPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -210,9 +211,9 @@ namespace LocalDbDataLayer.JournalByRowTemplate
                                 while (reader.Read())
                                 {
                                     var gstr1FieldMapping = new JournalByRowTemplateFieldMapping();
-                                    gstr1FieldMapping.PririRaColumnName = reader.GetString(0);
-                                    gstr1FieldMapping.JournalByRowTemplateColumnName = reader.GetString(1);
-                                    gstr1FieldMapping.CreatedBy = reader.GetString(2);
+                                    gstr1FieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    gstr1FieldMapping.JournalByRowTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    gstr1FieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A date that does not parse becomes DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(3), out var createdDateTime);
                                     gstr1FieldMapping.CreatedDate = createdDateTime;
