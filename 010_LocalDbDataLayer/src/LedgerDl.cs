@@ -164,6 +164,7 @@ namespace LocalDbDataLayer
                             foreach (ILedgerNarrationEntity ledgerNarration in ledgerNarrationEntities)
                             {
                                 cmd.CommandText = @"INSERT INTO LedgerNarrationMap(LedgerName, Narration, Context, CreatedBy, CreatedDate) VALUES(@LedgerName, @Narration, @Context, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter ledgerNameParam = cmd.CreateParameter();
                                 ledgerNameParam.ParameterName = "@LedgerName";
