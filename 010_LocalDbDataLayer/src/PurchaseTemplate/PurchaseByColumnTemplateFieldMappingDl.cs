@@ -110,9 +110,10 @@ namespace LocalDbDataLayer.PurchaseTemplate
                         {
                             foreach(PurchaseByColumnTemplateFieldMapping purchaseByColumnTemplateFieldMapping in purchaseByColumnTemplateFieldMappings)
                             {
-                                // The command is reused across rows without clearing Parameters,
-                                // so each iteration adds another set of same-named parameters.
+                                // The command is reused across rows, and Parameters is cleared before
+                                // each iteration adds its set of parameters.
                                 cmd.CommandText = @"INSERT INTO PurchaseByColumnTemplateFieldMapping(PririRaColumnName, PurchaseByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @PurchaseByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter PririRaColumnNameParameter = cmd.CreateParameter();
                                 PririRaColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -196,11 +197,10 @@ namespace LocalDbDataLayer.PurchaseTemplate
                                 while (reader.Read())
                                 {
                                     PurchaseByColumnTemplateFieldMapping templateFieldMapping = new PurchaseByColumnTemplateFieldMapping();
-                                    // A NULL in any text column makes GetString throw, which fails
-                                    // the entire read.
-                                    templateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    templateFieldMapping.PurchaseByColumnTemplateColumnName = reader.GetString(1);
-                                    templateFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A NULL in a text column is read as null.
+                                    templateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    templateFieldMapping.PurchaseByColumnTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    templateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // An unparseable date silently becomes DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
                                     templateFieldMapping.CreatedDate = createdDate;
