@@ -109,9 +109,9 @@ namespace LocalDbDataLayer.PurchaseTemplate
                         {
                             foreach(PurchaseTemplateFieldMapping purchaseTemplateFieldMapping in purchaseTemplateFieldMappings)
                             {
-                                // Parameters accumulate on the reused command, because they are
-                                // not cleared per row.
+                                // Parameters on the reused command are cleared per row.
                                 cmd.CommandText = @"INSERT INTO PurchaseTemplateFieldMapping(PririRaColumnName, PurchaseTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @PurchaseTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter PririRaColumnNameParameter = cmd.CreateParameter();
                                 PririRaColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -192,10 +192,10 @@ namespace LocalDbDataLayer.PurchaseTemplate
                                 while (reader.Read())
                                 {
                                     PurchaseTemplateFieldMapping templateFieldMapping = new PurchaseTemplateFieldMapping();
-                                    // A stored NULL in any text column makes GetString throw.
-                                    templateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    templateFieldMapping.PurchaseTemplateColumnName = reader.GetString(1);
-                                    templateFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A stored NULL in a text column is read as null.
+                                    templateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    templateFieldMapping.PurchaseTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    templateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A failed parse leaves CreatedDate at DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
                                     templateFieldMapping.CreatedDate = createdDate;
