@@ -133,6 +133,7 @@ namespace LocalDbDataLayer.PurchaseTemplate
                             foreach (var purchaseTemplateSettings in purchaseTemplateSettingsList)
                             {
                                 command.CommandText = @"INSERT INTO PurchaseTemplateSettings(IsCommonSupplier, IsAccountingWithInventory, IsCommonPurchaseLedger, IsCommonGstLedger, ShippingExpenseLedgerName, CessLedgerName, State, TaxRate, VoucherType, SupplierName, PurchaseLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonSupplier, @IsAccountingWithInventory, @IsCommonPurchaseLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @CessLedgerName, @State, @TaxRate, @VoucherType, @SupplierName, @PurchaseLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var parameterIsCommonSupplier = command.CreateParameter();
                                 parameterIsCommonSupplier.ParameterName = "@IsCommonSupplier";
@@ -252,6 +253,7 @@ namespace LocalDbDataLayer.PurchaseTemplate
                             foreach (var purchaseTemplateGstLedgerSettings in purchaseTemplateGstLedgerSettingsList)
                             {
                                 command.CommandText = @"INSERT INTO PurchaseTemplateGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var parameterTaxRate = command.CreateParameter();
                                 parameterTaxRate.ParameterName = "@TaxRate";
@@ -375,11 +377,11 @@ namespace LocalDbDataLayer.PurchaseTemplate
                                 while (reader.Read())
                                 {
                                     var purchaseTemplateGstLedgerSettings = new PurchaseTemplateGstLedgerSettings();
-                                    purchaseTemplateGstLedgerSettings.TaxRate = reader.GetString(0);
-                                    purchaseTemplateGstLedgerSettings.SGST = reader.GetString(1);
-                                    purchaseTemplateGstLedgerSettings.CGST = reader.GetString(2);
-                                    purchaseTemplateGstLedgerSettings.IGST = reader.GetString(3);
-                                    purchaseTemplateGstLedgerSettings.CreatedBy = reader.GetString(4);
+                                    purchaseTemplateGstLedgerSettings.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    purchaseTemplateGstLedgerSettings.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    purchaseTemplateGstLedgerSettings.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    purchaseTemplateGstLedgerSettings.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    purchaseTemplateGstLedgerSettings.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     // If the stored date does not parse, TryParse leaves
                                     // DateTime.MinValue, so a bad date never stops the read.
                                     DateTime.TryParse(reader.GetString(5), out var createdDateTime);
@@ -431,17 +433,17 @@ namespace LocalDbDataLayer.PurchaseTemplate
                                     purchaseTemplateSettings.IsAccountingWithInventory = reader.GetBoolean(1);
                                     purchaseTemplateSettings.IsCommonPurchaseLedger = reader.GetBoolean(2);
                                     purchaseTemplateSettings.IsCommonGstLedger = reader.GetBoolean(3);
-                                    purchaseTemplateSettings.ShippingExpenseLedgerName = reader.GetString(4);
-                                    purchaseTemplateSettings.CessLedgerName = reader.GetString(5);
-                                    purchaseTemplateSettings.StateName = reader.GetString(6);
-                                    purchaseTemplateSettings.TaxRate = reader.GetString(7);
-                                    purchaseTemplateSettings.VoucherType = reader.GetString(8);
-                                    purchaseTemplateSettings.SupplierName = reader.GetString(9);
-                                    purchaseTemplateSettings.PurchaseLedger = reader.GetString(10);
-                                    purchaseTemplateSettings.SGST = reader.GetString(11);
-                                    purchaseTemplateSettings.CGST = reader.GetString(12);
-                                    purchaseTemplateSettings.IGST = reader.GetString(13);
-                                    purchaseTemplateSettings.CreatedBy = reader.GetString(14);
+                                    purchaseTemplateSettings.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    purchaseTemplateSettings.CessLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    purchaseTemplateSettings.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    purchaseTemplateSettings.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    purchaseTemplateSettings.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    purchaseTemplateSettings.SupplierName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    purchaseTemplateSettings.PurchaseLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    purchaseTemplateSettings.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    purchaseTemplateSettings.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    purchaseTemplateSettings.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    purchaseTemplateSettings.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     // A date that does not parse becomes DateTime.MinValue instead
                                     // of throwing.
                                     DateTime.TryParse(reader.GetString(15), out var createdDateTime);
