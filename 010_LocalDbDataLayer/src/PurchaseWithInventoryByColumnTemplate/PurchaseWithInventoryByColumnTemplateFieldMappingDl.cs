@@ -114,10 +114,10 @@ namespace LocalDbDataLayer.PurchaseWithInventoryByColumnTemplate
                             foreach(PurchaseWithInventoryByColumnTemplateFieldMapping PurchaseWithInventoryByColumnTemplateFieldMapping in PurchaseWithInventoryByColumnTemplateFieldMappings)
                             {
                                 // The same command object is reused for every row, and its
-                                // Parameters collection is not cleared between iterations. Each
-                                // pass adds four more parameters with names that are already
-                                // present.
+                                // Parameters collection is cleared between iterations before each
+                                // pass adds its four parameters.
                                 cmd.CommandText = @"INSERT INTO PurchaseWithInventoryByColumnTemplateFieldMapping(PririRaColumnName, PurchaseWithInventoryByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @PurchaseWithInventoryByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter PririRaColumnNameParameter = cmd.CreateParameter();
                                 PririRaColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -202,11 +202,11 @@ namespace LocalDbDataLayer.PurchaseWithInventoryByColumnTemplate
                                 while (reader.Read())
                                 {
                                     PurchaseWithInventoryByColumnTemplateFieldMapping templateFieldMapping = new PurchaseWithInventoryByColumnTemplateFieldMapping();
-                                    // GetString fails on NULL. A row stored with a null column
-                                    // name or a null userName makes the whole read throw.
-                                    templateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    templateFieldMapping.PurchaseWithInventoryByColumnTemplateColumnName = reader.GetString(1);
-                                    templateFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A row stored with a null column name or a null userName is read
+                                    // back with null there.
+                                    templateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    templateFieldMapping.PurchaseWithInventoryByColumnTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    templateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // If parsing fails, CreatedDate is left as DateTime.MinValue
                                     // and no error is raised.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
