@@ -111,6 +111,7 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                             foreach (var PurchaseWithInventoryTemplateFieldMapping in PurchaseWithInventoryTemplateFieldMappings)
                             {
                                 cmd.CommandText = "INSERT INTO PurchaseWithInventoryTemplateFieldMapping(PririRaColumnName, PurchaseWithInventoryTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @PurchaseWithInventoryTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 // Parameters are added again on every pass, so from the second
                                 // mapping on the command holds duplicate names; the insert relies
@@ -203,11 +204,11 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                                 while (reader.Read())
                                 {
                                     var PurchaseWithInventoryTemplateFieldMapping = new PurchaseWithInventoryTemplateFieldMapping();
-                                    // GetString throws on a NULL column, so a row stored with a
-                                    // null column name or user name makes the read fail.
-                                    PurchaseWithInventoryTemplateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    PurchaseWithInventoryTemplateFieldMapping.PurchaseWithInventoryTemplateColumnName = reader.GetString(1);
-                                    PurchaseWithInventoryTemplateFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A row stored with a null column name or user name is read back
+                                    // with null there.
+                                    PurchaseWithInventoryTemplateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    PurchaseWithInventoryTemplateFieldMapping.PurchaseWithInventoryTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    PurchaseWithInventoryTemplateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime createdDateTime;
                                     // A value that does not parse leaves CreatedDate at
                                     // DateTime.MinValue instead of failing the whole read.
