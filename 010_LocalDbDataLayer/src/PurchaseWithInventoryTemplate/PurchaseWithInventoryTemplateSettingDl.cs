@@ -140,6 +140,7 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                                 // The same command object is reused for every item, and its text
                                 // is set again on each pass.
                                 command.CommandText = "INSERT INTO PurchaseWithInventoryTemplateSettings(IsCommonSupplier, IsAccountingWithInventory, IsCommonPurchaseWithInventoryLedger, IsCommonGstLedger, ShippingExpenseLedgerName, CessLedgerName, State, TaxRate, VoucherType, SupplierName, PurchaseWithInventoryLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonSupplier, @IsAccountingWithInventory, @IsCommonPurchaseWithInventoryLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @CessLedgerName, @State, @TaxRate, @VoucherType, @SupplierName, @PurchaseWithInventoryLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter IsCommonSupplierParameter = command.CreateParameter();
                                 IsCommonSupplierParameter.ParameterName = "@IsCommonSupplier";
@@ -267,6 +268,7 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                             foreach (PurchaseWithInventoryTemplateGstLedgerSettings PurchaseWithInventoryTemplateGstLedgerSettings in PurchaseWithInventoryTemplateGstLedgerSettingsList)
                             {
                                 command.CommandText = "INSERT INTO PurchaseWithInventoryTemplateGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
                                 SQLiteParameter TaxRateParameter = command.CreateParameter();
                                 TaxRateParameter.ParameterName = "@TaxRate";
                                 TaxRateParameter.Value = PurchaseWithInventoryTemplateGstLedgerSettings.TaxRate;
@@ -411,11 +413,11 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                                 {
                                     PurchaseWithInventoryTemplateGstLedgerSettings PurchaseWithInventoryTemplateB2bGstLedgerSettings = new PurchaseWithInventoryTemplateGstLedgerSettings();
                                     // The indexes 0 to 5 follow the SELECT column list above.
-                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.TaxRate = reader.GetString(0);
-                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.SGST = reader.GetString(1);
-                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.CGST = reader.GetString(2);
-                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.IGST = reader.GetString(3);
-                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.CreatedBy = reader.GetString(4);
+                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    PurchaseWithInventoryTemplateB2bGstLedgerSettings.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     DateTime createdDate;
                                     // If the stored value cannot be parsed, TryParse sets
                                     // createdDate to DateTime.MinValue instead of throwing. The
@@ -478,17 +480,17 @@ namespace LocalDbDataLayer.PurchaseWithInventoryTemplate
                                     PurchaseWithInventoryTemplateB2bSettings.IsAccountingWithInventory = reader.GetBoolean(1);
                                     PurchaseWithInventoryTemplateB2bSettings.IsCommonPurchaseLedger = reader.GetBoolean(2);
                                     PurchaseWithInventoryTemplateB2bSettings.IsCommonGstLedger = reader.GetBoolean(3);
-                                    PurchaseWithInventoryTemplateB2bSettings.ShippingExpenseLedgerName = reader.GetString(4);
-                                    PurchaseWithInventoryTemplateB2bSettings.CessLedgerName = reader.GetString(5);
-                                    PurchaseWithInventoryTemplateB2bSettings.StateName = reader.GetString(6);
-                                    PurchaseWithInventoryTemplateB2bSettings.TaxRate = reader.GetString(7);
-                                    PurchaseWithInventoryTemplateB2bSettings.VoucherType = reader.GetString(8);
-                                    PurchaseWithInventoryTemplateB2bSettings.SupplierName = reader.GetString(9);
-                                    PurchaseWithInventoryTemplateB2bSettings.PurchaseLedger = reader.GetString(10);
-                                    PurchaseWithInventoryTemplateB2bSettings.SGST = reader.GetString(11);
-                                    PurchaseWithInventoryTemplateB2bSettings.CGST = reader.GetString(12);
-                                    PurchaseWithInventoryTemplateB2bSettings.IGST = reader.GetString(13);
-                                    PurchaseWithInventoryTemplateB2bSettings.CreatedBy = reader.GetString(14);
+                                    PurchaseWithInventoryTemplateB2bSettings.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    PurchaseWithInventoryTemplateB2bSettings.CessLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    PurchaseWithInventoryTemplateB2bSettings.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    PurchaseWithInventoryTemplateB2bSettings.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    PurchaseWithInventoryTemplateB2bSettings.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    PurchaseWithInventoryTemplateB2bSettings.SupplierName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    PurchaseWithInventoryTemplateB2bSettings.PurchaseLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    PurchaseWithInventoryTemplateB2bSettings.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    PurchaseWithInventoryTemplateB2bSettings.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    PurchaseWithInventoryTemplateB2bSettings.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    PurchaseWithInventoryTemplateB2bSettings.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     DateTime createdDate;
                                     // Same rule as the GST ledger read: if the date is
                                     // unparseable, CreatedDate becomes DateTime.MinValue and the
