@@ -93,6 +93,7 @@ namespace LocalDbDataLayer.PurchaseWithInventoryWithBatchByColumnTemplate
                             foreach (PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping in PurchaseWithInventoryWithBatchByColumnTemplateFieldMappings)
                             {
                                 command.CommandText = "INSERT INTO PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping(PririRaColumnName, PurchaseWithInventoryWithBatchByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @PurchaseWithInventoryWithBatchByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter pririRaColumnNameParam = command.CreateParameter();
                                 pririRaColumnNameParam.ParameterName = "@PririRaColumnName";
@@ -175,9 +176,9 @@ namespace LocalDbDataLayer.PurchaseWithInventoryWithBatchByColumnTemplate
                                 while (reader.Read())
                                 {
                                     PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping = new PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping();
-                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.PurchaseWithInventoryWithBatchByColumnTemplateColumnName = reader.GetString(1);
-                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.CreatedBy = reader.GetString(2);
+                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.PurchaseWithInventoryWithBatchByColumnTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    PurchaseWithInventoryWithBatchByColumnTemplateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A CreatedDate that cannot be parsed becomes
                                     // DateTime.MinValue instead of causing an error.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
