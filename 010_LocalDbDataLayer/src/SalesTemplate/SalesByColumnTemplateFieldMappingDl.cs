@@ -118,6 +118,7 @@ namespace LocalDbDataLayer.SalesTemplate
                             foreach (var mapping in salesByColumnTemplateFieldMappings)
                             {
                                 sqlite_cmd.CommandText = "INSERT INTO SalesByColumnTemplateFieldMapping(PririRaColumnName, SalesByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sqlite_cmd.Parameters.Clear();
 
                                 var pririraColumnNameParameter = sqlite_cmd.CreateParameter();
                                 pririraColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -202,11 +203,11 @@ namespace LocalDbDataLayer.SalesTemplate
                                 while (sqlite_datareader.Read())
                                 {
                                     var salesByColumnTemplateFieldMapping = new SalesByColumnTemplateFieldMapping();
-                                    // GetString throws when a column is NULL, for example a null
-                                    // userName saved by Add.
-                                    salesByColumnTemplateFieldMapping.PririRaColumnName = sqlite_datareader.GetString(0);
-                                    salesByColumnTemplateFieldMapping.SalesByColumnTemplateColumnName = sqlite_datareader.GetString(1);
-                                    salesByColumnTemplateFieldMapping.CreatedBy = sqlite_datareader.GetString(2);
+                                    // A NULL column, for example a null userName saved by Add, is
+                                    // read as null.
+                                    salesByColumnTemplateFieldMapping.PririRaColumnName = sqlite_datareader.IsDBNull(0) ? null : sqlite_datareader.GetString(0);
+                                    salesByColumnTemplateFieldMapping.SalesByColumnTemplateColumnName = sqlite_datareader.IsDBNull(1) ? null : sqlite_datareader.GetString(1);
+                                    salesByColumnTemplateFieldMapping.CreatedBy = sqlite_datareader.IsDBNull(2) ? null : sqlite_datareader.GetString(2);
                                     // Unparseable text leaves CreatedDate at DateTime.MinValue
                                     // instead of throwing.
                                     DateTime.TryParse(sqlite_datareader.GetString(3), out DateTime createdDate);
