@@ -115,6 +115,7 @@ namespace LocalDbDataLayer.SalesTemplate
                             foreach (var mapping in salesTemplateFieldMappings)
                             {
                                 sqlite_cmd.CommandText = "INSERT INTO SalesTemplateFieldMapping(PririRaColumnName, SalesTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sqlite_cmd.Parameters.Clear();
 
                                 var pririraColumnNameParameter = sqlite_cmd.CreateParameter();
                                 pririraColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -197,11 +198,10 @@ namespace LocalDbDataLayer.SalesTemplate
                                 while (sqlite_datareader.Read())
                                 {
                                     var salesTemplateFieldMapping = new SalesTemplateFieldMapping();
-                                    // A NULL column makes GetString throw, and that exception is
-                                    // logged and rethrown.
-                                    salesTemplateFieldMapping.PririRaColumnName = sqlite_datareader.GetString(0);
-                                    salesTemplateFieldMapping.SalesTemplateColumnName = sqlite_datareader.GetString(1);
-                                    salesTemplateFieldMapping.CreatedBy = sqlite_datareader.GetString(2);
+                                    // A NULL text column is read as null.
+                                    salesTemplateFieldMapping.PririRaColumnName = sqlite_datareader.IsDBNull(0) ? null : sqlite_datareader.GetString(0);
+                                    salesTemplateFieldMapping.SalesTemplateColumnName = sqlite_datareader.IsDBNull(1) ? null : sqlite_datareader.GetString(1);
+                                    salesTemplateFieldMapping.CreatedBy = sqlite_datareader.IsDBNull(2) ? null : sqlite_datareader.GetString(2);
                                     // Unparseable text leaves CreatedDate at DateTime.MinValue.
                                     DateTime.TryParse(sqlite_datareader.GetString(3), out DateTime createdDate);
                                     salesTemplateFieldMapping.CreatedDate = createdDate;
