@@ -126,6 +126,7 @@ namespace LocalDbDataLayer.SalesTemplate
                                 // parameters is added to it on each pass.
                                 command.CommandText = "INSERT INTO SalesTemplateSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesLedger, IsCommonGstLedger, ShippingExpenseLedgerName, CessLedgerName, State, TaxRate, VoucherType, CustomerName, SalesLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) " +
                                                  "VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @CessLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter isCommonCustomerParam = command.CreateParameter();
                                 isCommonCustomerParam.ParameterName = "@IsCommonCustomer";
@@ -244,6 +245,7 @@ namespace LocalDbDataLayer.SalesTemplate
                             {
                                 command.CommandText = "INSERT INTO SalesTemplateGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) " +
                                  "VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 SQLiteParameter taxRateParam = command.CreateParameter();
                                 taxRateParam.ParameterName = "@TaxRate";
@@ -368,13 +370,12 @@ namespace LocalDbDataLayer.SalesTemplate
                                 while (reader.Read())
                                 {
                                     SalesTemplateGstLedgerSettings salesTemplateGstLedgerSettings = new SalesTemplateGstLedgerSettings();
-                                    // GetString throws on a NULL column, so a row saved with a
-                                    // null property cannot be read back through this method.
-                                    salesTemplateGstLedgerSettings.TaxRate = reader.GetString(0);
-                                    salesTemplateGstLedgerSettings.SGST = reader.GetString(1);
-                                    salesTemplateGstLedgerSettings.CGST = reader.GetString(2);
-                                    salesTemplateGstLedgerSettings.IGST = reader.GetString(3);
-                                    salesTemplateGstLedgerSettings.CreatedBy = reader.GetString(4);
+                                    // A row saved with a null property is read back with null there.
+                                    salesTemplateGstLedgerSettings.TaxRate = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    salesTemplateGstLedgerSettings.SGST = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    salesTemplateGstLedgerSettings.CGST = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    salesTemplateGstLedgerSettings.IGST = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    salesTemplateGstLedgerSettings.CreatedBy = reader.IsDBNull(4) ? null : reader.GetString(4);
                                     // CreatedDate is read back as text. If parsing fails, TryParse
                                     // leaves DateTime.MinValue instead of throwing.
                                     DateTime.TryParse(reader.GetString(5), out DateTime createdDate);
@@ -431,17 +432,17 @@ namespace LocalDbDataLayer.SalesTemplate
                                     salesTemplateSettings.IsAccountingWithInventory = reader.GetBoolean(1);
                                     salesTemplateSettings.IsCommonSalesLedger = reader.GetBoolean(2);
                                     salesTemplateSettings.IsCommonGstLedger = reader.GetBoolean(3);
-                                    salesTemplateSettings.ShippingExpenseLedgerName = reader.GetString(4);
-                                    salesTemplateSettings.CessLedgerName = reader.GetString(5);
-                                    salesTemplateSettings.StateName = reader.GetString(6);
-                                    salesTemplateSettings.TaxRate = reader.GetString(7);
-                                    salesTemplateSettings.VoucherType = reader.GetString(8);
-                                    salesTemplateSettings.CustomerName = reader.GetString(9);
-                                    salesTemplateSettings.SalesLedger = reader.GetString(10);
-                                    salesTemplateSettings.SGST = reader.GetString(11);
-                                    salesTemplateSettings.CGST = reader.GetString(12);
-                                    salesTemplateSettings.IGST = reader.GetString(13);
-                                    salesTemplateSettings.CreatedBy = reader.GetString(14);
+                                    salesTemplateSettings.ShippingExpenseLedgerName = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    salesTemplateSettings.CessLedgerName = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    salesTemplateSettings.StateName = reader.IsDBNull(6) ? null : reader.GetString(6);
+                                    salesTemplateSettings.TaxRate = reader.IsDBNull(7) ? null : reader.GetString(7);
+                                    salesTemplateSettings.VoucherType = reader.IsDBNull(8) ? null : reader.GetString(8);
+                                    salesTemplateSettings.CustomerName = reader.IsDBNull(9) ? null : reader.GetString(9);
+                                    salesTemplateSettings.SalesLedger = reader.IsDBNull(10) ? null : reader.GetString(10);
+                                    salesTemplateSettings.SGST = reader.IsDBNull(11) ? null : reader.GetString(11);
+                                    salesTemplateSettings.CGST = reader.IsDBNull(12) ? null : reader.GetString(12);
+                                    salesTemplateSettings.IGST = reader.IsDBNull(13) ? null : reader.GetString(13);
+                                    salesTemplateSettings.CreatedBy = reader.IsDBNull(14) ? null : reader.GetString(14);
                                     DateTime.TryParse(reader.GetString(15), out DateTime createdDate);
                                     salesTemplateSettings.CreatedDate = createdDate;
                                     salesTemplateSettingsList.Add(salesTemplateSettings);
