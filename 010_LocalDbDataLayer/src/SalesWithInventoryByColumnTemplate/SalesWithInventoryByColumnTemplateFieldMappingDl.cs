@@ -129,6 +129,7 @@ namespace LocalDbDataLayer.SalesWithInventoryByColumnTemplate
                             foreach (var mapping in SalesWithInventoryByColumnTemplateFieldMappings)
                             {
                                 sqlite_cmd.CommandText = "INSERT INTO SalesWithInventoryByColumnTemplateFieldMapping(PririRaColumnName, SalesWithInventoryByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesWithInventoryByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sqlite_cmd.Parameters.Clear();
 
                                 var pririraColumnNameParameter = sqlite_cmd.CreateParameter();
                                 pririraColumnNameParameter.ParameterName = "@PririRaColumnName";
@@ -219,12 +220,11 @@ namespace LocalDbDataLayer.SalesWithInventoryByColumnTemplate
                                 while (sqlite_datareader.Read())
                                 {
                                     var SalesWithInventoryByColumnTemplateFieldMapping = new SalesWithInventoryByColumnTemplateFieldMapping();
-                                    // GetString throws on a NULL column, and the rethrow below
-                                    // passes that on. That includes a null column name or userName
-                                    // stored by Add.
-                                    SalesWithInventoryByColumnTemplateFieldMapping.PririRaColumnName = sqlite_datareader.GetString(0);
-                                    SalesWithInventoryByColumnTemplateFieldMapping.SalesWithInventoryByColumnTemplateColumnName = sqlite_datareader.GetString(1);
-                                    SalesWithInventoryByColumnTemplateFieldMapping.CreatedBy = sqlite_datareader.GetString(2);
+                                    // A NULL column, including a null column name or userName stored
+                                    // by Add, is read as null.
+                                    SalesWithInventoryByColumnTemplateFieldMapping.PririRaColumnName = sqlite_datareader.IsDBNull(0) ? null : sqlite_datareader.GetString(0);
+                                    SalesWithInventoryByColumnTemplateFieldMapping.SalesWithInventoryByColumnTemplateColumnName = sqlite_datareader.IsDBNull(1) ? null : sqlite_datareader.GetString(1);
+                                    SalesWithInventoryByColumnTemplateFieldMapping.CreatedBy = sqlite_datareader.IsDBNull(2) ? null : sqlite_datareader.GetString(2);
                                     // When the stored text does not parse, CreatedDate is left as
                                     // DateTime.MinValue rather than the method failing.
                                     DateTime.TryParse(sqlite_datareader.GetString(3), out DateTime createdDate);
