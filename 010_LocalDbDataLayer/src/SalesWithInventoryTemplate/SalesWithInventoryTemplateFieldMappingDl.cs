@@ -105,9 +105,10 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                         {
                             foreach (var SalesWithInventoryTemplateFieldMapping in SalesWithInventoryTemplateFieldMappings)
                             {
-                                // Parameters are added again on every pass of the same command, so
-                                // the collection grows by four names per row.
+                                // Parameters are cleared and added again on every pass of the same
+                                // command, so the collection holds four names per row.
                                 sqliteCommand.CommandText = "INSERT INTO SalesWithInventoryTemplateFieldMapping(PririRaColumnName, SalesWithInventoryTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesWithInventoryTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
 
                                 var paramPririRaColumnName = sqliteCommand.CreateParameter();
                                 paramPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -192,11 +193,11 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                                 while (reader.Read())
                                 {
                                     var SalesWithInventoryProperty = new SalesWithInventoryTemplateFieldMapping();
-                                    SalesWithInventoryProperty.PririRaColumnName = reader.GetString(0);
-                                    SalesWithInventoryProperty.SalesWithInventoryTemplateColumnName = reader.GetString(1);
-                                    // A NULL user name, which the add method can store, makes
-                                    // GetString throw.
-                                    SalesWithInventoryProperty.CreatedBy = reader.GetString(2);
+                                    SalesWithInventoryProperty.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    SalesWithInventoryProperty.SalesWithInventoryTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    // A NULL user name, which the add method can store, is read as
+                                    // null.
+                                    SalesWithInventoryProperty.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // An unparsable date becomes DateTime.MinValue.
                                     DateTime.TryParse(reader.GetString(3), out DateTime dt);
                                     SalesWithInventoryProperty.CreatedDate = dt;
