@@ -160,6 +160,7 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                                 // SalesWithInventoryLedger. The reader below must map them back
                                 // the same way.
                                 cmd.CommandText = @"INSERT INTO SalesWithInventoryTemplateSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesWithInventoryLedger, IsCommonGstLedger, ShippingExpenseLedgerName, CessLedgerName, State, TaxRate, VoucherType, CustomerName, SalesWithInventoryLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesWithInventoryLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @CessLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesWithInventoryLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter SQLite_Parameter_IsCommonCustomer = cmd.CreateParameter();
                                 SQLite_Parameter_IsCommonCustomer.ParameterName = "@IsCommonCustomer";
@@ -282,6 +283,7 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                             foreach (var data in SalesWithInventoryTemplateGstLedgerSettingsList)
                             {
                                 cmd.CommandText = @"INSERT INTO SalesWithInventoryTemplateGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter SQLite_Parameter_TaxRate = cmd.CreateParameter();
                                 SQLite_Parameter_TaxRate.ParameterName = "@TaxRate";
@@ -429,11 +431,11 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                                     SalesWithInventoryTemplateGstLedgerSettings SalesWithInventoryTemplateGstLedgerSettings = new SalesWithInventoryTemplateGstLedgerSettings();
                                     // Columns are read by position, so this order must match the
                                     // SELECT list above.
-                                    SalesWithInventoryTemplateGstLedgerSettings.TaxRate = dr.GetString(0);
-                                    SalesWithInventoryTemplateGstLedgerSettings.SGST = dr.GetString(1);
-                                    SalesWithInventoryTemplateGstLedgerSettings.CGST = dr.GetString(2);
-                                    SalesWithInventoryTemplateGstLedgerSettings.IGST = dr.GetString(3);
-                                    SalesWithInventoryTemplateGstLedgerSettings.CreatedBy = dr.GetString(4);
+                                    SalesWithInventoryTemplateGstLedgerSettings.TaxRate = dr.IsDBNull(0) ? null : dr.GetString(0);
+                                    SalesWithInventoryTemplateGstLedgerSettings.SGST = dr.IsDBNull(1) ? null : dr.GetString(1);
+                                    SalesWithInventoryTemplateGstLedgerSettings.CGST = dr.IsDBNull(2) ? null : dr.GetString(2);
+                                    SalesWithInventoryTemplateGstLedgerSettings.IGST = dr.IsDBNull(3) ? null : dr.GetString(3);
+                                    SalesWithInventoryTemplateGstLedgerSettings.CreatedBy = dr.IsDBNull(4) ? null : dr.GetString(4);
 
                                     // If TryParse cannot read the stored text, createdDate ends up
                                     // as DateTime.MinValue instead of throwing.
@@ -497,20 +499,20 @@ namespace LocalDbDataLayer.SalesWithInventoryTemplate
                                     // insert.
                                     SalesWithInventoryTemplateSettings.IsCommonSalesLedger = dr.GetBoolean(2);
                                     SalesWithInventoryTemplateSettings.IsCommonGstLedger = dr.GetBoolean(3);
-                                    SalesWithInventoryTemplateSettings.ShippingExpenseLedgerName = dr.GetString(4);
-                                    SalesWithInventoryTemplateSettings.CessLedgerName = dr.GetString(5);
+                                    SalesWithInventoryTemplateSettings.ShippingExpenseLedgerName = dr.IsDBNull(4) ? null : dr.GetString(4);
+                                    SalesWithInventoryTemplateSettings.CessLedgerName = dr.IsDBNull(5) ? null : dr.GetString(5);
                                     // Column State is read back into StateName.
-                                    SalesWithInventoryTemplateSettings.StateName = dr.GetString(6);
-                                    SalesWithInventoryTemplateSettings.TaxRate = dr.GetString(7);
-                                    SalesWithInventoryTemplateSettings.VoucherType = dr.GetString(8);
-                                    SalesWithInventoryTemplateSettings.CustomerName = dr.GetString(9);
+                                    SalesWithInventoryTemplateSettings.StateName = dr.IsDBNull(6) ? null : dr.GetString(6);
+                                    SalesWithInventoryTemplateSettings.TaxRate = dr.IsDBNull(7) ? null : dr.GetString(7);
+                                    SalesWithInventoryTemplateSettings.VoucherType = dr.IsDBNull(8) ? null : dr.GetString(8);
+                                    SalesWithInventoryTemplateSettings.CustomerName = dr.IsDBNull(9) ? null : dr.GetString(9);
                                     // Column SalesWithInventoryLedger is read back into
                                     // SalesLedger.
-                                    SalesWithInventoryTemplateSettings.SalesLedger = dr.GetString(10);
-                                    SalesWithInventoryTemplateSettings.SGST = dr.GetString(11);
-                                    SalesWithInventoryTemplateSettings.CGST = dr.GetString(12);
-                                    SalesWithInventoryTemplateSettings.IGST = dr.GetString(13);
-                                    SalesWithInventoryTemplateSettings.CreatedBy = dr.GetString(14);
+                                    SalesWithInventoryTemplateSettings.SalesLedger = dr.IsDBNull(10) ? null : dr.GetString(10);
+                                    SalesWithInventoryTemplateSettings.SGST = dr.IsDBNull(11) ? null : dr.GetString(11);
+                                    SalesWithInventoryTemplateSettings.CGST = dr.IsDBNull(12) ? null : dr.GetString(12);
+                                    SalesWithInventoryTemplateSettings.IGST = dr.IsDBNull(13) ? null : dr.GetString(13);
+                                    SalesWithInventoryTemplateSettings.CreatedBy = dr.IsDBNull(14) ? null : dr.GetString(14);
 
                                     // If the stored date text cannot be parsed, CreatedDate is
                                     // left as DateTime.MinValue.
