@@ -113,10 +113,10 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchByColumnTemplate
                         {
                             foreach (var SalesWithInventoryWithBatchByColumnTemplateFieldMapping in SalesWithInventoryWithBatchByColumnTemplateFieldMappings)
                             {
-                                // The command is reused for every row. Each pass adds parameters
-                                // with the same names again, so the collection grows with each
-                                // row.
+                                // The command is reused for every row. Each pass clears the
+                                // parameters and adds them with the same names again.
                                 sqliteCommand.CommandText = "INSERT INTO SalesWithInventoryWithBatchByColumnTemplateFieldMapping(PririRaColumnName, SalesWithInventoryWithBatchByColumnTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesWithInventoryWithBatchByColumnTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
 
                                 var paramPririRaColumnName = sqliteCommand.CreateParameter();
                                 paramPririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -207,12 +207,11 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchByColumnTemplate
                                 while (reader.Read())
                                 {
                                     var SalesWithInventoryWithBatchByColumnProperty = new SalesWithInventoryWithBatchByColumnTemplateFieldMapping();
-                                    // GetString expects text, so a NULL in any column, such as a
-                                    // null user name stored by the add method, throws here and the
-                                    // exception is rethrown.
-                                    SalesWithInventoryWithBatchByColumnProperty.PririRaColumnName = reader.GetString(0);
-                                    SalesWithInventoryWithBatchByColumnProperty.SalesWithInventoryWithBatchByColumnTemplateColumnName = reader.GetString(1);
-                                    SalesWithInventoryWithBatchByColumnProperty.CreatedBy = reader.GetString(2);
+                                    // A NULL in a text column, such as a null user name stored by the
+                                    // add method, is read as null.
+                                    SalesWithInventoryWithBatchByColumnProperty.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    SalesWithInventoryWithBatchByColumnProperty.SalesWithInventoryWithBatchByColumnTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    SalesWithInventoryWithBatchByColumnProperty.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A date that cannot be parsed becomes DateTime.MinValue
                                     // instead of an error.
                                     DateTime.TryParse(reader.GetString(3), out DateTime dt);
