@@ -106,6 +106,7 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                             foreach (var SalesWithInventoryWithBatchTemplateFieldMapping in SalesWithInventoryWithBatchTemplateFieldMappings)
                             {
                                 sQLiteCommand.CommandText = $"INSERT INTO SalesWithInventoryWithBatchTemplateFieldMapping(PririRaColumnName, SalesWithInventoryWithBatchTemplateColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @SalesWithInventoryWithBatchTemplateColumnName, @CreatedBy, @CreatedDate)";
+                                sQLiteCommand.Parameters.Clear();
                                 SQLiteParameter param = sQLiteCommand.CreateParameter();
                                 param.ParameterName = "@PririRaColumnName";
                                 param.Value = SalesWithInventoryWithBatchTemplateFieldMapping.PririRaColumnName;
@@ -185,9 +186,9 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                                 while (reader.Read())
                                 {
                                     SalesWithInventoryWithBatchTemplateFieldMapping SalesWithInventoryWithBatchTemplateFieldMapping = new SalesWithInventoryWithBatchTemplateFieldMapping();
-                                    SalesWithInventoryWithBatchTemplateFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    SalesWithInventoryWithBatchTemplateFieldMapping.SalesWithInventoryWithBatchTemplateColumnName = reader.GetString(1);
-                                    SalesWithInventoryWithBatchTemplateFieldMapping.CreatedBy = reader.GetString(2);
+                                    SalesWithInventoryWithBatchTemplateFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    SalesWithInventoryWithBatchTemplateFieldMapping.SalesWithInventoryWithBatchTemplateColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    SalesWithInventoryWithBatchTemplateFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime dateTime;
                                     // If the stored date text cannot be parsed, the date is left
                                     // as DateTime.MinValue.
