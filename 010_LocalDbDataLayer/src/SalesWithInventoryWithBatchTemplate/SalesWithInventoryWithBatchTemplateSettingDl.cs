@@ -119,6 +119,7 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                             foreach (var SalesWithInventoryWithBatchTemplateSettings in SalesWithInventoryWithBatchTemplateSettingsList)
                             {
                                 sqlCommand.CommandText = "INSERT INTO SalesWithInventoryWithBatchTemplateSettings(IsCommonCustomer, IsAccountingWithInventory, IsCommonSalesWithInventoryWithBatchLedger, IsCommonGstLedger, ShippingExpenseLedgerName, CessLedgerName, State, TaxRate, VoucherType, CustomerName, SalesWithInventoryWithBatchLedger, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@IsCommonCustomer, @IsAccountingWithInventory, @IsCommonSalesWithInventoryWithBatchLedger, @IsCommonGstLedger, @ShippingExpenseLedgerName, @CessLedgerName, @State, @TaxRate, @VoucherType, @CustomerName, @SalesWithInventoryWithBatchLedger, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
                                 var param1 = sqlCommand.CreateParameter();
                                 param1.ParameterName = "@IsCommonCustomer";
                                 param1.Value = SalesWithInventoryWithBatchTemplateSettings.IsCommonCustomer;
@@ -220,6 +221,7 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                             foreach (var SalesWithInventoryWithBatchTemplateGstLedgerSettings in SalesWithInventoryWithBatchTemplateGstLedgerSettingsList)
                             {
                                 sqlCommand.CommandText = "INSERT INTO SalesWithInventoryWithBatchTemplateGstLedgerSettings(TaxRate, SGST, CGST, IGST, CreatedBy, CreatedDate) VALUES(@TaxRate, @SGST, @CGST, @IGST, @CreatedBy, @CreatedDate)";
+                                sqlCommand.Parameters.Clear();
                                 var param1 = sqlCommand.CreateParameter();
                                 param1.ParameterName = "@TaxRate";
                                 param1.Value = SalesWithInventoryWithBatchTemplateGstLedgerSettings.TaxRate;
@@ -342,14 +344,12 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                                 while (sqlDataReader.Read())
                                 {
                                     var SalesWithInventoryWithBatchTemplateGstLedgerSettings = new SalesWithInventoryWithBatchTemplateGstLedgerSettings();
-                                    // GetString throws on a NULL column value. A row saved with
-                                    // any null text field therefore makes the whole read fail, and
-                                    // the error is logged and rethrown.
-                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.TaxRate = sqlDataReader.GetString(0);
-                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.SGST = sqlDataReader.GetString(1);
-                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.CGST = sqlDataReader.GetString(2);
-                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.IGST = sqlDataReader.GetString(3);
-                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.CreatedBy = sqlDataReader.GetString(4);
+                                    // A row saved with a null text field is read back with null there.
+                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.TaxRate = sqlDataReader.IsDBNull(0) ? null : sqlDataReader.GetString(0);
+                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.SGST = sqlDataReader.IsDBNull(1) ? null : sqlDataReader.GetString(1);
+                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.CGST = sqlDataReader.IsDBNull(2) ? null : sqlDataReader.GetString(2);
+                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.IGST = sqlDataReader.IsDBNull(3) ? null : sqlDataReader.GetString(3);
+                                    SalesWithInventoryWithBatchTemplateGstLedgerSettings.CreatedBy = sqlDataReader.IsDBNull(4) ? null : sqlDataReader.GetString(4);
                                     // If the stored text does not parse as a date, TryParse leaves
                                     // createdDate at DateTime.MinValue, and that value is returned
                                     // instead of an error.
@@ -403,17 +403,17 @@ namespace LocalDbDataLayer.SalesWithInventoryWithBatchTemplate
                                     SalesWithInventoryWithBatchTemplateSettings.IsAccountingWithInventory = sqlDataReader.GetBoolean(1);
                                     SalesWithInventoryWithBatchTemplateSettings.IsCommonSalesLedger = sqlDataReader.GetBoolean(2);
                                     SalesWithInventoryWithBatchTemplateSettings.IsCommonGstLedger = sqlDataReader.GetBoolean(3);
-                                    SalesWithInventoryWithBatchTemplateSettings.ShippingExpenseLedgerName = sqlDataReader.GetString(4);
-                                    SalesWithInventoryWithBatchTemplateSettings.CessLedgerName = sqlDataReader.GetString(5);
-                                    SalesWithInventoryWithBatchTemplateSettings.StateName = sqlDataReader.GetString(6);
-                                    SalesWithInventoryWithBatchTemplateSettings.TaxRate = sqlDataReader.GetString(7);
-                                    SalesWithInventoryWithBatchTemplateSettings.VoucherType = sqlDataReader.GetString(8);
-                                    SalesWithInventoryWithBatchTemplateSettings.CustomerName = sqlDataReader.GetString(9);
-                                    SalesWithInventoryWithBatchTemplateSettings.SalesLedger = sqlDataReader.GetString(10);
-                                    SalesWithInventoryWithBatchTemplateSettings.SGST = sqlDataReader.GetString(11);
-                                    SalesWithInventoryWithBatchTemplateSettings.CGST = sqlDataReader.GetString(12);
-                                    SalesWithInventoryWithBatchTemplateSettings.IGST = sqlDataReader.GetString(13);
-                                    SalesWithInventoryWithBatchTemplateSettings.CreatedBy = sqlDataReader.GetString(14);
+                                    SalesWithInventoryWithBatchTemplateSettings.ShippingExpenseLedgerName = sqlDataReader.IsDBNull(4) ? null : sqlDataReader.GetString(4);
+                                    SalesWithInventoryWithBatchTemplateSettings.CessLedgerName = sqlDataReader.IsDBNull(5) ? null : sqlDataReader.GetString(5);
+                                    SalesWithInventoryWithBatchTemplateSettings.StateName = sqlDataReader.IsDBNull(6) ? null : sqlDataReader.GetString(6);
+                                    SalesWithInventoryWithBatchTemplateSettings.TaxRate = sqlDataReader.IsDBNull(7) ? null : sqlDataReader.GetString(7);
+                                    SalesWithInventoryWithBatchTemplateSettings.VoucherType = sqlDataReader.IsDBNull(8) ? null : sqlDataReader.GetString(8);
+                                    SalesWithInventoryWithBatchTemplateSettings.CustomerName = sqlDataReader.IsDBNull(9) ? null : sqlDataReader.GetString(9);
+                                    SalesWithInventoryWithBatchTemplateSettings.SalesLedger = sqlDataReader.IsDBNull(10) ? null : sqlDataReader.GetString(10);
+                                    SalesWithInventoryWithBatchTemplateSettings.SGST = sqlDataReader.IsDBNull(11) ? null : sqlDataReader.GetString(11);
+                                    SalesWithInventoryWithBatchTemplateSettings.CGST = sqlDataReader.IsDBNull(12) ? null : sqlDataReader.GetString(12);
+                                    SalesWithInventoryWithBatchTemplateSettings.IGST = sqlDataReader.IsDBNull(13) ? null : sqlDataReader.GetString(13);
+                                    SalesWithInventoryWithBatchTemplateSettings.CreatedBy = sqlDataReader.IsDBNull(14) ? null : sqlDataReader.GetString(14);
                                     // An unparsable stored date becomes DateTime.MinValue rather
                                     // than failing the read.
                                     DateTime createdDate; DateTime.TryParse(sqlDataReader.GetString(15), out createdDate);
