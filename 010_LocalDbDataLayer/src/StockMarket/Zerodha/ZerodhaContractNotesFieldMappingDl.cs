@@ -77,9 +77,10 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                         {
                             foreach (var zerodhaContractNotesFieldMapping in zerodhaContractNotesFieldMappings)
                             {
-                                // The same command object is reused for every row, so its
-                                // parameter collection keeps growing across iterations.
+                                // The same command object is reused for every row, and its
+                                // parameter collection is cleared on each pass.
                                 sqliteCommand.CommandText = @"INSERT INTO ZerodhaContractNotesFieldMapping(PririRaColumnName, ZerodhaContractNotesColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @ZerodhaContractNotesColumnName, @CreatedBy, @CreatedDate)";
+                                sqliteCommand.Parameters.Clear();
                                 
                                 var pririRaColumnName = sqliteCommand.CreateParameter();
                                 pririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -170,11 +171,10 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                                 while (reader.Read())
                                 {
                                     var zerodhaContractNotesFieldMapping = new ZerodhaContractNotesFieldMapping();
-                                    // GetString throws on NULL. A row with a null column makes the
-                                    // whole load fail rather than be skipped.
-                                    zerodhaContractNotesFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    zerodhaContractNotesFieldMapping.ZerodhaContractNotesColumnName = reader.GetString(1);
-                                    zerodhaContractNotesFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A NULL text column is read as null.
+                                    zerodhaContractNotesFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    zerodhaContractNotesFieldMapping.ZerodhaContractNotesColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    zerodhaContractNotesFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     // A date that cannot be parsed is silently stored as
                                     // DateTime.MinValue instead of failing the load.
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
