@@ -68,9 +68,10 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                         {
                             foreach (var zerodhaDpAndAmcFieldMapping in zerodhaDpAndAmcFieldMappings)
                             {
-                                // The command is reused across rows and each row adds four more
-                                // parameters to the same command.
+                                // The command is reused across rows; each row clears its parameters
+                                // and adds four to the same command.
                                 command.CommandText = "INSERT INTO ZerodhaDpAndAmcFieldMapping(PririRaColumnName, ZerodhaDpAndAmcColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @ZerodhaDpAndAmcColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var PririRaColumnName = command.CreateParameter();
                                 PririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -160,11 +161,11 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                                 while (reader.Read())
                                 {
                                     var zerodhaDpAndAmcFieldMapping = new ZerodhaDpAndAmcFieldMapping();
-                                    // Any NULL column makes GetString throw, and a date that does
-                                    // not parse becomes DateTime.MinValue.
-                                    zerodhaDpAndAmcFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    zerodhaDpAndAmcFieldMapping.ZerodhaDpAndAmcColumnName = reader.GetString(1);
-                                    zerodhaDpAndAmcFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A NULL text column is read as null, and a date that does not
+                                    // parse becomes DateTime.MinValue.
+                                    zerodhaDpAndAmcFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    zerodhaDpAndAmcFieldMapping.ZerodhaDpAndAmcColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    zerodhaDpAndAmcFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
                                     zerodhaDpAndAmcFieldMapping.CreatedDate = createdDate;
 
