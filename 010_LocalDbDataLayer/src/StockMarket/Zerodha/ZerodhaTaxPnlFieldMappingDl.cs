@@ -68,9 +68,10 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                         {
                             foreach (var zerodhaTaxPnlFieldMapping in zerodhaTaxPnlFieldMappings)
                             {
-                                // The command is reused across rows and each row adds four more
-                                // parameters to the same command.
+                                // The command is reused across rows; each row clears its parameters
+                                // and adds four to the same command.
                                 command.CommandText = "INSERT INTO ZerodhaTaxPnlFieldMapping(PririRaColumnName, ZerodhaTaxPnlColumnName, CreatedBy, CreatedDate) VALUES(@PririRaColumnName, @ZerodhaTaxPnlColumnName, @CreatedBy, @CreatedDate)";
+                                command.Parameters.Clear();
 
                                 var PririRaColumnName = command.CreateParameter();
                                 PririRaColumnName.ParameterName = "@PririRaColumnName";
@@ -160,11 +161,11 @@ namespace LocalDbDataLayer.StockMarket.Zerodha
                                 while (reader.Read())
                                 {
                                     var zerodhaTaxPnlFieldMapping = new ZerodhaTaxPnlFieldMapping();
-                                    // Any NULL column makes GetString throw, and a date that does
-                                    // not parse becomes DateTime.MinValue.
-                                    zerodhaTaxPnlFieldMapping.PririRaColumnName = reader.GetString(0);
-                                    zerodhaTaxPnlFieldMapping.ZerodhaTaxPnlColumnName = reader.GetString(1);
-                                    zerodhaTaxPnlFieldMapping.CreatedBy = reader.GetString(2);
+                                    // A NULL text column is read as null, and a date that does not
+                                    // parse becomes DateTime.MinValue.
+                                    zerodhaTaxPnlFieldMapping.PririRaColumnName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    zerodhaTaxPnlFieldMapping.ZerodhaTaxPnlColumnName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    zerodhaTaxPnlFieldMapping.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime.TryParse(reader.GetString(3), out DateTime createdDate);
                                     zerodhaTaxPnlFieldMapping.CreatedDate = createdDate;
 
