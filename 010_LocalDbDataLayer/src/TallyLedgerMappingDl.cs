@@ -64,10 +64,10 @@ namespace LocalDbDataLayer
                                 {
                                     ILedgerMappingEntity ledgerMap = new LedgerMappingEntity();
 
-                                    ledgerMap.SourceLedgerName = rdr.GetString(0);
-                                    ledgerMap.DestinationLedgerName = rdr.GetString(1);
+                                    ledgerMap.SourceLedgerName = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                                    ledgerMap.DestinationLedgerName = rdr.IsDBNull(1) ? null : rdr.GetString(1);
 
-                                    ledgerMap.CreatedBy = rdr.GetString(2);
+                                    ledgerMap.CreatedBy = rdr.IsDBNull(2) ? null : rdr.GetString(2);
 
                                     DateTime createdDate;
                                     // If the stored date text cannot be parsed, CreatedDate is
@@ -137,6 +137,7 @@ namespace LocalDbDataLayer
                             foreach (ILedgerMappingEntity ledgerMap in ledgerMappingEntities)
                             {
                                 cmd.CommandText = @"INSERT INTO TallyLedgerMap(LedgerName, TallyLedgerName, CreatedBy, CreatedDate) VALUES(@LedgerName, @TallyLedgerName, @CreatedBy, @CreatedDate)";
+                                cmd.Parameters.Clear();
 
                                 SQLiteParameter ledgerNameParam = cmd.CreateParameter();
                                 ledgerNameParam.ParameterName = "@LedgerName";
