@@ -125,6 +125,7 @@ namespace LocalDbDataLayer
                             foreach (var userInformation in userInformations.Keys)
                             {
                                 sQLiteCommand.CommandText = $"INSERT INTO UserInfo(Key, Value, CreatedDate) VALUES(@Key, @Value, @CreatedDate)";
+                                sQLiteCommand.Parameters.Clear();
                                 SQLiteParameter param = sQLiteCommand.CreateParameter();
                                 param.ParameterName = "@Key";
                                 param.Value = userInformation;
