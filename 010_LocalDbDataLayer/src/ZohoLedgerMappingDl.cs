@@ -63,9 +63,9 @@ namespace LocalDbDataLayer
                                 while (reader.Read())
                                 {
                                     ILedgerMappingEntity ledgerMappingEntity = new LedgerMappingEntity();
-                                    ledgerMappingEntity.SourceLedgerName = reader.GetString(0);
-                                    ledgerMappingEntity.DestinationLedgerName = reader.GetString(1);
-                                    ledgerMappingEntity.CreatedBy = reader.GetString(2);
+                                    ledgerMappingEntity.SourceLedgerName = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    ledgerMappingEntity.DestinationLedgerName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    ledgerMappingEntity.CreatedBy = reader.IsDBNull(2) ? null : reader.GetString(2);
                                     DateTime dateTime;
                                     // If the stored text cannot be parsed, the date is left as
                                     // DateTime.MinValue and the row is still returned.
@@ -140,6 +140,7 @@ namespace LocalDbDataLayer
                             foreach (var ledgerMappingEntity in ledgerMappingEntities)
                             {
                                 sQLiteCommand.CommandText = $"INSERT INTO ZohoLedgerMap(LedgerName, ZohoLedgerName, CreatedBy, CreatedDate) VALUES(@LedgerName, @ZohoLedgerName, @CreatedBy, @CreatedDate)";
+                                sQLiteCommand.Parameters.Clear();
                                 SQLiteParameter param = sQLiteCommand.CreateParameter();
                                 param.ParameterName = "@LedgerName";
                                 param.Value = ledgerMappingEntity.SourceLedgerName;
