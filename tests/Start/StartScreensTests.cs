@@ -47,7 +47,12 @@ namespace Tests.Start
         public void AccountDetails_ShowsTheServersRefusalAndCloses()
         {
             var form = new AccountDetailsForm(Guid.NewGuid());
-            Assert.Equal(new[] { "Not able to get user information." }, Dismissing(() => form.Show()));
+            // The details are awaited, so the refusal comes once the window has pumped its messages.
+            Assert.Equal(new[] { "Not able to get user information." }, Dismissing(() =>
+            {
+                form.Show();
+                for (var end = DateTime.Now.AddSeconds(30); !form.IsDisposed && DateTime.Now < end; ) Application.DoEvents();
+            }));
             Assert.True(form.IsDisposed);
         }
     }
