@@ -272,9 +272,9 @@ namespace JaldeTix.ECommerce
                         validation.ErrorBoxTitle = "Error";
                         validation.ErrorStyle = ExcelErrorStyle.Stop;
                         validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        // DateTime.MinValue is the lowest bound, so any valid date is accepted.
-                        // The formula text comes from the current culture's date format.
-                        validation.FirstFormula = DateTime.MinValue.ToString();
+                        // Serial 1 (the first spreadsheet date) is the lowest bound, so any valid
+                        // date is accepted.
+                        validation.FirstFormula = "1";
                         validation.ShowPromptBox = true;
 
                         validation = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[row, creditNoteDateColumnIndex].DataValidation;
@@ -283,7 +283,7 @@ namespace JaldeTix.ECommerce
                         validation.ErrorBoxTitle = "Error";
                         validation.ErrorStyle = ExcelErrorStyle.Stop;
                         validation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                        validation.FirstFormula = DateTime.MinValue.ToString();
+                        validation.FirstFormula = "1";
                         validation.ShowPromptBox = true;
                     }
                 }
@@ -385,8 +385,8 @@ namespace JaldeTix.ECommerce
                 }
 
                 // The validation, events, formats and entity loading run only when the loaded
-                // workbook produced more than one grid.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // workbook produced at least one grid.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
@@ -479,9 +479,9 @@ namespace JaldeTix.ECommerce
             {
                 DataTable dt = new DataTable();
                 dt.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                dt.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                dt.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 dt.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
-                dt.Columns.Add(new DataColumn("Order_Date", typeof(DateTime)));
+                dt.Columns.Add(new DataColumn("Order_Date", typeof(string)));
                 dt.Columns.Add(new DataColumn("Order_Number", typeof(string)));
                 dt.Columns.Add(new DataColumn("Customer_Name", typeof(string)));
                 dt.Columns.Add(new DataColumn("Customer_GSTIN", typeof(string)));
@@ -519,7 +519,7 @@ namespace JaldeTix.ECommerce
                 {
                     // Tax columns are collected only after every expense column, so all tax
                     // columns follow all expense columns regardless of entity order.
-                    foreach (TaxEntity taxEntity in creditNotesWithInventoryEntity.TaxEntities)
+                    foreach (TaxEntity taxEntity in creditNotesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         if (!dt.Columns.Contains(taxEntity.TaxName))
                         {
@@ -554,8 +554,8 @@ namespace JaldeTix.ECommerce
                     DataRow dr = dt.NewRow();
 
                     dr["VoucherType"] = creditNotesWithInventoryEntity.VoucherType;
-                    // Dates are written as "dd-MMM-yy" text into a column typed DateTime, so
-                    // DataTable converts them back. Any time-of-day part is lost.
+                    // Dates are written as "dd-MMM-yy" text into string columns, so the CSV
+                    // keeps that format. Any time-of-day part is dropped.
                     dr["Invoice_Date"] = creditNotesWithInventoryEntity.InvoiceDate.ToString("dd-MMM-yy");
                     dr["Invoice_Number"] = creditNotesWithInventoryEntity.InvoiceNumber;
                     dr["Order_Date"] = creditNotesWithInventoryEntity.OrderDate.ToString("dd-MMM-yy");
@@ -583,7 +583,7 @@ namespace JaldeTix.ECommerce
                         dr[expenseEntity.ExpenseLedgerName] = expenseEntity.ExpenseAmount.ToString() ?? string.Empty;
                     }
 
-                    foreach (TaxEntity taxEntity in creditNotesWithInventoryEntity.TaxEntities)
+                    foreach (TaxEntity taxEntity in creditNotesWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         dr[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
                     }
