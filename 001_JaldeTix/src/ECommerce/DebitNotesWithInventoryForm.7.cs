@@ -68,7 +68,7 @@ namespace JaldeTix.ECommerce
                         // DataTable default.
                         dataRow[expense.ExpenseLedgerName] = expense.ExpenseAmount.ToString() ?? string.Empty;
                     }
-                    foreach (var tax in item.TaxEntities)
+                    foreach (var tax in item.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         dataRow[tax.TaxName] = tax.TaxAmount.ToString() ?? string.Empty;
                     }
@@ -331,7 +331,7 @@ namespace JaldeTix.ECommerce
                         // The dictionary indexer throws KeyNotFoundException if an entry has a tax
                         // or expense ledger with no matching column. That exception is logged and
                         // rethrown below, and rows already written stay in the sheet.
-                        foreach (var tax in item.TaxEntities)
+                        foreach (var tax in item.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                         {
                             int taxColumnIndex = taxLedgersNamesAndIndexes[tax.TaxName];
                             debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, taxColumnIndex].Value = tax.TaxAmount.ToString() ?? string.Empty;
