@@ -572,10 +572,10 @@ namespace JaldeTix.ECommerce
                     salesWithInventorySpreadSheet.ActiveSheet = salesWithInventorySpreadSheet.Workbook.Worksheets[0];
                     SetSheetMaxRowCount();
                 }
-                // The setup steps run only when the workbook has more than one grid, as when the
-                // template carries its hidden lookup sheets. Their order matters: validation and
-                // cell events are attached before the imported rows are loaded.
-                if (args.GridCollection != null && args.GridCollection.Count > 1)
+                // The setup steps run only when the workbook has at least one grid. Their order
+                // matters: validation and cell events are attached before the imported rows are
+                // loaded.
+                if (args.GridCollection != null && args.GridCollection.Count > 0)
                 {
                     ResetStatusColumnBackColor();
                     SetDataTypeOnSheet();
