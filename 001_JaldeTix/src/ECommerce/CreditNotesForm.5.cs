@@ -564,7 +564,7 @@ namespace JaldeTix.ECommerce
                 // This must come after @CustomerAddress1/2/3 are replaced, because
                 // @CustomerAddress is a prefix of them. Replacing it first would corrupt those
                 // placeholders.
-                CNXmlRequest = CNXmlRequest.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(customerAddress));
+                CNXmlRequest = CNXmlRequest.Replace("@CustomerAddress", customerAddress);
                 CNXmlRequest = CNXmlRequest.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 CNXmlRequest = CNXmlRequest.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGSTIN));
                 CNXmlRequest = CNXmlRequest.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
