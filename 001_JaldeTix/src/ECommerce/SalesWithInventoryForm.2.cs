@@ -213,7 +213,7 @@ namespace JaldeTix.ECommerce
                 // The numbered address tokens must be replaced before @CustomerAddress, because
                 // plain Replace would otherwise overwrite the prefix of @CustomerAddress1 and
                 // leave a stray digit behind.
-                purchaseXMLResult = purchaseXMLResult.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                purchaseXMLResult = purchaseXMLResult.Replace("@CustomerAddress", address);
                 purchaseXMLResult = purchaseXMLResult.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(customerState));
                 purchaseXMLResult = purchaseXMLResult.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(customerGstIn));
                 purchaseXMLResult = purchaseXMLResult.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
