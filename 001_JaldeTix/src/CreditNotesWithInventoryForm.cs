@@ -200,9 +200,9 @@ namespace JaldeTix
             get
             {
                 // Uses the company's own template only when the toggle is Active and that file
-                // exists; otherwise it falls back to the base template. ClearTemplateFile and the
-                // dropdown setters save back to whatever path this returns, so with the toggle
-                // inactive they rewrite the base template.
+                // exists; otherwise it falls back to the base template. The dropdown setters save
+                // back to whatever path this returns, so with the toggle inactive they rewrite the
+                // base template. ClearTemplateFile always works on the company template.
                 if (toggleResetButton.ToggleState.Equals(Syncfusion.Windows.Forms.Tools.ToggleButtonState.Active))
                 {
                     if (!string.IsNullOrWhiteSpace(CompanyTemplateFilePath) && fileUtility.IsFileExists(CompanyTemplateFilePath))
@@ -288,13 +288,13 @@ namespace JaldeTix
             {
                 // When the template file does not exist, nothing is cleared and no error is
                 // raised.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet workSheet = workbook.Worksheets[0];
                         // Sheets from index 2 onward are cleared and the first two are left as
@@ -309,7 +309,7 @@ namespace JaldeTix
                         // to the used extent is wiped. For example, a used range of 10 rows by 20
                         // columns clears rows 3..10 and columns 1..20.
                         workSheet.Range[actualDataStartRow, 1, lastRow, lastColumn].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
