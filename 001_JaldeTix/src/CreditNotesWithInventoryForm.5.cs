@@ -467,7 +467,7 @@ namespace JaldeTix
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerAddress1", this.stringUtility.HandleSpecialCharacterForRequest(customerAddress1));
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerAddress2", this.stringUtility.HandleSpecialCharacterForRequest(customerAddress2));
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerAddress3", this.stringUtility.HandleSpecialCharacterForRequest(customerAddress3));
-                SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerAddress", this.stringUtility.HandleSpecialCharacterForRequest(customerAddressStr));
+                SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerAddress", customerAddressStr);
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerState", this.stringUtility.HandleSpecialCharacterForRequest(customerState));
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@CustomerGSTIN", this.stringUtility.HandleSpecialCharacterForRequest(customerGSTIN));
                 SalesWithInventoryRequest = SalesWithInventoryRequest.Replace("@PlaceOfSupply", this.stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
