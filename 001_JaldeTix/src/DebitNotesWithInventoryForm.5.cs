@@ -163,7 +163,7 @@ namespace JaldeTix
                 // Replace the bare @CustomerAddress only after @CustomerAddress1..3. The shorter
                 // token is a prefix of the numbered ones, so replacing it first would corrupt
                 // those placeholders and leave a stray digit behind.
-                mainRequest = mainRequest.Replace("@CustomerAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                mainRequest = mainRequest.Replace("@CustomerAddress", address);
                 mainRequest = mainRequest.Replace("@CustomerState", stringUtility.HandleSpecialCharacterForRequest(custState));
                 mainRequest = mainRequest.Replace("@CustomerGSTIN", stringUtility.HandleSpecialCharacterForRequest(custGSTIN));
                 mainRequest = mainRequest.Replace("@PlaceOfSupply", stringUtility.HandleSpecialCharacterForRequest(placeOfSupply));
