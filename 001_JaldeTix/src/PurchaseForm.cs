@@ -466,13 +466,13 @@ namespace JaldeTix
             {
                 // This rewrites the template file on disk in place. Only the first worksheet keeps
                 // its header rows above actualDataStartRow.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using ExcelEngine? excelEngine = new ExcelEngine();
                     IApplication? application = excelEngine.Excel;
                     application.DefaultVersion = ExcelVersion.Excel2016;
 
-                    application.Workbooks.Add(CsvTemplateFilePath);
+                    application.Workbooks.Add(CompanyTemplateFilePath);
 
                     IWorkbook? workbook = application.Workbooks[0];
                     IWorksheet? worksheet = workbook.Worksheets[0];
@@ -492,7 +492,7 @@ namespace JaldeTix
                     // rowCount across the used columns is erased.
                     worksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
 
-                    workbook.SaveAs(CsvTemplateFilePath);
+                    workbook.SaveAs(CompanyTemplateFilePath);
                 }
             }
             catch (Exception ex)
@@ -557,8 +557,7 @@ namespace JaldeTix
             try
             {
                 // The sheet must be saved as the company template before it is cleared.
-                // ClearTemplateFile acts on CsvTemplateFilePath, which is the company file once it
-                // exists.
+                // ClearTemplateFile acts on the company template, whatever the toggle state.
                 SaveTemplateFile();
                 ClearTemplateFile();
             }
