@@ -466,7 +466,7 @@ namespace JaldeTix
                     if (purchaseSpreadSheet.ActiveGrid.RowCount > 0)
                     {
                         int columns = workSheet.UsedRange.Columns.Count();
-                        for (int c = 1; c < columns; c++)
+                        for (int c = 1; c <= columns; c++)
                         {
                             // The header match ignores case. A header cell with no value would
                             // throw here.
