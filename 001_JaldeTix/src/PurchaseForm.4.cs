@@ -584,9 +584,9 @@ namespace JaldeTix
                     dataValidation.ErrorBoxTitle = "Error";
                     dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // A lower bound of DateTime.MinValue lets any date through, so only the type
-                    // is checked. The bound is written as text in the current culture.
-                    dataValidation.FirstFormula = (DateTime.MinValue).ToString();
+                    // A lower bound of serial 1 (the first spreadsheet date) lets any date
+                    // through, so only the type is checked.
+                    dataValidation.FirstFormula = "1";
                     dataValidation.ShowPromptBox = true;
                 }
             }
