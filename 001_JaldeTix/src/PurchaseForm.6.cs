@@ -438,7 +438,7 @@ namespace JaldeTix
                         purchaseSpreadSheet.ActiveSheet.Range[purchaseEntityCount, narrationColumnIndex].Value = purchaseEntity.Narration ?? string.Empty;
                         purchaseSpreadSheet.ActiveGrid.InvalidateCell(purchaseEntityCount, narrationColumnIndex);
 
-                        foreach (var ent in purchaseEntity.TaxEntities)
+                        foreach (var ent in purchaseEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                         {
                             // The indexer throws when a tax name has no column in the map. That
                             // exception is logged and rethrown by the catch below.
