@@ -204,7 +204,7 @@ namespace JaldeTix
                 // leave a stray "1" after the address.
                 request = request.Replace("@SupplierAddress1", stringUtility.HandleSpecialCharacterForRequest(address1));
 
-                request = request.Replace("@SupplierAddress", stringUtility.HandleSpecialCharacterForRequest(address));
+                request = request.Replace("@SupplierAddress", address);
 
                 request = request.Replace("@SupplierState", stringUtility.HandleSpecialCharacterForRequest(state));
 
@@ -445,13 +445,13 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet worksheet = workbook.Worksheets[0];
 
@@ -468,7 +468,7 @@ namespace JaldeTix
                         //Clearing all formatted rows
                         worksheet.Range[actualDataStartRow, 1, maxRowCount, totalColumns].Clear(ExcelClearOptions.ClearAll);
 
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -483,8 +483,8 @@ namespace JaldeTix
         {
             try
             {
-                // The folder is created before saving so SaveAs has a target. The shared template
-                // is cleared only after the company copy is saved.
+                // The folder is created before saving so SaveAs has a target. The data rows of the
+                // company copy are cleared only after it is saved.
                 fileUtility.CreateFolder(CompanyTemplateFolderPath);
                 this.purchaseWithInventorySpreadSheet.SaveAs(CompanyTemplateFilePath);
 
