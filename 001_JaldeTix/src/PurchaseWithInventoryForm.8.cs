@@ -234,7 +234,7 @@ namespace JaldeTix
 
                         // Tax cells go into whatever column the passed dictionary maps each tax
                         // name to.
-                        foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities)
+                        foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                         {
                             // The dictionary indexer throws KeyNotFoundException for a tax name
                             // not in the map. That exception is logged and rethrown by the catch
@@ -278,7 +278,7 @@ namespace JaldeTix
                 // The order of Columns.Add here becomes the column order of the exported CSV.
                 DataTable table = new DataTable();
                 table.Columns.Add(new DataColumn("VoucherType", typeof(string)));
-                table.Columns.Add(new DataColumn("Invoice_Date", typeof(DateTime)));
+                table.Columns.Add(new DataColumn("Invoice_Date", typeof(string)));
                 table.Columns.Add(new DataColumn("Invoice_Number", typeof(string)));
                 table.Columns.Add(new DataColumn("Supplier_Name", typeof(string)));
                 table.Columns.Add(new DataColumn("Supplier_GSTIN", typeof(string)));
@@ -303,7 +303,7 @@ namespace JaldeTix
                 // which DataTable would reject.
                 foreach (PurchaseWithInventoryEntity purchaseWithInventoryEntity in PurchaseWithInventoryEntities)
                 {
-                    foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities)
+                    foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         if (!table.Columns.Contains(taxEntity.TaxName))
                         {
@@ -353,7 +353,7 @@ namespace JaldeTix
                     row["Discount"] = purchaseWithInventoryEntity.Discount;
                     // A row only fills the tax columns of its own entity. Tax columns that belong
                     // to other entities stay DBNull in this row.
-                    foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities)
+                    foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         row[taxEntity.TaxName] = string.IsNullOrEmpty(taxEntity.TaxAmount.ToString()) ? string.Empty : taxEntity.TaxAmount.ToString();
                     }
