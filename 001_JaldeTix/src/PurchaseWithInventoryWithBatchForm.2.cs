@@ -179,7 +179,7 @@ namespace JaldeTix
                 }
 
                 xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.SupplierAddress1, this.stringUtility.HandleSpecialCharacterForRequest(supplierAddress1));
-                xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.SupplierAddress, this.stringUtility.HandleSpecialCharacterForRequest(supplierAddress));
+                xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.SupplierAddress, supplierAddress);
                 xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.SupplierState, this.stringUtility.HandleSpecialCharacterForRequest(supplierState));
                 xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.SupplierGSTIN, this.stringUtility.HandleSpecialCharacterForRequest(supplierGSTIN));
                 xmlRequest = xmlRequest.Replace(Constants.DynamicMasterConfig.PlaceOfSupply, this.stringUtility.HandleSpecialCharacterForRequest(supplyPlaceState));
@@ -411,11 +411,11 @@ namespace JaldeTix
         private void ClearTemplateFile()
         {
             try {
-                if (this.fileUtility.IsFileExists(this.CsvTemplateFilePath)) {
+                if (this.fileUtility.IsFileExists(this.CompanyTemplateFilePath)) {
                     using (var excelEngine = new Syncfusion.XlsIO.ExcelEngine()) {
                         Syncfusion.XlsIO.IApplication application = excelEngine.Excel;
                         application.DefaultVersion = Syncfusion.XlsIO.ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         Syncfusion.XlsIO.IWorkbook workBook = application.Workbooks[0];
                         Syncfusion.XlsIO.IWorksheet currentWorksheet = workBook.Worksheets[0];
 
@@ -435,7 +435,7 @@ namespace JaldeTix
                         // Clear by Data Validation
                         currentWorksheet.Range[actualDataStartRow, 1, maxRowCount, maxColumnCount].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearDataValidations);
 
-                        workBook.SaveAs(CsvTemplateFilePath);
+                        workBook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
@@ -449,8 +449,8 @@ namespace JaldeTix
         {
             try {
                 this.fileUtility.CreateFolder(this.CompanyTemplateFolderPath);
-                // The filled sheet is saved to the company folder before the shared template is
-                // cleared. Reversing the order would save an empty sheet.
+                // The filled sheet is saved to the company folder before the data rows of that
+                // company template are cleared. Reversing the order would save an empty sheet.
                 this.purchaseWithInventoryWithBatchSpreadSheet.SaveAs(this.CompanyTemplateFilePath);
                 this.ClearTemplateFile();
             }
