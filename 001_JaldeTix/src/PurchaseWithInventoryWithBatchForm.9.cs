@@ -58,7 +58,7 @@ namespace JaldeTix
                     row["Inventory_Rate"] = purchaseWithInventoryEntity.InventoryRate;
                     row["Inventory_UOM"] = purchaseWithInventoryEntity.UnitOfMeasurement;
                     row["Inventory_Amount"] = purchaseWithInventoryEntity.InventoryAmount;
-                    foreach (var tax in purchaseWithInventoryEntity.TaxEntities)
+                    foreach (var tax in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         // Each tax is written into the column named after its TaxName. This relies
                         // on GenerateDataTable having created a column for every tax name;
