@@ -339,8 +339,7 @@ namespace JaldeTix
                 string inputFileName = DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";
                 filePath = Path.Combine(filePath, inputFileName);
                 // The sheet is saved to disk before validation because the preprocessors read the
-                // file rather than the live grid, so any edit made after this line is not seen by
-                // ReadData.
+                // file rather than the live grid.
                 SaveInputFile(filePath);
                 // The preprocessors read the saved copy through this path, so it must be set
                 // before SetPreProcessors and ReadData run.
@@ -355,13 +354,16 @@ namespace JaldeTix
                     ShowErrorMessage(errormessage, true);
                     return false;
                 }
-                // Trimming happens only on the verify path. Because it edits the live grid after
-                // the input file was saved, the trimmed values reach the file only on a later run.
+                // Trimming happens only on the verify path. It edits the live grid after the input
+                // file was saved, so the file is saved again and the table rebuilt from it, because
+                // the loader keeps the rows it read when the table was first built.
                 if (showSuccessPopUp)
                 {
                     TrimColumnValues("Customer_Name");
                     TrimColumnValues("Invoice_Number");
                     TrimColumnValues("CN_Number");
+                    SaveInputFile(filePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
                 PreProcessorLoader.ReadData(ResultDataTable, filePath);
                 PopulateSummary();
