@@ -496,14 +496,14 @@ namespace JaldeTix
         {
             try
             {
-                // If the selected template file does not exist, nothing is cleared.
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                // If the company template file does not exist, nothing is cleared.
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet workSheet = workbook.Worksheets[0];
                         // Starts at 1 so the first sheet, which holds the entries, is not wiped
@@ -520,7 +520,7 @@ namespace JaldeTix
                         // cleared. The header rows above them and the other columns' formatting
                         // outside the used width are kept.
                         workSheet.Range[actualDataStartRow, 1, numberOfRows, numberOfColumns].Clear();
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
