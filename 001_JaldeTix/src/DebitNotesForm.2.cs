@@ -619,10 +619,9 @@ namespace JaldeTix
                     dataValidation.ErrorBoxTitle = @"Error";
                     dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    // The lower bound is the smallest DateTime, so in practice only the cell type
-                    // is checked, not the date range. MinValue.ToString() follows the current
-                    // culture's date format.
-                    dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    // The lower bound is serial 1, the first spreadsheet date, so in practice only
+                    // the cell type is checked, not the date range.
+                    dataValidation.FirstFormula = "1";
                     dataValidation.ShowPromptBox = true;
 
                     dataValidation = debitNotesSpreadSheet.ActiveSheet.Range[i, dnDateColumnIndex].DataValidation;
@@ -631,7 +630,7 @@ namespace JaldeTix
                     dataValidation.ErrorBoxTitle = @"Error";
                     dataValidation.ErrorStyle = ExcelErrorStyle.Stop;
                     dataValidation.CompareOperator = ExcelDataValidationComparisonOperator.GreaterOrEqual;
-                    dataValidation.FirstFormula = DateTime.MinValue.ToString();
+                    dataValidation.FirstFormula = "1";
                     dataValidation.ShowPromptBox = true;
                 }
             }
