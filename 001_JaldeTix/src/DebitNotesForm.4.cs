@@ -284,6 +284,7 @@ namespace JaldeTix
                         debitNotesSpreadSheet.ActiveSheet.Range[row, natureOfReturnColumnIndex].Value = debitNotesEntity.NatureOfReturn ?? string.Empty;
                         debitNotesSpreadSheet.ActiveGrid.InvalidateCell(row, natureOfReturnColumnIndex);
 
+                        if (debitNotesEntity.TaxEntities != null)
                         foreach (var tax in debitNotesEntity.TaxEntities)
                         {
                             // The indexer throws for a tax name that is not a key. The merge in
