@@ -228,14 +228,16 @@ namespace JaldeTix
                     return false;
                 }
 
-                // Trimming happens only on an explicit verification, and only after the file has
-                // been saved. The CSV passed to ReadData therefore still holds the untrimmed text
-                // from this run.
+                // Trimming happens only on an explicit verification, after the file was saved, so
+                // the file is saved again and the table rebuilt from it, because the loader keeps
+                // the rows it read when the table was first built.
                 if (showSuccessPopUp)
                 {
                     TrimColumnValues("Supplier_Name");
                     TrimColumnValues("Invoice_Number");
                     TrimColumnValues("DN_Number");
+                    SaveInputFile(inputFilePath);
+                    ResultDataTable = PreProcessorLoader.CreateTableSchema();
                 }
 
                 PreProcessorLoader.ReadData(ResultDataTable, inputFilePath);
