@@ -284,13 +284,13 @@ namespace JaldeTix
         {
             try
             {
-                if (fileUtility.IsFileExists(CsvTemplateFilePath))
+                if (fileUtility.IsFileExists(CompanyTemplateFilePath))
                 {
                     using (ExcelEngine excelEngine = new ExcelEngine())
                     {
                         IApplication application = excelEngine.Excel;
                         application.DefaultVersion = ExcelVersion.Excel2016;
-                        application.Workbooks.Add(CsvTemplateFilePath);
+                        application.Workbooks.Add(CompanyTemplateFilePath);
                         IWorkbook workbook = application.Workbooks[0];
                         IWorksheet templateWorksheet = workbook.Worksheets[0];
                         int totalDataColumnCount;
@@ -311,10 +311,8 @@ namespace JaldeTix
                         // maxRowCount must be set by SetSheetMaxRowCount before this runs.
                         templateWorksheet.Range[this.actualDataStartRow, 1, maxRowCount, totalDataColumnCount].Clear();
                         templateWorksheet.Range[this.actualDataStartRow, 1, maxRowCount, totalDataColumnCount].Clear(ExcelClearOptions.ClearAll);
-                        // This writes the cleared workbook back over the same file. With the
-                        // toggle active this can be the company template rather than the default
-                        // one.
-                        workbook.SaveAs(CsvTemplateFilePath);
+                        // This writes the cleared workbook back over the company template.
+                        workbook.SaveAs(CompanyTemplateFilePath);
                     }
                 }
             }
