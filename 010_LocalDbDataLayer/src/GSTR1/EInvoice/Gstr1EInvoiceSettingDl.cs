@@ -354,10 +354,9 @@ namespace LocalDbDataLayer.GSTR1.EInvoice
                                             gstr1EInvoiceSalesLedgerSetting.Sales28Pct = string.Empty;
                                         }
 
-                                        // CreatedBy is read without a NULL check. A row stored
-                                        // with a null user name makes GetString throw, which ends
-                                        // the whole read.
-                                        gstr1EInvoiceSalesLedgerSetting.CreatedBy = sqLiteDataReader.GetString(7);
+                                        // A NULL CreatedBy is turned into an empty string, like
+                                        // the fields above.
+                                        gstr1EInvoiceSalesLedgerSetting.CreatedBy = sqLiteDataReader.IsDBNull(7) ? string.Empty : sqLiteDataReader.GetString(7);
                                         // If the text cannot be parsed, createdDate is left at
                                         // DateTime.MinValue and no error is raised.
                                         DateTime.TryParse(sqLiteDataReader.GetString(8), out DateTime createdDate);
@@ -443,9 +442,9 @@ namespace LocalDbDataLayer.GSTR1.EInvoice
                                             gstr1EInvoiceTaxLedgerSetting.Cess = string.Empty;
                                         }
 
-                                        // CreatedBy is read without a NULL check here too. If the
+                                        // A NULL CreatedBy becomes an empty string here too. If the
                                         // date cannot be parsed, it becomes DateTime.MinValue.
-                                        gstr1EInvoiceTaxLedgerSetting.CreatedBy = sqLiteDataReader.GetString(7);
+                                        gstr1EInvoiceTaxLedgerSetting.CreatedBy = sqLiteDataReader.IsDBNull(7) ? string.Empty : sqLiteDataReader.GetString(7);
                                         DateTime.TryParse(sqLiteDataReader.GetString(8), out DateTime createdDate);
                                         gstr1EInvoiceTaxLedgerSetting.CreatedDate = createdDate;
 
