@@ -85,9 +85,8 @@ namespace LocalDbDataLayer.GSTR2A
                             {
                                 foreach (var gstr2APurchaseLedgerSetting in gstr2ASetting.Gstr2APurchaseLedgerSettings)
                                 {
-                                    // The command and its parameter collection are shared across
-                                    // all rows of both tables in this call, so the parameter list
-                                    // keeps growing.
+                                    // The command is shared across all rows of both tables in this
+                                    // call, so its parameters are cleared before each row.
                                     sqliteCommand.CommandText = @"INSERT INTO GSTR2APurchaseLedgerSettings(State, Purchase0Pct, Purchase3Pct, Purchase5Pct, Purchase12Pct, Purchase18Pct,  Purchase28Pct, CreatedBy, CreatedDate) VALUES(@State, @Purchase0Pct, @Purchase3Pct, @Purchase5Pct, @Purchase12Pct, @Purchase18Pct, @Purchase28Pct, @CreatedBy, @CreatedDate)";
                                     sqliteCommand.Parameters.Clear();
 
