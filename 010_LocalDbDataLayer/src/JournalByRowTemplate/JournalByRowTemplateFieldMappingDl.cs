@@ -169,7 +169,13 @@ namespace LocalDbDataLayer.JournalByRowTemplate
             try
             {
                 var baseFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                var journalByRowTemplateNamePath = Path.Combine(baseFolderPath, "PririRaApp", "LocalDb", "Tally", CompanyId.ToString(), "Template", "JournalByRow", TemplateName);
+                var journalByRowFolderPath = Path.GetFullPath(Path.Combine(baseFolderPath, "PririRaApp", "LocalDb", "Tally", CompanyId.ToString(), "Template", "JournalByRow"));
+                var journalByRowTemplateNamePath = Path.GetFullPath(Path.Combine(journalByRowFolderPath, TemplateName)).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                // Only a folder directly under the company's JournalByRow folder may be deleted.
+                if (!string.Equals(Path.GetDirectoryName(journalByRowTemplateNamePath), journalByRowFolderPath, StringComparison.OrdinalIgnoreCase))
+                {
+                    throw new Exception("TemplateName does not name a folder directly inside the JournalByRow template folder.");
+                }
                 // A missing folder is treated as already deleted and is not an error.
                 if (Directory.Exists(journalByRowTemplateNamePath))
                 {
