@@ -125,6 +125,9 @@ namespace LocalDbDataLayer
 
                     using (SQLiteCommand cmd = cn.CreateCommand())
                     {
+                        cmd.CommandText = @"CREATE TABLE IF NOT EXISTS LedgerNarrationMap(LedgerName TEXT, Narration TEXT, Context TEXT, CreatedBy TEXT, CreatedDate DATETIME)";
+                        cmd.ExecuteNonQuery();
+
                         cmd.CommandText = @"DELETE FROM LedgerNarrationMap WHERE Context = @Context";
 
                         SQLiteParameter contextParam = cmd.CreateParameter();
