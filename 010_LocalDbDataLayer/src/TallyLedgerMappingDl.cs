@@ -104,6 +104,9 @@ namespace LocalDbDataLayer
 
                     using (SQLiteCommand cmd = cn.CreateCommand())
                     {
+                        cmd.CommandText = @"CREATE TABLE IF NOT EXISTS TallyLedgerMap(LedgerName TEXT, TallyLedgerName TEXT, CreatedBy TEXT, CreatedDate DATETIME)";
+                        cmd.ExecuteNonQuery();
+
                         cmd.CommandText = @"DELETE FROM TallyLedgerMap";
                         cmd.ExecuteNonQuery();
                     }
