@@ -180,9 +180,12 @@ namespace PreProcessorLoader
                     }
 
                     DateTime date;
-                    // If parsing fails, date stays DateTime.MinValue. The result is not checked,
-                    // so an unreadable date is stored as MinValue.
-                    DateTime.TryParse(dateValueString, out date);
+                    // If parsing fails, date stays DateTime.MinValue. A warning is logged for the
+                    // row, and an unreadable date is stored as MinValue.
+                    if (!DateTime.TryParse(dateValueString, out date))
+                    {
+                        _logger.Warn("Unable to parse date '" + dateValueString + "' for row " + rowId + " in the cash excel file.");
+                    }
                     // A missing or unparsable instrument date falls back to the entry date.
                     instrumentDate = instrumentDate ?? date;
 
