@@ -69,9 +69,9 @@ namespace QuickBooksBusinessLayer
                                     purchaseWithInventoryEntity.InventoryName = itemBasedExpenseLineDetail.ItemRef?.name;
                                     purchaseWithInventoryEntity.UnitOfMeasurement = itemBasedExpenseLineDetail.UOMRef?.Unit ?? string.Empty;
                                     // The rate is read from the detail's AnyIntuitObject text; if
-                                    // it is null this throws, and if the text does not parse the
-                                    // rate is left at its default.
-                                    if (decimal.TryParse(itemBasedExpenseLineDetail.AnyIntuitObject.ToString(), out decimal rate))
+                                    // it is null or the text does not parse, the rate is left at
+                                    // its default.
+                                    if (decimal.TryParse(itemBasedExpenseLineDetail.AnyIntuitObject?.ToString(), out decimal rate))
                                     {
                                         purchaseWithInventoryEntity.InventoryRate = rate;
                                     }
