@@ -318,10 +318,14 @@ namespace QuickBooksServiceLayer
                 };
                 QueryService<SalesReceipt> queryService = new QueryService<SalesReceipt>(serviceContext);
 
-                // Unlike the other list methods, this is a single query with no count and no
-                // STARTPOSITION or MAXRESULTS. It returns only what the service sends back in one
-                // response, and the result is not sorted.
-                return queryService.ExecuteIdsQuery("SELECT * FROM SalesReceipt").ToList();
+                // Sales receipts are paged the same way as accounts, and the result is not sorted.
+                var count = queryService.ExecuteIdsQueryForCount("SELECT COUNT(*) FROM SalesReceipt");
+                List<SalesReceipt> salesReceipts = new List<SalesReceipt>();
+                for (int i = 0; (i * 1000) < count; i++)
+                {
+                    salesReceipts.AddRange(queryService.ExecuteIdsQuery($"SELECT * FROM SalesReceipt STARTPOSITION {i * 1000 + 1} MAXRESULTS 1000").ToList());
+                }
+                return salesReceipts;
             }
             catch (Exception ex)
             {
