@@ -21,6 +21,9 @@ namespace Intuit.Ipp.OAuth2PlatformClient
         public string AccessToken { get; set; }
         [JsonProperty("refresh_token")]
         public string RefreshToken { get; set; }
+        [JsonProperty("error")]
+        public string Error { get; set; }
+        public bool IsError => Error != null;
     }
 
     public class OAuth2Client
@@ -56,7 +59,8 @@ namespace Intuit.Ipp.OAuth2PlatformClient
             using (var response = await QuickBooksServer.Http.SendAsync(request).ConfigureAwait(false))
             {
                 string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode) throw new HttpRequestException($"{(int)response.StatusCode} {response.ReasonPhrase}: {body}");
+                // A refused exchange answers 400 with an "error" field, which the response carries.
+                if (!response.IsSuccessStatusCode && response.StatusCode != System.Net.HttpStatusCode.BadRequest) throw new HttpRequestException($"{(int)response.StatusCode} {response.ReasonPhrase}: {body}");
                 return JsonConvert.DeserializeObject<TokenResponse>(body);
             }
         }

@@ -86,7 +86,7 @@ namespace QuickBooksStandIn
             }
             catch (Exception ex) when (ex is FormatException || ex is ArgumentException)
             {
-                Send(context, 400, Fault(ex.Message));
+                Send(context, 400, path[0] == "oauth2" ? new JObject { ["error"] = ex.Message } : Fault(ex.Message));
             }
         }
 

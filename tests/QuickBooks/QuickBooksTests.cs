@@ -80,6 +80,10 @@ namespace Tests.QuickBooks
             {
                 var callback = http.GetAsync(auth.GetAuthorizationURL(OidcScopes.Accounting)).Result.Headers.Location;
                 Assert.True(auth.ParseQueryParameters(callback.Query));
+                // The code is spent, so a second exchange is refused and keeps the tokens.
+                string accessToken = auth.GetQboAuthTokens().AccessToken;
+                Assert.False(auth.ParseQueryParameters(callback.Query));
+                Assert.Equal(accessToken, auth.GetQboAuthTokens().AccessToken);
             }
             var tokens = auth.GetQboAuthTokens();
             _configuration.AccessToken = tokens.AccessToken;

@@ -26,6 +26,8 @@ namespace QuickBooksServiceLayer.Shared
                 // exchange per response can succeed.
                 var tResp = QboLocal.Instance.Client.GetBearerTokenAsync(nameValueCollection["code"]).Result;
 
+                if (tResp.IsError) return suppressErrors ? false : throw new System.IO.InvalidDataException(string.Format(format: "The token exchange failed with the error '{0}'.", arg0: tResp.Error));
+
                 QboLocal.Instance.Tokens.AccessToken = tResp.AccessToken;
                 QboLocal.Instance.Tokens.RefreshToken = tResp.RefreshToken;
                 QboLocal.Instance.Tokens.RealmId = nameValueCollection["realmId"];
