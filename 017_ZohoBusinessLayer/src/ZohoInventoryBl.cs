@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using BusinessEntity;
 using BusinessEntity.Interface;
@@ -47,7 +48,7 @@ namespace ZohoBusinessLayer
                         AccountId = item.account_id,
                         Name = item.name,
                         BaseUnits = item.unit,
-                        TaxRate = (decimal)(item.item_tax_preferences?[0]?.tax_percentage ?? 0),
+                        TaxRate = (decimal)(item.item_tax_preferences?.FirstOrDefault()?.tax_percentage ?? 0),
                         Parent = string.Empty
                 };
                     stockItems.Add(stockItem);
