@@ -164,9 +164,8 @@ namespace ZohoBusinessLayer
                 // The generated object starts empty; every field the request needs is set below.
                 var invoiceRequestObject = GenerateCreateInvoiceRequestObjectForSalesWithInventory(rows);
 
-                // Customer, inventory, sales ledger, invoice number, date, place of supply and
-                // narration are all read from the first row only; the rows are taken as lines of
-                // one invoice.
+                // Customer, sales ledger, invoice number, date, place of supply and narration are
+                // all read from the first row only; the rows are taken as lines of one invoice.
                 string customerName = rows[0]["Customer_Name"].ToString();
                 if (string.IsNullOrWhiteSpace(customerName))
                 {
@@ -179,8 +178,7 @@ namespace ZohoBusinessLayer
                     throw new Exception("Inventory_Name is null, empty or whitespace.");
                 }
 
-                // Name matching is exact and case sensitive, and the one stock item found here is
-                // used for every line.
+                // Name matching is exact and case sensitive; each line looks up its own stock item.
                 var stockItem = stockItems.FirstOrDefault(s => inventoryName.Equals(s.Name));
                 if (stockItem == null)
                 {
@@ -236,7 +234,14 @@ namespace ZohoBusinessLayer
                 {
                     lineItems[i] = new CreateZohoSalesWithInventoryInvoiceRequestObject.Line_Items();
 
-                    lineItems[i].item_id = Convert.ToInt64(stockItem.Id);
+                    string lineInventoryName = rows[i]["Inventory_Name"].ToString();
+                    var lineStockItem = stockItems.FirstOrDefault(s => lineInventoryName.Equals(s.Name));
+                    if (lineStockItem == null)
+                    {
+                        throw new Exception("stockItem does not exists.");
+                    }
+
+                    lineItems[i].item_id = Convert.ToInt64(lineStockItem.Id);
                     lineItems[i].item_order = i;
 
                     // The same rate goes to the base currency rate and the line rate, matching the

@@ -51,17 +51,22 @@ namespace Tests.Zoho
             var item = new CreateInventoryRequestObject { name = "Blue Pen " + run, unit = "pcs", product_type = "goods", is_taxable = true,
                 item_tax_preferences = new[] { new CreateInventoryRequestObject.Item_Tax_Preferences { tax_id = "930679000000025423", tax_specification = "intra" } } };
             Assert.Equal("The item has been added.", new ZohoInventoryBl().CreateZohoInventory(configuration, item).message);
+            // An item that carries no tax has no tax preferences.
+            Assert.Equal("The item has been added.", new ZohoInventoryBl().CreateZohoInventory(configuration, new CreateInventoryRequestObject { name = "Gift Card " + run, unit = "pcs", product_type = "goods",
+                item_tax_preferences = new CreateInventoryRequestObject.Item_Tax_Preferences[0] }).message);
             Assert.Equal(0, new ZohoContactBl().AddZohoContacts(configuration, new CreateNewContactRequestObject { contact_name = "Asha Stores " + run }).code);
 
             var stockItems = new ZohoInventoryBl().GetZohoInventories(configuration);
             var contacts = new ZohoContactBl().GetZohoContacts(configuration);
             Assert.Equal(18m, stockItems.Single(s => s.Name == "Blue Pen " + run).TaxRate);
+            Assert.Equal(0m, stockItems.Single(s => s.Name == "Gift Card " + run).TaxRate);
             var customer = contacts.Single(c => c.Name == "Asha Stores " + run);
 
             var table = new DataTable();
             foreach (var column in new[] { "Customer_Name", "Inventory_Name", "Sales_Ledger_Name", "Invoice_Number", "Place_of_Supply", "Invoice_Date", "Inventory_Rate", "Inventory_Qty", "Inventory_UOM", "Narration" })
                 table.Columns.Add(column);
             table.Rows.Add("Asha Stores " + run, "Blue Pen " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink");
+            table.Rows.Add("Asha Stores " + run, "Gift Card " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "50", "1", "pcs", "Pens & ink");
             var reply = new ZohoInvoiceBl().CreateZohoInvoiceForSalesWithInventory(configuration, table.Rows.Cast<DataRow>().ToList(), contacts, stockItems);
             Assert.Equal("The invoice has been created.", reply.message);
 
@@ -70,6 +75,7 @@ namespace Tests.Zoho
             Assert.Equal("2024-04-02", (string)invoice["date"]);
             Assert.Equal("Pens &amp; ink", (string)invoice["notes"]);
             Assert.Equal(3m, (decimal)invoice["line_items"][0]["quantity"]);
+            Assert.Equal(stockItems.Single(s => s.Name == "Gift Card " + run).Id, (string)invoice["line_items"][1]["item_id"]);
         }
 
         [Fact]
