@@ -99,7 +99,7 @@ namespace ZohoServiceLayer
                 // The header takes the token current at call time, so a refreshed token in
                 // ZohoConfiguration applies to the next request.
                 httpWebRequest.Headers["Authorization"] = "Zoho-oauthtoken  " + ZohoConfiguration.AccessToken;
-                httpWebRequest.ContentType = @"application /json;charset=UTF-8";
+                httpWebRequest.ContentType = @"application/json;charset=UTF-8";
                 string data;
                 using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                 {
@@ -136,7 +136,7 @@ namespace ZohoServiceLayer
                 HttpWebRequest httpWebRequest = HttpWebRequest(url);
                 httpWebRequest.Method = "PUT";
                 httpWebRequest.Headers["Authorization"] = "Zoho-oauthtoken  " + ZohoConfiguration.AccessToken;
-                httpWebRequest.ContentType = @"application /json;charset=UTF-8";
+                httpWebRequest.ContentType = @"application/json;charset=UTF-8";
                 string data;
                 using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                 {
