@@ -67,7 +67,7 @@ namespace QuickBooksBusinessLayer
                   invoice.UnitOfMeasurement = purchaseItemLineDetail.UOMRef?.Unit;
                   // The rate is taken from the text of the detail's extra object. The rate stays
                   // unset when that text does not parse as a decimal.
-                  if (decimal.TryParse(purchaseItemLineDetail.AnyIntuitObject.ToString(), out var rate))
+                  if (decimal.TryParse(purchaseItemLineDetail.AnyIntuitObject?.ToString(), out var rate))
                   {
                     invoice.InventoryRate = rate;
                   }
@@ -127,7 +127,7 @@ namespace QuickBooksBusinessLayer
                   salesEntity.InventoryName = purchaseItemLineDetail.ItemRef?.name;
                   // A missing unit becomes an empty string here, while sales orders leave it null.
                   salesEntity.UnitOfMeasurement = purchaseItemLineDetail.UOMRef?.Unit ?? string.Empty;
-                  if (decimal.TryParse(purchaseItemLineDetail.AnyIntuitObject.ToString(), out var rate))
+                  if (decimal.TryParse(purchaseItemLineDetail.AnyIntuitObject?.ToString(), out var rate))
                   {
                     salesEntity.InventoryRate = rate;
                   }
