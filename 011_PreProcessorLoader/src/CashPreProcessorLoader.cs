@@ -166,8 +166,11 @@ namespace PreProcessorLoader
                     }
 
                     DateTime date;
-                    // An unparsable date becomes DateTime.MinValue and is stored as such.
-                    DateTime.TryParse(dateValueString, out date);
+                    // An unparsable date becomes DateTime.MinValue, is logged and is stored as such.
+                    if (!DateTime.TryParse(dateValueString, out date))
+                    {
+                        _logger.Warn("Unable to parse date '" + dateValueString + "' for row " + rowId + " in the cash excel file.");
+                    }
                     instrumentDate = instrumentDate ?? date;
 
                     decimal amountLocal;
