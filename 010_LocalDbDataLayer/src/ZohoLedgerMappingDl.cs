@@ -102,6 +102,9 @@ namespace LocalDbDataLayer
                     {
                         // With no WHERE clause, this deletes the mappings added by every user, not
                         // only the current one.
+                        sQLiteCommand.CommandText = $"CREATE TABLE IF NOT EXISTS ZohoLedgerMap(LedgerName TEXT, ZohoLedgerName TEXT, CreatedBy TEXT, CreatedDate DATETIME)";
+                        sQLiteCommand.ExecuteNonQuery();
+
                         sQLiteCommand.CommandText = "DELETE FROM ZohoLedgerMap";
                         sQLiteCommand.ExecuteNonQuery();
                     }
