@@ -181,6 +181,13 @@ namespace JaldeTix.Tally.Template
                     cbTemplateName.Focus();
                     return;
                 }
+                // The name becomes a folder under the company's template folder, so it may not be a path.
+                if (templateName != Path.GetFileName(templateName) || templateName.Trim('.').Length == 0)
+                {
+                    ShowErrorMessage("Kindly enter a template name that is not a folder path.", true);
+                    cbTemplateName.Focus();
+                    return;
+                }
                 FieldMappingMap = columnComboBoxes.ToDictionary(c => c.Key, c => c.Value.SelectedItem?.ToString() ?? string.Empty);
                 SaveFieldMappings(templateName, FieldMappingMap);
                 ShowNextForm(FieldMappingMap);
