@@ -97,7 +97,7 @@ start_standin Zoho ZohoStandIn "$ZOHO_PORT"
 
 # --- the program's base sheets: copied from the build into its application data folder, keeping files already there ---
 APP_DATA="${XDG_CONFIG_HOME:-$HOME/.config}/PririRaApp"
-if [ -d "$STUBS/../001_JaldeTix/bin/Debug/Data" ]; then mkdir -p "$APP_DATA" && cp -rn "$STUBS/../001_JaldeTix/bin/Debug/Data" "$APP_DATA/"; fi
+if [ -d "$STUBS/../JaldeTix/bin/Debug/Data" ]; then mkdir -p "$APP_DATA" && cp -rn "$STUBS/../JaldeTix/bin/Debug/Data" "$APP_DATA/"; fi
 
 echo "TallyOdbcConnectionString: $ODBC"
 echo "Tally server: http://localhost:$TALLY_PORT"
