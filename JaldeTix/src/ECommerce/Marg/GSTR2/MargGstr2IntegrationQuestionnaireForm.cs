@@ -512,7 +512,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                 if (result.Rows.Count >= 6)
                 {
                     int columnCount = result.Columns.Count;
-                    DataRow rgvRow = result.Rows[4];
+                    DataRow groupHeaderRow = result.Rows[4];
                     DataRow headerRow = result.Rows[5];
 
                     for (int i = 0; i < columnCount; i++)
@@ -524,9 +524,9 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                         }
                         if (!string.IsNullOrWhiteSpace(headerRow[i].ToString()))
                         {
-                            if (!string.IsNullOrWhiteSpace(rgvRow[i].ToString()))
+                            if (!string.IsNullOrWhiteSpace(groupHeaderRow[i].ToString()))
                             {
-                                rgvRow[i] = rgvRow[i]?.ToString() + "_" + headerRow[i].ToString();
+                                groupHeaderRow[i] = groupHeaderRow[i]?.ToString() + "_" + headerRow[i].ToString();
                             }
                             else
                             {
@@ -534,7 +534,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                                 // That column has already been rewritten in this loop, so the
                                 // whole merged name becomes the prefix: "SGST" over "%age", then a
                                 // blank over "Amt", gives "SGST_%age" and "SGST_%age_Amt".
-                                rgvRow[i] = rgvRow[i - 1]?.ToString() + "_" + headerRow[i].ToString();
+                                groupHeaderRow[i] = groupHeaderRow[i - 1]?.ToString() + "_" + headerRow[i].ToString();
                             }
                         }
                     }
@@ -585,7 +585,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                 {
                     _logger.Info("File has invalid extension.");
                 }
-                DataTable danpheSource = null;
+                DataTable margDataTable = null;
                 // The upper-casing makes ".xlsx" and ".XLSX" match alike. Any other extension
                 // falls to default and returns null.
                 switch (extension.ToUpper())
@@ -594,21 +594,21 @@ namespace JaldeTix.ECommerce.Marg.GSTR2
                     case ".XLSX":
                         ExcelDataHelper excelDataHelper = new ExcelDataHelper();
                         // Only the first sheet is read.
-                        danpheSource = excelDataHelper.ReadExcelDataV1(margGSTR2Settings.MargFileName, true).Tables[0];
-                        ProcessMargGstr1DataTable(danpheSource);
+                        margDataTable = excelDataHelper.ReadExcelDataV1(margGSTR2Settings.MargFileName, true).Tables[0];
+                        ProcessMargGstr1DataTable(margDataTable);
                         break;
 
                     case ".CSV":
                         CsvDataHelper csvDataHelper = new CsvDataHelper();
                         // The CSV result is not reshaped. Its headers must therefore already carry
                         // the names read later, such as "SGST_%age" and "IGST_%age".
-                        danpheSource = csvDataHelper.ReadExcelData(margGSTR2Settings.MargFileName);
+                        margDataTable = csvDataHelper.ReadExcelData(margGSTR2Settings.MargFileName);
                         break;
 
                     default:
                         break;
                 }
-                return danpheSource;
+                return margDataTable;
             }
             catch (Exception exception)
             {
