@@ -704,9 +704,9 @@ namespace JaldeTix
                 string outputFilename = Path.Combine(this.AppDataFolder, "Output");
                 // The file name uses the local time down to seconds. Two uploads in the same
                 // second would target the same output path.
-                string megaurl = DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";
+                string csvFileName = DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";
 
-                outputFilename = Path.Combine(outputFilename, megaurl);
+                outputFilename = Path.Combine(outputFilename, csvFileName);
 
                 // OrderNumber vs List Of Data Rows Related To Order Number
                 Dictionary<string, List<DataRow>>  dataRowsListPerOrderNumber = new Dictionary<string, List<DataRow>>();
