@@ -174,13 +174,13 @@ namespace JaldeTix
                     {
                         workbook.Worksheets.Create("LedgerWithNarrationMap");
                     }
-                    IWorksheet stockDetailsDataWorksheet = workbook.Worksheets["LedgerWithNarrationMap"];
+                    IWorksheet ledgerNarrationMapWorksheet = workbook.Worksheets["LedgerWithNarrationMap"];
 
                     int worksheetColumnCount = worksheet.UsedRange.Columns.Count();
                     //Clear the existing data
                     worksheet.Range[2, 1, gridRowCount, worksheetColumnCount].Clear();
 
-                    IRange acxSalesDataRange = stockDetailsDataWorksheet.Range;
+                    IRange ledgerNarrationMapRange = ledgerNarrationMapWorksheet.Range;
 
                     int row = 1;
                     if (this.LedgerNarrationEntities.Count > 0)
@@ -188,8 +188,8 @@ namespace JaldeTix
                         foreach (var entity in this.LedgerNarrationEntities)
                         {
                             row++;
-                            acxSalesDataRange[row, 1].Value = entity.LedgerName;
-                            acxSalesDataRange[row, 2].Value = entity.Narration;
+                            ledgerNarrationMapRange[row, 1].Value = entity.LedgerName;
+                            ledgerNarrationMapRange[row, 2].Value = entity.Narration;
                         }
                     }
 
@@ -198,7 +198,7 @@ namespace JaldeTix
                         foreach (var narration in this.CurrentNarrations)
                         {
                             row++;
-                            acxSalesDataRange[row, 3].Value = narration;
+                            ledgerNarrationMapRange[row, 3].Value = narration;
                         }
                     }
 
