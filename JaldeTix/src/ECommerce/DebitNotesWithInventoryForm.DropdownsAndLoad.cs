@@ -247,7 +247,7 @@ namespace JaldeTix.ECommerce {
 
                     foreach (int dataSourceColumn in dataSourceColumns) {
                         Syncfusion.XlsIO.IDataValidation vaLidationSourceCell = templateWorkSheet.Range[this.actualDataStartRow - 1, dataSourceColumn].DataValidation;
-                        // Step 9: Handling taxesAndDuties
+                        // Handling taxesAndDuties
                         List<string> taxDataValidationValue = this.ledgersMap["TaxLedger"].Select(l => l.Name).ToList();
                         taxDataValidationValue.Sort();
                         // The hidden sheet has the same name as the ledger map key. It is found by
