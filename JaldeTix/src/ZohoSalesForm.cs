@@ -553,16 +553,16 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("SALES_ROUNDING_OFF_LEDGERS");
                         }
-                        IWorksheet purchaseIGSTWS = xlWorkbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
+                        IWorksheet roundingOffLedgersSheet = xlWorkbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
                         // The list sheet is cleared and refilled each time, so it holds only the
                         // current ledgers. With no ledgers it stays empty and the cell's
                         // validation is not touched.
-                        purchaseIGSTWS.Clear();
-                        purchaseIGSTWS.Visibility = WorksheetVisibility.Hidden;
+                        roundingOffLedgersSheet.Clear();
+                        roundingOffLedgersSheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             //Insert List Type
-                            var ledgerRange = purchaseIGSTWS.Range;
+                            var ledgerRange = roundingOffLedgersSheet.Range;
                             int rowNo = 0;
                             foreach (string ledger in ledgerList)
                             {
@@ -572,7 +572,7 @@ namespace JaldeTix
                             // error box off, names not in the list can still be typed;
                             // verification then reports them and offers to create them.
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = purchaseIGSTWS.UsedRange;
+                            dataValidation.DataRange = roundingOffLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -630,20 +630,20 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("EXPENSE_LEDGERS");
                         }
-                        IWorksheet purchaseIGSTWS = xlWorkbook.Worksheets["EXPENSE_LEDGERS"];
-                        purchaseIGSTWS.Clear();
-                        purchaseIGSTWS.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet expenseLedgersSheet = xlWorkbook.Worksheets["EXPENSE_LEDGERS"];
+                        expenseLedgersSheet.Clear();
+                        expenseLedgersSheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             //Insert List Type
-                            var ledgerRange = purchaseIGSTWS.Range;
+                            var ledgerRange = expenseLedgersSheet.Range;
                             int rowNo = 0;
                             foreach (string ledger in ledgerList)
                             {
                                 ledgerRange[(++rowNo), 1].Value = ledger;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = purchaseIGSTWS.UsedRange;
+                            dataValidation.DataRange = expenseLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -700,20 +700,20 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("TAX_LEDGERS");
                         }
-                        IWorksheet purchaseIGSTWS = xlWorkbook.Worksheets["TAX_LEDGERS"];
-                        purchaseIGSTWS.Clear();
-                        purchaseIGSTWS.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet taxLedgersSheet = xlWorkbook.Worksheets["TAX_LEDGERS"];
+                        taxLedgersSheet.Clear();
+                        taxLedgersSheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             //Insert List Type
-                            var ledgerRange = purchaseIGSTWS.Range;
+                            var ledgerRange = taxLedgersSheet.Range;
                             int rowNo = 0;
                             foreach (string ledger in ledgerList)
                             {
                                 ledgerRange[(++rowNo), 1].Value = ledger;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = purchaseIGSTWS.UsedRange;
+                            dataValidation.DataRange = taxLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -1009,20 +1009,20 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("SALES_LEDGERS");
                         }
-                        IWorksheet purchaseIGSTWS = xlWorkbook.Worksheets["SALES_LEDGERS"];
-                        purchaseIGSTWS.Clear();
-                        purchaseIGSTWS.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet salesLedgersSheet = xlWorkbook.Worksheets["SALES_LEDGERS"];
+                        salesLedgersSheet.Clear();
+                        salesLedgersSheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             //Insert List Type
-                            var ledgerRange = purchaseIGSTWS.Range;
+                            var ledgerRange = salesLedgersSheet.Range;
                             int rowNo = 0;
                             foreach (string ledger in ledgerList)
                             {
                                 ledgerRange[(++rowNo), 1].Value = ledger;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = purchaseIGSTWS.UsedRange;
+                            dataValidation.DataRange = salesLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -1794,20 +1794,20 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("SALES_PARTYNAME_LEDGERS");
                         }
-                        IWorksheet purchaseIGSTWS = xlWorkbook.Worksheets["SALES_PARTYNAME_LEDGERS"];
-                        purchaseIGSTWS.Clear();
-                        purchaseIGSTWS.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet partyNameLedgersSheet = xlWorkbook.Worksheets["SALES_PARTYNAME_LEDGERS"];
+                        partyNameLedgersSheet.Clear();
+                        partyNameLedgersSheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             //Insert List Type
-                            var ledgerRange = purchaseIGSTWS.Range;
+                            var ledgerRange = partyNameLedgersSheet.Range;
                             int rowNo = 0;
                             foreach (string ledger in ledgerList)
                             {
                                 ledgerRange[(++rowNo), 1].Value = ledger;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = purchaseIGSTWS.UsedRange;
+                            dataValidation.DataRange = partyNameLedgersSheet.UsedRange;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
                             dataValidation.ShowErrorBox = false;
@@ -3083,24 +3083,24 @@ namespace JaldeTix
                         {
                             xlWorkbook.Worksheets.Create("SALES_CHILD_VOUCHER_TYPES");
                         }
-                        IWorksheet activeInventoryWorkSheet = xlWorkbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
-                        activeInventoryWorkSheet.Clear();
-                        activeInventoryWorkSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet childVoucherTypesSheet = xlWorkbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
+                        childVoucherTypesSheet.Clear();
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
                         if (salesChildVoucherTypes.Count > 0)
                         {
-                            int rangeRowCount = activeInventoryWorkSheet.UsedRange.Rows.Count();
+                            int rangeRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             //Insert List Type
-                            var inventoryNameRange = activeInventoryWorkSheet.Range;
+                            var inventoryNameRange = childVoucherTypesSheet.Range;
                             int rowNo = 0;
                             foreach (string inventoryName in salesChildVoucherTypes)
                             {
                                 inventoryNameRange[(++rowNo), 1].Value = inventoryName;
                             }
-                            rangeRowCount = activeInventoryWorkSheet.UsedRange.Rows.Count();
+                            rangeRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             dataValidation.AllowType = ExcelDataType.User;
                             // Column A, rows 1 to n of the hidden sheet, where n is the number of
                             // voucher types.
-                            dataValidation.DataRange = activeInventoryWorkSheet.UsedRange[1, 1, rangeRowCount, 1];
+                            dataValidation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, rangeRowCount, 1];
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
