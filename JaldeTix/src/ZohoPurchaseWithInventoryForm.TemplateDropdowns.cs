@@ -89,17 +89,17 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("PURCHASE_PARTYNAME_LEDGERS");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["PURCHASE_PARTYNAME_LEDGERS"];
-                        customerWorksheet.Clear();
+                        IWorksheet partyNameLedgersSheet = workBook.Worksheets["PURCHASE_PARTYNAME_LEDGERS"];
+                        partyNameLedgersSheet.Clear();
                         // Hidden rather than deleted, because the dropdown reads its values from
                         // this sheet through DataRange.
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        partyNameLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         // With no names, the cleared sheet is kept but no validation list is
                         // attached, so the column takes free text.
                         if (ledgerNames.Count > 0)
                         {
-                            IRange range = customerWorksheet.Range;
+                            IRange range = partyNameLedgersSheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -111,7 +111,7 @@ namespace JaldeTix
                             dataValidation.AllowType = ExcelDataType.User;
                             // UsedRange covers exactly the rows just written, because the sheet
                             // was cleared first.
-                            dataValidation.DataRange = customerWorksheet.UsedRange;
+                            dataValidation.DataRange = partyNameLedgersSheet.UsedRange;
                             // With the error box off and a Warning style, an entry that is not in
                             // the list is still accepted; the dropdown only offers suggestions.
                             dataValidation.ShowErrorBox = false;
@@ -186,13 +186,13 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("PURCHASE_ROUNDING_OFF_LEDGERS");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet roundingOffLedgersSheet = workBook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
+                        roundingOffLedgersSheet.Clear();
+                        roundingOffLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerNames.Count > 0)
                         {
-                            IRange range = customerWorksheet.Range;
+                            IRange range = roundingOffLedgersSheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -200,7 +200,7 @@ namespace JaldeTix
                             }
 
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = customerWorksheet.UsedRange;
+                            dataValidation.DataRange = roundingOffLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -271,13 +271,13 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("EXPENSE_LEDGERS");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["EXPENSE_LEDGERS"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet expenseLedgersSheet = workBook.Worksheets["EXPENSE_LEDGERS"];
+                        expenseLedgersSheet.Clear();
+                        expenseLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerNames.Count > 0)
                         {
-                            IRange range = customerWorksheet.Range;
+                            IRange range = expenseLedgersSheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -285,7 +285,7 @@ namespace JaldeTix
                             }
 
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = customerWorksheet.UsedRange;
+                            dataValidation.DataRange = expenseLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -352,13 +352,13 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("TAX_LEDGERS");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["TAX_LEDGERS"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet taxLedgersSheet = workBook.Worksheets["TAX_LEDGERS"];
+                        taxLedgersSheet.Clear();
+                        taxLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerNames.Count > 0)
                         {
-                            IRange range = customerWorksheet.Range;
+                            IRange range = taxLedgersSheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -366,7 +366,7 @@ namespace JaldeTix
                             }
 
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = customerWorksheet.UsedRange;
+                            dataValidation.DataRange = taxLedgersSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -431,13 +431,13 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("PurchaseLedger");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["PurchaseLedger"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet purchaseLedgerSheet = workBook.Worksheets["PurchaseLedger"];
+                        purchaseLedgerSheet.Clear();
+                        purchaseLedgerSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerNames.Count > 0)
                         {
-                            IRange range = customerWorksheet.Range;
+                            IRange range = purchaseLedgerSheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -447,7 +447,7 @@ namespace JaldeTix
                             // No ErrorStyle is set here, so this validation keeps the library's
                             // default style, while ShowErrorBox stays off.
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = customerWorksheet.UsedRange;
+                            dataValidation.DataRange = purchaseLedgerSheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -509,16 +509,16 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("STOCK_NAMES");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["STOCK_NAMES"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet stockNamesSheet = workBook.Worksheets["STOCK_NAMES"];
+                        stockNamesSheet.Clear();
+                        stockNamesSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (stockItems.Count > 0)
                         {
                             // This first count is overwritten after the loop; only the count taken
                             // after writing is used.
-                            int customerWorkSheetRowCount = customerWorksheet.UsedRange.Rows.Count();
-                            IRange range = customerWorksheet.Range;
+                            int customerWorkSheetRowCount = stockNamesSheet.UsedRange.Rows.Count();
+                            IRange range = stockNamesSheet.Range;
                             int index = 0;
                             foreach (StockItem stockItem in stockItems)
                             {
@@ -529,11 +529,11 @@ namespace JaldeTix
                                 range[index, 2].Value = stockItem.BaseUnits;
                             }
 
-                            customerWorkSheetRowCount = customerWorksheet.UsedRange.Rows.Count();
+                            customerWorkSheetRowCount = stockNamesSheet.UsedRange.Rows.Count();
                             dataValidation.AllowType = ExcelDataType.User;
                             // Limits the list to column A. For example, five items give A1 to A5,
                             // so units never show up as choices.
-                            dataValidation.DataRange = customerWorksheet.UsedRange[1, 1, customerWorkSheetRowCount, 1];
+                            dataValidation.DataRange = stockNamesSheet.UsedRange[1, 1, customerWorkSheetRowCount, 1];
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -592,9 +592,9 @@ namespace JaldeTix
                         {
                             workBook.Worksheets.Create("STOCK_UNITS");
                         }
-                        IWorksheet customerWorksheet = workBook.Worksheets["STOCK_UNITS"];
-                        customerWorksheet.Clear();
-                        customerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet stockUnitsSheet = workBook.Worksheets["STOCK_UNITS"];
+                        stockUnitsSheet.Clear();
+                        stockUnitsSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (stockItems.Count > 0)
                         {
@@ -607,13 +607,13 @@ namespace JaldeTix
                             // order. For example, units Nos, Kg, Nos become Nos, Kg.
                             baseUnits = baseUnits.Distinct().ToList();
 
-                            int customerWorkSheetRowCount = customerWorksheet.UsedRange.Rows.Count();
+                            int customerWorkSheetRowCount = stockUnitsSheet.UsedRange.Rows.Count();
                             // The sheet was just cleared, so the count is expected to be zero and
                             // the list is written. If the count is not zero, the existing rows are
                             // used as they are.
                             if (customerWorkSheetRowCount == 0)
                             {
-                                IRange range = customerWorksheet.Range;
+                                IRange range = stockUnitsSheet.Range;
                                 int index = 0;
                                 foreach (string baseUnit in baseUnits)
                                 {
@@ -621,12 +621,12 @@ namespace JaldeTix
                                     range[index, 1].Value = baseUnit;
                                 }
 
-                                customerWorkSheetRowCount = customerWorksheet.UsedRange.Rows.Count();
+                                customerWorkSheetRowCount = stockUnitsSheet.UsedRange.Rows.Count();
                             }
                             dataValidation.AllowType = ExcelDataType.User;
                             // The range runs from row 1 to the row count worked out above. For
                             // example, two distinct units give A1 to A2.
-                            dataValidation.DataRange = customerWorksheet.UsedRange[1, 1, customerWorkSheetRowCount, 1];
+                            dataValidation.DataRange = stockUnitsSheet.UsedRange[1, 1, customerWorkSheetRowCount, 1];
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
