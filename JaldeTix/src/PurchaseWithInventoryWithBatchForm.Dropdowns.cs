@@ -85,13 +85,13 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("PURCHASE_ROUNDING_OFF_LEDGERS");
                         }
-                        IWorksheet supplierNamesSheet = workbook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
-                        supplierNamesSheet.Clear();
-                        supplierNamesSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet roundingOffLedgersSheet = workbook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
+                        roundingOffLedgersSheet.Clear();
+                        roundingOffLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (sortedExpenseLedgerNames.Count > 0)
                         {
-                            IRange range = supplierNamesSheet.Range;
+                            IRange range = roundingOffLedgersSheet.Range;
                             int rowIndex = 0;
                             foreach (string name in sortedExpenseLedgerNames)
                             {
@@ -100,7 +100,7 @@ namespace JaldeTix
                             // With ShowErrorBox off, typed values outside the list are still
                             // accepted; the list only suggests names.
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = supplierNamesSheet.UsedRange;
+                            validation.DataRange = roundingOffLedgersSheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
@@ -163,20 +163,20 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("EXPENSE_LEDGERS");
                         }
-                        IWorksheet supplierNamesSheet = workbook.Worksheets["EXPENSE_LEDGERS"];
-                        supplierNamesSheet.Clear();
-                        supplierNamesSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet expenseLedgersSheet = workbook.Worksheets["EXPENSE_LEDGERS"];
+                        expenseLedgersSheet.Clear();
+                        expenseLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (sortedExpenseLedgerNames.Count > 0)
                         {
-                            IRange range = supplierNamesSheet.Range;
+                            IRange range = expenseLedgersSheet.Range;
                             int rowIndex = 0;
                             foreach (string name in sortedExpenseLedgerNames)
                             {
                                 range[++rowIndex, 1].Value = name;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = supplierNamesSheet.UsedRange;
+                            validation.DataRange = expenseLedgersSheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
@@ -237,20 +237,20 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("TAX_LEDGERS");
                         }
-                        IWorksheet supplierNamesSheet = workbook.Worksheets["TAX_LEDGERS"];
-                        supplierNamesSheet.Clear();
-                        supplierNamesSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet taxLedgersSheet = workbook.Worksheets["TAX_LEDGERS"];
+                        taxLedgersSheet.Clear();
+                        taxLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (sortedTaxLedgerNames.Count > 0)
                         {
-                            IRange range = supplierNamesSheet.Range;
+                            IRange range = taxLedgersSheet.Range;
                             int rowIndex = 0;
                             foreach (string name in sortedTaxLedgerNames)
                             {
                                 range[++rowIndex, 1].Value = name;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = supplierNamesSheet.UsedRange;
+                            validation.DataRange = taxLedgersSheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
@@ -321,20 +321,20 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("PurchaseLedger");
                         }
-                        IWorksheet customerNamesSheet = workbook.Worksheets["PurchaseLedger"];
-                        customerNamesSheet.Clear();
-                        customerNamesSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet purchaseLedgerSheet = workbook.Worksheets["PurchaseLedger"];
+                        purchaseLedgerSheet.Clear();
+                        purchaseLedgerSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (sortedPurchaseLedgerNames.Count > 0)
                         {
-                            IRange range = customerNamesSheet.Range;
+                            IRange range = purchaseLedgerSheet.Range;
                             int rowIndex = 0;
                             foreach (string name in sortedPurchaseLedgerNames)
                             {
                                 range[++rowIndex, 1].Value = name;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = customerNamesSheet.UsedRange;
+                            validation.DataRange = purchaseLedgerSheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
