@@ -69,19 +69,19 @@ namespace JaldeTix.Tally.GSTR1.Json
                         // When there are no expense columns the sheet is left as it was.
                         if (workbook1.Worksheets.Where(w => "EXPENSE_LEDGERS".Equals(w.Name)).Count() == 0)
                             workbook1.Worksheets.Create("EXPENSE_LEDGERS");
-                        IWorksheet salesLedgerWorksheet = workbook1.Worksheets["EXPENSE_LEDGERS"];
-                        salesLedgerWorksheet.Clear();
-                        salesLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet expenseLedgersWorksheet = workbook1.Worksheets["EXPENSE_LEDGERS"];
+                        expenseLedgersWorksheet.Clear();
+                        expenseLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (expenseLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = salesLedgerWorksheet.Range;
+                            IRange salesLedgerRange = expenseLedgersWorksheet.Range;
                             int rowIndex = 0;
                             foreach (var expenseLedgerName in expenseLedgerNames)
                             {
                                 salesLedgerRange[++rowIndex, 1].Value = expenseLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = salesLedgerWorksheet.UsedRange;
+                            dataValidation.DataRange = expenseLedgersWorksheet.UsedRange;
                             // With the error box off and the Warning style, values outside the
                             // list are still accepted. The list only offers choices.
                             dataValidation.ShowErrorBox = false;
@@ -173,19 +173,19 @@ namespace JaldeTix.Tally.GSTR1.Json
                         // drops out of the list.
                         if (workbook1.Worksheets.Where(w => "TAX_LEDGERS".Equals(w.Name)).Count() == 0)
                             workbook1.Worksheets.Create("TAX_LEDGERS");
-                        IWorksheet salesLedgerWorksheet = workbook1.Worksheets["TAX_LEDGERS"];
-                        salesLedgerWorksheet.Clear();
-                        salesLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet taxLedgersWorksheet = workbook1.Worksheets["TAX_LEDGERS"];
+                        taxLedgersWorksheet.Clear();
+                        taxLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (taxLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = salesLedgerWorksheet.Range[1, 1, taxLedgerNames.Count, 1];
+                            IRange salesLedgerRange = taxLedgersWorksheet.Range[1, 1, taxLedgerNames.Count, 1];
                             int rowIndex = 0;
                             foreach (var taxLedgerName in taxLedgerNames)
                             {
                                 salesLedgerRange[++rowIndex, 1].Value = taxLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = salesLedgerWorksheet.UsedRange;
+                            dataValidation.DataRange = taxLedgersWorksheet.UsedRange;
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
@@ -247,19 +247,19 @@ namespace JaldeTix.Tally.GSTR1.Json
 
                         if (workbook1.Worksheets.Where(w => "SALES_PARTYNAME_LEDGERS".Equals(w.Name)).Count() == 0)
                             workbook1.Worksheets.Create("SALES_PARTYNAME_LEDGERS");
-                        IWorksheet salesLedgerWorksheet = workbook1.Worksheets["SALES_PARTYNAME_LEDGERS"];
-                        salesLedgerWorksheet.Clear();
-                        salesLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet partyNameLedgersWorksheet = workbook1.Worksheets["SALES_PARTYNAME_LEDGERS"];
+                        partyNameLedgersWorksheet.Clear();
+                        partyNameLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (salesPartyLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = salesLedgerWorksheet.Range;
+                            IRange salesLedgerRange = partyNameLedgersWorksheet.Range;
                             int rowIndex = 0;
                             foreach (var salesPartyLedgerName in salesPartyLedgerNames)
                             {
                                 salesLedgerRange[++rowIndex, 1].Value = salesPartyLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = salesLedgerWorksheet.UsedRange;
+                            dataValidation.DataRange = partyNameLedgersWorksheet.UsedRange;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
                             dataValidation.ShowErrorBox = false;
