@@ -732,30 +732,30 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("PURCHASE_CHILD_VOUCHER_TYPES");
                         }
-                        IWorksheet taxSheet = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
+                        IWorksheet childVoucherTypesSheet = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
                         // The hidden sheet is cleared before it is refilled, so names from an
                         // earlier run that are no longer loaded do not stay in the dropdown.
-                        taxSheet.Clear();
+                        childVoucherTypesSheet.Clear();
                         // The list sheet is hidden so users see only the dropdown and not the
                         // source names, while the validation can still refer to it.
-                        taxSheet.Visibility = WorksheetVisibility.Hidden;
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (debitNotesChildVoucherTypes.Count > 0)
                         {
-                            int rowCount = taxSheet.UsedRange.Rows.Count();
-                            IRange range = taxSheet.Range;
+                            int rowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
+                            IRange range = childVoucherTypesSheet.Range;
                             int salesRowCount = 0;
                             foreach (var tax in debitNotesChildVoucherTypes)
                             {
                                 salesRowCount++;
                                 range[salesRowCount, 1].Value = tax;
                             }
-                            rowCount = taxSheet.UsedRange.Rows.Count();
+                            rowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             purchaseChildVoucherCharValidation.AllowType = ExcelDataType.User;
                             // The list range is measured again after writing, so it covers exactly
                             // the voucher type names just written. For example, three child
                             // voucher types give rows 1 to 3 of column 1 on the hidden sheet.
-                            purchaseChildVoucherCharValidation.DataRange = taxSheet.UsedRange[1, 1, rowCount, 1];
+                            purchaseChildVoucherCharValidation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, rowCount, 1];
                             purchaseChildVoucherCharValidation.ShowErrorBox = false;
                             purchaseChildVoucherCharValidation.IsPromptBoxVisible = true;
                             purchaseChildVoucherCharValidation.ShowPromptBox = true;

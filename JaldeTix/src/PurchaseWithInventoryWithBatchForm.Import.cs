@@ -77,15 +77,15 @@ namespace JaldeTix
                             workbook.Worksheets.Create("PURCHASE_CHILD_VOUCHER_TYPES");
                         }
 
-                        var inventorySheet = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
+                        var childVoucherTypesSheet = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
                         // Clearing the sheet first drops names left over from an earlier save, so
                         // a shorter list doesn't leave stale entries below the new ones.
-                        inventorySheet.Clear();
-                        inventorySheet.Visibility = WorksheetVisibility.Hidden;
+                        childVoucherTypesSheet.Clear();
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
                         if (purchaseChildVoucherTypes.Count > 0)
                         {
-                            int rowCount2 = inventorySheet.UsedRange.Rows.Count();
-                            IRange rules2 = inventorySheet.Range;
+                            int rowCount2 = childVoucherTypesSheet.UsedRange.Rows.Count();
+                            IRange rules2 = childVoucherTypesSheet.Range;
                             // The names are written from row 1 down in column 1. For three names
                             // the list fills A1:A3.
                             int rowIndex = 0;
@@ -97,12 +97,12 @@ namespace JaldeTix
 
                             // The used range is read again after writing, so the validation list
                             // covers exactly the rows just filled.
-                            rowCount2 = inventorySheet.UsedRange.Rows.Count();
+                            rowCount2 = childVoucherTypesSheet.UsedRange.Rows.Count();
                             // A User list draws its entries from the hidden sheet's range.
                             // ShowErrorBox is false, so typing a value that isn't in the list is
                             // still accepted.
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = inventorySheet.UsedRange[1, 1, rowCount2, 1];
+                            validation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, rowCount2, 1];
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;

@@ -837,27 +837,27 @@ namespace JaldeTix
                             workbook.Worksheets.Create("PURCHASE_CHILD_VOUCHER_TYPES");
                         }
 
-                        var worksheetInventoryNames = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
+                        var childVoucherTypesSheet = workbook.Worksheets["PURCHASE_CHILD_VOUCHER_TYPES"];
                         // The hidden list sheet is cleared and refilled each time, so stale
                         // entries do not remain.
-                        worksheetInventoryNames.Clear();
-                        worksheetInventoryNames.Visibility = WorksheetVisibility.Hidden;
+                        childVoucherTypesSheet.Clear();
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (purchaseChildVoucherTypes.Count > 0)
                         {
-                            int totalUsedRow = worksheetInventoryNames.UsedRange.Rows.Count();
-                            var itemLedgerRange = worksheetInventoryNames.Range;
+                            int totalUsedRow = childVoucherTypesSheet.UsedRange.Rows.Count();
+                            var itemLedgerRange = childVoucherTypesSheet.Range;
                             int count = 0;
                             foreach (string inventoryName in purchaseChildVoucherTypes)
                             {
                                 count++;
                                 itemLedgerRange[count, 1].Value = inventoryName;
                             }
-                            totalUsedRow = worksheetInventoryNames.UsedRange.Rows.Count();
+                            totalUsedRow = childVoucherTypesSheet.UsedRange.Rows.Count();
                             dataValidation.AllowType = ExcelDataType.User;
                             // The dropdown source is column A of the hidden sheet, rows 1 to the
                             // number of types written.
-                            dataValidation.DataRange = worksheetInventoryNames.UsedRange[1, 1, totalUsedRow, 1];
+                            dataValidation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, totalUsedRow, 1];
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;

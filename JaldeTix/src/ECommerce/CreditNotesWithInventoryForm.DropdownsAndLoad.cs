@@ -485,14 +485,14 @@ namespace JaldeTix.ECommerce
                         {
                             workbook.Worksheets.Create("SALES_CHILD_VOUCHER_TYPES");
                         }
-                        IWorksheet stockItemListSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
-                        stockItemListSheet.Clear();
-                        stockItemListSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet childVoucherTypesSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
+                        childVoucherTypesSheet.Clear();
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
                         if (creditNotesChildVoucherTypes.Count > 0)
                         {
-                            int stockItemRowCount = stockItemListSheet.UsedRange.Rows.Count();
+                            int stockItemRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
 
-                            IRange currentRow = stockItemListSheet.Range;
+                            IRange currentRow = childVoucherTypesSheet.Range;
                             int i = 0;
                             foreach (string productVoucherTypeName in creditNotesChildVoucherTypes)
                             {
@@ -500,9 +500,9 @@ namespace JaldeTix.ECommerce
                                 currentRow[i, 1].Value = productVoucherTypeName;
                             }
 
-                            stockItemRowCount = stockItemListSheet.UsedRange.Rows.Count();
+                            stockItemRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             itemDataValidation.AllowType = ExcelDataType.User;
-                            itemDataValidation.DataRange = stockItemListSheet.UsedRange[1, 1, stockItemRowCount, 1];
+                            itemDataValidation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, stockItemRowCount, 1];
                             itemDataValidation.ShowErrorBox = false;
                             itemDataValidation.IsPromptBoxVisible = true;
                             itemDataValidation.ShowPromptBox = true;

@@ -237,29 +237,29 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
                             workbook.Worksheets.Create("SALES_CHILD_VOUCHER_TYPES");
                         }
 
-                        IWorksheet constantsWorkSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
-                        constantsWorkSheet.Clear();
-                        constantsWorkSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet childVoucherTypesWorkSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
+                        childVoucherTypesWorkSheet.Clear();
+                        childVoucherTypesWorkSheet.Visibility = WorksheetVisibility.Hidden;
                         // With no voucher types, no validation is attached, but the list sheet is
                         // still cleared and the template is still saved.
                         if (salesChildVoucherTypes.Count > 0)
                         {
-                            var usedRowCount = constantsWorkSheet.UsedRange.Rows.Count();
+                            var usedRowCount = childVoucherTypesWorkSheet.UsedRange.Rows.Count();
 
-                            IRange constantRange = constantsWorkSheet.Range;
+                            IRange childVoucherTypesRange = childVoucherTypesWorkSheet.Range;
                             int rowIndex = 0;
                             foreach (string salesChildVoucherType in salesChildVoucherTypes)
                             {
                                 rowIndex++;
-                                constantRange[rowIndex, 1].Value = salesChildVoucherType;
+                                childVoucherTypesRange[rowIndex, 1].Value = salesChildVoucherType;
                             }
 
-                            usedRowCount = constantsWorkSheet.UsedRange.Rows.Count();
+                            usedRowCount = childVoucherTypesWorkSheet.UsedRange.Rows.Count();
 
                             chartValidation.AllowType = ExcelDataType.User;
                             // The dropdown source is column A, from row 1 to the last row just
                             // written, one voucher type per row.
-                            chartValidation.DataRange = constantsWorkSheet.UsedRange[1, 1, usedRowCount, 1];
+                            chartValidation.DataRange = childVoucherTypesWorkSheet.UsedRange[1, 1, usedRowCount, 1];
 
                             // With the error box off, a typed value that is not in the list is
                             // still accepted.

@@ -417,19 +417,19 @@ namespace JaldeTix.Tally.GSTR1.Json
                             workbook.Worksheets.Create("SALES_CHILD_VOUCHER_TYPES");
                         }
 
-                        IWorksheet customerSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
+                        IWorksheet childVoucherTypesSheet = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
 
                         // Cleared on every run so voucher types from an earlier run do not stay in
                         // the list.
-                        customerSheet.Clear();
-                        customerSheet.Visibility = WorksheetVisibility.Hidden;
+                        childVoucherTypesSheet.Clear();
+                        childVoucherTypesSheet.Visibility = WorksheetVisibility.Hidden;
 
                         // With no voucher types, the hidden sheet stays empty and no list is
                         // attached to the column.
                         if (salesChildVoucherTypes.Count > 0)
                         {
-                            int customerSheetRows = customerSheet.UsedRange.Rows.Count();
-                            var customerSheetUsedRange = customerSheet.Range;
+                            int customerSheetRows = childVoucherTypesSheet.UsedRange.Rows.Count();
+                            var childVoucherTypesRange = childVoucherTypesSheet.Range;
 
                             int rowIndex = 0;
                             // Sorted names go one per row into column A of the hidden sheet, and
@@ -437,13 +437,13 @@ namespace JaldeTix.Tally.GSTR1.Json
                             foreach (var customer in salesChildVoucherTypes)
                             {
                                 rowIndex++;
-                                customerSheetUsedRange[rowIndex, 1].Value = customer;
+                                childVoucherTypesRange[rowIndex, 1].Value = customer;
                             }
 
-                            customerSheetRows = customerSheet.UsedRange.Rows.Count();
+                            customerSheetRows = childVoucherTypesSheet.UsedRange.Rows.Count();
 
                             openingGrDataValidation.AllowType = ExcelDataType.User;
-                            openingGrDataValidation.DataRange = customerSheet.UsedRange[1, 1, customerSheetRows, 1];
+                            openingGrDataValidation.DataRange = childVoucherTypesSheet.UsedRange[1, 1, customerSheetRows, 1];
                             openingGrDataValidation.ShowErrorBox = false;
                             openingGrDataValidation.IsPromptBoxVisible = true;
                             openingGrDataValidation.ShowPromptBox = true;
