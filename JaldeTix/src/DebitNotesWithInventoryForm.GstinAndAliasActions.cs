@@ -151,25 +151,25 @@ namespace JaldeTix
                             workbook.Worksheets.Create("PurchaseLedger");
                         }
 
-                        var phoneSheet = workbook.Worksheets["PurchaseLedger"];
+                        var purchaseLedgerSheet = workbook.Worksheets["PurchaseLedger"];
                         // Clearing first makes the list reflect only the current ledgers, with no
                         // names left from an earlier run.
-                        phoneSheet.Clear();
-                        phoneSheet.Visibility = WorksheetVisibility.Hidden;
+                        purchaseLedgerSheet.Clear();
+                        purchaseLedgerSheet.Visibility = WorksheetVisibility.Hidden;
                         // With no ledgers, the hidden sheet stays empty and the column gets no
                         // dropdown.
                         if (items.Count > 0)
                         {
-                            var phoneRange = phoneSheet.Range;
+                            var purchaseLedgerRange = purchaseLedgerSheet.Range;
                             var i = 0;
                             foreach (var customerName in items)
                             {
                                 // The pre-increment writes the first name to row 1, since sheet
                                 // rows start at 1.
-                                phoneRange[++i, 1].Value = customerName;
+                                purchaseLedgerRange[++i, 1].Value = customerName;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = phoneSheet.UsedRange;
+                            validation.DataRange = purchaseLedgerSheet.UsedRange;
                             // The error box is off, so a value typed outside the list is still
                             // accepted.
                             validation.ShowErrorBox = false;

@@ -514,18 +514,18 @@ namespace JaldeTix.ECommerce
                             workbook.Worksheets.Create("PurchaseLedger");
                         }
 
-                        IWorksheet concernRatesWorksheet = workbook.Worksheets["PurchaseLedger"];
+                        IWorksheet purchaseLedgerWorksheet = workbook.Worksheets["PurchaseLedger"];
                         // The list sheet is cleared before refilling, so ledgers no longer present
                         // disappear from the drop-down. The sheet is hidden so only the drop-down
                         // exposes it.
-                        concernRatesWorksheet.Clear();
-                        concernRatesWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        purchaseLedgerWorksheet.Clear();
+                        purchaseLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
 
                         // With no purchase ledgers, the validation is left unconfigured but the
                         // template is still saved.
                         if (gstLedgers.Count > 0)
                         {
-                            var tableRange = concernRatesWorksheet.Range;
+                            var tableRange = purchaseLedgerWorksheet.Range;
                             int rowCounter = 0;
                             foreach (var gstLedger in gstLedgers)
                             {
@@ -533,7 +533,7 @@ namespace JaldeTix.ECommerce
                             }
 
                             dataValidation.AllowType = ExcelDataType.User;
-                            dataValidation.DataRange = concernRatesWorksheet.UsedRange;
+                            dataValidation.DataRange = purchaseLedgerWorksheet.UsedRange;
                             // The error box is off, so values not in the list are still accepted.
                             dataValidation.ShowErrorBox = false;
                             dataValidation.IsPromptBoxVisible = true;

@@ -368,20 +368,20 @@ namespace JaldeTix.Tally.GSTR2A
                         {
                             workbook.Worksheets.Create("PURCHASE_PARTYNAME_LEDGERS");
                         }
-                        IWorksheet customerSheet = workbook.Worksheets["PURCHASE_PARTYNAME_LEDGERS"];
-                        customerSheet.Clear();
-                        customerSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet partyNameLedgersSheet = workbook.Worksheets["PURCHASE_PARTYNAME_LEDGERS"];
+                        partyNameLedgersSheet.Clear();
+                        partyNameLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (customerLedgerNames.Count > 0)
                         {
-                            IRange masterRange = customerSheet.Range;
+                            IRange masterRange = partyNameLedgersSheet.Range;
                             int customerRow = 0;
                             foreach (string customer in customerLedgerNames)
                             {
                                 masterRange[++customerRow, 1].Value = customer;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = customerSheet.UsedRange;
+                            validation.DataRange = partyNameLedgersSheet.UsedRange;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
                             // The error box is off, so supplier names missing from the ledger list
@@ -480,15 +480,15 @@ namespace JaldeTix.Tally.GSTR2A
                     {
                         workbook.Worksheets.Create("PURCHASE_LEDGERS");
                     }
-                    IWorksheet customerSheet = workbook.Worksheets["PURCHASE_LEDGERS"];
-                    customerSheet.Clear();
-                    customerSheet.Visibility = WorksheetVisibility.Hidden;
+                    IWorksheet purchaseLedgersSheet = workbook.Worksheets["PURCHASE_LEDGERS"];
+                    purchaseLedgersSheet.Clear();
+                    purchaseLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                     // When the map holds no names, the sheet is left empty and the validation
                     // below is not touched.
                     if (customerLedgerNames.Count > 0)
                     {
-                        IRange masterRange = customerSheet.Range;
+                        IRange masterRange = purchaseLedgersSheet.Range;
                         int customerRow = 0;
                         foreach (string customer in customerLedgerNames)
                         {
@@ -502,7 +502,7 @@ namespace JaldeTix.Tally.GSTR2A
                         if (customerLedgerNames.Count > 0)
                         {
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = customerSheet.UsedRange;
+                            validation.DataRange = purchaseLedgersSheet.UsedRange;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;
                             validation.ShowErrorBox = false;
