@@ -168,25 +168,25 @@ namespace JaldeTix
 
                         // The sheet is named SALES_CHILD_VOUCHER_TYPES but is held in a variable
                         // named after stock names.
-                        IWorksheet hiddenSheetStockNames = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
-                        hiddenSheetStockNames.Clear();
-                        hiddenSheetStockNames.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet hiddenSheetChildVoucherTypes = workbook.Worksheets["SALES_CHILD_VOUCHER_TYPES"];
+                        hiddenSheetChildVoucherTypes.Clear();
+                        hiddenSheetChildVoucherTypes.Visibility = WorksheetVisibility.Hidden;
 
                         if (salesChildVoucherTypes.Count > 0)
                         {
-                            int usedRangeRowCount = hiddenSheetStockNames.UsedRange.Rows.Count();
+                            int usedRangeRowCount = hiddenSheetChildVoucherTypes.UsedRange.Rows.Count();
 
-                            var hiddenSheetRange = hiddenSheetStockNames.Range;
+                            var hiddenSheetRange = hiddenSheetChildVoucherTypes.Range;
                             int count = 0;
                             foreach (string item in salesChildVoucherTypes)
                             {
                                 count = count + 1;
                                 hiddenSheetRange[count, 1].Value = item;
                             }
-                            usedRangeRowCount = hiddenSheetStockNames.UsedRange.Rows.Count();
+                            usedRangeRowCount = hiddenSheetChildVoucherTypes.UsedRange.Rows.Count();
 
                             validationAuditCategorySlotCallCenter.AllowType = ExcelDataType.User;
-                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetStockNames.UsedRange[1, 1, usedRangeRowCount, 1];
+                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetChildVoucherTypes.UsedRange[1, 1, usedRangeRowCount, 1];
                             validationAuditCategorySlotCallCenter.ShowErrorBox = false;
                             validationAuditCategorySlotCallCenter.IsPromptBoxVisible = true;
                             validationAuditCategorySlotCallCenter.ShowPromptBox = true;
@@ -349,13 +349,13 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("SALES_ROUNDING_OFF_LEDGERS");
                         }
-                        IWorksheet hiddenSheetCustomerPartyName = workbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
-                        hiddenSheetCustomerPartyName.Clear();
-                        hiddenSheetCustomerPartyName.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet hiddenSheetRoundingOffLedgers = workbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
+                        hiddenSheetRoundingOffLedgers.Clear();
+                        hiddenSheetRoundingOffLedgers.Visibility = WorksheetVisibility.Hidden;
 
                         if (cashLedgers.Count > 0)
                         {
-                            var hiddenSheetRange = hiddenSheetCustomerPartyName.Range;
+                            var hiddenSheetRange = hiddenSheetRoundingOffLedgers.Range;
                             int count = 0;
                             foreach (string item in cashLedgers)
                             {
@@ -365,7 +365,7 @@ namespace JaldeTix
                             validationAuditCategorySlotCallCenter.AllowType = ExcelDataType.User;
                             // The whole used range of the hidden sheet is the source. This relies
                             // on the Clear above so that only the current ledger names are listed.
-                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetCustomerPartyName.UsedRange;
+                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetRoundingOffLedgers.UsedRange;
                             validationAuditCategorySlotCallCenter.ShowErrorBox = false;
                             validationAuditCategorySlotCallCenter.IsPromptBoxVisible = true;
                             validationAuditCategorySlotCallCenter.ShowPromptBox = true;
@@ -431,13 +431,13 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("EXPENSE_LEDGERS");
                         }
-                        IWorksheet hiddenSheetCustomerPartyName = workbook.Worksheets["EXPENSE_LEDGERS"];
-                        hiddenSheetCustomerPartyName.Clear();
-                        hiddenSheetCustomerPartyName.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet hiddenSheetExpenseLedgers = workbook.Worksheets["EXPENSE_LEDGERS"];
+                        hiddenSheetExpenseLedgers.Clear();
+                        hiddenSheetExpenseLedgers.Visibility = WorksheetVisibility.Hidden;
 
                         if (cashLedgers.Count > 0)
                         {
-                            var hiddenSheetRange = hiddenSheetCustomerPartyName.Range;
+                            var hiddenSheetRange = hiddenSheetExpenseLedgers.Range;
                             int count = 0;
                             foreach (string item in cashLedgers)
                             {
@@ -445,7 +445,7 @@ namespace JaldeTix
                             }
 
                             validationAuditCategorySlotCallCenter.AllowType = ExcelDataType.User;
-                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetCustomerPartyName.UsedRange;
+                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetExpenseLedgers.UsedRange;
                             validationAuditCategorySlotCallCenter.ShowErrorBox = false;
                             validationAuditCategorySlotCallCenter.IsPromptBoxVisible = true;
                             validationAuditCategorySlotCallCenter.ShowPromptBox = true;
@@ -509,13 +509,13 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("TaxLedger");
                         }
-                        IWorksheet hiddenSheetCustomerPartyName = workbook.Worksheets["TaxLedger"];
-                        hiddenSheetCustomerPartyName.Clear();
-                        hiddenSheetCustomerPartyName.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet hiddenSheetTaxLedger = workbook.Worksheets["TaxLedger"];
+                        hiddenSheetTaxLedger.Clear();
+                        hiddenSheetTaxLedger.Visibility = WorksheetVisibility.Hidden;
 
                         if (backOfficeSupervisorList.Count > 0)
                         {
-                            var hiddenSheetRange = hiddenSheetCustomerPartyName.Range;
+                            var hiddenSheetRange = hiddenSheetTaxLedger.Range;
                             int count = 0;
                             foreach (string item in backOfficeSupervisorList)
                             {
@@ -523,7 +523,7 @@ namespace JaldeTix
                             }
 
                             validationAuditCategorySlotCallCenter.AllowType = ExcelDataType.User;
-                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetCustomerPartyName.UsedRange;
+                            validationAuditCategorySlotCallCenter.DataRange = hiddenSheetTaxLedger.UsedRange;
                             validationAuditCategorySlotCallCenter.ShowErrorBox = false;
                             validationAuditCategorySlotCallCenter.IsPromptBoxVisible = true;
                             validationAuditCategorySlotCallCenter.ShowPromptBox = true;

@@ -781,23 +781,23 @@ namespace JaldeTix
                             workbook.Worksheets.Create("SALES_LEDGERS");
                         }
 
-                        IWorksheet companyNameSheet = workbook.Worksheets["SALES_LEDGERS"];
-                        companyNameSheet.Clear();
-                        companyNameSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet salesLedgersSheet = workbook.Worksheets["SALES_LEDGERS"];
+                        salesLedgersSheet.Clear();
+                        salesLedgersSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerToCompanyNameMap.Count > 0)
                         {
-                            var companyNameRange = companyNameSheet.Range;
+                            var salesLedgerRange = salesLedgersSheet.Range;
                             int row = 0;
                             foreach (var ledgerName in ledgerToCompanyNameMap)
                             {
                                 // Names are written down column A from row 1, sorted, and the used
                                 // range of that sheet becomes the dropdown source.
-                                companyNameRange[++row, 1].Value = ledgerName;
+                                salesLedgerRange[++row, 1].Value = ledgerName;
                             }
 
                             salesLedgerNameSetRange.AllowType = ExcelDataType.User;
-                            salesLedgerNameSetRange.DataRange = companyNameSheet.UsedRange;
+                            salesLedgerNameSetRange.DataRange = salesLedgersSheet.UsedRange;
                             salesLedgerNameSetRange.IsPromptBoxVisible = true;
                             salesLedgerNameSetRange.ShowPromptBox = true;
                             // The error box is off, so values that are not in the list can still
