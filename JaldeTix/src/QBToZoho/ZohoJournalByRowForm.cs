@@ -374,21 +374,21 @@ namespace JaldeTix.QBToZoho
                             _ = workbook.Worksheets.Create("ALL_LEDGERS");
                         }
 
-                        Syncfusion.XlsIO.IWorksheet customerDataSheet = workbook.Worksheets["ALL_LEDGERS"];
-                        customerDataSheet.Clear();
-                        customerDataSheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
+                        Syncfusion.XlsIO.IWorksheet allLedgersSheet = workbook.Worksheets["ALL_LEDGERS"];
+                        allLedgersSheet.Clear();
+                        allLedgersSheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
                         // With no ledgers, no dropdown is attached; the list sheet is still
                         // cleared and hidden.
                         if (allLedgers.Count > 0)
                         {
-                            Syncfusion.XlsIO.IRange customerNameCell = customerDataSheet.Range;
+                            Syncfusion.XlsIO.IRange allLedgersRange = allLedgersSheet.Range;
                             int index = 0;
                             foreach (string customerName in allLedgers)
                             {
-                                customerNameCell[++index, 1].Value = customerName;
+                                allLedgersRange[++index, 1].Value = customerName;
                             }
                             customerNameDataValidation.AllowType = Syncfusion.XlsIO.ExcelDataType.User;
-                            customerNameDataValidation.DataRange = customerDataSheet.UsedRange;
+                            customerNameDataValidation.DataRange = allLedgersSheet.UsedRange;
                             customerNameDataValidation.IsPromptBoxVisible = true;
                             customerNameDataValidation.ShowPromptBox = true;
                             // The error box is off, so names outside the list can still be typed.
@@ -448,23 +448,23 @@ namespace JaldeTix.QBToZoho
                             _ = workbook.Worksheets.Create("Voucher_Type");
                         }
 
-                        Syncfusion.XlsIO.IWorksheet nameDataSheet = workbook.Worksheets["Voucher_Type"];
-                        nameDataSheet.Clear();
-                        nameDataSheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
+                        Syncfusion.XlsIO.IWorksheet voucherTypeSheet = workbook.Worksheets["Voucher_Type"];
+                        voucherTypeSheet.Clear();
+                        voucherTypeSheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
                         if (voucherTypes.Count > 0)
                         {
-                            int length = nameDataSheet.UsedRange.Rows.Count();
-                            Syncfusion.XlsIO.IRange voucherTypeCell = nameDataSheet.Range;
+                            int length = voucherTypeSheet.UsedRange.Rows.Count();
+                            Syncfusion.XlsIO.IRange voucherTypeCell = voucherTypeSheet.Range;
                             int index = 0;
                             foreach (string name in voucherTypes)
                             {
                                 ++index;
                                 voucherTypeCell[index, 1].Value = name;
                             }
-                            length = nameDataSheet.UsedRange.Rows.Count();
+                            length = voucherTypeSheet.UsedRange.Rows.Count();
                             nameDataValidation.AllowType = Syncfusion.XlsIO.ExcelDataType.User;
                             // With the single Journal type the range is one cell, A1.
-                            nameDataValidation.DataRange = nameDataSheet.UsedRange[1, 1, length, 1];
+                            nameDataValidation.DataRange = voucherTypeSheet.UsedRange[1, 1, length, 1];
                             nameDataValidation.ShowErrorBox = false;
                             nameDataValidation.IsPromptBoxVisible = true;
                             nameDataValidation.ShowPromptBox = true;
