@@ -774,13 +774,13 @@ namespace JaldeTix
                             workbook.Worksheets.Create("Nature_of_Return");
                         }
 
-                        IWorksheet ledgersSheet = workbook.Worksheets["Nature_of_Return"];
-                        ledgersSheet.Clear();
-                        ledgersSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet natureOfReturnSheet = workbook.Worksheets["Nature_of_Return"];
+                        natureOfReturnSheet.Clear();
+                        natureOfReturnSheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgerNames.Count > 0)
                         {
-                            IRange ledgersRange = ledgersSheet.Range;
+                            IRange ledgersRange = natureOfReturnSheet.Range;
                             int startLedgerRowIndex = 0;
                             foreach (string ledgerName in ledgerNames)
                             {
@@ -788,7 +788,7 @@ namespace JaldeTix
                             }
 
                             validationForLedgerNames.AllowType = ExcelDataType.User;
-                            validationForLedgerNames.DataRange = ledgersSheet.UsedRange;
+                            validationForLedgerNames.DataRange = natureOfReturnSheet.UsedRange;
                             validationForLedgerNames.IsPromptBoxVisible = true;
                             validationForLedgerNames.ShowPromptBox = true;
                             validationForLedgerNames.ShowErrorBox = false;

@@ -422,29 +422,29 @@ namespace JaldeTix
                     {
                         book.Worksheets.Create("GST_APPLICABLE_ITEMS");
                     }
-                    IWorksheet sheetForDropdownUnit = book.Worksheets["GST_APPLICABLE_ITEMS"];
-                    sheetForDropdownUnit.Clear();
-                    sheetForDropdownUnit.Visibility = WorksheetVisibility.Hidden;
+                    IWorksheet sheetForDropdownGstApplicable = book.Worksheets["GST_APPLICABLE_ITEMS"];
+                    sheetForDropdownGstApplicable.Clear();
+                    sheetForDropdownGstApplicable.Visibility = WorksheetVisibility.Hidden;
                     if (this.gstApplicableItems.Count > 0)
                     {
                         // PopulateGstApplicableItems appends on every call, so after a toggle the
                         // list holds each value twice. This Distinct removes the repeats before
                         // they reach the sheet.
                         gstApplicableItems = gstApplicableItems.Distinct().ToList();
-                        int dropDownCountUnit = sheetForDropdownUnit.UsedRange.Rows.Count();
+                        int dropDownCountUnit = sheetForDropdownGstApplicable.UsedRange.Rows.Count();
                         if (dropDownCountUnit == 0)
                         {
-                            var rangeUnit = sheetForDropdownUnit.Range;
+                            var rangeUnit = sheetForDropdownGstApplicable.Range;
                             int unitNameRow = 0;
                             foreach (string unitName in gstApplicableItems)
                             {
                                 unitNameRow++;
                                 rangeUnit[unitNameRow, 1].Value = unitName;
                             }
-                            dropDownCountUnit = sheetForDropdownUnit.UsedRange.Rows.Count();
+                            dropDownCountUnit = sheetForDropdownGstApplicable.UsedRange.Rows.Count();
                         }
                         validationListIsGstApplicable.AllowType = ExcelDataType.User;
-                        validationListIsGstApplicable.DataRange = sheetForDropdownUnit.UsedRange[1, 1, dropDownCountUnit, 1];
+                        validationListIsGstApplicable.DataRange = sheetForDropdownGstApplicable.UsedRange[1, 1, dropDownCountUnit, 1];
                         validationListIsGstApplicable.ShowErrorBox = false;
                         validationListIsGstApplicable.IsPromptBoxVisible = true;
                         validationListIsGstApplicable.ShowPromptBox = true;

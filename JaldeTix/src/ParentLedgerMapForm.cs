@@ -594,14 +594,14 @@ namespace JaldeTix
                     {
                         workbook.Worksheets.Create("ALL_GROUP_NAMES");
                     }
-                    IWorksheet tallyLedgerNameList = workbook.Worksheets["ALL_GROUP_NAMES"];
+                    IWorksheet groupNamesSheet = workbook.Worksheets["ALL_GROUP_NAMES"];
                     // The hidden list sheet is cleared first so a shorter list leaves no stale
                     // names. UsedRange then spans exactly the names written below.
-                    tallyLedgerNameList.Clear();
-                    tallyLedgerNameList.Visibility = WorksheetVisibility.Hidden;
+                    groupNamesSheet.Clear();
+                    groupNamesSheet.Visibility = WorksheetVisibility.Hidden;
                     if (parentNames.Count > 0)
                     {
-                        IRange rng = tallyLedgerNameList.Range[1, 1, parentNames.Count, 1];
+                        IRange rng = groupNamesSheet.Range[1, 1, parentNames.Count, 1];
                         int count = 0;
                         foreach (string name in parentNames)
                         {
@@ -610,7 +610,7 @@ namespace JaldeTix
                         }
 
                         tallyLedgerRange.AllowType = ExcelDataType.User;
-                        tallyLedgerRange.DataRange = tallyLedgerNameList.UsedRange;
+                        tallyLedgerRange.DataRange = groupNamesSheet.UsedRange;
                         // With no error box and a warning style, a value typed outside the list is
                         // still accepted. The list only offers choices.
                         tallyLedgerRange.ShowErrorBox = false;

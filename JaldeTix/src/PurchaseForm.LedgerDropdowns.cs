@@ -179,22 +179,22 @@ namespace JaldeTix
                             workbook.Worksheets.Create("TAX_LEDGERS");
                         }
                         // The variable name says expense, but this is the TAX_LEDGERS sheet.
-                        IWorksheet expenseLedgerWorksheet = workbook.Worksheets["TAX_LEDGERS"];
-                        expenseLedgerWorksheet.Clear();
-                        expenseLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet taxLedgerWorksheet = workbook.Worksheets["TAX_LEDGERS"];
+                        taxLedgerWorksheet.Clear();
+                        taxLedgerWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (ledgerList.Count > 0)
                         {
                             // Here the range is limited to rows 1 to Count of column A, and
                             // range[++count, 1] counts relative to that range. With 4 ledgers, the
                             // names go into A1:A4.
-                            IRange range = expenseLedgerWorksheet.Range[1, 1, ledgerList.Count, 1];
+                            IRange range = taxLedgerWorksheet.Range[1, 1, ledgerList.Count, 1];
                             int count = 0;
                             foreach (string name in ledgerList)
                             {
                                 range[++count, 1].Value = name;
                             }
                             validation.AllowType = ExcelDataType.User;
-                            validation.DataRange = expenseLedgerWorksheet.UsedRange;
+                            validation.DataRange = taxLedgerWorksheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;

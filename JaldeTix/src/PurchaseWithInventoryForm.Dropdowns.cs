@@ -230,14 +230,14 @@ namespace JaldeTix
                         {
                             workbook.Worksheets.Create("STOCK_NAMES");
                         }
-                        IWorksheet ledgersWorksheet = workbook.Worksheets["STOCK_NAMES"];
-                        ledgersWorksheet.Clear();
-                        ledgersWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet stockNamesWorksheet = workbook.Worksheets["STOCK_NAMES"];
+                        stockNamesWorksheet.Clear();
+                        stockNamesWorksheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (stockItems.Count > 0)
                         {
-                            int numberOfRows = ledgersWorksheet.UsedRange.Rows.Count();
-                            IRange Series1 = ledgersWorksheet.Range;
+                            int numberOfRows = stockNamesWorksheet.UsedRange.Rows.Count();
+                            IRange Series1 = stockNamesWorksheet.Range;
                             int rowIndex = 0;
                             foreach (var stockItem in stockItems)
                             {
@@ -247,11 +247,11 @@ namespace JaldeTix
                                 // points only at column 1.
                                 Series1[rowIndex, 2].Value = stockItem.BaseUnits;
                             }
-                            numberOfRows = ledgersWorksheet.UsedRange.Rows.Count();
+                            numberOfRows = stockNamesWorksheet.UsedRange.Rows.Count();
                             DVCells.AllowType = ExcelDataType.User;
                             // The row count is taken after the names are written, so the list
                             // range ends at the last stock name.
-                            DVCells.DataRange = ledgersWorksheet.UsedRange[1, 1, numberOfRows, 1];
+                            DVCells.DataRange = stockNamesWorksheet.UsedRange[1, 1, numberOfRows, 1];
                             DVCells.ShowErrorBox = false;
                             DVCells.IsPromptBoxVisible = true;
                             DVCells.ShowPromptBox = true;

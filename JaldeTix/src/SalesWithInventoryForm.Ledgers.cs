@@ -506,16 +506,16 @@ namespace JaldeTix
                             workbook.Worksheets.Create("SALES_LEDGERS");
                         }
 
-                        IWorksheet pNameDropdownWorksheet = workbook.Worksheets["SALES_LEDGERS"];
+                        IWorksheet salesLedgerDropdownWorksheet = workbook.Worksheets["SALES_LEDGERS"];
                         // Clearing first removes names left over from an earlier run that is
                         // longer than this list. Hiding the sheet keeps it out of the user's way.
-                        pNameDropdownWorksheet.Clear();
-                        pNameDropdownWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        salesLedgerDropdownWorksheet.Clear();
+                        salesLedgerDropdownWorksheet.Visibility = WorksheetVisibility.Hidden;
 
                         // With no ledgers, the helper sheet is left empty and no list rule is set.
                         if (pNames.Count > 0)
                         {
-                            IRange range = pNameDropdownWorksheet.Range;
+                            IRange range = salesLedgerDropdownWorksheet.Range;
                             int count = 0;
                             foreach (string name in pNames)
                             {
@@ -525,7 +525,7 @@ namespace JaldeTix
                             dataValidation.AllowType = ExcelDataType.User;
                             // The list source is whatever is in the helper sheet's used range,
                             // which is column 1 with one name per row.
-                            dataValidation.DataRange = pNameDropdownWorksheet.UsedRange;
+                            dataValidation.DataRange = salesLedgerDropdownWorksheet.UsedRange;
                             dataValidation.IsPromptBoxVisible = true;
                             dataValidation.ShowPromptBox = true;
                             // With the error box off, Excel accepts values that are not in the

@@ -254,13 +254,13 @@ namespace JaldeTix
                             workbook.Worksheets.Create("SALES_ROUNDING_OFF_LEDGERS");
                         }
 
-                        var expenseWorksheet = workbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
-                        expenseWorksheet.Clear();
-                        expenseWorksheet.Visibility = WorksheetVisibility.Hidden;
+                        var roundingOffWorksheet = workbook.Worksheets["SALES_ROUNDING_OFF_LEDGERS"];
+                        roundingOffWorksheet.Clear();
+                        roundingOffWorksheet.Visibility = WorksheetVisibility.Hidden;
 
                         if (ledgers.Count > 0)
                         {
-                            var names = expenseWorksheet.Range;
+                            var names = roundingOffWorksheet.Range;
                             int index = 0;
                             foreach (string ledgerName in ledgers)
                             {
@@ -269,7 +269,7 @@ namespace JaldeTix
                             validation.AllowType = ExcelDataType.User;
                             // The whole used range of the hidden sheet is used, which is column A
                             // only, since only column A is written.
-                            validation.DataRange = expenseWorksheet.UsedRange;
+                            validation.DataRange = roundingOffWorksheet.UsedRange;
                             validation.ShowErrorBox = false;
                             validation.IsPromptBoxVisible = true;
                             validation.ShowPromptBox = true;

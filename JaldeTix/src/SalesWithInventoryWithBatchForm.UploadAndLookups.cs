@@ -475,21 +475,21 @@ namespace JaldeTix
                             workbook.Worksheets.Create("GODOWNS");
                         }
 
-                        IWorksheet unitWorkSheet = workbook.Worksheets["GODOWNS"];
-                        unitWorkSheet.Clear();
-                        unitWorkSheet.Visibility = WorksheetVisibility.Hidden;
+                        IWorksheet godownsWorkSheet = workbook.Worksheets["GODOWNS"];
+                        godownsWorkSheet.Clear();
+                        godownsWorkSheet.Visibility = WorksheetVisibility.Hidden;
                         // With no godowns, the sheet stays empty and no validation is attached.
                         if (godownNames.Count > 0)
                         {
-                            IRange unitRange = unitWorkSheet.Range;
+                            IRange godownsRange = godownsWorkSheet.Range;
                             int rowCounter = 0;
                             foreach (var units in godownNames)
                             {
-                                unitRange[++rowCounter, 1].Value = units;
+                                godownsRange[++rowCounter, 1].Value = units;
                             }
 
                             godownsNameValidation.AllowType = ExcelDataType.User;
-                            godownsNameValidation.DataRange = unitWorkSheet.UsedRange;
+                            godownsNameValidation.DataRange = godownsWorkSheet.UsedRange;
                             // The error box is off, so the user can still type a godown that is
                             // not in the list.
                             godownsNameValidation.ShowErrorBox = false;

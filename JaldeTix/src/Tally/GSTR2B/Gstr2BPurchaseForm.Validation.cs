@@ -604,14 +604,14 @@ namespace JaldeTix.Tally.GSTR2B
                             workBook.Worksheets.Create("PURCHASE_ROUNDING_OFF_LEDGERS");
                         }
 
-                        var v2Worksheet = workBook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
-                        v2Worksheet.Clear();
-                        v2Worksheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
+                        var roundingOffLedgersWorksheet = workBook.Worksheets["PURCHASE_ROUNDING_OFF_LEDGERS"];
+                        roundingOffLedgersWorksheet.Clear();
+                        roundingOffLedgersWorksheet.Visibility = Syncfusion.XlsIO.WorksheetVisibility.Hidden;
                         // An empty ledger list leaves the cleared hidden sheet without a dropdown,
                         // but the workbook is still saved.
                         if (departments.Count > 0)
                         {
-                            var range = v2Worksheet.Range;
+                            var range = roundingOffLedgersWorksheet.Range;
                             int rowNumber = 0;
 
                             foreach (var department in departments)
@@ -624,7 +624,7 @@ namespace JaldeTix.Tally.GSTR2B
                             departmentValidations.AllowType = ExcelDataType.User;
                             // The dropdown source is the hidden sheet's used range. The error box
                             // is off, so typed values outside the list are still accepted.
-                            departmentValidations.DataRange = v2Worksheet.UsedRange;
+                            departmentValidations.DataRange = roundingOffLedgersWorksheet.UsedRange;
                             departmentValidations.ShowErrorBox = false;
                             departmentValidations.IsPromptBoxVisible = true;
                             departmentValidations.ShowPromptBox = true;
