@@ -74,11 +74,11 @@ namespace JaldeTix.Tally.GSTR1.Json
                         expenseLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (expenseLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = expenseLedgersWorksheet.Range;
+                            IRange expenseLedgerRange = expenseLedgersWorksheet.Range;
                             int rowIndex = 0;
                             foreach (var expenseLedgerName in expenseLedgerNames)
                             {
-                                salesLedgerRange[++rowIndex, 1].Value = expenseLedgerName;
+                                expenseLedgerRange[++rowIndex, 1].Value = expenseLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
                             dataValidation.DataRange = expenseLedgersWorksheet.UsedRange;
@@ -178,11 +178,11 @@ namespace JaldeTix.Tally.GSTR1.Json
                         taxLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (taxLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = taxLedgersWorksheet.Range[1, 1, taxLedgerNames.Count, 1];
+                            IRange taxLedgerRange = taxLedgersWorksheet.Range[1, 1, taxLedgerNames.Count, 1];
                             int rowIndex = 0;
                             foreach (var taxLedgerName in taxLedgerNames)
                             {
-                                salesLedgerRange[++rowIndex, 1].Value = taxLedgerName;
+                                taxLedgerRange[++rowIndex, 1].Value = taxLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
                             dataValidation.DataRange = taxLedgersWorksheet.UsedRange;
@@ -252,11 +252,11 @@ namespace JaldeTix.Tally.GSTR1.Json
                         partyNameLedgersWorksheet.Visibility = WorksheetVisibility.Hidden;
                         if (salesPartyLedgerNames.Count > 0)
                         {
-                            IRange salesLedgerRange = partyNameLedgersWorksheet.Range;
+                            IRange partyNameLedgerRange = partyNameLedgersWorksheet.Range;
                             int rowIndex = 0;
                             foreach (var salesPartyLedgerName in salesPartyLedgerNames)
                             {
-                                salesLedgerRange[++rowIndex, 1].Value = salesPartyLedgerName;
+                                partyNameLedgerRange[++rowIndex, 1].Value = salesPartyLedgerName;
                             }
                             dataValidation.AllowType = ExcelDataType.User;
                             dataValidation.DataRange = partyNameLedgersWorksheet.UsedRange;
