@@ -3090,11 +3090,11 @@ namespace JaldeTix
                         {
                             int rangeRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             //Insert List Type
-                            var inventoryNameRange = childVoucherTypesSheet.Range;
+                            var childVoucherTypesRange = childVoucherTypesSheet.Range;
                             int rowNo = 0;
-                            foreach (string inventoryName in salesChildVoucherTypes)
+                            foreach (string childVoucherTypeName in salesChildVoucherTypes)
                             {
-                                inventoryNameRange[(++rowNo), 1].Value = inventoryName;
+                                childVoucherTypesRange[(++rowNo), 1].Value = childVoucherTypeName;
                             }
                             rangeRowCount = childVoucherTypesSheet.UsedRange.Rows.Count();
                             dataValidation.AllowType = ExcelDataType.User;
