@@ -553,7 +553,7 @@ namespace JaldeTix
                     // start populating data from third row
                     int recordStartRow = actualDataStartRow;
 
-                    int recordsLastRow = (int)this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
+                    int recordsLastRow = this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int recordsFirstColumn = -1;
 
                     if (recordsLastRow > 0)
@@ -656,7 +656,7 @@ namespace JaldeTix
                     // start populating data from third row
                     int recordStartRow = actualDataStartRow;
 
-                    int recordsLastRow = (int)this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
+                    int recordsLastRow = this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int recordsFirstColumn = -1;
 
                     if (recordsLastRow > 0)
@@ -742,7 +742,7 @@ namespace JaldeTix
                     // start populating data from third row
                     int recordStartRow = actualDataStartRow;
 
-                    int recordsLastRow = (int)this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
+                    int recordsLastRow = this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int recordsFirstColumn = -1;
 
                     if (recordsLastRow > 0)

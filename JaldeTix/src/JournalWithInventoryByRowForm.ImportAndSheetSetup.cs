@@ -71,12 +71,12 @@ namespace JaldeTix
                     godownNameColumnIndex = -1;
                     // An empty used range means the sheet has no header row to search, so nothing
                     // is loaded and no message is shown.
-                    int usedRangeCellCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
+                    int usedRangeCellCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                     if (usedRangeCellCount == 0)
                     {
                         return;
                     }
-                    int usedRangeColumnCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
+                    int usedRangeColumnCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                     // Headers are matched by exact, case-sensitive text in the first row. A column
                     // found at zero-based position colIndex is stored as colIndex + 1, because
                     // Range[row, col] is one-based. For example, "Date" in the third column gives
@@ -471,7 +471,7 @@ namespace JaldeTix
                 int rowCount = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                 // The column count comes from the used range, so amount headers beyond the used
                 // range are not found.
-                int columnCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
+                int columnCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 List<int> numericColumnIndexes = new List<int>();
                 for (int i = 0; i < columnCount; i++)
                 {
@@ -540,7 +540,7 @@ namespace JaldeTix
         {
             try
             {
-                int usedRangeCellCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
+                int usedRangeCellCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 if (usedRangeCellCount == 0)
                 {
                     return;
@@ -548,7 +548,7 @@ namespace JaldeTix
                 int rowCount = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                 if (rowCount > 0)
                 {
-                    int usedRangeColumnCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
+                    int usedRangeColumnCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
 
                     for (int i = 0; i < usedRangeColumnCount; i++)
                     {
@@ -597,12 +597,12 @@ namespace JaldeTix
             try
             {
                 int rowCount = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
-                int usedRangeCellCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
+                int usedRangeCellCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 if (usedRangeCellCount == 0)
                 {
                     return;
                 }
-                int usedRangeColumnCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
+                int usedRangeColumnCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                 List<int> toBeNumericColumnNames = new List<int>();
                 for (int i = 0; i < usedRangeColumnCount; i++)
                 {
@@ -645,14 +645,14 @@ namespace JaldeTix
         {
             try
             {
-                int usedRangeCellCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
+                int usedRangeCellCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows.Count();
                 if (usedRangeCellCount == 0)
                 {
                     return;
                 }
                 // The column count is read from Rows[0] here, while the other helpers use Rows[1].
                 // Both index into the used range.
-                int usedRangeColumnCount = (int)this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[0].Columns.Count();
+                int usedRangeColumnCount = this.journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[0].Columns.Count();
                 int rowCount = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                 for (int i = 0; i < usedRangeColumnCount; i++)
                 {

@@ -315,7 +315,7 @@ namespace JaldeTix
                         // tokens at this point.
                         request = request.Replace("@PurchaseLedgerName", stringUtility.HandleSpecialCharacterForRequest(col));
 
-                        var ledgerAmount = Convert.ToDecimal(ledgerRow[(string)col]);
+                        var ledgerAmount = Convert.ToDecimal(ledgerRow[col]);
                         // Ledger amounts are sent negated. For example, a total of 15 is written
                         // as -15, opposite in sign to the supplier credit.
                         ledgerAmount *= decimal.MinusOne;

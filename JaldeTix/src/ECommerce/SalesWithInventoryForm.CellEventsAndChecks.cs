@@ -173,7 +173,7 @@ namespace JaldeTix.ECommerce
                     ShowProgressBar($"Data Validation is in progress for row # {e.Range.Row}.", 1, true);
                 }
                 IncrementProgressBarValue(1);
-                string newValue = ((Object)e.NewValue) != null ? e.NewValue.ToString() : string.Empty;
+                string newValue = e.NewValue != null ? e.NewValue.ToString() : string.Empty;
                 // The inventory column indexes are refreshed before every calculation, since
                 // columns may have been inserted or moved.
                 PopulateInventoryIndex();

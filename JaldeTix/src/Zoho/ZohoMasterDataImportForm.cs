@@ -1271,7 +1271,7 @@ namespace JaldeTix.Zoho
                     var columnIndex = masterDataSpreadSheet.ActiveGrid.CurrentCell.ColumnIndex;
                     if (rowIndex > 1)
                     {
-                        var prevCellValue = (string)masterDataSpreadSheet.ActiveSheet.Range[rowIndex - 1, columnIndex].Value;
+                        var prevCellValue = masterDataSpreadSheet.ActiveSheet.Range[rowIndex - 1, columnIndex].Value;
                         masterDataSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = prevCellValue;
                         masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                     }

@@ -141,7 +141,7 @@ namespace JaldeTix.Helper.Grid
         }
         protected override void PasteTextToCell()
         {
-            var args = this.RaisePasteContentEvent(new CutCopyPasteEventArgs(false, (object)dataGrid));
+            var args = this.RaisePasteContentEvent(new CutCopyPasteEventArgs(false, dataGrid));
             if (args.Cancel)
                 return;
             IDataObject dataObject = Clipboard.GetDataObject();
@@ -184,7 +184,7 @@ namespace JaldeTix.Helper.Grid
                 if (dataGrid.PasteOption.HasFlag(PasteOptions.ExcludeHeader))
                     clipboardContent = clipboardContent.Skip(1).ToArray();
 
-                this.PasteToRows((object)clipboardContent);
+                this.PasteToRows(clipboardContent);
             }
         }
 

@@ -214,7 +214,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
 
                 // Changes that leave the value the same are ignored, which avoids needless
                 // recalculation.
-                if (object.Equals((object)e.OldValue, (object)e.NewValue))
+                if (object.Equals(e.OldValue, e.NewValue))
                 {
                     return;
                 }
@@ -237,7 +237,7 @@ namespace JaldeTix.Tally.GSTR1.EInvoice
 
                 // A null new value is treated as an empty string so the checks below always
                 // receive text.
-                var newValue = ((object)e.NewValue) != null ? ((object)e.NewValue).ToString() : string.Empty;
+                var newValue = e.NewValue != null ? e.NewValue.ToString() : string.Empty;
 
                 this.HighlightMissingCustomerName(e.Range.Row, e.Range.Column, newValue);
 

@@ -394,7 +394,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                         {
                             // There is no break, so if several headers read Customer_Name the last
                             // one wins.
-                            customerNameColumnIndex = (int)index + 1;
+                            customerNameColumnIndex = index + 1;
                         }
                     }
                     if (customerNameColumnIndex != -1)
@@ -573,33 +573,33 @@ namespace JaldeTix.Tally.GSTR1.Json
                 {
                     if ("Voucher_Type".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        salesChildVoucherTypeColumnIndex = (int)columnIndex + 1;
+                        salesChildVoucherTypeColumnIndex = columnIndex + 1;
                     }
                     if ("Narration".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        narrationColumnIndex = (int)columnIndex + 1;
+                        narrationColumnIndex = columnIndex + 1;
                     }
                     if ("Customer_GSTIN".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        customerGstInColumnIndex = (int)columnIndex + 1;
+                        customerGstInColumnIndex = columnIndex + 1;
                     }
                     if ("Place_of_Supply".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        placeOfSupplyColumnIndex = (int)columnIndex + 1;
+                        placeOfSupplyColumnIndex = columnIndex + 1;
                     }
                     if ("Receiver_Name".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        receiverNameColumnIndex = (int)columnIndex + 1;
+                        receiverNameColumnIndex = columnIndex + 1;
                     }
                     if ("Cess".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        cessColumnIndex = (int)columnIndex + 1;
+                        cessColumnIndex = columnIndex + 1;
                     }
 
                     // Both spellings of the rate header are accepted.
                     if ("Rate (%)".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText) || "Rate(%)".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        rateCommaPctIndex = (int)columnIndex + 1;
+                        rateCommaPctIndex = columnIndex + 1;
                     }
 
                     if ("Total".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
@@ -607,8 +607,8 @@ namespace JaldeTix.Tally.GSTR1.Json
                         // The round-off column is taken to be the one immediately left of Total,
                         // so the zero-based array index serves as that one-based column. With
                         // Total at index 14, Total is column 15 and round-off is column 14.
-                        roundOffColumnIndex = (int)columnIndex;
-                        totalColumnIndex = (int)columnIndex + 1;
+                        roundOffColumnIndex = columnIndex;
+                        totalColumnIndex = columnIndex + 1;
                     }
                 }
             }
@@ -719,11 +719,11 @@ namespace JaldeTix.Tally.GSTR1.Json
                     // SetColumnIndexes has run.
                     if ("Narration".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        narrationColumnIndex = (int)columnIndex + 1;
+                        narrationColumnIndex = columnIndex + 1;
                     }
                     if ("Total".Equals(salesSpreadSheet.ActiveSheet.Rows[1].Columns[columnIndex].DisplayText))
                     {
-                        totalColumnIndex = (int)columnIndex + 1;
+                        totalColumnIndex = columnIndex + 1;
                     }
                 }
 
