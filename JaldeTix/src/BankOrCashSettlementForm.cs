@@ -1783,7 +1783,7 @@ namespace JaldeTix
                 {
                     var sheet = this.bankOrCashSpreadSheet.Workbook.Worksheets[0];
                     var max = this.GetMaxRowCount();
-                    ((SfCellGrid)this.bankOrCashSpreadSheet.GridCollection[sheet.Name]).RowCount = max;
+                    this.bankOrCashSpreadSheet.GridCollection[sheet.Name].RowCount = max;
                     bankOrCashSpreadSheet.ActiveGrid.RowCount = max;
                 }
             }

@@ -28,7 +28,7 @@ namespace JaldeTix
             try
             {
                 //Get the total row count
-                int totalRowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount;
+                int totalRowCount = creditNotesSpreadSheet.ActiveGrid.RowCount;
 
                 // An empty used range means there is no header row to search, so the method
                 // returns without touching any cells.
@@ -113,7 +113,7 @@ namespace JaldeTix
             try
             {
                 //Get the total row count
-                int totalRowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount;
+                int totalRowCount = creditNotesSpreadSheet.ActiveGrid.RowCount;
 
                 if (creditNotesSpreadSheet.ActiveSheet.UsedRange.Rows.Count() == 0)
                 {
@@ -182,7 +182,7 @@ namespace JaldeTix
         {
             try
             {
-                if (((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount > 0)
+                if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
                 {
                     SetInvoiceAndCreditNoteDateColumnDataType();
 
@@ -275,11 +275,11 @@ namespace JaldeTix
                     // ledger before it.
                     creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex].CellStyle = creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex - 1].CellStyle;
                     creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex].Value = "Duties and Taxes";
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(1, lastIndex);
+                    creditNotesSpreadSheet.ActiveGrid.InvalidateCell(1, lastIndex);
 
                     creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex].CellStyle = creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex - 1].CellStyle;
                     creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex].Value = column;
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(2, lastIndex);
+                    creditNotesSpreadSheet.ActiveGrid.InvalidateCell(2, lastIndex);
 
                     // The style is copied down the full used height so the data rows match the
                     // neighbour as well.
@@ -331,11 +331,11 @@ namespace JaldeTix
 
                     creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex].CellStyle = creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex - 1].CellStyle;
                     creditNotesSpreadSheet.ActiveSheet.Range[1, lastIndex].Value = "Sales";
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(1, lastIndex);
+                    creditNotesSpreadSheet.ActiveGrid.InvalidateCell(1, lastIndex);
 
                     creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex].CellStyle = creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex - 1].CellStyle;
                     creditNotesSpreadSheet.ActiveSheet.Range[2, lastIndex].Value = column;
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(2, lastIndex);
+                    creditNotesSpreadSheet.ActiveGrid.InvalidateCell(2, lastIndex);
 
                     for (int row = 1; row <= totalRowCount; row++)
                     {
@@ -387,10 +387,10 @@ namespace JaldeTix
                     // When there are more notes than grid rows, the grid is enlarged to the note
                     // count plus 10. The sheet is then written out as a timestamped CSV under
                     // AppDataFolder\Import.
-                    if (CreditNotesEntities.Count > ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount)
+                    if (CreditNotesEntities.Count > creditNotesSpreadSheet.ActiveGrid.RowCount)
                     {
                         //Add 10 more rows so that we can view the mismatch
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount = CreditNotesEntities.Count + 10;
+                        creditNotesSpreadSheet.ActiveGrid.RowCount = CreditNotesEntities.Count + 10;
 
                         PopulateCreditNotesFromImportedData(missingTaxLedgers, missingSalesLedgers);
 
@@ -413,7 +413,7 @@ namespace JaldeTix
 
                         //Clear outside data
                         int totalRowCount = creditNotesSpreadSheet.Workbook.Worksheets[0].UsedRange.Columns.Count();
-                        int totalColumnCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount;
+                        int totalColumnCount = creditNotesSpreadSheet.ActiveGrid.RowCount;
                         creditNotesSpreadSheet.Workbook.Worksheets[0].Range[actualDataStartRow, 1, actualDataStartRow + CreditNotesEntities.Count, totalRowCount].Clear();
                     }
                     else
@@ -443,7 +443,7 @@ namespace JaldeTix
         {
             try
             {
-                if (((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount > 0)
+                if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
                 {
                     int totalColumnCount = creditNotesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
@@ -481,7 +481,7 @@ namespace JaldeTix
         {
             try
             {
-                if (((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).RowCount > 0)
+                if (creditNotesSpreadSheet.ActiveGrid.RowCount > 0)
                 {
                     int totalColumnCount = creditNotesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
@@ -600,37 +600,37 @@ namespace JaldeTix
                     foreach (var creditNote in CreditNotesEntities)
                     {
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, voucherTypeColumnIndex].Value = creditNote.VoucherType ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, voucherTypeColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, voucherTypeColumnIndex);
 
                         // Dates are written as text in dd-MMM-yy form, for example 05-Mar-24. A
                         // null date becomes an empty cell.
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, cnDateColumnIndex].Value = creditNote.CreditNoteDate?.ToString("dd-MMM-yy") ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, cnDateColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, cnDateColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, cnNumberColumnIndex].Value = creditNote.CreditNoteNumber ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, cnNumberColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, cnNumberColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, invoiceDateColumnIndex].Value = creditNote.InvoiceDate?.ToString("dd-MMM-yy") ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, invoiceDateColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, invoiceDateColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, invoiceNumberColumnIndex].Value = creditNote.InvoiceNumber ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, invoiceNumberColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, invoiceNumberColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, customerNameColumnIndex].Value = creditNote.CustomerName ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, customerNameColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, customerNameColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, customerGstInColumnIndex].Value = creditNote.CustomerGstIn ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, customerGstInColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, customerGstInColumnIndex);
 
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, placeOfSupplyColumnIndex].Value = creditNote.PlaceOfSupply ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, narrationColumnIndex].Value = creditNote.Narration ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, narrationColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, narrationColumnIndex);
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, natureOfReturnColumnIndex].Value = creditNote.NatureOfReturn ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, natureOfReturnColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, natureOfReturnColumnIndex);
 
                         if (creditNote.TaxEntities != null)
                         foreach (TaxEntity taxEntity in creditNote.TaxEntities)
@@ -640,7 +640,7 @@ namespace JaldeTix
                             int taxAmountColumnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
 
                             creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, taxAmountColumnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
-                            ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, taxAmountColumnIndex);
+                            creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, taxAmountColumnIndex);
                         }
 
                         foreach (SalesLedgerEntity salesLedgerEntity in creditNote.SalesLedgerEntities)
@@ -650,11 +650,11 @@ namespace JaldeTix
                             int salesLedgerColumnIndex = salesLedgerNamesAndIndexes[salesLedgerEntity.SalesLedgerName];
 
                             creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, salesLedgerColumnIndex].Value = salesLedgerEntity.Amount.ToString() ?? string.Empty;
-                            ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, salesLedgerColumnIndex);
+                            creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, salesLedgerColumnIndex);
                         }
 
                         creditNotesSpreadSheet.ActiveSheet.Range[rowIndex, totalColumnIndex].Value = creditNote.TotalAmount.ToString() ?? string.Empty;
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, totalColumnIndex);
+                        creditNotesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, totalColumnIndex);
 
                         rowIndex++;
                     }

@@ -513,7 +513,7 @@ namespace JaldeTix
                 int InsertWhenNoOfRowsIs = Convert.ToInt32("500"); // to increase the row when scrolling reached
                 int lineIndexToDetect = Convert.ToInt32("20"); // detecting when the scroll index has gone down to 20 lines before the last
 
-                var gridQueryRow = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)this.creditNotesWithInventorySpreadSheet.ActiveGrid).ScrollRows;
+                var gridQueryRow = this.creditNotesWithInventorySpreadSheet.ActiveGrid.ScrollRows;
                 int scrollLineIndex;
                 double scrollValueWithinLine;
                 gridQueryRow.GetScrollLineIndex(out scrollLineIndex, out scrollValueWithinLine);
@@ -522,13 +522,13 @@ namespace JaldeTix
                 int nextScrollLine = gridQueryRow.GetNextScrollLineIndex(scrollLineIndex);
 
                 // to identify if the scroll value is nearing the rowcount to add more rows
-                if (nextScrollLine >= ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)this.creditNotesWithInventorySpreadSheet.ActiveGrid).RowCount - lineIndexToDetect)
+                if (nextScrollLine >= this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount - lineIndexToDetect)
                 {
                     // Rows are inserted into both the worksheet and the grid model so that their
                     // row counts stay equal. Inserting into only one would shift data away from
                     // its cells.
-                    this.creditNotesWithInventorySpreadSheet.ActiveSheet.InsertRow(((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)this.creditNotesWithInventorySpreadSheet.ActiveGrid).RowCount, InsertWhenNoOfRowsIs);
-                    this.creditNotesWithInventorySpreadSheet.ActiveGrid.Model.InsertRows(((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)this.creditNotesWithInventorySpreadSheet.ActiveGrid).RowCount, InsertWhenNoOfRowsIs);
+                    this.creditNotesWithInventorySpreadSheet.ActiveSheet.InsertRow(this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount, InsertWhenNoOfRowsIs);
+                    this.creditNotesWithInventorySpreadSheet.ActiveGrid.Model.InsertRows(this.creditNotesWithInventorySpreadSheet.ActiveGrid.RowCount, InsertWhenNoOfRowsIs);
                     // Validation and number formats are set per cell, so they are reapplied to
                     // cover the new rows.
                     SetDataTypeOnSheet();

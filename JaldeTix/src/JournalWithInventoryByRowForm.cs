@@ -405,7 +405,7 @@ namespace JaldeTix
                     // The dropdown range ends at the grid's current RowCount. If that is 0, the
                     // column search is skipped, and the index stays -1 unless an earlier call
                     // already set it.
-                    int rowEndIndex = (((CellGrid.SfCellGrid)this.journalWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowEndIndex = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                     if (rowEndIndex > 0)
                     {
                         int totalColumnCount = ((IEnumerable<IRange>)templateWorksheet.UsedRange.Columns).Count<IRange>();
@@ -485,7 +485,7 @@ namespace JaldeTix
                     IWorkbook workbook = application.Workbooks[0];
                     IWorksheet templateWorksheet = workbook.Worksheets[0];
                     int rowStartIndex = this.actualDataStartRow;
-                    int rowEndIndex = (((CellGrid.SfCellGrid)this.journalWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowEndIndex = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                     if (rowEndIndex > 0)
                     {
                         int totalColumnCount = ((IEnumerable<IRange>)templateWorksheet.UsedRange.Columns).Count<IRange>();
@@ -551,7 +551,7 @@ namespace JaldeTix
                     IWorksheet templateWorksheet = workbook.Worksheets[0];
                     templateWorksheet.EnableSheetCalculations();
                     int rowStartIndex = this.actualDataStartRow;
-                    int rowEndIndex = (((CellGrid.SfCellGrid)this.journalWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowEndIndex = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int voucherTypeColIndex = -1;
                     if (rowEndIndex > 0)
                     {
@@ -728,7 +728,7 @@ namespace JaldeTix
                     IWorkbook workbook = application.Workbooks[0];
                     IWorksheet templateWorksheet = workbook.Worksheets[0];
                     int rowStartIndex = this.actualDataStartRow;
-                    int rowEndIndex = (((CellGrid.SfCellGrid)this.journalWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowEndIndex = this.journalWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int columnIndex = -1;
                     if (rowEndIndex > 0)
                     {

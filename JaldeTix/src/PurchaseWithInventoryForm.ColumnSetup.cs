@@ -24,7 +24,7 @@ namespace JaldeTix
             {
                 // The grid row count bounds the data rows, so a value of zero or less means there
                 // is nothing to total.
-                int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 // Totals are recomputed only when every key column was found (no index left at -1)
                 // and the edited cell is Qty, Rate, Discount or one of the amount columns. The
@@ -73,10 +73,10 @@ namespace JaldeTix
                         // The cell is invalidated after each write because changing Range.Value
                         // alone does not repaint the visible grid cell.
                         purchaseWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, roundOffColumnIndex].Value = roundOffTotalValue.ToString();
-                        ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, roundOffColumnIndex);
+                        purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, roundOffColumnIndex);
 
                         purchaseWithInventorySpreadSheet.ActiveSheet.Range[currentRowIndex, totalColumnIndex].Value = totalValue.ToString();
-                        ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, totalColumnIndex);
+                        purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, totalColumnIndex);
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace JaldeTix
                     return;
                 }
 
-                int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 if (currentRowCount > 0)
                 {
@@ -188,7 +188,7 @@ namespace JaldeTix
             try
             {
 
-                int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 // The row count is read before this early return, but it is not used when the
                 // sheet is empty.
@@ -343,7 +343,7 @@ namespace JaldeTix
         {
             try
             {
-                int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 if (currentRowCount <= 0)
                 {
@@ -379,7 +379,7 @@ namespace JaldeTix
                     sheet.EnableSheetCalculations();
 
                     int currentRow = actualDataStartRow;
-                    int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                    int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
                     int purchaseChildVoucherColumn = -1;
 
                     if (currentRowCount > 0)
@@ -463,7 +463,7 @@ namespace JaldeTix
         {
             try
             {
-                int currentRowCount = ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int currentRowCount = purchaseWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 int columnCount = purchaseWithInventorySpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
@@ -703,11 +703,11 @@ namespace JaldeTix
                     // the existing tax headers.
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex].CellStyle = purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex - 1].CellStyle;
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[1, totalLedgerIndex].Value = ledgerGroup;
-                    ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).InvalidateCell(1, totalLedgerIndex);
+                    purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(1, totalLedgerIndex);
 
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[2, totalLedgerIndex].CellStyle = purchaseWithInventorySpreadSheet.ActiveSheet.Range[2, totalLedgerIndex - 1].CellStyle;
                     purchaseWithInventorySpreadSheet.ActiveSheet.Range[2, totalLedgerIndex].Value = missingTaxLedger;
-                    ((SfCellGrid)purchaseWithInventorySpreadSheet.ActiveGrid).InvalidateCell(2, totalLedgerIndex);
+                    purchaseWithInventorySpreadSheet.ActiveGrid.InvalidateCell(2, totalLedgerIndex);
 
                     // This copies every row's style, including the header rows just set, from the
                     // neighbouring tax column.

@@ -32,7 +32,7 @@ namespace JaldeTix
         {
             try
             {
-                int rowCount = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int rowCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 // An empty grid skips all work, but the success message below is still shown.
                 if (rowCount > CommonValues.ZERO_INT)
                 {
@@ -76,7 +76,7 @@ namespace JaldeTix
                                     if (!string.IsNullOrWhiteSpace(inventoryName))
                                     {
                                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, inventoryNameColumnIndex].Value = inventoryName;
-                                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, inventoryNameColumnIndex);
+                                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, inventoryNameColumnIndex);
                                     }
                                 }
                             }
@@ -121,7 +121,7 @@ namespace JaldeTix
         {
             try
             {
-                int rowCount = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int rowCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (rowCount > CommonValues.ZERO_INT)
                 {
                     int columnCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[CommonValues.INT_1].Columns.Count();
@@ -155,7 +155,7 @@ namespace JaldeTix
                                     if (!string.IsNullOrWhiteSpace(supplierName))
                                     {
                                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, supplierNameColumnIndex].Value = supplierName;
-                                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, supplierNameColumnIndex);
+                                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, supplierNameColumnIndex);
                                     }
                                 }
                             }
@@ -181,7 +181,7 @@ namespace JaldeTix
         {
             try
             {
-                int rowCount = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int rowCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (rowCount > CommonValues.ZERO_INT)
                 {
                     int columnCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[CommonValues.INT_1].Columns.Count();
@@ -217,7 +217,7 @@ namespace JaldeTix
                                 if (!string.IsNullOrWhiteSpace(customer.Name))
                                 {
                                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, supplierNameColumnIndex].Value = customer.Name;
-                                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, supplierNameColumnIndex);
+                                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, supplierNameColumnIndex);
                                 }
                                 else
                                 {
@@ -225,20 +225,20 @@ namespace JaldeTix
                                     // of keeping what was typed, so the name never disagrees with
                                     // the GSTIN.
                                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, supplierNameColumnIndex].Value = string.Empty;
-                                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, supplierNameColumnIndex);
+                                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, supplierNameColumnIndex);
                                 }
 
                                 if (!string.IsNullOrWhiteSpace(customer.State))
                                 {
                                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, placeOfSupplyColumnIndex].Value = customer.State;
-                                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, placeOfSupplyColumnIndex);
+                                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, placeOfSupplyColumnIndex);
                                 }
                                 else
                                 {
                                     // A blank state clears the place of supply for the same
                                     // reason.
                                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[row, placeOfSupplyColumnIndex].Value = string.Empty;
-                                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(row, placeOfSupplyColumnIndex);
+                                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(row, placeOfSupplyColumnIndex);
                                 }
                             }
                         }

@@ -26,7 +26,7 @@ namespace JaldeTix
         {
             try
             {
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (totalRows <= 0)
                 {
                     return;
@@ -77,7 +77,7 @@ namespace JaldeTix
                         {
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[i, supplierNameColumnIndex]
                                 .AddComment().Text = "Ledger does not exists in tally.";
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(i, supplierNameColumnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(i, supplierNameColumnIndex);
                         }
                         else
                         {
@@ -86,7 +86,7 @@ namespace JaldeTix
                             if (purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[i, supplierNameColumnIndex].Comment != null)
                             {
                                 purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[i, supplierNameColumnIndex].Comment.Remove();
-                                ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(i, supplierNameColumnIndex);
+                                purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(i, supplierNameColumnIndex);
                             }
 
                         }
@@ -158,7 +158,7 @@ namespace JaldeTix
                     // then rounds it in the cell to 3.38.
                     decimal finalAmount = qtyValue * rateValue;
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[currentRowIndex, inventoryAmountColumnIndex].Value = finalAmount.ToString();
-                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, inventoryAmountColumnIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, inventoryAmountColumnIndex);
                     // This call is made only to round the amount cell. The value it returns is not
                     // used afterwards.
                     newQty = RoundingCellValue(currentRowIndex, inventoryAmountColumnIndex);
@@ -194,33 +194,33 @@ namespace JaldeTix
                         if (!string.IsNullOrWhiteSpace(gstIn))
                         {
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, supplierGstInColumnIndex].Value = gstIn;
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, supplierGstInColumnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, supplierGstInColumnIndex);
                         }
                         else
                         {
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, supplierGstInColumnIndex].Value = string.Empty;
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, supplierGstInColumnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, supplierGstInColumnIndex);
                         }
 
 
                         if (!string.IsNullOrWhiteSpace(placeOfSupply))
                         {
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, placeOfSupplyColumnIndex].Value = placeOfSupply;
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
                         }
                         else
                         {
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, placeOfSupplyColumnIndex].Value = string.Empty;
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
                         }
                     }
                     else
                     {
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, supplierGstInColumnIndex].Value = string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, supplierGstInColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, supplierGstInColumnIndex);
 
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, placeOfSupplyColumnIndex].Value = string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
                     }
                 }
             }
@@ -289,7 +289,7 @@ namespace JaldeTix
                 {
                     value = Math.Round(value, decimalPoints, MidpointRounding.AwayFromZero);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = value.ToString();
-                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
 
                 // The displayed text is checked a second time because it can still carry extra
@@ -304,7 +304,7 @@ namespace JaldeTix
                 {
                     value = Math.Round(value, decimalPoints, MidpointRounding.AwayFromZero);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = value.ToString();
-                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
 
                 // The return comes from parsing DisplayText. When that text does not parse, the
@@ -402,7 +402,7 @@ namespace JaldeTix
         {
             try
             {
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (inventoryAmountColumnIndex != -1 && roundOffColumnIndex != -1 && inventoryQtyColumnIndex != -1 && inventoryRateColumnIndex != -1)
                 {
                     // Only qty, rate and amount-type columns are handled. An amount-type column is
@@ -453,10 +453,10 @@ namespace JaldeTix
                         // round-off setting. Both cells are rewritten on every qualifying edit.
                         numberUtility.GetRoundOffAndTotalValues(GetCurrentRoundOffValue(), totalValue, out totalDecimal, out totalRoundOff);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[currentRowIndex, roundOffColumnIndex].Value = totalRoundOff.ToString();
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, roundOffColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, roundOffColumnIndex);
 
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[currentRowIndex, totalColumnIndex].Value = totalDecimal.ToString();
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, totalColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, totalColumnIndex);
 
                     }
                 }
@@ -504,7 +504,7 @@ namespace JaldeTix
                     return;
                 }
 
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (totalRows > 0)
                 {
                     int totalColumns = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
@@ -560,7 +560,7 @@ namespace JaldeTix
                     return;
                 }
 
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (totalRows > 0)
                 {
                     int totalColumns = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
@@ -612,7 +612,7 @@ namespace JaldeTix
                     return;
                 }
 
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (totalRows > 0)
                 {
                     int totalColumns = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
@@ -660,7 +660,7 @@ namespace JaldeTix
         {
             try
             {
-                int totalRows = ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                int totalRows = purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
 
                 if (purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows.Count() == 0)
                 {
@@ -784,7 +784,7 @@ namespace JaldeTix
             {
                 // Any of these calls can throw, and the error is rethrown, so a failure skips the
                 // calls after it. Ledger columns are set last.
-                if (((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount > 0)
+                if (purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount > 0)
                 {
                     SetInvoiceDateColumnDataType();
                     SetMfgDateColumnDataType();

@@ -371,10 +371,10 @@ namespace JaldeTix
                     // matches the existing tax headers.
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex].CellStyle = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex - 1].CellStyle;
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[1, lastTaxLedgerIndex].Value = ledgerGroup;
-                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(1, lastTaxLedgerIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(1, lastTaxLedgerIndex);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex].CellStyle = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex - 1].CellStyle;
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[2, lastTaxLedgerIndex].Value = missingTaxLedger;
-                    ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(2, lastTaxLedgerIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(2, lastTaxLedgerIndex);
                     // rowCount comes from the used range taken before the columns were inserted.
                     // Only those rows get the style copied from the left neighbour.
                     for (int rowIndex = 1; rowIndex <= rowCount; rowIndex++)
@@ -508,45 +508,45 @@ namespace JaldeTix
                     foreach (PurchaseWithInventoryWithBatchEntity purchaseEntity in PurchaseWithInventoryWithBatchEntities)
                     {
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, voucherTypeColumnIndex].Value = purchaseEntity.VoucherType ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, voucherTypeColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, voucherTypeColumnIndex);
                         // The value is written as text in dd-MMM-yy form. The ?? string.Empty
                         // guards on ToString results here and below never apply.
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, invoiceDateColumnIndex].Value = purchaseEntity.InvoiceDate.ToString("dd-MMM-yy") ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, invoiceDateColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, invoiceDateColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, invoiceNumberColumnIndex].Value = purchaseEntity.InvoiceNumber ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, invoiceNumberColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, invoiceNumberColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, supplierNameColumnIndex].Value = purchaseEntity.SupplierName ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, supplierNameColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, supplierNameColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, supplierGstInColumnIndex].Value = purchaseEntity.SupplierGstIn ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, supplierGstInColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, supplierGstInColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, placeOfSupplyColumnIndex].Value = purchaseEntity.PlaceOfSupply ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, placeOfSupplyColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, narrationColumnIndex].Value = purchaseEntity.Narration ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, narrationColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, narrationColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, purchaseLedgerNameColumnIndex].Value = purchaseEntity.PurchaseLedgerName ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, purchaseLedgerNameColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, purchaseLedgerNameColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, inventoryNameColumnIndex].Value = purchaseEntity.InventoryName ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryNameColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryNameColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, inventoryQtyColumnIndex].Value = purchaseEntity.InventoryQty.ToString() ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryQtyColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryQtyColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, inventoryRateColumnIndex].Value = purchaseEntity.InventoryRate.ToString() ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryRateColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryRateColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, inventoryUnitOfMeasurementColumnIndex].Value = purchaseEntity.UnitOfMeasurement ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryUnitOfMeasurementColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryUnitOfMeasurementColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, inventoryAmountColumnIndex].Value = purchaseEntity.InventoryAmount.ToString() ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryAmountColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryAmountColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, hsnCodeColumnIndex].Value = purchaseEntity.HsnCode ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, hsnCodeColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, hsnCodeColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, batchNumberColumnIndex].Value = purchaseEntity.BatchNumber ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, batchNumberColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, batchNumberColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, godownNameColumnIndex].Value = purchaseEntity.GodownName ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, godownNameColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, godownNameColumnIndex);
                         // A null manufacturing date, and below a null expiry date, leaves an empty
                         // cell instead of a date.
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, mfgDateColumnIndex].Value = purchaseEntity.MfgDate != null ? purchaseEntity.MfgDate.Value.ToString("dd-MMM-yy") : string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, mfgDateColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, mfgDateColumnIndex);
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, expDateColumnIndex].Value = purchaseEntity.ExpiryDate != null ? purchaseEntity.ExpiryDate.Value.ToString("dd-MMM-yy") : string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, expDateColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, expDateColumnIndex);
                         // Each tax amount goes to the column keyed by its ledger name. A name that
                         // isn't in the map throws KeyNotFoundException, which is logged and
                         // rethrown.
@@ -554,18 +554,18 @@ namespace JaldeTix
                         {
                             int columnIndex = taxLedgersNamesAndIndexes[taxEntity.TaxName];
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = taxEntity.TaxAmount.ToString() ?? string.Empty;
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                         }
                         foreach (PurchaseLedgerEntity purchaseLedgerEntity in purchaseEntity.PurchaseLedgerEntities)
                         {
                             int columnIndex = taxLedgersNamesAndIndexes[purchaseLedgerEntity.PurchaseLedgerName];
                             purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = purchaseLedgerEntity.Amount.ToString();
-                            ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                            purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                         }
                         // Total is written last, after the tax columns. Its index must already
                         // account for any tax columns inserted earlier.
                         purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.Range[rowIndex, totalColumnIndex].Value = purchaseEntity.TotalAmount.ToString() ?? string.Empty;
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, totalColumnIndex);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, totalColumnIndex);
                         rowIndex++;
                     }
                 }

@@ -64,23 +64,23 @@ namespace JaldeTix
 
                 int VScrollIndex;
                 double num3;
-                ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).ScrollRows.GetScrollLineIndex(
+                purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.ScrollRows.GetScrollLineIndex(
                     out VScrollIndex,
                     out num3);
                 var result =
-                    ((SfCellGrid) purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).ScrollRows.GetNextScrollLineIndex(
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.ScrollRows.GetNextScrollLineIndex(
                         VScrollIndex) >=
-                    ((SfCellGrid) purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount -
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount -
                     differenceToObserveRowIncrement;
                 if (result)
                 {
                     // Rows are inserted into both the sheet and the grid model. If only one were
                     // grown, the grid's row count and the sheet's data would no longer line up.
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.InsertRow(
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount,
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount,
                         minimumNoOfRowsForObvservation);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.Model.InsertRows(
-                        ((SfCellGrid)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount,
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount,
                         minimumNoOfRowsForObvservation);
                     // New rows do not carry the column data types and number formats, so both are
                     // applied again before repainting.
@@ -599,7 +599,7 @@ namespace JaldeTix
             try
             {
                 var rowCount =
-                    ((SfCellGrid) this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                    this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
 
                 if (rowCount > 0)
                 {
@@ -639,7 +639,7 @@ namespace JaldeTix
         {
             try
             {
-                var rowCount = ((SfCellGrid) this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                var rowCount = this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 var colCount = this.purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
                 // Starting one row above the data start makes an empty sheet produce 0 rather than
                 // 1.
@@ -865,7 +865,7 @@ namespace JaldeTix
         {
             try
             {
-                var count = ((SfCellGrid)this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid).RowCount;
+                var count = this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount;
                 if (count > 0)
                 {
                     var totalColumnCount = purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns

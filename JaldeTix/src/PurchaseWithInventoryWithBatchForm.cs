@@ -388,7 +388,7 @@ namespace JaldeTix
                 {
                     IWorksheet worksheet = this.purchaseWithInventoryWithBatchSpreadSheet.Workbook.Worksheets[0];
                     maxRowCount = GetMaxRowCount();
-                    ((SfCellGrid)this.purchaseWithInventoryWithBatchSpreadSheet.GridCollection[((ITabSheet)worksheet).Name]).RowCount = (maxRowCount);
+                    this.purchaseWithInventoryWithBatchSpreadSheet.GridCollection[((ITabSheet)worksheet).Name].RowCount = (maxRowCount);
                     this.purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount = (maxRowCount);
                 }
             }

@@ -268,8 +268,8 @@ namespace JaldeTix
                     // Rows are inserted into both the sheet and the grid model at the same
                     // position and in the same number. Growing only one of them would leave the
                     // two with different row counts.
-                    this.salesWithInventoryWithBatchSpreadSheet.ActiveSheet.InsertRow(((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid)).RowCount, rowsToAdd);
-                    this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid.Model.InsertRows(((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid)).RowCount, rowsToAdd);
+                    this.salesWithInventoryWithBatchSpreadSheet.ActiveSheet.InsertRow(this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount, rowsToAdd);
+                    this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid.Model.InsertRows(this.salesWithInventoryWithBatchSpreadSheet.ActiveGrid.RowCount, rowsToAdd);
                     // The appended rows have no data types or number formats yet, so both are
                     // reapplied before the repaint.
                     SetDataTypeOnSheet();

@@ -34,7 +34,7 @@ namespace JaldeTix
                 if (inventoryQtyColumnIndex != -1 && inventoryRateColumnIndex != -1)
                 {
                     // The row bound comes from the grid's RowCount, not from the used range.
-                    int rowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowCount = this.salesWithInventorySpreadSheet.ActiveGrid.RowCount;
                     // Rows are 1-based and run through RowCount inclusive. The header occupies row
                     // 1.
                     for (int rowIndex = actualDataStartRow; rowIndex < rowCount + 1; rowIndex++)
@@ -78,7 +78,7 @@ namespace JaldeTix
                             // discount over 100 gives a negative amount.
                             decimal inventoryAmountDecimal = inventoryQtyDecimal * inventoryRateDecimal * ((new decimal(100) - discountDecimal) / new decimal(100));
                             salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.inventoryAmountColumnIndex].Value = inventoryAmountDecimal.ToString();
-                            ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, this.inventoryAmountColumnIndex);
+                            this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.inventoryAmountColumnIndex);
 
                             // The unrounded product is written first, then rounded in place by
                             // RoundingCellValue with 2 as the last argument.
@@ -142,7 +142,7 @@ namespace JaldeTix
                 // nothing is changed.
                 if (columnIndex != -1)
                 {
-                    int rowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                    int rowCount = this.salesWithInventorySpreadSheet.ActiveGrid.RowCount;
                     for (int rowIndex = actualDataStartRow; rowIndex < rowCount + 1; rowIndex++)
                     {
                         bool isRowBlank = salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, 1, rowIndex, columnCount].IsBlank;
@@ -170,7 +170,7 @@ namespace JaldeTix
                         }
                         // The result is written back as the plain decimal string.
                         salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = value.ToString();
-                        ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, columnIndex);
+                        this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                     }
                 }
             }
@@ -191,7 +191,7 @@ namespace JaldeTix
             try
             {
                 Dictionary<string, string> customerGSTToName = new Dictionary<string, string>();
-                int rowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                int rowCount = this.salesWithInventorySpreadSheet.ActiveGrid.RowCount;
                 if (rowCount > 0)
                 {
                     int columnCount = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
@@ -245,7 +245,7 @@ namespace JaldeTix
         {
             try
             {
-                int rowCount = ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).RowCount;
+                int rowCount = this.salesWithInventorySpreadSheet.ActiveGrid.RowCount;
                 if (rowCount > 0)
                 {
                     int columnCount = salesWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
@@ -280,26 +280,26 @@ namespace JaldeTix
                                 if (!string.IsNullOrWhiteSpace(customer.Name))
                                 {
                                     salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.customerNameColumnIndex].Value = customer.Name;
-                                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, this.customerNameColumnIndex);
+                                    this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.customerNameColumnIndex);
                                 }
                                 else
                                 {
                                     // A blank ledger name clears the cell rather than keeping text
                                     // typed by the user.
                                     salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.customerNameColumnIndex].Value = string.Empty;
-                                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, this.customerNameColumnIndex);
+                                    this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.customerNameColumnIndex);
                                 }
                                 if (!string.IsNullOrWhiteSpace(customer.State))
                                 {
                                     salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.placeOfSupplyColumnIndex].Value = customer.State;
-                                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, this.placeOfSupplyColumnIndex);
+                                    this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.placeOfSupplyColumnIndex);
                                 }
                                 else
                                 {
                                     // A blank ledger state clears the place of supply in the same
                                     // way.
                                     salesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.placeOfSupplyColumnIndex].Value = string.Empty;
-                                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)(this.salesWithInventorySpreadSheet.ActiveGrid)).InvalidateCell(rowIndex, this.placeOfSupplyColumnIndex);
+                                    this.salesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.placeOfSupplyColumnIndex);
                                 }
                             }
                         }

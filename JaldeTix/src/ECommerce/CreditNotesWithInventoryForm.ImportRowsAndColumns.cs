@@ -68,7 +68,7 @@ namespace JaldeTix.ECommerce
             // A null value is stored as an empty string, so a missing entity field clears the cell
             // rather than leaving the old text in place.
             sheet.ActiveSheet.Range[rowIndex, colIndex].Value = value ?? string.Empty;
-            ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)sheet.ActiveGrid).InvalidateCell(rowIndex, colIndex);
+            sheet.ActiveGrid.InvalidateCell(rowIndex, colIndex);
         }
 
         private void ResetColumnIndexes()
@@ -365,10 +365,10 @@ namespace JaldeTix.ECommerce
                     // reads back.
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex].CellStyle = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex - 1].CellStyle;
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex].Value = "Duties and Taxes";
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(1, insertIndex);
+                    creditNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(1, insertIndex);
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex].CellStyle = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex - 1].CellStyle;
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex].Value = taxLedgerName;
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(2, insertIndex);
+                    creditNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(2, insertIndex);
 
                     // This copies the left neighbour's style down the whole used height, including
                     // the two header rows already styled above, so the data cells match too.
@@ -531,10 +531,10 @@ namespace JaldeTix.ECommerce
                     creditNotesWithInventorySpreadSheet.ActiveSheet.InsertColumn(insertIndex);
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex].CellStyle = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex - 1].CellStyle;
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[1, insertIndex].Value = "Expenses / Income";
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(1, insertIndex);
+                    creditNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(1, insertIndex);
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex].CellStyle = creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex - 1].CellStyle;
                     creditNotesWithInventorySpreadSheet.ActiveSheet.Range[2, insertIndex].Value = expenseLedgerName;
-                    ((Syncfusion.Windows.Forms.CellGrid.SfCellGrid)creditNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(2, insertIndex);
+                    creditNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(2, insertIndex);
 
                     // The whole used height takes the left neighbour's style, so the new column
                     // matches the existing expense cells.

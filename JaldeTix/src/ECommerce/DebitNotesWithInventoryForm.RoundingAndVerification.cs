@@ -117,7 +117,7 @@ namespace JaldeTix.ECommerce
 
                 if (inventoryQtyColumnIndex != -1 && inventoryRateColumnIndex != -1)
                 {
-                    int rowCount = ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).RowCount;
+                    int rowCount = this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                     for (int rowIndex = this.actualDataStartRow; rowIndex < (rowCount + 1); rowIndex++)
                     {
@@ -155,7 +155,7 @@ namespace JaldeTix.ECommerce
                         {
                             decimal discountedRate = qtyDecimalValue * rateDecimalValue * ((100 - discountDecimalValue) / 100);
                             this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, inventoryAmountColumnIndex].Value = discountedRate.ToString();
-                            ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, inventoryAmountColumnIndex);
+                            this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, inventoryAmountColumnIndex);
                             // The product can carry more than two decimals, for example 1.5 ×
                             // 3.333 = 4.9995, so the amount is rounded in place to 5.00.
                             this.RoundingCellValue(rowIndex, inventoryAmountColumnIndex);
@@ -209,7 +209,7 @@ namespace JaldeTix.ECommerce
 
                 if (columnIndex != -1)
                 {
-                    int rowCount = ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).RowCount;
+                    int rowCount = this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                     for (int rowIndex = this.actualDataStartRow; rowIndex < (rowCount + 1); rowIndex++)
                     {
@@ -239,7 +239,7 @@ namespace JaldeTix.ECommerce
                             }
 
                             this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = roundedColumnValue.ToString();
-                            ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                            this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                         }
                     }
                 }
@@ -316,7 +316,7 @@ namespace JaldeTix.ECommerce
                 this.RoundOffColumn("Discount");
                 this.CalculateInventoryAmount();
                 
-                int rowCount = ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).RowCount;
+                int rowCount = this.debitNotesWithInventorySpreadSheet.ActiveGrid.RowCount;
 
                 decimal totalAmount = default(decimal);
 
@@ -344,10 +344,10 @@ namespace JaldeTix.ECommerce
                     this.numberUtility.GetRoundOffAndTotalValues(this.GetCurrentRoundOffValue(), totalTransactionAmountValue, out decimal roundedTotalAmount, out decimal roundOffValue);
 
                     this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.totalColumnIndex].Value = roundedTotalAmount.ToString();
-                    ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, this.totalColumnIndex);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.totalColumnIndex);
 
                     this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.roundOffColumnIndex].Value = roundOffValue.ToString();
-                    ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, this.roundOffColumnIndex);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.roundOffColumnIndex);
 
                     // The grand total is read back from the Total cell as written, so it adds the
                     // rounded row totals, not the raw sums.
@@ -437,7 +437,7 @@ namespace JaldeTix.ECommerce
                 {
                     cellValue = Math.Round(cellValue, 2, MidpointRounding.AwayFromZero);
                     this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = cellValue.ToString();
-                    ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
 
                 // DisplayText is checked after Value because formatting can show more decimals
@@ -453,7 +453,7 @@ namespace JaldeTix.ECommerce
                 {
                     cellValue = Math.Round(cellValue, 2, MidpointRounding.AwayFromZero);
                     this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = cellValue.ToString();
-                    ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                 }
 
                 return cellValue;
@@ -727,12 +727,12 @@ namespace JaldeTix.ECommerce
                             if (string.IsNullOrWhiteSpace(inventoryUnit) || this.units.Contains(inventoryUnit))
                             {
                                 this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.inventoryUnitOfMeasurementColumnIndex].Comment?.Remove();
-                                ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, this.inventoryUnitOfMeasurementColumnIndex);
+                                this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.inventoryUnitOfMeasurementColumnIndex);
                             }
                             else
                             {
                                 this.debitNotesWithInventorySpreadSheet.ActiveSheet.Range[rowIndex, this.inventoryUnitOfMeasurementColumnIndex].AddComment().Text = "Unit does not exists in tally.";
-                                ((SfCellGrid)this.debitNotesWithInventorySpreadSheet.ActiveGrid).InvalidateCell(rowIndex, this.inventoryUnitOfMeasurementColumnIndex);
+                                this.debitNotesWithInventorySpreadSheet.ActiveGrid.InvalidateCell(rowIndex, this.inventoryUnitOfMeasurementColumnIndex);
                             }
                         }
                     }

@@ -377,7 +377,7 @@ namespace JaldeTix.QBToTally
 					int columnCount = ((IEnumerable<IRange>)activeWorksheet.UsedRange.Columns).Count();
 					// The row bound is the on-screen grid's row count, read before the file is
 					// opened.
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					activeWorksheet.Range[actualDataStartRow, 1, rowCount, columnCount].Clear();
 					workbook.SaveAs(templateFilePath);
 				}
@@ -403,7 +403,7 @@ namespace JaldeTix.QBToTally
 				masterDataSpreadSheet.AllowFiltering = true;
 				masterDataSpreadSheet.ActiveSheet.UsedRange.AutofitColumns();
 				masterDataSpreadSheet.ActiveSheet.UsedRange.AutofitRows();
-				((SfCellGrid)masterDataSpreadSheet.ActiveGrid).ShowComment = true;
+				masterDataSpreadSheet.ActiveGrid.ShowComment = true;
 				masterDataSpreadSheet.HistoryManager.Enabled = true;
 				// Runtime checks start off even though the designer sets the box checked.
 				// doRunTimeChecks follows the box through CheckStateChanged.
@@ -435,7 +435,7 @@ namespace JaldeTix.QBToTally
 		{
 			try
 			{
-				if (((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount <= 0)
+				if (masterDataSpreadSheet.ActiveGrid.RowCount <= 0)
 				{
 					return;
 				}
@@ -529,7 +529,7 @@ namespace JaldeTix.QBToTally
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet active = workbook.Worksheets[0];
 					int startRow = actualDataStartRow;
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					if (rowCount > 0)
 					{
 						int columnCount = ((IEnumerable<IRange>)active.UsedRange.Columns).Count();
@@ -607,7 +607,7 @@ namespace JaldeTix.QBToTally
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet active = workbook.Worksheets[0];
 					int startRow = actualDataStartRow;
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					if (rowCount > 0)
 					{
 						int columnCount = ((IEnumerable<IRange>)active.UsedRange.Columns).Count();
@@ -670,7 +670,7 @@ namespace JaldeTix.QBToTally
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet active = workbook.Worksheets[0];
 					int startRow = actualDataStartRow;
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					if (rowCount > 0)
 					{
 						int columnCount = ((IEnumerable<IRange>)active.UsedRange.Columns).Count();
@@ -733,7 +733,7 @@ namespace JaldeTix.QBToTally
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet active = workbook.Worksheets[0];
 					int startRow = actualDataStartRow;
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					if (rowCount > 0)
 					{
 						int columnCount = ((IEnumerable<IRange>)active.UsedRange.Columns).Count();
@@ -796,7 +796,7 @@ namespace JaldeTix.QBToTally
 					IWorkbook workbook = excel.Workbooks[0];
 					IWorksheet active = workbook.Worksheets[0];
 					int startRow = actualDataStartRow;
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					if (rowCount > 0)
 					{
 						int columnCount = ((IEnumerable<IRange>)active.UsedRange.Columns).Count();
@@ -893,7 +893,7 @@ namespace JaldeTix.QBToTally
 		{
 			try
 			{
-				if (((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount > 0)
+				if (masterDataSpreadSheet.ActiveGrid.RowCount > 0)
 				{
 					SetLedgersColumnDataType();
 				}
@@ -909,7 +909,7 @@ namespace JaldeTix.QBToTally
 		{
 			try
 			{
-				int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+				int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 				if (((IEnumerable<IRange>)masterDataSpreadSheet.ActiveSheet.UsedRange.Rows).Count() == 0)
 				{
 					return;
@@ -1080,7 +1080,7 @@ namespace JaldeTix.QBToTally
 				gstRegistrationTypeColumnIndex = -1;
 				partyGstInColumnIndex = -1;
 				int columnCount = ((IEnumerable<IRange>)masterDataSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns).Count();
-				_ = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+				_ = masterDataSpreadSheet.ActiveGrid.RowCount;
 				for (int i = 0; i < columnCount; i++)
 				{
 					if ("Name".Equals(masterDataSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
@@ -1122,20 +1122,20 @@ namespace JaldeTix.QBToTally
 				foreach (Ledger importLedger in ImportLedgers)
 				{
 					masterDataSpreadSheet.ActiveSheet.Range[rowIndex, nameColumnIndex].Value = importLedger.Name ?? string.Empty;
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, nameColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, nameColumnIndex);
 					masterDataSpreadSheet.ActiveSheet.Range[rowIndex, qbParentNameColumnIndex].Value = importLedger.Parent ?? string.Empty;
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, qbParentNameColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, qbParentNameColumnIndex);
 					// Only parents found in the default map get a Tally_Parent_Name. The rest stay
 					// blank and are reported by verification.
 					if (!string.IsNullOrWhiteSpace(importLedger.Parent) && qbAndTallyDefaultParentMap.ContainsKey(importLedger.Parent))
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, tallyParentNameColumnIndex].Value = qbAndTallyDefaultParentMap[importLedger.Parent] ?? string.Empty;
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, tallyParentNameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, tallyParentNameColumnIndex);
 					}
 					masterDataSpreadSheet.ActiveSheet.Range[rowIndex, gstRegistrationTypeColumnIndex].Value = importLedger.GSTRegisterationType ?? string.Empty;
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, gstRegistrationTypeColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, gstRegistrationTypeColumnIndex);
 					masterDataSpreadSheet.ActiveSheet.Range[rowIndex, partyGstInColumnIndex].Value = importLedger.PartyGSTIN ?? string.Empty;
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, partyGstInColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, partyGstInColumnIndex);
 					// The sign decides the column. A negative closing balance goes to Credit as
 					// its absolute value, a positive one goes to Debit, and zero leaves both
 					// blank. Example: -1500 writes "1500" to Credit, and 2500 writes "2500" to
@@ -1144,19 +1144,19 @@ namespace JaldeTix.QBToTally
 					if (importLedger.ClosingBalance == decimal.Zero)
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, creditOpeningBalanceColumnIndex].Value = string.Empty;
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, creditOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, creditOpeningBalanceColumnIndex);
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, debitOpeningBalanceColumnIndex].Value = string.Empty;
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, debitOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, debitOpeningBalanceColumnIndex);
 					}
 					else if (importLedger.ClosingBalance < decimal.Zero)
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, creditOpeningBalanceColumnIndex].Value = ((decimal.MinusOne * importLedger.ClosingBalance).ToString() ?? string.Empty);
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, creditOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, creditOpeningBalanceColumnIndex);
 					}
 					else
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, debitOpeningBalanceColumnIndex].Value = (importLedger.ClosingBalance.ToString() ?? string.Empty);
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, debitOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, debitOpeningBalanceColumnIndex);
 					}
 					rowIndex++;
 				}
@@ -1172,7 +1172,7 @@ namespace JaldeTix.QBToTally
 		{
 			try
 			{
-				int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+				int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 				int columnCount = ((IEnumerable<IRange>)masterDataSpreadSheet.ActiveSheet.UsedRange.Columns).Count();
 				for (int i = 0; i < columnCount; i++)
 				{
@@ -1242,14 +1242,14 @@ namespace JaldeTix.QBToTally
 						{
 							result = Math.Round(result, decimalPoints, MidpointRounding.AwayFromZero);
 							masterDataSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = result.ToString();
-							((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+							masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
 						}
 						string displayText = masterDataSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].DisplayText;
 						if (decimal.TryParse(displayText, out result) && !HasValidDecimal(displayText))
 						{
 							result = Math.Round(result, decimalPoints, MidpointRounding.AwayFromZero);
 							masterDataSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = result.ToString();
-							((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+							masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
 						}
 					}
 				}
@@ -1287,8 +1287,8 @@ namespace JaldeTix.QBToTally
 		{
 			try
 			{
-				((SfCellGrid)masterDataSpreadSheet.ActiveGrid).CurrentCellBeginEdit += ActiveGrid_CurrentCellBeginEdit;
-				((SfCellGrid)masterDataSpreadSheet.ActiveGrid).CurrentCellEndEdit += ActiveGrid_CurrentCellEndEdit;
+				masterDataSpreadSheet.ActiveGrid.CurrentCellBeginEdit += ActiveGrid_CurrentCellBeginEdit;
+				masterDataSpreadSheet.ActiveGrid.CurrentCellEndEdit += ActiveGrid_CurrentCellEndEdit;
 				masterDataSpreadSheet.ActiveSheet.CellValueChanged += ActiveSheet_CellValueChanged;
 				masterDataSpreadSheet.CopyPaste.Pasted += CopyPaste_Pasted;
 				((Control)masterDataSpreadSheet.ActiveGrid).PreviewKeyDown += ActiveGrid_PreviewKeyDown;
@@ -1356,12 +1356,12 @@ namespace JaldeTix.QBToTally
 				// grid to 1501 rows.
 				int rowsToInsert = Convert.ToInt32("500");
 				int threshold = Convert.ToInt32("20");
-				((SfCellGrid)masterDataSpreadSheet.ActiveGrid).ScrollRows.GetScrollLineIndex(out int firstLine, out double _);
-				int nextScrollLineIndex = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).ScrollRows.GetNextScrollLineIndex(firstLine);
-				if (nextScrollLineIndex >= ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount - threshold)
+				masterDataSpreadSheet.ActiveGrid.ScrollRows.GetScrollLineIndex(out int firstLine, out double _);
+				int nextScrollLineIndex = masterDataSpreadSheet.ActiveGrid.ScrollRows.GetNextScrollLineIndex(firstLine);
+				if (nextScrollLineIndex >= masterDataSpreadSheet.ActiveGrid.RowCount - threshold)
 				{
-					masterDataSpreadSheet.ActiveSheet.InsertRow(((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount, rowsToInsert);
-					masterDataSpreadSheet.ActiveGrid.Model.InsertRows(((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount, rowsToInsert);
+					masterDataSpreadSheet.ActiveSheet.InsertRow(masterDataSpreadSheet.ActiveGrid.RowCount, rowsToInsert);
+					masterDataSpreadSheet.ActiveGrid.Model.InsertRows(masterDataSpreadSheet.ActiveGrid.RowCount, rowsToInsert);
 					// Data validation and the GstRate number format are applied row by row up to
 					// RowCount, so they are applied again to cover the new rows.
 					SetDataTypeOnSheet();
@@ -1404,7 +1404,7 @@ namespace JaldeTix.QBToTally
 					{
 						string value = masterDataSpreadSheet.ActiveSheet.Range[rowIndex - 1, columnIndex].Value;
 						masterDataSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = value;
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
 					}
 				}
 			}
@@ -1516,12 +1516,12 @@ namespace JaldeTix.QBToTally
 				{
 					ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].AddComment();
 					comment.Text = "Ledger does not exists in tally.";
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
 				}
 				else if (masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment != null)
 				{
 					masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment.Remove();
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
 				}
 			}
 			catch (Exception ex)
@@ -1554,12 +1554,12 @@ namespace JaldeTix.QBToTally
 				{
 					ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].AddComment();
 					comment.Text = "Ledger already exists in tally.";
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
 				}
 				else if (masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment != null)
 				{
 					masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment.Remove();
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
 				}
 			}
 			catch (Exception ex)
@@ -1580,12 +1580,12 @@ namespace JaldeTix.QBToTally
 					if (!string.IsNullOrWhiteSpace(stateName))
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, countryNameColumnIndex].Value = "India";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, countryNameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, countryNameColumnIndex);
 					}
 					else
 					{
 						masterDataSpreadSheet.ActiveSheet.Range[currentRowIndex, countryNameColumnIndex].Value = string.Empty;
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, countryNameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, countryNameColumnIndex);
 					}
 				}
 			}
@@ -1689,7 +1689,7 @@ namespace JaldeTix.QBToTally
 					return;
 				}
 				int columnCount = ((IEnumerable<IRange>)masterDataSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns).Count();
-				int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+				int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 				for (int i = 0; i < columnCount; i++)
 				{
 					if ("Status".Equals(masterDataSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
@@ -1778,8 +1778,8 @@ namespace JaldeTix.QBToTally
 					((IExtendedFormat)masterDataSpreadSheet.ActiveSheet.Range[rowIndex, statusColumnIndex].CellStyle).Font.Color = ExcelKnownColors.White;
 					((IExtendedFormat)masterDataSpreadSheet.ActiveSheet.Range[rowIndex, statusColumnIndex].CellStyle).HorizontalAlignment = ExcelHAlign.HAlignCenter;
 					((IExtendedFormat)masterDataSpreadSheet.ActiveSheet.Range[rowIndex, statusColumnIndex].CellStyle).FillPattern = ExcelPattern.Solid;
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, statusColumnIndex);
-					((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, statusCommentsColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, statusColumnIndex);
+					masterDataSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, statusCommentsColumnIndex);
 					rowIndex++;
 					if ("Failed".Equals(text))
 					{
@@ -2108,7 +2108,7 @@ namespace JaldeTix.QBToTally
 				}
 				if (targetColumnIndex != -1)
 				{
-					int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+					int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 					for (int j = actualDataStartRow; j < rowCount + 1; j++)
 					{
 						// Stops at the first completely blank row.
@@ -2122,7 +2122,7 @@ namespace JaldeTix.QBToTally
 							// Writing the trimmed display text into Value replaces a formula in
 							// that cell with its text.
 							masterDataSpreadSheet.ActiveSheet.Range[j, targetColumnIndex].Value = displayText.Trim();
-							((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, targetColumnIndex);
+							masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, targetColumnIndex);
 						}
 					}
 				}
@@ -2315,7 +2315,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, nameColumnIndex].AddComment();
 						comment.Text = "Kindly select valid Name.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, nameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, nameColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2323,7 +2323,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, tallyParentNameColumnIndex].AddComment();
 						comment.Text = "Kindly select valid tally parent name.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, tallyParentNameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, tallyParentNameColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2335,7 +2335,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, creditOpeningBalanceColumnIndex].AddComment();
 						comment.Text = "Kindly enter valid credit opening balance.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, creditOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, creditOpeningBalanceColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2343,7 +2343,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, debitOpeningBalanceColumnIndex].AddComment();
 						comment.Text = "Kindly enter valid debit opening balance.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, debitOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, debitOpeningBalanceColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2354,7 +2354,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, creditOpeningBalanceColumnIndex].AddComment();
 						comment.Text = "Kindly enter valid credit opening balance.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, creditOpeningBalanceColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, creditOpeningBalanceColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2365,7 +2365,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[j, statusColumnIndex].AddComment();
 						comment.Text = "Status value is incorrect. It should be NotStarted or blank.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, statusColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, statusColumnIndex);
 						errorMessage = "Verification process is failed as found some issue on data. Kindly correct it and re-verfiy.";
 						isValid = false;
 					}
@@ -2404,7 +2404,7 @@ namespace JaldeTix.QBToTally
 				List<string> invalidParentNames = inputParentNames.Except(groupNames).ToList();
 				List<string> existingNames = inputNames.Intersect(ledgerNames).ToList();
 				bool result = true;
-				int rowCount = ((SfCellGrid)masterDataSpreadSheet.ActiveGrid).RowCount;
+				int rowCount = masterDataSpreadSheet.ActiveGrid.RowCount;
 				int columnCount = ((IEnumerable<IRange>)masterDataSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns).Count();
 				for (int i = actualDataStartRow; i <= rowCount && !masterDataSpreadSheet.ActiveSheet.Range[i, 1, i, columnCount].IsBlank; i++)
 				{
@@ -2414,7 +2414,7 @@ namespace JaldeTix.QBToTally
 						invalidInputParentNames.Add(parentName);
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[i, tallyParentNameColumnIndex].AddComment();
 						comment.Text = "Kindly select valid tally parent name.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(i, tallyParentNameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(i, tallyParentNameColumnIndex);
 						result = false;
 					}
 					string name = masterDataSpreadSheet.ActiveSheet.Range[i, nameColumnIndex].DisplayText;
@@ -2422,7 +2422,7 @@ namespace JaldeTix.QBToTally
 					{
 						ITextBox comment = masterDataSpreadSheet.ActiveSheet.Range[i, nameColumnIndex].AddComment();
 						comment.Text = "Name is already available in tally.";
-						((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(i, nameColumnIndex);
+						masterDataSpreadSheet.ActiveGrid.InvalidateCell(i, nameColumnIndex);
 						result = false;
 					}
 				}
@@ -2734,7 +2734,7 @@ namespace JaldeTix.QBToTally
 						if (qbTallyParentLedgerMap.ContainsKey(value) && !string.IsNullOrWhiteSpace(qbTallyParentLedgerMap[value]))
 						{
 							masterDataSpreadSheet.ActiveSheet.Range[j, tallyParentNameColumnIndex].Value = qbTallyParentLedgerMap[value].ToString();
-							((SfCellGrid)masterDataSpreadSheet.ActiveGrid).InvalidateCell(j, tallyParentNameColumnIndex);
+							masterDataSpreadSheet.ActiveGrid.InvalidateCell(j, tallyParentNameColumnIndex);
 						}
 					}
 				}

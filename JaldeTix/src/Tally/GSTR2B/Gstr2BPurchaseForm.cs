@@ -243,7 +243,7 @@ namespace JaldeTix.Tally.GSTR2B
                 }
 
                 var columnCountInTemplate = purchaseSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
-                var lastRow = ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).RowCount;
+                var lastRow = purchaseSpreadSheet.ActiveGrid.RowCount;
 
                 for (var column = 0; column < columnCountInTemplate; column++)
                 {
@@ -293,7 +293,7 @@ namespace JaldeTix.Tally.GSTR2B
                 if (purchaseChildVoucherTypes != null && purchaseChildVoucherTypes.Count() == 1)
                 {
                     var purchaseChildVoucherType = purchaseChildVoucherTypes[0];
-                    var lastRow = ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).RowCount;
+                    var lastRow = purchaseSpreadSheet.ActiveGrid.RowCount;
 
                     if (lastRow > 0)
                     {
@@ -321,7 +321,7 @@ namespace JaldeTix.Tally.GSTR2B
                                 purchaseSpreadSheet.ActiveSheet.Range[i, purchaseChildVoucherTypeColumnIndex].Value))
                             {
                                 purchaseSpreadSheet.ActiveSheet.Range[i, purchaseChildVoucherTypeColumnIndex].Value = purchaseChildVoucherType.ToString();
-                                ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).InvalidateCell(i, purchaseChildVoucherTypeColumnIndex);
+                                purchaseSpreadSheet.ActiveGrid.InvalidateCell(i, purchaseChildVoucherTypeColumnIndex);
                             }
                         }
                     }
@@ -336,7 +336,7 @@ namespace JaldeTix.Tally.GSTR2B
                         return;
                     }
 
-                    var lastRow = ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).RowCount;
+                    var lastRow = purchaseSpreadSheet.ActiveGrid.RowCount;
 
                     if (lastRow > 0)
                     {
@@ -362,7 +362,7 @@ namespace JaldeTix.Tally.GSTR2B
                                 purchaseSpreadSheet.ActiveSheet.Range[i, purchaseChildVoucherTypeColumnIndex].Value))
                             {
                                 purchaseSpreadSheet.ActiveSheet.Range[i, purchaseChildVoucherTypeColumnIndex].Value = purchaseChildVoucherType.ToString();
-                                ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).InvalidateCell(i, purchaseChildVoucherTypeColumnIndex);
+                                purchaseSpreadSheet.ActiveGrid.InvalidateCell(i, purchaseChildVoucherTypeColumnIndex);
                             }
                         }
                     }
@@ -418,7 +418,7 @@ namespace JaldeTix.Tally.GSTR2B
                 purchaseSpreadSheet.ActiveSheet.UsedRange.AutofitColumns();
                 purchaseSpreadSheet.ActiveSheet.UsedRange.AutofitRows();
 
-                ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).ShowComment = true;
+                purchaseSpreadSheet.ActiveGrid.ShowComment = true;
 
                 purchaseSpreadSheet.HistoryManager.Enabled = true;
 
@@ -526,7 +526,7 @@ namespace JaldeTix.Tally.GSTR2B
                         }
 
                         var totalColumns = workSheet.UsedRange.Columns.Count();
-                        var rowCount = ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).RowCount;
+                        var rowCount = purchaseSpreadSheet.ActiveGrid.RowCount;
 
                         // The end row comes from the on-screen grid, not the file. If the file has
                         // more rows than the grid shows, rows beyond that count stay in the file.
@@ -700,8 +700,8 @@ namespace JaldeTix.Tally.GSTR2B
                     purchaseSpreadSheet.ActiveSheet.Range[lastRow, statusColumnIndex].CellStyle.HorizontalAlignment = ExcelHAlign.HAlignCenter;
                     purchaseSpreadSheet.ActiveSheet.Range[lastRow, statusColumnIndex].CellStyle.FillPattern = ExcelPattern.Angle;
 
-                    ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).InvalidateCell(lastRow, statusColumnIndex);
-                    ((SfCellGrid)purchaseSpreadSheet.ActiveGrid).InvalidateCell(lastRow, statusCommentsColumnIndex);
+                    purchaseSpreadSheet.ActiveGrid.InvalidateCell(lastRow, statusColumnIndex);
+                    purchaseSpreadSheet.ActiveGrid.InvalidateCell(lastRow, statusCommentsColumnIndex);
 
                     lastRow++;
 

@@ -90,8 +90,8 @@ namespace JaldeTix.Tally.GSTR1.Json
             // attaches every handler again, so each event would run its handler twice.
             try
             {
-                ((SfCellGrid)salesSpreadSheet.ActiveGrid).CurrentCellBeginEdit += ActiveGrid_CurrentCellBeginEdit;
-                ((SfCellGrid)salesSpreadSheet.ActiveGrid).CurrentCellEndEdit += ActiveGrid_CurrentCellEndEdit;
+                salesSpreadSheet.ActiveGrid.CurrentCellBeginEdit += ActiveGrid_CurrentCellBeginEdit;
+                salesSpreadSheet.ActiveGrid.CurrentCellEndEdit += ActiveGrid_CurrentCellEndEdit;
                 salesSpreadSheet.ActiveSheet.CellValueChanged += ActiveSheet_CellValueChanged;
                 salesSpreadSheet.CopyPaste.Pasted += CopyPaste_Pasted;
                 salesSpreadSheet.ActiveGrid.PreviewKeyDown += ActiveGrid_PreviewKeyDown;
@@ -142,18 +142,18 @@ namespace JaldeTix.Tally.GSTR1.Json
                 int currentRowCount = Convert.ToInt32("20");
 
                 int scrollLineIndex = -1; double offset;
-                ((SfCellGrid)salesSpreadSheet.ActiveGrid).ScrollRows.GetScrollLineIndex(out scrollLineIndex, out offset);
+                salesSpreadSheet.ActiveGrid.ScrollRows.GetScrollLineIndex(out scrollLineIndex, out offset);
 
-                var nextScrollLineIndex = ((SfCellGrid)salesSpreadSheet.ActiveGrid).ScrollRows.GetNextScrollLineIndex(scrollLineIndex);
+                var nextScrollLineIndex = salesSpreadSheet.ActiveGrid.ScrollRows.GetNextScrollLineIndex(scrollLineIndex);
 
                 // Grows the sheet when scrolling comes within currentRowCount rows of the end.
                 // With RowCount 1000, reaching line 980 (1000 - 20) appends 500 rows, giving 1500.
-                if (nextScrollLineIndex >= (((SfCellGrid)salesSpreadSheet.ActiveGrid).RowCount - currentRowCount))
+                if (nextScrollLineIndex >= (salesSpreadSheet.ActiveGrid.RowCount - currentRowCount))
                 {
                     // Rows are added to both the sheet and the grid model so the two keep the same
                     // row count. Changing only one leaves them out of step.
-                    salesSpreadSheet.ActiveSheet.InsertRow(((SfCellGrid)salesSpreadSheet.ActiveGrid).RowCount, insertedRowCount);
-                    salesSpreadSheet.ActiveGrid.Model.InsertRows(((SfCellGrid)salesSpreadSheet.ActiveGrid).RowCount, insertedRowCount);
+                    salesSpreadSheet.ActiveSheet.InsertRow(salesSpreadSheet.ActiveGrid.RowCount, insertedRowCount);
+                    salesSpreadSheet.ActiveGrid.Model.InsertRows(salesSpreadSheet.ActiveGrid.RowCount, insertedRowCount);
                     // The new rows carry no validation or number format, so both are applied again
                     // across the grown range.
                     SetDataTypeOnSheet();
@@ -201,7 +201,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                     {
                         var oldCellValue = salesSpreadSheet.ActiveSheet.Range[rowIndex - 1, columnIndex].Value;
                         salesSpreadSheet.ActiveSheet.Range[rowIndex, columnIndex].Value = oldCellValue;
-                        ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, columnIndex);
+                        salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, columnIndex);
                     }
                 }
             }
@@ -399,7 +399,7 @@ namespace JaldeTix.Tally.GSTR1.Json
                     }
                     if (customerNameColumnIndex != -1)
                     {
-                        for (int rowIndex = actualDataStartRow; rowIndex < ((SfCellGrid)salesSpreadSheet.ActiveGrid).RowCount; rowIndex++)
+                        for (int rowIndex = actualDataStartRow; rowIndex < salesSpreadSheet.ActiveGrid.RowCount; rowIndex++)
                         {
                             if (!salesSpreadSheet.ActiveSheet.Range[rowIndex, 1, rowIndex, columnCount].IsBlank)
                             {
@@ -427,12 +427,12 @@ namespace JaldeTix.Tally.GSTR1.Json
                                     {
                                         var textBoxShapeObj = salesSpreadSheet.ActiveSheet.Range[rowIndex, customerNameColumnIndex].AddComment();
                                         textBoxShapeObj.Text = "Ledger does not exists in tally.";
-                                        ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, customerNameColumnIndex);
+                                        salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, customerNameColumnIndex);
                                     }
                                     else if (salesSpreadSheet.ActiveSheet.Range[rowIndex, customerNameColumnIndex].Comment != null)
                                     {
                                         salesSpreadSheet.ActiveSheet.Range[rowIndex, customerNameColumnIndex].Comment.Remove();
-                                        ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(rowIndex, customerNameColumnIndex);
+                                        salesSpreadSheet.ActiveGrid.InvalidateCell(rowIndex, customerNameColumnIndex);
                                     }
                                 }
                             }
@@ -476,12 +476,12 @@ namespace JaldeTix.Tally.GSTR1.Json
                         {
                             var textBoxShapeObj = salesSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].AddComment();
                             textBoxShapeObj.Text = "Ledger does not exists in tally.";
-                            ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+                            salesSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
                         }
                         else if (salesSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment != null)
                         {
                             salesSpreadSheet.ActiveSheet.Range[currentRowIndex, currentColumnIndex].Comment.Remove();
-                            ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, currentColumnIndex);
+                            salesSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, currentColumnIndex);
                         }
                     }
                 }
@@ -668,10 +668,10 @@ namespace JaldeTix.Tally.GSTR1.Json
 
                     numberUtility.GetRoundOffAndTotalValues(GetCurrentRoundOffValue(), total, out decimal finalTotal, out decimal roundOffValue);
                     salesSpreadSheet.ActiveSheet.Range[currentRowIndex, roundOffColumnIndex].Value = roundOffValue.ToString();
-                    ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, roundOffColumnIndex);
+                    salesSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, roundOffColumnIndex);
 
                     salesSpreadSheet.ActiveSheet.Range[currentRowIndex, totalColumnIndex].Value = finalTotal.ToString();
-                    ((SfCellGrid)salesSpreadSheet.ActiveGrid).InvalidateCell(currentRowIndex, totalColumnIndex);
+                    salesSpreadSheet.ActiveGrid.InvalidateCell(currentRowIndex, totalColumnIndex);
                 }
             }
             catch (Exception exc)
@@ -710,7 +710,7 @@ namespace JaldeTix.Tally.GSTR1.Json
         {
             try
             {
-                int rowCount = ((SfCellGrid)salesSpreadSheet.ActiveGrid).RowCount;
+                int rowCount = salesSpreadSheet.ActiveGrid.RowCount;
                 int columnCount = salesSpreadSheet.ActiveSheet.UsedRange.Columns.Count();
 
                 for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
