@@ -31,9 +31,9 @@ namespace JaldeTix
                     // The workbook sheet and the grid model keep separate row lists; both must
                     // insert at the same index or displayed rows drift from stored cell data.
                     debitNotesSpreadSheet.ActiveSheet.InsertRow(
-                        ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        debitNotesSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                     debitNotesSpreadSheet.ActiveGrid.Model.InsertRows(
-                        ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        debitNotesSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 //checking if press ctrl + shift + minus
@@ -42,16 +42,16 @@ namespace JaldeTix
                     // Same pairing as insertion: delete from the sheet and the grid model at one
                     // index so they stay aligned.
                     debitNotesSpreadSheet.ActiveSheet.DeleteRow(
-                        ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        debitNotesSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                     debitNotesSpreadSheet.ActiveGrid.Model.RemoveRows(
-                        ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        debitNotesSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 //checking if press alt + d
                 if (e.KeyData == (Keys.D | Keys.Alt))
                 {
-                    int rowIndex = ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).RowIndex;
-                    int columnIndex = ((GridCurrentCell)debitNotesSpreadSheet.ActiveGrid.CurrentCell).ColumnIndex;
+                    int rowIndex = debitNotesSpreadSheet.ActiveGrid.CurrentCell.RowIndex;
+                    int columnIndex = debitNotesSpreadSheet.ActiveGrid.CurrentCell.ColumnIndex;
                     // Ctrl-style ditto: copies the cell directly above. Row 1 has nothing above
                     // it, so the shortcut does nothing there. The raw Value is copied, not the
                     // display text.

@@ -30,22 +30,22 @@ namespace JaldeTix
                 // Dropping either call leaves the two out of step.
                 if (e.KeyData == (Keys.LButton | Keys.RButton | Keys.Back | Keys.ShiftKey | Keys.Space | Keys.F17 | Keys.Shift | Keys.Control) || e.KeyData == (Keys.Add | Keys.Shift | Keys.Control))
                 {
-                    purchaseSpreadSheet.ActiveSheet.InsertRow(((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).RowIndex, 1);
-                    purchaseSpreadSheet.ActiveGrid.Model.InsertRows(((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).RowIndex, 1);
+                    purchaseSpreadSheet.ActiveSheet.InsertRow(purchaseSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+                    purchaseSpreadSheet.ActiveGrid.Model.InsertRows(purchaseSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
                 // Either key combination deletes the current row. It is removed from both the
                 // worksheet and the grid model for the same reason as the insert above.
                 if (e.KeyData == (Keys.LButton | Keys.MButton | Keys.Back | Keys.ShiftKey | Keys.Space | Keys.F17 | Keys.Shift | Keys.Control) || e.KeyData == (Keys.Subtract | Keys.Shift | Keys.Control))
                 {
-                    purchaseSpreadSheet.ActiveSheet.DeleteRow(((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).RowIndex, 1);
-                    purchaseSpreadSheet.ActiveGrid.Model.RemoveRows(((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).RowIndex, 1);
+                    purchaseSpreadSheet.ActiveSheet.DeleteRow(purchaseSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+                    purchaseSpreadSheet.ActiveGrid.Model.RemoveRows(purchaseSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
                 // Alt+D copies the value from the cell directly above into the current cell. Row 1
                 // has nothing above it, so it is skipped.
                 if (e.KeyData == (Keys.D | Keys.Alt))
                 {
-                    int currentRowIndex = ((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).RowIndex;
-                    int currentColumnIndex = ((Syncfusion.Windows.Forms.CellGrid.GridCurrentCell)(purchaseSpreadSheet.ActiveGrid.CurrentCell)).ColumnIndex;
+                    int currentRowIndex = purchaseSpreadSheet.ActiveGrid.CurrentCell.RowIndex;
+                    int currentColumnIndex = purchaseSpreadSheet.ActiveGrid.CurrentCell.ColumnIndex;
                     if (currentRowIndex > 1)
                     {
                         string valueAbove = purchaseSpreadSheet.ActiveSheet.Range[currentRowIndex - 1, currentColumnIndex].Value;

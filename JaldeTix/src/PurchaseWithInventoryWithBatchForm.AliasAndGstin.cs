@@ -334,7 +334,7 @@ namespace JaldeTix
 
                 if (commentFound)
                 {
-                    ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).MoveCurrentCell(currentRowValidationIndex, currentColumnValidationIndex);
+                    purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.MoveCurrentCell(currentRowValidationIndex, currentColumnValidationIndex);
                     // Stepping past the found cell makes the next click continue along the same
                     // row instead of stopping on this comment again.
                     currentColumnValidationIndex++;

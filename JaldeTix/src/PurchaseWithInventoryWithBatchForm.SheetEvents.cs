@@ -114,9 +114,9 @@ namespace JaldeTix
                     || e.KeyData.Equals(Keys.Add | Keys.Shift | Keys.Control))
                 {
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.InsertRow(
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.Model.InsertRows(
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 // Either of these combinations, one being Ctrl+Shift with the numeric-pad minus,
@@ -126,18 +126,18 @@ namespace JaldeTix
                     || e.KeyData.Equals(Keys.Subtract | Keys.Shift | Keys.Control))
                 {
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveSheet.DeleteRow(
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                     purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.Model.RemoveRows(
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 // Alt+D copies the value of the cell directly above into the current cell.
                 if (e.KeyData.Equals(Keys.D | Keys.Alt))
                 {
                     var rowIndex =
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).RowIndex;
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.RowIndex;
                     var colIndex =
-                        ((GridCurrentCell)purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell).ColumnIndex;
+                        purchaseWithInventoryWithBatchSpreadSheet.ActiveGrid.CurrentCell.ColumnIndex;
                     // Row 1 has no row above it, so the shortcut does nothing there.
                     if (rowIndex > 1)
                     {

@@ -369,7 +369,7 @@ namespace JaldeTix
                 {
                     maxRowCount = Math.Max(maxRowCount, PurchaseWithInventoryWithBatchEntities.Count() + 10);
                 }
-                maxRowCount = Math.Max(maxRowCount, ((IWorksheet)this.purchaseWithInventoryWithBatchSpreadSheet.Workbook.Worksheets[0]).UsedRange.Rows.Count());
+                maxRowCount = Math.Max(maxRowCount, this.purchaseWithInventoryWithBatchSpreadSheet.Workbook.Worksheets[0].UsedRange.Rows.Count());
 
                 return maxRowCount;
             }

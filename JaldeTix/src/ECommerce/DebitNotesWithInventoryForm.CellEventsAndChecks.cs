@@ -27,16 +27,16 @@ namespace JaldeTix.ECommerce
                 {
                     // The row is inserted in both the sheet data and the grid model, so cell
                     // values and what is displayed stay on the same row indexes.
-                    this.debitNotesWithInventorySpreadSheet.ActiveSheet.InsertRow(((GridCurrentCell)this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
-                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.Model.InsertRows(((GridCurrentCell)this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                    this.debitNotesWithInventorySpreadSheet.ActiveSheet.InsertRow(this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.Model.InsertRows(this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 if (e.KeyData == (Keys.Control | Keys.Shift | Keys.OemMinus) || e.KeyData == (Keys.Control | Keys.Shift | Keys.Subtract))
                 {
                     // The row is deleted from both the sheet and the grid model for the same
                     // reason as insertion.
-                    this.debitNotesWithInventorySpreadSheet.ActiveSheet.DeleteRow(((GridCurrentCell)this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
-                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.Model.RemoveRows(((GridCurrentCell)this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+                    this.debitNotesWithInventorySpreadSheet.ActiveSheet.DeleteRow(this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+                    this.debitNotesWithInventorySpreadSheet.ActiveGrid.Model.RemoveRows(this.debitNotesWithInventorySpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
                 }
 
                 if (e.KeyData == (Keys.Alt | Keys.D))

@@ -1386,20 +1386,20 @@ namespace JaldeTix.QBToTally
 					// Ctrl+Shift+Plus inserts a row at the current cell and Ctrl+Shift+Minus
 					// deletes the current row. Each change is made on both the sheet and the grid
 					// model so they stay aligned.
-					masterDataSpreadSheet.ActiveSheet.InsertRow(((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
-					masterDataSpreadSheet.ActiveGrid.Model.InsertRows(((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+					masterDataSpreadSheet.ActiveSheet.InsertRow(masterDataSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+					masterDataSpreadSheet.ActiveGrid.Model.InsertRows(masterDataSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
 				}
 				if (e.KeyData == (Keys.OemMinus | Keys.Shift | Keys.Control) || e.KeyData == (Keys.Subtract | Keys.Shift | Keys.Control))
 				{
-					masterDataSpreadSheet.ActiveSheet.DeleteRow(((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
-					masterDataSpreadSheet.ActiveGrid.Model.RemoveRows(((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).RowIndex, 1);
+					masterDataSpreadSheet.ActiveSheet.DeleteRow(masterDataSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
+					masterDataSpreadSheet.ActiveGrid.Model.RemoveRows(masterDataSpreadSheet.ActiveGrid.CurrentCell.RowIndex, 1);
 				}
 				// Alt+D copies the stored value from the cell directly above into the current
 				// cell. Row 1 has nothing above it and is left alone.
 				if (e.KeyData == (Keys.D | Keys.Alt))
 				{
-					int rowIndex = ((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).RowIndex;
-					int columnIndex = ((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).ColumnIndex;
+					int rowIndex = masterDataSpreadSheet.ActiveGrid.CurrentCell.RowIndex;
+					int columnIndex = masterDataSpreadSheet.ActiveGrid.CurrentCell.ColumnIndex;
 					if (rowIndex > 1)
 					{
 						string value = masterDataSpreadSheet.ActiveSheet.Range[rowIndex - 1, columnIndex].Value;
@@ -3018,7 +3018,7 @@ namespace JaldeTix.QBToTally
 				}
 				if (found)
 				{
-					((GridCurrentCell)masterDataSpreadSheet.ActiveGrid.CurrentCell).MoveCurrentCell(currentRowValidationIndex, currentColumnValidationIndex);
+					masterDataSpreadSheet.ActiveGrid.CurrentCell.MoveCurrentCell(currentRowValidationIndex, currentColumnValidationIndex);
 					currentColumnValidationIndex++;
 				}
 				else

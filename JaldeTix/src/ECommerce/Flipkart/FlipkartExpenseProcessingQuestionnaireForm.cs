@@ -638,7 +638,7 @@ namespace JaldeTix.ECommerce.Flipkart
                 {
                     // The cast relies on SelectedItems being an ObservableCollection<object>.
                     // Multiple picked columns are stored as a single comma-joined string.
-                    ObservableCollection<object> selectedItems = (ObservableCollection<object>)cbReferenceNumber.SelectedItems;
+                    ObservableCollection<object> selectedItems = cbReferenceNumber.SelectedItems;
 
                     if (selectedItems != null && selectedItems.Any())
                     {
