@@ -145,8 +145,7 @@ namespace JaldeTix
                     _logger.Warn("Company name is null, empty or whitespace while finding company template folder path.");
                     return string.Empty;
                 }
-                string companyTemplatePath = Path.Combine(AppDataFolder, "Template", EntityMetadata.Company.Guid.ToString());
-                return companyTemplatePath;
+                return Path.Combine(AppDataFolder, "Template", EntityMetadata.Company.Guid.ToString());
             }
         }
 
@@ -177,8 +176,7 @@ namespace JaldeTix
                     _logger.Warn("Company name is null, empty or whitespace while finding company template folder path.");
                     return string.Empty;
                 }
-                string templateFilePath = Path.Combine(CompanyTemplateFolderPath, "MasterDataImportSheet.xlsx");
-                return templateFilePath;
+                return Path.Combine(CompanyTemplateFolderPath, "MasterDataImportSheet.xlsx");
             }
         }
 

@@ -127,8 +127,7 @@ namespace JaldeTix
             {
                 // The name match ignores case and returns the first ledger that matches. It
                 // returns null when none match, and the caller treats that as an invalid customer.
-                Ledger ledger = ledgersMap["SalesPartyNameLedgers"].FirstOrDefault(s => name.ToLower().Equals(s.Name.ToLower()));
-                return ledger;
+                return ledgersMap["SalesPartyNameLedgers"].FirstOrDefault(s => name.ToLower().Equals(s.Name.ToLower()));
             }
             catch (Exception exe)
             {

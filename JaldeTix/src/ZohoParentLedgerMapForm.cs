@@ -105,8 +105,7 @@ namespace JaldeTix
         {
             get
             {
-                string path = Path.Combine(AppDataFolder, @"Data\Spreadsheet\ZohoLedgerMap.xlsx");
-                return path;
+                return Path.Combine(AppDataFolder, @"Data\Spreadsheet\ZohoLedgerMap.xlsx");
             }
         }
 

@@ -572,8 +572,7 @@ namespace JaldeTix
             {
                 // The name match ignores case. It throws if the party list is missing or the name
                 // is null, and it returns null when nothing matches.
-                var ledger = ledgersMap["PurchasePartyNameLedgers"].FirstOrDefault(p => name.ToLower().Equals(p.Name.ToLower()));
-                return ledger;
+                return ledgersMap["PurchasePartyNameLedgers"].FirstOrDefault(p => name.ToLower().Equals(p.Name.ToLower()));
             }
             catch (Exception ex)
             {

@@ -81,8 +81,7 @@ namespace PreProcessorLoader
             try
             {
                 ExcelDataHelper excelDataHelper = new ExcelDataHelper();
-                DataSet result = excelDataHelper.ReadExcelData(filePath, useHeaderRow);
-                return result;
+                return excelDataHelper.ReadExcelData(filePath, useHeaderRow);
             }
             catch (Exception exception)
             {

@@ -95,8 +95,7 @@ namespace QuickBooksBusinessLayer
             {
                 // Returns the singleton's current tokens as they stand; nothing here refreshes
                 // them, so they may be stale or not yet set if Initialize was not run.
-                QboAuthTokens qboAuthTokens = QboLocal.Instance.Tokens;
-                return qboAuthTokens;
+                return QboLocal.Instance.Tokens;
             }
             catch (Exception exception)
             {

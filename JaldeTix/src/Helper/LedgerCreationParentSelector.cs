@@ -35,8 +35,7 @@ namespace JaldeTix.Helper
                 parentLedgerList.Add(new ParentLedger(parentLedger.Name));
             }
 
-            var dataSources = parentLedgerList.OrderBy(s => s.Name);
-            return dataSources;
+            return parentLedgerList.OrderBy(s => s.Name);
         }
     }
 }

@@ -32,8 +32,7 @@ namespace JaldeTix.Helper
                 salesChildVoucherTypeList.Add(new VoucherTypeMaster(voucherType));
             }
 
-            var dataSources = salesChildVoucherTypeList.OrderBy(v => v.VoucherType);
-            return dataSources;
+            return salesChildVoucherTypeList.OrderBy(v => v.VoucherType);
         }
     }
 }

@@ -110,8 +110,7 @@ namespace JaldeTix.Helper
 
                 var service = new BaseService(serverUrl, serverPort);
                 var response = service.SendRequest(request);
-                var tallyResponse = ParseTallyResponse(response);
-                return tallyResponse;
+                return ParseTallyResponse(response);
 
             }
             catch (Exception exception)

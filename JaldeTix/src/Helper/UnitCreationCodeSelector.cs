@@ -73,8 +73,7 @@ namespace JaldeTix.Helper
             // OrderBy is stable, so entries with equal Code keep their listed order. The grid
             // receives this lazy sorted query, not the ObservableCollection, and it is sorted
             // again each time it is enumerated.
-            var dataSources = unitCodes.OrderBy(u => u.Code);
-            return dataSources;
+            return unitCodes.OrderBy(u => u.Code);
         }
     }
 }

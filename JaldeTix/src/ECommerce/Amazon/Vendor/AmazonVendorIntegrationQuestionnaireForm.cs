@@ -754,8 +754,7 @@ namespace JaldeTix.ECommerce.Amazon.Vendor
             try
             {
 
-                var isMatching = UiHelper.IsTallyAndPririRaCompanyMatch();
-                return isMatching;
+                return UiHelper.IsTallyAndPririRaCompanyMatch();
             }
             catch (Exception ex)
             {

@@ -416,8 +416,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR1
         {
             try
             {
-                var isMatch = this.UiHelper.IsTallyAndPririRaCompanyMatch();
-                return isMatch;
+                return this.UiHelper.IsTallyAndPririRaCompanyMatch();
             }
             catch (Exception ex)
             {

@@ -1246,8 +1246,7 @@ namespace JaldeTix.ECommerce.Marg.GSTR2DebitNotes
             try
             {
                 IUIHelper uiHelper = new UIHelper();
-                var margGstLedgerSettingList = uiHelper.GetMargGSTR2DebitNotesGstLedgerSettings(CompanyId);
-                return margGstLedgerSettingList;
+                return uiHelper.GetMargGSTR2DebitNotesGstLedgerSettings(CompanyId);
             }
             catch (Exception exc)
             {

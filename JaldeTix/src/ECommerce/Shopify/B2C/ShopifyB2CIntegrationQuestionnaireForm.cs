@@ -1249,8 +1249,7 @@ namespace JaldeTix.ECommerce.Shopify.B2C
             try
             {
                 IUIHelper uiHelper = new UIHelper();
-                var shopifyGstLedgerSettings = uiHelper.GetShopifyB2CGstLedgerSettings(this.CompanyId, this.IsSalesReturn);
-                return shopifyGstLedgerSettings;
+                return uiHelper.GetShopifyB2CGstLedgerSettings(this.CompanyId, this.IsSalesReturn);
             }
             catch (Exception ex)
             {
