@@ -2113,7 +2113,7 @@ namespace JaldeTix
                 }
                 // Fewer than 950 journals are written straight into the sheet. From 950 on, an
                 // import file is generated instead and the sheet is left unchanged.
-                if (JournalEntities.Count < 950)
+                if (JournalEntities.Count < IntegerConstant.MaxRowCapacity)
                 {
                     // Indexes are reset so a column found on an earlier load cannot satisfy the
                     // checks below.

@@ -48,7 +48,7 @@ namespace JaldeTix
                 // Batches of 950 vouchers or more are not loaded into the grid; the else branch
                 // writes a CSV import file instead. The count is of vouchers, not ledger lines, so
                 // the grid can still get many more rows than 950.
-                if (JournalWithInventoryEntities.Count() < 950)
+                if (JournalWithInventoryEntities.Count() < IntegerConstant.MaxRowCapacity)
                 {
 
                     // Every column index is reset to -1 so a header found on an earlier load

@@ -325,7 +325,7 @@ namespace JaldeTix
                     // Above 950 records the filled sheet is written to a timestamped CSV under
                     // AppDataFolder\Import and the grid's data rows are then cleared, so a large
                     // import ends as a file rather than staying on screen.
-                    if (this.PurchaseEntities.Count > 950)
+                    if (this.PurchaseEntities.Count > IntegerConstant.MaxRowCapacity)
                     {
                         string outputFilePath = Path.Combine(AppDataFolder, "Import");
                         string fileName = "Purchase_" + DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";

@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using JaldeTix.Helper;
 using JaldeTix.Helper.Interface;
 using log4net;
+using Utility;
 using Utility.ExceptionHelper;
 
 namespace JaldeTix
@@ -512,7 +513,7 @@ namespace JaldeTix
                     // Fewer than 950 vouchers are written straight into the grid; 950 or more skip
                     // the grid and go to a CSV import sheet that the user may open. The sheet is
                     // never touched on the CSV path.
-                    if (PurchaseWithInventoryEntities.Count < 950)
+                    if (PurchaseWithInventoryEntities.Count < IntegerConstant.MaxRowCapacity)
                     {
                         _logger.Info("Start importing the purchase with inventory data.");
 

@@ -2326,7 +2326,7 @@ namespace JaldeTix
                     // Above 950 imported invoices, the filled sheet is also saved as a separate
                     // file in the Import folder, and its data rows are then cleared from the
                     // on-screen sheet. The template saved just above still holds them.
-                    if (SalesEntities.Count > 950)
+                    if (SalesEntities.Count > IntegerConstant.MaxRowCapacity)
                     {
                         string saveFilePath = Path.Combine(this.AppDataFolder, "Import");
                         string filename = "Sales_" + System.DateTime.Now.ToString("ddMMyyyy_HHmmss") + ".csv";

@@ -467,7 +467,7 @@ namespace JaldeTix
                 {
                     // Fewer than 950 entities are loaded into this grid. At 950 or more, a
                     // separate import sheet is generated instead.
-                    if (this.SalesWithInventoryEntities.Count < 950)
+                    if (this.SalesWithInventoryEntities.Count < IntegerConstant.MaxRowCapacity)
                     {
                         _logger.Info("Start importing the sales with inventory data.");
 

@@ -1663,7 +1663,7 @@ namespace JaldeTix.QBToZoho
                     _logger.Info("JournalEntities are null or have no records. Skip the process.");
                     return;
                 }
-                if (JournalEntities.Count < 950)
+                if (JournalEntities.Count < IntegerConstant.MaxRowCapacity)
                 {
                     dateColumnIndex = -1;
                     ledgerNameColumnIndex = -1;
