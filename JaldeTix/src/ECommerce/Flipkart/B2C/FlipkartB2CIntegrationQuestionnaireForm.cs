@@ -894,11 +894,11 @@ namespace JaldeTix.ECommerce.Flipkart.B2C
                         }
                         else
                         {
-                            FlipkartB2CFieldMappingWithInventoryForm
-                                flipkartB2CFieldMappingWithInventoryForm =
-                                    new FlipkartB2CFieldMappingWithInventoryForm(FileUtility, UiHelper, EntityMetadata,
+                            FlipkartB2CFieldMappingForm
+                                flipkartB2CFieldMappingForm =
+                                    new FlipkartB2CFieldMappingForm(FileUtility, UiHelper, EntityMetadata,
                                         flipkartDataSettings, flipkartDataTable);
-                            flipkartB2CFieldMappingWithInventoryForm.Show();
+                            flipkartB2CFieldMappingForm.Show();
                         }
 
                         this.Close();
