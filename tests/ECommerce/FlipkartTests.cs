@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -17,13 +18,27 @@ namespace Tests.ECommerce
     [Collection("LocalDb")]
     public class FlipkartTests
     {
+        /// <summary>Answered without inventory, the same report goes to the sales screen of ledgers alone.</summary>
         [Fact]
-        public void B2BReportBecomesSalesVouchers() => MarketplaceTests.SalesReport<FlipkartToTallyForm>("btnFlipkartB2BSalesToTally", "Order Item ID", "Inventory does not exists in tally.", n => new[]
+        public void B2BReportBecomesSalesVouchers()
         {
-            "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
-            $"Sale,OD-1,I-1,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
-            $"Sale,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
-        });
+            Func<string, string[]> report = n => new[]
+            {
+                "Event Type,Order ID,Order Item ID,Order Date,Buyer Invoice ID,Buyer Invoice Date,Customer's GSTIN,Customer's Delivery State,SKU,HSN Code,Item Quantity,Taxable Value (Final Invoice Amount -Taxes),SGST Rate (or UTGST as applicable),Igst Rate",
+                $"Sale,OD-1,I-1,2024-04-14,A{n},2024-04-15,27AAFCM5678K1Z2,Maharashtra,LED Monitor 24in,8528,2,16000,9,0",
+                $"Sale,OD-2,I-2,2024-04-15,B{n},2024-04-16,27AAFCM5678K1Z2,Maharashtra,LED Monitr 24in,8528,1,8000,9,0",
+            };
+            MarketplaceTests.SalesReport<FlipkartToTallyForm>("btnFlipkartB2BSalesToTally", "Order Item ID", "Inventory does not exists in tally.", report);
+            using (var job = new Job())
+            {
+                string file = Path.Combine(job.Root, "report.csv");
+                File.WriteAllLines(file, report(job.Number));
+                var questionnaire = job.Click(job.Open<FlipkartToTallyForm>(), "btnFlipkartB2BSalesToTally");
+                Find<RadioButton>(questionnaire, "rbNoAccountingWithInventory").Checked = true;
+                Job.Answer(questionnaire, file, new Dictionary<string, string> { ["VoucherType"] = "Sales", ["SalesLedger"] = "Sales @ 18%", ["CGST"] = "CGST", ["SGST"] = "SGST", ["IGST"] = "IGST", ["CustomerName"] = "Mehta Electronics" });
+                Assert.IsType<JaldeTix.SalesForm>(job.Click(job.Click(questionnaire, "btnNext"), "btnLoad"));
+            }
+        }
 
         /// <summary>
         /// A payment report (a title row, its headers, a sub-header row, then one row per order) to

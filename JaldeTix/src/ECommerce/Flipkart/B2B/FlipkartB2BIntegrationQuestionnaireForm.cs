@@ -769,7 +769,7 @@ namespace JaldeTix.ECommerce.Flipkart.B2B
                             }
                             else
                             {
-                                FlipkartB2BFieldMappingWithInventoryForm form = new FlipkartB2BFieldMappingWithInventoryForm(FileUtility,UiHelper,this.EntityMetadata,flipkartGSTR1Settings, flipkartDataTable);
+                                FlipkartB2BFieldMappingForm form = new FlipkartB2BFieldMappingForm(FileUtility,UiHelper,this.EntityMetadata,flipkartGSTR1Settings, flipkartDataTable);
                                 form.Show();
                             }
                             // The form closes only after a mapping form has been shown. After any
