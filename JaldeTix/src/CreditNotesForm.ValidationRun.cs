@@ -413,6 +413,12 @@ namespace JaldeTix
                                 Parent = "Direct Expenses",
                             })).ToList();
 
+                            ledgers = ledgers.Union(invalidInputTaxLedgers.Select(l => new LedgerCreation
+                            {
+                                Name = l,
+                                Parent = "Duties & Taxes",
+                            })).ToList();
+
                             CreateNewLedgerForm createSalesPartyNameLedgersForm = new CreateNewLedgerForm(
                                 uiHelper, EntityMetadata, ledgers);
                             createSalesPartyNameLedgersForm.NewLedgerCreated += CreateSalesPartyNameLedgersForm_NewLedgerCreated;

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using BusinessEntity;
 using JaldeTix;
 using Syncfusion.Windows.Forms.Spreadsheet;
 using Syncfusion.Windows.Forms.Tools;
@@ -43,10 +46,22 @@ namespace Tests.Sales
             "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
             (id, number, party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
 
+        private const string CreditNoteColumns = "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total";
+        private static object[] CreditNoteRow(int id, string number, string party) => new object[] { id, "Credit Note", April(15), number, April(14), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 };
+
+        /// <summary>Then, with a tax column naming a ledger Tally lacks, agreeing to create the missing ledgers offers that tax ledger.</summary>
         [Fact]
-        public void CreditNotesForm() => Job<CreditNotesForm>("creditNotesSpreadSheet", "CreditNoteSheet.xlsx",
-            "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total", "Credit Note",
-            (id, number, party) => new object[] { id, "Credit Note", April(15), number, April(14), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 });
+        public void CreditNotesForm()
+        {
+            Job<CreditNotesForm>("creditNotesSpreadSheet", "CreditNoteSheet.xlsx", CreditNoteColumns, "Credit Note", CreditNoteRow);
+            var tax = "CGST " + Number;
+            using (var form = Screen<CreditNotesForm>("creditNotesSpreadSheet", Sheet("CreditNoteSheet.xlsx", CreditNoteColumns.Replace(",CGST,", ",CGST>" + tax + ","), CreditNoteRow(4, "D" + Number, Parties[0]))))
+            {
+                Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Call(form, "PopulateResultDataTableAndValidateData", false), "Missing Ledger"));
+                using (var create = Application.OpenForms.OfType<CreateNewLedgerForm>().Last())
+                    Assert.Contains((List<LedgerCreation>)Call(create, "get_MissingLedgers"), l => l.Name == tax.ToUpper() && l.Parent == "Duties & Taxes");
+            }
+        }
 
         [Fact]
         public void CreditNotesWithInventoryForm() => Job<CreditNotesWithInventoryForm>("creditNotesWithInventorySpreadSheet", "CNWithInventorySheet.xlsx",
