@@ -469,8 +469,6 @@ namespace JaldeTix.ECommerce
                         // before they are counted in the prompt and turned into creation requests.
                         this.invalidInputSalesPartyNameLedgers = this.invalidInputSalesPartyNameLedgers.Distinct().ToList();
 
-                        // The prompt counts tax names, but only customer, sales and expense names
-                        // become creation requests below.
                         if (MessageBox.Show(string.Format("{0} customer(s) name, {1} tax(es) name, {2} sales ledgers and {3} expense ledgers are not available in Tally. Do you want to create it?", this.invalidInputSalesPartyNameLedgers.Count, this.invalidInputTaxLedgers.Count, this.invalidInputSalesLedgers.Count, this.invalidInputExpenseLedgers.Count), "Missing Ledger", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                         {
                             // The GSTIN map is read only after the user agrees to create ledgers,
@@ -482,10 +480,11 @@ namespace JaldeTix.ECommerce
                             // gives one for that exact name, and an empty GSTIN otherwise.
                             IEnumerable<LedgerCreation> ledgerCreations = this.invalidInputSalesPartyNameLedgers.Select(l => new LedgerCreation() { Name = l, Parent = "Sundry Debtors", PartyGSTIN = (customerGstInSheetMap != null && customerGstInSheetMap.ContainsKey(l)) ? customerGstInSheetMap[l] : string.Empty });
                             // Union drops any request equal to one already in the list, so
-                            // customer requests stay ahead of sales and expense requests in the
-                            // form.
+                            // customer requests stay ahead of sales, expense and tax requests in
+                            // the form.
                             ledgerCreations = ledgerCreations.ToList().Union(this.invalidInputSalesLedgers.Select(l => new LedgerCreation() { Name = l, Parent = "Sales Accounts" }));
                             ledgerCreations = ledgerCreations.ToList().Union(this.invalidInputExpenseLedgers.Select(l => new LedgerCreation() { Name = l, Parent = "Direct Expenses" }));
+                            ledgerCreations = ledgerCreations.ToList().Union(this.invalidInputTaxLedgers.Select(l => new LedgerCreation() { Name = l, Parent = "Duties & Taxes" }));
 
                             CreateNewLedgerForm createNewLedgerForm = new CreateNewLedgerForm(this.uiHelper, this.EntityMetadata, ledgerCreations.ToList());
                             createNewLedgerForm.NewLedgerCreated += this.CreateSalesPartyNameLedgersForm_NewLedgerCreated;
