@@ -633,11 +633,11 @@ namespace JaldeTix
                 int currentColumnCount = journalWithInventorySpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                 for (int colIndex = 0; colIndex < currentColumnCount; colIndex++)
                 {
-                    if ("Status".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    if ("Status".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         statusColumnIndex = colIndex + 1;
                     }
-                    if ("StatusComments".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[1].Columns[colIndex].DisplayText))
+                    if ("StatusComments".Equals(journalWithInventorySpreadSheet.ActiveSheet.Rows[0].Columns[colIndex].DisplayText))
                     {
                         statusCommentsColumnIndex = colIndex + 1;
                     }

@@ -46,7 +46,7 @@ namespace Tests.Journal
             new object[] { 2, "Journal", April(22), "B" + Number, "Freight Charge", 50, "Cash", 50, "typo" },
             new object[] { 3, "Journal", April(22), "C" + Number, "Freight Charges", 60, "HDFC Bank", 60, "third" });
 
-        /// <summary>Also: with runtime checks on, a ledger Tally lacks typed into an empty cell of a one-sheet file is flagged at once.</summary>
+        /// <summary>Also: with runtime checks on, a ledger Tally lacks typed into an empty cell of a one-sheet file is flagged at once, and after a column is inserted an edit finds the moved Status column.</summary>
         [Fact]
         public void JournalWithInventoryByRowForm()
         {
@@ -60,6 +60,9 @@ namespace Tests.Journal
                 var sheet = Field<Syncfusion.Windows.Forms.Spreadsheet.Spreadsheet>(form, "journalWithInventorySpreadSheet").ActiveSheet;
                 Assert.Empty(Dismissing(() => sheet.Range[3, 5].Value = "Freight Charge"));
                 Assert.Equal("Ledger does not exists in tally.", sheet.Range[3, 5].Comment?.Text);
+                sheet.InsertColumn(5);
+                Dismissing(() => Call(form, "ActiveGrid_CurrentCellEndEdit", null, new Syncfusion.Windows.Forms.CellGrid.Helpers.CurrentCellEndEditEventArgs(new Syncfusion.Windows.Forms.CellGrid.ScrollAxis.RowColumnIndex(3, 6))));
+                Assert.Equal("Status", sheet.Range[1, Field<int>(form, "statusColumnIndex")].DisplayText);
             }
         }
     }
