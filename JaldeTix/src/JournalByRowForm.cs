@@ -2958,7 +2958,8 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Status headers are read from sheet row 2; they only decide which progress text is shown.
+        /// Status headers are read from sheet row 1; besides choosing the progress text, the indexes found
+        /// here are kept for the later status reads.
         /// </summary>
         private void ActiveGrid_CurrentCellEndEdit(object sender, Syncfusion.Windows.Forms.CellGrid.Helpers.CurrentCellEndEditEventArgs e)
         {
@@ -2976,11 +2977,11 @@ namespace JaldeTix
                 int columnCount = journalSpreadSheet.ActiveSheet.UsedRange.Rows[1].Columns.Count();
                 for (int i = 0; i < columnCount; i++)
                 {
-                    if ("Status".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("Status".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                     {
                         statusColumnIndex = (i + 1);
                     }
-                    if ("StatusComments".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("StatusComments".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                     {
                         statusCommentsColumnIndex = (i + 1);
                     }
