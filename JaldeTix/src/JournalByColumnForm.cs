@@ -1926,12 +1926,12 @@ namespace JaldeTix
 
                 for (int i = 0; i < colCount; i++)
                 {
-                    if ("Status".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("Status".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                     {
                         statusColumnIndex = i + 1;
                     }
 
-                    if ("StatusComments".Equals(journalSpreadSheet.ActiveSheet.Rows[1].Columns[i].DisplayText))
+                    if ("StatusComments".Equals(journalSpreadSheet.ActiveSheet.Rows[0].Columns[i].DisplayText))
                     {
                         statusCommentsColumnIndex = i + 1;
                     }
