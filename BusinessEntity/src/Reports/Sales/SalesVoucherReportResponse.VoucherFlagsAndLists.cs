@@ -435,11 +435,11 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// ALTERID is a ushort, so the element text must parse as an integer from 0 to 65535.
+            /// ALTERID is a uint, so the element text must parse as an integer from 0 to 4294967295.
             /// Text outside that range, or an empty element, makes deserialization throw. A missing
             /// element leaves 0.
             /// </summary>
-            public ushort ALTERID
+            public uint ALTERID
             {
                 get
                 {
@@ -452,10 +452,10 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// MASTERID has the same ushort range rule as ALTERID. A missing element gives 0, which
+            /// MASTERID has the same uint range rule as ALTERID. A missing element gives 0, which
             /// cannot be told apart from a real 0.
             /// </summary>
-            public ushort MASTERID
+            public uint MASTERID
             {
                 get
                 {

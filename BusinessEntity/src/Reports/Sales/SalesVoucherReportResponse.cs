@@ -768,12 +768,12 @@ namespace BusinessEntity.Reports.Sales
             private string iSDELETEDField;
             private string cHANGEVCHMODEField;
             /// <summary>
-            /// ALTERID and MASTERID are ushort, so values above 65,535 cannot be read and make
-            /// deserialization throw. VOUCHERKEY uses ulong and accepts any non-negative whole
+            /// ALTERID and MASTERID are uint, so they accept any non-negative whole number up to
+            /// 4,294,967,295. VOUCHERKEY uses ulong and accepts any non-negative whole
             /// number up to about 1.8e19.
             /// </summary>
-            private ushort aLTERIDField;
-            private ushort mASTERIDField;
+            private uint aLTERIDField;
+            private uint mASTERIDField;
             private ulong vOUCHERKEYField;
             /// <summary>
             /// The byte fields below accept only whole numbers from 0 to 255. A rate written with a
