@@ -387,10 +387,10 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// Rates held in a byte cannot carry a fractional part, so a reply rate with decimals
-            /// will fail to deserialize here.
+            /// Rates held in a decimal keep their fractional part, so a reply rate with decimals
+            /// deserializes here.
             /// </summary>
-            public byte VATTAXRATE
+            public decimal VATTAXRATE
             {
                 get
                 {
@@ -402,7 +402,7 @@ namespace BusinessEntity.Reports.Sales
                 }
             }
 
-            public byte VATITEMQTY
+            public decimal VATITEMQTY
             {
                 get
                 {
@@ -439,10 +439,10 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// Same byte range applies: 0 to 255 whole numbers only, and an absent element reads as
+            /// Also a decimal, so a split rate such as 2.5 loads, and an absent element reads as
             /// 0.
             /// </summary>
-            public byte GSTTAXRATE
+            public decimal GSTTAXRATE
             {
                 get
                 {

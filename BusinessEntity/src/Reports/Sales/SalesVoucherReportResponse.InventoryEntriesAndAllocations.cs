@@ -1161,8 +1161,8 @@ namespace BusinessEntity.Reports.Sales {
             private string iSCAPVATNOTCLAIMEDField;
             
             /// <summary>
-            /// From here the byte fields accept only whole values from 0 to 255. Any tax rate with
-            /// a fraction, such as 2.5, makes deserialization of the whole reply throw.
+            /// From here the byte fields accept only whole values from 0 to 255. A byte-typed rate
+            /// with a fraction, such as 2.5, makes deserialization of the whole reply throw.
             /// </summary>
             private byte sTCRADJPERCENTField;
             
@@ -1173,14 +1173,14 @@ namespace BusinessEntity.Reports.Sales {
             private byte rATEOFCESSONVATField;
             
             /// <summary>
-            /// The VAT rate is limited to whole percentages from 0 to 255.
+            /// The VAT rate is a decimal, so a fractional percentage such as 12.5 loads.
             /// </summary>
-            private byte vATTAXRATEField;
+            private decimal vATTAXRATEField;
             
             /// <summary>
-            /// An item quantity above 255, or with a fraction, fails the load.
+            /// The item quantity is a decimal, so a quantity above 255 or with a fraction loads.
             /// </summary>
-            private byte vATITEMQTYField;
+            private decimal vATITEMQTYField;
             
             /// <summary>
             /// An invoice count above 255 fails deserialization.
@@ -1190,10 +1190,9 @@ namespace BusinessEntity.Reports.Sales {
             private byte vATWCDEDUCTIONRATEField;
             
             /// <summary>
-            /// The GST rate is held as a byte, so only whole-number rates load. A split rate such
-            /// as 2.5 would abort the read.
+            /// The GST rate is held as a decimal, so a split rate such as 2.5 loads as it is.
             /// </summary>
-            private byte gSTTAXRATEField;
+            private decimal gSTTAXRATEField;
             
             /// <summary>
             /// Goods quantity is bounded to 0 to 255 by the byte type.
@@ -1528,8 +1527,8 @@ namespace BusinessEntity.Reports.Sales {
             
             /// <remarks/>
             public object CLASSRATE {
-                // The class rate stays untyped, unlike VATTAXRATE and GSTTAXRATE, so a fractional
-                // value here does not fail the load.
+                // The class rate stays untyped, unlike the decimal VATTAXRATE and GSTTAXRATE, so
+                // a fractional value here does not fail the load either.
                 get {
                     return this.cLASSRATEField;
                 }

@@ -977,12 +977,13 @@ namespace BusinessEntity.Reports.Sales
             private string rATEField;
 
             /// <summary>
-            /// This byte, like the rate and duty fields after it, accepts only integers 0 to 255. A
-            /// fractional percentage or negative value throws during deserialization.
+            /// The discount and VAT rate are decimal, so a fractional percentage such as 0.5 loads.
+            /// The rate and duty fields after them are bytes and accept only integers 0 to 255. A
+            /// fractional percentage or negative value there throws during deserialization.
             /// </summary>
-            private byte dISCOUNTField;
+            private decimal dISCOUNTField;
 
-            private byte vATTAXRATEField;
+            private decimal vATTAXRATEField;
 
             private byte oRIGINVGOODSQTYField;
 
@@ -1557,9 +1558,9 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// Whole numbers 0 to 255 only. A discount of 2.5 would throw.
+            /// Any decimal percentage, so a discount of 2.5 loads as 2.5.
             /// </summary>
-            public byte DISCOUNT
+            public decimal DISCOUNT
             {
                 get
                 {
@@ -1571,7 +1572,7 @@ namespace BusinessEntity.Reports.Sales
                 }
             }
 
-            public byte VATTAXRATE
+            public decimal VATTAXRATE
             {
                 get
                 {

@@ -316,7 +316,7 @@ namespace BusinessEntity.Reports.Sales
             private byte rATEOFADDLVATField;
             private byte rATEOFCESSONVATField;
             private decimal vATTAXRATEField;
-            private byte vATITEMQTYField;
+            private decimal vATITEMQTYField;
             private byte pREVINVTOTALNUMField;
             private byte vATWCDEDUCTIONRATEField;
             private decimal gSTTAXRATEField;
@@ -806,10 +806,10 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// Quantities here are byte values. A count of 256 or more, or a fractional quantity,
-            /// makes the read throw.
+            /// Quantities here are decimal values, so a count of 256 or more, or a fractional
+            /// quantity, reads as it is.
             /// </summary>
-            public byte VATITEMQTY
+            public decimal VATITEMQTY
             {
                 get { return vATITEMQTYField; }
                 set { vATITEMQTYField = value; }
