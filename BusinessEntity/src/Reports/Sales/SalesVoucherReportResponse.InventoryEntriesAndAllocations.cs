@@ -321,10 +321,9 @@ namespace BusinessEntity.Reports.Sales {
             
             /// <remarks/>
             [System.Xml.Serialization.XmlElementAttribute("BATCHALLOCATIONS.LIST")]
-            public ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST BATCHALLOCATIONSLIST {
-                // This is a single reference, not an array. When an entry carries several batch
-                // allocation elements, each one is assigned here in turn, so only the last one
-                // survives deserialization.
+            public ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST[] BATCHALLOCATIONSLIST {
+                // This is an array, so when an entry carries several batch allocation elements,
+                // each one is kept in document order. It stays null when there are none.
                 get {
                     return this.bATCHALLOCATIONSLISTField;
                 }

@@ -351,12 +351,11 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// The only typed list on the ledger entry. A single property, not an array, so when
-            /// the element repeats, each later occurrence overwrites the earlier one instead of
-            /// collecting them.
+            /// The only typed list on the ledger entry. An array, so when the element repeats,
+            /// each occurrence is collected in document order. It stays null when there are none.
             /// </summary>
             [System.Xml.Serialization.XmlElementAttribute("BILLALLOCATIONS.LIST")]
-            public ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST BILLALLOCATIONSLIST
+            public ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST[] BILLALLOCATIONSLIST
             {
                 get
                 {
@@ -1097,7 +1096,7 @@ namespace BusinessEntity.Reports.Sales
             /// Typed members whose element is absent stay null, so callers should check before
             /// dereferencing.
             /// </summary>
-            private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST bATCHALLOCATIONSLISTField;
+            private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST[] bATCHALLOCATIONSLISTField;
 
             private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTACCOUNTINGALLOCATIONSLIST aCCOUNTINGALLOCATIONSLISTField;
 

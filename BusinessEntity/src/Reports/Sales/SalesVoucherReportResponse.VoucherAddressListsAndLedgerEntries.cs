@@ -401,7 +401,7 @@ namespace BusinessEntity.Reports.Sales
             /// Bill allocations are bound to a typed class. The other allocation lists remain
             /// object members that hold raw nodes.
             /// </summary>
-            private ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST bILLALLOCATIONSLISTField;
+            private ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST[] bILLALLOCATIONSLISTField;
             private object iNTERESTCOLLECTIONLISTField;
             private object oLDAUDITENTRIESLISTField;
             private object aCCOUNTAUDITENTRIESLISTField;
