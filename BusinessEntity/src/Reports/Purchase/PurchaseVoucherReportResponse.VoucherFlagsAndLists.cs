@@ -95,13 +95,13 @@ namespace BusinessEntity.Reports.Purchase {
             private string cHANGEVCHMODEField;
             
             /// <summary>
-            /// ALTERID and MASTERID are ushort, so they accept only 0 through 65535. A larger
-            /// number, a negative one, or non-numeric text in the report makes deserialization fail
-            /// for the whole document, not just this field.
+            /// ALTERID and MASTERID are uint, so they accept 0 through 4294967295. A negative
+            /// number or non-numeric text in the report makes deserialization fail for the whole
+            /// document, not just this field.
             /// </summary>
-            private ushort aLTERIDField;
+            private uint aLTERIDField;
             
-            private ushort mASTERIDField;
+            private uint mASTERIDField;
             
             /// <summary>
             /// VOUCHERKEY is ulong. A minus sign or a value above 18446744073709551615 fails
@@ -734,7 +734,7 @@ namespace BusinessEntity.Reports.Purchase {
             }
             
             /// <remarks/>
-            public ushort ALTERID {
+            public uint ALTERID {
                 get {
                     return this.aLTERIDField;
                 }
@@ -744,7 +744,7 @@ namespace BusinessEntity.Reports.Purchase {
             }
             
             /// <remarks/>
-            public ushort MASTERID {
+            public uint MASTERID {
                 get {
                     return this.mASTERIDField;
                 }

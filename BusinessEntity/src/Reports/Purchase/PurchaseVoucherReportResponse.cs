@@ -1095,12 +1095,12 @@ namespace BusinessEntity.Reports.Purchase
             private string iSDECLAREDTOCUSTOMSField;
 
             /// <summary>
-            /// As ushort, this takes 0 to 65535. A larger id in the reply fails deserialization
+            /// As uint, this takes 0 to 4294967295. A larger id in the reply fails deserialization
             /// rather than wrapping.
             /// </summary>
 
             /// <summary>
-            /// Same ushort range limit as ALTERID.
+            /// Same uint range limit as ALTERID.
             /// </summary>
 
             /// <summary>
