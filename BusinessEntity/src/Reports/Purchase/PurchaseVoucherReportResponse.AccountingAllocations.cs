@@ -456,10 +456,9 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <remarks/>
-            public byte VATTAXRATE
+            public decimal VATTAXRATE
             {
-                // Only whole-number rates survive the read: 5 parses, while 12.5 aborts
-                // deserialization of the entire report.
+                // Fractional rates survive the read: both 5 and 12.5 parse.
                 get
                 {
                     return this.vATTAXRATEField;
@@ -471,10 +470,10 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <remarks/>
-            public byte VATITEMQTY
+            public decimal VATITEMQTY
             {
-                // A quantity is capped at 255 by the byte type. An entry with 300 units fails the
-                // whole read instead of truncating.
+                // A decimal quantity, so an entry with 300 units or a fractional quantity reads as
+                // it is.
                 get
                 {
                     return this.vATITEMQTYField;
@@ -488,7 +487,7 @@ namespace BusinessEntity.Reports.Purchase
             /// <remarks/>
             public byte PREVINVTOTALNUM
             {
-                // Same 0 to 255 limit. A missing element reads as 0.
+                // A byte, so 0 to 255 only. A missing element reads as 0.
                 get
                 {
                     return this.pREVINVTOTALNUMField;
@@ -513,10 +512,9 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <remarks/>
-            public byte GSTTAXRATE
+            public decimal GSTTAXRATE
             {
-                // Same byte rule as the VAT rate: 18 reads fine, while 0.25 or 28.5 throws during
-                // deserialization.
+                // Same decimal rule as the VAT rate: 18, 0.25 and 28.5 all read fine.
                 get
                 {
                     return this.gSTTAXRATEField;

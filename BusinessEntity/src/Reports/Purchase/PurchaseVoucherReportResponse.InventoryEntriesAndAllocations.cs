@@ -1404,19 +1404,19 @@ namespace BusinessEntity.Reports.Purchase
 
             private byte rATEOFCESSONVATField;
 
-            private byte vATTAXRATEField;
+            private decimal vATTAXRATEField;
 
-            private byte vATITEMQTYField;
+            private decimal vATITEMQTYField;
 
             private byte pREVINVTOTALNUMField;
 
             private byte vATWCDEDUCTIONRATEField;
 
             /// <summary>
-            /// A tax rate with a fractional part, such as "2.5", does not fit a byte and causes a
-            /// deserialization error rather than a rounded value.
+            /// A tax rate with a fractional part, such as "2.5", is held as a decimal and loads as
+            /// it is.
             /// </summary>
-            private byte gSTTAXRATEField;
+            private decimal gSTTAXRATEField;
 
             private byte oRIGINVGOODSQTYField;
 

@@ -1032,13 +1032,13 @@ namespace BusinessEntity.Reports.Purchase
             private string rATEField;
 
             /// <summary>
-            /// DISCOUNT and the rate and percentage bytes that follow accept only whole numbers
-            /// from 0 to 255. A fractional percentage in the XML makes the whole document fail to
-            /// load.
+            /// DISCOUNT and VATTAXRATE are decimal, so a fractional percentage loads. The rate and
+            /// percentage bytes that follow accept only whole numbers from 0 to 255. A fractional
+            /// percentage there makes the whole document fail to load.
             /// </summary>
-            private byte dISCOUNTField;
+            private decimal dISCOUNTField;
 
-            private byte vATTAXRATEField;
+            private decimal vATTAXRATEField;
 
             /// <summary>
             /// The original goods quantity is also a byte, so it holds no more than 255 and no
@@ -1628,10 +1628,9 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <summary>
-            /// Setting a value outside 0 to 255 from code does not compile without a cast, and a
-            /// cast wraps: 300 becomes 44.
+            /// Any decimal percentage, so a discount of 2.5 loads as 2.5.
             /// </summary>
-            public byte DISCOUNT
+            public decimal DISCOUNT
             {
                 get
                 {
@@ -1643,7 +1642,7 @@ namespace BusinessEntity.Reports.Purchase
                 }
             }
 
-            public byte VATTAXRATE
+            public decimal VATTAXRATE
             {
                 get
                 {

@@ -483,7 +483,7 @@ namespace BusinessEntity.Reports.Purchase
             
             private decimal vATTAXRATEDecimalField;
             
-            private byte vATITEMQTYField;
+            private decimal vATITEMQTYField;
             
             private byte pREVINVTOTALNUMField;
             
@@ -1248,7 +1248,7 @@ namespace BusinessEntity.Reports.Purchase
                 }
             }
             
-            public byte VATITEMQTY {
+            public decimal VATITEMQTY {
                 get {
                     return this.vATITEMQTYField;
                 }
