@@ -428,10 +428,11 @@ namespace BusinessEntity.Reports.Purchase
             /// <summary>
             /// The element name carries a dot, so it is mapped with XmlElementAttribute; the
             /// property name alone would never match "BATCHALLOCATIONS.LIST" and the batch data
-            /// would be skipped without error.
+            /// would be skipped without error. An array, so every repeated element is kept in
+            /// document order.
             /// </summary>
             [System.Xml.Serialization.XmlElementAttribute("BATCHALLOCATIONS.LIST")]
-            public PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST BATCHALLOCATIONSLIST
+            public PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST[] BATCHALLOCATIONSLIST
             {
                 get
                 {

@@ -392,12 +392,12 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <summary>
-            /// This is the only list on a ledger entry with a real type. The property holds a
-            /// single object rather than an array, so callers get one bill allocation per ledger
-            /// entry. Renaming or retyping it changes how the element is read.
+            /// This is the only list on a ledger entry with a real type. The property holds an
+            /// array, so callers get every bill allocation of the ledger entry in document order.
+            /// Renaming or retyping it changes how the element is read.
             /// </summary>
             [System.Xml.Serialization.XmlElementAttribute("BILLALLOCATIONS.LIST")]
-            public ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST BILLALLOCATIONSLIST
+            public ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST[] BILLALLOCATIONSLIST
             {
                 get
                 {
@@ -1159,7 +1159,7 @@ namespace BusinessEntity.Reports.Purchase
             /// Batch and accounting allocations carry their own generated types, unlike the other
             /// lists here, which stay as raw XML.
             /// </summary>
-            private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST bATCHALLOCATIONSLISTField;
+            private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTBATCHALLOCATIONSLIST[] bATCHALLOCATIONSLISTField;
 
             private ENVELOPEBODYTALLYMESSAGEVOUCHERALLINVENTORYENTRIESLISTACCOUNTINGALLOCATIONSLIST aCCOUNTINGALLOCATIONSLISTField;
 

@@ -643,7 +643,7 @@ namespace BusinessEntity.Reports.Purchase
             /// A typed bill allocation list. Every other list on the entry is object and holds raw
             /// serializer content.
             /// </summary>
-            private PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST bILLALLOCATIONSLISTField;
+            private PurchaseVoucherReportResponse.ENVELOPEBODYTALLYMESSAGEVOUCHERLEDGERENTRIESLISTBILLALLOCATIONSLIST[] bILLALLOCATIONSLISTField;
             
             private object iNTERESTCOLLECTIONLISTField;
             
