@@ -21,6 +21,25 @@ namespace Tests.Gstr
             $"<LEDGERENTRIES.LIST><LEDGERNAME>{ledger}</LEDGERNAME><AMOUNT>{sign * 750}</AMOUNT></LEDGERENTRIES.LIST>" +
             $"<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>3 Nos</ACTUALQTY><RATE>250/Nos</RATE><AMOUNT>{sign * 750}</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER>";
 
+        /// <summary>
+        /// Reads a long-used company's voucher through the report's own parser and writes it back: ids past 65535,
+        /// a half-percent discount, a VAT quantity of 300.5, and two bills and two batches on one line all stay.
+        /// </summary>
+        private static void ReadsEveryValue(Form form)
+        {
+            var reply = Call(form, "ParseTallyReponse",
+                "<ENVELOPE><BODY><DATA><TALLYMESSAGE><VOUCHER><DATE>20240401</DATE><ALTERID>70000</ALTERID><MASTERID>70001</MASTERID>" +
+                "<LEDGERENTRIES.LIST><BILLALLOCATIONS.LIST><NAME>INV-1</NAME></BILLALLOCATIONS.LIST><BILLALLOCATIONS.LIST><NAME>INV-2</NAME></BILLALLOCATIONS.LIST></LEDGERENTRIES.LIST>" +
+                "<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><DISCOUNT>0.5</DISCOUNT><AMOUNT>750</AMOUNT>" +
+                "<BATCHALLOCATIONS.LIST><BATCHNAME>B1</BATCHNAME></BATCHALLOCATIONS.LIST><BATCHALLOCATIONS.LIST><BATCHNAME>B2</BATCHNAME></BATCHALLOCATIONS.LIST>" +
+                "<ACCOUNTINGALLOCATIONS.LIST><VATITEMQTY>300.5</VATITEMQTY></ACCOUNTINGALLOCATIONS.LIST></ALLINVENTORYENTRIES.LIST></VOUCHER></TALLYMESSAGE></DATA></BODY></ENVELOPE>");
+            var written = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(reply.GetType()).Serialize(written, reply);
+            foreach (var kept in new[] { "<ALTERID>70000</ALTERID>", "<MASTERID>70001</MASTERID>", "<DISCOUNT>0.5</DISCOUNT>", "<VATITEMQTY>300.5</VATITEMQTY>",
+                "<NAME>INV-1</NAME>", "<NAME>INV-2</NAME>", "<BATCHNAME>B1</BATCHNAME>", "<BATCHNAME>B2</BATCHNAME>" })
+                Assert.Contains(kept, written.ToString());
+        }
+
         [Fact]
         public void SalesDashboardTotalsTheStandInsSalesVouchers()
         {
@@ -39,6 +58,7 @@ namespace Tests.Gstr
                 Find<Button>(form, "btnLoad").PerformClick();
                 Assert.Equal("750.00", Find<Label>(form, "lblTotalSalesAmount").Text);
                 Assert.Equal("3", Find<Label>(form, "lblTotalUnitsSold").Text);
+                ReadsEveryValue(form);
             }
         }
     
@@ -66,6 +86,7 @@ namespace Tests.Gstr
                     "<ALLINVENTORYENTRIES.LIST><STOCKITEMNAME>Wireless Keyboard</STOCKITEMNAME><ACTUALQTY>100</ACTUALQTY><RATE>5</RATE><AMOUNT>-500</AMOUNT></ALLINVENTORYENTRIES.LIST></VOUCHER></TALLYMESSAGE></DATA></BODY></ENVELOPE>");
                 Assert.Equal(100m, reports[0].Quantity);
                 Assert.Equal(5m, reports[0].Rate);
+                ReadsEveryValue(form);
             }
         }
     }
