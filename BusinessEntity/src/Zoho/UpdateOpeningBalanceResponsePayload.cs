@@ -20,8 +20,8 @@ namespace BusinessEntity.Zoho
         public int exchange_rate { get; set; }
         public string currency_id { get; set; }
         public string currency_code { get; set; }
-        public int bcy_amount { get; set; }
-        public int amount { get; set; }
+        public decimal bcy_amount { get; set; }
+        public decimal amount { get; set; }
     }
 
     class UpdateOpeningBalanceRequestObject
