@@ -425,10 +425,8 @@ namespace ZohoBusinessLayer
 
                 updateOpeningBalanceRequestRootObject.accounts[0].account_name = row["Name"].ToString();
                 updateOpeningBalanceRequestRootObject.accounts[0].exchange_rate = 1;
-                // Convert.ToInt32 rounds to the nearest integer with midpoint to even, so 1250.50
-                // becomes 1250 and 1251.50 becomes 1252; values beyond the Int32 range throw.
-                updateOpeningBalanceRequestRootObject.accounts[0].amount = Convert.ToInt32(amount);
-                updateOpeningBalanceRequestRootObject.accounts[0].bcy_amount = Convert.ToInt32(amount);
+                updateOpeningBalanceRequestRootObject.accounts[0].amount = amount;
+                updateOpeningBalanceRequestRootObject.accounts[0].bcy_amount = amount;
                 updateOpeningBalanceRequestRootObject.accounts[0].currency_id = currency?.currency_id ?? string.Empty;
                 updateOpeningBalanceRequestRootObject.accounts[0].currency_code = currency?.currency_code ?? string.Empty;
 

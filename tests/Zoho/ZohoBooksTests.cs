@@ -86,7 +86,7 @@ namespace Tests.Zoho
             var table = new DataTable();
             foreach (var column in new[] { "Name", "Zoho_Parent", "Credit", "Debit", "Status", "StatusComments" })
                 table.Columns.Add(column);
-            var first = table.Rows.Add(name, "cash", "", "500");
+            var first = table.Rows.Add(name, "cash", "", "500.50");
             var repeat = table.Rows.Add(name, "cash", "", "");
 
             new ZohoLedgerBl().AddChartOfAccounts(configuration, first, new DateTime(2024, 4, 1));
@@ -99,7 +99,7 @@ namespace Tests.Zoho
             // Zoho keeps each account's opening balance.
             var balance = JsonConvert.DeserializeObject<UpdateOpeningBalanceResponseRootobject>(new ZohoBaseService(configuration).SendGetRequest(
                 ConfigurationManager.AppSettings["ZohoBooksUrl"] + "settings/openingbalances?organization_id=60000000001")).opening_balance.accounts.Single(a => a.account_id == account);
-            Assert.Equal(("debit", 500f), (balance.debit_or_credit, balance.amount));
+            Assert.Equal(("debit", 500.5f), (balance.debit_or_credit, balance.amount));
         }
     }
 }
