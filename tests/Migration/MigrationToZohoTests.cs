@@ -69,8 +69,9 @@ namespace Tests.Migration
             var names = Rows(sheet).Select(r => r["Name"]).ToList();
             Assert.Contains("Asha Traders", names);
 
-            // New names (the stand-in keeps what earlier runs created); the account type without a Zoho parent is flagged and then chosen.
+            // New names (the stand-in keeps what earlier runs created); the receivable account comes with its Zoho account type.
             int name = Field<int>(import, "nameColumnIndex"), parent = Field<int>(import, "zohoParentNameColumnIndex");
+            Assert.Equal("accounts_receivable", sheet.ActiveSheet.Range[3 + names.IndexOf("Accounts Receivable"), parent].DisplayText);
             for (int r = 0; r < names.Count; r++) sheet.ActiveSheet.Range[3 + r, name].Value = names[r] + " " + Number;
             // The parent map lists the QuickBooks parent of the last row too; mapped there and applied, it sets that row's Zoho parent.
             WithDialogsAnswered(() => Call(import, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("View Parent Map"))));
@@ -80,10 +81,6 @@ namespace Tests.Migration
             WithDialogsAnswered(() => Click(mapForm, "btnSave_Click"));
             WithDialogsAnswered(() => Call(import, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Apply Parent Map"))));
             Assert.Equal("other_current_liability", sheet.ActiveSheet.Range[2 + names.Count, parent].DisplayText);
-            Assert.Equal(new[] { "ERROR" }, WithDialogsAnswered(() => Click(import, "btnVerify_Click")));
-            var receivable = sheet.ActiveSheet.Range[3 + names.IndexOf("Accounts Receivable"), parent];
-            Assert.Equal("Kindly select valid parent name.", receivable.Comment.Text);
-            receivable.Value = "accounts_receivable";
             WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
             var accounts = new ZohoLedgerBl().GetChartOfAccounts(_zoho).Select(l => l.Name).ToList();
             Assert.Contains("Sales " + Number, accounts);

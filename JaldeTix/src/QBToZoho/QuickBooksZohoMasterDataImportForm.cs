@@ -815,7 +815,7 @@ namespace JaldeTix.QBToZoho
                     ["CostofGoodsSold"] = "cost_of_goods_sold",
                     ["OtherCurrentAsset"] = "other_current_asset",
                     ["FixedAsset"] = "fixed_asset",
-                    ["accounts_receivable"] = "Sundry Debtors",
+                    ["AccountsReceivable"] = "accounts_receivable",
                     ["Equity"] = "equity",
                     ["AccountsPayable"] = "accounts_payable",
                     ["Sundry Creditors"] = "accounts_payable",
