@@ -272,9 +272,10 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
         }
 
         /// <summary>
-        /// Writes withdrawal to column 3, deposit to column 4 and balance to column 5 from two
-        /// closing balances. For example, a previous balance of 1000 Cr and a current balance of
-        /// 800 Cr give a withdrawal of 200; 1000 Dr then 1200 Dr also gives a withdrawal of 200.
+        /// Writes withdrawal to the "Withdrawals" column, deposit to "Deposits" and balance to the
+        /// last column from two closing balances. For example, a previous balance of 1000 Cr and
+        /// a current balance of 800 Cr give a withdrawal of 200; 1000 Dr then 1200 Dr also gives
+        /// a withdrawal of 200.
         /// When the Cr/Dr side changes between rows, nothing is set.
         /// </summary>
         private void SetAmount(DataTable idbiDataTable, Table pdfTable, IReadOnlyList<Cell> pdfRow, IReadOnlyList<Cell> lastPdfRow, DataRow newDataRow)
@@ -297,30 +298,41 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                 closingBalance = closingBalance.Replace(" Dr", string.Empty);
                 decimal.TryParse(closingBalance, out var currentClosingBalance);
 
+                // A header without the debit and credit columns gets them just before its last
+                // (balance) column.
+                if (!idbiDataTable.Columns.Contains("Withdrawals"))
+                {
+                    idbiDataTable.Columns.Add("Withdrawals").SetOrdinal(idbiDataTable.Columns.Count - 2);
+                }
+                if (!idbiDataTable.Columns.Contains("Deposits"))
+                {
+                    idbiDataTable.Columns.Add("Deposits").SetOrdinal(idbiDataTable.Columns.Count - 2);
+                }
+
                 if (!isPreviousClosingDebit && !isCurrentClosingDebit)
                 {
                     // Equal balances go to the deposit branch and record a deposit of 0.
                     if (previousClosingBalance > currentClosingBalance)
                     {
-                        newDataRow[3] = previousClosingBalance - currentClosingBalance;
+                        newDataRow["Withdrawals"] = previousClosingBalance - currentClosingBalance;
                     }
                     else
                     {
-                        newDataRow[4] = currentClosingBalance - previousClosingBalance;
+                        newDataRow["Deposits"] = currentClosingBalance - previousClosingBalance;
                     }
-                    newDataRow[5] = currentClosingBalance;
+                    newDataRow[idbiDataTable.Columns.Count - 1] = currentClosingBalance;
                 }
                 else if (isPreviousClosingDebit && isCurrentClosingDebit)
                 {
                     if (previousClosingBalance > currentClosingBalance)
                     {
-                        newDataRow[4] = previousClosingBalance - currentClosingBalance;
+                        newDataRow["Deposits"] = previousClosingBalance - currentClosingBalance;
                     }
                     else
                     {
-                        newDataRow[3] = currentClosingBalance - previousClosingBalance;
+                        newDataRow["Withdrawals"] = currentClosingBalance - previousClosingBalance;
                     }
-                    newDataRow[5] = currentClosingBalance;
+                    newDataRow[idbiDataTable.Columns.Count - 1] = currentClosingBalance;
                 }
             }
             catch (Exception ex)
