@@ -81,6 +81,12 @@ namespace Tests.Migration
             WithDialogsAnswered(() => Click(mapForm, "btnSave_Click"));
             WithDialogsAnswered(() => Call(import, "splitGenericActoions_DropDowItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Apply Parent Map"))));
             Assert.Equal("other_current_liability", sheet.ActiveSheet.Range[2 + names.Count, parent].DisplayText);
+            // A row whose Zoho parent is cleared is flagged, and then chosen again.
+            var receivable = sheet.ActiveSheet.Range[3 + names.IndexOf("Accounts Receivable"), parent];
+            receivable.Value = "";
+            Assert.Equal(new[] { "ERROR" }, WithDialogsAnswered(() => Click(import, "btnVerify_Click")));
+            Assert.Equal("Kindly select valid parent name.", receivable.Comment.Text);
+            receivable.Value = "accounts_receivable";
             WithDialogsAnswered(() => Click(import, "btnUpload_Click"));
             var accounts = new ZohoLedgerBl().GetChartOfAccounts(_zoho).Select(l => l.Name).ToList();
             Assert.Contains("Sales " + Number, accounts);
