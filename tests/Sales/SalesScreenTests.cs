@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -49,17 +50,32 @@ namespace Tests.Sales
         private const string CreditNoteColumns = "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total";
         private static object[] CreditNoteRow(int id, string number, string party) => new object[] { id, "Credit Note", April(15), number, April(14), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 };
 
-        /// <summary>Then, with a tax column naming a ledger Tally lacks, agreeing to create the missing ledgers offers that tax ledger.</summary>
+        /// <summary>
+        /// Then, on this screen and its e-commerce twin: with a tax column naming a ledger Tally lacks, agreeing to create the
+        /// missing ledgers offers that tax ledger; and verify reads a customer name and note number typed with spaces trimmed.
+        /// </summary>
         [Fact]
         public void CreditNotesForm()
         {
             Job<CreditNotesForm>("creditNotesSpreadSheet", "CreditNoteSheet.xlsx", CreditNoteColumns, "Credit Note", CreditNoteRow);
+            CreditNoteChecks<CreditNotesForm>();
+            CreditNoteChecks<JaldeTix.ECommerce.CreditNotesForm>();
+        }
+
+        private void CreditNoteChecks<T>() where T : Form
+        {
             var tax = "CGST " + Number;
-            using (var form = Screen<CreditNotesForm>("creditNotesSpreadSheet", Sheet("CreditNoteSheet.xlsx", CreditNoteColumns.Replace(",CGST,", ",CGST>" + tax + ","), CreditNoteRow(4, "D" + Number, Parties[0]))))
+            using (var form = Screen<T>("creditNotesSpreadSheet", Sheet("CreditNoteSheet.xlsx", CreditNoteColumns.Replace(",CGST,", ",CGST>" + tax + ","), CreditNoteRow(4, "D" + Number, Parties[0]))))
             {
                 Assert.Contains("Missing Ledger", WithDialogsAnswered(() => Call(form, "PopulateResultDataTableAndValidateData", false), "Missing Ledger"));
                 using (var create = Application.OpenForms.OfType<CreateNewLedgerForm>().Last())
                     Assert.Contains((List<LedgerCreation>)Call(create, "get_MissingLedgers"), l => l.Name == tax.ToUpper() && l.Parent == "Duties & Taxes");
+            }
+            using (var form = Screen<T>("creditNotesSpreadSheet", Sheet("CreditNoteSheet.xlsx", CreditNoteColumns, CreditNoteRow(5, " E" + Number + " ", " " + Parties[0] + " "))))
+            {
+                Dismissing(() => Call(form, "PopulateResultDataTableAndValidateData", true));
+                var row = Field<DataTable>(form, "ResultDataTable").Rows[0];
+                Assert.Equal(new object[] { Parties[0], "E" + Number }, new[] { row["Customer_Name"], row["CN_Number"] });
             }
         }
 
