@@ -46,7 +46,10 @@ namespace BusinessEntity.Zoho
             public string unit { get; set; }
             public decimal discount_amount { get; set; }
             public decimal discount { get; set; }
-            public long tax_id { get; set; }
+            /// <summary>
+            /// The Zoho tax (or tax group) of the line; null on a line without tax.
+            /// </summary>
+            public string tax_id { get; set; }
             public long account_id { get; set; }
         }
     }
