@@ -202,9 +202,7 @@ namespace ZohoBusinessLayer
                     throw new Exception("salesLedger does not exists.");
                 }
 
-                var taxLedgers = zohoLedgerBl.GetTaxLedgers(zohoConfiguration);
-                // This lookup result is not used below.
-                var salesTaxLedger = taxLedgers.FirstOrDefault();
+                var salesTaxLedgers = zohoLedgerBl.GetAllSalesTaxesLedgers(zohoConfiguration);
 
                 // There is no null check here, unlike stock item and sales ledger; an unknown
                 // customer name ends in a null reference at the next statement.
@@ -253,8 +251,8 @@ namespace ZohoBusinessLayer
                     lineItems[i].discount_amount = System.Convert.ToDecimal(0);
                     lineItems[i].discount = System.Convert.ToDecimal(0);
                     lineItems[i].account_id = Convert.ToInt64(salesLedger.LedgerId);
-                    // Every line uses this one fixed tax id, whatever tax ledger exists.
-                    lineItems[i].tax_id = 930679000000025423;
+                    // Each line takes the Zoho tax that its row's tax columns make of its quantity x rate.
+                    lineItems[i].tax_id = GetZohoTaxId(zohoConfiguration, GetLedgerAmounts(rows[i], salesTaxLedgers), lineItems[i].quantity * lineItems[i].rate);
                 }
                 invoiceRequestObject.line_items = lineItems;
                 invoiceRequestObject.allow_partial_payments = true;
