@@ -25,6 +25,8 @@ using ZohoBusinessLayer;
 using ZohoBusinessLayer.Interface;
 using ZohoResponseEntity;
 using Syncfusion.WinForms.Controls;
+using Newtonsoft.Json;
+using ZohoServiceLayer.ChartOfAccounts;
 
 namespace JaldeTix
 {
@@ -88,9 +90,11 @@ namespace JaldeTix
         }
 
         /// <summary>
-        /// Maps one grid row to the create request. Every item is sent as taxable, with one inter
-        /// and one intra tax preference using fixed ids.
+        /// Maps one grid row to the create request. An item marked not GST applicable is sent as not
+        /// taxable; a taxable one with a GST rate gets one inter and one intra tax preference, the
+        /// Zoho tax and tax group of that rate.
         /// </summary>
+        /// <exception cref="Exception">tax does not exists.</exception>
         private CreateInventoryRequestObject GetCreateInventoryRequestObject(InventoryCreation inventory)
         {
             try
@@ -104,14 +108,21 @@ namespace JaldeTix
                 };
                 // A blank HSN cell is sent as an empty string rather than null.
                 createInventoryRequestObject.hsn_or_sac = inventory.HSNCode == null ? string.Empty : inventory.HSNCode;
-                createInventoryRequestObject.is_taxable = true;
-                createInventoryRequestObject.item_tax_preferences = new CreateInventoryRequestObject.Item_Tax_Preferences[2];
+                createInventoryRequestObject.is_taxable = !"\u0004 Not Applicable".Equals(inventory.IsGstApplicable);
+                createInventoryRequestObject.item_tax_preferences = new CreateInventoryRequestObject.Item_Tax_Preferences[createInventoryRequestObject.is_taxable && inventory.GstRate != 0 ? 2 : 0];
+                if (createInventoryRequestObject.item_tax_preferences.Length == 0)
+                {
+                    return createInventoryRequestObject;
+                }
+                var taxes = JsonConvert.DeserializeObject<GetTaxAccountsResponse>(new ZohoChartAccountService(ZohoConfiguration).GetZohoTaxLedgers()).taxes;
+                string TaxId(string taxType) => taxes.FirstOrDefault(t => inventory.GstRate == t.tax_percentage && taxType.Equals(t.tax_type))?.tax_id
+                    ?? throw new Exception($"tax of {inventory.GstRate}% does not exists.");
                 createInventoryRequestObject.item_tax_preferences[0] = new CreateInventoryRequestObject.Item_Tax_Preferences();
                 createInventoryRequestObject.item_tax_preferences[0].tax_specification = "inter";
-                createInventoryRequestObject.item_tax_preferences[0].tax_id = "930679000000025339";
+                createInventoryRequestObject.item_tax_preferences[0].tax_id = TaxId("tax");
                 createInventoryRequestObject.item_tax_preferences[1] = new CreateInventoryRequestObject.Item_Tax_Preferences();
                 createInventoryRequestObject.item_tax_preferences[1].tax_specification = "intra";
-                createInventoryRequestObject.item_tax_preferences[1].tax_id = "930679000000025423";
+                createInventoryRequestObject.item_tax_preferences[1].tax_id = TaxId("tax_group");
                 return createInventoryRequestObject;
             }
             catch (Exception ex)
