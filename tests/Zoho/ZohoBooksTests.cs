@@ -63,10 +63,10 @@ namespace Tests.Zoho
             var customer = contacts.Single(c => c.Name == "Asha Stores " + run);
 
             var table = new DataTable();
-            foreach (var column in new[] { "Customer_Name", "Inventory_Name", "Sales_Ledger_Name", "Invoice_Number", "Place_of_Supply", "Invoice_Date", "Inventory_Rate", "Inventory_Qty", "Inventory_UOM", "Narration" })
+            foreach (var column in new[] { "Customer_Name", "Inventory_Name", "Sales_Ledger_Name", "Invoice_Number", "Place_of_Supply", "Invoice_Date", "Inventory_Rate", "Inventory_Qty", "Inventory_UOM", "Narration", "Output IGST" })
                 table.Columns.Add(column);
-            table.Rows.Add("Asha Stores " + run, "Blue Pen " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink");
-            table.Rows.Add("Asha Stores " + run, "Gift Card " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "50", "1", "pcs", "Pens & ink");
+            table.Rows.Add("Asha Stores " + run, "Blue Pen " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "10", "3", "pcs", "Pens & ink", "5.4");
+            table.Rows.Add("Asha Stores " + run, "Gift Card " + run, "Sales", "INV-" + run, "KA", "2024-04-02", "50", "1", "pcs", "Pens & ink", "");
             var reply = new ZohoInvoiceBl().CreateZohoInvoiceForSalesWithInventory(configuration, table.Rows.Cast<DataRow>().ToList(), contacts, stockItems);
             Assert.Equal("The invoice has been created.", reply.message);
 
@@ -76,6 +76,8 @@ namespace Tests.Zoho
             Assert.Equal("Pens &amp; ink", (string)invoice["notes"]);
             Assert.Equal(3m, (decimal)invoice["line_items"][0]["quantity"]);
             Assert.Equal(stockItems.Single(s => s.Name == "Gift Card " + run).Id, (string)invoice["line_items"][1]["item_id"]);
+            // The pen's line takes the IGST tax its row's 18% makes, the gift card's line no tax.
+            Assert.Equal(("930679000000025339", null), ((string)invoice["line_items"][0]["tax_id"], (string)invoice["line_items"][1]["tax_id"]));
         }
 
         [Fact]

@@ -56,9 +56,18 @@ namespace Tests.Zoho
             Assert.Equal("Total value is not matching. Total credit amount is: 20.00", sheet.ActiveSheet.Range[4, total].Comment.Text);
             Assert.Null(sheet.ActiveSheet.Range[3, total].Comment);
 
-            // The item the file names is not in Zoho yet: the screen offers to create it.
-            WithDialogsAnswered(() => Call(Application.OpenForms.OfType<ZohoCreateInventoryForm>().Single(), "btnCreate_Click", null, EventArgs.Empty));
+            // The item the file names is not in Zoho yet: the screen offers to create it, and the user gives its GST rate.
+            var create = Application.OpenForms.OfType<ZohoCreateInventoryForm>().Single();
+            ((List<InventoryCreation>)Call(create, "get_MissingInventories")).Single().GstRate = 18;
+            WithDialogsAnswered(() => Call(create, "btnCreate_Click", null, EventArgs.Empty));
             Assert.Equal(18m, new ZohoInventoryBl().GetZohoInventories(configuration).Single(s => s.Name == "Blue Pen " + Number).TaxRate);
+            // An item the user marks not GST applicable is created without tax.
+            var giftCard = new ZohoCreateInventoryForm(uiHelper, metadata, new List<StockItem> { new StockItem("Gift Card " + Number, "pcs", "", 18m) }, configuration);
+            giftCard.Show();
+            ((List<InventoryCreation>)Call(giftCard, "get_MissingInventories")).Single().IsGstApplicable = "\u0004 Not Applicable";
+            WithDialogsAnswered(() => Call(giftCard, "btnCreate_Click", null, EventArgs.Empty));
+            var item = JObject.Parse(new ZohoBaseService(configuration).SendGetRequest(ConfigurationManager.AppSettings["ZohoBooksUrl"] + "items?organization_id=60000000001"))["items"].Single(i => (string)i["name"] == "Gift Card " + Number);
+            Assert.Equal((false, 0), ((bool)item["is_taxable"], item["item_tax_preferences"].Count()));
 
             sheet.ActiveSheet.Range[4, total].Value = "20";
             WithDialogsAnswered(() => Call(form, "btnUpload_Click", null, EventArgs.Empty));
