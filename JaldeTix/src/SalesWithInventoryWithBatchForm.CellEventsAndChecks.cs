@@ -30,9 +30,9 @@ namespace JaldeTix
 
         /// <summary>
         /// Builds the column layout for the upload table. Fixed columns come first, then one column
-        /// per distinct tax name, then "Total" last. Keeping "Total" at the end matters because
-        /// SetNumberFormat formats every column from Inventory_Amount through Total, so the tax
-        /// columns in between get the amount format too.
+        /// per distinct tax or expense ledger name, then "Total" last. Keeping "Total" at the end
+        /// matters because SetNumberFormat formats every column from Inventory_Amount through
+        /// Total, so the tax columns in between get the amount format too.
         /// </summary>
         private DataTable GenerateDataTable()
         {
@@ -72,6 +72,14 @@ namespace JaldeTix
 
                 purchaseDataTable.Columns.Add(new DataColumn("Inventory_UOM", typeof(string)));
 
+                purchaseDataTable.Columns.Add(new DataColumn("Mfg_Date", typeof(string)));
+
+                purchaseDataTable.Columns.Add(new DataColumn("Expiry_Date", typeof(string)));
+
+                purchaseDataTable.Columns.Add(new DataColumn("Batch_Number", typeof(string)));
+
+                purchaseDataTable.Columns.Add(new DataColumn("Godown_Name", typeof(string)));
+
                 purchaseDataTable.Columns.Add(new DataColumn("Discount", typeof(string)));
 
                 purchaseDataTable.Columns.Add(new DataColumn("Inventory_Amount", typeof(string)));
@@ -80,9 +88,9 @@ namespace JaldeTix
 
                 purchaseDataTable.Columns.Add(new DataColumn("Income", typeof(string)));
 
-                // Tax names are collected across all entities, and a name already added is
-                // skipped. Two entities that both carry a tax with the same name therefore share
-                // one column. The columns appear in the order they are first met.
+                // Tax and expense ledger names are collected across all entities, and a name
+                // already added is skipped. Two entities that both carry a tax with the same name
+                // therefore share one column. The columns appear in the order they are first met.
                 foreach (var salesWithInventoryWithBatchEntity in SalesWithInventoryWithBatchEntities)
                 {
                     foreach (var taxEntity in salesWithInventoryWithBatchEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
@@ -90,6 +98,13 @@ namespace JaldeTix
                         if (!purchaseDataTable.Columns.Contains(taxEntity.TaxName))
                         {
                             purchaseDataTable.Columns.Add(new DataColumn(taxEntity.TaxName, typeof(string)));
+                        }
+                    }
+                    foreach (var expenseEntity in salesWithInventoryWithBatchEntity.ExpenseEntities)
+                    {
+                        if (!purchaseDataTable.Columns.Contains(expenseEntity.ExpenseLedgerName))
+                        {
+                            purchaseDataTable.Columns.Add(new DataColumn(expenseEntity.ExpenseLedgerName, typeof(string)));
                         }
                     }
                 }
