@@ -527,13 +527,21 @@ namespace JaldeTix
                     dataTableRow["Inventory_Qty"] = SalesWithInventoryWithBatchEntity.InventoryQty;
                     dataTableRow["Inventory_Rate"] = SalesWithInventoryWithBatchEntity.InventoryRate;
                     dataTableRow["Inventory_UOM"] = SalesWithInventoryWithBatchEntity.UnitOfMeasurement;
+                    dataTableRow["Mfg_Date"] = SalesWithInventoryWithBatchEntity.MfgDate.HasValue ? SalesWithInventoryWithBatchEntity.MfgDate.Value.ToString("dd-MMM-yy") : string.Empty;
+                    dataTableRow["Expiry_Date"] = SalesWithInventoryWithBatchEntity.ExpiryDate.HasValue ? SalesWithInventoryWithBatchEntity.ExpiryDate.Value.ToString("dd-MMM-yy") : string.Empty;
+                    dataTableRow["Batch_Number"] = SalesWithInventoryWithBatchEntity.BatchNumber;
+                    dataTableRow["Godown_Name"] = SalesWithInventoryWithBatchEntity.GodownName;
                     dataTableRow["Discount"] = SalesWithInventoryWithBatchEntity.Discount;
                     dataTableRow["Inventory_Amount"] = SalesWithInventoryWithBatchEntity.InventoryAmount;
-                    // Each tax name is used as a column name, so GenerateDataTable must already
-                    // hold a column for every tax that appears in the entities.
+                    // Each tax and expense ledger name is used as a column name, so GenerateDataTable
+                    // must already hold a column for every one that appears in the entities.
                     foreach (TaxEntity taxEntity in SalesWithInventoryWithBatchEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         dataTableRow[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
+                    }
+                    foreach (ExpenseEntity expenseEntity in SalesWithInventoryWithBatchEntity.ExpenseEntities)
+                    {
+                        dataTableRow[expenseEntity.ExpenseLedgerName] = expenseEntity.ExpenseAmount.ToString();
                     }
                     dataTableRow["Total"] = SalesWithInventoryWithBatchEntity.TotalAmount.ToString() ?? string.Empty;
                     table.Rows.Add(dataTableRow);
