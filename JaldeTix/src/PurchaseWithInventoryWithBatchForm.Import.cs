@@ -604,19 +604,30 @@ namespace JaldeTix
                 dataTable.Columns.Add(new DataColumn("Inventory_Qty", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Inventory_Rate", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Inventory_UOM", typeof(string)));
+                dataTable.Columns.Add(new DataColumn("Mfg_Date", typeof(string)));
+                dataTable.Columns.Add(new DataColumn("Expiry_Date", typeof(string)));
+                dataTable.Columns.Add(new DataColumn("Batch_Number", typeof(string)));
+                dataTable.Columns.Add(new DataColumn("Godown_Name", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Inventory_Amount", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Misc Exp 1", typeof(string)));
                 dataTable.Columns.Add(new DataColumn("Misc Exp 2", typeof(string)));
                 foreach (PurchaseWithInventoryWithBatchEntity purchaseEntity in PurchaseWithInventoryWithBatchEntities)
                 {
-                    // Tax columns are added in the order each ledger is first seen across the
-                    // entities. A name already present is skipped, since DataColumnCollection
-                    // rejects duplicate names.
+                    // Tax and other ledger columns are added in the order each ledger is first seen
+                    // across the entities. A name already present is skipped, since
+                    // DataColumnCollection rejects duplicate names.
                     foreach (var taxEntity in purchaseEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
                         if (!dataTable.Columns.Contains(taxEntity.TaxName))
                         {
                             dataTable.Columns.Add(new DataColumn(taxEntity.TaxName, typeof(string)));
+                        }
+                    }
+                    foreach (PurchaseLedgerEntity purchaseLedgerEntity in purchaseEntity.PurchaseLedgerEntities)
+                    {
+                        if (!dataTable.Columns.Contains(purchaseLedgerEntity.PurchaseLedgerName))
+                        {
+                            dataTable.Columns.Add(new DataColumn(purchaseLedgerEntity.PurchaseLedgerName, typeof(string)));
                         }
                     }
                 }
