@@ -57,6 +57,10 @@ namespace JaldeTix
                     row["Inventory_Qty"] = purchaseWithInventoryEntity.InventoryQty;
                     row["Inventory_Rate"] = purchaseWithInventoryEntity.InventoryRate;
                     row["Inventory_UOM"] = purchaseWithInventoryEntity.UnitOfMeasurement;
+                    row["Mfg_Date"] = purchaseWithInventoryEntity.MfgDate != null ? purchaseWithInventoryEntity.MfgDate.Value.ToString("dd-MMM-yy") : string.Empty;
+                    row["Expiry_Date"] = purchaseWithInventoryEntity.ExpiryDate != null ? purchaseWithInventoryEntity.ExpiryDate.Value.ToString("dd-MMM-yy") : string.Empty;
+                    row["Batch_Number"] = purchaseWithInventoryEntity.BatchNumber;
+                    row["Godown_Name"] = purchaseWithInventoryEntity.GodownName;
                     row["Inventory_Amount"] = purchaseWithInventoryEntity.InventoryAmount;
                     foreach (var tax in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<TaxEntity>())
                     {
@@ -64,6 +68,10 @@ namespace JaldeTix
                         // on GenerateDataTable having created a column for every tax name;
                         // otherwise DataRow indexing throws.
                         row[tax.TaxName] = tax.TaxAmount.ToString() ?? string.Empty;
+                    }
+                    foreach (var purchaseLedgerEntity in purchaseWithInventoryEntity.PurchaseLedgerEntities)
+                    {
+                        row[purchaseLedgerEntity.PurchaseLedgerName] = purchaseLedgerEntity.Amount.ToString();
                     }
 
                     row["Total"] = purchaseWithInventoryEntity.TotalAmount.ToString() ?? string.Empty;
