@@ -567,6 +567,10 @@ namespace JaldeTix
 						// The DataRow indexer throws for a name that has no column.
 						dataRow[taxEntity.TaxName] = taxEntity.TaxAmount.ToString() ?? string.Empty;
 					}
+					foreach (ExpenseEntity expenseEntity in item.ExpenseEntities)
+					{
+						dataRow[expenseEntity.ExpenseLedgerName] = expenseEntity.ExpenseAmount.ToString();
+					}
 					dataRow["Total"] = item.TotalAmount.ToString() ?? string.Empty;
 					resultRecords.Rows.Add(dataRow);
 				}
@@ -587,7 +591,8 @@ namespace JaldeTix
 
 		/// <summary>
 		/// The order in which columns are added here is the column order of the CSV: fixed columns
-		/// first, then one column per distinct tax name in order of first use, then Total.
+		/// first, then one column per distinct tax or expense ledger name in order of first use,
+		/// then Total.
 		/// </summary>
 		private DataTable GenerateDataTable()
 		{
@@ -623,6 +628,13 @@ namespace JaldeTix
 						if (!resultRecords.Columns.Contains(taxEntity.TaxName))
 						{
 							resultRecords.Columns.Add(new DataColumn(taxEntity.TaxName, typeof(string)));
+						}
+					}
+					foreach (ExpenseEntity expenseEntity in entry.ExpenseEntities)
+					{
+						if (!resultRecords.Columns.Contains(expenseEntity.ExpenseLedgerName))
+						{
+							resultRecords.Columns.Add(new DataColumn(expenseEntity.ExpenseLedgerName, typeof(string)));
 						}
 					}
 				}
