@@ -300,7 +300,7 @@ namespace JaldeTix
                 // One tax column is added per distinct tax name across all entities, in first-seen
                 // order. For example, entities carrying taxes A, B and then B, C give columns A,
                 // B, C, placed after "Misc Exp 2". Contains prevents a duplicate column name,
-                // which DataTable would reject.
+                // which DataTable would reject. The other purchase ledgers get columns the same way.
                 foreach (PurchaseWithInventoryEntity purchaseWithInventoryEntity in PurchaseWithInventoryEntities)
                 {
                     foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
@@ -308,6 +308,13 @@ namespace JaldeTix
                         if (!table.Columns.Contains(taxEntity.TaxName))
                         {
                             table.Columns.Add(new DataColumn(taxEntity.TaxName, typeof(string)));
+                        }
+                    }
+                    foreach (var purchaseLedgerEntity in purchaseWithInventoryEntity.PurchaseLedgerEntities)
+                    {
+                        if (!table.Columns.Contains(purchaseLedgerEntity.PurchaseLedgerName))
+                        {
+                            table.Columns.Add(new DataColumn(purchaseLedgerEntity.PurchaseLedgerName, typeof(string)));
                         }
                     }
                 }
@@ -356,6 +363,10 @@ namespace JaldeTix
                     foreach (var taxEntity in purchaseWithInventoryEntity.TaxEntities ?? Enumerable.Empty<BusinessEntity.QuickBooks.TaxEntity>())
                     {
                         row[taxEntity.TaxName] = string.IsNullOrEmpty(taxEntity.TaxAmount.ToString()) ? string.Empty : taxEntity.TaxAmount.ToString();
+                    }
+                    foreach (var purchaseLedgerEntity in purchaseWithInventoryEntity.PurchaseLedgerEntities)
+                    {
+                        row[purchaseLedgerEntity.PurchaseLedgerName] = purchaseLedgerEntity.Amount.ToString();
                     }
                     row["Total"] = string.IsNullOrEmpty(purchaseWithInventoryEntity.TotalAmount.ToString()) ? string.Empty : purchaseWithInventoryEntity.TotalAmount.ToString();
                     table.Rows.Add(row);
