@@ -73,6 +73,13 @@ namespace Tests
             return Field<DataTable>(form, "ResultDataTable").Rows.Cast<DataRow>().Select(r => r["Status"].ToString()).ToArray();
         }
 
+        /// <summary>The sheet the screen writes for invoices too many for its grid: its first invoice, by header.</summary>
+        protected static System.Collections.Generic.Dictionary<string, string> ImportSheetRow(Form form)
+        {
+            var lines = File.ReadAllLines((string)Call(form, "GenerateSheetToImportData"));
+            return lines[0].Split(',').Zip(lines[1].Split(','), (h, v) => (h, v)).ToDictionary(p => p.h, p => p.v);
+        }
+
         /// <summary>A party Tally holds, one it lacks (a typing slip), another it holds.</summary>
         protected virtual string[] Parties => null;
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using BusinessEntity;
 using System.Windows.Forms;
 using JaldeTix;
 using Xunit;
@@ -33,15 +35,36 @@ namespace Tests.Purchase
 
         protected override string[] Parties => new[] { "Sharma Suppliers", "Sharma Supplier", "Gupta Traders" };
 
+        /// <summary>Then the sheet written for invoices too many for the grid keeps their other ledgers' amounts.</summary>
         [Fact]
-        public void PurchaseWithInventoryForm() => Job<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", "PurchaseWithInventorySheet.xlsx",
-            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
-            (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+        public void PurchaseWithInventoryForm()
+        {
+            Job<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", "PurchaseWithInventorySheet.xlsx",
+                "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+                (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 });
+            using (var form = Screen<PurchaseWithInventoryForm>("purchaseWithInventorySpreadSheet", null))
+            {
+                Field<List<PurchaseWithInventoryEntity>>(form, "PurchaseWithInventoryEntities").Add(new PurchaseWithInventoryEntity { PurchaseLedgerEntities = { new PurchaseLedgerEntity("Freight", 50) } });
+                Assert.Equal("50", ImportSheetRow(form)["Freight"]);
+            }
+        }
 
+        /// <summary>Then the sheet written for invoices too many for the grid keeps each one's batch, godown, dates and other ledgers.</summary>
         [Fact]
-        public void PurchaseWithInventoryWithBatchForm() => Job<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", "PurchaseWithInventoryWithBatchSheet.xlsx",
-            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
-            (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+        public void PurchaseWithInventoryWithBatchForm()
+        {
+            Job<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", "PurchaseWithInventoryWithBatchSheet.xlsx",
+                "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Supplier_Name,Purchase_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Purchase",
+                (id, number, party) => new object[] { id, "Purchase", April(15), number, party, "Purchase @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+            using (var form = Screen<PurchaseWithInventoryWithBatchForm>("purchaseWithInventoryWithBatchSpreadSheet", null))
+            {
+                Field<List<PurchaseWithInventoryWithBatchEntity>>(form, "PurchaseWithInventoryWithBatchEntities").Add(new PurchaseWithInventoryWithBatchEntity { BatchNumber = "B1", GodownName = "Main Location",
+                    MfgDate = April(1), ExpiryDate = April(30), PurchaseLedgerEntities = { new PurchaseLedgerEntity("Freight", 50) } });
+                var row = ImportSheetRow(form);
+                Assert.Equal(new[] { "B1", "Main Location", April(1).ToString("dd-MMM-yy"), April(30).ToString("dd-MMM-yy"), "50" },
+                    new[] { row["Batch_Number"], row["Godown_Name"], row["Mfg_Date"], row["Expiry_Date"], row["Freight"] });
+            }
+        }
 
         [Fact]
         public void DebitNotesForm() => Job<DebitNotesForm>("debitNotesSpreadSheet", "DebitNoteSheet.xlsx",

@@ -27,7 +27,7 @@ namespace Tests.Sales
         private const string InventoryColumns = "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Inventory_Amount,CGST,SGST,Round Off,Total";
         private static object[] InventoryRow(int id, string number, string party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", 100, 9, 9, 0, 118 };
 
-        /// <summary>Then, with the company template switched off, an upload still leaves the saved company template without data rows.</summary>
+        /// <summary>Then, with the company template switched off, an upload still leaves the saved company template without data rows; and the sheet written for invoices too many for the grid keeps their expenses.</summary>
         [Fact]
         public void SalesWithInventoryForm()
         {
@@ -40,12 +40,29 @@ namespace Tests.Sales
             }
             var template = Directory.GetFiles(Path.Combine(Root, "PririRaApp", "Template"), "SalesWithInventory.xlsx", SearchOption.AllDirectories).Single();
             Assert.Equal(2, new ExcelEngine().Excel.Workbooks.Add(template).Worksheets[0].UsedRange.LastRow);
+            using (var form = Screen<SalesWithInventoryForm>("salesWithInventorySpreadSheet", null))
+            {
+                Field<List<SalesWithInventoryEntity>>(form, "SalesWithInventoryEntities").Add(new SalesWithInventoryEntity { ExpenseEntities = { new ExpenseEntity { ExpenseLedgerName = "Freight", ExpenseAmount = 50 } } });
+                Assert.Equal("50", ImportSheetRow(form)["Freight"]);
+            }
         }
 
+        /// <summary>Then the sheet written for invoices too many for the grid keeps each one's batch, godown, dates and expenses.</summary>
         [Fact]
-        public void SalesWithInventoryWithBatchForm() => Job<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", "SalesWithInventoryWithBatchSheet.xlsx",
-            "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
-            (id, number, party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+        public void SalesWithInventoryWithBatchForm()
+        {
+            Job<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", "SalesWithInventoryWithBatchSheet.xlsx",
+                "RowId,Voucher_Type,Invoice_Date,Invoice_Number,Customer_Name,Sales_Ledger_Name,Inventory_Name,Inventory_Qty,Inventory_Rate,Inventory_UOM,Batch_Number,Godown_Name,Inventory_Amount,CGST,SGST,Round Off,Total", "Sales",
+                (id, number, party) => new object[] { id, "Sales", April(15), number, party, "Sales @ 18%", "LED Monitor 24in", 1, 100, "Nos", "B1", "Main Location", 100, 9, 9, 0, 118 });
+            using (var form = Screen<SalesWithInventoryWithBatchForm>("salesWithInventoryWithBatchSpreadSheet", null))
+            {
+                Field<List<SalesWithInventoryWithBatchEntity>>(form, "SalesWithInventoryWithBatchEntities").Add(new SalesWithInventoryWithBatchEntity { BatchNumber = "B1", GodownName = "Main Location",
+                    MfgDate = April(1), ExpiryDate = April(30), ExpenseEntities = { new ExpenseEntity { ExpenseLedgerName = "Freight", ExpenseAmount = 50 } } });
+                var row = ImportSheetRow(form);
+                Assert.Equal(new[] { "B1", "Main Location", April(1).ToString("dd-MMM-yy"), April(30).ToString("dd-MMM-yy"), "50" },
+                    new[] { row["Batch_Number"], row["Godown_Name"], row["Mfg_Date"], row["Expiry_Date"], row["Freight"] });
+            }
+        }
 
         private const string CreditNoteColumns = "RowId,Voucher_Type,CN_Date,CN_Number,Invoice_Date,Invoice_Number,Nature_of_Return,Customer_Name,Sales>Sales @ 18%,CGST,SGST,Round Off,Total";
         private static object[] CreditNoteRow(int id, string number, string party) => new object[] { id, "Credit Note", April(15), number, April(14), "S" + number, "01-Sales Return", party, 100, 9, 9, 0, 118 };
