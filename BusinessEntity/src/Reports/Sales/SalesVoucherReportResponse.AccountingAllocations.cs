@@ -454,7 +454,7 @@ namespace BusinessEntity.Reports.Sales
                 }
             }
 
-            public byte ORIGINVGOODSQTY
+            public decimal ORIGINVGOODSQTY
             {
                 get
                 {

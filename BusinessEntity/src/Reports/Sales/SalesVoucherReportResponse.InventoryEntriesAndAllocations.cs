@@ -275,10 +275,8 @@ namespace BusinessEntity.Reports.Sales {
             }
             
             /// <remarks/>
-            public byte TEMPRATE {
-                // A byte holds only whole numbers from 0 to 255. A rate in the reply such as
-                // "12.5", "-1" or "300" makes XmlSerializer throw, and the whole report fails to
-                // load, not just this entry.
+            public decimal TEMPRATE {
+                // A decimal, so a rate in the reply such as "12.5", "-1" or "300" loads as it is.
                 get {
                     return this.tEMPRATEField;
                 }
@@ -519,10 +517,9 @@ namespace BusinessEntity.Reports.Sales {
             private object bATCHALLOCBOMBASEQTYField;
             
             /// <summary>
-            /// The byte typing limits the tracking id to 0 to 255. A larger id in the reply makes
-            /// deserialization throw.
+            /// The uint typing takes a tracking id from 0 to 4294967295, so an id past 255 loads.
             /// </summary>
-            private byte cOSTTRACKIDField;
+            private uint cOSTTRACKIDField;
             
             private object iSINCLTAXRATEFIELDEDITEDField;
             
@@ -993,7 +990,7 @@ namespace BusinessEntity.Reports.Sales {
             }
             
             /// <remarks/>
-            public byte COSTTRACKID {
+            public uint COSTTRACKID {
                 get {
                     return this.cOSTTRACKIDField;
                 }
@@ -1194,9 +1191,9 @@ namespace BusinessEntity.Reports.Sales {
             private decimal gSTTAXRATEField;
             
             /// <summary>
-            /// Goods quantity is bounded to 0 to 255 by the byte type.
+            /// Goods quantity is a decimal, so a quantity above 255 or with a fraction loads.
             /// </summary>
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
             
             private byte cAPVATTAXRATEField;
             

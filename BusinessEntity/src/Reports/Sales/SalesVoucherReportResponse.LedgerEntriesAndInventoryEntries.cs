@@ -976,7 +976,7 @@ namespace BusinessEntity.Reports.Sales
             private string rATEField;
 
             /// <summary>
-            /// The discount and VAT rate are decimal, so a fractional percentage such as 0.5 loads.
+            /// The discount, VAT rate and original goods quantity are decimal, so 0.5 or 300.5 loads.
             /// The rate and duty fields after them are bytes and accept only integers 0 to 255. A
             /// fractional percentage or negative value there throws during deserialization.
             /// </summary>
@@ -984,7 +984,7 @@ namespace BusinessEntity.Reports.Sales
 
             private decimal vATTAXRATEField;
 
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
 
             private byte eXCISEMRPABATEMENTField;
 
@@ -1084,7 +1084,7 @@ namespace BusinessEntity.Reports.Sales
 
             private object tEMPSTKBOMQTYField;
 
-            private byte tEMPRATEField;
+            private decimal tEMPRATEField;
 
             private object tEMPVATTRANSNATUREField;
 
@@ -1583,7 +1583,7 @@ namespace BusinessEntity.Reports.Sales
                 }
             }
 
-            public byte ORIGINVGOODSQTY
+            public decimal ORIGINVGOODSQTY
             {
                 get
                 {

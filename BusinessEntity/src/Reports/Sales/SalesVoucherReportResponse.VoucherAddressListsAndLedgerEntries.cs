@@ -320,7 +320,7 @@ namespace BusinessEntity.Reports.Sales
             private byte pREVINVTOTALNUMField;
             private byte vATWCDEDUCTIONRATEField;
             private decimal gSTTAXRATEField;
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
             private byte cAPVATTAXRATEField;
             private decimal aMOUNTField;
             private object fBTEXEMPTAMOUNTField;
@@ -837,9 +837,9 @@ namespace BusinessEntity.Reports.Sales
             }
 
             /// <summary>
-            /// ORIGINVGOODSQTY is a byte: 0 to 255, with whole numbers only.
+            /// ORIGINVGOODSQTY is a decimal, so a quantity above 255 or with a fraction loads.
             /// </summary>
-            public byte ORIGINVGOODSQTY
+            public decimal ORIGINVGOODSQTY
             {
                 get { return oRIGINVGOODSQTYField; }
                 set { oRIGINVGOODSQTYField = value; }
