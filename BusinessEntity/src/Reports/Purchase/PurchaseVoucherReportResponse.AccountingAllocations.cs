@@ -526,7 +526,7 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <remarks/>
-            public byte ORIGINVGOODSQTY
+            public decimal ORIGINVGOODSQTY
             {
                 get
                 {

@@ -369,11 +369,10 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <summary>
-            /// A byte only holds whole numbers from 0 to 255. An empty element, a decimal such as
-            /// "12.5", a negative value or anything above 255 makes XmlSerializer throw and the
-            /// whole response fails to load.
+            /// A decimal, so a rate such as "12.5", a negative value or anything above 255 loads. An
+            /// empty element makes XmlSerializer throw and the whole response fails to load.
             /// </summary>
-            public byte TEMPRATE
+            public decimal TEMPRATE
             {
                 get
                 {
@@ -398,8 +397,8 @@ namespace BusinessEntity.Reports.Purchase
             }
 
             /// <summary>
-            /// Same byte range rule as TEMPRATE: a fractional or out-of-range rate in the response
-            /// stops deserialization of the entire document.
+            /// A byte holds only whole numbers from 0 to 255: a fractional or out-of-range rate in
+            /// the response stops deserialization of the entire document.
             /// </summary>
             public byte TEMPVATCLSFNRATE
             {
@@ -654,10 +653,10 @@ namespace BusinessEntity.Reports.Purchase
             private object bATCHALLOCBOMBASEQTYField;
 
             /// <summary>
-            /// Byte range 0 to 255 applies; a larger id or any non-integer text breaks
+            /// Uint range 0 to 4294967295 applies; a larger id or any non-integer text breaks
             /// deserialization.
             /// </summary>
-            private byte cOSTTRACKIDField;
+            private uint cOSTTRACKIDField;
 
             private object iSINCLTAXRATEFIELDEDITEDField;
 
@@ -1214,7 +1213,7 @@ namespace BusinessEntity.Reports.Purchase
                 }
             }
 
-            public byte COSTTRACKID
+            public uint COSTTRACKID
             {
                 get
                 {
@@ -1419,7 +1418,7 @@ namespace BusinessEntity.Reports.Purchase
             /// </summary>
             private decimal gSTTAXRATEField;
 
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
 
             private byte cAPVATTAXRATEField;
 

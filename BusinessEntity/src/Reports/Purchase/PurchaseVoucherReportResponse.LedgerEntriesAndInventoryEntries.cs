@@ -1041,10 +1041,9 @@ namespace BusinessEntity.Reports.Purchase
             private decimal vATTAXRATEField;
 
             /// <summary>
-            /// The original goods quantity is also a byte, so it holds no more than 255 and no
-            /// fractions.
+            /// The original goods quantity is a decimal, so it may pass 255 or carry a fraction.
             /// </summary>
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
 
             private byte eXCISEMRPABATEMENTField;
 
@@ -1145,9 +1144,10 @@ namespace BusinessEntity.Reports.Purchase
             private object tEMPSTKBOMQTYField;
 
             /// <summary>
-            /// TEMPRATE and TEMPVATCLSFNRATE share the byte range limits of the other rates.
+            /// TEMPRATE is a decimal, so any rate loads. TEMPVATCLSFNRATE shares the byte range
+            /// limits of the other rates.
             /// </summary>
-            private byte tEMPRATEField;
+            private decimal tEMPRATEField;
 
             private object tEMPVATTRANSNATUREField;
 
@@ -1654,7 +1654,7 @@ namespace BusinessEntity.Reports.Purchase
                 }
             }
 
-            public byte ORIGINVGOODSQTY
+            public decimal ORIGINVGOODSQTY
             {
                 get
                 {

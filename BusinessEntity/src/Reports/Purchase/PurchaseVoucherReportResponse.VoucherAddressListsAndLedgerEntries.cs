@@ -493,7 +493,7 @@ namespace BusinessEntity.Reports.Purchase
             
             private decimal gSTTAXRATEDecimalField;
             
-            private byte oRIGINVGOODSQTYField;
+            private decimal oRIGINVGOODSQTYField;
             
             private byte cAPVATTAXRATEField;
             
@@ -1301,7 +1301,7 @@ namespace BusinessEntity.Reports.Purchase
                 }
             }
             
-            public byte ORIGINVGOODSQTY {
+            public decimal ORIGINVGOODSQTY {
                 get {
                     return this.oRIGINVGOODSQTYField;
                 }
