@@ -150,15 +150,18 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                         {
                             TableRectangle region = regions[j];
                             // First and last pages are read by detected region. Middle pages are
-                            // read as the whole page, once for each detected region, so several
-                            // regions can add the same rows more than once.
+                            // read as the whole page, once, however many regions are detected.
                             if (i == 1 || i == totalPages)
                             {
                                 extractedTables = ea.Extract(page.GetArea(region.BoundingBox));
                             }
-                            else
+                            else if (j == 0)
                             {
                                 extractedTables = ea.Extract(page.GetArea(page.BoundingBox));
+                            }
+                            else
+                            {
+                                break;
                             }
 
                             for(int l =0; l < extractedTables.Count; l++ )
@@ -174,11 +177,11 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                                 List < IReadOnlyList<Cell>> pdfRows = table.Rows.ToList();
 
-                                // On page 1 the header row seeds lastPdfRow, and row 1 is removed
-                                // as non-transaction content.
+                                // On page 1 row 1, the opening balance, seeds lastPdfRow and is
+                                // removed as non-transaction content.
                                 if (i == 1 && pdfRows.Count > 1)
                                 {
-                                    lastPdfRow = pdfRows[0];
+                                    lastPdfRow = pdfRows[1];
                                     pdfRows.RemoveAt(1);
                                 }
 
@@ -195,14 +198,21 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                     var pdfRow = pdfRows[k];
                                     // Page 1 row 0 defines the columns. "Date" and "Particulars"
                                     // must appear exactly there, because they are assigned by
-                                    // name.
+                                    // name. Only the first such table names them.
                                     if (i == 1 && k == 0)
                                     {
+                                        if (idbiBankTable.Columns.Count > 0)
+                                        {
+                                            continue;
+                                        }
+
                                         for (int column = 0; column < table.ColumnCount; column++)
                                         {
                                             var text = pdfRow[column].GetText();
                                             text = text.Replace("\r", string.Empty);
                                             text = text.Replace("\n", string.Empty);
+                                            // Tabula leaves a trailing space on each header cell but the last, as in "Date ".
+                                            text = text.Trim();
                                             idbiBankTable.Columns.Add(text);
                                         }
                                     }
@@ -233,7 +243,8 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
 
                                             // With six columns, cells 2 to 5 are copied as is,
                                             // which assumes the header order matches. With four or
-                                            // five columns, the amounts are derived.
+                                            // five columns, the cheque number in cell 2 is copied and
+                                            // the amounts are derived.
                                             if (table.ColumnCount == 6)
                                             {
                                                 dataRow[2] = pdfRows[k][2].GetText().Replace("\r", string.Empty).Replace("\n", string.Empty);
@@ -246,6 +257,7 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                                             }
                                             else if (table.ColumnCount == 4 || table.ColumnCount == 5)
                                             {
+                                                dataRow[2] = pdfRows[k][2].GetText().Replace("\r", string.Empty).Replace("\n", string.Empty);
                                                 SetAmount(idbiBankTable, table, pdfRows[k], lastPdfRow, dataRow);
                                             }
                                             
@@ -276,7 +288,8 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
         /// last column from two closing balances. For example, a previous balance of 1000 Cr and
         /// a current balance of 800 Cr give a withdrawal of 200; 1000 Dr then 1200 Dr also gives
         /// a withdrawal of 200.
-        /// When the Cr/Dr side changes between rows, nothing is set.
+        /// When the Cr/Dr side changes between rows, the amount is the sum of the two balances:
+        /// 100 Cr then 50 Dr gives a withdrawal of 150.
         /// </summary>
         private void SetAmount(DataTable idbiDataTable, Table pdfTable, IReadOnlyList<Cell> pdfRow, IReadOnlyList<Cell> lastPdfRow, DataRow newDataRow)
         {
@@ -332,6 +345,16 @@ namespace JaldeTix.Tally.Bank.Stratergy.Pdf
                     {
                         newDataRow["Withdrawals"] = currentClosingBalance - previousClosingBalance;
                     }
+                    newDataRow[idbiDataTable.Columns.Count - 1] = currentClosingBalance;
+                }
+                else if (isCurrentClosingDebit)
+                {
+                    newDataRow["Withdrawals"] = previousClosingBalance + currentClosingBalance;
+                    newDataRow[idbiDataTable.Columns.Count - 1] = currentClosingBalance;
+                }
+                else
+                {
+                    newDataRow["Deposits"] = previousClosingBalance + currentClosingBalance;
                     newDataRow[idbiDataTable.Columns.Count - 1] = currentClosingBalance;
                 }
             }
